@@ -1,0 +1,6 @@
+namespace Cyroto.Client.Doc.ThreeTreeAccredit
+{
+    public class PlaceholderClass
+    {
+    }
+}

@@ -1,0 +1,98 @@
+/*
+ * Represents one reminder in the engine's queue. Each TipEvent creates its own TipRule, passing
+ * itself as the rule's parent. EventTime reports that rule's ExecuteTime, and TipEventQueue sorts
+ * by it. PostNextEvent lets a repeating rule refresh its time and then enqueues the event again. A
+ * new event starts Suspended and system-defined.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace Cyroto.Norm.UniversalNorm
+{
+    public class TipEvent : IXMLGenerator<TipEvent>
+    {
+        #region 私有成员
+        private List<Condition> m_Conditions;
+
+        private TipRule m_TipRule;
+  
+        /// <summary>
+        /// TipEngine.Run only posts system-defined events again and never collects them. Only
+        /// UserDefined events can reach NotifyTipEventList.
+        /// </summary>
+        private EventStyle m_EventStyle = EventStyle.SystemDefined;
+        private EventState @eventstate;
+        #endregion
+
+        public TipEvent()
+        {
+            @eventstate = EventState.Suspended;
+            m_TipRule = new TipRule(this);
+        }
+
+        /// <summary>
+        /// 将事件插入到引擎队列
+        /// </summary>
+       public void PostNextEvent(TipEngine engine)
+        {
+           // OnlyOnce rules keep their stored time. Other styles first let the frequency object
+           // update itself; EveryWeek's version may set this event's State to Suspended instead.
+           if (m_TipRule.TipStyle != TipStyle.OnlyOnce)
+           {
+               m_TipRule.FrequencyType.UpdateExecuteTime();
+           }
+            // The queue position comes from EventTime as read at this moment, after any update
+            // above.
+            engine.TipEventEnqueue(this);
+        }
+
+        #region 公共成员
+        public EventStyle EventType
+        {
+            get { return m_EventStyle; }
+            set { m_EventStyle = value; }
+        }
+
+        /// <summary>
+        /// 执行状态
+        /// </summary>
+        public EventState State
+        {
+            get { return @eventstate; }
+            set { @eventstate = value; }
+        }
+        
+        /// <summary>
+        /// 事件时间
+        /// </summary>
+        public DateTime EventTime
+        {
+            get
+            {
+                // If TipRule was set to null, reading EventTime throws instead of returning a
+                // time.
+                if (this.TipRule != null)
+                {
+                    return m_TipRule.ExecuteTime;
+                }
+                else throw new Exception("没有定义启动规则！");
+            }
+        }
+
+        /// <summary>
+        /// 规则
+        /// </summary>
+        public TipRule TipRule
+        {
+            get { return m_TipRule; }
+            set { m_TipRule = value; }
+        }
+
+        public List<Condition> Conditions
+        {
+            get { return m_Conditions; }
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Sets which way the ticker text moves across the control.
+ */
+namespace Cyroto.Controls.ScrollingTextControl
+{
+    public enum ScrollDirection
+    {
+        RightToLeft,
+        LeftToRight
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace ERPBOMS
+{
+    static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            // Both settings must come before Run creates the first window.
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new frmDepGrid());
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using Cyroto.Common.ContextCache;
+
+namespace NorriVia
+{
+    [ServiceContract(SessionMode = SessionMode.Required, Namespace = "http://www.peltera.com/Async")]
+    public interface IMessageService
+    {
+        [OperationContract]
+        CompositeType Excute(CompositeType Data);
+
+        [OperationContract(AsyncPattern = true)]
+        IAsyncResult BeginExcute(CompositeType Data, AsyncCallback callBack, object state);
+        CompositeType EndExcute(IAsyncResult ar);      
+        AppContext SessionContext { get; set; }
+    }
+}

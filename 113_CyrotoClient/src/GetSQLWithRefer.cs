@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using FarPoint.CalcEngine;
+using FarPoint.Win.Spread;
+using Cyroto.Services.Agent;
+using Cyroto.Common.BizCommon;
+using System.Data;
+
+namespace Cyroto.Client
+{
+    public class GetSQLWithRefer : BaseFormular
+    {
+
+
+        public override string Name
+        {
+            get { return "GetSQLWithRefer"; }
+        }
+        public override int MaxArgs
+        {
+            get
+            {
+                return 15;
+            }
+        }
+
+        public override object Evaluate(object[] args)
+        {
+            try
+            {
+                string sSQL = Convert.ToString(args[0]);
+
+                for (int i = 1; i < 11; i++)
+                {
+                    string value = "";
+                    try
+                    {
+                        CalcReference currentref = (CalcReference)args[i];
+                        object obj = currentref.GetValue(currentref.Row, currentref.Column);
+
+
+                        if (obj != null)
+                        {
+                            value = "'" + Convert.ToString(obj).Replace("'", "''") + "'";
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        continue;
+                    }
+                    switch (i)
+                    {
+                        case 1:
+                            sSQL = sSQL.Replace("@A", value);
+                            break;
+                        case 2:
+                            sSQL = sSQL.Replace("@B", value);
+                            break;
+                        case 3:
+                            sSQL = sSQL.Replace("@C", value);
+                            break;
+                        case 4:
+                            sSQL = sSQL.Replace("@D", value);
+                            break;
+                        case 5:
+                            sSQL = sSQL.Replace("@E", value);
+                            break;
+                        case 6:
+                            sSQL = sSQL.Replace("@F", value);
+                            break;
+                        case 7:
+                            sSQL = sSQL.Replace("@G", value);
+                            break;
+                        case 8:
+                            sSQL = sSQL.Replace("@H", value);
+                            break;
+                        case 9:
+                            sSQL = sSQL.Replace("@I", value);
+                            break;
+                        case 10:
+                            sSQL = sSQL.Replace("@J", value);
+                            break;
+                    }
+                }
+                string userLogin = Convert.ToString(args[11]);
+                if (!string.IsNullOrEmpty(userLogin) && userLogin != "FarPoint.CalcEngine.CalcMissingArgument")
+                {
+                    string userLoginName = "";
+                    CalcReference currentref = (CalcReference)args[12];
+                    object obj = currentref.GetValue(currentref.Row, currentref.Column);
+
+                    if (obj != null)
+                    {
+                        userLoginName = obj.ToString();
+                    }
+                    sSQL = sSQL + " and " + userLogin + " = '" + Convert.ToString(userLoginName).Replace("'", "''") + "' ";
+                }
+
+                object obj1 = null;
+                try
+                {
+                    obj1 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
+                }
+                catch
+                {
+                    return obj1.ToString();
+                }
+
+                if (obj1 == null)
+                {
+                    return "";
+                }
+                DataTable dt = obj1 as DataTable;
+                if (dt.Rows.Count < 1)
+                    return "";
+                //第一个字段,必须为带enumTable.Field的格式
+                string sfirstFieldName = dt.Columns[0].Caption;
+                string sTable = sfirstFieldName.Substring(0, sfirstFieldName.IndexOf("."));
+                sfirstFieldName = sfirstFieldName.Substring(sfirstFieldName.IndexOf(".") + 1);
+                string sResult = BizCommon.GetReferValue(sTable, sfirstFieldName, dt.Rows[0][0].ToString());
+                //返回枚举转换后的结果
+                return sResult;
+            }
+            catch (Exception ex)
+            {
+                return "";
+            }
+
+        }
+
+
+    }
+}
