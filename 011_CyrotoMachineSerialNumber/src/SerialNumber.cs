@@ -11,6 +11,7 @@ namespace Cyroto.Machine.SerialNumber
         {
             try
             {
+                ms = new ManagementClass();
                 ms.Path = new System.Management.ManagementPath("Win32_Processor");
                 ManagementObjectCollection moc1 = ms.GetInstances();
                 string strCpuID = null;
@@ -291,6 +292,6 @@ namespace Cyroto.Machine.SerialNumber
                 return "12345670";
             }
         }
-        private static ManagementClass ms = new ManagementClass();
+        private static ManagementClass ms;
     }
 }

@@ -134,7 +134,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 		{
 			TextFrames.Clear();
 			TextFramesScrolling.Clear();
-			Invalidate(Region);
+			Invalidate();
 			return true;
 		}
 
@@ -155,7 +155,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 					
 					//	Resurrect
 					PrepareTextFramesForScrolling();
-					Invalidate(Region);
+					Invalidate();
 				}
 				timer.Enabled = true;
 				return true;

@@ -1,0 +1,46 @@
+/*
+ * 045 Cyroto.Controls.ScrollingTextControl: the ticker laid out in a form and scrolled by its timer.
+ */
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyroto.Controls.ScrollingTextControl;
+using Xunit;
+
+namespace Cyroto.Tests
+{
+    public class ScrollingTextTests
+    {
+        [Fact]
+        public void TextEntersAtTheRightEdgeAndMovesLeft()
+        {
+            using (Form form = new Form())
+            {
+                ScrollingText ticker = new ScrollingText();
+                ticker.Dock = DockStyle.Top;
+                ticker.TextScrollSpeed = 5;
+                form.Controls.Add(ticker);
+                form.Show();
+
+                Assert.False(ticker.StartScrolling(true));
+                ticker.AddScrollText("通知 notice", "");
+                Assert.True(ticker.StartScrolling(true));
+
+                TextFrame frame = ((List<TextFrame>)typeof(ScrollingText)
+                    .GetField("TextFrames", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ticker))[0];
+                Assert.Equal(ticker.ClientRectangle.Right, frame.XOffSets[0]);
+                Assert.True(frame.TextSize.Width > 0);
+
+                Stopwatch watch = Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < 1000)
+                {
+                    Application.DoEvents();
+                }
+
+                Assert.True(frame.XOffSets[0] < ticker.ClientRectangle.Right - 5);
+                Assert.Equal(0f, (frame.XOffSets[0] - ticker.ClientRectangle.Right) % 5);
+            }
+        }
+    }
+}
