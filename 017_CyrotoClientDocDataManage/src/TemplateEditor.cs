@@ -27,7 +27,7 @@ using Cyroto.Client.BizUIS;
 
 using Cyroto.Services.Agent;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 
 namespace Cyroto.Client.Doc.DataManage

@@ -20,7 +20,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.BizUI.UIBase;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Common.Encoder;
 using Cyroto.Services;
 

@@ -154,7 +154,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // character of Kit, the text becomes Kit(&K).
                 if (!String.IsNullOrEmpty(MenuName))
                 {
-                    MenuName = MenuName + "(&" + Cyroto.Common.Encoder.Convert.ConvertSpin(MenuName[0]).ToString().ToUpper() + ")";
+                    MenuName = MenuName + "(&" + Cyroto.Common.Encoder.StringExplorer.ConvertSpin(MenuName[0]).ToString().ToUpper() + ")";
                 }
                 // Top-level items get no Tag and no Click handler, so clicking one only opens its
                 // drop-down.

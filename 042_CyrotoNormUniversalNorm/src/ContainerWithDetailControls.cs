@@ -52,7 +52,6 @@ using Cyroto.Common.Control;
 using Cyroto.Common.ControlAT;
 using Cyroto.Common.ControlConstraints;
 using Cyroto.Common.Encoder;
-using Cyroto.Common.Encoder.FuncDescription;
 using Cyroto.Common.FileHelper;
 using Cyroto.Common.GeneralFuncForCs.GeneFunc;
 using Cyroto.Common.GlobalDataCache;

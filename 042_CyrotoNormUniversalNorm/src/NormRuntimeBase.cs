@@ -31,7 +31,7 @@ using Cyroto.Client;
 using Cyroto.Auths.Runtime;
 using Cyroto.Interfaces.Interfaces;
 
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 using System.Threading;
 

@@ -29,7 +29,6 @@ using Cyroto.Bases.Dictionary;
 using Lassalle.Flow;
 using Cyroto.Client.NewBizUIS;
 
-using Cyroto.Common.Encoder.XmlEncoder;
 using Cyroto.CellUtility;
 using Cyroto.RailwayCell.NewSpreadForDesigning;
 

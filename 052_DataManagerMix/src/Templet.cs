@@ -73,7 +73,7 @@ namespace DataManagerMix
                 {
                     if (!bFind)
                     {
-                        des.GetTager(row, column, "@Sign", out bFind);
+                        des.GetTager(row, column, "@Sign", ref bFind);
                         if (bFind)
                         {//找到需要填入签名
                             DataRow[] drTemp = DtSignLevel.Select("CELLROW =" + row + " and CELLCOLUMN=" + column);
@@ -124,7 +124,7 @@ namespace DataManagerMix
                 {
                     if (!bFind)
                     {
-                        des.GetTager(row, column, "@Sign", out bFind);
+                        des.GetTager(row, column, "@Sign", ref bFind);
                         if (bFind)
                         {//找到需要填入签名
                             if (!string.IsNullOrEmpty(this.Cell.Cell.ActiveSheet.Cells[row, column].Text))

@@ -14,7 +14,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using System.Drawing;
 using Cyroto.Client.BizUI;
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 
 

@@ -13,7 +13,7 @@ using Cyroto.Common.ContextCache;
 using System.Xml;
 using Cyroto.Common.BizCommon;
 using Cyroto.Services;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Client.Resources;
 using Cyroto.Client;
 using IS.VELVETO.WinUI.DataExpress.Editors;

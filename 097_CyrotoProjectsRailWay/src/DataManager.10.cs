@@ -33,7 +33,7 @@ using Cyroto.Client;
 
 
 
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 
 

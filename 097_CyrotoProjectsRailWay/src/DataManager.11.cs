@@ -16,7 +16,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Common.BizCommon;
 using Cyroto.Client;
 using Cyroto.Bases;

@@ -24,7 +24,7 @@ using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Common.Encoder;
 using Cyroto.Interfaces;
 using Cyroto.Projects.RailwayCell;

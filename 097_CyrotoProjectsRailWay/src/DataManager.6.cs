@@ -15,7 +15,7 @@ using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client;
 using Cyroto.Client.Resources;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 
 namespace Cyroto.Projects.RailWay

@@ -36,7 +36,6 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Design.Managers;
 using Cyroto.Client.BizUI.AppStruct;
 using Cyroto.Projects.RailWay.Dialog;
 using Cyroto.Projects.Tunnel.Dialog;
-using Cyroto.Common.Encoder.Json;
 
 namespace Cyroto.Projects.RailWay
 {

@@ -33,7 +33,7 @@ using IS.VELVETO.WinUI.DataExpress.Printing;
 using Cyroto.Client.BizUI;
 
 using ContextCache = Cyroto.Common.ContextCache;
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 /******工程数据管理界面中公共功能操作的管理类，在各个分项工程管理界面的数据管理界面中，会有一些公共的操作，比如
  * 全刷新，单刷新，新建，修改，删除，查看图层，与资源管理器的链接。这个类中封装了这些公共功能****/

@@ -17,7 +17,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Drawing;
 
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Common.ContextCache;

@@ -21,7 +21,6 @@ using Cyroto.Common.BizCommon;
 using System.Reflection.Emit;
 using Cyroto.Interfaces;
 using Cyroto.LangueHelper.FormularEditor;
-using Cyroto.Common.Encoder.ObjectSerializer;
 using Cyroto.Client.NewBizUIS;
 
 

@@ -22,7 +22,7 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
 using Cyroto.Common.Encoder;
 using System.Diagnostics;
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using FormDown = Cyroto.Projects.RailWay.Dialog.FunctionDialog.FormDown;
 
 namespace Cyroto.Projects.RailWay.Classes
