@@ -113,18 +113,15 @@ namespace Cyroto.Common.Encoder
         }
 
         /// <summary>
-        /// 计算口令: the stored form of a password, the upper-case hex SHA-256 of its UTF-8 bytes
-        /// (64 characters). The same password always gives the same text, so a login compares it
-        /// with SYS_USERS.PASSWORD; an empty password gives the hash of "".
+        /// 计算口令: the stored form of a password, the SHA1 of its UTF-8 bytes in Base64, the form
+        /// the server's login check (NorriVia MessageService) compares with SYS_USERS.PASSWORD; an
+        /// empty password gives the hash of "".
         /// </summary>
         public static string ComputePassword(string password)
         {
-            using (SHA256 sha = SHA256.Create())
+            using (SHA1 sha1 = new SHA1CryptoServiceProvider())
             {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(password ?? ""));
-                StringBuilder sb = new StringBuilder(hash.Length * 2);
-                foreach (byte b in hash) sb.Append(b.ToString("X2"));
-                return sb.ToString();
+                return System.Convert.ToBase64String(sha1.ComputeHash(Encoding.UTF8.GetBytes(password ?? "")));
             }
         }
     }

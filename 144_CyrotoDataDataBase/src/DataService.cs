@@ -1,0 +1,486 @@
+/*
+ * The data layer of the server assemblies. A DataService is built from the nine connection
+ * settings of a setup and talks to its SQLite file through Mono.Data.Sqlite: queries into DataSets
+ * and DataTables (each table named after the first table of its FROM clause), commands, scalars,
+ * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
+ * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
+ * N'' literals, ODBC { fn } escapes and the dbo. prefix, and the other functions the SQL calls
+ * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH) are registered with SQLite once per process.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using Mono.Data.Sqlite;
+
+namespace Cyroto.Data.DataBase
+{
+    public class DataService
+    {
+        static DataService()
+        {
+            SqliteFunction.RegisterFunction(typeof(GetDateFunction));
+            SqliteFunction.RegisterFunction(typeof(NewIdFunction));
+            SqliteFunction.RegisterFunction(typeof(LenFunction));
+            SqliteFunction.RegisterFunction(typeof(DataLengthFunction));
+            SqliteFunction.RegisterFunction(typeof(YearFunction));
+            SqliteFunction.RegisterFunction(typeof(MonthFunction));
+        }
+
+        private string _ConnectionString;
+        private IDbConnection _Connection;
+
+        /// <summary>
+        /// DataSource 为数据库文件，可含 %app_path%（取 AppRoot，空时取程序目录）；相对路径按 AppRoot 解析。
+        /// </summary>
+        public DataService(string DataAdapterType, string DataBaseType, bool ISIntegrated, string DataSource, string Instance, string UserName, string Password, bool ISAttach, string AppRoot)
+        {
+            string root = string.IsNullOrEmpty(AppRoot) ? AppDomain.CurrentDomain.BaseDirectory : AppRoot;
+            root = root.Replace('\\', Path.DirectorySeparatorChar);
+            string file = (DataSource ?? "").Replace("%app_path%", root).Replace('\\', Path.DirectorySeparatorChar);
+            file = Path.Combine(root, file);
+            _ConnectionString = "Data Source=" + file + ";Version=3;BinaryGUID=False;";
+        }
+
+        /// <summary>
+        /// 最近一次创建的连接
+        /// </summary>
+        public IDbConnection Connection
+        {
+            get { return _Connection; }
+        }
+        /// <summary>
+        /// 创建一个新的（未打开的）连接
+        /// </summary>
+        public IDbConnection GetConnection()
+        {
+            _Connection = new SqliteConnection(_ConnectionString);
+            return _Connection;
+        }
+        private SqliteConnection Open()
+        {
+            SqliteConnection cn = (SqliteConnection)GetConnection();
+            cn.Open();
+            return cn;
+        }
+        private static SqliteCommand NewCommand(string sql, IDbConnection cn, Transaction t)
+        {
+            SqliteCommand cmd = new SqliteCommand(ToSqlite(sql), (SqliteConnection)cn);
+            if (t != null)
+            {
+                cmd.Transaction = (SqliteTransaction)t.DbTransaction;
+            }
+            return cmd;
+        }
+
+        #region 查询
+        public DataTable GetDataTable(string sql)
+        {
+            using (SqliteConnection cn = Open())
+            {
+                return Fill(sql, cn, null, GetTableName(sql));
+            }
+        }
+        private static DataTable Fill(string sql, IDbConnection cn, Transaction t, string TableName)
+        {
+            DataTable dt = new DataTable(TableName);
+            using (SqliteDataAdapter da = new SqliteDataAdapter(NewCommand(sql, cn, t)))
+            {
+                da.Fill(dt);
+            }
+            return dt;
+        }
+        /// <summary>
+        /// 带参数查询，参数名依次为 @p0、@p1 ...
+        /// </summary>
+        public DataTable GetDataTable(string sql, object[] Param)
+        {
+            using (SqliteConnection cn = Open())
+            using (SqliteCommand cmd = NewCommand(sql, cn, null))
+            {
+                AddParameters(cmd, Param);
+                DataTable dt = new DataTable(GetTableName(sql));
+                new SqliteDataAdapter(cmd).Fill(dt);
+                return dt;
+            }
+        }
+        public DataSet GetDataSet(string sql)
+        {
+            return GetDataSet(new string[] { sql });
+        }
+        /// <summary>
+        /// 多条查询，每条一个表，表名取自 FROM 后的第一个表
+        /// </summary>
+        public DataSet GetDataSet(string[] sqls)
+        {
+            DataSet ds = new DataSet();
+            using (SqliteConnection cn = Open())
+            {
+                for (int i = 0; i < sqls.Length; i++)
+                {
+                    string name = GetTableName(sqls[i]);
+                    if (ds.Tables.Contains(name))
+                    {
+                        name = name + i;
+                    }
+                    ds.Tables.Add(Fill(sqls[i], cn, null, name));
+                }
+            }
+            return ds;
+        }
+        /// <summary>
+        /// 带条件查询：Fields[i] Operator[i] Param[i]，以 and 连接，值作为参数传入
+        /// </summary>
+        public DataSet GetDataSet(string strTables, string[] Fields, string[] Operator, object[] Param)
+        {
+            StringBuilder sb = new StringBuilder(strTables);
+            for (int i = 0; i < Fields.Length; i++)
+            {
+                sb.Append(i == 0 ? " where " : " and ").Append(Fields[i]).Append(' ').Append(Operator[i]).Append(" @p").Append(i);
+            }
+            DataSet ds = new DataSet();
+            ds.Tables.Add(GetDataTable(sb.ToString(), Param));
+            return ds;
+        }
+        /// <summary>
+        /// 取表结构（空表）
+        /// </summary>
+        public DataTable GetTableStruct(string TableName)
+        {
+            using (SqliteConnection cn = Open())
+            {
+                return Fill("select * from " + TableName + " where 1 = 0", cn, null, TableName);
+            }
+        }
+        public object ExcuteScalar(string sql)
+        {
+            return ExcuteScalar(sql, null);
+        }
+        public object ExcuteScalar(string sql, object[] Param)
+        {
+            using (SqliteConnection cn = Open())
+            using (SqliteCommand cmd = NewCommand(sql, cn, null))
+            {
+                AddParameters(cmd, Param);
+                return cmd.ExecuteScalar();
+            }
+        }
+        /// <summary>
+        /// 读取器关闭时连接随之关闭
+        /// </summary>
+        public IDataReader ExcuteReader(string sql)
+        {
+            return NewCommand(sql, Open(), null).ExecuteReader(CommandBehavior.CloseConnection);
+        }
+        #endregion
+
+        #region 执行
+        public int ExcuteCommand(string sql)
+        {
+            return ExcuteCommand(sql, (object[])null);
+        }
+        /// <summary>
+        /// 执行带参数的命令，参数名依次为 @p0、@p1 ...
+        /// </summary>
+        public int ExcuteCommand(string sql, object[] Param)
+        {
+            using (SqliteConnection cn = Open())
+            using (SqliteCommand cmd = NewCommand(sql, cn, null))
+            {
+                AddParameters(cmd, Param);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+        public int ExcuteCommand(string sql, Transaction t)
+        {
+            using (SqliteCommand cmd = NewCommand(sql, t.Connection, t))
+            {
+                return cmd.ExecuteNonQuery();
+            }
+        }
+        /// <summary>
+        /// 在一个事务中执行多条命令，返回每条影响的行数
+        /// </summary>
+        public int[] ExcuteCommands(string[] sqls)
+        {
+            using (SqliteConnection cn = (SqliteConnection)GetConnection())
+            {
+                Transaction t = new Transaction(cn);
+                try
+                {
+                    int[] rets = ExcuteCommands(sqls, t);
+                    t.Commit();
+                    return rets;
+                }
+                catch
+                {
+                    t.Rollback();
+                    throw;
+                }
+            }
+        }
+        public int[] ExcuteCommands(string[] sqls, Transaction t)
+        {
+            int[] rets = new int[sqls.Length];
+            for (int i = 0; i < sqls.Length; i++)
+            {
+                rets[i] = ExcuteCommand(sqls[i], t);
+            }
+            return rets;
+        }
+        private static void AddParameters(SqliteCommand cmd, object[] Param)
+        {
+            for (int i = 0; Param != null && i < Param.Length; i++)
+            {
+                cmd.Parameters.Add(new SqliteParameter("@p" + i, Param[i] ?? DBNull.Value));
+            }
+        }
+        #endregion
+
+        #region 更新
+        public int Update(DataSet ds)
+        {
+            using (SqliteConnection cn = (SqliteConnection)GetConnection())
+            {
+                Transaction t = new Transaction(cn);
+                try
+                {
+                    int n = Update(ds, t);
+                    t.Commit();
+                    ds.AcceptChanges();
+                    return n;
+                }
+                catch
+                {
+                    t.Rollback();
+                    throw;
+                }
+            }
+        }
+        public int Update(DataTable dt)
+        {
+            if (dt.DataSet != null)
+            {
+                return Update(dt.DataSet);
+            }
+            DataSet ds = new DataSet();
+            ds.Tables.Add(dt);
+            try
+            {
+                return Update(ds);
+            }
+            finally
+            {
+                ds.Tables.Remove(dt);
+            }
+        }
+        /// <summary>
+        /// 把各表新增、修改、删除的行写回同名的库表；只写库表中有的列，按库表主键（无则 ID）定位
+        /// </summary>
+        public int Update(DataSet ds, Transaction t)
+        {
+            int n = 0;
+            foreach (DataTable dt in ds.Tables)
+            {
+                List<string> cols = new List<string>();
+                List<string> keys = new List<string>();
+                using (IDataReader rd = NewCommand("PRAGMA table_info([" + dt.TableName + "])", t.Connection, t).ExecuteReader())
+                {
+                    while (rd.Read())
+                    {
+                        string name = rd["name"].ToString();
+                        if (!dt.Columns.Contains(name))
+                            continue;
+                        cols.Add(name);
+                        if (Convert.ToInt32(rd["pk"]) > 0)
+                            keys.Add(name);
+                    }
+                }
+                if (keys.Count == 0)
+                {
+                    keys.Add("ID");
+                }
+                foreach (DataRow row in dt.Rows)
+                {
+                    if (row.RowState == DataRowState.Unchanged || row.RowState == DataRowState.Detached)
+                        continue;
+                    SqliteCommand cmd = NewCommand("", t.Connection, t);
+                    List<string> parts = new List<string>();
+                    if (row.RowState == DataRowState.Added)
+                    {
+                        foreach (string c in cols)
+                        {
+                            parts.Add(AddValue(cmd, row[c]));
+                        }
+                        cmd.CommandText = "insert into [" + dt.TableName + "] ([" + string.Join("],[", cols.ToArray()) + "]) values (" + string.Join(",", parts.ToArray()) + ")";
+                    }
+                    else
+                    {
+                        if (row.RowState == DataRowState.Modified)
+                        {
+                            foreach (string c in cols)
+                            {
+                                parts.Add("[" + c + "] = " + AddValue(cmd, row[c]));
+                            }
+                        }
+                        List<string> where = new List<string>();
+                        foreach (string k in keys)
+                        {
+                            where.Add("[" + k + "] = " + AddValue(cmd, row[k, DataRowVersion.Original]));
+                        }
+                        cmd.CommandText = (row.RowState == DataRowState.Deleted ? "delete from [" + dt.TableName + "]" : "update [" + dt.TableName + "] set " + string.Join(",", parts.ToArray()))
+                            + " where " + string.Join(" and ", where.ToArray());
+                    }
+                    n += cmd.ExecuteNonQuery();
+                }
+            }
+            return n;
+        }
+        private static string AddValue(SqliteCommand cmd, object value)
+        {
+            string name = "@v" + cmd.Parameters.Count;
+            cmd.Parameters.Add(new SqliteParameter(name, value));
+            return name;
+        }
+        #endregion
+
+        #region SQL Server 语法转换
+        private static readonly Regex FromTable = new Regex(@"\bfrom\s+(\[?dbo\]?\.)?\[?([\w]+)\]?", RegexOptions.IgnoreCase);
+        private static readonly Regex TopClause = new Regex(@"\Gselect\s+(distinct\s+)?top\s+\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
+        private static readonly Regex Literal = new Regex(@"'([^']|'')*'?");
+        private static readonly Regex DboPrefix = new Regex(@"(\[dbo\]|\bdbo)\.", RegexOptions.IgnoreCase);
+        private static readonly Regex NPrefix = new Regex(@"(?<![\w\]])N$");
+        private static readonly Regex IsNull = new Regex(@"\bisnull\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex DeleteWithoutFrom = new Regex(@"\bdelete\s+(?!from\b)(?=[\[\w])", RegexOptions.IgnoreCase);
+        private static readonly Regex OdbcFunction = new Regex(@"\{\s*fn\s+([^}]*)\}", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// 字面量之外的部分：去掉 dbo. 前缀和 ODBC 的 { fn ... } 括号，ISNULL( 改为 IFNULL(（SQLite 中 ISNULL 是关键字），
+        /// 不带 from 的 delete 补上 from
+        /// </summary>
+        private static string Code(string part)
+        {
+            return DeleteWithoutFrom.Replace(IsNull.Replace(OdbcFunction.Replace(DboPrefix.Replace(part, ""), "$1"), "IFNULL("), "delete from ");
+        }
+        /// <summary>
+        /// 结果表名：FROM 后的第一个表，没有时为 Table
+        /// </summary>
+        public static string GetTableName(string sql)
+        {
+            Match m = FromTable.Match(Literal.Replace(sql, "''"));
+            return m.Success ? m.Groups[2].Value : "Table";
+        }
+
+        /// <summary>
+        /// 把 SQL Server 写法改成 SQLite 能执行的写法：select [distinct] top N 改为所在查询末尾的 LIMIT N，
+        /// 去掉 N'' 字面量前缀和 dbo. 架构前缀；字符串字面量原样保留
+        /// </summary>
+        public static string ToSqlite(string sql)
+        {
+            // 先把字面量之外的部分做前缀替换
+            StringBuilder sb = new StringBuilder();
+            int last = 0;
+            foreach (Match m in Literal.Matches(sql))
+            {
+                sb.Append(NPrefix.Replace(Code(sql.Substring(last, m.Index - last)), "")).Append(m.Value);
+                last = m.Index + m.Length;
+            }
+            sb.Append(Code(sql.Substring(last)));
+            sql = sb.ToString();
+            if (sql.IndexOf("top", StringComparison.OrdinalIgnoreCase) < 0)
+                return sql;
+
+            // 字面量内容换成空格后按括号层次找 TOP
+            string masked = Literal.Replace(sql, delegate (Match m) { return new string(' ', m.Length); });
+            StringBuilder ret = new StringBuilder();
+            Stack<KeyValuePair<int, string>> limits = new Stack<KeyValuePair<int, string>>();
+            int depth = 0;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                char c = masked[i];
+                if (c == '(')
+                    depth++;
+                else if (c == ')')
+                {
+                    while (limits.Count > 0 && limits.Peek().Key == depth)
+                        ret.Append(" LIMIT ").Append(limits.Pop().Value);
+                    depth--;
+                }
+                else if ((c == 's' || c == 'S') && (i == 0 || !char.IsLetterOrDigit(masked[i - 1])))
+                {
+                    Match m = TopClause.Match(masked, i);
+                    if (m.Success)
+                    {
+                        ret.Append("select ").Append(m.Groups[1].Value);
+                        limits.Push(new KeyValuePair<int, string>(depth, m.Groups[2].Value));
+                        i += m.Length - 1;
+                        continue;
+                    }
+                }
+                ret.Append(sql[i]);
+            }
+            while (limits.Count > 0)
+                ret.Append(" LIMIT ").Append(limits.Pop().Value);
+            return ret.ToString();
+        }
+        #endregion
+
+        #region SQL Server 函数
+        [SqliteFunction(Name = "GETDATE", Arguments = 0, FuncType = FunctionType.Scalar)]
+        private class GetDateFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+        }
+        [SqliteFunction(Name = "NEWID", Arguments = 0, FuncType = FunctionType.Scalar)]
+        private class NewIdFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return Guid.NewGuid().ToString();
+            }
+        }
+        [SqliteFunction(Name = "LEN", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class LenFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] == null || args[0] is DBNull)
+                    return DBNull.Value;
+                return Convert.ToString(args[0]).TrimEnd(' ').Length;
+            }
+        }
+        [SqliteFunction(Name = "DATALENGTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class DataLengthFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] == null || args[0] is DBNull)
+                    return DBNull.Value;
+                byte[] b = args[0] as byte[];
+                return b != null ? b.Length : Encoding.Default.GetByteCount(Convert.ToString(args[0]));
+            }
+        }
+        [SqliteFunction(Name = "YEAR", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class YearFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return Convert.ToDateTime(args[0]).Year;
+            }
+        }
+        [SqliteFunction(Name = "MONTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class MonthFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return Convert.ToDateTime(args[0]).Month;
+            }
+        }
+        #endregion
+    }
+}
