@@ -7,7 +7,6 @@
  */
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS.Forms;
-using DHtml;
 using System.Windows.Forms;
 
 namespace CALVOZA

@@ -17,7 +17,6 @@ using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI.Waiting;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
-using DHtml;
 using System.Resources;
 using CALVOZA.Properties;
 using FarPoint.Win.Spread;

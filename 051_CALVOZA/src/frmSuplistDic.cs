@@ -15,7 +15,6 @@ using FarPoint.Win.Spread.JScript;
 using FarPoint.Win.Spread.Model;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
-using DHtml;
 using System.Resources;
 using CALVOZA.Properties;
 using Cyroto.Common.ContextCache;

@@ -5,7 +5,6 @@ using System.Data;
 using Cyroto.Common.Encoder;
 using System.Windows.Forms;
 using Cyroto.Common.Split;
-using YqunnBooster;
 using Cyroto.Services.Agent;
 using Cyroto.Common.BizCommon;
 

@@ -24,7 +24,6 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Columns.Editors.InPlaceEditors;
 using Cyroto.Client.Projects.Client;
 using IS.VELVETO.WinUI.DataExpress.Grid.Editors.InPlaceEditors;
 using System.Drawing;
-using C1.Win.C1FlexGrid.BorderStyleExtension;
 
 namespace Cyroto.Projects.Clients
 {
