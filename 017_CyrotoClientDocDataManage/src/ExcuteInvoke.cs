@@ -30,7 +30,7 @@ namespace Cyroto.Client.Doc.DataManage
     using Cyroto.Common.BizCommon;
     using Cyroto.Common.ContextCache;
     using Cyroto.Common.Encoder;
-    using Cyroto.Services.Agent;
+    using Cyroto.Services;
     #endregion
 
 

@@ -25,7 +25,7 @@ using Cyroto.Clinet.DOC.DesignSheetEx;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 using static Cyroto.Common.ContextCache.ClientLoginInfos;
 

@@ -23,7 +23,7 @@ using IS.VELVETO.WinUI.DataExpress.Security;
 using IS.VELVETO.WinUI.DataExpress.Grid.Layout;
 using IS.VELVETO.WinUI.DataExpress.EditorHandler;
 using IS.VELVETO.WinUI.Docking;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.Encoder;
 using Cyroto.Clinet.DOC.DesignSheetEx;

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Auths.Runtime;
 using Cyroto.Common.Encoder;
 using Cyroto.Interfaces;
@@ -415,7 +415,7 @@ namespace Cyroto.Services
         /// <param name="AssemblyName">要被调程序集</param>
         /// <param name="MethodName">要被调方法名称</param>
         /// <param name="Parameters">参数</param>
-        public static object CallRemoteService(string AssemblyName, string MethodName, object[] Parameters)
+        public static object CallRemoteService(string AssemblyName, string MethodName, params object[] Parameters)
         {
             return Transfer.CallRemoteService(AssemblyName, MethodName, Parameters);
         }
@@ -435,7 +435,7 @@ namespace Cyroto.Services
         /// <param name="AssemblyName">要被调程序集</param>
         /// <param name="MethodName">要被调方法名称</param>
         /// <param name="Parameters">参数</param>
-        public static object CallService(string AssemblyName, string MethodName, object[] Parameters)
+        public static object CallService(string AssemblyName, string MethodName, params object[] Parameters)
         {
             if (ClientLoginInfo.ISLocalService)
             {

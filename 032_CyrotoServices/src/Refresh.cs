@@ -1,6 +1,6 @@
 namespace Cyroto.Services
 {
-    using Common.ContextCache.ClientLoginInfos;
+    using static Cyroto.Common.ContextCache.ClientLoginInfos;
     using System;
     using System.Windows.Forms;
     using CyrotoContext = Cyroto.Common.ContextCache;

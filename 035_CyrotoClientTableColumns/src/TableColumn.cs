@@ -19,7 +19,7 @@ using Cyroto.Bases;
 using Cyroto.Bases.Collections;
 using Cyroto.Common.Encoder;
 using Cyroto.LangueHelper.FormularEditor;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 namespace Cyroto.Client.TableColumns
 {

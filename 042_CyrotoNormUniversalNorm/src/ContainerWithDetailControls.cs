@@ -76,7 +76,7 @@ using Cyroto.Norm.UniversalNorm.ExpressAllPacks;
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Projects.CellUtility.SanyLogic;
 using Cyroto.Projects.CellUtility;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.UniversalNorm;
 using Cyroto.UniversalNorm.ContextCache;
 using Cyroto.UniversalNorm.DataEncoder;

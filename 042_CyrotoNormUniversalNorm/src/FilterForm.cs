@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 using Cyroto.Common.Split;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client;

@@ -22,7 +22,7 @@ namespace Cyroto.Norm.UniversalNorm
     using FarPoint.Win.Spread.CellType;
     using FarPoint.Win.Spread.Model;
     using FarPoint.Win.Spread.Refrence;
-    using Cyroto.Services.Agent;
+    using Cyroto.Services;
     using Cyroto.Client.BizUI;
     using Cyroto.Client.InputItems;
     using Cyroto.Client.NewBizUIS;

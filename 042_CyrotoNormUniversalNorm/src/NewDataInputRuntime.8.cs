@@ -29,7 +29,7 @@ using Cyroto.Common.Encoder;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS.Classes;
 using Bizprocess;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Client.NewBizUIS;
 using Cyroto.Common.BizCommon;
 using Cyroto.Client.BizUI;

@@ -74,7 +74,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.FilterUI;
 using Cyroto.Client.OpenDialog;
 using Cyroto.Client.HostControlBase;
 using Cyroto.Client.TableAssistControls;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Client.DicBrowser;
 
 namespace Cyroto.Norm.UniversalNorm

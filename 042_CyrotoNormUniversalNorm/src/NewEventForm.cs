@@ -23,7 +23,7 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Bases.ClassRules;
 using Cyroto.Bases;
 using Cyroto.Client.Resources;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.AppConfig;
 using Cyroto.Client.Plugins;
 using Cyroto.Services.IntfObject;

@@ -33,7 +33,7 @@ using Cyroto.Common.Encoder;
 using BizUIS = Cyroto.Client.BizUIS;
 using Cyroto.Common.BizCommon;
 using System.Runtime.Remoting;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using NormUtility = Cyroto.Norm.UniversalNorm.NormUtility;
 using Cyroto.Common.Commons;
 using Cyroto.Client.Paints;

@@ -17,7 +17,7 @@ using Cyroto.Bases.DataInformation;
 using Cyroto.Bases.Dictionary;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache.Caches;
 using FarPoint.Win.Spread.Model;
 using Cyroto.Common.Encoder;

@@ -14,7 +14,7 @@ using System.Data;
 using System.Windows.Forms;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache.Caches;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using Cyroto.Client;

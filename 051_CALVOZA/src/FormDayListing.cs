@@ -19,7 +19,7 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 namespace CALVOZA
 {

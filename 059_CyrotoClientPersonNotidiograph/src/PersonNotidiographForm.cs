@@ -19,7 +19,7 @@ using IS.VELVETO.WinUI.DataExpress.LookAndFeel;
 
 using Cyroto.Client.PersonParty;
 using Cyroto.Common.BizCommon;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 
 namespace Cyroto.Client.PersonNotidiograph

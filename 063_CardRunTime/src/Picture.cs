@@ -9,7 +9,7 @@ using System.Resources;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.BizCommon;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 #endregion
 

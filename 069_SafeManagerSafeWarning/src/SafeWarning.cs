@@ -14,7 +14,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using SafeManager.Common;
 using Cyroto.Common.BizCommon;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;

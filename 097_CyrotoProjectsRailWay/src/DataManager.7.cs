@@ -34,7 +34,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 namespace Cyroto.Projects.RailWay
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using System.Data;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.BizCommon;

@@ -1,7 +1,7 @@
 using System;
 using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using System.Data;
 using Cyroto.Common.Encoder;

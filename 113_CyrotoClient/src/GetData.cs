@@ -1,7 +1,7 @@
 using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 namespace Cyroto.Client
 {

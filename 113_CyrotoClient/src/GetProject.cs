@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using System.Data;
 using Cyroto.Common.Encoder;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 using System.Data;
 

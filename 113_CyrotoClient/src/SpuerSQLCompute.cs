@@ -5,7 +5,7 @@ using System.Data;
 using Cyroto.Common.Encoder;
 using System.Windows.Forms;
 using Cyroto.Common.Split;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 
 namespace Cyroto.Client

@@ -1,7 +1,7 @@
 using System;
 using FarPoint.CalcEngine;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using System.Data;
 
 namespace Cyroto.Client

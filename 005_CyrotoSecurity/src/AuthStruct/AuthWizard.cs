@@ -25,7 +25,7 @@ using Cyroto.Client;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Bases;
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Common.Encoder;

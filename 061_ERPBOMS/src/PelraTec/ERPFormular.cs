@@ -12,7 +12,7 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Client.Util;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using System.Collections.Generic;
 using Cyroto.Common.BizCommon;
 using Cyroto.Interfaces;

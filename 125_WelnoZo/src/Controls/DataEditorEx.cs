@@ -14,7 +14,7 @@ using Cyroto.Bases;
 using System.Windows.Forms;
 using Cyroto.Bases.BizUtilitis.DataExchange;
 using WelnoZo.FormFold;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 
 using System.Data;

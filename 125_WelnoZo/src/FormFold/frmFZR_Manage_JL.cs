@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyroto.Client;
 
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using System.Drawing;
 namespace WelnoZo.FormFold
 {

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 using Cyroto.Client;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 namespace WelnoZo.FormFold
 {

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using Cyroto.Client;
 using Cyroto.Bases;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 
 namespace WelnoZo.FormFold

@@ -15,7 +15,7 @@ using Cyroto.Bases;
 using Cyroto.Client;
 using Cyroto.Client.NewBizUI;
 using Cyroto.Interfaces;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
 {

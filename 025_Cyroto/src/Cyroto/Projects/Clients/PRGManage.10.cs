@@ -31,7 +31,6 @@ using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Interfaces;
 using Cyroto.Services;
-using Cyroto.Services.Agent;
 using InputBase;
 using C1.Win.C1FlexGrid;
 using Cyroto.Projects.CellUtility;

@@ -18,7 +18,7 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Interfaces;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 using FarPoint.Excel;
 using FarPoint.Win.Spread;

@@ -50,7 +50,7 @@ using IS.VELVETO.WinUI.TabEditors;
 
 using C1.Win.C1FlexGrid;
 
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 
 namespace Cyroto.Projects.Clients

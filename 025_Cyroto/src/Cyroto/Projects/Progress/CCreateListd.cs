@@ -15,7 +15,7 @@ using Cyroto.Common.Split;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Interfaces;
 using Cyroto.Client.BizUIS.Controls;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 using System.Collections;
 using Cyroto.Auths.Runtime;
 using Cyroto.Client.InputItems;

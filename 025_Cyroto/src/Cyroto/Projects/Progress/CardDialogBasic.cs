@@ -21,7 +21,7 @@ using Cyroto.Client.BizUIS;
 
 using Cyroto.Client.CardInput;
 using Cyroto.Common.CustomerEntity;
-using Cyroto.Services.Agent;
+using Cyroto.Services;
 
 using Cyroto.Client.InputItems;
 using Cyroto.Common.Encoder;
