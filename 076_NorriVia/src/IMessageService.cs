@@ -2,6 +2,7 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using Cyroto.Common.ContextCache;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
 
 namespace NorriVia
 {

@@ -1,11 +1,13 @@
 using System;
 using System.Text;
+using System.Threading.Tasks;
 using System.ServiceModel;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common;
 using Cyroto.Services;
 using System.Configuration;
 using Cyroto.Data.DataBase;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
 
 namespace NorriVia
 {
@@ -87,6 +89,23 @@ namespace NorriVia
             {
                 return new CompositeType();
             }
+        }
+        /// <summary>
+        /// 异步接收消息：在调用的会话中执行 Excute，完成后回调
+        /// </summary>
+        public IAsyncResult BeginExcute(CompositeType Data, AsyncCallback callBack, object state)
+        {
+            TaskCompletionSource<CompositeType> Result = new TaskCompletionSource<CompositeType>(state);
+            Result.SetResult(Excute(Data));
+            if (callBack != null)
+            {
+                callBack(Result.Task);
+            }
+            return Result.Task;
+        }
+        public CompositeType EndExcute(IAsyncResult ar)
+        {
+            return ((Task<CompositeType>)ar).Result;
         }
         /// <summary>
         /// 返回给客户端的虚拟路径

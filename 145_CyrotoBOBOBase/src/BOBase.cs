@@ -62,6 +62,23 @@ namespace Cyroto.BO
                 return null;
             }
         }
+        /// <summary>
+        /// 带参数查询，参数名依次为 @p0、@p1 ...
+        /// </summary>
+        public DataSet GetDataSet(string sql, object[] Param)
+        {
+            try
+            {
+                DataSet ds = new DataSet();
+                ds.Tables.Add(DataServer.GetDataTable(sql, Param));
+                return ds;
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "GetDataSet:" + sql, ex);
+                return null;
+            }
+        }
         public DataTable GetDataTable(string sql)
         {
             try
@@ -158,6 +175,18 @@ namespace Cyroto.BO
                 Log.LogException(this.GetType(), "Update", ex);
                 return -1;
             }
+        }
+        /// <summary>
+        /// 保存表中改动的行并记录说明，成功返回 1，失败返回 -1
+        /// </summary>
+        public int Update(DataTable dt, string Description)
+        {
+            if (Update(dt) < 0)
+            {
+                return -1;
+            }
+            Log.LogEvents(Description);
+            return 1;
         }
         /// <summary>
         /// 分块写大数据列：从 StartIndex 起用 Data 覆盖该行该列的内容，返回写入后的长度

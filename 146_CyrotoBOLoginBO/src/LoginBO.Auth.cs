@@ -3,7 +3,8 @@
  * the actor (AUTHTYPEFLAG, AUTHOBJ) and the kind of right (AUTHNAME), with the item's catalog
  * (MODULECATLOG), type (TREETAGER) and code (LIKEAS), and for some kinds a condition (EXTRADATA)
  * or edit/browse flags (CANEDIT, CANSEE). A module's records are those whose catalog starts with
- * "<ModuleIndex>.".
+ * "<ModuleIndex>.". The command (action) rights of a screen are kept in SYS_ACTIONAUTH, one row
+ * per actor (AUTHTYPEFLAG, AUTHOR), screen (UIID), action (ACTIONTYPEFLAG) and mode (UITYPE).
  */
 using System;
 using System.Collections.Generic;
@@ -83,6 +84,34 @@ namespace Cyroto.BO
         {
             return Run("insert into SYS_TREEAUTH (ID, AUTHTYPEFLAG, AUTHOBJ, MODULECATLOG, TREETAGER, LIKEAS, AUTHNAME, EXTRADATA, CANEDIT, CANSEE, SCTS) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
                 Guid.NewGuid().ToString(), AuthObjectFlag, AuthObjectName, CatlogCode, ItemTypeFlag, ItemCode, AuthName, Condition, CanEdit, CanSee, DateTime.Now);
+        }
+
+        /// <summary>
+        /// 参与者在界面上的指令授权，每个指令一行（UITYPE 1 设计时、2 运行时）
+        /// </summary>
+        public DataTable GetCommandsAuthRecords(string AuthObjectFlag, string AuthObjectName, string UIID)
+        {
+            return Query("select * from SYS_ACTIONAUTH where AUTHTYPEFLAG = @p0 and AUTHOR = @p1 and UIID = @p2", AuthObjectFlag, AuthObjectName, UIID);
+        }
+        /// <summary>
+        /// 授予界面上的一个指令，成功返回 1，失败返回 0
+        /// </summary>
+        public int UpdateCommandsAuth(string AuthObjectFlag, string AuthObjectName, string ActionTypeFlag, string UIID, string UIType)
+        {
+            if (DeleteCommandsAuth(AuthObjectFlag, AuthObjectName, ActionTypeFlag, UIID, UIType) == 0)
+            {
+                return 0;
+            }
+            return Run("insert into SYS_ACTIONAUTH (ID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG, UIID, UITYPE, SCTS) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                Guid.NewGuid().ToString(), AuthObjectFlag, AuthObjectName, ActionTypeFlag, UIID, UIType, DateTime.Now) < 0 ? 0 : 1;
+        }
+        /// <summary>
+        /// 取消界面上的一个指令的授权，成功返回 1，失败返回 0
+        /// </summary>
+        public int DeleteCommandsAuth(string AuthObjectFlag, string AuthObjectName, string ActionTypeFlag, string UIID, string UIType)
+        {
+            return Run("delete from SYS_ACTIONAUTH where AUTHTYPEFLAG = @p0 and AUTHOR = @p1 and ACTIONTYPEFLAG = @p2 and UIID = @p3 and UITYPE = @p4",
+                AuthObjectFlag, AuthObjectName, ActionTypeFlag, UIID, UIType) < 0 ? 0 : 1;
         }
 
         private static string AuthWhere(string AuthObjectFlag, string AuthObjectName, string AuthName, string ModuleIndex, List<string> Catlogs, List<object> p)

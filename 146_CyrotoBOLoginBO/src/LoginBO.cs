@@ -1,8 +1,8 @@
 /*
  * The login service of the server: checks a user's name and password against SYS_USERS, hands
- * out the login context, the client cache tables and the registration of a business screen, and
- * (through BOBase) runs the queries, commands and updates the client sends by name through
- * Agent.CallService("Cyroto.BO.LoginBO.dll", ...).
+ * out the login context, the client cache tables and the registration of a business screen, keeps
+ * the local site and takes uploaded rows, and (through BOBase) runs the queries, commands and
+ * updates the client sends by name through Agent.CallService("Cyroto.BO.LoginBO.dll", ...).
  */
 using System;
 using System.Data;
@@ -129,6 +129,75 @@ namespace Cyroto.BO
         public int PayOutStruct(string sql)
         {
             return ExcuteCommand(sql);
+        }
+        /// <summary>
+        /// 设置本站点（SYS_USERSITE 中 SCSV 为 0 的一行）：以 SiteID 为 ID 和 SCST 重写
+        /// </summary>
+        public int RefreshUserSite(string SiteID, string SiteName)
+        {
+            try
+            {
+                DataService ds = DataServer;
+                ds.ExcuteCommand("delete from SYS_USERSITE where SCSV = 0");
+                ds.ExcuteCommand("insert into SYS_USERSITE (ID, SITENAME, SCTS, SCDF, SCST, SCWT, SCER, SCDL, SCCT, SCSV) values (@p0, @p1, @p2, 0, @p0, 0, 0, 0, 0, 0)",
+                    new object[] { SiteID, SiteName, DateTime.Now });
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "RefreshUserSite", ex);
+                return -1;
+            }
+        }
+        /// <summary>
+        /// 数据上传：执行删除语句 DelSql，再把 Data 的行作为新行写入查询 AddSql 所取的表（按列名），记录说明
+        /// </summary>
+        public int ServiceDataUpdate(string DelSql, string AddSql, DataTable Data, string Description)
+        {
+            try
+            {
+                DataService ds = DataServer;
+                ds.ExcuteCommand(DelSql);
+                DataTable dt = ds.GetDataTable(AddSql);
+                foreach (DataRow row in Data.Rows)
+                {
+                    DataRow r = dt.NewRow();
+                    foreach (DataColumn c in dt.Columns)
+                    {
+                        if (Data.Columns.Contains(c.ColumnName))
+                        {
+                            r[c] = row[c.ColumnName];
+                        }
+                    }
+                    dt.Rows.Add(r);
+                }
+                ds.Update(dt);
+                Log.LogEvents(Description);
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "ServiceDataUpdate:" + DelSql, ex);
+                return -1;
+            }
+        }
+        /// <summary>
+        /// 保存功能节点的流程图：以 Flows 的行替换 SYS_SUBFLOW 中该节点（MAINTREECODE）原有的行
+        /// </summary>
+        public int SaveFlow(string MainTreeCode, DataTable Flows)
+        {
+            try
+            {
+                DataService ds = DataServer;
+                ds.ExcuteCommand("delete from SYS_SUBFLOW where MAINTREECODE = @p0", new object[] { MainTreeCode });
+                ds.Update(Flows);
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "SaveFlow", ex);
+                return -1;
+            }
         }
         /// <summary>
         /// 删除指标列：删去表中的列及其在 SYS_COLUMNS、SYS_COLREFS 中的登记

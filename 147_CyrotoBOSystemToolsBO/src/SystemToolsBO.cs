@@ -21,23 +21,14 @@ namespace Cyroto.BO
         /// </summary>
         public int UpdateData(DataTable Data, string Description)
         {
-            return Save(Data, Description);
+            return Update(Data, Description);
         }
         /// <summary>
         /// 保存表中新增的行
         /// </summary>
         public int InsertData(DataTable Data, string Description)
         {
-            return Save(Data, Description);
-        }
-        private int Save(DataTable Data, string Description)
-        {
-            if (Update(Data) < 0)
-            {
-                return -1;
-            }
-            Log.LogEvents(Description);
-            return 1;
+            return Update(Data, Description);
         }
         /// <summary>
         /// 执行删除语句

@@ -1,0 +1,166 @@
+/*
+ * The local server: the BO assemblies called by name through Agent.CallService in local-service
+ * mode, on a copy of the template database Module/CyrotoModule.db, and the SQL Server forms that
+ * DataService makes SQLite take.
+ */
+using System;
+using System.Data;
+using System.IO;
+using Cyroto.Common.ContextCache;
+using Cyroto.Data.DataBase;
+using Cyroto.Services;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    /// <summary>
+    /// The server tests share the login context and the native SQLite library: they run alone,
+    /// after the parallel tests.
+    /// </summary>
+    [CollectionDefinition("Server", DisableParallelization = true)]
+    public class ServerCollection
+    {
+    }
+
+    [Collection("Server")]
+    public class ServerTests
+    {
+        private static string NewDatabase()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            return file;
+        }
+
+        private static void UseLocalServer()
+        {
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = NewDatabase();
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        [Fact]
+        public void SeededUserLogsInAndDataRoundTrips()
+        {
+            UseLocalServer();
+            Assert.True((bool)Agent.CallService("Cyroto.BO.LoginBO.dll", "Login", new object[] { "admin", "" }));
+            Assert.False((bool)Agent.CallService("Cyroto.BO.LoginBO.dll", "Login", new object[] { "admin", "wrong" }));
+
+            DataTable users = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from SYS_USERS where USERNAME = 'admin'" });
+            Assert.Equal("01", users.Rows[0]["USERROLE"].ToString());
+
+            DataSet ds = (DataSet)Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "select ID,USERNAME,TRUENAME from SYS_USERS where USERNAME = 'admin'" });
+            ds.Tables[0].Rows[0]["TRUENAME"] = "张三";
+            Assert.Equal(1, Agent.CallService("Cyroto.BO.BOBase.dll", "Update", new object[] { ds }));
+            Assert.Equal("张三", Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", new object[] { "select TRUENAME from SYS_USERS where USERNAME = 'admin'" }));
+        }
+
+        private static object Call(string Method, params object[] Args)
+        {
+            return Agent.CallService("Cyroto.BO.LoginBO.dll", Method, Args);
+        }
+
+        [Fact]
+        public void ProjectTreeRowsAreAddedRenamedAndDeleted()
+        {
+            UseLocalServer();
+            Assert.Equal(1, Call("AddRowPrjSort", "s1", "01", "路基", "site", 0, 1, "P1", "D1", "C1"));
+            Assert.Equal(-2, Call("AddRowPrjSort", "s2", "02", "路基", "site", 0, 2, "P1", "D1", "C1", "", ""));
+            Assert.Equal(1, Call("AddRowPrjSort", "s3", "0101", "土方", "site", 0, 1, "P1", "D1", "C1", "", "01"));
+            Assert.Equal(2, Call("UpdateRowPrjSort", "s3", "路基", 1, "P1", "D1", "C1"));
+            Assert.Equal(1, Call("UpdateRowPrjSort", "s3", "石方", 3));
+            Call("ExcuteCommand", "insert into BIZ_CDR_PRJMODEUSE (ID, OFPRJITEM, OFDEP, CTNUM, PRJSORT) values ('u1', 'P1', 'D1', 'C1', '0101')");
+            Assert.NotNull(Call("PasteTemplate", "u1", "01"));
+            Assert.Equal(1, Call("DeletePrjSort", "P1", "D1", "C1", "01"));
+            Assert.Equal(0L, Call("ExcuteScalar", "select count(*) from BIZ_CDS_PRJSORT"));
+            Assert.Equal(0L, Call("ExcuteScalar", "select count(*) from BIZ_CDR_PRJMODEUSE"));
+
+            Assert.Equal(1, Call("InsertComPact", new string[] { "01" }, "P1", "D1", false, "c1", "一标", "100", "C2", "K0", "K9"));
+            Assert.Equal(1, Call("DeleteCompacts", "P1", "D1", "C2"));
+            Assert.Equal(0L, Call("ExcuteScalar", "select count(*) from BIZ_CDR_CTDEP"));
+
+            Call("ExcuteCommand", "insert into BIZ_CDR_PRJSHEET (ID, MODE) values ('h1', '表一')");
+            Call("ExcuteCommand", "insert into BIZ_CDR_PRJMODE (ID, MODE, SHEETID) values ('m1', '模板', 'h0|h1')");
+            Assert.Equal(-2, Call("DeleteSheet", "h1"));
+            Assert.Equal(2, Call("PasteSheet", "h1", 2, "P1", "D1", "C1", "表一"));
+            Assert.Equal(1, Call("PasteSheet", "h1", 2, "P1", "D1", "C1", "表二"));
+            Assert.Equal("2", Call("ExcuteScalar", "select SCDF from BIZ_CDR_PRJSHEET where MODE = '表二'").ToString());
+        }
+
+        [Fact]
+        public void ColumnsAndTablesAreAddedAndPasted()
+        {
+            UseLocalServer();
+            Assert.Equal(1, Call("InsertSystem", "k1", "BIZ_A", "NOTE", "备注", "nvarchar", "STRING", 50, 0, "", null));
+            Assert.Equal(1, Call("PasteTable", "BIZ_A", "A", "复制", "T1", "BIZ_B"));
+            DataTable cols = (DataTable)Call("GetBaseColInfo");
+            DataRow note = cols.Select("TABLE_NAME = 'BIZ_B' and COLUMN_NAME = 'NOTE'")[0];
+            Assert.Equal("nvarchar", note["data_type"]);
+            Assert.Equal("50", note["character_maximum_length"]);
+            Assert.Equal("复制", Call("ExcuteScalar", "select DESCRIPTION from SYS_TABLES where TABLENAME = 'BIZ_B'"));
+            Assert.Equal(1, Call("PasteColname", new string[] { "BIZ_A", "NOTE", "备注" }, "NOTE2", "备注2", "BIZ_B"));
+            Assert.Equal(2L, Call("ExcuteScalar", "select count(*) from SYS_COLUMNS where TABLENAME = 'BIZ_B'"));
+        }
+
+        [Fact]
+        public void PayTablesAndQualificationsAreRead()
+        {
+            UseLocalServer();
+            Call("ExcuteCommand", "insert into BIZ_OTH_MODEDATA (ID, CODE) values ('d1', '00000001')");
+            Call("ExcuteCommand", "insert into BIZ_OTH_MODECELL (ID, OFDATA, CELLROW, CELLCOLUMN, CONTENT) values ('e1', 'd1', '1', '1', '2000')");
+            DataTable dt = (DataTable)Call("GetOthData", "00000001");
+            Assert.Equal("2000", dt.Rows[1][1]);
+            Call("ExcuteCommand", "insert into BIZ_OTH_QUALIFICATION (ID, QUALCODE, QUALPRICE) values ('q1', 'A', 300), ('q2', 'B', 100)");
+            Call("ExcuteCommand", "insert into BIZ_PSN_SPVSQUALINFO (ID, NAME, QUALNAME) values ('n1', '张三', 'A'), ('n2', '张三', 'B')");
+            Assert.Equal(350m, Call("GetQualPrice", "张三"));
+        }
+
+        [Fact]
+        public void PersonsAreQueriedByRowRightsAndDeletedWithTheirLinks()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.UserName = "u1";
+            Call("ExcuteCommand", "insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, SEX) values ('p1', '001', '甲', '男'), ('p2', '002', '乙', '女')");
+            Call("ExcuteCommand", "insert into SYS_ROWAUTH (ID, USERNAME, UNAUTBL, EXPRESSION) values ('r1', 'u1', 'BIZ_PSN_BASEINFO', 'SEX = ''男''')");
+            DataTable dt = (DataTable)Call("GetDataWithRowAuth", "biz_psn_baseinfo", "biz_psn_baseinfo.NAME, biz_psn_baseinfo.CODE", "biz_psn_baseinfo.code is not null", "biz_psn_baseinfo.code", "");
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("biz_psn_baseinfo.CODE", dt.Columns[1].Caption);
+
+            Call("ExcuteCommand", "insert into SYS_COLREFS (ID, TABLENAME, COLNAME, REFEDCOLEXP) values ('f1', 'BIZ_DEP_BASEINFO', 'PERSONID', 'BIZ_PSN_BASEINFO.CODE')");
+            Call("ExcuteCommand", "insert into BIZ_DEP_BASEINFO (ID, PERSONID) values ('b1', '001')");
+            Assert.True((bool)Call("DelePSNiFlag", "001"));
+            Assert.False((bool)Call("DelePSNiFlag", "002"));
+            Assert.Equal(1, Call("DeleAllPSNName", "001"));
+            Assert.Equal(0L, Call("ExcuteScalar", "select count(*) from BIZ_DEP_BASEINFO"));
+
+            Assert.Equal(1, Call("UpdateCommandsAuth", "@USER", "u1", "@New", "ui", "2"));
+            Assert.Equal(1, Call("UpdateCommandsAuth", "@USER", "u1", "@New", "ui", "2"));
+            Assert.Equal(1, ((DataTable)Call("GetCommandsAuthRecords", "@USER", "u1", "ui")).Rows.Count);
+        }
+
+        [Fact]
+        public void SqlServerFormsRunOnSqlite()
+        {
+            DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            ds.ExcuteCommand("insert into [dbo].SYS_DICTIONARY (ID, CODE, DESCRIPTION) values (NEWID(), '0001', N'甲')");
+            ds.ExcuteCommand("insert into SYS_DICTIONARY (ID, CODE, DESCRIPTION) values ('b', '0002  ', NULL)");
+
+            DataTable top = ds.GetDataTable("select top 1 CODE from SYS_DICTIONARY where ID in (select TOP (2) ID from SYS_DICTIONARY order by CODE) order by CODE desc");
+            Assert.Equal("SYS_DICTIONARY", top.TableName);
+            Assert.Equal("0002  ", top.Rows[0]["CODE"]);
+            Assert.Equal("none", ds.ExcuteScalar("select ISNULL(DESCRIPTION, 'none') from SYS_DICTIONARY where ID = 'b'"));
+            Assert.Equal("甲", ds.ExcuteScalar("select DESCRIPTION from SYS_DICTIONARY where CODE = N'0001'"));
+            Assert.Equal(1L, ds.ExcuteScalar("select count(*) from SYS_DICTIONARY where LEN(CODE) = 4 and DATALENGTH(CODE) = 6"));
+            Assert.Equal((long)DateTime.Now.Year, ds.ExcuteScalar("select YEAR(GETDATE())"));
+            Assert.Equal(36L, ds.ExcuteScalar("select length(ID) from SYS_DICTIONARY where CODE = '0001'"));
+        }
+    }
+}
