@@ -94,7 +94,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Columns
             {
                 return (options & (ColumnOptions.CanEdit | ColumnOptions.CanShowEditor)) != 0 &&
                        (options & (ColumnOptions.ReadOnly | ColumnOptions.Disabled | ColumnOptions.TextEditorDisabled)) == 0 &&
-                       (columnEdit == null || (columnEdit.Enabled && !columnEdit.ReadOnly));
+                       (columnEdit == null || columnEdit.Enabled);
             }
         }
 

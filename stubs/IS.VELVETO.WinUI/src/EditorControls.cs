@@ -37,13 +37,13 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Controls
             HorzAlignment alignment, Image image)
         {
             this.kind = kind; this.caption = caption ?? ""; Width = width; this.enabled = enabled; this.visible = visible;
-            IsLeft = isLeft; Image = image;
+            Image = image; Style = null;
         }
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
             HorzAlignment alignment, Image image, KeyShortcut shortcut, ViewStyle style, string toolTip)
             : this(kind, caption, width, enabled, visible, isLeft, alignment, image)
         {
-            Shortcut = shortcut; ToolTip = toolTip; if (style != null) this.style = style;
+            Shortcut = shortcut; ToolTip = toolTip; Style = style;
         }
 
         public ButtonPredefines Kind { get { return kind; } set { kind = value; OnChanged(); } }
@@ -51,13 +51,25 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Controls
         public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
         public bool Visible { get { return visible; } set { visible = value; OnChanged(); } }
         public int Width { get; set; }
-        public bool IsLeft { get; set; }
         public Image Image { get; set; }
-        public KeyShortcut Shortcut { get; set; }
+        /// <summary>Key that presses the button while its editor has focus.</summary>
+        internal KeyShortcut Shortcut { get; set; }
         public string ToolTip { get; set; }
         public object Tag { get; set; }
-        public ViewStyle Style { get { return style; } set { style = value ?? new ViewStyle("EditorButtonStyle"); OnChanged(); } }
-        private ViewStyle style = new ViewStyle("EditorButtonStyle");
+        /// <summary>Look of the button; a change of its back colour shows at once.</summary>
+        public ViewStyle Style
+        {
+            get { return style; }
+            set
+            {
+                if (style != null) style.Changed -= StyleChanged;
+                style = value ?? new ViewStyle("EditorButtonStyle");
+                style.Changed += StyleChanged;
+                OnChanged();
+            }
+        }
+        private ViewStyle style;
+        private void StyleChanged(object sender, EventArgs e) { OnChanged(); }
 
         /// <summary>Text shown on the button face.</summary>
         internal string FaceText

@@ -204,7 +204,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
                 b.FlatStyle = FlatStyle.System;
                 b.Height = box.PreferredHeight;
                 b.Width = eb.Width > 0 ? eb.Width : Math.Max(box.PreferredHeight, TextRenderer.MeasureText(b.Text, b.Font).Width + 8);
-                b.Enabled = eb.Enabled && p.Enabled && !p.ReadOnly;
+                b.Enabled = eb.Enabled && p.Enabled; // read-only text still takes values from the buttons
                 if (!eb.Style.BackColor.IsEmpty) { b.BackColor = eb.Style.BackColor; b.FlatStyle = FlatStyle.Standard; }
                 b.TabStop = false;
                 b.Click += EditorButtonClick;
@@ -212,6 +212,19 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
                 buttonPanel.Controls.Add(b);
             }
             buttonPanel.ResumeLayout();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.Handled || e.KeyData == Keys.None) return;
+            foreach (EditorButton eb in Properties.Buttons)
+                if (eb.Shortcut.Key == e.KeyData && eb.Enabled && eb.Visible)
+                {
+                    e.Handled = true;
+                    OnClickButton(new EditorButtonObjectInfoArgs(eb));
+                    return;
+                }
         }
 
         private void EditorButtonClick(object sender, EventArgs e)
@@ -380,7 +393,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     public class ControlNavigator : FlowLayoutPanel
     {
         private readonly NavigatorButtons buttons = new NavigatorButtons();
-        public BorderStyles BorderStyle { get; set; }
+        public new BorderStyles BorderStyle { get; set; }
         public ControlNavigator()
         {
             Height = 24; WrapContents = false; Padding = Padding.Empty;

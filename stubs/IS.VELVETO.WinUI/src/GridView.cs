@@ -135,12 +135,10 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
                 List<GridColumn> list = new List<GridColumn>();
                 if (Grid != null)
                 {
-                    DataGridViewColumn c = Grid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
-                    while (c != null)
-                    {
-                        if (c.Tag is GridColumn) list.Add((GridColumn)c.Tag);
-                        c = Grid.Columns.GetNextColumn(c, DataGridViewElementStates.Visible, DataGridViewElementStates.None);
-                    }
+                    List<DataGridViewColumn> shown = new List<DataGridViewColumn>();
+                    foreach (DataGridViewColumn c in Grid.Columns) if (c.Visible && c.Tag is GridColumn) shown.Add(c);
+                    shown.Sort(delegate(DataGridViewColumn x, DataGridViewColumn y) { return x.DisplayIndex.CompareTo(y.DisplayIndex); });
+                    foreach (DataGridViewColumn c in shown) list.Add((GridColumn)c.Tag);
                 }
                 else foreach (GridColumn c in Columns) if (c.Visible) list.Add(c);
                 return list;
