@@ -99,6 +99,10 @@ namespace QuasaLix.Model
 		/// 表示不存在分级,但是栏目内容由概要和下一级标题构成 
 		/// </summary>
 		Summary=2,
-		SummaryWithPic=3
+		SummaryWithPic=3,
+		/// <summary>
+		/// 栏目内容为单页(Catalog uses it for a catalog with no action)
+		/// </summary>
+		Page
 	}
 }
