@@ -20,6 +20,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services.Agent;

@@ -20,7 +20,6 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.Target;
 using Cyroto.Services;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using IS.VELVETO.WinUI.DataExpress.Editors;
@@ -30,7 +29,7 @@ namespace SheetDesign
 	/// <summary>
 	/// SingleSheetForm 的摘要说明。
 	/// </summary>
-	public class SingleSheetBasicForm : Cyroto.Client.Target.LayoutBase
+	public class SingleSheetBasicForm : LayoutBase
 	{
 		/// <summary>
 		/// Context menu for the left tree, built in InitLeftTreeContextMenu rather than in
@@ -471,7 +470,7 @@ namespace SheetDesign
 			// The dialog performs the insert itself. It is given the table name, the visible
 			// columns Code, PRJSORT and Mode with empty starting values, and hidden values to
 			// write alongside them.
-			SheetDesign.Dialog.DlgSaveBasic dig = new SheetDesign.Dialog.DlgSaveBasic();
+			Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic dig = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic();
 
 			//设置编辑控件的基本属性
 			dig.IsRunDialog = true;
@@ -624,7 +623,7 @@ namespace SheetDesign
 			// Save-as insert: the same dialog as FirstSave with a new GUID, but Mode is prefilled
 			// with ModeName. The row that was open stays intact and a second row is created,
 			// without the tree reselection step.
-			SheetDesign.Dialog.DlgSaveBasic dig = new SheetDesign.Dialog.DlgSaveBasic();
+			Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic dig = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic();
 
 			//设置编辑控件的基本属性
 			dig.IsRunDialog = true;
@@ -838,7 +837,7 @@ namespace SheetDesign
 			
 			if(sel == null || sel.TypeFlag != "@SHEET") return;
 		
-			SheetDesign.Dialog.DlgSaveBasic dig = new SheetDesign.Dialog.DlgSaveBasic();
+			Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic dig = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic();
 
 			//设置编辑控件的基本属性
 			dig.IsRunDialog = true;

@@ -25,8 +25,9 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.DicBrowser;
 using Cyroto.Client.BizUI;
+using Cyroto.Client.Compents;
 
-namespace Cyroto.Client.Compents
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
 	// 需要验证的类型
 	public enum ValidateTypeEnum
@@ -588,7 +589,7 @@ namespace Cyroto.Client.Compents
 			{
 				bool haveUpperExpression=false;
 
-				string code=BizCommon.GetCodeColNextCode(this._tableName,this._colName,this._upLevelCode,out haveUpperExpression);
+				string code=BizCommon.GetCodeColNextCode(this._tableName,this._colName,this._upLevelCode,ref haveUpperExpression);
 				// When haveUpperExpression is true, no value is preset; in either case,
 				// serial-code columns get no button.
 				if(haveUpperExpression==false)

@@ -390,7 +390,7 @@ namespace Cyroto.Clinet.DOC.DesignSheetEx
                 this.Cell.SetCellProperty();
             }
 
-            SheetDesign.Dialog.DlgSaveBasic DlgSaveBasic = new SheetDesign.Dialog.DlgSaveBasic();
+            Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic DlgSaveBasic = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic();
             DlgSaveBasic.IsRunDialog = true;
             DlgSaveBasic.TableName = "BIZ_CDR_PRJSHEET";
             // The dialog shows the Code and Mode columns; Code is prefilled with what

@@ -7,10 +7,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Cyroto.Client.TreeListEdit;
+using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.BizCommon;
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     //用作列选的窗口
     public class ColumnSelector : System.Windows.Forms.Form

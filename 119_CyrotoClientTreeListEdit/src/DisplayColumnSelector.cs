@@ -14,7 +14,7 @@ using System.Data.SqlClient;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using Cyroto.Client.BizUI;
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
 	/// <summary>
 	/// DisplayColumnSelector 的摘要说明。

@@ -23,7 +23,7 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
 	/// <summary>
 	/// The ToAdded and ToUpdated properties are filled only in dialog mode, and they carry the row

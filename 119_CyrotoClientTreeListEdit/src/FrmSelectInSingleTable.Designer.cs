@@ -1,4 +1,4 @@
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     partial class FrmSelectInSingleTable
     {
@@ -71,7 +71,7 @@ namespace Cyroto.Client.TreeListEdit
             // 
             // toolStripButton1
             // 
-            this.toolStripButton1.Image = Cyroto.Client.TreeListEdit.Properties.Resources.LoadAll;
+            this.toolStripButton1.Image = Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.LoadAll;
             this.toolStripButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton1.Name = "toolStripButton1";
             this.toolStripButton1.Size = new System.Drawing.Size(97, 22);
@@ -85,7 +85,7 @@ namespace Cyroto.Client.TreeListEdit
             // 
             // toolStripButton2
             // 
-            this.toolStripButton2.Image = Cyroto.Client.TreeListEdit.Properties.Resources.Delete;
+            this.toolStripButton2.Image = Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.Delete;
             this.toolStripButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton2.Name = "toolStripButton2";
             this.toolStripButton2.Size = new System.Drawing.Size(97, 22);
@@ -99,7 +99,7 @@ namespace Cyroto.Client.TreeListEdit
             // 
             // toolStripButton3
             // 
-            this.toolStripButton3.Image = Cyroto.Client.TreeListEdit.Properties.Resources.ExpandToExcell;
+            this.toolStripButton3.Image = Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.ExpandToExcell;
             this.toolStripButton3.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolStripButton3.Name = "toolStripButton3";
             this.toolStripButton3.Size = new System.Drawing.Size(97, 22);

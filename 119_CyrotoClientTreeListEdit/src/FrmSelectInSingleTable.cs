@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Common;
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     /// <summary>
     /// 单表公式与条件生成器的例子

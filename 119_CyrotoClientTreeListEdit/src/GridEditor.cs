@@ -15,15 +15,15 @@ using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using Cyroto.Client.BizUI;
+using Cyroto.Client.DicBrowser;
 using System.Drawing;
 using System.Drawing.Imaging;
 using IS.VELVETO.WinUI.DataExpress.Common;
-using Cyroto.Services.Agent;
 using Cyroto.Common.Encoder;
 using System.Xml;
 using IS.VELVETO.WinUI.DataExpress;
 using Cyroto.Common.BizCommon;
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     /// <summary>
     /// Repository settings object for grid cells; its handlers receive the active cell's ButtonEdit

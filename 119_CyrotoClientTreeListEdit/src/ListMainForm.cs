@@ -31,11 +31,10 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Layout;
 using IS.VELVETO.WinUI.DataExpress.Grid.GroupBy;
 
 using Cyroto.Services;
-using Cyroto.Client.WinUIBase;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUI;
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     /// <summary>
     /// 数据库列表窗体
@@ -54,9 +53,9 @@ namespace Cyroto.Client.TreeListEdit
 
         #region 一些私有的变量
         //更新用的 _updateForm
-        IAddOrUpdateForm _updateForm = null;
+        protected IAddOrUpdateForm _updateForm = null;
         //新增用的 _addForm
-        IAddOrUpdateForm _addForm = null;
+        protected IAddOrUpdateForm _addForm = null;
 
         //选中行的索引
         int _clickRowIndex = -1;
@@ -65,13 +64,13 @@ namespace Cyroto.Client.TreeListEdit
         private string _tableName = "BIZ_PSN_BASEINFO";
 
         //用于选择的列的列名
-        string _selectByColumn = "DPTCODE";
+        protected string _selectByColumn = "DPTCODE";
 
         //被点击的树节点
         TreeNode _clickedNode = null;
 
         //是否有上级表
-        bool _haveUpLevelCode = false;
+        protected bool _haveUpLevelCode = false;
         //显示的数据库哪些列
         private string _displayColumnsStr = "*";
 
@@ -209,14 +208,14 @@ namespace Cyroto.Client.TreeListEdit
         #region 组件设计器生成的代码
         private System.ComponentModel.IContainer components;
         public StyleController styleController1;
-        private IS.VELVETO.WinUI.DataExpress.Grid.GridControl gridControl1;
-        private IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView gridView1;
+        protected IS.VELVETO.WinUI.DataExpress.Grid.GridControl gridControl1;
+        protected IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView gridView1;
         public ToolTipController toolTipController1;
-        private System.Windows.Forms.Panel Panel_Tool;
+        protected System.Windows.Forms.Panel Panel_Tool;
         public System.Windows.Forms.TreeView treeView1;
-        private System.Windows.Forms.Panel Panel_Property;
-        private System.Windows.Forms.Panel pnlViewHost;
-        private System.Windows.Forms.ImageList imlTree;
+        protected System.Windows.Forms.Panel Panel_Property;
+        protected System.Windows.Forms.Panel pnlViewHost;
+        protected System.Windows.Forms.ImageList imlTree;
         public System.Windows.Forms.ContextMenuStrip contextMenuStrip2;
         public System.Windows.Forms.ToolStripMenuItem Item2ToolStripMenuItem;
         public System.Windows.Forms.ToolStripMenuItem Item3ToolStripMenuItem;
@@ -277,6 +276,7 @@ namespace Cyroto.Client.TreeListEdit
             this.treeView1.Size = new System.Drawing.Size(141, 108);
             this.treeView1.TabIndex = 11;
             this.treeView1.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView1_NodeMouseClick);
+            this.treeView1.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView1_NodeMouseDoubleClick);
             // 
             // imlTree
             // 
@@ -336,6 +336,7 @@ namespace Cyroto.Client.TreeListEdit
             this.gridView1.UserColumnFilter = null;
             this.gridView1.CellValueChanged += new IS.VELVETO.WinUI.DataExpress.Grid.Views.Base.CellValueChangedEventHandler(this.gridView1_CellValueChanged);
             this.gridView1.InitNewRow += new IS.VELVETO.WinUI.DataExpress.InitNewRowEventHandler(this.gridView1_InitNewRow);
+            this.gridView1.DoubleClick += new System.EventHandler(this.gridView1_DoubleClick);
             // 
             // toolTipController1
             // 
@@ -628,13 +629,13 @@ namespace Cyroto.Client.TreeListEdit
             closeMenuItem.Name = "ExpandToExcelMenuItem";
             closeMenuItem.Size = new System.Drawing.Size(152, 22);
             closeMenuItem.Text = "退出";
-            closeMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.Close;
+            closeMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.Close;
             closeMenuItem.Click += new System.EventHandler(this.ExitToExcelMenuItem_Click);
 
             ExpandToExcelMenuItem.Name = "ExpandToExcelMenuItem";
             ExpandToExcelMenuItem.Size = new System.Drawing.Size(152, 22);
             ExpandToExcelMenuItem.Text = "导出到Excel";
-            ExpandToExcelMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.ExpandToExcell;
+            ExpandToExcelMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.ExpandToExcell;
             ExpandToExcelMenuItem.Click += new System.EventHandler(this.ExpandToExcelMenuItem_Click);
 
             //退出
@@ -653,10 +654,10 @@ namespace Cyroto.Client.TreeListEdit
             //查询子菜单
             QueryToolStripMenuItem.Text = "查询";
             LoadAllMenuItem.Text = "加载全部";
-            LoadAllMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.LoadAll;
+            LoadAllMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.LoadAll;
             LoadAllMenuItem.Click += new System.EventHandler(this.LoadAllMenuItem_Click);
             selectMenuItem.Text = "表内查询";
-            selectMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.Select;
+            selectMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.Select;
             selectMenuItem.Click += new System.EventHandler(this.selectMenu_Click);
 
             //加载全部数据
@@ -671,15 +672,15 @@ namespace Cyroto.Client.TreeListEdit
             //数据操作
             EditToolStripMenuItem.Text = "数据操作";
             AddMenuItem.Text = "添加新数据";
-            AddMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.New;
+            AddMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.New;
             AddMenuItem.Click += new System.EventHandler(this.addMenu_Click);
 
             UpdateMenuItem.Text = "更新选中行";
-            UpdateMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.Update;
+            UpdateMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.Update;
             UpdateMenuItem.Click += new System.EventHandler(this.UpdateMenuItem_Click);
 
             DeleteMenuItem.Text = "删除选中行";
-            DeleteMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.Delete;
+            DeleteMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.Delete;
             DeleteMenuItem.Click += new System.EventHandler(this.DeleteMenuItem_Click);
 
             //操作
@@ -692,11 +693,11 @@ namespace Cyroto.Client.TreeListEdit
             WindowToolStripMenuItem.Text = "窗口";
 
             SaveLayoutMenuItem.Text = "保存窗口布局";
-            SaveLayoutMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.SaveLayout;
+            SaveLayoutMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.SaveLayout;
             SaveLayoutMenuItem.Click += new System.EventHandler(this.SaveLayoutMenuItem_Click);
 
             RefreshLayoutMenuItem.Text = "刷新窗口布局";
-            RefreshLayoutMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.RefreshLayout;
+            RefreshLayoutMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.RefreshLayout;
             RefreshLayoutMenuItem.Click += new System.EventHandler(this.RefreshLayoutMenuItem_Click);
 
             WindowToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { SaveLayoutMenuItem, RefreshLayoutMenuItem });
@@ -706,11 +707,11 @@ namespace Cyroto.Client.TreeListEdit
             //显示
             DisplayToolStripMenuItem.Text = "显示";
             displayColumnsSelectMenuItem.Text = "配置显示数据列集合";
-            displayColumnsSelectMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.ConfigColumns;
+            displayColumnsSelectMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.ConfigColumns;
             displayColumnsSelectMenuItem.Click += new System.EventHandler(this.displayColumnsSelectMenu_Click);
 
             showallColumnsMenuItem.Text = "显示全部数据列";
-            showallColumnsMenuItem.Image = global::Cyroto.Client.TreeListEdit.Properties.Resources.ShowAll;
+            showallColumnsMenuItem.Image = global::Cyroto.Client.BizUI.TreeListEdit.Properties.Resources.ShowAll;
             showallColumnsMenuItem.Click += new System.EventHandler(this.showallColumnsMenu_Click);
 
             DisplayToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { displayColumnsSelectMenuItem, showallColumnsMenuItem });
@@ -978,7 +979,7 @@ namespace Cyroto.Client.TreeListEdit
             string dllname = "Cyroto.BO.LoginBO.dll";
             string methodname = "GetDataTable";
             DataTable data;
-            data = Cyroto.Services.Agent.CallService(dllname, methodname, new object[] { "select " + _displayColumnsStr + " from " + _tableName + " " + _where }) as DataTable;
+            data = Cyroto.Services.Agent.CallService(dllname, methodname, new object[] { "select " + _displayColumnsStr + " from " + _tableName + (string.IsNullOrEmpty(_where) ? "" : " where " + _where) }) as DataTable;
             return data;
         }
 
@@ -1018,7 +1019,7 @@ namespace Cyroto.Client.TreeListEdit
         /// <summary>
         /// 绑定网格
         /// </summary>
-        public void BindGrid()
+        public virtual void BindGrid()
         {
             //do bind
             DataTable table = GetListData();
@@ -1075,7 +1076,7 @@ namespace Cyroto.Client.TreeListEdit
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void gridView1_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
+        public virtual void gridView1_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
         {
             try
             {
@@ -1161,23 +1162,35 @@ namespace Cyroto.Client.TreeListEdit
         {
             _clickedNode = e.Node;
             _clickedNode.ContextMenuStrip = this.contextMenuStrip1;
-            if (_clickedNode != null)
+        }
+
+        /// <summary>
+        /// 双击树节点，按节点代码筛选表格
+        /// </summary>
+        public virtual void treeView1_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            _clickedNode = e.Node;
+            Selection selection = _clickedNode.Tag as Selection;
+            if (selection != null && selection.Code != null && selection.Code.Length > 0 && _selectByColumn != null)
             {
-                Selection selection = _clickedNode.Tag as Selection;
-                if (selection != null)
-                {
-                    string code = selection.Code;
-                    if (code != null && code.Length > 0)
-                    {
-                        //如果指定了关联用的表明
-                        if (_selectByColumn != null)
-                        {
-                            //开始查询
-                            this.Where = " where " + _selectByColumn + " = '" + code.Replace("'", "''") + "'";
-                        }
-                    }
-                }
+                this.Where = _selectByColumn + " like '" + selection.Code.Replace("'", "''") + "%'";
             }
+        }
+
+        /// <summary>
+        /// 双击表格行，修改该行
+        /// </summary>
+        public virtual void gridView1_DoubleClick(object sender, EventArgs e)
+        {
+            UpdateData();
+        }
+
+        /// <summary>
+        /// 准备左边的树
+        /// </summary>
+        public virtual void InitiLeftTree()
+        {
+            treeView1.Nodes.Clear();
         }
 
         /// <summary>
@@ -1525,8 +1538,7 @@ namespace Cyroto.Client.TreeListEdit
                 frmSelect.ShowDialog();
                 if (frmSelect.DialogResult == DialogResult.OK)
                 {
-                    string strCondition = "where " + frmSelect.Where;
-                    this.Where = strCondition;
+                    this.Where = frmSelect.Where;
                 }
             }
         }

@@ -16,7 +16,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using Cyroto.Common.BizCommon;
 
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     /// <summary>
     /// 表格导出代理(此类实现概述：主要负责单元格输出数据表的简略内容)

@@ -1,4 +1,4 @@
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     partial class SingleSelect
     {
@@ -33,7 +33,7 @@ namespace Cyroto.Client.TreeListEdit
             IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject valueObject2 = new IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject();
             IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject valueObject3 = new IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject();
             IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject valueObject4 = new IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject();
-            this.bizCommonButtonEditor1 = new Cyroto.Client.TreeListEdit.BizCommonButtonEditor(this.components);
+            this.bizCommonButtonEditor1 = new Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor(this.components);
             this.styleController1 = new IS.VELVETO.WinUI.DataExpress.Editors.StyleController();
             this.toolTipController1 = new IS.VELVETO.WinUI.DataExpress.Common.ToolTipController();
             this.comboBoxEdit2 = new IS.VELVETO.WinUI.DataExpress.Editors.ComboBoxEdit();
@@ -64,7 +64,7 @@ namespace Cyroto.Client.TreeListEdit
             this.bizCommonButtonEditor1.ToolTip = "请输入查询条件";
             this.bizCommonButtonEditor1.ToolTipController = this.toolTipController1;
             this.bizCommonButtonEditor1.UpLevelCode = "";
-            this.bizCommonButtonEditor1.ValidateType = Cyroto.Client.TreeListEdit.ValidateTypeEnum.没有格式限制;
+            this.bizCommonButtonEditor1.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.没有格式限制;
             this.bizCommonButtonEditor1.Value = "";
             this.bizCommonButtonEditor1.TextChanged += new System.EventHandler(this.bizCommonButtonEditor1_TextChanged);
             // 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 
-namespace Cyroto.Client.TreeListEdit
+namespace Cyroto.Client.BizUI.TreeListEdit
 {
     /// <summary>
     /// 单个查询条件控件

@@ -1044,7 +1044,7 @@ namespace Cyroto.Projects.RailWay
             // Builds a basic save dialog over BIZ_CDR_PRJSHEET. It shows the Code and Mode
             // columns, and other column values are passed in hidden through
             // NotDispColNameAndValue.
-            Cyroto.Client.BizUIS.DlgSaveBasic dsb = new Cyroto.Client.BizUIS.DlgSaveBasic();
+            Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic dsb = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic();
             dsb.IsRunDialog = true;
             dsb.TableName = "BIZ_CDR_PRJSHEET";
             System.Collections.Specialized.StringCollection DisplayColumns = new System.Collections.Specialized.StringCollection();

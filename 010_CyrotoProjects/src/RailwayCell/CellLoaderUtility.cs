@@ -29,6 +29,7 @@ using Cyroto.Client.BizUIS;
 using System.Collections.Specialized;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS.Classes;
+using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Projects.RailWay;
 using System.Diagnostics;
 using Cyroto.Interfaces;
@@ -2011,7 +2012,7 @@ namespace Cyroto.Projects.RailwayCell
         }
 
         /// <summary>
-        /// First save of a sheet record: shows RailWayDlgSaveBasic with hidden values for the new
+        /// First save of a sheet record: shows DlgSaveBasic with hidden values for the new
         /// BIZ_CDR_PRJDATA row, whose ID is the caller's DataID. Only when the dialog returns OK
         /// are the sheet values written, together with the dialog's OutViewSet; any other result
         /// returns true without writing sheet data.
@@ -2020,7 +2021,7 @@ namespace Cyroto.Projects.RailwayCell
         {
             try
             {
-                RailWayDlgSaveBasic f = new RailWayDlgSaveBasic();
+                DlgSaveBasic f = new DlgSaveBasic();
                 // For the eight template IDs listed, HaveOtherEditors is switched off; every other
                 // template gets true.
                 if (TempletID == "64b3b18b-b7c9-489e-b376-8fc0dfc444de" || TempletID == "72d8b1c3-950b-43bf-9a69-02e44d84e21e" || TempletID == "6c569398-1ae4-4b95-a534-c9a8e5f41144"
@@ -2287,7 +2288,7 @@ namespace Cyroto.Projects.RailwayCell
         {
             try
             {
-                RailWayDlgSaveBasic f = new RailWayDlgSaveBasic();
+                DlgSaveBasic f = new DlgSaveBasic();
                 f.IsRunDialog = true;
                 f.LabelWidth = 95;
                 f.ColumnControlCount = 4;

@@ -1,6 +1,6 @@
 /*
  * Declares an internal GridEditor type, separate from the public one in
- * Cyroto.Client.TreeListEdit, whose constructor does nothing and whose only state is a
+ * Cyroto.Client.BizUI.TreeListEdit, whose constructor does nothing and whose only state is a
  * components container left null.
  */
 using System.Windows.Forms;

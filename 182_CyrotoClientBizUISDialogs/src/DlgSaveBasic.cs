@@ -7,7 +7,7 @@
  * first. On OK, btnOk_Click checks the required, unique and outer fields, then inserts through
  * Save or updates through UpdateData, depending on SaveOrderByID. The canClose flag lets the form
  * close only through Cancel or that OK path, and Save also prepares the outer-field rows exposed
- * by OutViewSet.
+ * by OutViewSet. ShowDialogEx(DataRow, StringCollection) opens it on an existing row, to update it.
  */
 using System;
 using System.Collections.Generic;
@@ -24,15 +24,14 @@ using System.Drawing;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Services;
-using Cyroto.Projects;
 
 
-namespace Cyroto.Projects.RailWay
+namespace Cyroto.Client.BizUIS.Dialogs
 {
 	/// <summary>
 	/// 对话框
 	/// </summary>
-	public class RailWayDlgSaveBasic : Form
+	public class DlgSaveBasic : Form
 	{
         private System.ComponentModel.IContainer components = null;
 
@@ -53,7 +52,7 @@ namespace Cyroto.Projects.RailWay
 		/// <summary>
 		/// 构造函数
 		/// </summary>
-		public RailWayDlgSaveBasic()
+		public DlgSaveBasic()
 		{
 			InitializeComponent();
             // Hooked here so every close goes through the canClose check, including the Close()
@@ -448,10 +447,24 @@ namespace Cyroto.Projects.RailWay
 
 
         /// <summary>
+        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行
+        /// </summary>
+        public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
+        {
+            this._saveOrderByID = Row["ID"].ToString();
+            this._ColumnValues = new StringCollection();
+            foreach (string colName in this._DisplayColumns)
+            {
+                this._ColumnValues.Add(Columns.Contains(colName) ? Row[colName].ToString() : null);
+            }
+            return this.ShowDialogEx();
+        }
+
+        /// <summary>
         /// 显示窗口
         /// </summary>
         /// <returns></returns>
-        public DialogResult ShowDialogEx(out bool isSucced)
+        public DialogResult ShowDialogEx(ref bool isSucced)
         {
             this.InitilizeControls(null);
             this.RequierSet();
@@ -961,13 +974,8 @@ namespace Cyroto.Projects.RailWay
 
                         outSet.Tables[0].Rows.Add(newRow);
                     }
-                    // The prepared rows are exposed through OutViewSet; they are written back here
-                    // only when DEBUG.DebugMode is on.
+                    // The prepared rows are only exposed through OutViewSet, not written back.
                     _OutViewSet = outSet;
-                    if (DEBUG.DebugMode)
-                    {
-                        DACClient.UpdateRows100(outSet);
-                    }
                 }
 
 

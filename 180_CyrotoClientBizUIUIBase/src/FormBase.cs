@@ -1,0 +1,64 @@
+/*
+ * Base of the screens that Agent.CallBiz opens. CallBiz picks the type that has Start(object[])
+ * beside a DesignerMode property and a non-empty GUID, and calls Start with the business
+ * parameters. Start shows the screen: docked in the main window when one is registered as the
+ * layout (WinUILayout) in the cache, else as a window of its own.
+ */
+using System.Windows.Forms;
+using Cyroto.Bases.ControlBases;
+using Cyroto.Common.ContextCache;
+using Cyroto.Interfaces;
+
+namespace Cyroto.Client.BizUI.UIBase
+{
+    public class FormBase : Form
+    {
+        /// <summary>
+        /// 主程序布局在缓存中的键
+        /// </summary>
+        private const string LayoutKey = "63B5B22C-2063-4079-A238-913B5AA35BF1";
+
+        private string _GUID = "";
+        /// <summary>
+        /// 业务界面唯一标识，权限验证和停靠都用它
+        /// </summary>
+        public string GUID
+        {
+            get { return _GUID; }
+            set { _GUID = value; }
+        }
+
+        private bool _DesignerMode = false;
+        /// <summary>
+        /// 设计器模式
+        /// </summary>
+        public bool DesignerMode
+        {
+            get { return _DesignerMode; }
+            set { _DesignerMode = value; }
+        }
+
+        /// <summary>
+        /// 业务入口，args 为业务参数
+        /// </summary>
+        public virtual void Start(object[] args)
+        {
+            WinUILayout layout = Cache.CustomCache[LayoutKey] as WinUILayout;
+            if (layout == null)
+            {
+                this.Show();
+                return;
+            }
+            //停靠到主程序：窗体放进一个 ControlBase 里交给主程序
+            ControlBase host = new ControlBase();
+            host.GUID = this.GUID;
+            this.TopLevel = false;
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Dock = DockStyle.Fill;
+            host.Controls.Add(this);
+            this.Show();
+            layout.GetType().GetMethod("AddControl").Invoke(layout,
+                new object[] { this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
+        }
+    }
+}

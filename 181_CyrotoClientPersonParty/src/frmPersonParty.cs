@@ -1,0 +1,42 @@
+/*
+ * Base of the HR record screens. Each screen names its table (whose NAME column holds the
+ * employee code), its GUID and its columns; this list screen shows the departments with their
+ * employees in the tree, and a double click on a node lists the rows of the employees whose code
+ * starts with the node's code. Adding, editing and deleting come from ListMainForm.
+ */
+using System.Windows.Forms;
+using Cyroto.Client.BizUI;
+using Cyroto.Client.BizUI.TreeListEdit;
+
+namespace Cyroto.Client.PersonParty
+{
+    public class frmPersonParty : ListMainForm
+    {
+        protected System.ComponentModel.IContainer components = null;
+        /// <summary>
+        /// 树所在的面板
+        /// </summary>
+        protected Panel panel1;
+
+        public frmPersonParty()
+        {
+            this.panel1 = new Panel();
+            this.panel1.Dock = DockStyle.Fill;
+            this.panel1.Name = "panel1";
+            this.treeView1.Parent.Controls.Add(this.panel1);
+            this.panel1.Controls.Add(this.treeView1);
+            this.SelectByColumn = "NAME";
+        }
+
+        /// <summary>
+        /// 左边是部门及其人员
+        /// </summary>
+        public override void LoadLeftTree()
+        {
+            BizTrees trees = new BizTrees();
+            trees._isDispPeople = true;
+            trees.GetCodeStrucTree(treeView1, "BIZ_DEP_BASEINFO", "CODE", "NAME");
+            InitTreeView(treeView1, new System.EventArgs());
+        }
+    }
+}
