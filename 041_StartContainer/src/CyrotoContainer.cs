@@ -582,7 +582,7 @@ namespace StartContainer
             string path = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.CommonDllPath;
             string file =path+"\\DalriLor.dll";
 			Assembly assbly =Assembly.LoadFrom(file);
-			object o=assbly.CreateInstance("DalriLor.StartPoint");
+			object o=assbly.CreateInstance("DalriLor.NewStartPonit");
 			UserControl con=(UserControl)o;
 			PropertyInfo pdd=con.GetType().GetProperty("HttpPath");
 			pdd.SetValue(o,this.StartPath,null);

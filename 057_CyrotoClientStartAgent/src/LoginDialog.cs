@@ -14,10 +14,12 @@ using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 using System.Xml;
 using System.IO;
+#if UNIVERSALNORM
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Service;
+#endif
 using System.Net;
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 namespace Cyroto.Client.StartAgent
 {
@@ -657,7 +659,7 @@ namespace Cyroto.Client.StartAgent
             if (!ClientLoginInfo.ISRuntime)  //检查是否为设计版本
             {
                 //调用设计的应用程序
-                Object instance = Agent.GetCellMthdInstance("Cyroto.Client.IDEUI.dll", "Cyroto.Client.IDEUI.Forms.MainForm");
+                Object instance = Agent.GetCellMthdInstance("FennoNex.dll", "FennoNex.MainForm");
                 if (instance != null)
                 {
                     Form frm = instance as Form;
@@ -668,7 +670,7 @@ namespace Cyroto.Client.StartAgent
             else
             {
                 //调用运行的应用程序
-                Object instance = Agent.GetCellMthdInstance("Cyroto.Client.RunTimeUI.dll", "Cyroto.Client.RunTimeUI.MainForm");
+                Object instance = Agent.GetCellMthdInstance("FennoNex.dll", "FennoNex.MainForm");
                 if (instance != null)
                 {
                     Form frm = instance as Form;
@@ -775,6 +777,7 @@ namespace Cyroto.Client.StartAgent
                     if (File.Exists(FilePath))
                         return;
 
+#if UNIVERSALNORM
                     UpDownLoaderClass myClass = new UpDownLoaderClass();
                     Dictionary<string, TableProperty> tables = new Dictionary<string, TableProperty>();
                     myClass.BackUp_SetTables(ref tables);
@@ -784,6 +787,7 @@ namespace Cyroto.Client.StartAgent
                         string RuleName = "";
                         myDown.ExportDataToFile(tables, FilePath, false, false, ref RuleName);
                     }
+#endif
                 }
                 #endregion
             }
@@ -987,7 +991,7 @@ namespace Cyroto.Client.StartAgent
                 }
             }
             bool isFirst = true;
-            if (SysDic.ContainsKey(SysConfigsEnum.NEWMACHINECODEBEGIN.ToString()))
+            if (SysDic.ContainsKey("NEWMACHINECODEBEGIN"))
             {
                 isFirst = false;
             }
@@ -1001,7 +1005,7 @@ namespace Cyroto.Client.StartAgent
             }
             else
             {
-                string firstAC = SysDic[SysConfigsEnum.NEWMACHINECODEBEGIN.ToString()];
+                string firstAC = SysDic["NEWMACHINECODEBEGIN"];
                 if (firstAC != "-1")
                 {
                     int bak = NewCheckSerialize();

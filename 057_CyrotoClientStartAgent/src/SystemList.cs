@@ -857,7 +857,7 @@ namespace Cyroto.Client.StartAgent
                     // so those two columns are translated. For example, a value of 1 in the
                     // adapter column becomes AdterTypes[1], sqlclient, and TypesDesc then gives
                     // its caption.
-                    product.GetValue(columnHeader.Text, ref value);
+                    product.GetValue(columnHeader.Text, out value);
                     if (columnHeader.Text == "适配器")
                     {
                         value = this.TypesDesc[AdterTypes[Convert.ToInt16(value)]];
@@ -1365,7 +1365,7 @@ namespace Cyroto.Client.StartAgent
             foreach (ColumnHeader columnHeader in this.listView1.Columns)
             {
                 string value = string.Empty;
-                info.GetValue(columnHeader.Text, ref value);
+                info.GetValue(columnHeader.Text, out value);
                 if (columnHeader.Text == "适配器")
                 {
                     value = this.cBox_Adapter.Items[Convert.ToInt16(value)].ToString();

@@ -20,6 +20,7 @@ using Cyroto.Client.EventInvokes;
 using Cyroto.Common;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Common.ContextCache;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
 
 namespace DalriLor
 {
@@ -366,8 +367,7 @@ namespace DalriLor
 			Selection sel = (Selection)e.Node.Tag;
             // Only nodes flagged "@MAINTREE" carry a flow code, and other node types are ignored.
             if (sel.TypeFlag != "@MAINTREE") return;
-			Methods m = new Methods();
-            m.LoadFlows(sel.Code, this.PN_Right);
+            this.LoadFlows(sel.Code, this.PN_Right);
 		}
 
 		private void Check()

@@ -11,6 +11,7 @@ using System.Data;
 using DalriLor;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Split;
+using LoginConfig = Cyroto.Client.StartAgent.LoginConfig;
 
 namespace IS.VELVETO.StartApplication
 {
@@ -587,7 +588,7 @@ namespace IS.VELVETO.StartApplication
             }
             else
             {
-                StartPoint jc = new StartPoint();
+                NewStartPonit jc = new NewStartPonit();
                 this.Container.Controls.Add(jc);
                 jc.Dock = DockStyle.Fill;
             }

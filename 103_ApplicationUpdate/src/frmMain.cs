@@ -6,13 +6,14 @@ using System.Data;
 using System.IO;
 using System.Threading;
 using System.Diagnostics;
-using Cyroto.Common.ContextCache.ClientLoginInfos;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Services;
 using Cyroto;
 using Cyroto.Interfaces;
+using TimeFormer = Cyroto.Client.StartAgent.TimeForm;
 using System.Text;
 
 namespace ApplicationUpdate
@@ -278,7 +279,7 @@ namespace ApplicationUpdate
                         ds = (DataSet)Cyroto.Services.Agent.CallLocalService(
                             "Cyroto.Client.NewPlatFormBO.dll",
                             "GetAssblyInfo",
-                            UpdateXmlInfo);
+                            new object[] { UpdateXmlInfo });
                     }
                     catch (Exception ex)
                     {

@@ -27,7 +27,7 @@ namespace Cyroto.Bases
         public ContextMenuStrip ContextMenuStrip_Main;
         public Panel Panel_Main;
         private bool Loaded = false;
-        private DockingManager DockManager;
+        protected DockingManager DockManager;
 
         public ControlStandard()
         {
@@ -234,6 +234,37 @@ namespace Cyroto.Bases
                 {
                     DockManager.HideContent(content);
                 }
+            }
+        }
+
+        /// <summary>
+        /// 删除停靠状态记录文件
+        /// </summary>
+        public void DeleteDocklogFile()
+        {
+            if (File.Exists(DockFile))
+            {
+                File.Delete(DockFile);
+            }
+        }
+
+        /// <summary>
+        /// 刷新停靠窗格：有记录时按记录恢复，没有记录时全部显示
+        /// </summary>
+        public void RefreshDockWindow()
+        {
+            if (DockManager == null)
+            {
+                return;
+            }
+            if (File.Exists(DockFile))
+            {
+                LoadDockWindow();
+                return;
+            }
+            foreach (Content content in DockManager.Contents)
+            {
+                DockManager.ShowContent(content);
             }
         }
 

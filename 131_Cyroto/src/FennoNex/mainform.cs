@@ -9,13 +9,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Net;
+#if UNIVERSALNORM
 using Cyroto.Norm.UniversalNorm;
+#endif
 using Cyroto.Common.Encoder;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
-using ClientLoginInfo = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 namespace FennoNex
 {
@@ -875,6 +877,9 @@ namespace FennoNex
         /// <param name="e"></param>
         public virtual void MainForm_Load(object sender, System.EventArgs e)
         {
+            //加载缓存并登记为业务窗体的停靠管理器
+            Cyroto.Services.Agent.LoadCache();
+            Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] = this;
             #region "菜单加载"
             this.ToolStripMenuItemFile.Text = "文件(&F)";
             this.ToolStripMenuItemFile.ShortcutKeys = (System.Windows.Forms.Keys.F | System.Windows.Forms.Keys.Alt);//快捷菜单
@@ -935,6 +940,11 @@ namespace FennoNex
             }
             catch
             { }
+            //首页面（开始页）
+            if (dummyWebPage.DockManager == null)
+            {
+                menuItemPage_Click(sender, e);
+            }
         }
         /// <summary>
         /// 根据属性值隐藏相应的菜单
@@ -993,8 +1003,10 @@ namespace FennoNex
             dockManager.SaveAsXml(_Path);
             if (MessageBox.Show("确定要退出系统?", "退出", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
+#if UNIVERSALNORM
                 AppExitForm f = new AppExitForm();
                 f.ShowDialog();
+#endif
                 System.Diagnostics.Process[] procs = System.Diagnostics.Process.GetProcesses();
                 string[] AntiKillerFileName = new string[] {System.Windows.Forms.Application.StartupPath+"\\advertising.exe",
                 System.Windows.Forms.Application.StartupPath+"\\SuperActionApp.exe",System.Windows.Forms.Application.StartupPath+"\\RailwayDataEditor.exe",

@@ -1,0 +1,122 @@
+/*
+ * One area of the DockManager (the document area or a side) holding its windows as tabs.
+ */
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Cyroto.ClientUI
+{
+    /// <summary>
+    /// 停靠窗口
+    /// </summary>
+    public class ContentWindow : Panel
+    {
+        private TabControl tabControl;
+        private List<Content> _Contents = new List<Content>();
+
+        internal ContentWindow(DockManager dockManager, DockState dockState)
+        {
+            DockManager = dockManager;
+            DockState = dockState;
+            tabControl = new TabControl();
+            tabControl.Dock = DockStyle.Fill;
+            tabControl.SelectedIndexChanged += new EventHandler(tabControl_SelectedIndexChanged);
+            Controls.Add(tabControl);
+        }
+
+        /// <summary>
+        /// 所属的停靠管理器
+        /// </summary>
+        public DockManager DockManager { get; private set; }
+
+        /// <summary>
+        /// 停靠状态
+        /// </summary>
+        public DockState DockState { get; private set; }
+
+        /// <summary>
+        /// 其中的窗体
+        /// </summary>
+        public List<Content> Contents
+        {
+            get { return _Contents; }
+        }
+
+        /// <summary>
+        /// 当前选中的窗体
+        /// </summary>
+        public Content ActiveContent
+        {
+            get
+            {
+                TabPage page = tabControl.SelectedTab;
+                return page == null ? null : page.Tag as Content;
+            }
+        }
+
+        internal void AddContent(Content content)
+        {
+            content.TopLevel = false;
+            content.FormBorderStyle = FormBorderStyle.None;
+            content.Dock = DockStyle.Fill;
+            TabPage page = new TabPage(content.Text);
+            page.Tag = content;
+            page.Controls.Add(content);
+            content.TextChanged += new EventHandler(content_TextChanged);
+            _Contents.Add(content);
+            tabControl.TabPages.Add(page);
+            content.Show();
+            DockManager.RefreshContentWindow(this);
+        }
+
+        internal void RemoveContent(Content content)
+        {
+            content.TextChanged -= new EventHandler(content_TextChanged);
+            _Contents.Remove(content);
+            TabPage page = FindPage(content);
+            if (page != null)
+            {
+                page.Controls.Remove(content);
+                tabControl.TabPages.Remove(page);
+            }
+            DockManager.RefreshContentWindow(this);
+        }
+
+        internal void ActivateContent(Content content)
+        {
+            TabPage page = FindPage(content);
+            if (page != null)
+            {
+                tabControl.SelectedTab = page;
+            }
+            DockManager.OnContentActivated(this);
+        }
+
+        private TabPage FindPage(Content content)
+        {
+            foreach (TabPage page in tabControl.TabPages)
+            {
+                if (page.Tag == content)
+                {
+                    return page;
+                }
+            }
+            return null;
+        }
+
+        private void content_TextChanged(object sender, EventArgs e)
+        {
+            TabPage page = FindPage(sender as Content);
+            if (page != null)
+            {
+                page.Text = ((Content)sender).Text;
+            }
+        }
+
+        private void tabControl_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            DockManager.OnContentActivated(this);
+        }
+    }
+}

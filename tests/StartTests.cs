@@ -1,0 +1,142 @@
+/*
+ * The start's login and licence rules, through its own classes: the seeded user logs in on the shipped
+ * setup (local service on a copy of the template database) and a wrong password is refused; the
+ * trial of the first licence scheme (cfg\auth\auth.cfg) starts on the first check and counts its days
+ * from there; after the trial a wrong activation code is refused and nothing is saved.
+ * The login dialog works in Application.StartupPath (under the test runner, the runner's folder):
+ * what it creates there (its folders, cfg\auth\auth.cfg) is removed after each licence test.
+ */
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Cyroto.Client.StartAgent;
+using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
+using Cyroto.Machine.SerialNumber;
+using Xunit;
+
+namespace Cyroto.Tests
+{
+    public class StartTests
+    {
+        private static string AuthFile
+        {
+            get { return Path.Combine(Path.Combine(Path.Combine(Application.StartupPath, "cfg"), "auth"), "auth.cfg"); }
+        }
+
+        /// <summary>
+        /// 写入旧方案的授权文件：DATETIME 为首次使用日，ACTIVECODE 为激活码（null 时不写）
+        /// </summary>
+        private static void WriteAuth(DateTime? firstDay, string activeCode)
+        {
+            DataTable table = new DataTable("AUTHTABLE");
+            table.Columns.Add("NAME", typeof(string));
+            table.Columns.Add("VALUE", typeof(string));
+            DataSet ds = new DataSet("AUTHSET");
+            ds.Tables.Add(table);
+            if (firstDay != null) DataSetCoder.SetProperty(ref ds, 0, "NAME", "DATETIME", "VALUE", firstDay.Value);
+            if (activeCode != null) DataSetCoder.SetProperty(ref ds, 0, "NAME", "ACTIVECODE", "VALUE", activeCode);
+            Directory.CreateDirectory(Path.GetDirectoryName(AuthFile));
+            File.WriteAllBytes(AuthFile, Encrypt.EncryptBytes(System.Text.Encoding.UTF8.GetBytes(DataSetCoder.SerializeDataSetToXml(ds)), "AUTH_ENCRYPTION_KEY"));
+        }
+
+        private static object ReadAuth(string name)
+        {
+            byte[] plain = Encrypt.DecryptBytes(File.ReadAllBytes(AuthFile), "AUTH_ENCRYPTION_KEY");
+            DataSet ds = DataSetCoder.DeSerializeDataSetFromXml(System.Text.Encoding.UTF8.GetString(plain));
+            return DataSetCoder.GetProperty(ds, 0, "NAME", name, "VALUE");
+        }
+
+        /// <summary>
+        /// 执行检查，之后恢复原授权文件并删除登录窗口在程序目录下新建的文件夹
+        /// </summary>
+        private static void WithAuthFile(Action test)
+        {
+            string dir = Application.StartupPath;
+            string[] before = Directory.GetDirectories(dir);
+            byte[] saved = File.Exists(AuthFile) ? File.ReadAllBytes(AuthFile) : null;
+            try
+            {
+                test();
+            }
+            finally
+            {
+                if (saved != null) File.WriteAllBytes(AuthFile, saved); else File.Delete(AuthFile);
+                foreach (string created in Directory.GetDirectories(dir))
+                {
+                    if (Array.IndexOf(before, created) < 0) Directory.Delete(created, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void SeededUserLogsInAndWrongPasswordIsRefused()
+        {
+            // The shipped setup (cfg\MainConfig\GCZL, Data\Cyroto.db) lies in the output folder.
+            ClientLoginInfos.ClientLoginInfo.LocalStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            string url = Cyroto.ClientConfig.SetHttpUrl("GCZL");
+            Assert.False(Cyroto.Services.Agent.LoginProcess("GCZL", "admin", "wrong", false, url));
+            Assert.False(Cyroto.Services.Agent.LoginProcess("GCZL", "nobody", "", false, url));
+            Assert.True(Cyroto.Services.Agent.LoginProcess("GCZL", "admin", "", false, url));
+            Assert.Equal("admin", ClientLoginInfos.ClientLoginInfo.UserName);
+        }
+
+        [Fact]
+        public void TrialStartsOnFirstCheckAndCountsFromThere()
+        {
+            WithAuthFile(delegate
+            {
+                using (LoginDialog dialog = new LoginDialog())
+                {
+                    WriteAuth(null, null);
+                    Assert.True(dialog.CheckSerialize());
+                    Assert.Equal(DateTime.Today, DateTime.Parse(ReadAuth("DATETIME").ToString()));
+
+                    // 试用第 30 天仍可使用，首次使用日不变
+                    DateTime first = DateTime.Today.AddDays(-30);
+                    WriteAuth(first, null);
+                    Assert.True(dialog.CheckSerialize());
+                    Assert.Equal(first, DateTime.Parse(ReadAuth("DATETIME").ToString()));
+                }
+            });
+        }
+
+        [Fact]
+        public void AfterTrialWrongActivationCodeIsRefused()
+        {
+            WithAuthFile(delegate
+            {
+                using (LoginDialog dialog = new LoginDialog())
+                {
+                    WriteAuth(DateTime.Today.AddDays(-31), null);
+                    int shown = 0;
+                    Timer timer = new Timer();
+                    timer.Interval = 300;
+                    timer.Tick += delegate
+                    {
+                        foreach (Form form in Application.OpenForms)
+                        {
+                            AuthForm_Old auth = form as AuthForm_Old;
+                            if (auth == null || !auth.Visible || auth.Tag != null) continue;
+                            auth.Tag = "seen";
+                            shown++;
+                            // 第一次输入错误的激活码，第二次放弃
+                            auth.textBox_Active.Text = "WRONG-CODE";
+                            auth.DialogResult = shown == 1 ? DialogResult.OK : DialogResult.Cancel;
+                            break;
+                        }
+                    };
+                    timer.Start();
+                    bool passed = dialog.CheckSerialize();
+                    timer.Stop();
+
+                    Assert.False(passed);
+                    Assert.Equal(2, shown);
+                    Assert.Null(ReadAuth("ACTIVECODE"));
+                    Assert.NotEqual("WRONG-CODE", SerialNumber.GetActiveCode(SerialNumber.GetMachineCode(Cyroto.ClientConfig.GetFirstAppKey(), true, false, false, 1)));
+                }
+            });
+        }
+    }
+}
