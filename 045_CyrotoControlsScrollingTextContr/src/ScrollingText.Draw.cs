@@ -23,6 +23,8 @@ namespace Cyroto.Controls.ScrollingTextControl
 		{
 			if( disposing )
 			{
+				// The timer would go on drawing on the disposed control.
+				timer.Dispose();
 				// Brushes set through ForegroundBrush and BackgroundBrush are disposed here, so
 				// the control owns them once they are set.
 				if (foregroundBrush != null)

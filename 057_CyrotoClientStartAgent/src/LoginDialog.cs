@@ -678,7 +678,7 @@ namespace Cyroto.Client.StartAgent
                     frm.Show();
                 }
             }
-            System.Diagnostics.Process.Start(Application.StartupPath + "\\advertising.exe");
+            System.Diagnostics.Process.Start(System.IO.Path.Combine(Application.StartupPath, "advertising.exe"));
             this.LoadEveryDay();//启动每日电子报
             LoadBackSetting();
         }

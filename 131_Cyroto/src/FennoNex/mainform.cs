@@ -632,7 +632,7 @@ namespace FennoNex
             string ToUrl = GetParameter();
             if (_tag == "@GUANGGAO")
             {
-                System.Diagnostics.Process.Start(System.Windows.Forms.Application.StartupPath + "\\advertising.exe");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "advertising.exe"));
             }
             if (_tag == "@VERSIONUPDATE")
             {
