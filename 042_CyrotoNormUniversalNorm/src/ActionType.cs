@@ -15,17 +15,13 @@ using Cyroto.Client.NewBizUIS;
 using Cyroto.Interfaces;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.IDEUI;
 using Cyroto.Client.InputItems;
-using Cyroto.Projects.CellUtility;
-using Cyroto.Client.HostControlBase;
 using Lassalle.Flow;
 using Cyroto.Client.DicBrowser;
 
 using System.Xml.Serialization;
 
 using IS.VELVETO.WinUI.DataExpress.Common;
-using IS.VELVETO.WinUI.DataExpress.Common.Actions;
 
 namespace Cyroto.Norm.UniversalNorm
 {

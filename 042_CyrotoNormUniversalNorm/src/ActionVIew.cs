@@ -21,6 +21,7 @@ using Cyroto.Common.ContextCache;
 using Lassalle.Flow;
 using Cyroto.Common.Split;
 using Cyroto.Bases;
+using ClassBases = Cyroto.Bases.ClassBases;
 
 namespace Cyroto.Norm.UniversalNorm
 {

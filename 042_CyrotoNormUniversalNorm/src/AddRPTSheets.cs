@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cyroto.Bases;
-using Cyroto.Norm.UniversalNorm.DataProcess;
 using Cyroto.Bases.ClassBases;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using Cyroto.Interfaces;

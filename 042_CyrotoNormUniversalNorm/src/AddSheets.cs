@@ -18,11 +18,8 @@ using Cyroto.Client.NewBizUIS;
 using Cyroto.Interfaces;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.IDEUI;
 using Cyroto.Client.InputItems;
-using Cyroto.Projects.CellUtility;
 using Cyroto.Bases;
-using Cyroto.Client.HostControlBase;
 using Lassalle.Flow;
 using Cyroto.Client.DicBrowser;
 

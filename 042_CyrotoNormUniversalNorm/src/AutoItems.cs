@@ -20,6 +20,7 @@ using Cyroto.Interfaces;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
+using Cyroto.Projects.RailWay.Dialog.FunctionDialog;
 
 namespace Cyroto.Norm.UniversalNorm
 {

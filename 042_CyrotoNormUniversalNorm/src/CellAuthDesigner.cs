@@ -4,9 +4,7 @@
  */
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Cyroto.Auths.NewAuthDesigner;
 using Cyroto.Client.NewBizUIS;
-using Cyroto.Norm.UniversalNorm.DataOpers;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using Cyroto.Client.InputItems;
@@ -14,7 +12,6 @@ using Cyroto.Common.ContextCache;
 using Lassalle.Flow;
 using System.Drawing;
 using Cyroto.Norm.UniversalNorm.Controls;
-using Cyroto.Norm.UniversalNorm.SysAdmin;
 using Cyroto.Common.Encoder;
 
 namespace Cyroto.Norm.UniversalNorm

@@ -15,7 +15,6 @@ using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Common.Encoder;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using Cyroto.Bases.Classes;
 
 namespace Cyroto.Norm.UniversalNorm
 {

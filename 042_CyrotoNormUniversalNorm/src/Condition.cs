@@ -3,6 +3,7 @@
  * always returns null.
  */
 using System.Collections.Generic;
+using System.Xml.Linq;
 
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -43,6 +44,24 @@ namespace Cyroto.Norm.UniversalNorm
         public void Empty()
         {
             m_Content = string.Empty;
+        }
+        #endregion
+
+        #region XML
+        /// <summary>
+        /// 写入XML：&lt;Condition&gt;内容&lt;/Condition&gt;
+        /// </summary>
+        public string WriteXML()
+        {
+            return new XElement("Condition", m_Content ?? "").ToString();
+        }
+
+        /// <summary>
+        /// 由XML生成条件
+        /// </summary>
+        public Condition ReadXML(string Xml)
+        {
+            return new Condition(XElement.Parse(Xml).Value);
         }
         #endregion
     }

@@ -15,12 +15,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
 using Lassalle.Flow;
-using Cyroto.Common.Global;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.NewBizUIS.Controls;
-using Cyroto.Client.NewBizUIS.Dialogs;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.SqlHelper;    
 using Cyroto.Bases;  
 using Cyroto.Bases.ClassBases;
     
@@ -148,7 +145,7 @@ namespace Cyroto.Norm.UniversalNorm
             SheetSet sheetSet1 = new SheetSet();
             this.button_OK = new System.Windows.Forms.Button();
             this.button_Cancel = new System.Windows.Forms.Button();
-            this.cyrotoPanel1 = new Cyroto.Bases.ClassBases.CyrotoPanel();
+            this.cyrotoPanel1 = new CyrotoPanel();
             this.FlowControl = new Cyroto.Client.NewBizUIS.Controls.TableFlow();
             this.cyrotoPanel1.SuspendLayout();
             this.SuspendLayout();

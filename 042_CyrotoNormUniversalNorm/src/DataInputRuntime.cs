@@ -4,7 +4,6 @@ using System.Text;
 using Cyroto.Client.BizUI;
 using System.Windows.Forms;
 using System.IO;
-using IS.VELVETO.WinUI.Framework.BaseForms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Data;
@@ -15,21 +14,16 @@ using Cyroto.Interfaces.Interfaces;
 using FarPoint.Win.Spread;
 using Cyroto.Interfaces;
 using Cyroto.Client;
-using IS.VELVETO.WinUI.DataExpress.Portlet;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUIS.Classes;
-using IS.VELVETO.WinUI.CurrencyControls;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS;
 using Lesson3;
-using Cyroto.Services.Agent.ServiceReference1;
 using Cyroto.Client.Controls;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using System.Data.SqlClient;
 using Lassalle.Flow;
-using Cyroto.Projects.CellUtility;
-using Cyroto.Norm.UniversalNorm.RemoteReference;
 
 
 namespace Cyroto.Norm.UniversalNorm
@@ -2524,14 +2518,14 @@ namespace Cyroto.Norm.UniversalNorm
             this.panel_Input = new System.Windows.Forms.Panel();
             this.panel_InputContainer = new System.Windows.Forms.ContainerControl();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.cyrotoGroupBox_DataInput = new Cyroto.Client.BizUI.CyrotoGroupBox();
-            this.cyrotoSplitter1 = new Cyroto.Client.BizUI.CyrotoSplitter();
+            this.cyrotoGroupBox_DataInput = new CyrotoGroupBox();
+            this.cyrotoSplitter1 = new CyrotoSplitter();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.smartTabControl1 = new Cyroto.Client.Controls.Tab.SmartTabControl();
             this.TabPage_DesignertimeTree = new Cyroto.Client.Controls.Tab.FATabStripItem();
-            this.cyrotoTreeView_DesignertimeTree = new Cyroto.Client.BizUI.CyrotoTreeView();
+            this.cyrotoTreeView_DesignertimeTree = new CyrotoTreeView();
             this.TabPage_RuntimeTree = new Cyroto.Client.Controls.Tab.FATabStripItem();
-            this.cyrotoTreeView_RimtimeTree = new Cyroto.Client.BizUI.CyrotoTreeView();
+            this.cyrotoTreeView_RimtimeTree = new CyrotoTreeView();
             this.Panel_Main.SuspendLayout();
             this.panel_List.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.TabControl_List)).BeginInit();
@@ -2638,7 +2632,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.cyrotoGroupBox_DataInput.TabStop = false;
             this.cyrotoGroupBox_DataInput.位置 = new System.Drawing.Point(188, 0);
             this.cyrotoGroupBox_DataInput.停靠方式 = System.Windows.Forms.DockStyle.Fill;
-            SheetSet.Sheets = new Cyroto.Client.BizUI.SheetSetTager[0];
+            SheetSet.Sheets = new SheetSetTager[0];
             this.cyrotoGroupBox_DataInput.关联表单 = SheetSet;
             this.cyrotoGroupBox_DataInput.大小 = new System.Drawing.Size(176, 322);
             this.cyrotoGroupBox_DataInput.字体 = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
@@ -2663,7 +2657,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.cyrotoSplitter1.TabStop = false;
             this.cyrotoSplitter1.位置 = new System.Drawing.Point(185, 0);
             this.cyrotoSplitter1.停靠方式 = System.Windows.Forms.DockStyle.Left;
-            SheetSet1.Sheets = new Cyroto.Client.BizUI.SheetSetTager[0];
+            SheetSet1.Sheets = new SheetSetTager[0];
             this.cyrotoSplitter1.关联表单 = SheetSet1;
             this.cyrotoSplitter1.大小 = new System.Drawing.Size(3, 322);
             this.cyrotoSplitter1.字体 = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
@@ -2720,7 +2714,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.cyrotoTreeView_DesignertimeTree.TabIndex = 2;
             this.cyrotoTreeView_DesignertimeTree.位置 = new System.Drawing.Point(0, 0);
             this.cyrotoTreeView_DesignertimeTree.停靠方式 = System.Windows.Forms.DockStyle.Fill;
-            SheetSet2.Sheets = new Cyroto.Client.BizUI.SheetSetTager[0];
+            SheetSet2.Sheets = new SheetSetTager[0];
             this.cyrotoTreeView_DesignertimeTree.关联表单 = SheetSet2;
             this.cyrotoTreeView_DesignertimeTree.大小 = new System.Drawing.Size(177, 281);
             this.cyrotoTreeView_DesignertimeTree.字体 = new System.Drawing.Font("Tahoma", 8.25F);
@@ -2753,7 +2747,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.cyrotoTreeView_RimtimeTree.TabIndex = 3;
             this.cyrotoTreeView_RimtimeTree.位置 = new System.Drawing.Point(0, 0);
             this.cyrotoTreeView_RimtimeTree.停靠方式 = System.Windows.Forms.DockStyle.Fill;
-            SheetSet3.Sheets = new Cyroto.Client.BizUI.SheetSetTager[0];
+            SheetSet3.Sheets = new SheetSetTager[0];
             this.cyrotoTreeView_RimtimeTree.关联表单 = SheetSet3;
             this.cyrotoTreeView_RimtimeTree.大小 = new System.Drawing.Size(200, 100);
             this.cyrotoTreeView_RimtimeTree.字体 = new System.Drawing.Font("Tahoma", 8.25F);

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Cyroto.Bases;
-using Cyroto.Bases.Forms;
 using Cyroto.Bases.ClassBases;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using Cyroto.Common.ContextCache;

@@ -16,8 +16,6 @@ using Cyroto.Bases.ClassBases;
 using Cyroto.Common.Encoder;
 using Cyroto.Bases;
 using Cyroto.Interfaces;
-using Cyroto.Bases.DataHandler;
-using Cyroto.Interfaces.Enums;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.NewBizUIS;

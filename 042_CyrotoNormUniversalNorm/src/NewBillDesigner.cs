@@ -18,38 +18,21 @@ using System.Windows.Forms;
 
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Bases.Collections;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Client.BizUIS.OapUnit;
-using Cyroto.Client.BizUIS.VConfig;
-using CyrotoSmartTab;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.NewBizUIS;
-using Cyroto.Client.DataInput;
-using Cyroto.Client.NewBizUIS.NewBizDesigner;
-using Cyroto.Client.DataInput.NewDataInput;
 using Cyroto.Client.InputItems;
 
-using Cyroto.Services.Agent.NormAgent;
 
-using Cyroto.Client.DataInput.BizUniversalNorm;
-using CellExcute = Cyroto.Projects.CellUtility.CellUtilityUnit.Excute;
 
-using SubWBBase = Cyroto.Client.DataInput.NewDataInput.SubWBBase;
-using SubWorkBook = Cyroto.Client.DataInput.NewDataInput.SubWorkBook;
-using SubDataSet = Cyroto.Client.DataInput.NewDataInput.SubDataSet;
-using WorkBook = Cyroto.Client.DataInput.NewDataInput.WorkBook;
-using WorkBooks = Cyroto.Client.DataInput.NewDataInput.WorkBooks;
 
 
 using FarPoint.Win.Spread;
 
 using Cyroto.Common.Encoder;
-using Cyroto.Client.NewBizUIS.GridManager;
-using ContextItem = Cyroto.Common.ContextCache.ContextItem;
 namespace Cyroto.Norm.UniversalNorm
 {
     /// <summary>

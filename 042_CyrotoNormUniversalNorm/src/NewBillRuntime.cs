@@ -28,30 +28,16 @@ using Cyroto.Common.Split;
 
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Bases.Classes;
-using Cyroto.Bases.Convert;
-using Cyroto.Bases.Runtime;
 
 using Cyroto.Client;
-using Cyroto.Client.Data;
-using Cyroto.Client.Runtime;
 using Cyroto.Client.BizUI;
 
-using Cyroto.Auths.AuthRuntime.Classes;
 
-using Cyroto.Client.SelectUIs.Classes;
-using Cyroto.Client.More;
 
 using Cyroto.Controls;
-using Cyroto.Controls.CyrotoSmartTab;
 using Cyroto.Client.Controls.Tab;
 
-using Cyroto.Tools.WFControlPro.CheckBox.Data;
-using Cyroto.Tools.WFControlPro.CheckBox;
 
-using UtilityNorm.BizInput;
-using UtilityNorm.ModulesBizObject;
-using UtilitySys;
 
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Classes;

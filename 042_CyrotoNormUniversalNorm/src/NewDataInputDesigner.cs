@@ -11,7 +11,6 @@
  * opened.
  */
 using FarPoint.Win.Spread;
-using IS.VELVETO.WinUI.DataExpress.Data;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
@@ -24,18 +23,14 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Cyroto.Auths.AuthRuntime;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Bases.ClassHelpers;
 using Cyroto.Client;
-using Cyroto.Client.BizDataSet;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.Controls;
 using Cyroto.Client.Controls.Tab;
-using Cyroto.Client.HostControlBase;
 using Cyroto.Common.BizCommon;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;

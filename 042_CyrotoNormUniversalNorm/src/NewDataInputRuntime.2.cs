@@ -16,8 +16,6 @@ namespace Cyroto.Norm.UniversalNorm
     using System.Drawing;
     using System.Text;
     using System.Windows.Forms;
-    using IS.VELVETO.BaseTables.Entities;
-    using IS.VELVETO.Common.RemoteClientAgent;
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
     using FarPoint.Win.Spread.Model;
@@ -28,18 +26,13 @@ namespace Cyroto.Norm.UniversalNorm
     using Cyroto.Client.NewBizUIS;
     using IS.VELVETO.WinUI.DataExpress;
     using IS.VELVETO.WinUI.DataExpress.Common;
-    using IS.VELVETO.WinUI.DataExpress.Data;
-    using IS.VELVETO.WinUI.DataExpress.Dialogs;
     using IS.VELVETO.WinUI.DataExpress.Editors;
     using IS.VELVETO.WinUI.DataExpress.Grid;
-    using IS.VELVETO.WinUI.DataExpress.Helpers;
     using Cyroto.Client.DicBrowser;
-    using Cyroto.Client.HostControlBase;
     using Cyroto.Interfaces;
     using Cyroto.Interfaces.Interfaces;
     using Cyroto.Common.Encoder;
     using Cyroto.Common.ContextCache;
-    using Cyroto.Projects.CellUtility;
     using Cyroto.Client.BizUIS;
 
 

@@ -18,21 +18,12 @@ using FarPoint.Win.Spread.Model;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client;
-using Cyroto.Client.DAC;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Interfaces;
-using Cyroto.Services.Contracts;
 using Cyroto.Client.BizUI;
-using Cyroto.CellUtility;
 using System.Data;
-using Cyroto.Common.ContextCache.DataMoidel.TableDictionary;
 using System.Security.Cryptography;
-using Cyroto.Common.CyrotoEncrpt;
-using Cyroto.Common.BizCommon.TableArchive;
-using Cyroto.Client.HostControlBase;
-using Cyroto.Common.CyrotoEncrpt.Authorization;
-using Cyroto.Controls.CyrotoSmartTab;
 
 namespace Cyroto.Norm.UniversalNorm
 {

@@ -27,18 +27,13 @@ namespace Cyroto.Norm.UniversalNorm
     using System.Data;
     using System.Text;
     using System.Windows.Forms;
-    using TreeGrid;
     using Cyroto.Bases;
     using Cyroto.Bases.ClassBases;
-    using Cyroto.Bases.DataConvert;
-    using Cyroto.Bases.GlobalConfig;
     using Cyroto.Client;
-    using Cyroto.Client.BizUI.Document;
-    using Cyroto.Client.BizUI.UIComps;
     using Cyroto.Client.BizUIS.Classes;
     using Cyroto.Client.InputItems;
-    using Cyroto.Client.NewBizUIS.CommonControl.Common;
     using Cyroto.Common.ContextCache;
+    using ContextCache = Cyroto.Common.ContextCache;
     using Cyroto.Common.Encoder;
     using Cyroto.Common.Split;
     using Cyroto.Interfaces;
@@ -413,7 +408,7 @@ namespace Cyroto.Norm.UniversalNorm
                     args.SheetViewTableRelations = this.SheetViewTableRelations;
                     args.TableSheetViewRelations = this.TableSheetViewRelations;
                     args.TableRelationTree = this.TableRelationTree;
-                    args.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                    args.AllTableRelationTree = AutoItems.AllRelationTree;
 
                     args.SheetInputFlag = this.SheetInputFlag;
                     args.MainCell = this.MainCell;
@@ -527,7 +522,7 @@ namespace Cyroto.Norm.UniversalNorm
                     args.SheetViewTableRelations = this.SheetViewTableRelations;
                     args.TableSheetViewRelations = this.TableSheetViewRelations;
                     args.TableRelationTree = this.TableRelationTree;
-                    args.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                    args.AllTableRelationTree = AutoItems.AllRelationTree;
 
                     args.SheetInputFlag = this.SheetInputFlag;
                     args.MainCell = this.MainCell;
@@ -720,7 +715,7 @@ namespace Cyroto.Norm.UniversalNorm
                 args.SheetViewTableRelations = this.SheetViewTableRelations;
                 args.TableSheetViewRelations = this.TableSheetViewRelations;
                 args.TableRelationTree = this.TableRelationTree;
-                args.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                args.AllTableRelationTree = AutoItems.AllRelationTree;
 
                 args.SheetInputFlag = this.SheetInputFlag;
                 args.MainCell = this.MainCell;
@@ -772,7 +767,7 @@ namespace Cyroto.Norm.UniversalNorm
                 args.SheetViewTableRelations = this.SheetViewTableRelations;
                 args.TableSheetViewRelations = this.TableSheetViewRelations;
                 args.TableRelationTree = this.TableRelationTree;
-                args.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                args.AllTableRelationTree = AutoItems.AllRelationTree;
 
                 args.SheetInputFlag = this.SheetInputFlag;
                 args.MainCell = this.MainCell;
@@ -861,7 +856,7 @@ namespace Cyroto.Norm.UniversalNorm
                     args.SheetViewTableRelations = this.SheetViewTableRelations;
                     args.TableSheetViewRelations = this.TableSheetViewRelations;
                     args.TableRelationTree = this.TableRelationTree;
-                    args.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                    args.AllTableRelationTree = AutoItems.AllRelationTree;
 
                     args.SheetInputFlag = this.SheetInputFlag;
                     args.MainCell = this.MainCell;

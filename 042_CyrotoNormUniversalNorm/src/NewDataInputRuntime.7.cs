@@ -18,10 +18,8 @@ using FarPoint.Win.Spread;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Bases.CtrlBases;
 using Cyroto.Client;
 using Cyroto.Common.Encoder;
-using Cyroto.Common.Normer;
 using Cyroto.Interfaces;
 using Cyroto.Projects.RailwayCell;
 

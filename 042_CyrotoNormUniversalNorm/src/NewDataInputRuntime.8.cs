@@ -14,10 +14,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
 
-using Cyroto.Client.Runtime;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.ContextCache.KeyContext;
-using Cyroto.Common.ContextCache.KeyContextCacheServer;
 using FarPoint.Win.Spread.CellType;
 
 using IS.VELVETO.WinUI.DataExpress.NavBar;
@@ -28,47 +25,19 @@ using Cyroto.Common;
 using Cyroto.Common.Encoder;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS.Classes;
-using Bizprocess;
 using Cyroto.Services;
 using Cyroto.Client.NewBizUIS;
 using Cyroto.Common.BizCommon;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
-using Cyroto.Controls.CollapsibleSplitter;
-using Cyroto.TreeGrid.SelectionTree;
-using Cyroto.Client.Runtime.Man.WorkFlow;
 using Cyroto.Common.Split;
 using Lassalle.Flow;
-using DNS.Interface;
 using Lesson3;
 
 namespace Cyroto.Norm.UniversalNorm
 {
-    public class NewDataInputRuntime : NewDataInputDesigner
+    public partial class NewDataInputRuntime : NewDataInputDesigner
     {
-        /// <summary>
-        /// LoadCellType receives whatever delegate values these fields hold when a grid page with
-        /// rows is bound, so reassigning them later does not change sheets that are already bound.
-        /// </summary>
-        public NormButtonClickHandler NormButtonClicking;
-        public NormButtonClickHandler NormButtonClicked;
-        /// <summary>
-        /// Rows per grid page. Grid binding divides and multiplies by it, so it must be positive
-        /// before a grid sheet is bound; zero makes the page count throw DivideByZeroException.
-        /// </summary>
-        protected int MaxLinePerPage;
-
-        /// <summary>
-        /// Per-sheet binding state keyed by the sheet. Every method here indexes it directly, so an
-        /// unregistered sheet throws KeyNotFoundException. Methods read the flag, update it and
-        /// store it back under the same sheet.
-        /// </summary>
-        public virtual Dictionary<SheetView, InputFlag> SheetInputFlag
-        {
-            get;
-            set;
-        }
-
         /// <summary>
         /// Entry point for a new ID list. IDSet.Tables[0] must have an ID column with one row per
         /// record in display order. It becomes the navigator's data source, and the sheet's

@@ -12,21 +12,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using Cyroto.Common.AllArguments;
 using Cyroto.Bases;
 using Cyroto.Client.BizUI;
 using Cyroto.Controls;
-using Cyroto.Common.Filter.QueryBuilder;
-using Cyroto.Common.StringCodec;
 using Cyroto.Common.BizCommon;
-using Cyroto.BizQuery;
-using Cyroto.BizQuery.Lib;
-using Cyroto.Common.ExceptionCenter;
 using FarPoint.Win.Spread.CellType;
-using Cyroto.Services.Common;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.Plugin;
-using Cyroto.Client.BizUI.NewView;
 using Cyroto.Client.BizUIS;
 
 namespace Cyroto.Norm.UniversalNorm

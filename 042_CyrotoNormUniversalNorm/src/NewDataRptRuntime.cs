@@ -26,54 +26,22 @@ using System.Drawing.Printing;
 
 using Cyroto.Bases;
 using Cyroto.Client.InputItems;
-using Cyroto.Client.InputItems.Irregular;
-using Cyroto.Client.InputItems.Regular;
-using Cyroto.Client.WebServices;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Client.Controls.Tab;
-using Cyroto.Bases.Attributes;
 using Cyroto.Client;
-using Cyroto.Common.DrawObjects;
-using Cyroto.Common.DataSynchronize;
 using Cyroto.Interfaces;
-using Cyroto.Common.OperateExcel.Excel;
-using Cyroto.MainAppBase;
-using Cyroto.Client.DBAccess;
-using Cyroto.Bases.Logs;
-using Cyroto.Client.TableControls;
-using Cyroto.Client.SQLCreator.BSO;
-using Cyroto.Client.HostControlBase.Classes;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS.Classes;
 
-using IS.VELVETO.WinUI.Wizard.Controls;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Chart;
 
-using IS.VELVETO.WinUI.TabEditors;
-using IS.VELVETO.WinUI.NavBar;
 
 
-using UniversalComponent.ActiveDesignerControls;
-using Cyroto.Client.CyrotoPropertyGrid;
-using Cyroto.Client.DicBrowser.Runtime;
-using IS.VELVETO.WinUI.DataExpress.Grid.Data;
-using IS.VELVETO.WinUI.DataExpress.Grid.Controls;
-using IS.VELVETO.WinUI.DataExpress.Grid.Repository;
-using IS.VELVETO.WinUI.DataExpress.Grid.EditedRows;
-using IS.VELVETO.WinUI.DataExpress.Grid.Editors;
-using IS.VELVETO.WinUI.DataExpress.Grid.Popups;
-using IS.VELVETO.WinUI.DataExpress.Grid.Validation;
-using IS.VELVETO.WinUI.DataExpress.Grid.Views.Cell;
-using IS.VELVETO.WinUI.DataExpress.Grid.Attributes;
-using IS.VELVETO.WinUI.DataExpress.Grid.FilterUI;
 
-using Cyroto.Client.OpenDialog;
-using Cyroto.Client.HostControlBase;
-using Cyroto.Client.TableAssistControls;
 using Cyroto.Services;
 using Cyroto.Client.DicBrowser;
 
@@ -778,7 +746,7 @@ namespace Cyroto.Norm.UniversalNorm
 
         public override object InvokeMessage(CyrotoMessage Message)
         {
-            Cyroto.Interfaces.Interfaces.ExcuteActionArgs args = new Interfaces.Interfaces.ExcuteActionArgs();
+            Cyroto.Interfaces.Interfaces.ExcuteActionArgs args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
             args.CurrentGuid = this.GUID;
             args.Sender = this;
             args.TypeFalg = Message.TypeFlag;
@@ -846,7 +814,7 @@ namespace Cyroto.Norm.UniversalNorm
                     return null;
                 }
                 this.AddNormREFTree(this.ActiveSheet);
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -861,7 +829,7 @@ namespace Cyroto.Norm.UniversalNorm
                 NavigateTree.关联表单 = null;
                 NavigateTree.关联表单 = temp;
 
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -880,7 +848,7 @@ namespace Cyroto.Norm.UniversalNorm
                         return null;
                     }
                     SheetView sheet = (value as SheetView);
-                    args = new Interfaces.Interfaces.ExcuteActionArgs();
+                    args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                     args.CurrentGuid = this.GUID;
                     args.Sender = this;
                     args.TypeFalg = Message.TypeFlag;
@@ -910,7 +878,7 @@ namespace Cyroto.Norm.UniversalNorm
                     byte[] bvalue = Encoding.UTF8.GetBytes(content);
                     FileIO.WriteFile(bvalue, filename);
                     MessageBox.Show("你的布局已经保存成功", "成功");
-                    args = new Interfaces.Interfaces.ExcuteActionArgs();
+                    args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                     args.CurrentGuid = this.GUID;
                     args.Sender = this;
                     args.TypeFalg = Message.TypeFlag;
@@ -925,7 +893,7 @@ namespace Cyroto.Norm.UniversalNorm
                 try
                 {
                     TreeView tree = this.NavigateTree;
-                    args = new Interfaces.Interfaces.ExcuteActionArgs();
+                    args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                     args.CurrentGuid = this.GUID;
                     args.Sender = this;
                     args.TypeFalg = Message.TypeFlag;
@@ -939,7 +907,7 @@ namespace Cyroto.Norm.UniversalNorm
             // them from reaching base.InvokeMessage.
             if (Message.TypeFlag == "@NEW")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -948,7 +916,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@NEWSUB")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -957,7 +925,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@REFRESH")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -966,7 +934,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@DEL")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -975,7 +943,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@ADDFILTER")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -984,7 +952,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@HIS")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -993,7 +961,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@HISANDDEL")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1002,7 +970,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@HISANDNEW")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1011,7 +979,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@VIEWHIS")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1020,7 +988,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@GOTO")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1029,7 +997,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@PASS")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1038,7 +1006,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@SENDBOSS")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1047,7 +1015,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@CANCELSEND")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1057,7 +1025,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@CREATE")
             {
 
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1067,7 +1035,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@FINISH")
             {
 
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1079,7 +1047,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@PRINT")
             {
                 Print();
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1089,7 +1057,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@PRINTPREVIEW")
             {
                 PrintPreview();
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1099,7 +1067,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@PRINTSET")
             {
                 PrintSet();
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1109,7 +1077,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@SAVEEXCEL")
             {
                 SaveToExcel();
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1118,7 +1086,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag == "@DATARPT")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1128,7 +1096,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (Message.TypeFlag == "@SEARCH")
             {
                 Search();
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1139,7 +1107,7 @@ namespace Cyroto.Norm.UniversalNorm
             // such as "@Formula" also matches.
             if (Message.TypeFlag.ToUpper() == "@FORMULA")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1148,7 +1116,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Message.TypeFlag.ToUpper() == "@NOFORMULA")
             {
-                args = new Interfaces.Interfaces.ExcuteActionArgs();
+                args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
                 args.CurrentGuid = this.GUID;
                 args.Sender = this;
                 args.TypeFalg = Message.TypeFlag;
@@ -1160,7 +1128,7 @@ namespace Cyroto.Norm.UniversalNorm
             // and "@LAYOUTSAVE" after their own work.
             base.InvokeMessage(Message);
 
-            args = new Interfaces.Interfaces.ExcuteActionArgs();
+            args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
             args.CurrentGuid = this.GUID;
             args.Sender = this;
             args.TypeFalg = Message.TypeFlag;

@@ -17,22 +17,14 @@ using System.Drawing;
 
 using Cyroto.UI.Controls;
 using Cyroto.Client;
-using Cyroto.Client.InputDatas;
 using Cyroto.Client.Controls;
 using Cyroto.Common.ContextCache;
-using Cyroto.Bases.ClassRules;
 using Cyroto.Bases;
 using Cyroto.Client.Resources;
 using Cyroto.Services;
-using Cyroto.Common.AppConfig;
-using Cyroto.Client.Plugins;
-using Cyroto.Services.IntfObject;
-using Cyroto.Client.IDEControls;
-using Cyroto.Client.Controls.TreeDialogs;
 using Cyroto.Client.NewBizUIS.Controls;
 using Cyroto.Client.NewBizUIS;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Services.IntfObjects;
 using Lassalle.Flow;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 

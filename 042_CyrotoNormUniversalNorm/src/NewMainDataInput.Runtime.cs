@@ -23,12 +23,8 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Common.BizCommon;
 using Cyroto.Common.Encoder;
-using Cyroto.Common.Select;
 using Cyroto.Interfaces;
 using Cyroto.Common.Split;
-using Cyroto.MainAppBase;
-using Cyroto.Common.ContextCache.BizModels;
-using Cyroto.Controls.CollapsibleSplitter;
 using Cyroto.Common.ContextCache;
 using Cyroto.Bases;
 
@@ -38,33 +34,8 @@ namespace Cyroto.Norm.UniversalNorm
     /// Runtime behaviour on top of NewDataInputDesigner. The properties below are the state shared
     /// by loading and saving, and each of them is copied into every AddInArgs sent to add-ins.
     /// </summary>
-    public class NewDataInputRuntime : NewDataInputDesigner
+    public partial class NewDataInputRuntime : NewDataInputDesigner
     {
-        /// <summary>
-        /// 激活的单元格
-        /// </summary>
-        public FpSpread ActiveCell { get; set; }
-        /// <summary>
-        /// Sheet与表的对应关系
-        /// </summary>
-        public virtual Dictionary<SheetView, string> SheetViewTableRelations { get; set; }
-        /// <summary>
-        /// 表与Sheet的对应关系
-        /// </summary>
-        public virtual Dictionary<string, List<SheetView>> TableSheetViewRelations { get; set; }
-        /// <summary>
-        /// 关系树
-        /// </summary>
-        public virtual TreeView TableRelationTree { get; set; }
-        /// <summary>
-        /// Sheet有对数据在编辑状态的标记
-        /// </summary>
-        public virtual Dictionary<SheetView, InputFlag> SheetInputFlag { get; set; }
-        /// <summary>
-        /// Copied into every AddInArgs. Nothing in this class assigns it.
-        /// </summary>
-        public EditStatus DataEditStatus { get; set; }
-
         /// <summary>
         /// 获取关系条件
         /// </summary>
@@ -116,7 +87,7 @@ namespace Cyroto.Norm.UniversalNorm
                 string ChildCode = selection.Code;
                 bool isTrueRelation = false;
                 string where = "";
-                where = NormUtility.GetUpperRelationWhere(this.AutoItems.AllRelationTree, ITEM_CODE, ParentTable, ChildCode, out isTrueRelation);
+                where = NormUtility.GetUpperRelationWhere(AutoItems.AllRelationTree, ITEM_CODE, ParentTable, ChildCode, out isTrueRelation);
                 if (isTrueRelation)
                 {
                     return where;
@@ -332,7 +303,7 @@ namespace Cyroto.Norm.UniversalNorm
                                 nohandle.SheetViewTableRelations = SheetViewTableRelations;
                                 nohandle.TableSheetViewRelations = TableSheetViewRelations;
                                 nohandle.TableRelationTree = TableRelationTree;
-                                nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                                nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                                 nohandle.SheetInputFlag = SheetInputFlag;
                                 nohandle.MainCell = this.MainCell;
                                 nohandle.SubCell = this.SubCell;
@@ -368,7 +339,7 @@ namespace Cyroto.Norm.UniversalNorm
                                 nohandle.SheetViewTableRelations = SheetViewTableRelations;
                                 nohandle.TableSheetViewRelations = TableSheetViewRelations;
                                 nohandle.TableRelationTree = TableRelationTree;
-                                nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                                nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                                 nohandle.SheetInputFlag = SheetInputFlag;
                                 nohandle.MainCell = this.MainCell;
                                 nohandle.SubCell = this.SubCell;
@@ -409,7 +380,7 @@ namespace Cyroto.Norm.UniversalNorm
                         nohandle.SheetViewTableRelations = SheetViewTableRelations;
                         nohandle.TableSheetViewRelations = TableSheetViewRelations;
                         nohandle.TableRelationTree = TableRelationTree;
-                        nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                        nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                         nohandle.SheetInputFlag = SheetInputFlag;
                         nohandle.MainCell = this.MainCell;
                         nohandle.SubCell = this.SubCell;
@@ -443,7 +414,7 @@ namespace Cyroto.Norm.UniversalNorm
                         nohandle.SheetViewTableRelations = SheetViewTableRelations;
                         nohandle.TableSheetViewRelations = TableSheetViewRelations;
                         nohandle.TableRelationTree = TableRelationTree;
-                        nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                        nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                         nohandle.SheetInputFlag = SheetInputFlag;
                         nohandle.MainCell = this.MainCell;
                         nohandle.SubCell = this.SubCell;
@@ -589,7 +560,7 @@ namespace Cyroto.Norm.UniversalNorm
                         nohandle.SheetViewTableRelations = SheetViewTableRelations;
                         nohandle.TableSheetViewRelations = TableSheetViewRelations;
                         nohandle.TableRelationTree = TableRelationTree;
-                        nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                        nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                         nohandle.SheetInputFlag = SheetInputFlag;
                         nohandle.MainCell = this.MainCell;
                         nohandle.SubCell = this.SubCell;
@@ -622,7 +593,7 @@ namespace Cyroto.Norm.UniversalNorm
                         nohandle.SheetViewTableRelations = SheetViewTableRelations;
                         nohandle.TableSheetViewRelations = TableSheetViewRelations;
                         nohandle.TableRelationTree = TableRelationTree;
-                        nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                        nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                         nohandle.SheetInputFlag = SheetInputFlag;
                         nohandle.MainCell = this.MainCell;
                         nohandle.SubCell = this.SubCell;
@@ -842,7 +813,7 @@ namespace Cyroto.Norm.UniversalNorm
                         nohandle.SheetViewTableRelations = SheetViewTableRelations;
                         nohandle.TableSheetViewRelations = TableSheetViewRelations;
                         nohandle.TableRelationTree = TableRelationTree;
-                        nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                        nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                         nohandle.SheetInputFlag = SheetInputFlag;
                         nohandle.MainCell = this.MainCell;
                         nohandle.SubCell = this.SubCell;
@@ -926,7 +897,7 @@ namespace Cyroto.Norm.UniversalNorm
                             nohandle.SheetViewTableRelations = SheetViewTableRelations;
                             nohandle.TableSheetViewRelations = TableSheetViewRelations;
                             nohandle.TableRelationTree = TableRelationTree;
-                            nohandle.AllTableRelationTree = this.AutoItems.AllRelationTree;
+                            nohandle.AllTableRelationTree = AutoItems.AllRelationTree;
                             nohandle.SheetInputFlag = SheetInputFlag;
                             nohandle.MainCell = this.MainCell;
                             nohandle.SubCell = this.SubCell;

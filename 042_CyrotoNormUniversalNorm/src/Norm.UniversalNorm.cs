@@ -20,20 +20,9 @@ using Cyroto.Common.Split;
 using FarPoint.Win.Spread.CellType;
 using System.Windows.Forms;
 using Cyroto.Client.BizUIS;
-using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Client.ClientEngine;
-using Cyroto.Services.Agents;
-using Cyroto.Projects.CellUtility;
-using Cyroto.Client.BizUIS.Search.Normal;
-using Cyroto.Client.BizUISBase;
     using Lassalle.Flow;
-using Cyroto.Client.FlowUIS.nfcManager;
-using Cyroto.Client.FlowUIS.Policy;
-using Cyroto.Client.BizUIS.Policy;
 using Cyroto.Common.ContextCache;
-using Cyroto.Bases.DataFileEntity;
-using Cyroto.Client.BizUIS.SubSystem;
 
 namespace Cyroto.Norm.UniversalNorm
 {

@@ -15,8 +15,6 @@ using System.Xml;
 using FarPoint.Win.Spread;
 
 using Cyroto.Bases;
-using Cyroto.Bases.Exceptions;
-using Cyroto.Bases.FormulaBase;
 
 
 using Cyroto.Client.NewBizUIS;
@@ -28,13 +26,11 @@ using Cyroto.Client.InputItems;
 using Cyroto.Auths.Runtime;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.SmartTab;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Auths.AuthDesigner;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.Prompt;
-using Cyroto.Client.Exceptions;
+using Cyroto.Client.Compents;
 namespace Cyroto.Norm.UniversalNorm
 {
     public class NormCardItem : CyrotoButton

@@ -21,9 +21,7 @@ using Cyroto.Bases.ClassBases;
 using Cyroto.Common.ContextCache;
 
 using Cyroto.Interfaces;
-using Cyroto.Interfaces.Tables;
 
-using Cyroto.Auths.AuthDesigner.DesignObjects;
 
 using Cyroto.Client;
 

@@ -14,7 +14,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Bases.Classes;
 using FarPoint.Win.Spread;
 
 using Cyroto.Client;
@@ -23,17 +22,12 @@ using Cyroto.Client.DicDesigner;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client.DicBrowser;
-using Cyroto.Client.HostControlBase;
 using Cyroto.Common.ContextCache;
-using Cyroto.Bases.Dictionary;
 using Lassalle.Flow;
 using Cyroto.Client.NewBizUIS;
 
-using Cyroto.CellUtility;
-using Cyroto.RailwayCell.NewSpreadForDesigning;
 
 using Cyroto.Common.Split;
-using Cyroto.Projects.CellUtility;
 
 namespace Cyroto.Norm.UniversalNorm
 {

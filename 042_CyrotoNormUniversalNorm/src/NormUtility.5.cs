@@ -15,6 +15,7 @@ using Cyroto.Common.Encoder;
 using System.Windows.Forms;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Common.ContextCache;
+using ContextCache = Cyroto.Common.ContextCache;
 using Cyroto.Client.Resources;
 using System.Data;
 using Cyroto.Bases;

@@ -24,7 +24,6 @@ using Cyroto.Common.Encoder;
 
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Cyroto.Controls.CyrotoSmartTab;
 using Cyroto.Common.ContextCache;
 
 using Cyroto.Client.BizUI;
@@ -34,7 +33,6 @@ using Cyroto.Norm.UniversalNorm;
 using Cyroto.Projects.RailwayCell;
 using System.Data.SqlClient;
 using Cyroto.Client.BizUIS;
-using Cyroto.Projects.CellUtility;
 
 namespace Cyroto.Norm.UniversalNorm
 {

@@ -12,7 +12,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Cyroto.Bases;
-using Cyroto.Bases.Forms;
 using Cyroto.Bases.ClassBases;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using Cyroto.Common.ContextCache;
@@ -297,7 +296,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (checkBox_AppName.Checked)
             {
-                Cyroto.Norm.UniversalNorm.ClientConfig.SetAppName(ClientLoginInfos.ClientLoginInfo.AppKey, textBox_AppName.Text);
+                Cyroto.ClientConfig.SetAppName(ClientLoginInfos.ClientLoginInfo.AppKey, textBox_AppName.Text);
             }
 
             if (checkBox_Icon.Checked)

@@ -13,17 +13,12 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.RelationalModel;
 using Cyroto.Bases;
-using Cyroto.Bases.DataInformation;
-using Cyroto.Bases.Dictionary;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services;
-using Cyroto.Common.ContextCache.Caches;
 using FarPoint.Win.Spread.Model;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.IDEUI;
 using Cyroto.Client;
-using Cyroto.Common.TableDictionary;
 
 namespace Cyroto.Norm.UniversalNorm
 {

@@ -28,7 +28,6 @@ using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Interfaces;
 using Cyroto.Interfaces.Interfaces;
-using Cyroto.UI.NewConditionControl;
 
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -339,8 +338,8 @@ namespace Cyroto.Norm.UniversalNorm
             this.treeView_Navigate.SheetsSetted += new SheetSetted(this.cyrotoTreeView_Navigater_SheetsSetted);
             // Row, column and Excel-load commands on the sheet pass through Cell_BeforeExcute and
             // Cell_AfterExcute. DataDirty marks the layout as unsaved.
-            this.InputControl.Cell.BeforeExcute += new Cyroto.Client.BizUI.ExcuteAction(this.Cell_BeforeExcute);
-            this.InputControl.Cell.AfterExcute += new Cyroto.Client.BizUI.ExcuteAction(this.Cell_AfterExcute);
+            this.InputControl.Cell.BeforeExcute += new Cyroto.Interfaces.Interfaces.ExcuteAction(this.Cell_BeforeExcute);
+            this.InputControl.Cell.AfterExcute += new Cyroto.Interfaces.Interfaces.ExcuteAction(this.Cell_AfterExcute);
             this.InputControl.Cell.DataDirty += new Cyroto.Client.BizUI.CellControl.DataDirtyHandler(this.Cell_DataDirty);
             //公共菜单设置
             this.InputControl.BeforeExcute += new Cyroto.Interfaces.Interfaces.ExcuteAction(this.InputControl_BeforeExcute);
@@ -695,7 +694,7 @@ namespace Cyroto.Norm.UniversalNorm
 		/// Runs before the sheet performs the command. Each helper hands the active row index, the
 		/// active column index and the sheet to a NormUtility RefreshAfter method.
 		/// </summary>
-		private void Cell_BeforeExcute(object sender, Cyroto.Client.BizUI.ExcuteActionArgs e)
+		private void Cell_BeforeExcute(object sender, Cyroto.Interfaces.Interfaces.ExcuteActionArgs e)
 		{
 			SheetView view = this.InputControl.Cell.Cell.ActiveSheet;
 
@@ -733,7 +732,7 @@ namespace Cyroto.Norm.UniversalNorm
 				this.CopiedTager = tag;
 			}
 		}
-		private void Cell_AfterExcute(object sender, Cyroto.Client.BizUI.ExcuteActionArgs e)
+		private void Cell_AfterExcute(object sender, Cyroto.Interfaces.Interfaces.ExcuteActionArgs e)
 		{
 			if (e.TypeFalg == "LoadExcel")
 			{

@@ -14,7 +14,6 @@ using FarPoint.Win.Spread.CellType;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 
-using Cyroto.Client.Interfaces.Win;
 using Cyroto.Interfaces;
 using Cyroto.Interfaces.Interfaces;
 using Cyroto.Bases;
@@ -27,10 +26,6 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.DicBrowser;
-using Cyroto.Client.Messages;
-using Cyroto.Client.Selectors;
-using Cyroto.Client.Selectors.Filters;
-using Cyroto.Client.Services;
 using Cyroto.Client.NewBizUIS;
 using Cyroto.Projects.RailwayCell;
 

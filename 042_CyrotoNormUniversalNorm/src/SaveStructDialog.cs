@@ -14,6 +14,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Cyroto.Bases;
+using ClassBases = Cyroto.Bases.ClassBases;
 using Cyroto.Norm.UniversalNorm.Interfaces;
 using System.Threading;
 using Cyroto.Client;

@@ -23,13 +23,11 @@ using Cyroto.Common.Encoder;
 using Cyroto.Client;
 
 //展开和关闭折叠加载表单 
-using Cyroto.Controls.CollapsibleSplitter;
 
 //业务UI节点树管理
 using Cyroto.Client.BizUIS;
 
 //各种数据输入控件
-using IS.VELVETO.WinUI.TabEditors;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using IS.VELVETO.WinUI.DataExpress.Common;

@@ -31,7 +31,7 @@ namespace Cyroto.Norm.UniversalNorm
 		{
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SubToolBar));
-            NormMarkCtrl.SheetSet sheetSet3 = new NormMarkCtrl.SheetSet();
+            SheetSet sheetSet3 = new SheetSet();
             this.panel_DataViewtor = new System.Windows.Forms.Panel();
             this.dataViewNavigater_Nav = new Cyroto.Client.BizUI.DataViewNavigater();
             this.imageList_Navs = new System.Windows.Forms.ImageList(this.components);
@@ -49,7 +49,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.toolStripButton_Redo = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripButton_SaveOut = new System.Windows.Forms.ToolStripDropDownButton();
-            this.panel_ActiveCondition = new NormMarkCtrl.CyrotoPanel();
+            this.panel_ActiveCondition = new CyrotoPanel();
             this.panel_DataViewtor.SuspendLayout();
             this.toolStrip_Tools.SuspendLayout();
             this.SuspendLayout();
@@ -284,7 +284,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.panel_ActiveCondition.TableName = "";
             this.panel_ActiveCondition.位置 = new System.Drawing.Point(500, 8);
             this.panel_ActiveCondition.停靠方式 = System.Windows.Forms.DockStyle.None;
-            sheetSet3.Sheets = new NormMarkCtrl.SheetSetTager[0];
+            sheetSet3.Sheets = new SheetSetTager[0];
             this.panel_ActiveCondition.关联表单 = sheetSet3;
             this.panel_ActiveCondition.大小 = new System.Drawing.Size(209, 30);
             this.panel_ActiveCondition.字体 = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
@@ -316,7 +316,7 @@ namespace Cyroto.Norm.UniversalNorm
 
 		#endregion
 
-		protected NormMarkCtrl.CyrotoPanel panel_ActiveCondition;
+		protected CyrotoPanel panel_ActiveCondition;
         protected System.Windows.Forms.Panel panel_DataViewtor;
         protected System.Windows.Forms.Label label_CurrentName;
         private System.Windows.Forms.Label label_CuurentDetailTip;

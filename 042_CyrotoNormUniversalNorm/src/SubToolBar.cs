@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using NormMarkCtrl;
 using Cyroto.Client.Resources;
 
 namespace Cyroto.Norm.UniversalNorm

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services;
-using Cyroto.Common.ContextCache.Caches;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using Cyroto.Client;
 

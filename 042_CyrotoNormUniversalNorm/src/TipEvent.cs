@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Xml.Linq;
 
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -94,5 +95,42 @@ namespace Cyroto.Norm.UniversalNorm
         }
         #endregion
 
+
+        #region XML
+        /// <summary>
+        /// 写入XML：事件类型、状态、规则和条件
+        /// </summary>
+        public string WriteXML()
+        {
+            XElement root = new XElement("TipEvent",
+                new XAttribute("EventType", m_EventStyle.ToString()),
+                new XAttribute("State", @eventstate.ToString()));
+            if (m_TipRule != null) root.Add(XElement.Parse(m_TipRule.WriteXML()));
+            if (m_Conditions != null)
+            {
+                foreach (Condition condition in m_Conditions) root.Add(XElement.Parse(condition.WriteXML()));
+            }
+            return root.ToString();
+        }
+
+        /// <summary>
+        /// 由XML生成事件
+        /// </summary>
+        public TipEvent ReadXML(string Xml)
+        {
+            XElement root = XElement.Parse(Xml);
+            TipEvent tipEvent = new TipEvent();
+            tipEvent.EventType = (EventStyle)Enum.Parse(typeof(EventStyle), (string)root.Attribute("EventType"));
+            tipEvent.State = (EventState)Enum.Parse(typeof(EventState), (string)root.Attribute("State"));
+            XElement rule = root.Element("TipRule");
+            tipEvent.TipRule = rule == null ? null : tipEvent.TipRule.ReadXML(rule.ToString());
+            tipEvent.m_Conditions = new List<Condition>();
+            foreach (XElement condition in root.Elements("Condition"))
+            {
+                tipEvent.m_Conditions.Add(new Condition("").ReadXML(condition.ToString()));
+            }
+            return tipEvent;
+        }
+        #endregion
     }
 }

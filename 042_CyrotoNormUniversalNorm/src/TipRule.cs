@@ -7,6 +7,7 @@
  */
 using System;
 using System.Text;
+using System.Xml.Linq;
 
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -103,5 +104,25 @@ namespace Cyroto.Norm.UniversalNorm
             // Any non-OnlyOnce style returns whatever text the current frequency object produces.
             return FrequencyType.GetExplainInfo();
         }
+
+        #region XML
+        /// <summary>
+        /// 写入XML。TipStyle只有OnlyOnce一种，只需保存执行时间
+        /// </summary>
+        public string WriteXML()
+        {
+            return new XElement("TipRule", new XAttribute("ExecuteTime", ExecuteTime.ToString("o"))).ToString();
+        }
+
+        /// <summary>
+        /// 由XML生成同一事件的规则
+        /// </summary>
+        public TipRule ReadXML(string Xml)
+        {
+            TipRule rule = new TipRule(m_tipEvent);
+            rule.ExecuteTime = DateTime.Parse((string)XElement.Parse(Xml).Attribute("ExecuteTime"), null, System.Globalization.DateTimeStyles.RoundtripKind);
+            return rule;
+        }
+        #endregion
     }
 }

@@ -11,12 +11,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
 using Lassalle.Flow;
-using Cyroto.Common.Global;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.NewBizUIS.Controls;
-using Cyroto.Client.NewBizUIS.Dialogs;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.SqlHelper;    
 using Cyroto.Bases;       
     
 namespace Cyroto.Norm.UniversalNorm

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Cyroto.Bases;
+using ClassBases = Cyroto.Bases.ClassBases;
 
 namespace Cyroto.Norm.UniversalNorm
 {

@@ -427,10 +427,10 @@ namespace CardRunTime
 									{
 										string str_Value = "";
 										bool IshavenextLevel = false;
-										if(BizCommon.HaveNextLevel(str_tabName,str_colName,sl.Value,out IshavenextLevel))
+										if(BizCommon.HaveNextLevel(str_tabName,str_colName,sl.Value,ref IshavenextLevel))
 										{
-											int int_i = BizCommon.GetCodeLevel(str_tabName,str_colName,sl.Value,out IshavenextLevel);
-											str_Value = BizCommon.GetCodeColNextCode(str_tabName,str_colName,sl.Value,out IshavenextLevel);
+											int int_i = BizCommon.GetCodeLevel(str_tabName,str_colName,sl.Value,ref IshavenextLevel);
+											str_Value = BizCommon.GetCodeColNextCode(str_tabName,str_colName,sl.Value,ref IshavenextLevel);
 											this.SetItemValue(RelationCol,str_Value,str_Value);
 										}
 										return;

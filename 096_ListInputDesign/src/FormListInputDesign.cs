@@ -30,14 +30,11 @@ using Cyroto.Client.BizUIS;
 
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.DataExpress.Grid.Repository;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
-using IS.VELVETO.WinUI.DataExpress.Grid.Views.Layout;
 
-using IS.VELVETO.WinUI.TabEditors;
 
 
 namespace ListInputDesign

@@ -11,10 +11,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using ContextCache = Cyroto.Common.ContextCache;
-using BizContext = Cyroto.Client.BizContext;
-using PageContext = Cyroto.Client.Resources.PageContext;
-using IData = Cyroto.Services.Agent.IData;
-using DataAgent = Cyroto.Services.Agent.DataAgent;
 using StringExplorer = Cyroto.Common.Encoder.StringExplorer;
 /*FarPoint.Win.Spread Use*/
 using FarPoint.Win;

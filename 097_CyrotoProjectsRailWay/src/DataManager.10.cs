@@ -41,11 +41,9 @@ using Cyroto.Common.BizCommon;
 
 
 
-using Cyroto.Services.Interfaces;
 
 
 
-using Cyroto.Client.Formulas.Interface;
 
 
 
@@ -63,14 +61,11 @@ using System.Resources;
 
 
 
-using Cyroto.Client.UpdateDownload.Interface;
 
 
 
-using Cyroto.Projects.RailWay.Classes.InputReports;
 
 
-using Cyroto.Client.Interface;
 using System.Drawing;
 using Cyroto.Projects.RailWay.Classes;
 

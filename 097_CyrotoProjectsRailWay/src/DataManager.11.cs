@@ -28,6 +28,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Projects.RailwayCell;
 using FarPoint.Win.Spread;
 using Cyroto.Auths.Runtime;
+using ClassBases = Cyroto.Bases.ClassBases;
 
 namespace Cyroto.Projects.RailWay
 {

@@ -470,7 +470,7 @@ namespace Cyroto.Projects.RailWay
                 string dataid = e.Row["ID"].ToString();
                 bool hasAdd = false;
                 // A null result means nothing is saved for this edit.
-                DataSet ds1 = CellLoaderUtility.GetOutViewSet(dataid, ref hasAdd);
+                DataSet ds1 = CellLoaderUtility.GetOutViewSet(dataid, out hasAdd);
                 if (ds1 != null)
                 {
                     // The entry is matched by column name. The first match is overwritten;

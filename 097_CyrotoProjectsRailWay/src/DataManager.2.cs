@@ -2,7 +2,6 @@ using Cyroto.Interfaces;
 using Cyroto.Bases;
 using System.Data;
 using Cyroto.Client;
-using Cyroto.Bases.Xml;
 using System;
 using System.Xml;
 using System.Collections.Generic;

@@ -8,6 +8,8 @@ using FarPoint.Win.Spread;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS.Classes;
 using System.Windows.Forms;
+using ClassBases = Cyroto.Bases.ClassBases;
+using ContextCache = Cyroto.Common.ContextCache;
 
 namespace Cyroto.Projects.RailWay
 {
@@ -384,10 +386,6 @@ namespace Cyroto.Projects.RailWay
             }
         }
 
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
         #endregion
         #region 合格率比较

@@ -18,12 +18,10 @@ using Cyroto.Client;
 using Cyroto.Client.Resources;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.TreeListEdit;
-using Cyroto.Auths.AuthDesigner;
 using Cyroto.Auths.Runtime;
 using Cyroto.Bases;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
-using Cyroto.Projects.CellUtility;
 
 using IS.VELVETO.WinUI.DataExpress.Common;
 using IS.VELVETO.WinUI.TabEditors;
@@ -35,6 +33,7 @@ using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 
 using Cyroto.Services;
+using ClassBases = Cyroto.Bases.ClassBases;
 
 namespace Cyroto.Projects.RailWay
 {

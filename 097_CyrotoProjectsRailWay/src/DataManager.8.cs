@@ -29,13 +29,8 @@ using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.BizCommon;
-using Cyroto.Auths.AuthControl;
-using IS.VELVETO.Client.Auths.AuthInterface;
-using IS.VELVETO.Client.Projects.ProjViewInterface;
 using IS.VELVETO.WinUI.DataExpress.Grid.Design.Managers;
-using Cyroto.Client.BizUI.AppStruct;
 using Cyroto.Projects.RailWay.Dialog;
-using Cyroto.Projects.Tunnel.Dialog;
 
 namespace Cyroto.Projects.RailWay
 {
@@ -87,7 +82,7 @@ namespace Cyroto.Projects.RailWay
                 for (int u = 0; u < MainData.Tables[0].Rows.Count; u++)
                 {
                     string dataId = MainData.Tables[0].Rows[u]["ID"].ToString();
-                    DataSet dtOutViewTmp = CellLoaderUtility.GetOutViewSet(dataId, ref isHasOuterView);
+                    DataSet dtOutViewTmp = CellLoaderUtility.GetOutViewSet(dataId, out isHasOuterView);
                     if (isHasOuterView)
                     {
                         #region 有外观数据
@@ -646,7 +641,7 @@ namespace Cyroto.Projects.RailWay
                 for (int u = 0; u < MainData.Tables[0].Rows.Count; u++)
                 {
                     string dataId = MainData.Tables[0].Rows[u]["ID"].ToString();
-                    DataSet dtOutViewTmp = CellLoaderUtility.GetOutViewSet(dataId, ref isHasOuterView);
+                    DataSet dtOutViewTmp = CellLoaderUtility.GetOutViewSet(dataId, out isHasOuterView);
                     if (isHasOuterView)
                     {
                         #region 有外观数据

@@ -11,10 +11,7 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Common.BizCommon;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Client.Resources;
-using Cyroto.Client.CellUtility;
-using Cyroto.Projects.CellUtility;
 using Cyroto.Interfaces;
-using Cyroto.Common.SqlHelper;
 using Cyroto.Common.Split;
 using Cyroto.Services;
 

@@ -8,6 +8,7 @@ using Cyroto.Client.BizUI.TreeListEdit;
 using System.Data;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using Cyroto.Services;
+using ClassBases = Cyroto.Bases.ClassBases;
 
 namespace Cyroto.Projects.RailWay
 {

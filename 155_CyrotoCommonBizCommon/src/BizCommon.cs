@@ -39,6 +39,7 @@ namespace Cyroto.Client
             RefLocal = 0,
             BEYOND = 0,
             REF_REF = 0,
+            图片类型 = 0,
             /// <summary>
             /// 字典参照
             /// </summary>

@@ -8,9 +8,7 @@ using System.Windows.Forms;
 using InputBase;
 
 using System.ComponentModel.Design;
-using Cyroto.Bases.DBSupport;
 using Cyroto.Client.InputItems;
-using Cyroto.Client.TableDesigner;
 using Cyroto.Common.Encoder;
 
 using Cyroto.Hosting;
@@ -211,7 +209,7 @@ namespace Cyroto.Client.CardInputDesigner {
         public virtual void LoadTree() {
             try {
                 
-                BizUIS Trees = new Cyroto.Client.BizUIS.BizUIS();
+                Cyroto.Client.BizUIS.BizUIS Trees = new Cyroto.Client.BizUIS.BizUIS();
                 Trees.LoadTrees(ctl_Host.treeCol, "COLUMNS", "指标类型");
                 ctl_Host.treeCol.SelectedNode = ctl_Host.treeCol.Nodes[0];
                 ctl_Host.treeCol.NodeMouseDoubleClick +=

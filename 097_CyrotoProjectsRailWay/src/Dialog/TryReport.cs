@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
-using Cyroto.Bases.DataBases;
 using Cyroto.Common.BizCommon;
 using Cyroto.Client;
 using Cyroto.Common.ContextCache;

@@ -5,7 +5,6 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 
 using Cyroto.Client.CardInput;
-using Cyroto.Common.CustomerEntity;
 using Cyroto.Services;
 
 using Cyroto.Client.InputItems;

@@ -13,7 +13,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Bases;
 using Cyroto.Client;
-using Cyroto.Client.NewBizUI;
 using Cyroto.Interfaces;
 using Cyroto.Services;
 

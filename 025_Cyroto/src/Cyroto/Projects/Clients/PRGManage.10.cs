@@ -26,7 +26,6 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.Controls.Tab;
 using Cyroto.Client.Resources;
-using Cyroto.Common.Context;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Interfaces;

@@ -13,11 +13,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Cyroto.Bases;
-using Cyroto.Bases.DataStructs;
-using Cyroto.Bases.Interfaces;
-using Cyroto.Bases.Progress;
-using Cyroto.Bases.Security;
-using Cyroto.Bases.UIType;
 
 using Cyroto.Common.BizCommon;
 using Cyroto.Common.ContextCache;
@@ -31,13 +26,9 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Client.CardInputDesigner;
 using Cyroto.Client.InputItems;
 
-using Cyroto.AuthDesigner.Controller;
-using Cyroto.AuthDesigner.Forms;
-using Cyroto.AuthRuntime.Forms;
 
 using Cyroto.Service;
 
-using SmartTab;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 

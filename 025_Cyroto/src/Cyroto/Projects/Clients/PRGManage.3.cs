@@ -27,7 +27,6 @@ using FarPoint.Win.Spread.CellType;
 using Cyroto.Client.InputItems;
 using Cyroto.Client.BizUI;
 using Cyroto.Auths.Runtime;
-using UpDownLoader;
 
 namespace Cyroto.Projects.Clients
 {

@@ -9,28 +9,17 @@ using System.Windows.Forms;
 using Cyroto.Bases;
 using Cyroto.Services;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.ContextData;
-using Cyroto.Common.ControlEventArgs;
 
 using Cyroto.Controls;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
-using Cyroto.Auths.ClientCommon;
 
-using Cyroto.BizControlEvents;
-using Cyroto.Controls.Classes;
-using Cyroto.Controls.Interfaces;
-using Cyroto.Controls.TabDesigner.Runtime;
-using Cyroto.Common.RuleVerifyEngine;
 
 using Cyroto.Client.CardInputDesigner;
-using Cyroto.Client.CardInputDesigner.Editors;
 
-using Cyroto.Client.BizUI.FileHelper;
 
 using Cyroto.Interfaces;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.ColorUtility;
 using Cyroto.Auths.Runtime;
 
 using System.Runtime.CompilerServices;

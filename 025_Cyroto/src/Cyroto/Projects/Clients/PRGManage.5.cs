@@ -387,15 +387,6 @@ namespace Cyroto.Projects.Clients
                 }
             }
         }
-
-        /// <summary>
-        /// Doubles each single quote so a value stays inside its quoted SQL literal, for example
-        /// a'b becomes a''b; null is returned unchanged.
-        /// </summary>
-        private static string SqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
         #endregion
     }
 }

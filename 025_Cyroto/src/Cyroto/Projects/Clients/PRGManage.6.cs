@@ -17,11 +17,9 @@ using Cyroto.Auths.Runtime;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client;
-using Cyroto.Client.BizUI.Layout;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.Controls.Tab;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.SharedCls.Util;
 using Cyroto.Interfaces;
 using Cyroto.Projects.Progress;
 using Cyroto.Services;
@@ -262,7 +260,7 @@ namespace Cyroto.Projects.Clients
                 bool isLeaf = false;
                 // The tree depth comes from the code's level in BIZ_PRG_PARTLIST, so indentation
                 // follows the coding scheme and not the row order.
-                row.Node.Level = BizCommon.GetCodeLevel("BIZ_PRG_PARTLIST", "CODE", code2, out isLeaf);
+                row.Node.Level = BizCommon.GetCodeLevel("BIZ_PRG_PARTLIST", "CODE", code2, ref isLeaf);
             }
 
             // The header texts follow the DataTable column order one to one, and the number of

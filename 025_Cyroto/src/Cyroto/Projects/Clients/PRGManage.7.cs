@@ -17,11 +17,9 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using Cyroto.Bases;
 using Cyroto.Client;
 using C1.Win.C1FlexGrid;
-using Cyroto.Client.Projects.Bizs.PRGRunTime;
 using Cyroto.Common.Split;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns.Editors.InPlaceEditors;
-using Cyroto.Client.Projects.Client;
 using IS.VELVETO.WinUI.DataExpress.Grid.Editors.InPlaceEditors;
 using System.Drawing;
 

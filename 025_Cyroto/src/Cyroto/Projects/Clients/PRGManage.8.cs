@@ -19,7 +19,6 @@ using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
 using Cyroto.Services;
 using System.Data;
-using Cyroto.Bases.BaseUtility;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using FarPoint.Excel;
@@ -34,15 +33,6 @@ namespace Cyroto.Projects.Clients
     {
         #region EXCEL 动态模板生成
 
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a quoted SQL literal; for example
-        /// O'Hara becomes O''Hara. Null comes back as null, and string concatenation then adds
-        /// nothing for it.
-        /// </summary>
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
 
         //合同计划月 动态切分表导出
         protected virtual void ExportRPT_003_Old(DateTime ExportDate)

@@ -33,9 +33,6 @@ namespace Cyroto.Projects.Clients
 		private System.Windows.Forms.Panel Panel_Tree;
 		private System.Windows.Forms.Panel Panel_Edit;
 		
-		private DataSet _PlanDataSet;
-		private DataSet _PRGInputDataSet;
-		private DataSet _PRGInputCheckSet;
 	
 		protected Cyroto.Client.BizUI.ToolNoWheelComboBox ComboBoxReport;
 		private System.Windows.Forms.ToolStripProgressBar mainBar;

@@ -174,17 +174,6 @@ namespace Cyroto.Projects.Clients
         #endregion 
 
         #region SQL 文本转义
-        /// <summary>
-        /// Doubles each single quote so the value can sit inside a single-quoted SQL literal, e.g.
-        /// O'Neil becomes O''Neil; null stays null, and concatenating null adds nothing to the
-        /// query text.
-        /// </summary>
-        private static string EscapeSqlText(string value)
-        {
-            if (value == null)
-            { return null; }
-            return value.Replace("'", "''");
-        }
         #endregion
 
         #region 导出周生产计划

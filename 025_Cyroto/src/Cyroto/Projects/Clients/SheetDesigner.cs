@@ -7,15 +7,12 @@
 using System.Windows.Forms;
 
 using Cyroto.Bases;
-using Cyroto.Bases.Security;
 
 using Cyroto.Client.InputItems;
 using Cyroto.Controls;
 using Cyroto.Common.BizCommon;
 
-using Cyroto.AuthDesigner.Forms;
 
-using IS.VELVETO.IO;
 
 using Cyroto.Projects.RailWay;
 using FarPoint.Excel;

@@ -20,7 +20,6 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 
 using Cyroto.Client.CardInput;
-using Cyroto.Common.CustomerEntity;
 using Cyroto.Services;
 
 using Cyroto.Client.InputItems;
@@ -29,7 +28,6 @@ using Cyroto.Bases.ClassBases;
 using Cyroto.Interfaces;
 using Cyroto.Common.Split;
 using Cyroto.Auths;
-using Cyroto.Auths.Bases;
 using Cyroto.Auths.Runtime;
 
 namespace Cyroto.Projects.Progress

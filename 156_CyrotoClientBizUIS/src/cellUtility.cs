@@ -1,0 +1,90 @@
+/*
+ * Reads and writes the cell tags of a designer sheet. A sheet keeps its tags as the XML text of a
+ * DesignTager in SheetView.Tag; every call reads that text, changes the tags and writes it back.
+ */
+using System;
+using Cyroto.Common.Encoder;
+using FarPoint.Win.Spread;
+
+namespace Cyroto.Client.BizUIS
+{
+    /// <summary>
+    /// 表单单元格标记
+    /// </summary>
+    public static class cellUtility
+    {
+        /// <summary>
+        /// 表单的全部标记
+        /// </summary>
+        public static DesignTager GetSheetTag(SheetView Sheet)
+        {
+            DesignTager tager = new DesignTager();
+            string xml = Sheet.Tag as string;
+            if (!string.IsNullOrEmpty(xml))
+                tager.Deserialize(xml);
+            return tager;
+        }
+        /// <summary>
+        /// 把标记写回表单
+        /// </summary>
+        public static void SetSheetTag(SheetView Sheet, DesignTager Tager)
+        {
+            Sheet.Tag = Tager.Serialize();
+        }
+
+        public static void AddSheetTagItem(SheetView Sheet, int X, int Y, string TypeFlag, string Content)
+        {
+            AddSheetTagItem(Sheet, new TagerStruct(X, Y, TypeFlag, Content));
+        }
+        /// <summary>
+        /// 加入标记；同一单元格同一类型的标记只有一个，已有时替换其内容
+        /// </summary>
+        public static void AddSheetTagItem(SheetView Sheet, TagerStruct Tager)
+        {
+            DesignTager tager = GetSheetTag(Sheet);
+            tager.SetTager(Tager);
+            SetSheetTag(Sheet, tager);
+        }
+        /// <summary>
+        /// 单元格的某类标记；没有时 TypeFlag、Content 为空
+        /// </summary>
+        public static TagerStruct GetSheetTagItem(SheetView Sheet, int X, int Y, string TypeFlag)
+        {
+            return GetSheetTag(Sheet).GetTager(X, Y, TypeFlag);
+        }
+        public static string GetSheetTagItemContent(SheetView Sheet, int X, int Y, string TypeFlag)
+        {
+            return GetSheetTagItem(Sheet, X, Y, TypeFlag).Content;
+        }
+        public static TagerStruct[] GetSheeTagItems(SheetView Sheet)
+        {
+            return GetSheetTag(Sheet).GetTagers();
+        }
+        public static TagerStruct[] GetSheeTagItems(SheetView Sheet, string TypeFlag)
+        {
+            return GetSheetTag(Sheet).GetTagers(TypeFlag);
+        }
+        public static TagerStruct[] GetSheeTagItems(SheetView Sheet, int X, int Y)
+        {
+            return GetSheetTag(Sheet).GetTagers(X, Y);
+        }
+        public static void RemoveSheetTagItem(SheetView Sheet, int X, int Y, string TypeFlag)
+        {
+            DesignTager tager = GetSheetTag(Sheet);
+            tager.RemoveTager(X, Y, TypeFlag);
+            SetSheetTag(Sheet, tager);
+        }
+        public static void RemoveSheetTagItems(SheetView Sheet, string TypeFlag)
+        {
+            DesignTager tager = GetSheetTag(Sheet);
+            tager.RemoveTagers(TypeFlag);
+            SetSheetTag(Sheet, tager);
+        }
+        public static void RemoveSheetTagItems(SheetView Sheet, int X, int Y)
+        {
+            DesignTager tager = GetSheetTag(Sheet);
+            tager.RemoveTagers(X, Y);
+            SetSheetTag(Sheet, tager);
+        }
+    }
+}

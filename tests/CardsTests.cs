@@ -1,0 +1,106 @@
+/*
+ * The card / cell data-entry parts as far as they join: 044 CellInputClass maps a FarPoint sheet to
+ * DB columns through its @TBLCOL tags, inserts the sheet's row (New) and writes it back (Update) on
+ * a copy of the template database in local-service mode.
+ */
+using System;
+using System.Data;
+using System.IO;
+using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
+using Cyroto.Services;
+using FarPoint.Win.Spread;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class CardsTests
+    {
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        /// <summary>
+        /// 两个单元格绑定 BIZ_RWY_PROJECT_USEDREPORT 的 CODE、MODE 列，另一个单元格带公式标记
+        /// </summary>
+        private static CellInputClass.CellInputClass BoundSheet()
+        {
+            DesignTager tags = new DesignTager();
+            tags.SetTager(new TagerStruct(0, 0, "@TBLCOL", "BIZ_RWY_PROJECT_USEDREPORT.CODE"));
+            tags.SetTager(new TagerStruct(0, 1, "@TBLCOL", "BIZ_RWY_PROJECT_USEDREPORT.MODE"));
+            tags.SetTager(new TagerStruct(1, 1, "@Formular", "[BIZ_RWY_PROJECT_USEDREPORT.CODE]+1"));
+            SheetView sheet = new SheetView();
+            sheet.RowCount = 2;
+            sheet.ColumnCount = 2;
+            sheet.Tag = tags.Serialize();
+            CellInputClass.CellInputClass c = new CellInputClass.CellInputClass();
+            c.Sheet = sheet;
+            return c;
+        }
+
+        private static DataTable Saved(string DataID)
+        {
+            return Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable",
+                "SELECT CODE, MODE, SCUS, SCPT FROM BIZ_RWY_PROJECT_USEDREPORT WHERE SCPT = '" + DataID + "'") as DataTable;
+        }
+
+        [Fact]
+        public void TagsOfTheSheetNameColumnsAndFormulas()
+        {
+            CellInputClass.CellInputClass c = BoundSheet();
+            Assert.Equal("BIZ_RWY_PROJECT_USEDREPORT.MODE", c.GetColDesign(0, 1));
+            Assert.Equal("", c.GetColDesign(1, 1));
+            Assert.Equal("[BIZ_RWY_PROJECT_USEDREPORT.CODE]+1", c.GetFmlDesign(1, 1));
+            Assert.Equal(2, c.GetDesignCols().Length);
+            Assert.Single(c.GetDesignFmls());
+            c.Sheet.Tag = null;
+            Assert.Empty(c.GetDesignCols());
+            Assert.Throws<Exception>(() => c.GetData("X"));
+        }
+
+        [Fact]
+        public void NewInsertsTheSheetRowAndUpdateWritesItBack()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.UserName = "card";
+            CellInputClass.CellInputClass c = BoundSheet();
+            c.Sheet.Cells[0, 0].Value = "0101";
+            c.Sheet.Cells[0, 1].Value = "A";
+            c.New("D1");
+            DataTable t = Saved("D1");
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("0101", t.Rows[0]["CODE"].ToString());
+            Assert.Equal("card", t.Rows[0]["SCUS"].ToString());
+
+            c.Sheet.Cells[0, 1].Value = "B";
+            c.Update("D1");
+            t = Saved("D1");
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("B", t.Rows[0]["MODE"].ToString());
+        }
+
+        [Fact]
+        public void SheetWithoutColumnTagsSavesNothing()
+        {
+            UseLocalServer();
+            CellInputClass.CellInputClass c = BoundSheet();
+            c.Sheet.Tag = null;
+            c.New("D2");
+            Assert.Equal(0, Saved("D2").Rows.Count);
+        }
+    }
+}

@@ -1,0 +1,262 @@
+/*
+ * The client helpers (152-158): the code levels of a code column and the next code under a parent
+ * (CodeStruct, BizCommon), reference text from the dictionary, tree helpers on Selection tags,
+ * DACClient's update round trip, BizTrees building a tree from seeded rows, and the cell tags of a
+ * sheet (cellUtility). The tests that touch the login context or the database run in the Server
+ * collection, on a copy of the template database in local-service mode.
+ */
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Cyroto.Client;
+using Cyroto.Client.BizUI;
+using Cyroto.Client.BizUIS;
+using Cyroto.Common.BizCommon;
+using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
+using FarPoint.Win.Spread;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    public class CodeStructTests
+    {
+        [Fact]
+        public void LevelsLengthsAndUpCodes()
+        {
+            CodeStruct cs = new CodeStruct(new int[] { 2, 2, 3 }, true);
+            Assert.Equal(3, cs.TotalLevel);
+            Assert.Equal(2, cs.GetCodeLength(1));
+            Assert.Equal(7, cs.GetCodeLength(3));
+            Assert.Equal(0, cs.GetCodeLength(4));
+            Assert.Equal(0, cs.GetCodeLevel(""));
+            Assert.Equal(2, cs.GetCodeLevel("0103"));
+            Assert.Equal(-1, cs.GetCodeLevel("010"));
+            Assert.Equal("0103", cs.GetUpCode("0103001"));
+            Assert.Equal("", cs.GetUpCode("01"));
+        }
+
+        [Fact]
+        public void NextCodeCountsOnFromTheLargestSibling()
+        {
+            CodeStruct ten = new CodeStruct(new int[] { 2, 3 }, true);
+            Assert.Equal("01", ten.GetNextCode("", ""));
+            Assert.Equal("10", ten.GetNextCode("", "09"));
+            Assert.Equal("07001", ten.GetNextCode("07", ""));
+            Assert.Equal("", ten.GetNextCode("", "99"));
+            Assert.Equal("", ten.GetNextCode("07001", ""));
+
+            CodeStruct letters = new CodeStruct(new int[] { 2 }, false);
+            Assert.Equal("0A", letters.GetNextCode("", "09"));
+            Assert.Equal("10", letters.GetNextCode("", "0Z"));
+        }
+
+        [Fact]
+        public void RowOfSysCodeColGivesTheLevels()
+        {
+            DataTable t = CodeColTable();
+            t.Rows.Add("1", "T", "CODE", "2", "", "3", 1, 1);
+            t.Rows.Add("2", "U", "CODE", "", "1,2,4", "3", 0, 1);
+            Assert.Equal(6, new CodeStruct(t.Rows[0]).GetCodeLength(3));
+            Assert.Equal(3, new CodeStruct(t.Rows[1]).GetCodeLength(2));
+            Assert.Equal(7, new CodeStruct(t.Rows[1]).GetCodeLength(3));
+        }
+
+        internal static DataTable CodeColTable()
+        {
+            DataTable t = new DataTable("SYS_CODECOL");
+            foreach (string c in new string[] { "ID", "TABLENAME", "COLNAME", "CODELENGTH", "CODELEVEL", "TOTALLEVEL" })
+                t.Columns.Add(c);
+            t.Columns.Add("ISEQUAL", typeof(int));
+            t.Columns.Add("ISTEN", typeof(int));
+            return t;
+        }
+    }
+
+    [Collection("Server")]
+    public class ClientHelpersTests
+    {
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        /// <summary>
+        /// BIZ_CDS_PRJSORT.CODE in three levels of two characters, decimal
+        /// </summary>
+        private static void CacheCodeCol()
+        {
+            DataSet ds = new DataSet();
+            DataTable t = CodeStructTests.CodeColTable();
+            t.Rows.Add("1", "BIZ_CDS_PRJSORT", "CODE", "2", "", "3", 1, 1);
+            ds.Tables.Add(t);
+            Cache.TableDictionary = ds;
+        }
+
+        private static Selection Sel(string TypeFlag, string Code)
+        {
+            Selection s = new Selection();
+            s.TypeFlag = TypeFlag;
+            s.Code = Code;
+            return s;
+        }
+
+        [Fact]
+        public void CodeColumnLevelsComeFromTheCache()
+        {
+            CacheCodeCol();
+            bool last = false;
+            Assert.True(BizCommon.ISCodeCol("BIZ_CDS_PRJSORT", "CODE"));
+            Assert.False(BizCommon.ISCodeCol("BIZ_CDS_PRJSORT", "PRJSORT"));
+            Assert.Equal("CODE", BizCommon.GetCodeColumnName("BIZ_CDS_PRJSORT"));
+            Assert.Equal(4, BizCommon.GetCodeLength("BIZ_CDS_PRJSORT", "CODE", 2));
+            Assert.Equal(2, BizCommon.GetCodeLevel("BIZ_CDS_PRJSORT", "CODE", "0102", ref last));
+            Assert.False(last);
+            Assert.True(BizCommon.HaveNextLevel("BIZ_CDS_PRJSORT", "CODE", "0102", ref last));
+            Assert.False(BizCommon.HaveNextLevel("BIZ_CDS_PRJSORT", "CODE", "010203", ref last));
+            Assert.True(last);
+            Assert.Equal("01", BizCommon.GetUpCode("BIZ_CDS_PRJSORT", "CODE", "0102"));
+        }
+
+        [Fact]
+        public void NextCodeFollowsTheRowsInTheTable()
+        {
+            UseLocalServer();
+            CacheCodeCol();
+            DACClient.ExcuteCommands(new string[] {
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('a', '01', 'A')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('b', '02', 'B')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('c', '0101', 'C')" });
+            bool last = true;
+            Assert.Equal("03", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "", ref last));
+            Assert.False(last);
+            Assert.Equal("0102", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "01", ref last));
+            Assert.Equal("020101", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "0201", ref last));
+            Assert.True(last);
+            Assert.Equal("", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "020101", ref last));
+        }
+
+        [Fact]
+        public void UpdateRowsWritesAddedChangedAndDeletedRows()
+        {
+            UseLocalServer();
+            DataSet ds = DACClient.GetDataSet("select ID, CODE, PRJSORT from BIZ_CDS_PRJSORT where 1<>1");
+            for (int i = 0; i < 150; i++)
+                ds.Tables[0].Rows.Add("r" + i, i.ToString("000"), "P" + i);
+            Assert.Equal(150, DACClient.UpdateRows100(ds));
+            Assert.Equal(DataRowState.Unchanged, ds.Tables[0].Rows[149].RowState);
+            Assert.Equal(150L, Convert.ToInt64(DACClient.ExcuteScalar("select count(*) from BIZ_CDS_PRJSORT")));
+
+            ds.Tables[0].Rows[0]["PRJSORT"] = "改";
+            ds.Tables[0].Rows[1].Delete();
+            Assert.Equal(2, DACClient.UpdateRows100(ds));
+            Assert.Equal("改", DACClient.ExcuteScalar("select PRJSORT from BIZ_CDS_PRJSORT where ID = 'r0'"));
+            Assert.Equal(149, DACClient.GetDataTable("select ID from BIZ_CDS_PRJSORT").Rows.Count);
+        }
+
+        [Fact]
+        public void CodeStructTreeNestsRowsByCode()
+        {
+            UseLocalServer();
+            DACClient.ExcuteCommands(new string[] {
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('a', '01', '路基')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('b', '0101', '土方')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('c', '010101', '挖方')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('d', '02', '桥梁')" });
+            Cache.TableDictionary = new DataSet();
+            Cache.TableDictionary.Tables.Add(new DataTable("SYS_TABLES"));
+            Cache.TableDictionary.Tables[0].Columns.Add("TABLENAME");
+            Cache.TableDictionary.Tables[0].Columns.Add("DESCRIPTION");
+            Cache.TableDictionary.Tables[0].Rows.Add("BIZ_CDS_PRJSORT", "工程类别");
+
+            TreeView tree = new TreeView();
+            new BizTrees().GetCodeStrucTree(tree, "BIZ_CDS_PRJSORT", "CODE", "PRJSORT");
+
+            TreeNode root = tree.Nodes[0];
+            Assert.Equal("工程类别", root.Text);
+            Assert.Equal("@TOPNODE", ((Selection)root.Tag).TypeFlag);
+            Assert.Equal(2, root.Nodes.Count);
+            TreeNode leaf = root.Nodes[0].Nodes[0].Nodes[0];
+            Assert.Equal("挖方", leaf.Text);
+            Assert.Equal("010101", ((Selection)leaf.Tag).Code);
+            Assert.Equal("c", ((Selection)leaf.Tag).ID);
+            Assert.Equal("010101", BizCommon.GetNodeCode(leaf, "@CODENODE"));
+            Assert.Same(root, BizCommon.GetNode(leaf, "@TOPNODE"));
+            Assert.Equal("", BizCommon.GetNodeCode(leaf, "@TOPNODE"));
+            Assert.Equal("桥梁", root.Nodes[1].Text);
+        }
+
+        [Fact]
+        public void DictionaryReferenceShowsTheDescription()
+        {
+            DataSet ds = new DataSet();
+            DataTable refs = ds.Tables.Add("SYS_COLREFS");
+            foreach (string c in new string[] { "TABLENAME", "COLNAME", "EXPRESSION", "REFEDCOLEXP" })
+                refs.Columns.Add(c);
+            refs.Rows.Add("T", "UNIT", "<EXPRESSION><DOCUMENTTYPE>REF_DICTIONARY</DOCUMENTTYPE><CODE>DW</CODE></EXPRESSION>", "");
+            DataTable dic = ds.Tables.Add("SYS_DICTIONARY");
+            foreach (string c in new string[] { "CODECLASS", "CODE", "DESCRIPTION" })
+                dic.Columns.Add(c);
+            dic.Rows.Add("DW", "01", "米");
+            Cache.TableDictionary = ds;
+
+            Assert.Equal(BizCommon.RefType.DictionaryRef, BizCommon.GetRefType("T", "UNIT"));
+            Assert.Equal(BizCommon.RefType.None, BizCommon.GetRefType("T", "NAME"));
+            Assert.True(BizCommon.HasRefer("T", "UNIT"));
+            Assert.Equal("米", BizCommon.GetTextFromValue("T", "T.UNIT", "01"));
+            Assert.Equal("02", BizCommon.GetTextFromValue("T", "UNIT", "02"));
+        }
+    }
+
+    public class TreeAndCellHelpersTests
+    {
+        [Fact]
+        public void NodeHelpersWalkUpToTheTypeFlag()
+        {
+            TreeNode prj = new TreeNode("工程一");
+            Selection s = new Selection();
+            s.TypeFlag = "@PRJ";
+            s.Code = "P1";
+            prj.Tag = s;
+            TreeNode item = new TreeNode("单位");
+            item.Tag = new Selection();
+            prj.Nodes.Add(item);
+
+            Assert.Equal("P1", BizCommon.GetNodeCode(item, "@PRJ"));
+            Assert.Equal("工程一", BizCommon.GetNodeText(item, "@PRJ"));
+            Assert.Same(prj, BizCommon.GetNode(item, "@PRJ"));
+            Assert.Null(BizCommon.GetNode(item, "@DEP"));
+            Assert.True(BizCommon.ISParent(prj, new TreeNode[] { item }));
+            Assert.False(BizCommon.ISParent(item, new TreeNode[] { prj }));
+        }
+
+        [Fact]
+        public void SheetTagsRoundTripThroughTheSheet()
+        {
+            SheetView sheet = new SheetView();
+            cellUtility.AddSheetTagItem(sheet, 0, 0, "@SheetID", "S1");
+            cellUtility.AddSheetTagItem(sheet, 2, 3, "@TBLCOL", "T.A");
+            cellUtility.AddSheetTagItem(sheet, 2, 3, "@TBLCOL", "T.B");
+
+            Assert.Equal("S1", cellUtility.GetSheetTagItemContent(sheet, 0, 0, "@SheetID"));
+            Assert.Equal("T.B", cellUtility.GetSheetTagItem(sheet, 2, 3, "@TBLCOL").Content);
+            Assert.Single(cellUtility.GetSheeTagItems(sheet, "@TBLCOL"));
+            cellUtility.RemoveSheetTagItem(sheet, 2, 3, "@TBLCOL");
+            Assert.Equal("", cellUtility.GetSheetTagItem(sheet, 2, 3, "@TBLCOL").TypeFlag);
+            Assert.Single(cellUtility.GetSheeTagItems(sheet));
+        }
+    }
+}
