@@ -168,7 +168,7 @@ namespace SafeManager.SafePlane
             // The level flag from the helper is received but not used; only the code string is
             // returned.
             bool haveLevel = false;
-            return Cyroto.Client.BizCommon.GetCodeColNextCode(this.TableName, "CODE", Code, out haveLevel);
+            return Cyroto.Client.BizCommon.GetCodeColNextCode(this.TableName, "CODE", Code, ref haveLevel);
         }
     }
 }

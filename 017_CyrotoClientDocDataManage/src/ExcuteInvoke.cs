@@ -293,7 +293,8 @@ namespace Cyroto.Client.Doc.DataManage
             DataSet dsSource = (DataSet)
               Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new Object[] { GetTreeDataSql });
 
-            string ToParentCode1 = BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", ToParentCode, out Boolean isOk);
+            Boolean isOk = false;
+            string ToParentCode1 = BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", ToParentCode, ref isOk);
 
             for (int i = 0; i < dsSource.Tables[0].Rows.Count; i++)
             {
@@ -539,8 +540,8 @@ namespace Cyroto.Client.Doc.DataManage
             StringCollection DisPlayColls = new StringCollection();
             DisPlayColls.AddRange(new string[] { "Mode" });
             Dialog.DisplayColumns = DisPlayColls;
-            Boolean isOk;
-            string Code = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJMODEUSE", "CODE", "", out isOk);
+            Boolean isOk = false;
+            string Code = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJMODEUSE", "CODE", "", ref isOk);
             Hashtable hstNotDisp = new Hashtable();
             hstNotDisp.Add("ID", Guid.NewGuid().ToString());
             hstNotDisp.Add("SCUS", ClientLoginInfos.ClientLoginInfo.UserName);
@@ -807,7 +808,7 @@ namespace Cyroto.Client.Doc.DataManage
                 return;
             //获取编号本级和下级长度
             bool isBetter = false;
-            int curLevel = BizCommon.GetCodeLevel("BIZ_CDS_PRJSORT", "CODE", select.Code, out isBetter);
+            int curLevel = BizCommon.GetCodeLevel("BIZ_CDS_PRJSORT", "CODE", select.Code, ref isBetter);
             //当前级
             int curLength = BizCommon.GetCodeLength("BIZ_CDS_PRJSORT", "CODE", curLevel);
             int codeStrLength = -1;

@@ -355,8 +355,8 @@ namespace Cyroto.Client.Doc.DataManage
             dlgSave.DisplayColumns = DisplayColumnName;
             StringCollection ColValues = new StringCollection();
             //显示用默认值
-            bool dispData;
-            string gencode = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJMODE", "CODE", "", out dispData);
+            bool dispData = false;
+            string gencode = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJMODE", "CODE", "", ref dispData);
             ColValues.AddRange(new string[] { gencode, "" });
             dlgSave.ColumnValues = ColValues;
 

@@ -1851,7 +1851,7 @@ namespace Cyroto.Client.Doc.DataManage
 					if(s.TypeFlag=="@PCT")
 					{
 						pctCode=s.Code;
-						newCode=BizCommon.GetCodeColNextCode(tableName,colName,"",out notHaveNext);
+						newCode=BizCommon.GetCodeColNextCode(tableName,colName,"",ref notHaveNext);
 						newTaxis=Int32.Parse(newCode);
 						fh.txb_Code.Text=newCode;
 					}
@@ -1863,10 +1863,10 @@ namespace Cyroto.Client.Doc.DataManage
 						// the parent code. If it does, the child code is the next code with the
 						// upper-cased parent code as its prefix; if not, a warning ends the
 						// method.
-						flag=BizCommon.HaveNextLevel(tableName,colName,PrjCode,out notHaveNext); 
+						flag=BizCommon.HaveNextLevel(tableName,colName,PrjCode,ref notHaveNext); 
 						if(flag)
 						{							
-							fh.txb_Code.Text=BizCommon.GetCodeColNextCode(tableName,colName,s.Code.ToUpper(),out  notHaveNext).ToUpper();
+							fh.txb_Code.Text=BizCommon.GetCodeColNextCode(tableName,colName,s.Code.ToUpper(),ref  notHaveNext).ToUpper();
 							
 						}
 						else

@@ -92,8 +92,8 @@ namespace FileExaming
 
         private string GetNextCode(string Code)
         {
-            bool flag;
-            return Cyroto.Client.BizCommon.GetCodeColNextCode("BIZ_PRJ_FILES", "FILECODE", Code, out flag);
+            bool flag = false;
+            return Cyroto.Client.BizCommon.GetCodeColNextCode("BIZ_PRJ_FILES", "FILECODE", Code, ref flag);
         }
 
         private string GetPRJCode(ListViewItem  item)

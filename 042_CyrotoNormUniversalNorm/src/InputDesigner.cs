@@ -1004,11 +1004,11 @@ namespace Cyroto.Norm.UniversalNorm
             bool haveCaseNode = false;
             if (selection.TypeFlag == "@TOPNODE")
             {
-                code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUTTYPE", "CODE", "", out haveCaseNode);
+                code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUTTYPE", "CODE", "", ref haveCaseNode);
             }
             else if (selection.TypeFlag == "@INPUTTYPE")
             {
-                code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUTTYPE", "CODE", selection.Code, out haveCaseNode);
+                code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUTTYPE", "CODE", selection.Code, ref haveCaseNode);
             }
             else
             {
@@ -1098,7 +1098,7 @@ namespace Cyroto.Norm.UniversalNorm
             bool haveCaseNode = false;
             // CODE is the next code of SYS_NORM_INPUT with no parent; it is independent of the
             // folder.
-            string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", out haveCaseNode);
+            string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", ref haveCaseNode);
             DataRow dataRow = dataSet.Tables[0].NewRow();
             string ID = Guid.NewGuid().ToString();
             dataRow["ID"] = ID;
@@ -1865,7 +1865,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             // CODE is reserved before the dialog opens, so a cancelled dialog still uses up
             // nothing in the database; only this call computed it.
-            string code = BizCommon.GetCodeColNextCode("SYS_NORM_COLUMNS", "CODE", "", out haveCaseNode);
+            string code = BizCommon.GetCodeColNextCode("SYS_NORM_COLUMNS", "CODE", "", ref haveCaseNode);
             string key1;
             // Same scheme as table names: COL_NRM_ plus the first eight characters of an
             // upper-cased GUID without dashes, repeated until SYS_NORM_COLUMNS has no such
@@ -2001,7 +2001,7 @@ namespace Cyroto.Norm.UniversalNorm
                 Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("该位置上已经定义了内容，不能重复定义，请删除后再定义！");
                 return;
             }
-            string code = BizCommon.GetCodeColNextCode("SYS_NORM_COLUMNS", "CODE", "", out haveCaseNode);
+            string code = BizCommon.GetCodeColNextCode("SYS_NORM_COLUMNS", "CODE", "", ref haveCaseNode);
             string key1;
             while (true)
             {
@@ -3408,7 +3408,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                 DataSet dataSet = IClient.GetDataSet("select ID,CODE,DESCRIPTION,TABLENAME,OFTYPE,DEMOS,VIEWTYPE FROM SYS_NORM_INPUT WHERE 1<>1");
                 bool haveCaseNode = false;
-                string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", out haveCaseNode);
+                string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", ref haveCaseNode);
                 DataRow dataRow = dataSet.Tables[0].NewRow();
       
                 dataRow["ID"] = SheetID;
@@ -3526,7 +3526,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                 DataSet dataSet = IClient.GetDataSet("select ID,CODE,DESCRIPTION,TABLENAME,OFTYPE,DEMOS,VIEWTYPE FROM SYS_NORM_INPUT WHERE 1<>1");
                 bool haveCaseNode = false;
-                string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", out haveCaseNode);
+                string code = BizCommon.GetCodeColNextCode("SYS_NORM_INPUT", "CODE", "", ref haveCaseNode);
                 DataRow dataRow = dataSet.Tables[0].NewRow();
 
                 dataRow["ID"] = SheetID;

@@ -1922,11 +1922,11 @@ namespace Cyroto.Norm.UniversalNorm
             bool isChild = false;
             if (sel.TypeFlag == "@TOPNODE")
             {
-                code = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPTTYPE", "CODE", "", out isChild);
+                code = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPTTYPE", "CODE", "", ref isChild);
             }
             else if (sel.TypeFlag == "@RPTTYPE")
             {
-                code = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPTTYPE", "CODE", sel.Code, out isChild);
+                code = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPTTYPE", "CODE", sel.Code, ref isChild);
             }
             else
             {
@@ -1985,8 +1985,8 @@ namespace Cyroto.Norm.UniversalNorm
 			List<string> RPTTables = f.SelectedTables;
 			DataSet ds = Cyroto.Client.DACClient.GetDataSet(
 				"select ID,CODE,DESCRIPTION,TABLENAME,OFTYPE,DEMOS,VIEWTYPE FROM SYS_NORM_RPT WHERE 1<>1");
-			bool t1; 
-			string newNCode = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPT","CODE","",out t1);
+			bool t1 = false; 
+			string newNCode = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPT","CODE","",ref t1);
 			DataRow dr = ds.Tables[0].NewRow();
 			string uid = System.Guid.NewGuid().ToString();
 			dr["ID"] = uid;

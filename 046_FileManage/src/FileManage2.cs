@@ -1067,8 +1067,8 @@ namespace FileManage
         }
         string GetNextCode(string Code) 
         {
-            bool b;
-            return BizCommon.GetCodeColNextCode(TableName,"FILECODE", Code,out b);
+            bool b = false;
+            return BizCommon.GetCodeColNextCode(TableName,"FILECODE", Code,ref b);
         }
 
 

@@ -125,8 +125,8 @@ namespace CALVOZA
         /// </summary>
         public virtual string GetNextCode(string tableName, string CodeColumn, string lastCode)
         {
-            bool isThisNew;
-            return Cyroto.Client.BizCommon.GetCodeColNextCode(tableName, CodeColumn, lastCode, out isThisNew);
+            bool isThisNew = false;
+            return Cyroto.Client.BizCommon.GetCodeColNextCode(tableName, CodeColumn, lastCode, ref isThisNew);
 
         }
 

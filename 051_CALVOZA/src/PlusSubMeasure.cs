@@ -139,8 +139,8 @@ namespace CALVOZA
         /// </summary>
         private string GetNextCode()
         {
-            bool isThisNew;
-            return BizCommon.GetCodeColNextCode("BIZ_MSP_SUBMS", "CODE", "", out isThisNew);
+            bool isThisNew = false;
+            return BizCommon.GetCodeColNextCode("BIZ_MSP_SUBMS", "CODE", "", ref isThisNew);
         }
     }
 }

@@ -116,8 +116,8 @@ namespace QualityManager.QualityInspect
         /// </summary>
         string GetNextCode(string Code)
         {
-            bool IsNull;
-            return Cyroto.Client.BizCommon.GetCodeColNextCode(this.TableName, "CODE", Code, out IsNull);
+            bool IsNull = false;
+            return Cyroto.Client.BizCommon.GetCodeColNextCode(this.TableName, "CODE", Code, ref IsNull);
         }
 
         public override void UpdateData()

@@ -1080,7 +1080,7 @@ namespace FileManage
 
             // The out flag from GetCodeColNextCode is not used; only the code is returned.
             bool B = false;
-            return BizCommon.GetCodeColNextCode(this.TableName, "FILECODE", Code, out B);
+            return BizCommon.GetCodeColNextCode(this.TableName, "FILECODE", Code, ref B);
         }
 
         private TreeNode GetPRJNode(TreeNode node, out TreeNode rstNode)

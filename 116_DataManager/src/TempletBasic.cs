@@ -705,9 +705,9 @@ namespace DataManager
             StringCollection cols = new StringCollection();
             cols.AddRange(new string[] { "CODE", "DATANAME", "DELEGATEDATE", "PRJSORT", "TRYTYPE", });
             dlg.DisplayColumns = cols;
-            bool _isNewRowCode;
+            bool _isNewRowCode = false;
             // The next free CODE is proposed as the default value for the dialog.
-            string curCode = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJDATA", "CODE", "", out _isNewRowCode);
+            string curCode = BizCommon.GetCodeColNextCode("BIZ_CDR_PRJDATA", "CODE", "", ref _isNewRowCode);
             Hashtable hashTb = new Hashtable();
             hashTb.Add("ID", System.Guid.NewGuid().ToString());
             hashTb.Add("SCUS", ClientLoginInfos.ClientLoginInfo.UserName);

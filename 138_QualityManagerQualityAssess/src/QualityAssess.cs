@@ -158,8 +158,8 @@ namespace QualityManager.QualityAssess
 
         private string GetNextCode(string Code)
         {
-            bool flag;
-            return BizCommon.GetCodeColNextCode(base.TableName, "CODE", Code, out flag);
+            bool flag = false;
+            return BizCommon.GetCodeColNextCode(base.TableName, "CODE", Code, ref flag);
         }
 
         public override void UpdateData()

@@ -144,7 +144,7 @@ namespace WelnoZo.FormFold
                 bool cancel = false;
                 // Gets the next CODE value for this prefix. If the user cancels that step, no
                 // dialog is shown.
-                string nextCode = BizCommon.GetCodeColNextCode(tblName, "CODE", prefixcode, out cancel);
+                string nextCode = BizCommon.GetCodeColNextCode(tblName, "CODE", prefixcode, ref cancel);
                 if (cancel) return;
 
                 // The three-argument constructor gives the dialog both views and the parent code;

@@ -66,8 +66,8 @@ namespace WelnoZo.FormFold
                 // to both the code lookup and the dialog.
                 if (pSEL.TypeFlag != "@MAN")
                     sTopCode = "";
-                bool bChange;
-                string sCode = BizCommon.GetCodeColNextCode(this.tblName, "CODE", sTopCode, out bChange);
+                bool bChange = false;
+                string sCode = BizCommon.GetCodeColNextCode(this.tblName, "CODE", sTopCode, ref bChange);
                 // A true bChange ends the add before the dialog opens; the dialog gets both views,
                 // and this method issues no SQL itself.
                 if (bChange) return;

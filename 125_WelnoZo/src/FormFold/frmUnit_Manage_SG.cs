@@ -64,8 +64,8 @@ namespace WelnoZo.FormFold
                 // The selected node's Code is the prefix for the new child code; a Tag that is not
                 // a Selection makes the cast throw, and the message is shown.
                 Selection pSEL = (Selection)this.tvMain.SelectedNode.Tag;
-                bool bChange;
-                string sCode = BizCommon.GetCodeColNextCode(this.tblName, "CODE", pSEL.Code, out bChange);
+                bool bChange = false;
+                string sCode = BizCommon.GetCodeColNextCode(this.tblName, "CODE", pSEL.Code, ref bChange);
                 // A true bChange ends the add before any dialog opens.
                 if (bChange) return;
                 // This method writes nothing to the database; the dialog receives both views and
