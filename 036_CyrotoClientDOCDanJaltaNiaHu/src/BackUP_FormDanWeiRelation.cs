@@ -14,7 +14,6 @@ using System.Data;
 using System.Windows.Forms;
 using Cyroto.Client.Doc.DataManage;
 using Cyroto.Common.ContextInfo;
-using Cyroto.Client.BizUI.DataIO;
 using Cyroto.Client.Account;
 
 

@@ -13,7 +13,6 @@ using System.Data;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.Doc.DataManage;
 using Cyroto.Common.ContextInfo;
-using Cyroto.Client.BizUI.DataIO;
 
 namespace Cyroto.Client.DOC.DanJaltaNiaHu
 {

@@ -1687,7 +1687,7 @@ namespace Cyroto.Client.BesidesTarget
                             UpdataMemoryTable(sourceTablename, sourceTabledesc.ToUpper(), tabledesc.ToUpper(), type.ToUpper(), ntableName.ToUpper());
                             // The cache is patched by hand first, and BizCommon.GetCache is called
                             // after that.
-                            Cyroto.Common.BizCommon.BizCommon.GetCache();
+                            Cyroto.Client.BizCommon.GetCache();
                         }
                     }
                 }

@@ -19,9 +19,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.SelectionToGrid;
-using Cyroto.Common.EzSqlBuilder;
 
-using Cyroto.Common.EzSqlBuilder;
 using Cyroto.Client.BizPage;
 using Cyroto.Common.ContextVariantKeys;
 using System.Collections;

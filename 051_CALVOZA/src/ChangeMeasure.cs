@@ -12,7 +12,6 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.BizUI.Waiting;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using System.Resources;

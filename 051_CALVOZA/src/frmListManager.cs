@@ -14,7 +14,6 @@ using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS;
 using System.Collections;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.BizUI.Waiting;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using System.Resources;

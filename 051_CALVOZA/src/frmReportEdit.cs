@@ -10,7 +10,6 @@ using Cyroto.Client.BizUI.UIBase;
 using System.IO;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.BizUI.Waiting;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using CALVOZA.Properties;

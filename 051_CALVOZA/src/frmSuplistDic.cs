@@ -8,7 +8,6 @@ using IS.VELVETO.WinUI.DataExpress.Grid.GridProperties;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using Cyroto.Client.BizUI.Waiting;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.JScript;

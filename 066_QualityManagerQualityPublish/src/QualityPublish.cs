@@ -13,7 +13,6 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Dialogs;
 using System.Collections;
 using System.Collections.Specialized;
-using Cyroto.Client.BizCommon;
 using Cyroto.Common.BizCommon;
 using System.Data;
 using SafeManager.Common;

@@ -21,7 +21,6 @@ using Cyroto.Client.BizUIS.ControlEx;
 using Cyroto.Client.Doc.DataManage;
 
 //通用资源
-using Cyroto.Common.BizCommon.BizSql;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.BizCommon;

@@ -19,7 +19,7 @@ using Cyroto.Services;
 using Cyroto.Common;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
-using Cyroto.Client.BizUIS.BizUIS;
+using static Cyroto.Client.BizUIS.BizUIS;
 using Cyroto.Client.Resources;
 
 namespace Cyroto.Projects.RailWay

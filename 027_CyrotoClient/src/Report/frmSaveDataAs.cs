@@ -22,7 +22,6 @@ namespace Cyroto.Client.Report
     using Cyroto.Client.BizUI.CPanels;
     using Cyroto.Client.BizUI.TreeListEdit;
     using Cyroto.Client.BizUIS.CPanels;
-    using Cyroto.Common.BizCommon.IsApp;
     using Cyroto.Services;
     using FarPoint.Win.Spread;
 
