@@ -13,7 +13,6 @@ using Lassalle.Flow;
 using System.Drawing;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.IO;
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Security.AuthStruct;
 

@@ -19,16 +19,12 @@ using FarPoint.Win;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
-using Norm.DataAccess.Access;
 using Cyroto.Services;
-using Cyroto.Norm.DataAccess.Interface;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.SqlBuilder.SqlBuilder;
 using Cyroto.Norm.UniversalNorm;
-using Cyroto.Exception;
 
 namespace Cyroto.Security.AuthStruct {
     #region 一些类型定义

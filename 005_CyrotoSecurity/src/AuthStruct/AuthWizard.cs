@@ -29,7 +29,6 @@ using Cyroto.Services;
 using Cyroto.Bases;
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Common.Encoder;
-using Cyroto.Exception;
 using Cyroto.Common.BizCommon;
 using Cyroto.Interfaces;
 

@@ -7,7 +7,7 @@
 using System;
 using System.Data;
 
-using Cyroto.Common.ContextCache.ServerLoginInfos;
+using static Cyroto.Common.ContextCache.ServerLoginInfos;
 using Cyroto.Services;
 using System.Windows.Forms;
 
