@@ -1,10 +1,7 @@
 using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
 using System.Drawing;
-using SelectDataType;
 using Cyroto.Common.BizCommon;
-using Cyroto.BO.Client.DataManage;
-using Cyroto.BO.BOBase;
 using Cyroto.Services;
 
 namespace Cyroto.Client.Doc.DataManage

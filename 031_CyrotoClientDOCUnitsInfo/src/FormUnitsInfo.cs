@@ -20,7 +20,6 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUI.TreeListEdit;
-using Cyroto.Common.InfoControl;
 
 namespace Cyroto.Client.DOC.UnitsInfo
 {

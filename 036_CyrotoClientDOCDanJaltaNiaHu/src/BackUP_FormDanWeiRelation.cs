@@ -13,8 +13,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Cyroto.Client.Doc.DataManage;
-using Cyroto.Common.ContextInfo;
-using Cyroto.Client.Account;
 
 
 namespace Cyroto.Client.DOC.DanJaltaNiaHu

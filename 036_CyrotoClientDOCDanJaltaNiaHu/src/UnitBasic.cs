@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Data;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.Doc.DataManage;
-using Cyroto.Common.ContextInfo;
 
 namespace Cyroto.Client.DOC.DanJaltaNiaHu
 {

@@ -8,12 +8,10 @@
  * handler with AutoRefresh set, which forces the selected node to reload.
  */
 using System.Windows.Forms;
-using Cyroto.Common.ContextCache.SystemVariant;
 using System.Data;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.ContextCache.InformConst;
 using System.Drawing;
 
 namespace Cyroto.Client.DOC.DistanceTree

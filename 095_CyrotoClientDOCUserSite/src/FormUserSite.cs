@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Data;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
+using Cyroto.Client.DOC.TemplateDownload;
 
 namespace Cyroto.Client.DOC.UserSite
 {

@@ -9,6 +9,7 @@ using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.Doc.DataManage;
+using Cyroto.Projects.RailWay;
 namespace Cyroto.Client.DOC.ProjectType
 {
     public partial class FormProjectType : FormBase

@@ -11,7 +11,6 @@ using System.Collections.Specialized;
 using System.Drawing.Design;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.BizUI.UIBase.BizModule;
 
 namespace Cyroto.Client.DOC.PersonnelManage
 {

@@ -17,8 +17,8 @@ using System.Windows.Forms;
 //客户端引用
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Client.BizUIS.ControlEx;
 using Cyroto.Client.Doc.DataManage;
+using Cyroto.Client.DOC.TemplateDownload;
 
 //通用资源
 using Cyroto.Common.ContextCache;
