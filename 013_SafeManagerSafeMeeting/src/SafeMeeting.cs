@@ -12,10 +12,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using SafeManager.Common;
-using Cyroto.Client.BizUI.Controls;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUIS.Dialogs;
-using Cyroto.Client.BizUIS.Docking;
 using System.Collections.Specialized;
 namespace SafeManager.SafeMeeting
 {

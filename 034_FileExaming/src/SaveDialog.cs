@@ -74,7 +74,7 @@ namespace FileExaming
                 }
 
                 // 写入临时文件
-                WordUtility.unWrapFileData(fileData1, out fileData, out fileName);
+                WordUtility.unWrapFileData(fileData1, ref fileData, ref fileName);
                 // Prefixing SaveOrderByID to the file name keeps temp files from different records
                 // apart when they share a name.
                 string filePath = WordUtility.WriteFileToTem(fileData, this.SaveOrderByID + fileName);
@@ -157,7 +157,7 @@ namespace FileExaming
                 }
 
                 // 写入临时文件
-                WordUtility.unWrapFileData(fileData1, out fileData, out fileName);
+                WordUtility.unWrapFileData(fileData1, ref fileData, ref fileName);
                 string filePath = WordUtility.WriteFileToTem(fileData, this.SaveOrderByID + fileName);
 
                 // 打开文件
@@ -239,7 +239,7 @@ namespace FileExaming
                 }
 
                 // 写入临时文件
-                WordUtility.unWrapFileData(fileData1, out fileData, out fileName);
+                WordUtility.unWrapFileData(fileData1, ref fileData, ref fileName);
                 string filePath = WordUtility.WriteFileToTem(fileData, this.SaveOrderByID + fileName);
 
                 // 打开文件

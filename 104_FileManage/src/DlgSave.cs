@@ -5,7 +5,6 @@ using System.Drawing;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Services;
-using Cyroto.BO;
 using WinWordBase;
 using System.Diagnostics;
 

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using Cyroto.Common.ContextVariable;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.UIBase;
@@ -15,8 +14,6 @@ using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Services;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
-using Cyroto.Client.BizUIS.OperatorManage;
-using Cyroto.Client.BizUIS.RoleManage;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 
@@ -924,12 +921,12 @@ namespace FileManage
                     MessageBox.Show("  当前清单不存在“依据标准”文件！", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                string filetype;
-                byte[] contentData;
+                string filetype = null;
+                byte[] contentData = null;
 
                 // The stored bytes are split into the document content and its file type. The
                 // type, used as the suffix, decides how the file is opened below.
-                WinWordBase.WordUtility.unWrapFileData(fileData, out contentData, out filetype);
+                WinWordBase.WordUtility.unWrapFileData(fileData, ref contentData, ref filetype);
                 // The temporary file is named after the row ID, so opening the same row again
                 // reuses the same name.
                 string filepath = WinWordBase.WordUtility.WriteFileToTem(contentData, this.currentRow["ID"].ToString() + filetype);

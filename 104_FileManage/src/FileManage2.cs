@@ -1388,7 +1388,7 @@ namespace FileManage
             this.gridControl1.Location = new System.Drawing.Point(3, 17);
             this.gridControl1.Name = "gridControl1";
             this.gridControl1.NotBindEditor = false;
-            this.gridControl1.NowEditState = Cyroto.Client.EditState.伿賡恅璃;
+            this.gridControl1.NowEditState = Cyroto.Client.EditState.Browse;
             this.gridControl1.ReadOnlyMode = false;
             this.gridControl1.RelationCol = "";
             this.gridControl1.SelectOrder = "";

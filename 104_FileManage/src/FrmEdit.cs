@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client;
 using Cyroto.Services;
-using Cyroto.BO;
 using Cyroto.Client.BizUIS.Dialogs;
 
 

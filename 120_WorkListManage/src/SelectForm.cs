@@ -12,8 +12,6 @@ using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using Cyroto.Client;
 using Cyroto.Services;
-using Cyroto.Common.ContextCaching;
-using Cyroto.Common.ExceptionHandling;
 
 namespace WorkListManage
 {

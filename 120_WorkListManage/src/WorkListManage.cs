@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.TreeListEdit;
-using Cyroto.Common.ContextCaching;
 using Cyroto.Services;
 using System.Collections.Specialized;
 using System.Diagnostics;

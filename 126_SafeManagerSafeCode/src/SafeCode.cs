@@ -11,7 +11,6 @@ using System.Collections;
 using System.Data;
 using System.Windows.Forms;
 using Cyroto.Client.BizUIS.Dialogs;
-using Cyroto.Client.BizUIS.StubForms;
 using SafeManager.Common;
 using Cyroto.Client;
 using Cyroto.Common.BizCommon;
