@@ -200,6 +200,62 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void DepartmentTreeShowsItsPeople()
+        {
+            UseLocalServer();
+            DACClient.ExcuteCommands(new string[] {
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('a', '01', '工程部')",
+                "insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('b', '0101', '测量组')",
+                "insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) values ('p1', 'E01', '张三', '0101')" });
+            Cache.TableDictionary = new DataSet();
+
+            TreeView tree = new TreeView();
+            BizTrees trees = new BizTrees();
+            trees._isDispPeople = true;
+            trees.GetCodeStrucTree(tree, "BIZ_CDS_PRJSORT", "CODE", "PRJSORT");
+
+            TreeNode group = tree.Nodes[0].Nodes[0].Nodes[0];
+            Assert.Equal("测量组", group.Text);
+            Assert.Single(group.Nodes);
+            Assert.Equal("@PSNNODE", ((Selection)group.Nodes[0].Tag).TypeFlag);
+            Assert.Equal("E01", ((Selection)group.Nodes[0].Tag).Code);
+            Assert.Empty(tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0].Nodes);
+        }
+
+        [Fact]
+        public void ListGridLoadsItsViewAddsRowsAndSavesCells()
+        {
+            UseLocalServer();
+            string xml = "<MARKER_INPUT><ITEM_ACTION><TAG>BIZ_CDS_PRJSORT.PRJSORT</TAG><X>0</X><Y>1</Y><W>80</W><H>0</H></ITEM_ACTION>"
+                + "<ITEM_ACTION><TAG>BIZ_CDS_PRJSORT.CODE</TAG><X>0</X><Y>0</Y><W>60</W><H>0</H></ITEM_ACTION></MARKER_INPUT>";
+            DataSet view = DACClient.GetDataSet("select * from SYS_LISTINPUT where 1<>1");
+            view.Tables[0].Rows.Add(view.Tables[0].NewRow());
+            view.Tables[0].Rows[0]["ID"] = "v1";
+            view.Tables[0].Rows[0]["EXPRESSION"] = xml;
+            view.Tables[0].Rows[0]["SORDER"] = "CODE";
+            DACClient.Update(view);
+            DACClient.ExcuteCommand("insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT) values ('a', '01', '路基')");
+
+            Cyroto.Client.BizUIS.Controls.GridControl grid = new Cyroto.Client.BizUIS.Controls.GridControl();
+            grid.LoadView("v1");
+            Assert.Equal("BIZ_CDS_PRJSORT", grid.TableName);
+            Assert.Equal("BIZ_CDS_PRJSORT.ID,BIZ_CDS_PRJSORT.CODE,BIZ_CDS_PRJSORT.PRJSORT", grid.GetColSelectItems());
+            Assert.False(grid.Grid_View.Columns.ColumnByFieldName("ID").Visible);
+            grid.BindData(grid.SelectAll());
+            Assert.Single(grid.GridData.Tables[0].Rows);
+
+            string added = null;
+            grid.DataAdded += delegate(object sender, DataArgs args) { added = args.ID; };
+            DataRow row = grid.New();
+            Assert.Equal(row["ID"].ToString(), added);
+            Assert.Equal(2L, Convert.ToInt64(DACClient.ExcuteScalar("select count(*) from BIZ_CDS_PRJSORT")));
+
+            grid.SaveCellUpdateBySql("BIZ_CDS_PRJSORT.PRJSORT", "桥梁", added);
+            Assert.Equal("桥梁", DACClient.ExcuteScalar("select PRJSORT from BIZ_CDS_PRJSORT where ID = '" + added + "'"));
+            Assert.Equal("桥梁", row["PRJSORT"]);
+        }
+
+        [Fact]
         public void DictionaryReferenceShowsTheDescription()
         {
             DataSet ds = new DataSet();

@@ -2,7 +2,8 @@
  * The standard screen panel that Agent.OpenDesigner/OpenRuntime create: a menu bar, a toolbar,
  * a context menu and the main panel. A screen fills them in LoadUI, LoadTool, LoadMenu and
  * LoadContextMenu (run once, when the panel first loads); each item carries its command flag in
- * Tag, and a click sends it as a CyrotoMessage through InvokeIDEMessage.
+ * Tag, and a click sends it as a CyrotoMessage through InvokeIDEMessage (ExcuteToolStripItem);
+ * LoadEvents wires the items of a strip made elsewhere (a control's own context menu) the same way.
  * AddDockControl puts a panel in the main panel: filling it, or in a titled pane docked at a side;
  * SaveDockWindow/LoadDockWindow keep the panes' sizes and visibility in cfg\Dock\<BizID>.xml.
  */
@@ -142,6 +143,13 @@ namespace Cyroto.Bases
         /// 打开指定ID的数据
         /// </summary>
         public virtual void Open(string ID)
+        {
+        }
+
+        /// <summary>
+        /// 保存指定ID的数据
+        /// </summary>
+        public virtual void Save(string ID, Dictionary<string, object> Parameters)
         {
         }
 
@@ -292,7 +300,14 @@ namespace Cyroto.Bases
 
         private void Item_Click(object sender, EventArgs e)
         {
-            ToolStripItem item = (ToolStripItem)sender;
+            ExcuteToolStripItem((ToolStripItem)sender);
+        }
+
+        /// <summary>
+        /// 执行工具项：把Tag作为消息发给InvokeIDEMessage
+        /// </summary>
+        protected virtual void ExcuteToolStripItem(ToolStripItem item)
+        {
             if (item.Tag == null)
             {
                 return;
@@ -301,6 +316,37 @@ namespace Cyroto.Bases
             message.ID = this.BizID;
             message.TypeFlag = item.Tag.ToString();
             InvokeIDEMessage(message);
+        }
+
+        /// <summary>
+        /// 加载工具栏、菜单和右键菜单各项的单击事件
+        /// </summary>
+        protected void LoadEvents()
+        {
+            LoadEvents(this.ToolStrip_Main.Items);
+            LoadEvents(this.MenuStrip_Main.Items);
+            LoadEvents(this.ContextMenuStrip_Main.Items);
+        }
+
+        /// <summary>
+        /// 加载控件右键菜单各项的单击事件
+        /// </summary>
+        protected void LoadEvents(Control Ctl)
+        {
+            LoadEvents(Ctl.ContextMenuStrip.Items);
+        }
+
+        private void LoadEvents(ToolStripItemCollection Items)
+        {
+            foreach (ToolStripItem item in Items)
+            {
+                item.Click -= new EventHandler(this.Item_Click);
+                item.Click += new EventHandler(this.Item_Click);
+                if (item is ToolStripDropDownItem)
+                {
+                    LoadEvents(((ToolStripDropDownItem)item).DropDownItems);
+                }
+            }
         }
 
         /// <summary>

@@ -50,6 +50,10 @@ namespace Cyroto.Client
         /// </summary>
         public int Length { get; set; }
         /// <summary>
+        /// 级别或次序
+        /// </summary>
+        public int Offset { get; set; }
+        /// <summary>
         /// 所在的树节点
         /// </summary>
         public TreeNode TreeNode { get; set; }

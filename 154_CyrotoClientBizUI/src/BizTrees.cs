@@ -34,6 +34,10 @@ namespace Cyroto.Client.BizUI
         /// 是否允许拖动节点调整同级顺序（工程类别）
         /// </summary>
         public bool AllowSortDrag = false;
+        /// <summary>
+        /// 编码结构树的部门下是否显示其人员（@PSNNODE，BIZ_PSN_BASEINFO.OFDEP 为部门编码）
+        /// </summary>
+        public bool _isDispPeople = false;
 
         public BizTrees()
         {
@@ -208,11 +212,18 @@ namespace Cyroto.Client.BizUI
             Selection root = NewSelection("@TOPNODE", "", "", title, title);
             SetRoot(tree, NewNode(title, root, delegate (BizTreeNode n)
             {
-                AddByCode(n, Rows("select * from " + TableName + " order by " + CodeCol), CodeCol, delegate (DataRow row)
+                List<BizTreeNode> nodes = AddByCode(n, Rows("select * from " + TableName + " order by " + CodeCol), CodeCol, delegate (DataRow row)
                 {
                     Selection sel = NewSelection("@CODENODE", Field(row, "ID"), row[CodeCol].ToString(), row[DescCol].ToString(), row[DescCol].ToString());
                     return NewNode(sel.Text, sel, null);
                 });
+                if (!_isDispPeople)
+                    return;
+                DataRow[] people = Rows("select ID, CODE, NAME, OFDEP from BIZ_PSN_BASEINFO order by CODE");
+                foreach (BizTreeNode dep in nodes)
+                    foreach (DataRow psn in people)
+                        if (psn["OFDEP"].ToString() == ((Selection)dep.Tag).Code)
+                            dep.Nodes.Add(NewNode(psn["NAME"].ToString(), NewSelection("@PSNNODE", Field(psn, "ID"), psn["CODE"].ToString(), psn["NAME"].ToString(), psn["NAME"].ToString()), null));
             }));
         }
         #endregion

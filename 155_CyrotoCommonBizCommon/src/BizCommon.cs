@@ -581,6 +581,27 @@ namespace Cyroto.Client
             string xml = FieldText(o);
             return xml.Trim() == "" ? new DataSet() : DataSetCoder.DeSerializeDataSetFromXml(xml);
         }
+        /// <summary>
+        /// 网格视图设置；NewIfEmpty 为真且模式未存设置时，返回空的结构（MAIN 一行带模式ID，SUB 为各列）
+        /// </summary>
+        public static DataSet GetGridViewSet(string ModeID, bool NewIfEmpty)
+        {
+            DataSet ds = GetGridViewSet(ModeID);
+            if (!NewIfEmpty || ds.Tables.Count > 1)
+                return ds;
+            ds = new DataSet("CROSSVIEW");
+            DataTable main = ds.Tables.Add("MAIN");
+            main.Columns.Add("MODEID", typeof(string));
+            main.Columns.Add("USEMODEID", typeof(string));
+            main.Rows.Add(ModeID, null);
+            DataTable sub = ds.Tables.Add("SUB");
+            foreach (string col in new string[] { "COLTYPE", "COLLONGEXP", "COLSHORTEXP", "COLDESC", "SHEETID" })
+                sub.Columns.Add(col, typeof(string));
+            foreach (string col in new string[] { "X", "Y", "LEN", "INDEX" })
+                sub.Columns.Add(col, typeof(int));
+            sub.Columns.Add("DATATYPE", typeof(string));
+            return ds;
+        }
         public static DataSet GetGridViewSet()
         {
             DataTable dt = DACClient.GetDataTable("select ID from BIZ_CDR_PRJMODE order by ID");

@@ -6,6 +6,7 @@
  * the platform's message boxes.
  */
 using System.Collections.Generic;
+using System.Data;
 using System.Windows.Forms;
 using Cyroto.Bases.ClassBases;
 using Cyroto.Interfaces;
@@ -130,6 +131,11 @@ namespace Cyroto.Bases.ControlBases
         protected DialogResult ShowCancelAskMessage(string Message)
         {
             return MessageBoxs.ShowYesNoCancelAskMessage(Message);
+        }
+
+        protected void ShowDataDialog(DataSet Data)
+        {
+            MessageBoxs.ShowDataDialog(Data);
         }
     }
 }

@@ -270,6 +270,28 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         }
     }
 
+    /// <summary>Date editor: its drop-down button shows a calendar; a picked day becomes the value.</summary>
+    public class DateEdit : ButtonEdit
+    {
+        public DateEdit() { Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
+
+        protected override void OnClickButton(EditorButtonObjectInfoArgs buttonInfo)
+        {
+            MonthCalendar calendar = new MonthCalendar();
+            calendar.MaxSelectionCount = 1;
+            ToolStripDropDown drop = new ToolStripDropDown();
+            drop.Items.Add(new ToolStripControlHost(calendar));
+            calendar.DateSelected += delegate(object s, DateRangeEventArgs e)
+            {
+                SetValue(e.Start.ToShortDateString(), e.Start);
+                drop.Close();
+            };
+            drop.Closed += delegate { BeginInvoke(new MethodInvoker(drop.Dispose)); };
+            drop.Show(this, new Point(0, Height));
+            base.OnClickButton(buttonInfo);
+        }
+    }
+
     /// <summary>Button editor whose combo button drops down a list of Properties.Items.</summary>
     public class ComboBoxEdit : ButtonEdit
     {

@@ -304,6 +304,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Menu
     {
         public GridMenuItem(string caption, EventHandler click, Image image) : base(caption, image, click) { }
         public GridMenuItem(string caption, EventHandler click) : base(caption, null, click) { }
+        /// <summary>The menu the item sits on.</summary>
+        public new GridViewMenu Parent { get { return Owner as GridViewMenu; } }
     }
 
     public class GridMenuItemCollection : IEnumerable

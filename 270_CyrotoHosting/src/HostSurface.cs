@@ -1,0 +1,118 @@
+/*
+ * The design surface that the designers share: a blank form as root component, a menu command
+ * service whose context menu is the host's Menu_Main, and the few calls the hosts make on it
+ * (add a control of a type, remove all controls, the selected components).
+ */
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+
+namespace Cyroto.Hosting
+{
+    internal class HostSurface : DesignSurface
+    {
+        public IDesignerHost Host;
+        public MenuCommandService MenuService;
+        public Form Root;
+
+        public HostSurface(ContextMenuStrip Menu)
+        {
+            this.MenuService = new HostMenuService(this, Menu);
+            base.ServiceContainer.AddService(typeof(IMenuCommandService), this.MenuService);
+            BeginLoad(typeof(Form));
+            this.Host = (IDesignerHost)GetService(typeof(IDesignerHost));
+            this.Root = (Form)this.Host.RootComponent;
+        }
+
+        /// <summary>
+        /// 设计服务容器
+        /// </summary>
+        public new ServiceContainer ServiceContainer
+        {
+            get { return base.ServiceContainer; }
+        }
+
+        /// <summary>
+        /// 选择服务
+        /// </summary>
+        public ISelectionService SelectionService
+        {
+            get { return (ISelectionService)GetService(typeof(ISelectionService)); }
+        }
+
+        /// <summary>
+        /// 在设计窗体上新建指定类型的控件
+        /// </summary>
+        public Control AddControl(Type ControlType)
+        {
+            Control control = (Control)this.Host.CreateComponent(ControlType);
+            control.Parent = this.Root;
+            return control;
+        }
+
+        /// <summary>
+        /// 删除设计窗体上的全部控件
+        /// </summary>
+        public void ClearControl()
+        {
+            Control[] controls = new Control[this.Root.Controls.Count];
+            this.Root.Controls.CopyTo(controls, 0);
+            foreach (Control control in controls)
+            {
+                this.Host.DestroyComponent(control);
+            }
+        }
+
+        /// <summary>
+        /// 在右键菜单中加入剪切、复制、粘贴、删除（Tag为对应的标准命令）
+        /// </summary>
+        public static void AddStandardItems(ContextMenuStrip Menu)
+        {
+            AddStandardItem(Menu, "剪切(&T)", StandardCommands.Cut);
+            AddStandardItem(Menu, "复制(&C)", StandardCommands.Copy);
+            AddStandardItem(Menu, "粘贴(&P)", StandardCommands.Paste);
+            AddStandardItem(Menu, "删除(&D)", StandardCommands.Delete);
+        }
+
+        private static void AddStandardItem(ContextMenuStrip Menu, string Text, CommandID Command)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(Text);
+            item.Tag = Command;
+            Menu.Items.Add(item);
+        }
+
+        /// <summary>
+        /// 当前选中的组件
+        /// </summary>
+        public object[] Selection
+        {
+            get
+            {
+                ISelectionService s = this.SelectionService;
+                object[] selection = new object[s.SelectionCount];
+                s.GetSelectedComponents().CopyTo(selection, 0);
+                return selection;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 设计面右键时弹出宿主的菜单
+    /// </summary>
+    internal class HostMenuService : MenuCommandService
+    {
+        private ContextMenuStrip Menu;
+
+        public HostMenuService(IServiceProvider Provider, ContextMenuStrip Menu)
+            : base(Provider)
+        {
+            this.Menu = Menu;
+        }
+
+        public override void ShowContextMenu(CommandID menuID, int x, int y)
+        {
+            this.Menu.Show(x, y);
+        }
+    }
+}
