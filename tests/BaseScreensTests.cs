@@ -1,21 +1,132 @@
 /*
  * The base screens and the spreadsheet host: a CallBiz screen docks into the main window's layout
  * when one is cached, and the spreadsheet control keeps its sheets through CellData and lets a
- * toolbar handler take over an action.
+ * toolbar handler take over an action. An HR screen (050, a frmPersonParty) lists the rows of the
+ * employees under a department and saves a row added to its grid; a list screen deletes a row.
  */
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 using Cyroto.Bases.ControlBases;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.ReportTools;
 using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
+using Cyroto.Services;
 using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
 
 namespace Cyroto.Tests
 {
+    [Collection("Server")]
     public class BaseScreensTests
     {
+        /// <summary>
+        /// 在模板库的副本上走本地服务；合同事项表不在模板库里，这里建出来并放一个部门、三行记录
+        /// </summary>
+        private static void UseLocalServerWithContracts()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+            Sql("CREATE TABLE BIZ_PSN_CONTMATTER (ID VARCHAR(50) PRIMARY KEY, NAME NVARCHAR(255), CONTNUM NVARCHAR(255), RECNUM NVARCHAR(255), MATTERUP NVARCHAR(255), MATTERREASON NVARCHAR(255), MATTERORG NVARCHAR(255), MATTERBEGIN NVARCHAR(255), MATTEEND NVARCHAR(255), MATTERRESULT NVARCHAR(255), OTHER NVARCHAR(255))");
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D01', '01', '工程部')");
+            Sql("INSERT INTO BIZ_PSN_CONTMATTER (ID, NAME, CONTNUM) VALUES ('M1', '0101', 'HT-1')");
+            Sql("INSERT INTO BIZ_PSN_CONTMATTER (ID, NAME, CONTNUM) VALUES ('M2', '0102', 'HT-2')");
+            Sql("INSERT INTO BIZ_PSN_CONTMATTER (ID, NAME, CONTNUM) VALUES ('M3', '0201', 'HT-3')");
+        }
+
+        private static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+        }
+
+        private static int Count(string where)
+        {
+            DataTable t = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "SELECT ID FROM BIZ_PSN_CONTMATTER WHERE " + where) as DataTable;
+            return t.Rows.Count;
+        }
+
+        /// <summary>
+        /// The contract-matter screen of 050 with its grid's rows in reach.
+        /// </summary>
+        public class ContmatterScreen : Cyroto.Client.PersonContmatter.PersonContmatterForm
+        {
+            public DataTable Rows { get { return gridControl1.DataSource as DataTable; } }
+        }
+
+        private static TreeNode FindByCode(TreeNodeCollection nodes, string code)
+        {
+            foreach (TreeNode n in nodes)
+            {
+                Cyroto.Client.Selection s = n.Tag as Cyroto.Client.Selection;
+                if (s != null && s.Code == code) return n;
+                TreeNode found = FindByCode(n.Nodes, code);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void PersonPartyScreenListsTheDepartmentsRowsAndSavesAnAddedRow()
+        {
+            UseLocalServerWithContracts();
+            ContmatterScreen screen = new ContmatterScreen();
+            try
+            {
+                screen.Show();
+                Assert.Equal(3, screen.Rows.Rows.Count);
+
+                TreeNode dep = FindByCode(screen.treeView1.Nodes, "01");
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, new TreeNodeMouseClickEventArgs(dep, MouseButtons.Left, 2, 0, 0));
+                Assert.Equal(2, screen.Rows.Rows.Count);
+
+                DataRow row = screen.Rows.NewRow();
+                row["ID"] = "M4";
+                row["NAME"] = "0103";
+                row["CONTNUM"] = "HT-4";
+                screen.Rows.Rows.Add(row);
+                Assert.Equal(1, screen.SaveUpdate());
+                Assert.Equal(3, Count("NAME LIKE '01%'"));
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ListScreenDeletesTheGivenRow()
+        {
+            UseLocalServerWithContracts();
+            ContmatterScreen screen = new ContmatterScreen();
+            try
+            {
+                screen.Show();
+                int index = screen.Rows.Rows.IndexOf(screen.Rows.Select("ID = 'M2'")[0]);
+                screen.DeleteGridRow(new int[] { index });
+                Assert.Equal(0, Count("ID = 'M2'"));
+                Assert.Equal(2, Count("1 = 1"));
+                Assert.Equal(2, screen.Rows.Rows.Count);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
         /// <summary>
         /// Stands in for the main window: records what AddControl is given.
         /// </summary>

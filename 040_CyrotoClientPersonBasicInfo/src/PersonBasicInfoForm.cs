@@ -10,12 +10,11 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using IS.VELVETO.WinUI.Docking;
-using IS.VELVETO.WinUI.TabEditors;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Services;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.BizCommon;
-using Cyroto.Client.Compents;
+using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUI;
 
 namespace Cyroto.Client.PersonBasicInfo

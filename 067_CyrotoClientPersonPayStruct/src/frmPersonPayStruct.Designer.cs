@@ -29,14 +29,12 @@ namespace Cyroto.Client.PersonPayStruct
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmPersonPayStruct));
-            ((System.ComponentModel.ISupportInitialize)(this.pnlViewHost)).BeginInit();
             this.pnlViewHost.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).BeginInit();
             this.Panel_Tool.SuspendLayout();
             this.Panel_Property.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.styleController1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.unityContainer1)).BeginInit();
             this.containerControl.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -98,14 +96,12 @@ namespace Cyroto.Client.PersonPayStruct
             this.TableName = "BIZ_PSN_PAYSTRUCT";
             this.Text = "薪资管理";
             this.Controls.SetChildIndex(this.containerControl, 0);
-            ((System.ComponentModel.ISupportInitialize)(this.pnlViewHost)).EndInit();
             this.pnlViewHost.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).EndInit();
             this.Panel_Tool.ResumeLayout(false);
             this.Panel_Property.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.styleController1)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.unityContainer1)).EndInit();
             this.containerControl.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

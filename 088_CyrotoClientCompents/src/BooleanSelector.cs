@@ -10,7 +10,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.DataExpress.Editors.Base;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using IS.VELVETO.WinUI.DataExpress.Editors.Drawing;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;

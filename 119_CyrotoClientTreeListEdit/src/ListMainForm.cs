@@ -8,27 +8,18 @@ using System.Collections;
 using System.Collections.Specialized;
 
 using IS.VELVETO.WinUI.Docking;
-using IS.VELVETO.WinUI.WinForms;
-using IS.VELVETO.WinUI.LibUI;
 using IS.VELVETO.WinUI.DataExpress;
 using IS.VELVETO.WinUI.DataExport;
 using IS.VELVETO.WinUI.DataExpress.LookAndFeel;
 using IS.VELVETO.WinUI.DataExpress.Common;
-using IS.VELVETO.WinUI.DataExpress.Data.Base;
-using IS.VELVETO.WinUI.DataExpress.Editors.Container;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.DataExpress.Base;
-using IS.VELVETO.WinUI.DataExpress.Mask;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
-using IS.VELVETO.WinUI.DataExpress.Grid.Drawing;
 using IS.VELVETO.WinUI.DataExpress.Grid.Export;
 using IS.VELVETO.WinUI.DataExpress.Grid.Menu;
-using IS.VELVETO.WinUI.DataExpress.Grid.Layout;
-using IS.VELVETO.WinUI.DataExpress.Grid.GroupBy;
 
 using Cyroto.Services;
 using Cyroto.Client.BizUI.UIBase;
