@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using IS.VELVETO.WinUI.DataExpress.LookAndFeel;
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.DataExpress.Others;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.BizUI.BaseUI.Business;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.BizUI.BaseUI.Html;
 using Cyroto.Common.BizCommon;
 using System.Collections.Specialized;
-using Cyroto.Client.BizUI.Query;
 using System.Data;
 using Cyroto.Services;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.BizUI.BizDialog;
 using Cyroto.Client.BizUI.UIBase;
 using IS.VELVETO.WinUI;
 using FarPoint.Win.Spread;

@@ -23,8 +23,6 @@ using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
-using IS.VELVETO.WinUI.DataExpress.Editors.ViewInfo;
-using IS.VELVETO.WinUI.DataExpress.GridRows.Info;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 
 namespace Cyroto.Client.FunctionTools

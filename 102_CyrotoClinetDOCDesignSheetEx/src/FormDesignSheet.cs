@@ -29,6 +29,7 @@ using SheetDesign.Cell;
 using DesignSheet;
 using Cyroto.Client.Doc.DataManage ;
 using System.Collections.Specialized;
+using Cyroto.Projects.RailwayCell;
 
 namespace Cyroto.Clinet.DOC.DesignSheetEx
 {

@@ -14,7 +14,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using IS.VELVETO.WinUI.DataExpress.LookAndFeel;
-using IS.VELVETO.WinUI.DataExpress.Viewinfo.Painter;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;

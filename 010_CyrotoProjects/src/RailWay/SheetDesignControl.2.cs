@@ -284,6 +284,11 @@ namespace Cyroto.Projects.RailWay
     }
 
     /// <summary>
+    /// 数据绑定事件
+    /// </summary>
+    public delegate void DataBindingHandler(object sender, BindArgs e);
+
+    /// <summary>
     /// Data passed to DataBinding handlers: the target sheet, the sheet row (the data index plus
     /// one), the column (-1 from BindData) and the source row.
     /// </summary>

@@ -21,16 +21,12 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
-using Cyroto.PopupForms.IStarServices;
 using Cyroto.Projects.RailwayCell;
-using Cyroto.Common.XmlConfig;
-using Cyroto.Common.CellUtilities;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using SheetView = FarPoint.Win.Spread.SheetView;
 
 using Cyroto.Client.Resources;
-using Cyroto.Common.RuleEngine;
 
 
 

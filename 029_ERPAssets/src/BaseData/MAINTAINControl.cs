@@ -6,7 +6,6 @@ using System.Data;
 using System.IO;															// 处理文件流
 using System.Drawing;													// Image类
 using System.Runtime.InteropServices;							// DllImport类
-using Cyroto.Client.BizUIS;											// 查询浏览器窗体
 
 namespace ERPAssets.BaseData
 {

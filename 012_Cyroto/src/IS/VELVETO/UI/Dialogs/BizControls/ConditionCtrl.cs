@@ -30,6 +30,7 @@ using Cyroto.Client.BizUI;
 
 using IS.VELVETO.Common;
 using Cyroto.Client.BizUI.TreeListEdit;
+using Cyroto.Client.DicBrowser;
 using Cyroto.Services;
 using Cyroto.Interfaces;
 using Cyroto.LangueHelper;
@@ -317,7 +318,7 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
         }
 
         //当有字符插入的时候的操作
-        protected virtual void TextArea_StringInserted(string InsertedString, int Length, int OffSet, int Line, Point LinePosition, Point AbsPosition)
+        protected virtual void TextArea_StringInserted(string InsertedString, int Length, int OffSet, int Line, Point LinePosition, Point AbsPosition, int LineOffset)
         {
             int sysMethdCount = TSQLHelper.GetSysMethdCount(CodeText);
             bool haveSysMethd = TSQLHelper.HaveSysMethd(InsertedString);

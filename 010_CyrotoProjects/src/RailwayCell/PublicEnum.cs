@@ -1,7 +1,7 @@
 /*
- * Sheet kinds whose int value FirstSave stores in SCDF; NULL (0) means unset.
+ * Sheet kinds whose int value the template saves store in SCDF; NULL (0) means unset.
  */
-namespace Cyroto.Clinet.DOC.DesignSheetEx
+namespace Cyroto.Projects.RailwayCell
 {
     public enum PublicEnum : int
     {

@@ -1,0 +1,108 @@
+/*
+ * The remaining client parts: the table-relation designer's SQL helper writes a relation row and
+ * reads it back (112), the asset card's department picker builds its tree from BIZ_DEP_BASEINFO and
+ * hands the pick to the card (029), the consult dialog returns the typed expression (300), and the
+ * super-action dialog writes its fields back into the sheet's row (301). The tests that touch the
+ * database run in the Server collection, on a copy of the template database in local-service mode.
+ */
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Cyroto.Client.BizUI.CellDialogs.ZhanYB;
+using Cyroto.Client.TableRelation;
+using Cyroto.Client.Target;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using ERPAssets;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class MiscTests
+    {
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        [Fact]
+        public void TableRelationSqlWritesAndReadsARelation()
+        {
+            UseLocalServer();
+            Assert.True(SQL.ExecSql("Insert Into SYS_TBLRELAION(ID,FirstTbl,FirstTblCol,SecondTbl,SecondTblCol,Expression,RelationType) Values ('R1','ORDERS','CUSTID','CUSTOMERS','ID','ORDERS.CUSTID = CUSTOMERS.ID','01')"));
+            DataSet ds = SQL.GetDataSet("select * from SYS_TBLRELAION where ID='R1'");
+            Assert.Equal("CUSTOMERS", ds.Tables[0].Rows[0]["SECONDTBL"].ToString());
+            Assert.Equal("01", ds.Tables[0].Rows[0]["RELATIONTYPE"].ToString());
+        }
+
+        [Fact]
+        public void DepartmentPickerNestsCodesAndHandsThePickToTheCard()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D1', '01', '工程部')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D2', '0101', '一队')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D3', '02', '财务部')");
+            using (Frmofdeptree f = new Frmofdeptree())
+            {
+                f.Show();
+                TreeView tree = f.Controls.OfType<TreeView>().First();
+                Assert.Equal(2, tree.Nodes.Count);
+                TreeNode team = tree.Nodes[0].Nodes[0];
+                Assert.Equal("一队", team.Text);
+                tree.SelectedNode = team;
+                f.Controls.OfType<Button>().First().PerformClick();
+            }
+            Assert.Equal("0101", FrmAssetEdit.OfdepCode);
+            Assert.Equal("一队", FrmAssetEdit.OfdepName);
+        }
+
+        [Fact]
+        public void ConsultFormReturnsTheTypedExpressionOnOK()
+        {
+            using (ConsultForm f = new ConsultForm())
+            {
+                f.CODE = " CUSTOMERS.ID ";
+                f.Show();
+                ((Button)f.AcceptButton).PerformClick();
+                Assert.Equal("CUSTOMERS.ID", f.CODE);
+                Assert.Equal(DialogResult.OK, f.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void SuperActionDialogWritesItsFieldsBackIntoTheRow()
+        {
+            DataTable t = new DataTable("t");
+            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount", "EndCol", "GroupFieldName" })
+                t.Columns.Add(c);
+            DataRow r = t.NewRow();
+            r["sSql"] = "select NAME from BIZ_DEP_BASEINFO";
+            using (frmSuperAction f = new frmSuperAction(r))
+            {
+                f.Show();
+                TextBox rowCount = f.Controls.OfType<TextBox>().ElementAt(2);
+                Assert.Equal("", rowCount.Text);
+                rowCount.Text = "10";
+                ((Button)f.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.OK, f.DialogResult);
+            }
+            Assert.Equal("10", r["RowCount"]);
+            Assert.Equal("select NAME from BIZ_DEP_BASEINFO", r["sSql"]);
+        }
+    }
+}
