@@ -11,7 +11,6 @@ using Cyroto.Client.ReportRun;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.Report;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.ReportRun.Properties;
 using IS.VELVETO.WinUI.Docking;
 using IS.VELVETO.WinUI.TabEditors;
 

@@ -89,7 +89,7 @@ namespace Cyroto.Client
                     isKong = !(result2 - result1 <= 4);
                     if (!isKong)
                     {
-                        strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result2 + result1) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_25);
+                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
                     }
                     else
                     {
@@ -106,7 +106,7 @@ namespace Cyroto.Client
                     isKong = !(result2 - result1 <= 4);
                     if (!isKong)
                     {
-                        strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result2 + result1) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_5);
+                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                     }
                     else
                     {
@@ -122,7 +122,7 @@ namespace Cyroto.Client
                     isKong = !(result2 - result1 <= 4);
                     if (!isKong)
                     {
-                        strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result2 + result1) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_2);
+                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                     }
                     else
                     {

@@ -8,14 +8,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出弯曲角度压面描述
     /// </summary>
-    public class BendingAngleSurfaceDescription : FarPoint.CalcEngine.Functions.DnsFormular
+    public class BendingAngleSurfaceDescription : DnsFormular
     {
         #region override
 

@@ -91,7 +91,7 @@ namespace Cyroto.Client
                 bool isKong2 = !(glyjz == 1);
                 if (!isKong2)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(result1, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_25);
+                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_25);
 
                     return strName;
                 }
@@ -99,14 +99,14 @@ namespace Cyroto.Client
                 isKong2 = !(glyjz == 2);
                 if (!isKong2)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(result1, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_5);
+                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_5);
 
                     return strName;
                 }
                 isKong2 = !(glyjz == 5);
                 if (!isKong2)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(result1, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_2);
+                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_2);
 
                     return strName;
                 }

@@ -99,7 +99,7 @@ namespace Cyroto.Client
                         if (!isKong)
                         {
 
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_25);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
 
                         }
                         else
@@ -114,7 +114,7 @@ namespace Cyroto.Client
                         if (!isKong)
                         {
 
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_25);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
 
                         }
                         else
@@ -137,7 +137,7 @@ namespace Cyroto.Client
                         isKong = !(Math.Abs(result1 - result2) <= 0.5);
                         if (!isKong)
                         {
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_5);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                         }
                         else
                         {
@@ -150,7 +150,7 @@ namespace Cyroto.Client
                         isKong = !(Math.Abs(result1 - result2) <= 1);
                         if (!isKong)
                         {
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_5);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                         }
                         else
                         {
@@ -171,7 +171,7 @@ namespace Cyroto.Client
                         if (!isKong)
                         {
 
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_2);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                         }
                         else
                         {
@@ -185,7 +185,7 @@ namespace Cyroto.Client
                         isKong = !(Math.Abs(result1 - result2) <= 1);
                         if (!isKong)
                         {
-                            strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum((result1 + result2) / 2, jw, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_2);
+                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                         }
                         else
                         {

@@ -8,14 +8,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出水灰比公式
     /// </summary>
-    public class MixWaterRatio : FarPoint.CalcEngine.Functions.DnsFormular
+    public class MixWaterRatio : DnsFormular
     {       
         #region override
 

@@ -7,14 +7,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出符合检测标准的符号  如5d
     /// </summary>
-    public class NominalAreaStandardsValue : FarPoint.CalcEngine.Functions.DnsFormular
+    public class NominalAreaStandardsValue : DnsFormular
     {
         #region override
 

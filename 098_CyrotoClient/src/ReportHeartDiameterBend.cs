@@ -7,14 +7,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出试验报告中的弯心直径
     /// </summary>
-    public class ReportHeartDiameterBend : FarPoint.CalcEngine.Functions.DnsFormular
+    public class ReportHeartDiameterBend : DnsFormular
     {
         #region override
 

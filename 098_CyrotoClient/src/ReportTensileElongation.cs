@@ -7,14 +7,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出试验报告中的断后伸长率
     /// </summary>
-    public class ReportTensileElongation : FarPoint.CalcEngine.Functions.DnsFormular
+    public class ReportTensileElongation : DnsFormular
     {
         #region override
 

@@ -7,7 +7,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 using Cyroto.Common.ContextCache;
 
 namespace Cyroto.Client
@@ -15,7 +14,7 @@ namespace Cyroto.Client
     /// <summary>
     /// 输出试验报告中的抗拉强度Rm
     /// </summary>
-    public class ReportTensileStrength : FarPoint.CalcEngine.Functions.DnsFormular
+    public class ReportTensileStrength : DnsFormular
     {
         #region override
 

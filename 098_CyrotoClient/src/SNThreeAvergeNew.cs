@@ -119,7 +119,7 @@ namespace Cyroto.Client
                 dataD[1] = d2;
                 dataD[2] = d3;
 
-                Cyroto.Common.BizCommon.TongThreeAverge tong = new TongThreeAverge();
+                TongThreeAverge tong = new TongThreeAverge();
 
                 // Only positions 0 and 2 of the returned array are compared with the mean below,
                 // and position 1 is kept in both fallback pairs, so the order ThreeData returns
@@ -166,7 +166,7 @@ namespace Cyroto.Client
                 isKong = !(xs == 0);
                 if (!isKong)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(ad1, wz, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_25);
+                    strName = Modifysor.ModifyNum(ad1, wz, Modifysor.PrecisionMultiple.X0_25);
 
                     return strName;
                 }
@@ -174,14 +174,14 @@ namespace Cyroto.Client
                 isKong = !(xs == 2);
                 if (!isKong)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(ad1, wz, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_5);
+                    strName = Modifysor.ModifyNum(ad1, wz, Modifysor.PrecisionMultiple.X0_5);
 
                     return strName;
                 }
                 isKong = !(xs == 5);
                 if (!isKong)
                 {
-                    strName = Cyroto.Common.BizCommon.Modifysor.ModifyNum(ad1, wz, Cyroto.Common.BizCommon.Modifysor.PrecisionMultiple.X0_2);
+                    strName = Modifysor.ModifyNum(ad1, wz, Modifysor.PrecisionMultiple.X0_2);
 
                     return strName;
                 }

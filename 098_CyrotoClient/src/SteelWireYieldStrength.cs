@@ -8,14 +8,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 钢筋百度型式检验，中——屈服强度 公式
     /// </summary>
-    public class SteelWireYieldStrength : FarPoint.CalcEngine.Functions.DnsFormular
+    public class SteelWireYieldStrength : DnsFormular
     {
         #region override
 

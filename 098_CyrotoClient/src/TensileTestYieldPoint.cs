@@ -8,14 +8,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     ///拉伸试验报告的下屈服强度Rel
     /// </summary>
-    public class TensileTestYieldPoint : FarPoint.CalcEngine.Functions.DnsFormular
+    public class TensileTestYieldPoint : DnsFormular
     {
         #region override
 

@@ -7,14 +7,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 焊接试验的公称截面积
     /// </summary>
-    public class WeldingNominalArea : FarPoint.CalcEngine.Functions.DnsFormular
+    public class WeldingNominalArea : DnsFormular
     {
         #region override
 

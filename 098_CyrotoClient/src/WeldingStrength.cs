@@ -9,14 +9,13 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.ServiceAgent;
 
 namespace Cyroto.Client
 {
     /// <summary>
     /// 输出型式检验--焊接的抗拉强度
     /// </summary>
-    public class WeldingStrength : FarPoint.CalcEngine.Functions.DnsFormular
+    public class WeldingStrength : DnsFormular
     {
         #region override
 

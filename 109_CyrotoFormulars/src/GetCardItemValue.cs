@@ -5,8 +5,8 @@
  */
 using System;
 using FarPoint.CalcEngine;
-using Cyroto.Common.ContextCache;
-using Cyroto.Client.CardInputDesigner;
+using ContextCache = Cyroto.Common.ContextCache;
+using Cyroto.Client.CardInput;
 using InputBase;
 using Cyroto.Client;
 namespace Cyroto.Formulars

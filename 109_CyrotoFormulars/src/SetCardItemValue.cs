@@ -8,8 +8,8 @@ using InputBase;
 using Cyroto.Client;
 
 using FarPoint.CalcEngine;
-using Cyroto.Common.ContextCache;
-using Cyroto.Client.CardInputDesigner;
+using ContextCache = Cyroto.Common.ContextCache;
+using Cyroto.Client.CardInput;
 namespace Cyroto.Formulars
 {
     public class SetCardItemValue:Cyroto.Client.DnsFormular

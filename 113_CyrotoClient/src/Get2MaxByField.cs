@@ -7,7 +7,6 @@ using Cyroto.Services;
 using System.Data;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.BizCommon;
-using Cyroto.Common.DataModel;
 
 namespace Cyroto.Client
 {

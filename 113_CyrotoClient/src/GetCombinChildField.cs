@@ -5,7 +5,6 @@ using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using System.Data;
 using Cyroto.Common.Encoder;
-using Cyroto.Common.DataModel;
 using Cyroto.Common.BizCommon;
 
 namespace Cyroto.Client

@@ -1,4 +1,5 @@
 using Cyroto.Common.ContextCache;
+using FarPoint.CalcEngine;
 
 namespace Cyroto.Client
 {
@@ -63,11 +64,11 @@ namespace Cyroto.Client
                     }
                 }
 
-                System.Windows.Forms.TreeNode tn = Cyroto.Common.ContextCache.ContextCache.Cache.CustomCache[GUID + "_TREENODE"] as System.Windows.Forms.TreeNode;
+                System.Windows.Forms.TreeNode tn = Cyroto.Common.ContextCache.Cache.CustomCache[GUID + "_TREENODE"] as System.Windows.Forms.TreeNode;
 
                 if (tn != null)
                 {
-                    nodeText = Cyroto.Common.BizCommon.GetNodeText(tn, key);
+                    nodeText = BizCommon.GetNodeText(tn, key);
                 }
             }
             catch

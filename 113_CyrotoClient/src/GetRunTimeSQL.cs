@@ -1,4 +1,4 @@
-using Cyroto.Common.ContextCache;
+using ContextCache = Cyroto.Common.ContextCache;
 
 namespace Cyroto.Client
 {

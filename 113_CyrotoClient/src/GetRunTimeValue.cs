@@ -1,5 +1,5 @@
 using System;
-using Cyroto.Common.ContextCache;
+using ContextCache = Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using System.Xml;
 using FarPoint.CalcEngine;

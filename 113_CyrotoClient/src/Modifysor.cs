@@ -18,7 +18,18 @@ namespace Cyroto.Client
            /// <summary>
            /// 0.2倍精度
            /// </summary>
-           M02 = 5
+           M02 = 5,
+
+           // 公式各文件对这三种倍数所用的其他名字（1、2、5 分别对应 M1、M05、M02）
+           One = M1, Five = M05, Double = M02,
+           ten = M1, five = M05, two = M02,
+           Ten = M1, Fifty = M05, Hundred = M02,
+           MultipleOfOne = M1, MultipleTenth = M05, MultipleTen = M02,
+           PrecisionOne = M1, PrecisionFive = M05, PrecisionTwo = M02,
+           X0_25 = M1, X0_5 = M05, X0_2 = M02,
+           益修正 = M1, 五修正 = M05, 二修正 = M02,
+           百分之一 = M1, 万 = M05, 五 = M02,
+           None = M1
        }
 
        /// <summary>

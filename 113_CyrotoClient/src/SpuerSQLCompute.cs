@@ -334,39 +334,4 @@ namespace Cyroto.Client
             return value;
         }
     }
-    public class GetRunTimeNodeName : DnsFormular
-    {
-        public GetRunTimeNodeName()
-        {
-
-        }
-
-        public override string Name
-        {
-            get { return "GetRunTimeNodeName"; }
-        }
-
-        public override int MaxArgs
-        {
-            get
-            {
-                return 1;
-            }
-        }
-
-        public override int MinArgs
-        {
-            get
-            {
-                return 1;
-            }
-        }
-
-        public override object Evaluate(object[] args)
-        {
-            string sRet = "";
-
-            return sRet;
-        }
-    }
 }

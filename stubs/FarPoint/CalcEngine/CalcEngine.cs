@@ -107,17 +107,3 @@ namespace FarPoint.CalcEngine
         }
     }
 }
-
-namespace FarPoint.CalcEngine.Functions
-{
-    /// <summary>Base of the product's formula classes in this namespace: every argument may be a
-    /// reference, missing or an error; subclasses give the name, counts and Evaluate.</summary>
-    public abstract class DnsFormular : FunctionInfo
-    {
-        public override int MinArgs { get { return 0; } }
-        public override int MaxArgs { get { return 255; } }
-        public override bool AcceptsReference(int i) { return true; }
-        public override bool AcceptsMissingArgument(int i) { return true; }
-        public override bool AcceptsError(int i) { return true; }
-    }
-}

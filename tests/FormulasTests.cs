@@ -1,0 +1,190 @@
+/*
+ * The cell formulas of Cyroto.Client (parts 113 and 098): loaded from SYS_CELLMETHOD and evaluated in
+ * sheet cells through the FarPoint stand-in, the field formulas that query the local server through
+ * Computer, and the rounding and averaging rules of the laboratory formulas.
+ */
+using System;
+using System.Data;
+using System.IO;
+using Cyroto.Client;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using FarPoint.CalcEngine;
+using FarPoint.Win.Spread;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class FormulasTests
+    {
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        private static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
+        }
+
+        /// <summary>A sheet with the formulas registered as the sheet host does: every SYS_CELLMETHOD
+        /// class that is a formula, sharing the host's GUID.</summary>
+        private static SheetView SheetWith(params FunctionInfo[] formulas)
+        {
+            SheetView sheet = new SheetView();
+            foreach (FunctionInfo f in formulas)
+            {
+                ((DnsFormular)f).Sheet = sheet;
+                sheet.AddCustomFunction(f);
+            }
+            return sheet;
+        }
+
+        [Fact]
+        public void FormulaFromCellMethodTableEvaluatesInACell()
+        {
+            UseLocalServer();
+            bool localDll = ClientLoginInfos.ClientLoginInfo.ISLocalDll;
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            try
+            {
+                Sql("insert into SYS_CELLMETHOD (ID, ASSEMBLYDLL, CLASSNAME, NAME, ISSYS) values ('m1', 'Cyroto.Client.dll', 'Cyroto.Client.TwoAverge', 'TwoAverge()', 1)");
+                object[] mthds = Agent.GetCellMthds();
+                Assert.Single(mthds);
+                SheetView sheet = SheetWith((FunctionInfo)mthds[0]);
+                sheet.Cells[0, 0].Value = 4.8;
+                sheet.Cells[0, 1].Value = 5.1;
+                sheet.Cells[0, 2].Formula = "TwoAverge(A1,B1,0.2,0.5)";
+                // Not both at or below 5.0, so the second tolerance (0.5) applies.
+                Assert.Equal(4.95, Convert.ToDouble(sheet.Cells[0, 2].Value), 10);
+                sheet.Cells[0, 1].Value = 4.9;
+                Assert.Equal(4.85, Convert.ToDouble(sheet.Cells[0, 2].Value), 10);
+            }
+            finally
+            {
+                ClientLoginInfos.ClientLoginInfo.ISLocalDll = localDll;
+            }
+        }
+
+        [Fact]
+        public void FieldFormulasQueryTheServer()
+        {
+            UseLocalServer();
+            SheetView sheet = SheetWith(new GetField(), new Compute());
+            sheet.Cells[0, 0].Value = "admin";
+            sheet.Cells[0, 1].Formula = "GetField(A1,\"SYS_USERS.USERNAME\",\"SYS_USERS.TRUENAME\",\"SYS_USERS\")";
+            Assert.Equal("系统管理员", sheet.Cells[0, 1].Value);
+
+            sheet.Cells[1, 0].Value = "01";
+            sheet.Cells[1, 1].Formula = "Compute(\"count(SYS_USERS.ID)\",\"SYS_USERS.CANDELETE = 1\",\"SYS_USERS.USERROLE\",A2)";
+            Assert.Equal(1, Convert.ToInt32(sheet.Cells[1, 1].Value));
+        }
+
+        [Fact]
+        public void ComputerJoinsTheTablesItFindsByTheirRelation()
+        {
+            UseLocalServer();
+            Sql("insert into SYS_ROLES (ID, ROLECODE, ROLENAME) values ('r2', '02', '录入员')");
+            DataSet old = Cache.TableDictionary;
+            DataSet dict = new DataSet();
+            DataTable rel = dict.Tables.Add("SYS_TBLRELAION");
+            foreach (string c in new string[] { "FIRSTTBL", "FIRSTTBLCOL", "SECONDTBL", "SECONDTBLCOL" })
+                rel.Columns.Add(c);
+            rel.Rows.Add("SYS_ROLES", "ROLECODE", "SYS_USERS", "USERROLE");
+            Cache.TableDictionary = dict;
+            try
+            {
+                string sql = Computer.GetData("SYS_ROLES.ROLENAME", "SYS_USERS.USERNAME = 'x.y'", "SYS_ROLES.ROLECODE", "", 0);
+                Assert.Equal("select SYS_ROLES.ROLENAME from SYS_ROLES,SYS_USERS where (SYS_USERS.USERNAME = 'x.y') and SYS_ROLES.ROLECODE = SYS_USERS.USERROLE order by SYS_ROLES.ROLECODE", sql);
+
+                DataSet ds = Computer.GetData("SYS_ROLES.ROLENAME", "SYS_USERS.USERNAME = 'admin'", "", "");
+                Assert.Single(ds.Tables[0].Rows);
+                Assert.Equal("系统管理员", ds.Tables[0].Rows[0][0]);
+            }
+            finally
+            {
+                Cache.TableDictionary = old;
+            }
+        }
+
+        [Fact]
+        public void RunTimeValueReadsTheValueOfTheHostsCondition()
+        {
+            GetRunTimeValue f = new GetRunTimeValue();
+            SheetView sheet = SheetWith(f);
+            sheet.Cells[0, 0].Formula = "RunTimeValue()";
+            Cache.CustomCache[f.GUID] = "BIZ_CDR_TC.TC = 'C30'";
+            Assert.Equal("C30", sheet.Cells[0, 0].Value);
+            Cache.CustomCache[f.GUID] = "BIZ_CDR_TC.TC like '%C3%'";
+            sheet.Cells[0, 1].Formula = "RunTimeValue()";
+            Assert.Equal("C3", sheet.Cells[0, 1].Value);
+            Cache.CustomCache.Remove(f.GUID);
+        }
+
+        [Theory]
+        [InlineData(2.25, -1, Modifysor.PrecisionMultiple.M1, "2.2")]   // 恰好五，前一位偶数舍
+        [InlineData(2.35, -1, Modifysor.PrecisionMultiple.M1, "2.4")]   // 恰好五，前一位奇数进
+        [InlineData(2.251, -1, Modifysor.PrecisionMultiple.M1, "2.3")]  // 五后有数进
+        [InlineData(1250, 2, Modifysor.PrecisionMultiple.M1, "1200")]
+        [InlineData(-2.25, -1, Modifysor.PrecisionMultiple.M1, "-2.2")]
+        [InlineData(2.26, -1, Modifysor.PrecisionMultiple.M05, "2.5")]  // 0.5 单位
+        [InlineData(2.24, -1, Modifysor.PrecisionMultiple.M05, "2.0")]
+        [InlineData(2.38, -1, Modifysor.PrecisionMultiple.M02, "2.4")]  // 0.2 单位
+        public void ModifyNumRoundsHalfToEvenInMultiples(double num, int len, Modifysor.PrecisionMultiple mul, string expected)
+        {
+            Assert.Equal(expected, Modifysor.ModifyNum(num, len, mul));
+        }
+
+        [Fact]
+        public void NumModifyPicksTheMultipleByItsThirdArgument()
+        {
+            SheetView sheet = SheetWith(new NumModify());
+            sheet.Cells[0, 0].Formula = "NumModify(2.35,-1,\"0\")";
+            sheet.Cells[0, 1].Formula = "NumModify(2.26,-1,\"0.5\")";
+            sheet.Cells[0, 2].Formula = "NumModify(2.35,-1,\"0.3\")";
+            Assert.Equal("2.4", sheet.Cells[0, 0].Value);
+            Assert.Equal("2.5", sheet.Cells[0, 1].Value);
+            Assert.Equal("", sheet.Cells[0, 2].Value);
+        }
+
+        [Fact]
+        public void FiveInThreeAverageDropsHighestAndLowest()
+        {
+            SheetView sheet = SheetWith(new FiveInThreeAverage());
+            double[] v = { 5, 3, 9, 1, 7 };
+            for (int i = 0; i < 5; i++) sheet.Cells[0, i].Value = v[i];
+            sheet.Cells[1, 0].Formula = "FiveInThreeAverage(A1,B1,C1,D1,E1)";
+            Assert.Equal("5.0", sheet.Cells[1, 0].Value);
+            // A blank cell counts as 0 and is dropped as the lowest.
+            sheet.Cells[0, 0].Value = 10; sheet.Cells[0, 1].Value = 12; sheet.Cells[0, 2].Value = 11;
+            sheet.Cells[0, 3].Value = ""; sheet.Cells[0, 4].Value = 13;
+            Assert.Equal("11.0", sheet.Cells[1, 0].Value);
+        }
+
+        [Fact]
+        public void SNThreeAvergeDiscardsTheReadingFurthestFromTheMean()
+        {
+            SheetView sheet = SheetWith(new SNThreeAverge());
+            sheet.Cells[0, 0].Value = 40; sheet.Cells[0, 1].Value = 42; sheet.Cells[0, 2].Value = 44;
+            sheet.Cells[1, 0].Formula = "SNThreeAverge(A1,B1,C1,0.1)";
+            Assert.Equal(42.0, Convert.ToDouble(sheet.Cells[1, 0].Value), 10);
+            sheet.Cells[0, 2].Value = 50;   // mean 44: 50 is 6 off, over 4.4 and further than 40
+            Assert.Equal(41.0, Convert.ToDouble(sheet.Cells[1, 0].Value), 10);
+            sheet.Cells[0, 1].Value = "";
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+        }
+    }
+}
