@@ -25,6 +25,7 @@ namespace Cyroto.Client.Doc.DataManage
 
     using Cyroto.Client.BizUI;
     using Cyroto.Client.BizUIS;
+    using Cyroto.Client.BizUIS.Dialogs;
     using Cyroto.Client.BizUIS.CommonHelpers;
     using Cyroto.Clinet.DOC.DesignSheetEx;
     using Cyroto.Common.BizCommon;

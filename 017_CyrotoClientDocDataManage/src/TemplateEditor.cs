@@ -24,6 +24,7 @@ using Cyroto.Clinet.DOC.DesignSheetEx;
 
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
 
 using Cyroto.Services;
 using Cyroto.Common.BizCommon;

@@ -20,6 +20,7 @@ using System.Drawing.Imaging;
 using Cyroto.Common.BizCommon;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.BizUIS.Dialog;
 using Cyroto.Client.Doc.DataManage;

@@ -20,7 +20,7 @@ using System.Diagnostics;
 using IS.VELVETO.WinUI.Docking;
 
 using Cyroto.Client.BizUI;
-using Cyroto.Client.BizUI.CellDialogs.ElriRo;
+using Cyroto.Client.BizUI.CellDialogs.ZhanYB;
 using Cyroto.Client.BizUIS;
 
 using Cyroto.Common.Encoder;

@@ -23,7 +23,6 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
-using Cyroto.Services.Agent;
 using System.Xml;
 using SheetDesign.Dialog;
 

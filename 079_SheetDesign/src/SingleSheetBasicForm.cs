@@ -868,7 +868,7 @@ namespace SheetDesign
 				// On success the new name is read back from the dialog's editorMode control and
 				// copied onto the node, so the tree shows it without a refresh. The search is
 				// recursive, so the editor is found inside nested containers.
-				ClickNode.Text = ((ButtonEdit)(TreeListEdit.BizCommonButtonEditor)dig.Controls.Find("editorMode",true)[0]).Getvalue().ToString();
+				ClickNode.Text = ((ButtonEdit)(Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor)dig.Controls.Find("editorMode",true)[0]).Getvalue().ToString();
 			    				
 			}
 		}

@@ -12,6 +12,7 @@ using Cyroto.Bases.ClassBases;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Common.BizCommon;
 using Cyroto.Common.ContextCache;

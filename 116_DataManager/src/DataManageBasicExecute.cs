@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Data;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Dialogs;
+using Cyroto.Client.BizUI;
 using Cyroto.Services;
 using SheetDesign;
 

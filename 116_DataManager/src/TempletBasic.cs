@@ -9,6 +9,7 @@ using System.Data;
 using Cyroto.Common.Encoder;
 using System.Text;
 using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUI;
 using System.Collections.Specialized;
 using Cyroto.Client;
@@ -400,7 +401,7 @@ namespace DataManager
             // MultiTempletBasicForm, together with the formula XML in xmlDoc.
             Cell.Cell.Sheets.Clear();
             MultiTempletBasicForm mtbf = new MultiTempletBasicForm();
-            if (mtbf.GetSheetNames(TempletId, ref DtSheetNames))
+            if (mtbf.GetSheetNames(TempletId, out DtSheetNames))
             {
                 mtbf.AddTemplet(Cell, DtSheetNames, TempletId, ref xmlDoc);
                 // The tab-click handler is also removed and re-added, so it stays single across

@@ -8,7 +8,6 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.ContextCache;
-using IS.VELVETO.WinUI.TabEditors;
 
 namespace SheetDesign.Dialog
 {
