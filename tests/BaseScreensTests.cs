@@ -178,11 +178,15 @@ namespace Cyroto.Tests
             Assert.Equal("合计", copy.Cell.Sheets[0].Cells[1, 2].Value);
 
             copy.ToolItemClicked += (s, e) => e.UserHandled = e.Action == CellControl.ActionType.RemoveActiveSheet;
-            foreach (System.Windows.Forms.ToolStripItem item in ((System.Windows.Forms.ToolStrip)copy.Controls[1]).Items)
+            foreach (System.Windows.Forms.Control strip in copy.Controls)
             {
-                if (item.Text == "清空" || item.Text == "新建表单" || item.Text == "删除表单")
+                if (!(strip is System.Windows.Forms.ToolStrip)) continue;
+                foreach (System.Windows.Forms.ToolStripItem item in ((System.Windows.Forms.ToolStrip)strip).Items)
                 {
-                    item.PerformClick();
+                    if (item.Text == "清空" || item.Text == "新建表单" || item.Text == "删除表单")
+                    {
+                        item.PerformClick();
+                    }
                 }
             }
             Assert.Equal(3, copy.Cell.Sheets.Count);

@@ -12,6 +12,7 @@ using System.IO;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
+using Cyroto.Interfaces.Interfaces;
 
 namespace Cyroto.Client.BizUI
 {
@@ -39,12 +40,21 @@ namespace Cyroto.Client.BizUI
 
         public event DataDirtyHandler DataDirty;
         public event ToolItemClickHandler ToolItemClicked;
+        /// <summary>
+        /// 行列与文件操作执行前（Handled 为 true 时不执行）
+        /// </summary>
+        public event ExcuteAction BeforeExcute;
+        /// <summary>
+        /// 行列与文件操作执行后
+        /// </summary>
+        public event ExcuteAction AfterExcute;
 
         /// <summary>
         /// 表格
         /// </summary>
         public MyCell Cell;
-        private ToolStrip toolStrip1;
+        public ToolStrip toolStrip1;
+        public ToolStrip toolStrip2;
 
         private string _GUID = Guid.NewGuid().ToString();
         /// <summary>
@@ -63,19 +73,47 @@ namespace Cyroto.Client.BizUI
             this.New();
             this.Cell.Change += delegate { if (DataDirty != null) DataDirty(); };
             this.toolStrip1 = new ToolStrip();
+            this.toolStrip2 = new ToolStrip();
             AddToolItem("保存", ActionType.SheetSave);
             AddToolItem("清空", ActionType.SheetClear);
             this.toolStrip1.Items.Add("新建表单", null, new EventHandler(AddSheet_Click));
             AddToolItem("删除表单", ActionType.RemoveActiveSheet);
-            this.toolStrip1.Items.Add("打开", null, delegate { OpenCellFile(); });
-            this.toolStrip1.Items.Add("导入Excel", null, delegate { LoadExcel(); });
-            this.toolStrip1.Items.Add("插入行", null, delegate { CellActiveSheet.AddRows(SelectionRange.Row, InsertRow()); });
-            this.toolStrip1.Items.Add("删除行", null, delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); });
-            this.toolStrip1.Items.Add("插入列", null, delegate { CellActiveSheet.AddColumns(SelectionRange.Column, InsertCol()); });
-            this.toolStrip1.Items.Add("删除列", null, delegate { CellActiveSheet.RemoveColumns(SelectionRange.Column, RemoveCol()); });
-            this.toolStrip1.Items.Add("公式", null, delegate { CellFormular(); });
+            this.toolStrip1.Items.Add("打开", null, delegate { Excute("Open", OpenCellFile); });
+            this.toolStrip1.Items.Add("导入Excel", null, delegate { Excute("LoadExcel", LoadExcel); });
+            this.toolStrip2.Items.Add("插入行", null, delegate { Excute("InsertRow", delegate { CellActiveSheet.AddRows(SelectionRange.Row, InsertRow()); }); });
+            this.toolStrip2.Items.Add("删除行", null, delegate { Excute("RemoveRow", delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); }); });
+            this.toolStrip2.Items.Add("插入列", null, delegate { Excute("InserCol", delegate { CellActiveSheet.AddColumns(SelectionRange.Column, InsertCol()); }); });
+            this.toolStrip2.Items.Add("删除列", null, delegate { Excute("RemoveCol", delegate { CellActiveSheet.RemoveColumns(SelectionRange.Column, RemoveCol()); }); });
+            this.toolStrip2.Items.Add("公式", null, delegate { CellFormular(); });
+            this.Cell.Menu.NewMenuSplitItem.Click += new EventHandler(AddSheet_Click);
+            this.Cell.Menu.RowMenu.DropDownItems.Add("插入行", null, delegate { Excute("InsertRow", delegate { CellActiveSheet.AddRows(SelectionRange.Row, InsertRow()); }); });
+            this.Cell.Menu.RowMenu.DropDownItems.Add("删除行", null, delegate { Excute("RemoveRow", delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); }); });
+            this.Cell.Menu.ColumnMenu.DropDownItems.Add("插入列", null, delegate { Excute("InserCol", delegate { CellActiveSheet.AddColumns(SelectionRange.Column, InsertCol()); }); });
+            this.Cell.Menu.ColumnMenu.DropDownItems.Add("删除列", null, delegate { Excute("RemoveCol", delegate { CellActiveSheet.RemoveColumns(SelectionRange.Column, RemoveCol()); }); });
             this.Controls.Add(this.Cell);
+            this.Controls.Add(this.toolStrip2);
             this.Controls.Add(this.toolStrip1);
+        }
+
+        private void Excute(string TypeFalg, MethodInvoker Action)
+        {
+            ExcuteActionArgs e = new ExcuteActionArgs();
+            e.Sender = this;
+            e.CurrentGuid = GUID;
+            e.TypeFalg = TypeFalg;
+            if (BeforeExcute != null)
+            {
+                BeforeExcute(this, e);
+            }
+            if (e.Handled)
+            {
+                return;
+            }
+            Action();
+            if (AfterExcute != null)
+            {
+                AfterExcute(this, e);
+            }
         }
 
         private void AddToolItem(string Text, ActionType Action)
@@ -147,6 +185,54 @@ namespace Cyroto.Client.BizUI
             {
                 Cell.OpenExcel(dialog.FileName);
             }
+        }
+
+        /// <summary>
+        /// 另存为 Excel 文件
+        /// </summary>
+        public virtual void SaveExcel()
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Excel|*.xls";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                Cell.SaveExcel(dialog.FileName);
+            }
+        }
+
+        /// <summary>
+        /// 复制表单：得到一张不属于本表格的同样表单
+        /// </summary>
+        public SheetView CopySheet(SheetView Sheet)
+        {
+            MemoryStream stream = new MemoryStream();
+            Cell.Save(stream, false);
+            FpSpread copy = new FpSpread();
+            copy.Open(new MemoryStream(stream.ToArray()));
+            SheetView sheet = copy.Sheets[Cell.Sheets.IndexOf(Sheet)];
+            copy.Sheets.Remove(sheet);
+            return sheet;
+        }
+
+        /// <summary>
+        /// 打印当前表单，先选打印机
+        /// </summary>
+        public virtual void PrintSetting()
+        {
+            CellActiveSheet.PrintInfo.ShowPrintDialog = true;
+            Print();
+        }
+
+        public virtual void Print()
+        {
+            CellActiveSheet.PrintInfo.Preview = false;
+            Cell.PrintSheet(CellActiveSheet);
+        }
+
+        public virtual void PrintPreview()
+        {
+            CellActiveSheet.PrintInfo.Preview = true;
+            Cell.PrintSheet(CellActiveSheet);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.radioButton_Action = new System.Windows.Forms.RadioButton();
             this.radioButton_Relation = new System.Windows.Forms.RadioButton();
-            this.FlowControl = new Cyroto.Client.NewBizUIS.Controls.TableFlow();
+            this.FlowControl = new Cyroto.Client.TableRelation.TableFlow();
             ((System.ComponentModel.ISupportInitialize)(this.buttonEdit_Ref.Properties)).BeginInit();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
@@ -149,7 +149,7 @@ namespace Cyroto.Norm.UniversalNorm
         public IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit buttonEdit_Ref;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox groupBox1;
-        public Cyroto.Client.NewBizUIS.Controls.TableFlow FlowControl;
+        public Cyroto.Client.TableRelation.TableFlow FlowControl;
         private System.Windows.Forms.RadioButton radioButton_Action;
         private System.Windows.Forms.RadioButton radioButton_Relation;
     }

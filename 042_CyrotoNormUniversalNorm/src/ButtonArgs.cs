@@ -37,6 +37,17 @@ namespace Cyroto.Norm.UniversalNorm
         /// 按扭
         /// </summary>
         public Button Button;
+        public string TypeFlag;
+        public Control Ctl;
+        public SubToolBar Container;
+        public SheetView BindSheet;
+        public object CellValue;
+        public string REFFormular;
+        public string REFType;
+        public string TableName;
+        public string ColName;
+        public string DispType;
+        public bool Handled;
     }
 
     /// <summary>

@@ -23,6 +23,8 @@ namespace Cyroto.Norm.UniversalNorm
         /// 行索引
         /// </summary>
         public int Index;
+        public System.Windows.Forms.Form Dialog;
+        public bool Handled;
     }
     /// <summary>
     /// 子窗口结束事件

@@ -16,7 +16,7 @@ using System.Data;
 using System.Data.OleDb;
 using Lassalle.Flow;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.NewBizUIS.Controls;
+using Cyroto.Client.TableRelation;
 using Cyroto.Common.BizCommon;
 using Cyroto.Bases;  
 using Cyroto.Bases.ClassBases;
@@ -146,7 +146,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.button_OK = new System.Windows.Forms.Button();
             this.button_Cancel = new System.Windows.Forms.Button();
             this.cyrotoPanel1 = new CyrotoPanel();
-            this.FlowControl = new Cyroto.Client.NewBizUIS.Controls.TableFlow();
+            this.FlowControl = new Cyroto.Client.TableRelation.TableFlow();
             this.cyrotoPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -43,6 +43,14 @@ namespace Cyroto.Norm.UniversalNorm
             get { return cell; }
             set { cell = value; }
         }
+
+        /// <summary>
+        /// 设计中的表格
+        /// </summary>
+        public MyCell SpreadSheet_Main
+        {
+            get { return cell.Cell; }
+        }
      
         /// <summary>
         /// Created here so that LoadMenu can attach them; InputDesigner.LoadNormMenu clears and

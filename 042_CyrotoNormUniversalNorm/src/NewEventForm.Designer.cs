@@ -64,7 +64,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.panel_FlowCantainer = new System.Windows.Forms.Panel();
             this.buttonEdit_Ref = new IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
-            this.FlowControl = new Cyroto.Client.NewBizUIS.Controls.TableFlow();
+            this.FlowControl = new Cyroto.Client.TableRelation.TableFlow();
             this.radioButton_Relation = new System.Windows.Forms.RadioButton();
             this.label4 = new System.Windows.Forms.Label();
             this.radioButton_Action = new System.Windows.Forms.RadioButton();
@@ -781,7 +781,7 @@ namespace Cyroto.Norm.UniversalNorm
         private System.Windows.Forms.Panel panel_FlowCantainer;
         public IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit buttonEdit_Ref;
         private System.Windows.Forms.GroupBox groupBox3;
-        public Cyroto.Client.NewBizUIS.Controls.TableFlow FlowControl;
+        public Cyroto.Client.TableRelation.TableFlow FlowControl;
         private System.Windows.Forms.RadioButton radioButton_Relation;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.RadioButton radioButton_Action;

@@ -22,7 +22,7 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Bases;
 using Cyroto.Client.Resources;
 using Cyroto.Services;
-using Cyroto.Client.NewBizUIS.Controls;
+using Cyroto.Client.TableRelation;
 using Cyroto.Client.NewBizUIS;
 using Cyroto.Bases.ClassBases;
 using Lassalle.Flow;

@@ -62,6 +62,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
         }
         private SubToolBar _ContainerToolBar;
+        private PicBroswer pb = null;
         public Cyroto.Norm.UniversalNorm.Controls.FinanceControl FinanceCtrl;
         public SubToolBar ContainerToolBar
         {

@@ -15,7 +15,7 @@ using Cyroto.Client.InputItems;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.Client.NewBizUIS.Controls;
+using Cyroto.Client.TableRelation;
 using Lassalle.Flow;
 using System.Drawing;
 using Cyroto.Common.ContextCache;

@@ -68,7 +68,7 @@ namespace Cyroto.Norm.UniversalNorm
 		private void InitializeComponent()
 		{
             IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject valueObject1 = new IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit.ValueObject();
-            Cyroto.Client.NewBizUIS.NewBizClient.SheetSet sheetSet1 = new Cyroto.Client.NewBizUIS.NewBizClient.SheetSet();
+            SheetSet sheetSet1 = new SheetSet();
             this.button_OK = new System.Windows.Forms.Button();
             this.button_Cancel = new System.Windows.Forms.Button();
             this.tabControl_OptionTypies = new System.Windows.Forms.TabControl();
@@ -225,7 +225,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.cyrotoPanel1.TableName = "";
             this.cyrotoPanel1.位置 = new System.Drawing.Point(3, 3);
             this.cyrotoPanel1.停靠方式 = System.Windows.Forms.DockStyle.Fill;
-            sheetSet1.Sheets = new Cyroto.Client.NewBizUIS.NewBizClient.SheetSet.SheetSetTager[0];
+            sheetSet1.Sheets = new SheetSetTager[0];
             this.cyrotoPanel1.关联表单 = sheetSet1;
             this.cyrotoPanel1.大小 = new System.Drawing.Size(715, 353);
             this.cyrotoPanel1.字体 = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));

@@ -12,7 +12,7 @@ using System.Data;
 using System.Data.OleDb;
 using Lassalle.Flow;
 using Cyroto.Common.Encoder;
-using Cyroto.Client.NewBizUIS.Controls;
+using Cyroto.Client.TableRelation;
 using Cyroto.Common.BizCommon;
 using Cyroto.Bases;       
     
