@@ -11,6 +11,7 @@ using Cyroto.Services;
 using Cyroto.Common.ContextCache;
 using System.Xml;
 using Cyroto.Client.BizUIS;
+using Hosting = Cyroto.Hosting;
 
 
 namespace CardDesign

@@ -3,7 +3,7 @@
  * and saved for one function-tree node at a time. On load it rebuilds the main menu, registers a
  * toolbox service in the service container and fills the function tree. Clicking a non-root tree
  * node clears the surface, records the node's code in MainFlowCode and rebuilds the shapes from
- * the parallel arrays that Methods.GetFlowCtrls returns. Menu tags route to copy, paste, delete,
+ * the parallel arrays that NewStartPonit.GetFlowCtrls returns. Menu tags route to copy, paste, delete,
  * save and layout save. Saving turns every shape on the form into a row of the SYS_SUBFLOW table
  * structure and sends the rows with MainFlowCode to a server call, while choosing a node's
  * nodeBizID in the property grid opens BizChooseForm, which writes the chosen business ID back
@@ -20,13 +20,11 @@ using System.Drawing.Design;
 using Arrowhead;
 using Cyroto.Common.BizCommon;
 using IS.VELVETO.WinUI;
-using IS.VELVETO.WinUI.Collections;
 using IS.VELVETO.WinUI.Controls;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.EventInvokes;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.HostBase;
 using Cyroto.Client.Resources;
 
 namespace Cyroto.Client.FlowDesigner
@@ -439,7 +437,7 @@ namespace Cyroto.Client.FlowDesigner
                 return;
             }
             this.MainFlowCode = ms.Code;
-            Methods mt = new Methods();
+            DalriLor.NewStartPonit mt = new DalriLor.NewStartPonit();
             string[] xmlDoc;
             Image[] pictureDoc;
             // The three arrays are parallel: types[i] goes with xmlDoc[i] and pictureDoc[i], and a
