@@ -171,6 +171,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             }
         }
 
+        /// <summary>
+        /// 列表数据的排序列（为空时不排序）
+        /// </summary>
+        public string OrderByColumn;
+
         string _where;
         public string Where
         {
@@ -206,6 +211,10 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         public System.Windows.Forms.TreeView treeView1;
         protected System.Windows.Forms.Panel Panel_Property;
         protected System.Windows.Forms.Panel pnlViewHost;
+        /// <summary>
+        /// 窗体的内容区（派生窗体设计器中的 panel1）
+        /// </summary>
+        protected System.Windows.Forms.ContainerControl panel1 { get { return containerControl; } }
         protected System.Windows.Forms.ImageList imlTree;
         public System.Windows.Forms.ContextMenuStrip contextMenuStrip2;
         public System.Windows.Forms.ToolStripMenuItem Item2ToolStripMenuItem;
@@ -531,12 +540,12 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         #endregion
 
         #region 各种界面操作
-        private void delete_Click(object sender, EventArgs e)
+        protected void delete_Click(object sender, EventArgs e)
         {
             DeleteData();
         }
 
-        private void update_Click(object sender, EventArgs e)
+        protected void update_Click(object sender, EventArgs e)
         {
             UpdateData();
         }
@@ -545,7 +554,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         {
             SaveLayout();
         }
-        private void saveData_Click(object sender, EventArgs e)
+        protected void saveData_Click(object sender, EventArgs e)
         {
             SaveData();
         }
@@ -920,17 +929,17 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             }
         }
 
-        private void add_Click(object sender, EventArgs e)
+        protected void add_Click(object sender, EventArgs e)
         {
             ShowAdd();
         }
 
-        private void select_Click(object sender, EventArgs e)
+        protected void select_Click(object sender, EventArgs e)
         {
             ShowSingleSelectFrm();
         }
 
-        private void export_Click(object sender, EventArgs e)
+        protected void export_Click(object sender, EventArgs e)
         {
             SaveExcel();
         }
@@ -940,7 +949,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             RefreshLayout();
         }
 
-        private void close_Click(object sender, EventArgs e)
+        protected void close_Click(object sender, EventArgs e)
         {
             CloseWindow();
         }
@@ -970,7 +979,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             string dllname = "Cyroto.BO.LoginBO.dll";
             string methodname = "GetDataTable";
             DataTable data;
-            data = Cyroto.Services.Agent.CallService(dllname, methodname, new object[] { "select " + _displayColumnsStr + " from " + _tableName + (string.IsNullOrEmpty(_where) ? "" : " where " + _where) }) as DataTable;
+            data = Cyroto.Services.Agent.CallService(dllname, methodname, new object[] { "select " + _displayColumnsStr + " from " + _tableName + (string.IsNullOrEmpty(_where) ? "" : " where " + _where) + (string.IsNullOrEmpty(OrderByColumn) ? "" : " order by " + OrderByColumn) }) as DataTable;
             return data;
         }
 

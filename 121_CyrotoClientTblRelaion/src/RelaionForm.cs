@@ -300,7 +300,7 @@ namespace Cyroto.Client.TblRelaion
 					// into that column, and the next column, read as the former value, is checked
 					// against the new table's child nodes.
 					int rowHandle=gridView1.FocusedRowHandle;
-					int curcol=gridView1.FocusedColumn.ColumnHandle;
+					int curcol=gridView1.FocusedColumn.AbsoluteIndex;
 					if(curcol!=2 && curcol!=4 && curcol!=5)
 					{
 						FrameManager.ShowInformation("列选择错误,不能进行修改！");
@@ -340,7 +340,7 @@ namespace Cyroto.Client.TblRelaion
 					// example, with column 3 focused, column 3 gets the field and column 2 the
 					// table.
 					int rowHandle=gridView1.FocusedRowHandle;
-					int curcol=gridView1.FocusedColumn.ColumnHandle;
+					int curcol=gridView1.FocusedColumn.AbsoluteIndex;
 					if(curcol!=0 && curcol!=1 && curcol!=3 && curcol!=5)
 					{
 						FrameManager.ShowInformation("列选择错误,不能进行修改！");

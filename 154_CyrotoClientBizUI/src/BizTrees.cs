@@ -38,6 +38,14 @@ namespace Cyroto.Client.BizUI
         /// 编码结构树的部门下是否显示其人员（@PSNNODE，BIZ_PSN_BASEINFO.OFDEP 为部门编码）
         /// </summary>
         public bool _isDispPeople = false;
+        /// <summary>
+        /// 是否显示工作清单节点
+        /// </summary>
+        public bool IsDispWorkList = false;
+        /// <summary>
+        /// 是否显示工作清单的清单节点
+        /// </summary>
+        public bool IsDispWorkListList = false;
 
         public BizTrees()
         {

@@ -100,6 +100,15 @@ namespace Cyroto.Client.BizUIS
             LoadDefinedTree(tree, TreeName, TopNodeText == "" ? null : TopNodeText, TopCode, TreeLoadIndex, NoDelete);
         }
         /// <summary>
+        /// 树节点选中后：只有占位下级的节点载入下级
+        /// </summary>
+        public void SetTrees_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            BizTreeNode node = e.Node as BizTreeNode;
+            if (node != null && node.Nodes.Count == 1 && node.Nodes[0].Tag == null && node.Nodes[0].Text == "")
+                node.Reload();
+        }
+        /// <summary>
         /// 按定义载入树，ExpandAll 时展开全部节点
         /// </summary>
         public void LoadTreeFromCache(TreeView tree, string TreeName, string TopText, bool ExpandAll)

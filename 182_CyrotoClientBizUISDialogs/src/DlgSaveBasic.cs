@@ -451,6 +451,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
         {
+            this.UpdateRow = Row;
             this._saveOrderByID = Row["ID"].ToString();
             this._ColumnValues = new StringCollection();
             foreach (string colName in this._DisplayColumns)
@@ -828,11 +829,23 @@ namespace Cyroto.Client.BizUIS.Dialogs
         }
 
         /// <summary>
+        /// 正在编辑的行：修改时为该行，设默认值时为各列的默认值
+        /// </summary>
+        public DataRow UpdateRow;
+
+        /// <summary>
         /// 为输入列设置默认值
         /// </summary>
         /// <param name="dt"></param>
         public void SetColDefaultValue(DataTable dt)
         {
+            DataTable values = new DataTable();
+            foreach (DataRow row in dt.Rows)
+                if (!values.Columns.Contains(row[0].ToString()))
+                    values.Columns.Add(row[0].ToString());
+            UpdateRow = values.NewRow();
+            foreach (DataRow row in dt.Rows)
+                UpdateRow[row[0].ToString()] = row[2];
             try
             {
                 foreach (DataRow row in dt.Rows)

@@ -5,6 +5,7 @@
  * column itself on the remote server, written through BOBase.SaveDataToBlobColumn in blocks.
  */
 using System;
+using System.Data;
 using System.IO;
 using System.Text;
 using Cyroto.Common.ContextCache;
@@ -81,6 +82,14 @@ namespace Cyroto.Client.BizUIS.Classes
         public static byte[] GetBinaryData(string TableName, string IDColumnName, object ID, string ColumnName, int BlockSize)
         {
             return ReadFile(LongDataPath(TableName, ColumnName, ID, ".dat"), BlockSize);
+        }
+        /// <summary>
+        /// 读 Where 条件选中的第一行的二进制大字段，没有该行时为空数组
+        /// </summary>
+        public static byte[] GetBinaryData(string TableName, string ColumnName, string Where, int BlockSize)
+        {
+            DataTable dt = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select ID from " + TableName + " " + Where);
+            return dt.Rows.Count == 0 ? new byte[0] : GetBinaryData(TableName, "ID", dt.Rows[0][0], ColumnName, BlockSize);
         }
         /// <summary>
         /// 读文本大字段，没有时为空

@@ -1,0 +1,117 @@
+/*
+ * The list screens that derive from the tree list window (119) on the local service over a copy of
+ * the template database: the work-list summary (087) rebuilds its table from the work rows when it is built, the table
+ * relation (121) and staff (129) screens add their own toolbar buttons, and the formula (047) and
+ * default value (122) dictionaries are built on their tables, with the cached dictionary tables empty.
+ */
+using System;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class JoinATests
+    {
+        /// <summary>
+        /// 在模板库的副本上走本地服务
+        /// </summary>
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        /// <summary>
+        /// 缓存中放入空的字典表（两个字典窗体按序号取审核规则表）
+        /// </summary>
+        private static void CacheEmptyTables()
+        {
+            DataSet ds = new DataSet();
+            for (int i = 0; i < 15; i++) ds.Tables.Add(new DataTable("T" + i));
+            Cache.TableDictionary = ds;
+        }
+
+        private static bool HasButton(ToolStrip strip, string text)
+        {
+            foreach (ToolStripItem item in strip.Items)
+                if (item.Text == text) return true;
+            return false;
+        }
+
+        [Fact]
+        public void GatherCopiesTheWorkIntoTheSummary()
+        {
+            UseLocalServer();
+            // 模板库的原始工作清单表只有 ID 列，这里补上汇总读取的列
+            foreach (string col in new string[] { "OFDEP", "LISTCODE", "LISTNAME", "WORKTYPE", "LISTDEP", "LISTAMOUNT", "CONTROLAMOUNT", "MONTHFINISH", "ALLFINISH" })
+                Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "ALTER TABLE BIZ_PRJ_ALLWORK ADD COLUMN " + col + " NVARCHAR(255)");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORK (ID, OFDEP, LISTCODE, LISTNAME, LISTAMOUNT, CONTROLAMOUNT, MONTHFINISH, ALLFINISH) VALUES ('A1', '01', 'L1', '监理月报', '2', '1', '0', '1')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORKLIST (ID) VALUES ('W1')");
+            Cyroto.Client.ItemManager.Gather.frmGather form = new Cyroto.Client.ItemManager.Gather.frmGather();
+            DataTable t = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "SELECT LISTCODE, LISTAMOUNT FROM BIZ_PRJ_ALLWORKLIST") as DataTable;
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("L1", t.Rows[0]["LISTCODE"].ToString());
+            Assert.Equal("2", t.Rows[0]["LISTAMOUNT"].ToString());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void RelaionFormAddsItsQueryButton()
+        {
+            UseLocalServer();
+            Cyroto.Client.TblRelaion.RelaionForm form = new Cyroto.Client.TblRelaion.RelaionForm();
+            form.LoadToolBar();
+            Assert.True(HasButton(form.MyToolStrip, "查询"));
+            Assert.Equal("SYS_TBLRELAION", form.TableName);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void PsnBaseinfoFormAddsItsAddButton()
+        {
+            UseLocalServer();
+            Cyroto.Client.PsnBaseinfo.PsnBaseinfoForm form = new Cyroto.Client.PsnBaseinfo.PsnBaseinfoForm();
+            form.LoadToolBar();
+            Assert.True(HasButton(form.MyToolStrip, "添加"));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void FormulaDictionaryIsOnItsTable()
+        {
+            UseLocalServer();
+            CacheEmptyTables();
+            Cyroto.Client.FormulaDictionary.FormFormulaDictionary form = new Cyroto.Client.FormulaDictionary.FormFormulaDictionary();
+            Assert.Equal("SYS_TBLFML", form.TableName);
+            Assert.Equal("公式字典", form.Text);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void DefaultDictionaryIsOnItsTable()
+        {
+            UseLocalServer();
+            CacheEmptyTables();
+            Cyroto.Client.DefaultDictionary.FormdeFaultDictionary form = new Cyroto.Client.DefaultDictionary.FormdeFaultDictionary();
+            Assert.Equal("SYS_COLDFT", form.TableName);
+            Assert.Equal("默认值字典", form.Text);
+            form.Dispose();
+        }
+    }
+}
