@@ -12,6 +12,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
     public class TreeMainFormResources
     {
         public static Bitmap Close { get { return Properties.Resources.Close; } }
+        public static Bitmap ConfigColumns { get { return Properties.Resources.ConfigColumns; } }
         public static Bitmap Delete { get { return Properties.Resources.Delete; } }
         public static Bitmap ExpandToExcell { get { return Properties.Resources.ExpandToExcell; } }
         public static Bitmap LoadAll { get { return Properties.Resources.LoadAll; } }
