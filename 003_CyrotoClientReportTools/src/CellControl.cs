@@ -6,8 +6,12 @@
  * UserHandled, the control then does the action itself (save does nothing more here). The row and
  * column items ask InsertRow, RemoveRow, InsertCol or RemoveCol how many rows or columns to insert
  * or remove at the selection (a subclass keeps its bookkeeping there, or answers 0 to refuse).
+ * XmlDocument is the whole spread as XML text. A cell's own tag (GetCellTag/SetCellTag) is the
+ * cell's Tag; SheetView.Tag stays for the designer's DesignTager text. The Current* members are the
+ * colours of the active cell and the first column's width and first row's height of the sheet.
  */
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
@@ -55,6 +59,11 @@ namespace Cyroto.Client.BizUI
         public MyCell Cell;
         public ToolStrip toolStrip1;
         public ToolStrip toolStrip2;
+        private ToolStripItem _FormularItem;
+        /// <summary>
+        /// 版权信息
+        /// </summary>
+        public string Auth = "";
 
         private string _GUID = Guid.NewGuid().ToString();
         /// <summary>
@@ -84,7 +93,7 @@ namespace Cyroto.Client.BizUI
             this.toolStrip2.Items.Add("删除行", null, delegate { Excute("RemoveRow", delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); }); });
             this.toolStrip2.Items.Add("插入列", null, delegate { Excute("InserCol", delegate { CellActiveSheet.AddColumns(SelectionRange.Column, InsertCol()); }); });
             this.toolStrip2.Items.Add("删除列", null, delegate { Excute("RemoveCol", delegate { CellActiveSheet.RemoveColumns(SelectionRange.Column, RemoveCol()); }); });
-            this.toolStrip2.Items.Add("公式", null, delegate { CellFormular(); });
+            this._FormularItem = this.toolStrip2.Items.Add("公式", null, delegate { CellFormular(); });
             this.Cell.Menu.NewMenuSplitItem.Click += new EventHandler(AddSheet_Click);
             this.Cell.Menu.RowMenu.DropDownItems.Add("插入行", null, delegate { Excute("InsertRow", delegate { CellActiveSheet.AddRows(SelectionRange.Row, InsertRow()); }); });
             this.Cell.Menu.RowMenu.DropDownItems.Add("删除行", null, delegate { Excute("RemoveRow", delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); }); });
@@ -346,6 +355,94 @@ namespace Cyroto.Client.BizUI
             Column = range.Column;
             RowCount = range.RowCount;
             ColumnCount = range.ColumnCount;
+        }
+
+        /// <summary>
+        /// 表格的 XML 文本；为空时是一张空表单
+        /// </summary>
+        public string XmlDocument
+        {
+            get
+            {
+                using (StreamReader reader = new StreamReader(new MemoryStream(CellData)))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+            set
+            {
+                CellData = string.IsNullOrEmpty(value) ? null : System.Text.Encoding.UTF8.GetBytes(value);
+            }
+        }
+
+        /// <summary>
+        /// 是否显示公式按钮
+        /// </summary>
+        public bool ShowFormularBar
+        {
+            get { return _FormularItem.Visible; }
+            set { _FormularItem.Visible = value; }
+        }
+
+        /// <summary>
+        /// 当前单元格的标记
+        /// </summary>
+        public object GetCellTag()
+        {
+            return GetCellTag(CellActiveSheet.ActiveRowIndex, CellActiveSheet.ActiveColumnIndex);
+        }
+
+        public object GetCellTag(int Row, int Column)
+        {
+            return CellActiveSheet.Cells[Row, Column].Tag;
+        }
+
+        public void SetCellTag(object Tag)
+        {
+            SetCellTag(CellActiveSheet.ActiveRowIndex, CellActiveSheet.ActiveColumnIndex, Tag);
+        }
+
+        public void SetCellTag(int Row, int Column, object Tag)
+        {
+            CellActiveSheet.Cells[Row, Column].Tag = Tag;
+        }
+
+        /// <summary>
+        /// 设置单元格的值
+        /// </summary>
+        public void SetCellValue(int Row, int Column, object Value)
+        {
+            CellActiveSheet.Cells[Row, Column].Value = Value;
+        }
+
+        /// <summary>
+        /// 当前单元格的背景色
+        /// </summary>
+        public Color CurrentCellBackColor
+        {
+            get { return CellActiveSheet.ActiveCell.BackColor; }
+            set { CellActiveSheet.ActiveCell.BackColor = value; }
+        }
+
+        public Color CurrentCellForeColor
+        {
+            get { return CellActiveSheet.ActiveCell.ForeColor; }
+            set { CellActiveSheet.ActiveCell.ForeColor = value; }
+        }
+
+        /// <summary>
+        /// 当前表单第一列的宽度
+        /// </summary>
+        public float CurrentFirstColWidth
+        {
+            get { return CellActiveSheet.Columns[0].Width; }
+            set { CellActiveSheet.Columns[0].Width = value; }
+        }
+
+        public float CurrentFirstRowHeight
+        {
+            get { return CellActiveSheet.Rows[0].Height; }
+            set { CellActiveSheet.Rows[0].Height = value; }
         }
     }
 }
