@@ -148,6 +148,37 @@ namespace Cyroto.Client.NewBizUIS
             TreeName = "COLUMNS";
             TypeFlag = "@COLUMNS";
             TypeFlagDesc = "字段";
+            NotLoadTree = true;
+        }
+
+        public ColumnDispTypeCanViewEnum ColumnDispTypeCanView { get; set; }
+        public ColumnTypeCanViewEnum ColumnTypeCanView { get; set; }
+        public string MainTableName { get; set; }
+        public bool OnlyOpenedTable { get; set; }
+        public string[] SpecialTableNames { get; set; }
+        public TableCanViewEnum TableCanView { get; set; }
+        /// <summary>
+        /// 选中的节点（同 ReturnNode）
+        /// </summary>
+        public object ReturnValue
+        {
+            get { return ReturnNode; }
+        }
+
+        /// <summary>
+        /// 按过滤条件载入列树
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ColumnsTree columnTree = new ColumnsTree();
+            columnTree.ColumnDispTypeCanView = ColumnDispTypeCanView;
+            columnTree.ColumnTypeCanView = ColumnTypeCanView;
+            columnTree.MainTableName = MainTableName;
+            columnTree.OnlyOpenedTable = OnlyOpenedTable;
+            columnTree.SpecialTableNames = SpecialTableNames;
+            columnTree.TableCanView = TableCanView;
+            columnTree.LoadTrees(Tree);
         }
     }
 }
