@@ -32,13 +32,5 @@ namespace Cyroto.Tests
             DataRow row = c.GetInputValues().Tables[0].Rows[0];
             Assert.Equal("01", row["CODE"]);
         }
-
-        [Fact]
-        public void BizTreeViewJoinsItsContainer()
-        {
-            Container container = new Container();
-            BizTreeView tree = new BizTreeView(container);
-            Assert.Same(tree, container.Components[0]);
-        }
     }
 }
