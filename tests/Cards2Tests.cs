@@ -1,7 +1,6 @@
 /*
  * The card / cell parts brought to compile: the cell card (350, used by 073's frmTreeCell) places the
- * columns of its view on sheet cells and reads the values back as one row; the flow designer's (118)
- * business tree joins the designer's container.
+ * columns of its view on sheet cells and reads the values back as one row.
  */
 using System.ComponentModel;
 using System.Data;
