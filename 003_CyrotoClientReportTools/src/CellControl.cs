@@ -20,7 +20,7 @@ using Cyroto.Interfaces.Interfaces;
 
 namespace Cyroto.Client.BizUI
 {
-    public class CellControl : UserControl
+    public partial class CellControl : UserControl
     {
         public enum ActionType
         {
@@ -30,7 +30,7 @@ namespace Cyroto.Client.BizUI
             RemoveActiveSheet
         }
 
-        public class ToolItemEventAgers : EventArgs
+        public partial class ToolItemEventAgers : EventArgs
         {
             public ActionType Action;
             /// <summary>

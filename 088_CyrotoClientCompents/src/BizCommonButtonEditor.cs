@@ -44,7 +44,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 	/// OnClickButton finds a button by its index, and those indexes depend on the order in which
 	/// SetEditorButtons adds the buttons, so the two methods must change together.
 	/// </summary>
-	public class BizCommonButtonEditor : ButtonEdit
+	public partial class BizCommonButtonEditor : ButtonEdit
 	{
 		private IS.VELVETO.WinUI.DataExpress.Editors.Repository.RepositoryItemButtonEdit fProperties;
 

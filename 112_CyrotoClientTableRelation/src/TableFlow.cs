@@ -15,7 +15,7 @@ using System.Windows.Forms;
 
 namespace Cyroto.Client.TableRelation
 {
-    public class TableFlow : AddFlow
+    public partial class TableFlow : AddFlow
     {
         /// <summary>
         /// A table at slot n starts at x = iLeft + (iWidth + vSpace) * n and y = iTop, e.g. slot 2

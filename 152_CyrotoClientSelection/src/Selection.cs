@@ -11,7 +11,7 @@ namespace Cyroto.Client
     /// <summary>
     /// 树节点所带的选择项
     /// </summary>
-    public class Selection
+    public partial class Selection
     {
         public Selection()
         {

@@ -14,7 +14,7 @@ namespace Cyroto.Client
     /// <summary>
     /// 客户端数据访问
     /// </summary>
-    public static class DACClient
+    public static partial class DACClient
     {
         private const string BOBase = "Cyroto.BO.BOBase.dll";
 

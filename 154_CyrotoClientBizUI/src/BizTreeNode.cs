@@ -11,7 +11,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 能重新载入下级的树节点
     /// </summary>
-    public class BizTreeNode : TreeNode
+    public partial class BizTreeNode : TreeNode
     {
         private readonly Action<BizTreeNode> _Loader;
 

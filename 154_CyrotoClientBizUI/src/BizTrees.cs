@@ -23,7 +23,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 业务树
     /// </summary>
-    public class BizTrees
+    public partial class BizTrees
     {
         private readonly string _TreeType = "";
         /// <summary>

@@ -17,7 +17,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 数据导航条
     /// </summary>
-    public class DataViewNavigater : ControlNavigator
+    public partial class DataViewNavigater : ControlNavigator
     {
         private object _DataSource;
         private CurrencyManager _CurrencyManager;
@@ -121,7 +121,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 工具条上的数据导航条
     /// </summary>
-    public class ToolDataViewNavigater : ToolStripControlHost
+    public partial class ToolDataViewNavigater : ToolStripControlHost
     {
         /// <summary>
         /// 按钮单击，返回真时不再移动位置
@@ -174,7 +174,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 工具条下拉按钮
     /// </summary>
-    public class ToolsItem : ToolStripDropDownButton
+    public partial class ToolsItem : ToolStripDropDownButton
     {
     }
 }

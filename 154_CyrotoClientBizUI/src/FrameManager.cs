@@ -10,7 +10,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 框架消息
     /// </summary>
-    public static class FrameManager
+    public static partial class FrameManager
     {
         /// <summary>
         /// 警告

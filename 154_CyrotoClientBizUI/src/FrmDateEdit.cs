@@ -12,7 +12,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 日期选择对话框
     /// </summary>
-    public class FrmDateEdit : Form
+    public partial class FrmDateEdit : Form
     {
         /// <summary>
         /// 日期编辑框

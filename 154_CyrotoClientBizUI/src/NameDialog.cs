@@ -12,7 +12,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 名称输入对话框
     /// </summary>
-    public class NameDialog : Form
+    public partial class NameDialog : Form
     {
         /// <summary>
         /// 输入值的类型

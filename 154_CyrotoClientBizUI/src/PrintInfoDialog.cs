@@ -14,7 +14,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 打印设置对话框
     /// </summary>
-    public class PrintInfoDialog : Form
+    public partial class PrintInfoDialog : Form
     {
         /// <summary>
         /// 要打印的表单
@@ -75,7 +75,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 不响应鼠标滚轮的工具条下拉框
     /// </summary>
-    public class ToolNoWheelComboBox : ToolStripComboBox
+    public partial class ToolNoWheelComboBox : ToolStripComboBox
     {
         public ToolNoWheelComboBox()
         {

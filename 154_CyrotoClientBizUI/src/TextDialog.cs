@@ -11,7 +11,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 文本输入对话框
     /// </summary>
-    public class TextDialog : Form
+    public partial class TextDialog : Form
     {
         /// <summary>
         /// 文本输入框

@@ -17,7 +17,7 @@ namespace Cyroto.Client.BizUI
     /// <summary>
     /// 参照浏览对话框
     /// </summary>
-    public class frmRefBrowser : Form
+    public partial class frmRefBrowser : Form
     {
         /// <summary>
         /// 选中的编码

@@ -22,7 +22,7 @@ namespace Cyroto.Client
     /// <summary>
     /// 业务公共方法
     /// </summary>
-    public static class BizCommon
+    public static partial class BizCommon
     {
         /// <summary>
         /// 列的参照类型（同一类型在各处有不同的名字）

@@ -13,7 +13,7 @@ namespace Cyroto.Common.BizCommon
     /// <summary>
     /// 编码列的级次结构
     /// </summary>
-    public class CodeStruct
+    public partial class CodeStruct
     {
         private const string Digits = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         private readonly List<int> _Lengths = new List<int>();

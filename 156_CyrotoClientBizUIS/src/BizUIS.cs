@@ -14,7 +14,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 节点加入、移除的参数
     /// </summary>
-    public class NodeLoadedEventArgs : EventArgs
+    public partial class NodeLoadedEventArgs : EventArgs
     {
         /// <summary>
         /// 节点，以节点的 ID 为键
@@ -27,7 +27,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 节点载入前的参数：Handled 为真时该节点不载入
     /// </summary>
-    public class NodeRefresh : EventArgs
+    public partial class NodeRefresh : EventArgs
     {
         public TreeNode Node;
         public bool Handled;
@@ -37,7 +37,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 定义的树的载入
     /// </summary>
-    public class BizUIS : BizTrees
+    public partial class BizUIS : BizTrees
     {
         public delegate void TreeNodesAddedRemovedHandler(NodeLoadedEventArgs NodesArgs);
 

@@ -13,7 +13,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 通用树选择对话框
     /// </summary>
-    public class CommonTreeDialog : Form
+    public partial class CommonTreeDialog : Form
     {
         /// <summary>
         /// 树名称（为空时由调用者填充 treeView1）

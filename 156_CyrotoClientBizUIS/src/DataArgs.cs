@@ -11,7 +11,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 数据事件参数
     /// </summary>
-    public class DataArgs : EventArgs
+    public partial class DataArgs : EventArgs
     {
         /// <summary>
         /// 当前行

@@ -13,7 +13,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 弹出提示窗体
     /// </summary>
-    public class Notify : Form
+    public partial class Notify : Form
     {
         private Label lblContent;
         private Timer timer;

@@ -11,7 +11,7 @@ namespace Cyroto.Client.BizUIS
     /// <summary>
     /// 表单单元格标记
     /// </summary>
-    public static class cellUtility
+    public static partial class cellUtility
     {
         /// <summary>
         /// 表单的全部标记

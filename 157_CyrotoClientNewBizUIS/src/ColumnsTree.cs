@@ -12,7 +12,7 @@ namespace Cyroto.Client.NewBizUIS
     /// <summary>
     /// 列树
     /// </summary>
-    public class ColumnsTree : IColumnFliter
+    public partial class ColumnsTree : IColumnFliter
     {
         public ColumnDispTypeCanViewEnum ColumnDispTypeCanView { get; set; }
         public ColumnTypeCanViewEnum ColumnTypeCanView { get; set; }

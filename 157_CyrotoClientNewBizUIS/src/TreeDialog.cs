@@ -16,7 +16,7 @@ namespace Cyroto.Client.NewBizUIS
     /// <summary>
     /// 树选择对话框
     /// </summary>
-    public class TreeDialog : Form
+    public partial class TreeDialog : Form
     {
         /// <summary>
         /// 树名称（SYS_TREES.TREENAME）
@@ -141,7 +141,7 @@ namespace Cyroto.Client.NewBizUIS
     /// <summary>
     /// 列选择对话框：指标树（COLUMNS）中表之下的列
     /// </summary>
-    public class ColumnsTreeDialog : TreeDialog
+    public partial class ColumnsTreeDialog : TreeDialog
     {
         public ColumnsTreeDialog()
         {

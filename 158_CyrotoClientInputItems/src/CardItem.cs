@@ -17,7 +17,7 @@ namespace Cyroto.Client.InputItems
     /// <summary>
     /// 卡片项
     /// </summary>
-    public class CardItem : UserControl
+    public partial class CardItem : UserControl
     {
         /// <summary>
         /// 值变化

@@ -14,7 +14,7 @@ namespace Cyroto.Client.InputItems
     /// <summary>
     /// 字典表格选择窗体
     /// </summary>
-    public class GridViewDicForm : Form
+    public partial class GridViewDicForm : Form
     {
         /// <summary>
         /// 选中字典项后，e.SelectedCode 为其编码

@@ -9,7 +9,7 @@ namespace Cyroto.Client.InputItems
     /// <summary>
     /// 录入选择参数
     /// </summary>
-    public class InputEventArgs : EventArgs
+    public partial class InputEventArgs : EventArgs
     {
         /// <summary>
         /// 选中的编码

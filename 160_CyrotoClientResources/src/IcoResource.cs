@@ -10,7 +10,7 @@ namespace Cyroto.Client.Resources
     /// <summary>
     /// 图标资源
     /// </summary>
-    public class IcoResource
+    public partial class IcoResource
     {
         private static readonly Dictionary<string, Bitmap> _Images = new Dictionary<string, Bitmap>();
 

@@ -10,7 +10,7 @@ using IS.VELVETO.WinUI.Docking;
 
 namespace Cyroto.Client.BizUI.UIBase
 {
-    public class DockBase : FormBase
+    public partial class DockBase : FormBase
     {
         protected System.Windows.Forms.ContainerControl containerControl;
         public MenuStrip MyMenuStrip;

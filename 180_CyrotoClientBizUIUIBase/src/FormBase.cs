@@ -11,7 +11,7 @@ using Cyroto.Interfaces;
 
 namespace Cyroto.Client.BizUI.UIBase
 {
-    public class FormBase : Form
+    public partial class FormBase : Form
     {
         /// <summary>
         /// 主程序布局在缓存中的键

@@ -7,7 +7,7 @@ using IS.VELVETO.WinUI.Wizard;
 
 namespace Cyroto.Client.BizUI.UIBase
 {
-    public class WizardBase : FormBase
+    public partial class WizardBase : FormBase
     {
         /// <summary>
         /// 向导控件

@@ -10,7 +10,7 @@ using Cyroto.Client.BizUI.TreeListEdit;
 
 namespace Cyroto.Client.PersonParty
 {
-    public class frmPersonParty : ListMainForm
+    public partial class frmPersonParty : ListMainForm
     {
         protected System.ComponentModel.IContainer components = null;
         /// <summary>

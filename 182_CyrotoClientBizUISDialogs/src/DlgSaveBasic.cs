@@ -31,7 +31,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
 	/// <summary>
 	/// 对话框
 	/// </summary>
-	public class DlgSaveBasic : Form
+	public partial class DlgSaveBasic : Form
 	{
         private System.ComponentModel.IContainer components = null;
 

@@ -17,13 +17,13 @@ namespace Cyroto.Client.Controls.Tab
         SelectionChanged
     }
 
-    public class TabStripItemChangedEventArgs : System.EventArgs
+    public partial class TabStripItemChangedEventArgs : System.EventArgs
     {
         public FATabStripItem Item;
         public FATabStripItemChangeTypes ChangeType;
     }
 
-    public class TabStripItemClosingEventArgs : System.EventArgs
+    public partial class TabStripItemClosingEventArgs : System.EventArgs
     {
         public FATabStripItem Item;
         public bool Cancel = false;
@@ -35,7 +35,7 @@ namespace Cyroto.Client.Controls.Tab
     /// <summary>
     /// 标签页
     /// </summary>
-    public class FATabStripItem : Panel
+    public partial class FATabStripItem : Panel
     {
         private string _title = "";
         public string Title
@@ -54,7 +54,7 @@ namespace Cyroto.Client.Controls.Tab
         }
     }
 
-    public class FATabStripItemCollection : CollectionBase
+    public partial class FATabStripItemCollection : CollectionBase
     {
         private SmartTabControl owner;
 
@@ -96,7 +96,7 @@ namespace Cyroto.Client.Controls.Tab
         }
     }
 
-    public class SmartTabControl : Panel
+    public partial class SmartTabControl : Panel
     {
         private ToolStrip headers = new ToolStrip();
         private FATabStripItem _selectedItem;

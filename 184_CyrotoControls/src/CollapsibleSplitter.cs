@@ -20,7 +20,7 @@ namespace Cyroto.Controls
         VS2005
     }
 
-    public class CollapsibleSplitter : Splitter
+    public partial class CollapsibleSplitter : Splitter
     {
         public Control ControlToHide;
         public VisualStyles VisualStyle = VisualStyles.Mozilla;

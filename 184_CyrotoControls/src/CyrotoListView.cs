@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Cyroto.Controls
 {
-    public class CyrotoListView : ListView
+    public partial class CyrotoListView : ListView
     {
         /// <summary>
         /// 双击激活项

@@ -13,7 +13,7 @@ namespace Cyroto.Controls
 {
     public delegate void ItemSelectionChangedHandler(ToolBoxItem sender, EventArgs e);
 
-    public class ToolBoxItem
+    public partial class ToolBoxItem
     {
         internal ListViewItem ListItem;
         public string Caption;
@@ -32,7 +32,7 @@ namespace Cyroto.Controls
         }
     }
 
-    public class ToolBoxTab : ToolBoxItem
+    public partial class ToolBoxTab : ToolBoxItem
     {
         internal readonly ListView List = new ListView();
         internal readonly Button Header = new Button();
@@ -70,7 +70,7 @@ namespace Cyroto.Controls
         }
     }
 
-    public class ToolBox : Panel
+    public partial class ToolBox : Panel
     {
         private readonly List<ToolBoxTab> tabs = new List<ToolBoxTab>();
         private int selectedTabIndex = -1;

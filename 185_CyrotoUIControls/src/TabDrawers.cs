@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Cyroto.UI.Controls
 {
-    public abstract class YaTabDrawerBase : Component
+    public abstract partial class YaTabDrawerBase : Component
     {
         protected abstract GraphicsPath Outline(Rectangle r, DockStyle tabDock);
 
@@ -27,7 +27,7 @@ namespace Cyroto.UI.Controls
         }
     }
 
-    public class XlTabDrawer : YaTabDrawerBase
+    public partial class XlTabDrawer : YaTabDrawerBase
     {
         protected override GraphicsPath Outline(Rectangle r, DockStyle tabDock)
         {
@@ -46,7 +46,7 @@ namespace Cyroto.UI.Controls
         }
     }
 
-    public class OvalTabDrawer : YaTabDrawerBase
+    public partial class OvalTabDrawer : YaTabDrawerBase
     {
         protected override GraphicsPath Outline(Rectangle r, DockStyle tabDock)
         {

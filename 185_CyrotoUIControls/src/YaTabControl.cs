@@ -15,7 +15,7 @@ namespace Cyroto.UI.Controls
 
     public enum TabStyle { Normal, Office, Rounded }
 
-    public class TabChangingEventArgs : CancelEventArgs
+    public partial class TabChangingEventArgs : CancelEventArgs
     {
         public TabChangingEventArgs(int currentIndex, int newIndex)
         {
@@ -31,12 +31,12 @@ namespace Cyroto.UI.Controls
 
     public delegate void TabChangingEventHandler(object sender, TabChangingEventArgs tcea);
 
-    public class YaTabPage : Panel
+    public partial class YaTabPage : Panel
     {
         public int ImageIndex = -1;
     }
 
-    public class YaTabControl : Control
+    public partial class YaTabControl : Control
     {
         private int selectedIndex = -1;
         private DockStyle tabDock = DockStyle.Top;

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1FlexGrid
 {
-    public class C1FlexGrid : ScrollableControl, ISupportInitialize
+    public partial class C1FlexGrid : ScrollableControl, ISupportInitialize
     {
         private CellRange selection;
         private TextBox editor;

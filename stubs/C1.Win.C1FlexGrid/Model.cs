@@ -13,14 +13,14 @@ namespace C1.Win.C1FlexGrid
     public enum AllowMergingEnum { None, Free, RestrictRows, RestrictCols, RestrictAll, FixedOnly, Spill, Nodes }
 
     /// <summary>Look of a row (a new style made for it by StyleNew).</summary>
-    public class CellStyle
+    public partial class CellStyle
     {
         public Color BackColor = Color.Empty;
         public Color ForeColor = Color.Empty;
     }
 
     /// <summary>Outline node of a row (Row.IsNode): its level sets its indent; a collapsed node hides the deeper rows below it.</summary>
-    public class Node
+    public partial class Node
     {
         private readonly Row row;
         internal Node(Row row) { this.row = row; }
@@ -28,7 +28,7 @@ namespace C1.Win.C1FlexGrid
         public bool Collapsed { get { return row.collapsed; } set { row.collapsed = value; row.Grid.Relayout(); } }
     }
 
-    public class Row
+    public partial class Row
     {
         internal readonly C1FlexGrid Grid;
         internal readonly List<object> cells = new List<object>();
@@ -61,7 +61,7 @@ namespace C1.Win.C1FlexGrid
         internal bool Shown { get { return Visible && !hiddenByTree; } }
     }
 
-    public class Column
+    public partial class Column
     {
         private readonly C1FlexGrid grid;
         internal Column(C1FlexGrid grid) { this.grid = grid; Visible = true; AllowEditing = true; Width = -1; }
@@ -73,7 +73,7 @@ namespace C1.Win.C1FlexGrid
         internal int ActualWidth { get { return Width >= 0 ? Width : grid.Cols.DefaultSize; } }
     }
 
-    public class RowCollection
+    public partial class RowCollection
     {
         private readonly C1FlexGrid grid;
         internal readonly List<Row> list = new List<Row>();
@@ -97,7 +97,7 @@ namespace C1.Win.C1FlexGrid
         internal Row Add() { Count = Count + 1; return list[list.Count - 1]; }
     }
 
-    public class ColumnCollection
+    public partial class ColumnCollection
     {
         private readonly C1FlexGrid grid;
         internal readonly List<Column> list = new List<Column>();
@@ -121,7 +121,7 @@ namespace C1.Win.C1FlexGrid
     }
 
     /// <summary>Where and how the outline tree is drawn.</summary>
-    public class GridTree
+    public partial class GridTree
     {
         private readonly C1FlexGrid grid;
         private int column = -1;

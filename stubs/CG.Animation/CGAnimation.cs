@@ -9,7 +9,7 @@ namespace CG.Animation
     /// <summary>Which file-operation animation to show.</summary>
     public enum CGAVIFileType { Copy, Move, Delete, Search }
 
-    public class CGAnimation : Control
+    public partial class CGAnimation : Control
     {
         private readonly Timer timer = new Timer { Interval = 60 };
         private int frame;

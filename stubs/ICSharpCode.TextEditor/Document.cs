@@ -21,7 +21,7 @@ namespace ICSharpCode.TextEditor.Document
     }
 
     /// <summary>Splits lines into words; the delimiters are those of the editor's default syntax mode.</summary>
-    public class DefaultHighlightingStrategy : IHighlightingStrategy
+    public partial class DefaultHighlightingStrategy : IHighlightingStrategy
     {
         public DefaultHighlightingStrategy() : this("Default") { }
         public DefaultHighlightingStrategy(string name) { Name = name; }
@@ -29,7 +29,7 @@ namespace ICSharpCode.TextEditor.Document
         public virtual string Delimiters { get { return "&<>~!%^*()-+=|\\#/{}[]:;\"' ,\t.?"; } }
     }
 
-    public static class HighlightingStrategyFactory
+    public static partial class HighlightingStrategyFactory
     {
         /// <summary>The strategy of the given name (all names split words the same way here).</summary>
         public static IHighlightingStrategy CreateHighlightingStrategy(string name)
@@ -39,23 +39,23 @@ namespace ICSharpCode.TextEditor.Document
     }
 
     /// <summary>Accepted for compatibility; indenting is left to the text box.</summary>
-    public class DefaultFormattingStrategy { }
+    public partial class DefaultFormattingStrategy { }
 
     /// <summary>Accepted for compatibility; the text lives in the editor's text box.</summary>
-    public class GapTextBufferStrategy { }
+    public partial class GapTextBufferStrategy { }
 
-    public class TextWord
+    public partial class TextWord
     {
         public TextWord(string word, int offset) { Word = word; Offset = offset; }
         public string Word { get; private set; }
         /// <summary>Offset of the word from the start of its line.</summary>
         public int Offset { get; private set; }
 
-        public class SpaceTextWord : TextWord { public SpaceTextWord(int offset) : base(" ", offset) { } }
-        public class TabTextWord : TextWord { public TabTextWord(int offset) : base("\t", offset) { } }
+        public partial class SpaceTextWord : TextWord { public SpaceTextWord(int offset) : base(" ", offset) { } }
+        public partial class TabTextWord : TextWord { public TabTextWord(int offset) : base("\t", offset) { } }
     }
 
-    public class LineSegment
+    public partial class LineSegment
     {
         public LineSegment(int offset, string text, string delimiters)
         {
@@ -93,7 +93,7 @@ namespace ICSharpCode.TextEditor.Document
     }
 
     /// <summary>Document over the text of an editor's text area.</summary>
-    public class DefaultDocument : IDocument
+    public partial class DefaultDocument : IDocument
     {
         private readonly TextArea area;
         public DefaultDocument(TextArea area)
@@ -131,7 +131,7 @@ namespace ICSharpCode.TextEditor.Document
     }
 
     /// <summary>Editor settings; the font and tab width are applied, the rest are kept.</summary>
-    public class DefaultTextEditorProperties
+    public partial class DefaultTextEditorProperties
     {
         public bool AllowCaretBeyondEOL { get; set; }
         public bool AutoInsertCurlyBracket { get; set; }

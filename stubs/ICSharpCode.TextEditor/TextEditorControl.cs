@@ -12,7 +12,7 @@ namespace ICSharpCode.TextEditor
     /// the caret's (column, line) and screen point after it, and its column after it.</summary>
     public delegate void StringInsertedHandler(string insertedString, int length, int offset, int line, Point linePosition, Point absPosition, int lineOffset);
 
-    public class TextEditorControl : UserControl
+    public partial class TextEditorControl : UserControl
     {
         private readonly TextAreaControl areaControl;
         private DefaultTextEditorProperties properties = new DefaultTextEditorProperties();
@@ -48,7 +48,7 @@ namespace ICSharpCode.TextEditor
         public void Redo() { if (areaControl.TextArea.CanRedo) areaControl.TextArea.Redo(); }
     }
 
-    public class TextAreaControl : Panel
+    public partial class TextAreaControl : Panel
     {
         public TextAreaControl()
         {
@@ -59,7 +59,7 @@ namespace ICSharpCode.TextEditor
         public TextArea TextArea { get; private set; }
     }
 
-    public class TextArea : RichTextBox
+    public partial class TextArea : RichTextBox
     {
         public TextArea()
         {
@@ -101,7 +101,7 @@ namespace ICSharpCode.TextEditor
     }
 
     /// <summary>Caret of a text area: line and column, both from 0; setting them moves it.</summary>
-    public class Caret
+    public partial class Caret
     {
         private readonly TextArea area;
         internal Caret(TextArea area) { this.area = area; }

@@ -11,16 +11,16 @@ using System.Windows.Forms;
 namespace Lassalle.Flow
 {
     /// <summary>Set Cancel to true in a Before* handler to stop the action.</summary>
-    public class CancelFlag { public bool Cancel; }
+    public partial class CancelFlag { public bool Cancel; }
 
-    public class BeforeAddNodeEventArgs : EventArgs
+    public partial class BeforeAddNodeEventArgs : EventArgs
     {
         public BeforeAddNodeEventArgs(RectangleF rect) { Rect = rect; }
         public RectangleF Rect { get; private set; }
         public readonly CancelFlag Cancel = new CancelFlag();
     }
 
-    public class BeforeAddLinkEventArgs : EventArgs
+    public partial class BeforeAddLinkEventArgs : EventArgs
     {
         public BeforeAddLinkEventArgs(Node org, Node dst) { Org = org; Dst = dst; }
         public Node Org { get; private set; }
@@ -28,7 +28,7 @@ namespace Lassalle.Flow
         public readonly CancelFlag Cancel = new CancelFlag();
     }
 
-    public class BeforeChangeDstEventArgs : EventArgs
+    public partial class BeforeChangeDstEventArgs : EventArgs
     {
         public BeforeChangeDstEventArgs(Link link, Node dst) { Link = link; Dst = dst; }
         public Link Link { get; private set; }
@@ -36,7 +36,7 @@ namespace Lassalle.Flow
         public readonly CancelFlag Cancel = new CancelFlag();
     }
 
-    public class BeforeChangeOrgEventArgs : EventArgs
+    public partial class BeforeChangeOrgEventArgs : EventArgs
     {
         public BeforeChangeOrgEventArgs(Link link, Node org) { Link = link; Org = org; }
         public Link Link { get; private set; }
@@ -44,20 +44,20 @@ namespace Lassalle.Flow
         public readonly CancelFlag Cancel = new CancelFlag();
     }
 
-    public class AfterAddLinkEventArgs : EventArgs
+    public partial class AfterAddLinkEventArgs : EventArgs
     {
         public AfterAddLinkEventArgs(Link link) { Link = link; }
         public Link Link { get; private set; }
     }
 
-    public class SelectionChangeArgs : EventArgs
+    public partial class SelectionChangeArgs : EventArgs
     {
         public SelectionChangeArgs(Item item) { Item = item; }
         /// <summary>The item whose selection changed (null when the selection was cleared).</summary>
         public Item Item { get; private set; }
     }
 
-    public class AddFlow : UserControl
+    public partial class AddFlow : UserControl
     {
         public delegate void SelectionChangeEventHandler(object sender, SelectionChangeArgs e);
         public delegate void AfterAddLinkEventHandler(object sender, AfterAddLinkEventArgs e);

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace Lassalle.Flow
 {
-    internal static class ShapePainter
+    internal static partial class ShapePainter
     {
         /// <summary>Outline of a node of the given style inside r (close kin share one outline).</summary>
         public static GraphicsPath Path(ShapeStyle style, RectangleF r)
@@ -57,7 +57,7 @@ namespace Lassalle.Flow
         }
     }
 
-    internal static class LinkGeometry
+    internal static partial class LinkGeometry
     {
         private static PointF Center(RectangleF r) { return new PointF(r.X + r.Width / 2, r.Y + r.Height / 2); }
 

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Lassalle.Flow
 {
-    public class Shape
+    public partial class Shape
     {
         public ShapeStyle Style;
         public ShapeOrientation Orientation;
@@ -17,7 +17,7 @@ namespace Lassalle.Flow
         internal Shape Clone() { return new Shape(Style, Orientation); }
     }
 
-    public class Line
+    public partial class Line
     {
         public LineStyle Style;
         public bool RoundedCorner, Jump, OrthogonalDynamic;
@@ -27,7 +27,7 @@ namespace Lassalle.Flow
         internal Line Clone() { return new Line(Style, RoundedCorner, Jump, OrthogonalDynamic); }
     }
 
-    public class Arrow
+    public partial class Arrow
     {
         public ArrowStyle Style;
         public ArrowSize Size;
@@ -40,7 +40,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>One user-defined property of an item (Properties["Name"].Value).</summary>
-    public class Property
+    public partial class Property
     {
         public string Name;
         public object Value;
@@ -48,7 +48,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>Named properties of an item; reading a name that is not there adds it.</summary>
-    public class PropertyCollection : IEnumerable
+    public partial class PropertyCollection : IEnumerable
     {
         private readonly List<Property> list = new List<Property>();
         public Property this[string name]
@@ -65,7 +65,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>Default look given to each new node.</summary>
-    public class DefNode
+    public partial class DefNode
     {
         public Shape Shape = new Shape();
         public Color FillColor = Color.White;
@@ -78,7 +78,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>Default look given to each new link.</summary>
-    public class DefLink
+    public partial class DefLink
     {
         public Line Line = new Line();
         public Color DrawColor = Color.Black;
@@ -89,7 +89,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>Common part of nodes and links.</summary>
-    public abstract class Item
+    public abstract partial class Item
     {
         private bool selected;
         public object Tag;
@@ -124,7 +124,7 @@ namespace Lassalle.Flow
         public void Remove() { if (AddFlow != null) AddFlow.RemoveItem(this); }
     }
 
-    public class Node : Item
+    public partial class Node : Item
     {
         private RectangleF rect = new RectangleF(0, 0, 100, 50);
         private Node parent;
@@ -215,7 +215,7 @@ namespace Lassalle.Flow
         }
     }
 
-    public class Link : Item
+    public partial class Link : Item
     {
         public Line Line = new Line();
         public Arrow ArrowDst = new Arrow(ArrowStyle.Arrow, ArrowSize.Small, ArrowAngle.deg15, true);
@@ -240,7 +240,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>Links that come in to (or go out of) one node.</summary>
-    public class LinkCollection : IEnumerable
+    public partial class LinkCollection : IEnumerable
     {
         private readonly Node owner;
         private readonly bool incoming;
@@ -270,7 +270,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>The nodes of a diagram.</summary>
-    public class NodeCollection : IEnumerable
+    public partial class NodeCollection : IEnumerable
     {
         private readonly AddFlow flow;
         internal readonly List<Node> List = new List<Node>();
@@ -296,7 +296,7 @@ namespace Lassalle.Flow
     }
 
     /// <summary>All items (nodes and links) of a diagram, in the order they were added.</summary>
-    public class ItemCollection : IEnumerable
+    public partial class ItemCollection : IEnumerable
     {
         private readonly AddFlow flow;
         internal readonly List<Item> List = new List<Item>();

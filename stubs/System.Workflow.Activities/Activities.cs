@@ -11,11 +11,11 @@ namespace System.Workflow.Activities
 {
     /// <summary>Marks an interface whose events are delivered to workflows.</summary>
     [AttributeUsage(AttributeTargets.Interface)]
-    public sealed class ExternalDataExchangeAttribute : Attribute { }
+    public sealed partial class ExternalDataExchangeAttribute : Attribute { }
 
     /// <summary>Arguments of an event raised into a workflow; InstanceId names the instance.</summary>
     [Serializable]
-    public class ExternalDataEventArgs : EventArgs
+    public partial class ExternalDataEventArgs : EventArgs
     {
         public ExternalDataEventArgs(Guid instanceId) { InstanceId = instanceId; }
         public Guid InstanceId { get; set; }
@@ -23,7 +23,7 @@ namespace System.Workflow.Activities
 
     /// <summary>Holds service objects; each event of their [ExternalDataExchange] interfaces is passed to the
     /// workflow instance named by the event's InstanceId (to its HandleExternalEventActivity for that event).</summary>
-    public class ExternalDataExchangeService : WorkflowRuntimeService
+    public partial class ExternalDataExchangeService : WorkflowRuntimeService
     {
         private readonly List<object> objects = new List<object>();
         private readonly List<KeyValuePair<object, KeyValuePair<EventInfo, Delegate>>> hooks = new List<KeyValuePair<object, KeyValuePair<EventInfo, Delegate>>>();
@@ -75,20 +75,20 @@ namespace System.Workflow.Activities
     }
 
     /// <summary>Root of a workflow whose activities run one after the other.</summary>
-    public class SequentialWorkflowActivity : CompositeActivity
+    public partial class SequentialWorkflowActivity : CompositeActivity
     {
         public SequentialWorkflowActivity() { }
         public SequentialWorkflowActivity(string name) : base(name) { }
     }
 
-    public class SequenceActivity : CompositeActivity
+    public partial class SequenceActivity : CompositeActivity
     {
         public SequenceActivity() { }
         public SequenceActivity(string name) : base(name) { }
     }
 
     /// <summary>Runs its ExecuteCode handlers.</summary>
-    public class CodeActivity : Activity
+    public partial class CodeActivity : Activity
     {
         public CodeActivity() { }
         public CodeActivity(string name) : base(name) { }
@@ -101,7 +101,7 @@ namespace System.Workflow.Activities
     }
 
     /// <summary>Waits for one event (EventName of InterfaceType) to be raised for its instance, then raises Invoked.</summary>
-    public class HandleExternalEventActivity : Activity
+    public partial class HandleExternalEventActivity : Activity
     {
         private ExternalDataEventArgs received;
         public HandleExternalEventActivity() { }

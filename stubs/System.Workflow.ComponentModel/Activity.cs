@@ -17,7 +17,7 @@ namespace System.Workflow.ComponentModel
     public enum ActivityExecutionStatus { Initialized, Executing, Canceling, Closing, Compensating, Faulting, Closed }
 
     [Serializable]
-    public sealed class DependencyProperty
+    public sealed partial class DependencyProperty
     {
         private DependencyProperty(string name) { Name = name; }
         public string Name { get; private set; }
@@ -28,7 +28,7 @@ namespace System.Workflow.ComponentModel
     }
 
     /// <summary>What an activity sees while it runs: the services of the runtime running it.</summary>
-    public sealed class ActivityExecutionContext : IServiceProvider
+    public sealed partial class ActivityExecutionContext : IServiceProvider
     {
         private readonly IServiceProvider services;
         internal ActivityExecutionContext(IServiceProvider services) { this.services = services; }
@@ -37,7 +37,7 @@ namespace System.Workflow.ComponentModel
         public ActivityExecutionStatus ExecuteActivity(Activity child) { return child.Run(services); }
     }
 
-    public class Activity
+    public partial class Activity
     {
         /// <summary>Holds the workflow instance id on the root activity.</summary>
         public static readonly DependencyProperty ActivityContextGuidProperty =
@@ -108,7 +108,7 @@ namespace System.Workflow.ComponentModel
     }
 
     /// <summary>An activity with children, run one after the other.</summary>
-    public class CompositeActivity : Activity
+    public partial class CompositeActivity : Activity
     {
         private int next;
         public CompositeActivity() { Activities = new ActivityCollection(this); }
@@ -125,7 +125,7 @@ namespace System.Workflow.ComponentModel
     }
 
     [Serializable]
-    public sealed class ActivityCollection : List<Activity>
+    public sealed partial class ActivityCollection : List<Activity>
     {
         private readonly CompositeActivity owner;
         internal ActivityCollection(CompositeActivity owner) { this.owner = owner; }
@@ -133,7 +133,7 @@ namespace System.Workflow.ComponentModel
     }
 
     /// <summary>Lets any activity class be saved, marked [Serializable] or not, as the workflow runtime does.</summary>
-    internal sealed class ActivitySurrogateSelector : ISurrogateSelector
+    internal sealed partial class ActivitySurrogateSelector : ISurrogateSelector
     {
         private ISurrogateSelector nextSelector;
         private readonly ActivitySurrogate surrogate = new ActivitySurrogate();
@@ -175,7 +175,7 @@ namespace System.Workflow.ComponentModel.Compiler
 {
     /// <summary>A workflow definition could not be read or is not valid.</summary>
     [Serializable]
-    public class WorkflowValidationFailedException : Exception
+    public partial class WorkflowValidationFailedException : Exception
     {
         public WorkflowValidationFailedException() { }
         public WorkflowValidationFailedException(string message) : base(message) { }

@@ -8,7 +8,7 @@ using System.Workflow.ComponentModel;
 
 namespace System.Workflow.Runtime.Hosting
 {
-    public class SqlWorkflowPersistenceService : WorkflowPersistenceService
+    public partial class SqlWorkflowPersistenceService : WorkflowPersistenceService
     {
         private readonly string connectionString;
         private readonly bool unloadOnIdle;
@@ -86,7 +86,7 @@ namespace System.Workflow.Runtime
 namespace System.Workflow.Runtime.Hosting
 {
     /// <summary>One saved instance as listed by SqlWorkflowPersistenceService.GetAllWorkflows.</summary>
-    public class SqlPersistenceWorkflowInstanceDescription
+    public partial class SqlPersistenceWorkflowInstanceDescription
     {
         internal SqlPersistenceWorkflowInstanceDescription(Guid id, WorkflowStatus status, bool blocked, string info, System.Data.SqlTypes.SqlDateTime next)
         { WorkflowInstanceId = id; Status = status; IsBlocked = blocked; SuspendOrTerminateDescription = info; NextTimerExpiration = next; }

@@ -14,7 +14,7 @@ using System.Xml;
 namespace System.Workflow.Runtime
 {
     /// <summary>Base of every service added to a runtime.</summary>
-    public abstract class WorkflowRuntimeService
+    public abstract partial class WorkflowRuntimeService
     {
         protected WorkflowRuntime Runtime { get; private set; }
         internal void SetRuntime(WorkflowRuntime runtime) { Runtime = runtime; }
@@ -22,7 +22,7 @@ namespace System.Workflow.Runtime
         protected internal virtual void Stop() { }
     }
 
-    public class WorkflowRuntime : IServiceProvider
+    public partial class WorkflowRuntime : IServiceProvider
     {
         private readonly List<object> services = new List<object>();
         private readonly Dictionary<Guid, WorkflowInstance> loaded = new Dictionary<Guid, WorkflowInstance>();
@@ -141,7 +141,7 @@ namespace System.Workflow.Runtime
         }
     }
 
-    public sealed class WorkflowInstance
+    public sealed partial class WorkflowInstance
     {
         private readonly WorkflowRuntime runtime;
         private Activity root;
@@ -233,7 +233,7 @@ namespace System.Workflow.Runtime
 
     /// <summary>Reads a XOML workflow: each element is an activity (its type from the element's XML namespace),
     /// attributes set its properties (x:Name its name), child elements become its children.</summary>
-    internal static class XomlReader
+    internal static partial class XomlReader
     {
         private const string WorkflowNs = "http://schemas.microsoft.com/winfx/2006/xaml/workflow";
         private const string XamlNs = "http://schemas.microsoft.com/winfx/2006/xaml";
@@ -292,7 +292,7 @@ namespace System.Workflow.Runtime
 namespace System.Workflow.Runtime.Hosting
 {
     /// <summary>Saves and loads workflow instances; the runtime calls it when an instance unloads, goes idle or closes.</summary>
-    public abstract class WorkflowPersistenceService : WorkflowRuntimeService
+    public abstract partial class WorkflowPersistenceService : WorkflowRuntimeService
     {
         protected internal abstract void SaveWorkflowInstanceState(Activity rootActivity, bool unlock);
         protected internal abstract Activity LoadWorkflowInstanceState(Guid instanceId);
@@ -306,5 +306,5 @@ namespace System.Workflow.Runtime.Hosting
 namespace System.Workflow.Runtime.Tracking
 {
     /// <summary>Base of tracking services (none is built in here).</summary>
-    public abstract class TrackingService : WorkflowRuntimeService { }
+    public abstract partial class TrackingService : WorkflowRuntimeService { }
 }

@@ -16,7 +16,7 @@ namespace Cyroto.Client.BizUIS.Classes
     /// <summary>
     /// 大字段数据
     /// </summary>
-    public static class DataUtility
+    public static partial class DataUtility
     {
         /// <summary>
         /// 数据根目录下的路径

@@ -19,7 +19,7 @@ namespace Cyroto.Client.BizUIS.Controls
     /// <summary>
     /// 卡片控件
     /// </summary>
-    public class CardControl : UserControl
+    public partial class CardControl : UserControl
     {
         /// <summary>
         /// 卡片视图ID（SYS_CARDINPUT.ID）

@@ -36,7 +36,7 @@ namespace Cyroto.Client.BizUIS.Controls
     /// <summary>
     /// 列表录入控件
     /// </summary>
-    public class GridControl : UserControl
+    public partial class GridControl : UserControl
     {
         public delegate void DataBeforeAddHandler(object sender, DataArgs args);
         public delegate void DataAddedHandler(object sender, DataArgs args);

@@ -7,7 +7,7 @@ using FarPoint.Win.Spread;
 
 namespace FarPoint.CalcEngine.Parsing
 {
-    internal static class Builtins
+    internal static partial class Builtins
     {
         /// <summary>Every value of the arguments, ranges spread out into their cells.</summary>
         private static IEnumerable<object> Flat(List<object> args)

@@ -6,7 +6,7 @@ using System.Globalization;
 namespace FarPoint.CalcEngine
 {
     /// <summary>A custom worksheet function: a name, an argument count range and Evaluate.</summary>
-    public abstract class FunctionInfo
+    public abstract partial class FunctionInfo
     {
         public abstract string Name { get; }
         public abstract int MinArgs { get; }
@@ -20,7 +20,7 @@ namespace FarPoint.CalcEngine
     }
 
     /// <summary>A block of cells handed to a function; Row and Column give its top-left cell.</summary>
-    public abstract class CalcReference
+    public abstract partial class CalcReference
     {
         public abstract int Row { get; }
         public abstract int Column { get; }
@@ -31,13 +31,13 @@ namespace FarPoint.CalcEngine
     }
 
     /// <summary>An argument left empty in a formula, e.g. the second one in F(1,,3).</summary>
-    public class CalcMissingArgument
+    public partial class CalcMissingArgument
     {
         public static readonly CalcMissingArgument MissingArgument = new CalcMissingArgument();
     }
 
     /// <summary>An error value such as #VALUE! or #DIV/0!.</summary>
-    internal class CalcError
+    internal partial class CalcError
     {
         private readonly string text;
         private CalcError(string text) { this.text = text; }
@@ -51,7 +51,7 @@ namespace FarPoint.CalcEngine
     }
 
     /// <summary>Converts function arguments (values or references) to plain types.</summary>
-    public static class CalcConvert
+    public static partial class CalcConvert
     {
         private static object Deref(object value)
         {

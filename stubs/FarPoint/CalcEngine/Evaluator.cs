@@ -11,19 +11,19 @@ using FarPoint.Win.Spread.Model;
 namespace FarPoint.CalcEngine.Parsing
 {
     /// <summary>A parsed formula.</summary>
-    internal abstract class Node
+    internal abstract partial class Node
     {
         public abstract object Eval(Evaluator ev, SheetView sheet, int row, int col);
     }
 
-    internal class ConstNode : Node
+    internal partial class ConstNode : Node
     {
         public object Value;
         public override object Eval(Evaluator ev, SheetView sheet, int row, int col) { return Value; }
     }
 
     /// <summary>A cell (RowCount = ColumnCount = 1) or range reference; R1C1 relative parts are offsets.</summary>
-    internal class RefNode : Node
+    internal partial class RefNode : Node
     {
         public string SheetName;
         public int R1, C1, R2, C2;
@@ -39,7 +39,7 @@ namespace FarPoint.CalcEngine.Parsing
         }
     }
 
-    internal class UnaryNode : Node
+    internal partial class UnaryNode : Node
     {
         public char Op; public Node A;
         public override object Eval(Evaluator ev, SheetView sheet, int row, int col)
@@ -52,7 +52,7 @@ namespace FarPoint.CalcEngine.Parsing
         }
     }
 
-    internal class BinaryNode : Node
+    internal partial class BinaryNode : Node
     {
         public string Op; public Node A, B;
         public override object Eval(Evaluator ev, SheetView sheet, int row, int col)
@@ -89,7 +89,7 @@ namespace FarPoint.CalcEngine.Parsing
         }
     }
 
-    internal class FuncNode : Node
+    internal partial class FuncNode : Node
     {
         public string Name; public List<Node> Args = new List<Node>();
         public override object Eval(Evaluator ev, SheetView sheet, int row, int col)
@@ -119,7 +119,7 @@ namespace FarPoint.CalcEngine.Parsing
     }
 
     /// <summary>The cells of a reference as the engine hands them to functions.</summary>
-    internal class RangeRef : CalcReference
+    internal partial class RangeRef : CalcReference
     {
         private readonly Evaluator ev;
         public readonly SheetView Sheet;
@@ -139,7 +139,7 @@ namespace FarPoint.CalcEngine.Parsing
     }
 
     /// <summary>One recalculation pass: evaluates formula cells on demand, each once, across sheets.</summary>
-    internal class Evaluator
+    internal partial class Evaluator
     {
         private static readonly Dictionary<string, Node> cache = new Dictionary<string, Node>();
         private readonly HashSet<Tuple<SheetView, long>> done = new HashSet<Tuple<SheetView, long>>();
@@ -191,7 +191,7 @@ namespace FarPoint.CalcEngine.Parsing
     }
 
     /// <summary>Moves A1 references of a formula when rows or columns are inserted (n &gt; 0) or removed (n &lt; 0) at index at.</summary>
-    internal static class RefShifter
+    internal static partial class RefShifter
     {
         private static readonly System.Text.RegularExpressions.Regex token =
             new System.Text.RegularExpressions.Regex(@"""[^""]*""|(?<![A-Za-z0-9_!.])(\$?)([A-Za-z]{1,3})(\$?)(\d+)(?![A-Za-z0-9_(])");
@@ -229,7 +229,7 @@ namespace FarPoint.CalcEngine.Parsing
     }
 
     /// <summary>Recursive-descent parser of the formula text.</summary>
-    internal class Parser
+    internal partial class Parser
     {
         private readonly string s;
         private readonly bool r1c1;

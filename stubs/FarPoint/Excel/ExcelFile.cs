@@ -13,7 +13,7 @@ namespace FarPoint.Excel
     [Flags]
     public enum ExcelSaveFlags { NoFlagsSet = 0, SaveCustomRowHeaders = 1, SaveCustomColumnHeaders = 2, SaveBothCustomRowAndColumnHeaders = 3, DataOnly = 4, UseOOXMLFormat = 8 }
 
-    internal static class ExcelFile
+    internal static partial class ExcelFile
     {
         private static IWorkbook NewBook(string fileName)
         {

@@ -16,7 +16,7 @@ namespace FarPoint.Win.Spread
     public enum VerticalPosition { Top, Center, Bottom }
 
     /// <summary>Look of the text tips shown over cells.</summary>
-    public class TipAppearance
+    public partial class TipAppearance
     {
         public Color BackColor { get; set; } = SystemColors.Info;
         public Color ForeColor { get; set; } = SystemColors.InfoText;
@@ -24,7 +24,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>Default style of a sheet.</summary>
-    public class StyleInfo
+    public partial class StyleInfo
     {
         public Color BackColor { get; set; } = Color.Empty;
         public Color ForeColor { get; set; } = Color.Empty;
@@ -36,7 +36,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>How a sheet prints.</summary>
-    public class PrintInfo
+    public partial class PrintInfo
     {
         public bool Preview { get; set; }
         public bool ShowPrintDialog { get; set; }
@@ -50,7 +50,7 @@ namespace FarPoint.Win.Spread
         public int RepeatRowEnd { get; set; } = -1;
     }
 
-    public class SheetViewEventArgs : EventArgs
+    public partial class SheetViewEventArgs : EventArgs
     {
         public SheetViewEventArgs(SheetView view, int row, int column) { View = view; Row = row; Column = column; }
         public SheetView View { get; private set; }
@@ -59,7 +59,7 @@ namespace FarPoint.Win.Spread
     }
     public delegate void SheetViewEventHandler(object sender, SheetViewEventArgs e);
 
-    public class ChangeEventArgs : EventArgs
+    public partial class ChangeEventArgs : EventArgs
     {
         public ChangeEventArgs(SpreadView view, int row, int column) { View = view; Row = row; Column = column; }
         public SpreadView View { get; private set; }
@@ -68,7 +68,7 @@ namespace FarPoint.Win.Spread
     }
     public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);
 
-    public class CellClickEventArgs : EventArgs
+    public partial class CellClickEventArgs : EventArgs
     {
         public CellClickEventArgs(SpreadView view, int row, int column, int x, int y, MouseButtons button, bool columnHeader, bool rowHeader)
         {
@@ -86,7 +86,7 @@ namespace FarPoint.Win.Spread
     }
     public delegate void CellClickEventHandler(object sender, CellClickEventArgs e);
 
-    public class EditorNotifyEventArgs : EventArgs
+    public partial class EditorNotifyEventArgs : EventArgs
     {
         public EditorNotifyEventArgs(SpreadView view, Control editingControl, int row, int column)
         { View = view; EditingControl = editingControl; Row = row; Column = column; }
@@ -97,7 +97,7 @@ namespace FarPoint.Win.Spread
     }
     public delegate void EditorNotifyEventHandler(object sender, EditorNotifyEventArgs e);
 
-    public class SelectionChangedEventArgs : EventArgs
+    public partial class SelectionChangedEventArgs : EventArgs
     {
         public SelectionChangedEventArgs(SpreadView view, CellRange range) { View = view; Range = range; }
         public SpreadView View { get; private set; }
@@ -105,14 +105,14 @@ namespace FarPoint.Win.Spread
     }
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
-    public class SheetTabClickEventArgs : CancelEventArgs
+    public partial class SheetTabClickEventArgs : CancelEventArgs
     {
         public SheetTabClickEventArgs(int sheetTabIndex) { SheetTabIndex = sheetTabIndex; }
         public int SheetTabIndex { get; private set; }
     }
     public delegate void SheetTabClickEventHandler(object sender, SheetTabClickEventArgs e);
 
-    public class ActiveSheetChangingEventArgs : CancelEventArgs
+    public partial class ActiveSheetChangingEventArgs : CancelEventArgs
     {
         public ActiveSheetChangingEventArgs(int activatedSheetIndex) { ActivatedSheetIndex = activatedSheetIndex; }
         public int ActivatedSheetIndex { get; private set; }
@@ -126,7 +126,7 @@ namespace FarPoint.Win.Spread.Model
 
     /// <summary>A rectangular block of cells; -1 for Row or Column means whole columns or rows.</summary>
     [Serializable]
-    public class CellRange
+    public partial class CellRange
     {
         public CellRange(int row, int column, int rowCount, int columnCount)
         { Row = row; Column = column; RowCount = rowCount; ColumnCount = columnCount; }

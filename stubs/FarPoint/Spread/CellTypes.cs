@@ -17,12 +17,12 @@ namespace FarPoint.Win.Spread.CellType
 
     /// <summary>Shows a value as text, parses typed text back and supplies the editor control.</summary>
     [Serializable]
-    public class BaseCellType : ICellType, ICloneable
+    public partial class BaseCellType : ICellType, ICloneable
     {
         [NonSerialized] private TextBox editor;
 
         /// <summary>Colours and font a cell is painted with; handed to cell types.</summary>
-        public class Appearance
+        public partial class Appearance
         {
             public Appearance() { }
             public Appearance(Color back, Color fore, Font font) { BackColor = back; ForeColor = fore; Font = font; }
@@ -86,13 +86,13 @@ namespace FarPoint.Win.Spread.CellType
     }
 
     [Serializable]
-    public class TextCellType : BaseCellType
+    public partial class TextCellType : BaseCellType
     {
         public override object Parse(string text) { return text ?? ""; }
     }
 
     [Serializable]
-    public class NumberCellType : BaseCellType
+    public partial class NumberCellType : BaseCellType
     {
         public int DecimalPlaces { get; set; } = 2;
         public LeadingZero LeadingZero { get; set; }
@@ -124,7 +124,7 @@ namespace FarPoint.Win.Spread.CellType
     }
 
     [Serializable]
-    public class DateTimeCellType : BaseCellType
+    public partial class DateTimeCellType : BaseCellType
     {
         public DateTime DateDefault { get; set; } = DateTime.Today;
         public DateTime TimeDefault { get; set; } = DateTime.Today;
@@ -151,7 +151,7 @@ namespace FarPoint.Win.Spread.CellType
 
     /// <summary>A cell drawn as a push button; clicking it raises FpSpread.ButtonClicked.</summary>
     [Serializable]
-    public class ButtonCellType : BaseCellType
+    public partial class ButtonCellType : BaseCellType
     {
         public string Text { get; set; } = "";
         public Color TextColor { get; set; } = SystemColors.ControlText;

@@ -8,7 +8,7 @@ using FarPoint.Win.Spread.CellType;
 namespace FarPoint.Win.Spread
 {
     /// <summary>A cell or block of cells of a sheet; reading gives the top-left cell, writing sets every cell.</summary>
-    public class Cell
+    public partial class Cell
     {
         private readonly SheetView sheet;
         private readonly int row, col, row2, col2;
@@ -101,7 +101,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>The cells of a sheet, by index.</summary>
-    public class Cells
+    public partial class Cells
     {
         private readonly SheetView sheet;
         internal Cells(SheetView sheet) { this.sheet = sheet; }
@@ -135,7 +135,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>A row or a column of a sheet, or a block of them.</summary>
-    public abstract class Line
+    public abstract partial class Line
     {
         internal readonly SheetView sheet;
         internal readonly int index, index2;
@@ -157,7 +157,7 @@ namespace FarPoint.Win.Spread
         public bool Resizable { get; set; } = true;
     }
 
-    public class Row : Line
+    public partial class Row : Line
     {
         internal Row(SheetView sheet, int index, int index2) : base(sheet, index, index2) { }
         internal override LineData Data(int i) { return sheet.RowData(i); }
@@ -168,7 +168,7 @@ namespace FarPoint.Win.Spread
         internal bool PageBreak { get { return D.PageBreak; } set { Each(d => d.PageBreak = value); } }
     }
 
-    public class Column : Line
+    public partial class Column : Line
     {
         internal Column(SheetView sheet, int index, int index2) : base(sheet, index, index2) { }
         internal override LineData Data(int i) { return sheet.ColData(i); }
@@ -193,7 +193,7 @@ namespace FarPoint.Win.Spread
         public void Remove() { sheet.RemoveColumns(index, index2 - index + 1); }
     }
 
-    public class Rows : IEnumerable<Row>
+    public partial class Rows : IEnumerable<Row>
     {
         public IEnumerator<Row> GetEnumerator() { for (int i = 0; i < sheet.RowCount; i++) yield return new Row(sheet, i, i); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -209,7 +209,7 @@ namespace FarPoint.Win.Spread
         public int DefaultSize { get; set; } = 20;
     }
 
-    public class Columns : IEnumerable<Column>
+    public partial class Columns : IEnumerable<Column>
     {
         public IEnumerator<Column> GetEnumerator() { for (int i = 0; i < sheet.ColumnCount; i++) yield return new Column(sheet, i, i); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
@@ -233,7 +233,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>The header rows above the columns; they hold their own cells.</summary>
-    public class ColumnHeader
+    public partial class ColumnHeader
     {
         internal readonly SheetView Sheet = new SheetView(true);
         internal ColumnHeader(SheetView owner)
@@ -251,7 +251,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>The header columns left of the rows.</summary>
-    public class RowHeader
+    public partial class RowHeader
     {
         internal readonly SheetView Sheet = new SheetView(true);
         internal RowHeader(SheetView owner)

@@ -14,7 +14,7 @@ using FarPoint.Win.Spread.Model;
 
 namespace FarPoint.Win.Spread
 {
-    public class FpSpread : Control, ISupportInitialize
+    public partial class FpSpread : Control, ISupportInitialize
     {
         private readonly SheetViewCollection sheets;
         private readonly HScrollBar hbar = new HScrollBar();

@@ -12,7 +12,7 @@ using FarPoint.Win.Spread.Model;
 namespace FarPoint.Win.Spread
 {
     /// <summary>Everything stored for one cell.</summary>
-    internal class CellData
+    internal partial class CellData
     {
         public object Value;
         public string Formula;
@@ -33,7 +33,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>Everything stored for one row or column.</summary>
-    internal class LineData
+    internal partial class LineData
     {
         public int Size;
         public bool Visible = true;
@@ -53,7 +53,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>One sheet: a grid of cells with row and column settings, headers, spans, selection and formulas.</summary>
-    public class SheetView : Component, ISupportInitialize
+    public partial class SheetView : Component, ISupportInitialize
     {
         internal readonly Dictionary<long, CellData> cells = new Dictionary<long, CellData>();
         internal readonly List<LineData> rows = new List<LineData>();

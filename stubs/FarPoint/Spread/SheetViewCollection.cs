@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace FarPoint.Win.Spread
 {
-    public class SheetViewCollection : IEnumerable<SheetView>, IList
+    public partial class SheetViewCollection : IEnumerable<SheetView>, IList
     {
         private readonly List<SheetView> list = new List<SheetView>();
         private readonly FpSpread owner;

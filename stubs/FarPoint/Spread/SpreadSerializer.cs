@@ -13,7 +13,7 @@ using FarPoint.Win.Spread.CellType;
 
 namespace FarPoint.Win.Spread.Model
 {
-    public static class SpreadSerializer
+    public static partial class SpreadSerializer
     {
         private static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 

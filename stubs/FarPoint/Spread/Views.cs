@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace FarPoint.Win.Spread
 {
     /// <summary>A sheet as shown in one spread control.</summary>
-    public class SpreadView
+    public partial class SpreadView
     {
         private readonly SheetView sheet;
         internal SpreadView(FpSpread owner, SheetView sheet) { Owner = owner; this.sheet = sheet; }
@@ -24,14 +24,14 @@ namespace FarPoint.Win.Spread
 
     public enum HitTestType { None, Viewport, Cell = Viewport, ColumnHeader, RowHeader, SheetCorner, TabStrip, HorizontalScrollBar, VerticalScrollBar }
 
-    public class ViewportHitTestInformation
+    public partial class ViewportHitTestInformation
     {
         internal ViewportHitTestInformation(int row, int column) { Row = row; Column = column; }
         public int Row { get; private set; }
         public int Column { get; private set; }
     }
 
-    public class HeaderHitTestInformation
+    public partial class HeaderHitTestInformation
     {
         internal HeaderHitTestInformation(int row, int column) { Row = row; Column = column; }
         public int Row { get; private set; }
@@ -39,7 +39,7 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>What lies under a point of the control.</summary>
-    public class HitTestInformation
+    public partial class HitTestInformation
     {
         internal HitTestInformation(HitTestType type, int row, int column)
         {
@@ -52,7 +52,7 @@ namespace FarPoint.Win.Spread
         public HeaderHitTestInformation HeaderInfo { get; private set; }
     }
 
-    public class PrintPreviewShowingEventArgs : EventArgs
+    public partial class PrintPreviewShowingEventArgs : EventArgs
     {
         internal PrintPreviewShowingEventArgs(PrintPreviewDialog dialog) { PreviewDialog = dialog; }
         internal PrintPreviewDialog PreviewDialog { get; private set; }
@@ -62,7 +62,7 @@ namespace FarPoint.Win.Spread
     public delegate void PrintPreviewShowingEventHandler(object sender, PrintPreviewShowingEventArgs e);
 
     /// <summary>The cell under edit, for Cell.Editor: StopEditing stores the edit.</summary>
-    public class CellEditor
+    public partial class CellEditor
     {
         private readonly FpSpread spread;
         internal CellEditor(FpSpread spread) { this.spread = spread; }
@@ -71,13 +71,13 @@ namespace FarPoint.Win.Spread
     }
 
     /// <summary>The models behind a sheet; only spans are kept apart from the cells.</summary>
-    public class SheetModels
+    public partial class SheetModels
     {
         internal SheetModels(SheetView sheet) { Span = new SpanModel(sheet); }
         public SpanModel Span { get; private set; }
     }
 
-    public class SpanModel
+    public partial class SpanModel
     {
         private readonly SheetView sheet;
         internal SpanModel(SheetView sheet) { this.sheet = sheet; }
@@ -92,7 +92,7 @@ namespace FarPoint.Win
     public enum RenderStyle { Normal, Stretch, Tile, StretchAndScale }
 
     /// <summary>A drawn element without its own window (shapes on a sheet).</summary>
-    public class ElementWindowless
+    public partial class ElementWindowless
     {
         internal FarPoint.Win.Spread.SheetView Sheet;
         public Rectangle Bounds { get; set; }
@@ -107,7 +107,7 @@ namespace FarPoint.Win
 namespace FarPoint.Win.Spread.DrawingSpace
 {
     /// <summary>A drawing object of a sheet; the sheet's DrawingContainer holds the others.</summary>
-    public class PSObject : ElementWindowless
+    public partial class PSObject : ElementWindowless
     {
         private readonly ArrayList contained = new ArrayList();
         public ArrayList ContainedObjects { get { return contained; } }
@@ -115,7 +115,7 @@ namespace FarPoint.Win.Spread.DrawingSpace
     }
 
     /// <summary>A rectangle shape with an optional background picture.</summary>
-    public class PSShape : PSObject
+    public partial class PSShape : PSObject
     {
         public Picture BackgroundImage { get; set; }
         public Color BackColor { get; set; } = Color.Transparent;

@@ -13,7 +13,7 @@ namespace FarPoint.Win
 
     /// <summary>One side of a cell border: a line style and a colour.</summary>
     [Serializable]
-    public class ComplexBorderSide
+    public partial class ComplexBorderSide
     {
         public ComplexBorderSide(ComplexBorderSideStyle style) : this(style, Color.Black) { }
         public ComplexBorderSide(ComplexBorderSideStyle style, Color color) { Style = style; Color = color; }
@@ -36,7 +36,7 @@ namespace FarPoint.Win
 
     /// <summary>A cell border of four sides (left, top, right, bottom).</summary>
     [Serializable]
-    public class ComplexBorder
+    public partial class ComplexBorder
     {
         public ComplexBorder(ComplexBorderSide side) : this(side, side, side, side) { }
         public ComplexBorder(ComplexBorderSide left, ComplexBorderSide top, ComplexBorderSide right, ComplexBorderSide bottom)
@@ -58,7 +58,7 @@ namespace FarPoint.Win
     }
 
     /// <summary>An image used as a background of a shape or cell.</summary>
-    public class Picture
+    public partial class Picture
     {
         public Picture(Image image) { Image = image; }
         public Image Image { get; set; }
@@ -66,7 +66,7 @@ namespace FarPoint.Win
     }
 
     /// <summary>Writes an object (a SheetView) to XML and reads it back.</summary>
-    public static class Serializer
+    public static partial class Serializer
     {
         public static string GetObjectXml(object obj, string name)
         {

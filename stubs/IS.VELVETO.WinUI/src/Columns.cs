@@ -25,7 +25,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Columns
     public enum FixedStyle { None, Left, Right }
 
     /// <summary>A row filter on a column, written as a DataView filter expression.</summary>
-    public class ColumnFilterInfo
+    public partial class ColumnFilterInfo
     {
         public ColumnFilterInfo() : this(ColumnFilterType.None, null, "", "") { }
         public ColumnFilterInfo(string filterString, string displayText) : this(ColumnFilterType.Custom, null, filterString, displayText) { }
@@ -40,7 +40,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Columns
     }
 
     /// <summary>A grid column bound to a field of the data source.</summary>
-    public class GridColumn
+    public partial class GridColumn
     {
         internal ColumnView View;
         internal DataGridViewColumn Bound;
@@ -107,7 +107,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Columns
         }
     }
 
-    public class GridColumnCollection : IEnumerable
+    public partial class GridColumnCollection : IEnumerable
     {
         private readonly List<GridColumn> list = new List<GridColumn>();
         private readonly ColumnView view;

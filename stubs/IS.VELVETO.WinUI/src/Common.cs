@@ -10,7 +10,7 @@ namespace IS.VELVETO.WinUI.DataExpress
 
     public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
 
-    public class InitNewRowEventArgs : EventArgs
+    public partial class InitNewRowEventArgs : EventArgs
     {
         public InitNewRowEventArgs(int rowHandle) { RowHandle = rowHandle; }
         public int RowHandle { get; private set; }
@@ -31,7 +31,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Common
     }
 
     /// <summary>Appearance settings: colours, font and alignment.</summary>
-    public class ViewStyle
+    public partial class ViewStyle
     {
         public ViewStyle() : this("") { }
         public ViewStyle(string name) { Name = name; BackColor = Color.Empty; ForeColor = Color.Empty; }
@@ -63,7 +63,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Common
     }
 
     /// <summary>Shows tool tips for controls; wraps a Windows Forms ToolTip.</summary>
-    public class ToolTipController : Component
+    public partial class ToolTipController : Component
     {
         private readonly ToolTip tip = new ToolTip();
         public ToolTipController() { Style = new ViewStyle("ToolTip style"); }
@@ -86,13 +86,13 @@ namespace IS.VELVETO.WinUI.DataExpress.LookAndFeel
     }
 
     /// <summary>The look-and-feel setting a control carries.</summary>
-    public class UserLookAndFeel
+    public partial class UserLookAndFeel
     {
         public LookAndFeelStyle Style { get; set; }
         public bool UseDefaultLookAndFeel { get; set; }
     }
 
-    public class DefaultLookAndFeel : Component
+    public partial class DefaultLookAndFeel : Component
     {
         private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
         public DefaultLookAndFeel() { }

@@ -11,7 +11,7 @@ namespace IS.VELVETO.WinUI.Docking
     public enum VisualStyle { IDE, Plain }
 
     /// <summary>A control the docking manager shows in a titled side pane.</summary>
-    public class Content
+    public partial class Content
     {
         internal WindowContent Window;
         internal Content(Control control, string title, ImageList imageList, int imageIndex)
@@ -32,7 +32,7 @@ namespace IS.VELVETO.WinUI.Docking
         public bool Visible { get { return Window != null && Window.Visible; } }
     }
 
-    public class ContentCollection : IEnumerable
+    public partial class ContentCollection : IEnumerable
     {
         private readonly List<Content> list = new List<Content>();
         private readonly DockingManager manager;
@@ -57,7 +57,7 @@ namespace IS.VELVETO.WinUI.Docking
     }
 
     /// <summary>The docked pane holding a content, with a title bar and a splitter.</summary>
-    public class WindowContent : Panel
+    public partial class WindowContent : Panel
     {
         private readonly Label title = new Label();
         private readonly Button close = new Button();
@@ -120,7 +120,7 @@ namespace IS.VELVETO.WinUI.Docking
     }
 
     /// <summary>Docks content panes at the sides of a host control.</summary>
-    public class DockingManager
+    public partial class DockingManager
     {
         private readonly Control host;
         private readonly ContentCollection contents;

@@ -23,7 +23,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Controls
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     /// <summary>A button shown at the side of a button editor.</summary>
-    public class EditorButton
+    public partial class EditorButton
     {
         private bool enabled = true, visible = true;
         private ButtonPredefines kind;
@@ -93,7 +93,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Controls
         private void OnChanged() { if (Changed != null) Changed(this, EventArgs.Empty); }
     }
 
-    public class EditorButtonCollection : IEnumerable
+    public partial class EditorButtonCollection : IEnumerable
     {
         private readonly List<EditorButton> list = new List<EditorButton>();
         internal event EventHandler Changed;
@@ -119,7 +119,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Controls
 
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
-    public class ButtonPressedEventArgs : EventArgs
+    public partial class ButtonPressedEventArgs : EventArgs
     {
         public ButtonPressedEventArgs(EditorButton button) { Button = button; }
         public EditorButton Button { get; private set; }
@@ -132,7 +132,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Drawing
     using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 
     /// <summary>Tells which editor button was pressed.</summary>
-    public class EditorButtonObjectInfoArgs : EventArgs
+    public partial class EditorButtonObjectInfoArgs : EventArgs
     {
         public EditorButtonObjectInfoArgs(EditorButton button) { Button = button; }
         public EditorButton Button { get; private set; }

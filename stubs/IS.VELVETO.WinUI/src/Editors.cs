@@ -12,7 +12,7 @@ using IS.VELVETO.WinUI.DataExpress.LookAndFeel;
 namespace IS.VELVETO.WinUI.DataExpress.Editors
 {
     /// <summary>Shared look settings that editors and buttons pick up.</summary>
-    public class StyleController : Component, ISupportInitialize
+    public partial class StyleController : Component, ISupportInitialize
     {
         private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
         public StyleController() { Style = new ViewStyle("ControlStyle"); StyleBorder = new ViewStyle("ControlStyleBorder"); }
@@ -37,14 +37,14 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>Base of the editors.</summary>
-    public class BaseEdit : Control, ISupportInitialize
+    public partial class BaseEdit : Control, ISupportInitialize
     {
         public virtual void BeginInit() { }
         public virtual void EndInit() { }
     }
 
     /// <summary>Single-line text editor.</summary>
-    public class TextEdit : BaseEdit
+    public partial class TextEdit : BaseEdit
     {
         protected readonly TextBox box = new TextBox();
         private RepositoryItemTextEdit properties;
@@ -125,10 +125,10 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>Text editor with side buttons; holds a stored value beside the text shown.</summary>
-    public class ButtonEdit : TextEdit
+    public partial class ButtonEdit : TextEdit
     {
         /// <summary>A display text with the value stored behind it.</summary>
-        public class ValueObject
+        public partial class ValueObject
         {
             public ValueObject() { DisplayText = ""; }
             public ValueObject(string displayText, object editValue) { DisplayText = displayText; EditValue = editValue; }
@@ -271,7 +271,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>Date editor: its drop-down button shows a calendar; a picked day becomes the value.</summary>
-    public class DateEdit : ButtonEdit
+    public partial class DateEdit : ButtonEdit
     {
         public DateEdit() { Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
 
@@ -293,7 +293,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>Button editor whose combo button drops down a list of Properties.Items.</summary>
-    public class ComboBoxEdit : ButtonEdit
+    public partial class ComboBoxEdit : ButtonEdit
     {
         private int selectedIndex = -1;
         protected override RepositoryItemTextEdit CreateProperties() { return new RepositoryItemComboBox(); }
@@ -321,7 +321,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>Push button.</summary>
-    public class SimpleButton : Button
+    public partial class SimpleButton : Button
     {
         private StyleController styleController;
         private ToolTipController toolTipController;
@@ -340,7 +340,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>List box.</summary>
-    public class ListBoxControl : ListBox, ISupportInitialize
+    public partial class ListBoxControl : ListBox, ISupportInitialize
     {
         public void BeginInit() { }
         public void EndInit() { }
@@ -352,7 +352,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         FirstPosition, PreviousPosition, NextPosition, LastPosition, HerePosition
     }
 
-    public class NavigatorButton
+    public partial class NavigatorButton
     {
         internal readonly Button Face = new Button();
         public NavigatorButton(NavigatorButtonType type, string text)
@@ -374,7 +374,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         }
     }
 
-    public class NavigatorButtons
+    public partial class NavigatorButtons
     {
         public NavigatorButton First, PrevPage, Prev, Next, NextPage, Last, Append, Remove, Edit, EndEdit, CancelEdit;
         private ImageList imageList;
@@ -404,7 +404,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
 
     public delegate void NavigatorButtonClickEventHandler(object sender, NavigatorButtonClickEventArgs e);
 
-    public class NavigatorButtonClickEventArgs : EventArgs
+    public partial class NavigatorButtonClickEventArgs : EventArgs
     {
         public NavigatorButtonClickEventArgs(NavigatorButton button) { Button = button; }
         public NavigatorButton Button { get; private set; }
@@ -412,7 +412,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
     }
 
     /// <summary>A strip of record navigation buttons (first, previous, ..., append, remove).</summary>
-    public class ControlNavigator : FlowLayoutPanel
+    public partial class ControlNavigator : FlowLayoutPanel
     {
         private readonly NavigatorButtons buttons = new NavigatorButtons();
         public new BorderStyles BorderStyle { get; set; }

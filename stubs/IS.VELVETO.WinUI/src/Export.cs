@@ -17,7 +17,7 @@ namespace IS.VELVETO.WinUI.DataExport
 
     public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
 
-    public class ProgressEventArgs : EventArgs
+    public partial class ProgressEventArgs : EventArgs
     {
         public ProgressEventArgs(ExportPhase phase, int position) { Phase = phase; Position = position; }
         public ExportPhase Phase { get; private set; }
@@ -26,7 +26,7 @@ namespace IS.VELVETO.WinUI.DataExport
     }
 
     /// <summary>How an exported cell looks.</summary>
-    public class ExportCellStyle
+    public partial class ExportCellStyle
     {
         public Font Font { get; set; }
         public Color BackColor { get; set; }
@@ -45,7 +45,7 @@ namespace IS.VELVETO.WinUI.DataExport
     }
 
     /// <summary>Writes the cells to an Excel 97-2003 (.xls) file.</summary>
-    public class ExportXlsProvider : IExportProvider
+    public partial class ExportXlsProvider : IExportProvider
     {
         private readonly string fileName;
         private readonly HSSFWorkbook book = new HSSFWorkbook();
@@ -112,7 +112,7 @@ namespace IS.VELVETO.WinUI.DataExport
 namespace IS.VELVETO.WinUI.DataExpress.Grid.Export
 {
     /// <summary>Writes a grid view's column captions and rows to an export provider.</summary>
-    public class GridViewExportLink
+    public partial class GridViewExportLink
     {
         protected bool isMasterView;
 

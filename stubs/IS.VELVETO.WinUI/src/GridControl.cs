@@ -15,7 +15,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
 {
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
-    public class SelectionChangedEventArgs : EventArgs
+    public partial class SelectionChangedEventArgs : EventArgs
     {
         public SelectionChangedEventArgs(int rowHandle, bool allSelectionChanged, bool deleted)
         {
@@ -26,7 +26,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
         public bool Deleted { get; private set; }
     }
 
-    public class ViewCollection : IEnumerable
+    public partial class ViewCollection : IEnumerable
     {
         private readonly List<BaseView> list = new List<BaseView>();
         public int Count { get { return list.Count; } }
@@ -37,7 +37,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     }
 
     /// <summary>Data grid: a DataGridView shown through its main view, with an optional navigator strip.</summary>
-    public class GridControl : Panel, ISupportInitialize
+    public partial class GridControl : Panel, ISupportInitialize
     {
         internal readonly DataGridView Grid = new DataGridView();
         private readonly ControlNavigator navigator = new ControlNavigator();

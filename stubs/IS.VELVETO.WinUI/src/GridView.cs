@@ -14,7 +14,7 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo
 {
     /// <summary>What lies under a point of the grid.</summary>
-    public class GridHitInfo
+    public partial class GridHitInfo
     {
         public int RowHandle = ColumnView.InvalidRowHandle;
         public GridColumn Column;
@@ -22,7 +22,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo
         public bool IsValid { get { return InRow || InColumn || InRowIndicator; } }
     }
 
-    public class GridRowIndicatorInfo
+    public partial class GridRowIndicatorInfo
     {
         public bool IsRowIndicator { get; internal set; }
     }
@@ -35,7 +35,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
 
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
 
-    public class RowIndicatorCustomDrawEventArgs : EventArgs
+    public partial class RowIndicatorCustomDrawEventArgs : EventArgs
     {
         public RowIndicatorCustomDrawEventArgs(Graphics g, Rectangle bounds, int rowHandle)
         {
@@ -49,13 +49,13 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
     }
 
     /// <summary>Mouse tracking of a grid view.</summary>
-    public class GridHandler
+    public partial class GridHandler
     {
         public event OnMouseEnterHandler MouseEntered;
         internal void OnMouseEntered(GridHitInfo hi) { if (MouseEntered != null) MouseEntered(hi); }
     }
 
-    public class GridOptionsView
+    public partial class GridOptionsView
     {
         private readonly GridView view;
         private bool columnAutoWidth = true;
@@ -68,7 +68,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
         public bool ShowDetailButtons { get; set; }
     }
 
-    public class GridOptionsSelection
+    public partial class GridOptionsSelection
     {
         private readonly GridView view;
         private bool multiSelect;
@@ -77,7 +77,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
         public bool InvertSelection { get; set; }
     }
 
-    public class GridOptionsCustomization
+    public partial class GridOptionsCustomization
     {
         private readonly GridView view;
         private bool allowRowSizing;
@@ -85,7 +85,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
         public bool AllowRowSizing { get { return allowRowSizing; } set { allowRowSizing = value; view.ApplyOptions(); } }
     }
 
-    public class GridOptionsBehavior
+    public partial class GridOptionsBehavior
     {
         private readonly GridView view;
         private bool editable = true;
@@ -94,7 +94,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid
     }
 
     /// <summary>The table view of a GridControl.</summary>
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         private readonly GridOptionsView optionsView;
         private readonly GridOptionsSelection optionsSelection;
@@ -279,14 +279,14 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Menu
 {
     public delegate void GridMenuEventHandler(object sender, GridMenuEventArgs e);
 
-    public class GridMenuEventArgs : EventArgs
+    public partial class GridMenuEventArgs : EventArgs
     {
         public GridMenuEventArgs(GridViewMenu menu) { Menu = menu; }
         public GridViewMenu Menu { get; private set; }
     }
 
     /// <summary>A context menu a grid view shows.</summary>
-    public class GridViewMenu : ContextMenuStrip
+    public partial class GridViewMenu : ContextMenuStrip
     {
         private readonly GridMenuItemCollection menuItems;
         public GridViewMenu() { menuItems = new GridMenuItemCollection(this); }
@@ -294,13 +294,13 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Menu
     }
 
     /// <summary>The menu of a column header.</summary>
-    public class GridColumnMenu : GridViewMenu
+    public partial class GridColumnMenu : GridViewMenu
     {
         public GridColumnMenu(GridColumn column) { Column = column; }
         public GridColumn Column { get; private set; }
     }
 
-    public class GridMenuItem : ToolStripMenuItem
+    public partial class GridMenuItem : ToolStripMenuItem
     {
         public GridMenuItem(string caption, EventHandler click, Image image) : base(caption, image, click) { }
         public GridMenuItem(string caption, EventHandler click) : base(caption, null, click) { }
@@ -308,7 +308,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Menu
         public new GridViewMenu Parent { get { return Owner as GridViewMenu; } }
     }
 
-    public class GridMenuItemCollection : IEnumerable
+    public partial class GridMenuItemCollection : IEnumerable
     {
         private readonly ToolStrip owner;
         internal GridMenuItemCollection(ToolStrip owner) { this.owner = owner; }

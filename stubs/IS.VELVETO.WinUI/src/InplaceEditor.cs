@@ -8,14 +8,14 @@ using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 namespace IS.VELVETO.WinUI.DataExpress.Grid
 {
     /// <summary>Grid column whose cells are edited with a ButtonEdit working with the column's repository item.</summary>
-    internal class ButtonEditColumn : DataGridViewColumn
+    internal partial class ButtonEditColumn : DataGridViewColumn
     {
         public ButtonEditColumn(RepositoryItemButtonEdit item) : base(new ButtonEditCell()) { Item = item; }
         public RepositoryItemButtonEdit Item { get; set; }
         public override object Clone() { ButtonEditColumn c = (ButtonEditColumn)base.Clone(); c.Item = Item; return c; }
     }
 
-    internal class ButtonEditCell : DataGridViewTextBoxCell
+    internal partial class ButtonEditCell : DataGridViewTextBoxCell
     {
         public override Type EditType { get { return typeof(InplaceButtonEdit); } }
 
@@ -46,7 +46,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     }
 
     /// <summary>The ButtonEdit a grid cell shows while it is edited.</summary>
-    internal class InplaceButtonEdit : ButtonEdit, IDataGridViewEditingControl
+    internal partial class InplaceButtonEdit : ButtonEdit, IDataGridViewEditingControl
     {
         internal bool Loading;
         public DataGridView EditingControlDataGridView { get; set; }

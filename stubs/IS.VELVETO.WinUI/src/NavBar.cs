@@ -10,7 +10,7 @@ using IS.VELVETO.WinUI.DataExpress.Common;
 namespace IS.VELVETO.WinUI.DataExpress.NavBar.ViewInfo
 {
     /// <summary>Names the navigation-pane painting style.</summary>
-    public class NavigationPaneViewInfoRegistrator { }
+    public partial class NavigationPaneViewInfoRegistrator { }
 }
 
 namespace IS.VELVETO.WinUI.DataExpress.NavBar
@@ -20,13 +20,13 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
     public delegate void NavBarLinkEventHandler(object sender, NavBarLinkEventArgs e);
     public delegate void NavBarCalcGroupClientHeightEventHandler(object sender, NavBarCalcGroupClientHeightEventArgs e);
 
-    public class NavBarLinkEventArgs : EventArgs
+    public partial class NavBarLinkEventArgs : EventArgs
     {
         public NavBarLinkEventArgs(NavBarItemLink link) { Link = link; }
         public NavBarItemLink Link { get; private set; }
     }
 
-    public class NavBarCalcGroupClientHeightEventArgs : EventArgs
+    public partial class NavBarCalcGroupClientHeightEventArgs : EventArgs
     {
         public NavBarCalcGroupClientHeightEventArgs(NavBarGroup group, int height) { Group = group; Height = height; }
         public NavBarGroup Group { get; private set; }
@@ -34,7 +34,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
     }
 
     /// <summary>A clickable entry; shown in groups through its links.</summary>
-    public class NavBarItem : Component
+    public partial class NavBarItem : Component
     {
         public string Caption { get; set; }
         public string Name { get; set; }
@@ -51,7 +51,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
         internal void OnLinkClicked(NavBarItemLink link) { if (LinkClicked != null) LinkClicked(this, new NavBarLinkEventArgs(link)); }
     }
 
-    public class NavBarItemLink
+    public partial class NavBarItemLink
     {
         internal NavBarItemLink(NavBarItem item, NavBarGroup group) { Item = item; Group = group; }
         public NavBarItem Item { get; private set; }
@@ -59,7 +59,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
         public string Caption { get { return Item.Caption; } }
     }
 
-    public class NavBarItemLinkCollection : IEnumerable
+    public partial class NavBarItemLinkCollection : IEnumerable
     {
         private readonly List<NavBarItemLink> list = new List<NavBarItemLink>();
         private readonly NavBarGroup group;
@@ -78,7 +78,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
     }
 
     /// <summary>A titled group of item links.</summary>
-    public class NavBarGroup : Component
+    public partial class NavBarGroup : Component
     {
         private readonly NavBarItemLinkCollection itemLinks;
         private string caption = "";
@@ -103,7 +103,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
         internal void OnChanged() { if (Owner != null) Owner.Rebuild(); }
     }
 
-    public class NavBarGroupCollection : IEnumerable
+    public partial class NavBarGroupCollection : IEnumerable
     {
         private readonly List<NavBarGroup> list = new List<NavBarGroup>();
         private readonly NavBarControl owner;
@@ -129,7 +129,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
     }
 
     /// <summary>Colours and fonts of the bar's parts.</summary>
-    public class NavBarViewStyles
+    public partial class NavBarViewStyles
     {
         public readonly ViewStyle Background = new ViewStyle("Background"), NavigationPaneHeader = new ViewStyle("NavigationPaneHeader"),
             GroupHeader = new ViewStyle("GroupHeader"), GroupHeaderActive = new ViewStyle("GroupHeaderActive"),
@@ -137,7 +137,7 @@ namespace IS.VELVETO.WinUI.DataExpress.NavBar
     }
 
     /// <summary>Navigation bar: group headers, and under the active group its item links.</summary>
-    public class NavBarControl : Panel, ISupportInitialize
+    public partial class NavBarControl : Panel, ISupportInitialize
     {
         private readonly NavBarGroupCollection groups;
         private readonly NavBarViewStyles styles = new NavBarViewStyles();

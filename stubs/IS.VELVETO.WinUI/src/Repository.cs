@@ -10,7 +10,7 @@ using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 namespace IS.VELVETO.WinUI.DataExpress.Editors.Repository
 {
     /// <summary>Settings of an editor; also used as a grid column's in-place editor.</summary>
-    public class RepositoryItem : Component, ISupportInitialize
+    public partial class RepositoryItem : Component, ISupportInitialize
     {
         private bool enabled = true, readOnly;
         public string Name { get; set; }
@@ -43,9 +43,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Repository
         public RepositoryItem() { AutoHeight = true; AllowFocused = true; Style = new ViewStyle("ControlStyle"); }
     }
 
-    public class RepositoryItemTextEdit : RepositoryItem { }
+    public partial class RepositoryItemTextEdit : RepositoryItem { }
 
-    public class RepositoryItemButtonEdit : RepositoryItemTextEdit
+    public partial class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         private readonly EditorButtonCollection buttons = new EditorButtonCollection();
         private TextEditStyles textEditStyle;
@@ -57,7 +57,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Repository
         public void RaiseButtonClick(object sender, ButtonPressedEventArgs e) { if (ButtonClick != null) ButtonClick(sender, e); }
     }
 
-    public class ComboBoxItemCollection : IEnumerable
+    public partial class ComboBoxItemCollection : IEnumerable
     {
         private readonly List<object> list = new List<object>();
         public int Count { get { return list.Count; } }
@@ -71,14 +71,14 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Repository
         public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
-    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    public partial class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         private readonly ComboBoxItemCollection items = new ComboBoxItemCollection();
         public ComboBoxItemCollection Items { get { return items; } }
     }
 
     /// <summary>Check box editor: maps checked/unchecked to the values stored in the data.</summary>
-    public class RepositoryItemCheckEdit : RepositoryItem
+    public partial class RepositoryItemCheckEdit : RepositoryItem
     {
         public RepositoryItemCheckEdit() { ValueChecked = true; ValueUnchecked = false; }
         public object ValueChecked { get; set; }

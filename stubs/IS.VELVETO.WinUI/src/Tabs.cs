@@ -4,7 +4,7 @@ using System;
 namespace IS.VELVETO.WinUI.Controls
 {
     /// <summary>Tab control; raises SelectionChanged when another page is selected.</summary>
-    public class TabControl : System.Windows.Forms.TabControl
+    public partial class TabControl : System.Windows.Forms.TabControl
     {
         public bool BoldSelectedPage { get; set; }
         public bool IDEPixelArea { get; set; }
@@ -16,7 +16,7 @@ namespace IS.VELVETO.WinUI.Controls
         }
     }
 
-    public class TabPage : System.Windows.Forms.TabPage
+    public partial class TabPage : System.Windows.Forms.TabPage
     {
         public string Title { get { return Text; } set { Text = value; } }
         /// <summary>Whether this page is the selected page of its tab control.</summary>

@@ -18,7 +18,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
     public delegate void DragObjectDropEventHandler(object sender, DragObjectDropEventArgs e);
 
-    public class RowCellCustomDrawEventArgs : EventArgs
+    public partial class RowCellCustomDrawEventArgs : EventArgs
     {
         public RowCellCustomDrawEventArgs(Graphics g, Rectangle bounds, int rowHandle, GridColumn column, object cellValue, string displayText, ViewStyle style)
         {
@@ -34,7 +34,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         public bool Handled { get; set; }
     }
 
-    public class FocusedRowChangedEventArgs : EventArgs
+    public partial class FocusedRowChangedEventArgs : EventArgs
     {
         public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle)
         {
@@ -44,7 +44,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         public int FocusedRowHandle { get; private set; }
     }
 
-    public class CellValueChangedEventArgs : EventArgs
+    public partial class CellValueChangedEventArgs : EventArgs
     {
         public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
         public int RowHandle { get; private set; }
@@ -52,14 +52,14 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         public object Value { get; private set; }
     }
 
-    public class DragObjectDropEventArgs : EventArgs
+    public partial class DragObjectDropEventArgs : EventArgs
     {
         public DragObjectDropEventArgs(object dragObject) { DragObject = dragObject; }
         public object DragObject { get; private set; }
     }
 
     /// <summary>A way of showing a GridControl's data.</summary>
-    public class BaseView : Component, ISupportInitialize
+    public partial class BaseView : Component, ISupportInitialize
     {
         private GridControl gridControl;
         public string Name { get; set; }
@@ -77,7 +77,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
     }
 
     /// <summary>A view made of columns and rows; row handles are row positions as shown.</summary>
-    public class ColumnView : BaseView
+    public partial class ColumnView : BaseView
     {
         internal const int InvalidRowHandle = int.MinValue;
         private readonly GridColumnCollection columns;

@@ -12,7 +12,7 @@ namespace IS.VELVETO.WinUI.Wizard
     public delegate void FinishClickHandle(object sender, EventArgs e);
 
     /// <summary>Sent when a page is left; setting Page picks the page shown next (the same page stays).</summary>
-    public class PageEventArgs : EventArgs
+    public partial class PageEventArgs : EventArgs
     {
         public PageEventArgs(WizardPage page, WizardPageCollection pages) { Page = page; Pages = pages; }
         public WizardPage Page { get; set; }
@@ -20,7 +20,7 @@ namespace IS.VELVETO.WinUI.Wizard
     }
 
     /// <summary>One step of a wizard.</summary>
-    public class WizardPage : Panel
+    public partial class WizardPage : Panel
     {
         public bool IsFinishPage { get; set; }
         public string Title { get; set; }
@@ -50,7 +50,7 @@ namespace IS.VELVETO.WinUI.Wizard
         internal void OnShowFromBack() { if (ShowFromBack != null) ShowFromBack(this, EventArgs.Empty); }
     }
 
-    public class WizardPageCollection : IEnumerable
+    public partial class WizardPageCollection : IEnumerable
     {
         private readonly List<WizardPage> list = new List<WizardPage>();
         private readonly WizardControl owner;
@@ -65,7 +65,7 @@ namespace IS.VELVETO.WinUI.Wizard
     }
 
     /// <summary>Shows its pages one at a time with Back, Next, Finish and Cancel buttons.</summary>
-    public class WizardControl : UserControl
+    public partial class WizardControl : UserControl
     {
         private readonly WizardPageCollection pages;
         private readonly Panel pageHost = new Panel();
