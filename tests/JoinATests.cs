@@ -58,9 +58,6 @@ namespace Cyroto.Tests
         public void GatherCopiesTheWorkIntoTheSummary()
         {
             UseLocalServer();
-            // 模板库的原始工作清单表只有 ID 列，这里补上汇总读取的列
-            foreach (string col in new string[] { "OFDEP", "LISTCODE", "LISTNAME", "WORKTYPE", "LISTDEP", "LISTAMOUNT", "CONTROLAMOUNT", "MONTHFINISH", "ALLFINISH" })
-                Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "ALTER TABLE BIZ_PRJ_ALLWORK ADD COLUMN " + col + " NVARCHAR(255)");
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORK (ID, OFDEP, LISTCODE, LISTNAME, LISTAMOUNT, CONTROLAMOUNT, MONTHFINISH, ALLFINISH) VALUES ('A1', '01', 'L1', '监理月报', '2', '1', '0', '1')");
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORKLIST (ID) VALUES ('W1')");
             Cyroto.Client.ItemManager.Gather.frmGather form = new Cyroto.Client.ItemManager.Gather.frmGather();

@@ -162,5 +162,25 @@ namespace Cyroto.Tests
             Assert.Equal((long)DateTime.Now.Year, ds.ExcuteScalar("select YEAR(GETDATE())"));
             Assert.Equal(36L, ds.ExcuteScalar("select length(ID) from SYS_DICTIONARY where CODE = '0001'"));
         }
+
+        [Fact]
+        public void ReferToGivesTheTextOfAReferencedValue()
+        {
+            DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            ds.ExcuteCommand("insert into SYS_COLREFS (ID, TABLENAME, COLNAME, EXPRESSION) values ('r1', 'BIZ_PSN_BASEINFO', 'SEX', '<R><DOCUMENTTYPE>REF_DICTIONARY</DOCUMENTTYPE><CODE>SEX</CODE></R>')");
+            ds.ExcuteCommand("insert into SYS_COLREFS (ID, TABLENAME, COLNAME, REFEDCOLEXP) values ('r2', 'BIZ_PSN_BASEINFO', 'OFDEP', 'SYS_TBLTYPEDIC.CODE')");
+            ds.ExcuteCommand("insert into SYS_DICTIONARY (ID, CODECLASS, CODE, DESCRIPTION) values ('d1', 'SEX', '1', '男')");
+            ds.ExcuteCommand("insert into SYS_TBLTYPEDIC (ID, CODE, DESCRIPTION) values ('p1', '01', '办公室')");
+            ds.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, NAME, SEX, OFDEP) values ('a', '张三', '1', '01')");
+            ds.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, NAME, SEX, OFDEP) values ('b', '李四', '2', '02')");
+
+            // 报表的写法：列名大小写与登记不同，字典参照取描述，找不到时原值返回
+            DataTable t = ds.GetDataTable("Select Name ,dbo.ReferTo('BIZ_PSN_BASEINFO','Sex',Sex) Sex, dbo.ReferTo('BIZ_PSN_BASEINFO','OFDEP',OFDEP) D from BIZ_PSN_BASEINFO order by ID");
+            Assert.Equal("男", t.Rows[0]["Sex"]);
+            Assert.Equal("办公室", t.Rows[0]["D"]);
+            Assert.Equal("2", t.Rows[1]["Sex"]);
+            Assert.Equal("02", t.Rows[1]["D"]);
+            Assert.Equal("张三", ds.ExcuteScalar("select dbo.ReferTo('BIZ_PSN_BASEINFO','NAME',NAME) from BIZ_PSN_BASEINFO where ID = 'a'"));
+        }
     }
 }

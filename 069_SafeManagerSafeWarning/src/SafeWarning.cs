@@ -140,10 +140,10 @@ namespace SafeManager.SafeWarning
                 dlg.Text = "预案修改";
                 dlg.TableName = this.TableName;
                 StringCollection sParams = new StringCollection();
-                sParams.AddRange(new string[] { "STEP", "STATE", "WARNINGTIME", "FILE", "NAME", "OFCTCT", "MEMO", "SUMMARY", "ADDEDFILE", "TYPE" });
+                sParams.AddRange(new string[] { "STEP", "STATE", "WARNINGTIME", "FILES", "NAME", "OFCTCT", "MEMO", "SUMMARY", "ADDEDFILE", "TYPE" });
                 dlg.DisplayColumns = sParams;
                 StringCollection sParams1 = new StringCollection();
-                sParams1.AddRange(new string[] { "STEP", "STATE", "WARNINGTIME", "FILE", "NAME", "OFCTCT", "MEMO", "SUMMARY", "ADDEDFILE", "TYPE" });
+                sParams1.AddRange(new string[] { "STEP", "STATE", "WARNINGTIME", "FILES", "NAME", "OFCTCT", "MEMO", "SUMMARY", "ADDEDFILE", "TYPE" });
 
                 dlg.DefaultVelueModify = false;
                 dlg.ColumnControlCount = 7;

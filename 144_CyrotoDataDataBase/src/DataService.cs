@@ -5,7 +5,8 @@
  * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
  * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
  * N'' literals, ODBC { fn } escapes and the dbo. prefix, and the other functions the SQL calls
- * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH) are registered with SQLite once per process.
+ * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH, and the reference function ReferTo, see ReferTo.cs)
+ * are registered with SQLite once per process.
  */
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,7 @@ using Mono.Data.Sqlite;
 
 namespace Cyroto.Data.DataBase
 {
-    public class DataService
+    public partial class DataService
     {
         static DataService()
         {
@@ -27,6 +28,7 @@ namespace Cyroto.Data.DataBase
             SqliteFunction.RegisterFunction(typeof(DataLengthFunction));
             SqliteFunction.RegisterFunction(typeof(YearFunction));
             SqliteFunction.RegisterFunction(typeof(MonthFunction));
+            SqliteFunction.RegisterFunction(typeof(ReferToFunction));
         }
 
         private string _ConnectionString;
@@ -57,6 +59,7 @@ namespace Cyroto.Data.DataBase
         public IDbConnection GetConnection()
         {
             _Connection = new SqliteConnection(_ConnectionString);
+            _OpenedConnectionString = _ConnectionString;
             return _Connection;
         }
         private SqliteConnection Open()
