@@ -182,5 +182,22 @@ namespace Cyroto.Tests
             Assert.Equal("02", t.Rows[1]["D"]);
             Assert.Equal("张三", ds.ExcuteScalar("select dbo.ReferTo('BIZ_PSN_BASEINFO','NAME',NAME) from BIZ_PSN_BASEINFO where ID = 'a'"));
         }
+
+        [Fact]
+        public void TranBatchesRunAllOrNothing()
+        {
+            UseLocalServer();
+            // 005 / 065 / 125 的写法：语句之间只有换行，外面包着 Begin Tran、Begin try … Begin catch
+            string wrap = "Begin Tran \r\nBegin try \r\n{0} \r\nCommit\r\nEnd try \r\nBegin catch \r\nRollBack \r\nDECLARE @ErrorMessage NVARCHAR(4000);\r\n"
+                + "SELECT @ErrorMessage = ERROR_MESSAGE(); \r\nRAISERROR (@ErrorMessage, 16, 1);\r\nEnd catch";
+            string ok = "Insert Into SYS_DICTIONARY (ID,CODE,DESCRIPTION) values ('t1','01','a;b') \r\n update SYS_DICTIONARY set DESCRIPTION = DESCRIPTION + '(insert)' where ID in (select ID from SYS_DICTIONARY where CODE = '01')\r\n Delete SYS_DICTIONARY where ID = 'none'";
+            Assert.Equal(1, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", string.Format(wrap, ok)));
+            Assert.Equal("a;b(insert)", Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", "select DESCRIPTION from SYS_DICTIONARY where ID = 't1'"));
+
+            string bad = "Insert Into SYS_DICTIONARY (ID,CODE) values ('t2','02')\r\nInsert Into SYS_DICTIONARY (ID,CODE) values ('t1','03')";
+            Assert.Equal(-1, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", string.Format(wrap, bad)));
+            Assert.Equal(-1, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "Begin Tran \r\n" + bad + "\r\nCommit"));
+            Assert.Equal(0L, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", "select count(*) from SYS_DICTIONARY where ID = 't2'"));
+        }
     }
 }

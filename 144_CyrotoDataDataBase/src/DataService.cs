@@ -4,7 +4,8 @@
  * and DataTables (each table named after the first table of its FROM clause), commands, scalars,
  * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
  * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
- * N'' literals, ODBC { fn } escapes and the dbo. prefix, and the other functions the SQL calls
+ * N'' literals, + beside a string literal, ODBC { fn } escapes and the dbo. prefix (a Begin Tran … Commit batch, also wrapped in
+ * Begin try/catch, runs as one SQLite transaction: TranBatch), and the other functions the SQL calls
  * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH, and the reference function ReferTo, see ReferTo.cs)
  * are registered with SQLite once per process.
  */
@@ -189,11 +190,20 @@ namespace Cyroto.Data.DataBase
         /// </summary>
         public int ExcuteCommand(string sql, object[] Param)
         {
+            string batch = TranBatch(sql);
             using (SqliteConnection cn = Open())
-            using (SqliteCommand cmd = NewCommand(sql, cn, null))
+            using (SqliteCommand cmd = NewCommand(batch ?? sql, cn, null))
             {
                 AddParameters(cmd, Param);
-                return cmd.ExecuteNonQuery();
+                if (batch == null)
+                    return cmd.ExecuteNonQuery();
+                using (SqliteTransaction t = cn.BeginTransaction())
+                {
+                    cmd.Transaction = t;
+                    int n = cmd.ExecuteNonQuery();
+                    t.Commit();
+                    return n;
+                }
             }
         }
         public int ExcuteCommand(string sql, Transaction t)
@@ -367,6 +377,57 @@ namespace Cyroto.Data.DataBase
         {
             return DeleteWithoutFrom.Replace(IsNull.Replace(OdbcFunction.Replace(DboPrefix.Replace(part, ""), "$1"), "IFNULL("), "delete from ");
         }
+        private static readonly Regex BeginTran = new Regex(@"^\s*begin\s+tran(saction)?\b(\s*begin\s+try\b)?", RegexOptions.IgnoreCase);
+        private static readonly Regex EndTry = new Regex(@"\bend\s+try\b", RegexOptions.IgnoreCase | RegexOptions.RightToLeft);
+        private static readonly Regex TrailingCommit = new Regex(@"\bcommit(\s+tran(saction)?)?\s*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex StatementStart = new Regex(@"\G(insert|update|delete)\b", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// SQL Server 的事务批："Begin Tran 语句… Commit"，或其中再包一层 Begin try … End try / Begin catch
+        /// RollBack … RAISERROR … End catch。返回其中的语句，以分号隔开（SQL Server 批中语句只以空白隔开：
+        /// 在括号和字面量之外的 insert、update、delete 前断开），由调用方在一个事务中执行，出错时整批回滚、
+        /// 异常照常抛出；不是事务批时返回 null
+        /// </summary>
+        public static string TranBatch(string sql)
+        {
+            Match begin = BeginTran.Match(sql ?? "");
+            if (!begin.Success)
+                return null;
+            string body = sql.Substring(begin.Length);
+            if (begin.Groups[2].Success)
+            {
+                Match end = EndTry.Match(body);
+                if (end.Success)
+                    body = body.Substring(0, end.Index);
+            }
+            body = TrailingCommit.Replace(body, "");
+            string masked = Literal.Replace(body, delegate (Match m) { return new string(' ', m.Length); });
+            StringBuilder sb = new StringBuilder();
+            int depth = 0;
+            for (int i = 0; i < body.Length; i++)
+            {
+                char c = masked[i];
+                if (c == '(')
+                    depth++;
+                else if (c == ')')
+                    depth--;
+                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(masked[i - 1]) && masked[i - 1] != '_') && StatementStart.IsMatch(masked, i))
+                    sb.Append(";");
+                sb.Append(body[i]);
+            }
+            return sb.ToString().TrimStart(';');
+        }
+        /// <summary>
+        /// 紧挨字符串字面量的 + 是字符串连接，改为 ||
+        /// </summary>
+        private static string Concat(string part, bool AfterLiteral, bool BeforeLiteral)
+        {
+            if (AfterLiteral)
+                part = Regex.Replace(part, @"^\s*\+", "||");
+            if (BeforeLiteral)
+                part = Regex.Replace(part, @"\+\s*$", "||");
+            return part;
+        }
         /// <summary>
         /// 结果表名：FROM 后的第一个表，没有时为 Table
         /// </summary>
@@ -387,10 +448,10 @@ namespace Cyroto.Data.DataBase
             int last = 0;
             foreach (Match m in Literal.Matches(sql))
             {
-                sb.Append(NPrefix.Replace(Code(sql.Substring(last, m.Index - last)), "")).Append(m.Value);
+                sb.Append(Concat(NPrefix.Replace(Code(sql.Substring(last, m.Index - last)), ""), last > 0, true)).Append(m.Value);
                 last = m.Index + m.Length;
             }
-            sb.Append(Code(sql.Substring(last)));
+            sb.Append(Concat(Code(sql.Substring(last)), last > 0, false));
             sql = sb.ToString();
             if (sql.IndexOf("top", StringComparison.OrdinalIgnoreCase) < 0)
                 return sql;

@@ -118,11 +118,15 @@ namespace Cyroto.BO
                 return null;
             }
         }
+        /// <summary>
+        /// 执行命令（或一个事务批）：成功返回 1，出错返回 -1，调用方以 1 判断成功
+        /// </summary>
         public int ExcuteCommand(string sql)
         {
             try
             {
-                return DataServer.ExcuteCommand(sql);
+                DataServer.ExcuteCommand(sql);
+                return 1;
             }
             catch (Exception ex)
             {

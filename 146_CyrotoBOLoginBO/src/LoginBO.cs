@@ -124,7 +124,7 @@ namespace Cyroto.BO
             return ExcuteCommands(sqls);
         }
         /// <summary>
-        /// 执行薪资发放的插入、更新语句，返回影响的行数
+        /// 执行薪资发放的插入、更新语句，成功返回 1
         /// </summary>
         public int PayOutStruct(string sql)
         {
