@@ -145,8 +145,9 @@ namespace Cyroto.Tests
             Assert.False(last);
             Assert.Equal("0102", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "01", ref last));
             Assert.Equal("020101", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "0201", ref last));
-            Assert.True(last);
+            Assert.False(last);
             Assert.Equal("", BizCommon.GetCodeColNextCode("BIZ_CDS_PRJSORT", "CODE", "020101", ref last));
+            Assert.True(last);
         }
 
         [Fact]

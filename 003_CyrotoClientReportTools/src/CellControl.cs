@@ -9,6 +9,10 @@
  * XmlDocument is the whole spread as XML text. A cell's own tag (GetCellTag/SetCellTag) is the
  * cell's Tag; SheetView.Tag stays for the designer's DesignTager text. The Current* members are the
  * colours of the active cell and the first column's width and first row's height of the sheet.
+ * ReRegeditMthd registers the cell formulas of SYS_CELLMETHOD (Agent.GetCellMthds) on every sheet
+ * of a control; each formula gets the control's GUID, the sheet and the control, so it finds what
+ * the screen left in the custom cache under that GUID. The control registers them when it loads;
+ * a screen that replaces the sheets afterwards (CellData) registers them again.
  */
 using System;
 using System.Drawing;
@@ -16,7 +20,9 @@ using System.IO;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
+using FarPoint.CalcEngine;
 using Cyroto.Interfaces.Interfaces;
+using Cyroto.Services;
 
 namespace Cyroto.Client.BizUI
 {
@@ -61,6 +67,11 @@ namespace Cyroto.Client.BizUI
         public ToolStrip toolStrip2;
         private ToolStripItem _FormularItem;
         /// <summary>
+        /// 打开、查找、打印全部、计算按钮，打印下拉按钮（默认不显示）
+        /// </summary>
+        public ToolStripItem t_Open, t_Search, t_PrintAllSheets, t_Compute;
+        public ToolStripDropDownButton toolStripDropDownButton1;
+        /// <summary>
         /// 版权信息
         /// </summary>
         public string Auth = "";
@@ -87,8 +98,17 @@ namespace Cyroto.Client.BizUI
             AddToolItem("清空", ActionType.SheetClear);
             this.toolStrip1.Items.Add("新建表单", null, new EventHandler(AddSheet_Click));
             AddToolItem("删除表单", ActionType.RemoveActiveSheet);
-            this.toolStrip1.Items.Add("打开", null, delegate { Excute("Open", OpenCellFile); });
+            this.t_Open = this.toolStrip1.Items.Add("打开", null, delegate { Excute("Open", OpenCellFile); });
             this.toolStrip1.Items.Add("导入Excel", null, delegate { Excute("LoadExcel", LoadExcel); });
+            this.t_Search = this.toolStrip1.Items.Add("查找", null, delegate { Search(); });
+            this.t_PrintAllSheets = this.toolStrip1.Items.Add("打印全部", null, delegate { PrintAll(); });
+            this.t_Compute = this.toolStrip1.Items.Add("计算", null, delegate { CellActiveSheet.RecalculateAll(); });
+            this.toolStripDropDownButton1 = new ToolStripDropDownButton("打印");
+            this.toolStripDropDownButton1.DropDownItems.Add("打印", null, delegate { Print(); });
+            this.toolStripDropDownButton1.DropDownItems.Add("打印预览", null, delegate { PrintPreview(); });
+            this.toolStripDropDownButton1.DropDownItems.Add("打印设置", null, delegate { PrintSetting(); });
+            this.toolStripDropDownButton1.Visible = false;
+            this.toolStrip1.Items.Add(this.toolStripDropDownButton1);
             this.toolStrip2.Items.Add("插入行", null, delegate { Excute("InsertRow", delegate { CellActiveSheet.AddRows(SelectionRange.Row, InsertRow()); }); });
             this.toolStrip2.Items.Add("删除行", null, delegate { Excute("RemoveRow", delegate { CellActiveSheet.RemoveRows(SelectionRange.Row, RemoveRow()); }); });
             this.toolStrip2.Items.Add("插入列", null, delegate { Excute("InserCol", delegate { CellActiveSheet.AddColumns(SelectionRange.Column, InsertCol()); }); });
@@ -268,6 +288,28 @@ namespace Cyroto.Client.BizUI
         }
 
         /// <summary>
+        /// 查找：从当前单元格之后按行找第一个含输入文字的单元格，使之成为当前单元格
+        /// </summary>
+        public virtual void Search()
+        {
+            string text = Microsoft.VisualBasic.Interaction.InputBox("查找内容：", "查找", "", -1, -1);
+            if (text == "")
+                return;
+            SheetView sheet = CellActiveSheet;
+            int count = sheet.RowCount * sheet.ColumnCount;
+            int start = sheet.ActiveRowIndex * sheet.ColumnCount + sheet.ActiveColumnIndex;
+            for (int i = 1; i <= count; i++)
+            {
+                int index = (start + i) % count;
+                if (sheet.Cells[index / sheet.ColumnCount, index % sheet.ColumnCount].Text.Contains(text))
+                {
+                    sheet.SetActiveCell(index / sheet.ColumnCount, index % sheet.ColumnCount);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
         /// 编辑当前单元格的公式
         /// </summary>
         public virtual void CellFormular()
@@ -382,6 +424,82 @@ namespace Cyroto.Client.BizUI
         {
             get { return _FormularItem.Visible; }
             set { _FormularItem.Visible = value; }
+        }
+
+        /// <summary>
+        /// 设置当前单元格的批注
+        /// </summary>
+        public void SetCellNote(string Note)
+        {
+            CellActiveSheet.ActiveCell.Note = Note;
+        }
+
+        /// <summary>
+        /// 设置当前表单的行数、列数
+        /// </summary>
+        public virtual void SetCellProperty()
+        {
+            Form dialog = new Form();
+            NumericUpDown rows = new NumericUpDown();
+            NumericUpDown cols = new NumericUpDown();
+            Button ok = new Button();
+            rows.Maximum = cols.Maximum = 100000;
+            rows.Minimum = cols.Minimum = 1;
+            rows.Value = CellActiveSheet.RowCount;
+            cols.Value = CellActiveSheet.ColumnCount;
+            dialog.Controls.Add(new Label() { Text = "行数", Bounds = new Rectangle(12, 15, 50, 20) });
+            dialog.Controls.Add(new Label() { Text = "列数", Bounds = new Rectangle(12, 45, 50, 20) });
+            rows.Bounds = new Rectangle(70, 12, 120, 21);
+            cols.Bounds = new Rectangle(70, 42, 120, 21);
+            ok.Text = "确定";
+            ok.Bounds = new Rectangle(115, 75, 75, 23);
+            ok.DialogResult = DialogResult.OK;
+            dialog.Controls.AddRange(new Control[] { rows, cols, ok });
+            dialog.AcceptButton = ok;
+            dialog.ClientSize = new Size(205, 110);
+            dialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+            dialog.StartPosition = FormStartPosition.CenterParent;
+            dialog.MaximizeBox = dialog.MinimizeBox = false;
+            dialog.Text = "表格属性";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                CellActiveSheet.RowCount = (int)rows.Value;
+                CellActiveSheet.ColumnCount = (int)cols.Value;
+            }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ReRegeditMthd(this);
+        }
+
+        /// <summary>
+        /// 重新注册单元格公式：每张表单一组公式，公式的 GUID、Sheet、Cell 为其表格控件
+        /// </summary>
+        public void ReRegeditMthd(CellControl Cell)
+        {
+            foreach (SheetView sheet in Cell.Cell.Sheets)
+            {
+                foreach (object mthd in Agent.GetCellMthds())
+                {
+                    FunctionInfo function = mthd as FunctionInfo;
+                    if (function == null)
+                        continue;
+                    SetMthdProperty(function, "GUID", Cell.GUID);
+                    SetMthdProperty(function, "Sheet", sheet);
+                    SetMthdProperty(function, "Cell", Cell);
+                    sheet.AddCustomFunction(function);
+                }
+            }
+        }
+
+        // 公式基类在引用本程序集的程序集中，按名称设置其属性
+        private static void SetMthdProperty(object Mthd, string Name, object Value)
+        {
+            System.Reflection.PropertyInfo property = Mthd.GetType().GetProperty(Name);
+            if (property != null && property.PropertyType.IsInstanceOfType(Value))
+                property.SetValue(Mthd, Value, null);
         }
 
         /// <summary>

@@ -12,7 +12,6 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Client.Report;
 using Cyroto.Client.BizUI;
 using IS.VELVETO.WinUI.Docking;
-using IS.VELVETO.WinUI.TabEditors;
 
 namespace Cyroto.Client.ReportRunWithDB
 {

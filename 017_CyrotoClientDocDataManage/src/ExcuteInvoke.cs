@@ -15,19 +15,15 @@ namespace Cyroto.Client.Doc.DataManage
     using FarPoint.Win.Spread.CellType;
 
     using IS.VELVETO.WinUI.DataExpress.Editors;
-    using IS.VELVETO.WinUI.DataExpress.GridEditors;
-    using IS.VELVETO.WinUI.TabEditors;
 
     using SheetDesign;
-    using SheetDesign.Cell;
     using SheetDesign.Dialog;
-    using SheetDesign.Edit;
 
     using Cyroto.Client.BizUI;
     using Cyroto.Client.BizUIS;
     using Cyroto.Client.BizUIS.Dialogs;
-    using Cyroto.Client.BizUIS.CommonHelpers;
     using Cyroto.Clinet.DOC.DesignSheetEx;
+    using PublicEnum = Cyroto.Projects.RailwayCell.PublicEnum;
     using Cyroto.Common.BizCommon;
     using Cyroto.Common.ContextCache;
     using Cyroto.Common.Encoder;
@@ -146,11 +142,11 @@ namespace Cyroto.Client.Doc.DataManage
                 sheetEditor.SortName = sheetNode.Text;
                 sheetEditor.Compute(ModeID);
                 sheetEditor.NewCompute(ModeID);
-                if (!ContextCache.Cache.CustomCache.Contains(sheetEditor.Cell.GUID + "_TREENODE"))
+                if (!Cache.CustomCache.Contains(sheetEditor.Cell.GUID + "_TREENODE"))
                 {
-                    ContextCache.Cache.CustomCache.Add(sheetEditor.Cell.GUID + "_TREENODE", null);
+                    Cache.CustomCache.Add(sheetEditor.Cell.GUID + "_TREENODE", null);
                 }
-                ContextCache.Cache.CustomCache[sheetEditor.Cell.GUID + "_TREENODE"] = node;
+                Cache.CustomCache[sheetEditor.Cell.GUID + "_TREENODE"] = node;
                 sheetEditor.Cell.CellActiveSheet.Cells["J10"].Value = 1;
                 sheetEditor.Cell.CellActiveSheet.Cells["K10"].Value = 1;
                 sheetEditor.Cell.CellActiveSheet.Cells["L10"].Value = 1;
@@ -1238,7 +1234,7 @@ namespace Cyroto.Client.Doc.DataManage
             string PrivatePrj = "";
             string PrivateDep = "";
             string PrivateCT = "";
-            PublicEnum PublicOrPrivate = PublicEnum.Public;
+            PublicEnum PublicOrPrivate = PublicEnum.PUBLIC;
             if (Tree.SelectedNode == null)
             {
                 return;
@@ -1246,11 +1242,11 @@ namespace Cyroto.Client.Doc.DataManage
             Selection sec = Tree.SelectedNode.Tag as Selection;
             if (sec.TypeFlag == "@PUBLICMODE")
             {
-                PublicOrPrivate = PublicEnum.Public;
+                PublicOrPrivate = PublicEnum.PUBLIC;
             }
             else
             {
-                PublicOrPrivate = PublicEnum.Private;
+                PublicOrPrivate = PublicEnum.PRIVATE;
                 PrivatePrj = BizCommon.GetNodeCode(Tree.SelectedNode, "@PRIVATPRJ");
                 PrivateCT = BizCommon.GetNodeCode(Tree.SelectedNode, "@PRIVATPCT");
             }
@@ -1304,7 +1300,7 @@ namespace Cyroto.Client.Doc.DataManage
             string PrivatePrj = "";
             string PrivateDep = "";
             string PrivateCT = "";
-            PublicEnum PublicOrPrivate = PublicEnum.Public;
+            PublicEnum PublicOrPrivate = PublicEnum.PUBLIC;
             if (Tree.SelectedNode == null)
             {
                 return;
@@ -1312,11 +1308,11 @@ namespace Cyroto.Client.Doc.DataManage
             Selection sec = Tree.SelectedNode.Tag as Selection;
             if (sec.TypeFlag == "@PUBLICMODE")
             {
-                PublicOrPrivate = PublicEnum.Public;
+                PublicOrPrivate = PublicEnum.PUBLIC;
             }
             else
             {
-                PublicOrPrivate = PublicEnum.Private;
+                PublicOrPrivate = PublicEnum.PRIVATE;
                 PrivatePrj = BizCommon.GetNodeCode(Tree.SelectedNode, "@PRIVATPRJ");
                 PrivateCT = BizCommon.GetNodeCode(Tree.SelectedNode, "@PRIVATPCT");
             }

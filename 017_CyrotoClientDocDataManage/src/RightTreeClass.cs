@@ -5,14 +5,8 @@ using Cyroto.Client.BizUI;
 using System.Windows.Forms;
 using System.Drawing;
 using Cyroto.Services;
-using Cyroto.lib.SBOF;
-using Cyroto.BO.Client.DataManage;
-using Cyroto.KeyComponents;
-using Cyroto.BO.Client.TemplateDesign;
-using Cyroto.BO.LoginBO;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.BizCommon;
-using Cyroto.bzWeb;
 
 namespace Cyroto.Client.Doc.DataManage
 {

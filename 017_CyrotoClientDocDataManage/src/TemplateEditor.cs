@@ -21,6 +21,7 @@ using SheetDesign;
 using SheetDesign.Dialog;
 
 using Cyroto.Clinet.DOC.DesignSheetEx;
+using PublicEnum = Cyroto.Projects.RailwayCell.PublicEnum;
 
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;

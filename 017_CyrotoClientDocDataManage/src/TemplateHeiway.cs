@@ -22,7 +22,6 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Client.BizUIS.Dialog;
 using Cyroto.Client.Doc.DataManage;
 
 namespace Cyroto.Client.Doc.DataManage
@@ -627,7 +626,7 @@ namespace Cyroto.Client.Doc.DataManage
            
             this.Cell.Cell.Sheets.Clear();
             TemplateEditor editor = new TemplateEditor();
-            if (editor.GetSheetNames(TempletId, ref DtSheetNames))
+            if (editor.GetSheetNames(TempletId, out DtSheetNames))
             {
                 editor.AddTemplet(this.Cell, DtSheetNames, TempletId, ref xmlDoc);
             }

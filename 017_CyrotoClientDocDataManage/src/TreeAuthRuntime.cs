@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
-using Cyroto.BO.Client.DataManage;
 using System.Collections;
 using Cyroto.Client.BizUI;
 using Cyroto.Services;

@@ -16,7 +16,6 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Bases;
 using System.Drawing;
 using DataManagerMix;
-using IS.VELVETO.WinUI.TabEditors;
 using DataManager;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using Cyroto.Common.BizCommon;

@@ -19,22 +19,18 @@ using System.Windows.Forms;
 using System.IO.Compression;
 using System.Collections.Specialized;
 using IS.VELVETO.WinUI.DataExpress.Common;
-using IS.VELVETO.WinUI.DataExpress.Security;
-using IS.VELVETO.WinUI.DataExpress.Grid.Layout;
-using IS.VELVETO.WinUI.DataExpress.EditorHandler;
 using IS.VELVETO.WinUI.Docking;
 using Cyroto.Services;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.Encoder;
 using Cyroto.Clinet.DOC.DesignSheetEx;
+using PublicEnum = Cyroto.Projects.RailwayCell.PublicEnum;
 using Cyroto.Common.ContextCache;
-using Cyroto.Client.DOC.CreatProJect; 
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.BizCommon;
 using Cyroto.Client.DOC.ProjectType;
 using Cyroto.Projects.RailWay;
 using Cyroto.Client.DOC.DataBackup; 
-using Cyroto.Client.DOC.COMPACT;
 using Cyroto.Client.DOC.CreatWork; 
 using Cyroto.Client.DOC.DanJaltaNiaHu;
 using SheetDesign;
@@ -45,7 +41,7 @@ namespace Cyroto.Client.Doc.DataManage
 	/// <summary>
 	 ///资源管理窗口
 	/// </summary>
-	public class frmMain : DataManagerMix.ManagerMix
+	public partial class frmMain : DataManagerMix.ManagerMix
 	{
 		#region 私有变量
 		/// <summary>
@@ -111,7 +107,21 @@ namespace Cyroto.Client.Doc.DataManage
 
 		#region 初始化界面
 
-		public override void LoadDockBase()
+		/// <summary>
+		/// Docks this screen's own panes (LoadDockBase) where the base LoadUI docks its tool and
+		/// property panes, then loads the menus, tool bar, status bar and left tree as the base does.
+		/// </summary>
+		public override void LoadUI()
+		{
+			LoadDockBase();
+			LoadMainMenu();
+			LoadContextMenu();
+			LoadToolBar();
+			LoadStatusBar();
+			LoadLeftTree();
+		}
+
+		public virtual void LoadDockBase()
 		{
 			try
 			{
@@ -1494,7 +1504,7 @@ namespace Cyroto.Client.Doc.DataManage
 			// Pasting under the public sheet folder makes a public sheet with empty codes.
 			// Anywhere else it makes a private sheet with the work-division and contract-section
 			// codes found above the node. UnitCode is sent empty in both cases.
-			PublicEnum PE=PublicEnum.IsPublicSheet;
+			PublicEnum PE=PublicEnum.PUBLIC;
 			if(SheetTree.SelectedNode==null)
 			{
 				return;
@@ -1502,11 +1512,11 @@ namespace Cyroto.Client.Doc.DataManage
 			Selection NodeValue=(Selection)SheetTree.SelectedNode.Tag;
 			if(NodeValue.TypeFlag=="@SHEETPUBLICMODE")
 			{
-				PE=PublicEnum.IsPublicSheet;
+				PE=PublicEnum.PUBLIC;
 			}
 			else
 			{
-				PE=PublicEnum.IsPrivateSheet;
+				PE=PublicEnum.PRIVATE;
 				PrjSortCode=BizCommon.GetNodeCode(SheetTree.SelectedNode,"@SHEETPRIVATPRJ");
 				PctCode=BizCommon.GetNodeCode(SheetTree.SelectedNode,"@SHEETPRIVATPCT");
 			}
@@ -1560,7 +1570,7 @@ namespace Cyroto.Client.Doc.DataManage
 			string UnitCode="";
 			string PctCode="";
 			// Uses the same public/private rule and codes as PasteSheet.
-			PublicEnum PE=PublicEnum.IsPublicSheet;
+			PublicEnum PE=PublicEnum.PUBLIC;
 			if(SheetTree.SelectedNode==null)
 			{
 				return;
@@ -1568,11 +1578,11 @@ namespace Cyroto.Client.Doc.DataManage
 			Selection NodeValue=(Selection)SheetTree.SelectedNode.Tag;
 			if(NodeValue.TypeFlag=="@SHEETPUBLICMODE")
 			{
-				PE=PublicEnum.IsPublicSheet;
+				PE=PublicEnum.PUBLIC;
 			}
 			else
 			{
-				PE=PublicEnum.IsPrivateSheet;
+				PE=PublicEnum.PRIVATE;
 				PrjSortCode=BizCommon.GetNodeCode(SheetTree.SelectedNode,"@SHEETPRIVATPRJ");
 				PctCode=BizCommon.GetNodeCode(SheetTree.SelectedNode,"@SHEETPRIVATPCT");
 			}
@@ -1612,11 +1622,11 @@ namespace Cyroto.Client.Doc.DataManage
 		#region 模板
 		private void PasteTemplet()
 		{
-			bool ln;
+			bool ln=false;
 			// Gets the next free CODE in biz_cdr_prjdata with no prefix, to use for the pasted
 			// copy.
 			string NewCode=BizCommon.GetCodeColNextCode("biz_cdr_prjdata","CODE"
-				,"",out ln);
+				,"",ref ln);
 			object oResult = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "PasteTemplet", 
 				new object[] { CopyTempletID, NewCode });
 			if (oResult == null)

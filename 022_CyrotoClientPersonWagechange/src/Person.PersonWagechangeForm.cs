@@ -13,9 +13,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Cyroto.Client.BizUI;
-using System.Interfaces;
 using Cyroto.Client.BizUI.TreeListEdit;
-using Cyroto.Services.DataSet;
 
 
 namespace Cyroto.Client.PersonWagechange

@@ -16,7 +16,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Interfaces;
 using Cyroto.Bases;
-using Cyroto.Bases.Collections;
 using Cyroto.Common.Encoder;
 using Cyroto.LangueHelper.FormularEditor;
 using Cyroto.Services;

@@ -595,10 +595,11 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         private void Menuitem_Click(object sender, EventArgs e)
         {
-            Cyroto.Client.IDEUI.Forms.MainForm FormIDE = null;
+            // The main window caches itself under this key; Update and AddControl are bound at run time.
+            dynamic FormIDE = null;
             if (Cyroto.Common.ContextCache.Cache.CustomCache.ContainsKey("63B5B22C-2063-4079-A238-913B5AA35BF1"))
             {
-                FormIDE = Cyroto.Common.ContextCache.Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] as Cyroto.Client.IDEUI.Forms.MainForm;
+                FormIDE = Cyroto.Common.ContextCache.Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] as Cyroto.Interfaces.WinUILayout;
                 FormIDE.Update();
             }
             ToolStripItem RueItem = sender as ToolStripItem;
@@ -1166,10 +1167,10 @@ namespace Cyroto.Norm.UniversalNorm
                 {
                     ctlBase = Services.Agent.OpenDesigner(sele.ID) as Cyroto.Bases.ControlBases.ControlBase;
                 }
-                Cyroto.Client.IDEUI.Forms.MainForm FormIDE = null;
+                dynamic FormIDE = null;
                 if (Cyroto.Common.ContextCache.Cache.CustomCache.ContainsKey("63B5B22C-2063-4079-A238-913B5AA35BF1"))
                 {
-                    FormIDE = Cyroto.Common.ContextCache.Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] as Cyroto.Client.IDEUI.Forms.MainForm;
+                    FormIDE = Cyroto.Common.ContextCache.Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] as Cyroto.Interfaces.WinUILayout;
                 }
                 // The control is docked only when both it and the main form exist; otherwise
                 // nothing is shown and no message is sent. Docking comes first, so the @OPEN

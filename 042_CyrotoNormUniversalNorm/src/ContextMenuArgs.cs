@@ -21,6 +21,10 @@ namespace Cyroto.Norm.UniversalNorm
         /// 单元格
         /// </summary>
         public Cell CurCell;
+        /// <summary>
+        /// 为 true 时不再加载默认菜单
+        /// </summary>
+        public bool Handled;
     }
     /// <summary>
     /// 菜单加载事件

@@ -1,5 +1,6 @@
 /*
- * Picks records of a main or reference table. The list is REFSelector's: OpenSheets opens the
+ * Picks records of a main or reference table, or, with ISLoadSheetControl, shows one record on its
+ * form sheet (REFSelectorCtlNew) instead of the list. The list is REFSelector's: OpenSheets opens the
  * table in it, FromCols narrows its columns, and once the dialog is closed with OK, ReturnValue
  * holds the selected rows (DataRow[]) and DataID the ID of the focused row. The report runtime
  * also shows it modeless, without its buttons, as a live row list.
@@ -38,7 +39,24 @@ namespace Cyroto.Norm.UniversalNorm
         /// <summary>
         /// 是否装载单据（此窗体只显示数据列表）
         /// </summary>
-        public bool ISLoadSheetControl { get; set; }
+        public bool ISLoadSheetControl
+        {
+            get { return REFSelectorCtlNew != null; }
+            set
+            {
+                if (value == ISLoadSheetControl) return;
+                panel_Container.Controls.Clear();
+                REFSelectorCtlNew = value ? new REFSelectorNew() : null;
+                Control shown = value ? (Control)REFSelectorCtlNew : REFSelectorCtl;
+                shown.Dock = DockStyle.Fill;
+                panel_Container.Controls.Add(shown);
+            }
+        }
+
+        /// <summary>
+        /// 装载单据时显示记录的表单
+        /// </summary>
+        public REFSelectorNew REFSelectorCtlNew;
 
         /// <summary>
         /// 显示的列

@@ -20,6 +20,7 @@ using IS.VELVETO.WinUI.DataExpress.Editors;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.NavBar;
 using FarPoint.Win.Spread;
+using SelectionChangedEventHandler = FarPoint.Win.Spread.SelectionChangedEventHandler;
 using FarPoint.Win.Spread.CellType;
 
 using Cyroto.Interfaces;

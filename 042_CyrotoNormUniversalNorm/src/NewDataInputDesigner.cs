@@ -740,7 +740,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void DetailDataGridControl_Click(object sender, EventArgs e)
+        protected void DetailDataGridControl_Click(object sender, EventArgs e)
         {
             // Converts the current mouse position to grid client coordinates and hit-tests it.
             // Only a hit inside a column stores that column in CurrentDetailColumn for

@@ -333,7 +333,8 @@ namespace Cyroto.Norm.UniversalNorm
                     // The new row gets a fresh GUID ID and the next SYSTEM_DEFAULT_NORM_CODE for
                     // its upper-cased table name before the parent lookup. If that lookup fails,
                     // the method returns before anything is saved.
-                    string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(dd.Tables[0].TableName.ToUpper(), "SYSTEM_DEFAULT_NORM_CODE", "");
+                    bool isLastLevel = false;
+                    string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(dd.Tables[0].TableName.ToUpper(), "SYSTEM_DEFAULT_NORM_CODE", "", ref isLastLevel);
                     iRow["SYSTEM_DEFAULT_NORM_CODE"] = Code;
                     string SubTableName = dd.Tables[0].TableName.ToUpper();
                     string SubTableDesc = SubTableName;
@@ -695,7 +696,8 @@ namespace Cyroto.Norm.UniversalNorm
                     r[_ToCol] = cuRow[_FromCol];
                     TargetTable = _ToTable;                    
                 }
-                string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(TargetTable, "SYSTEM_DEFAULT_NORM_CODE", "");
+                bool isLastLevel = false;
+                string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(TargetTable, "SYSTEM_DEFAULT_NORM_CODE", "", ref isLastLevel);
                 r["SYSTEM_DEFAULT_NORM_CODE"] = Code;
             }
             catch

@@ -35,6 +35,14 @@ namespace Cyroto.Norm.UniversalNorm
 {
     public class NormCardItem : CyrotoButton
     {
+        /// <summary>
+        /// 标题标签（筛选和全局变量窗体改写其文字）
+        /// </summary>
+        public new Label label_Name
+        {
+            get { return base.label_Name; }
+        }
+
         #region 映射
 
         private int _HAVEHEADER = 0;
@@ -1158,7 +1166,7 @@ namespace Cyroto.Norm.UniversalNorm
                     if (!string.IsNullOrEmpty(this.DicClass))
                     {
                         frmDicBrowser FindDic = new frmDicBrowser(DicClass, Cursor.Position);
-                        FindDic.constituionType = Cyroto.Client.DicBrowser.frmDicBrowser.constitution.下拉树;
+                        FindDic.constituionType = Cyroto.Client.DicBrowser.frmDicBrowser.constitution.AllDic;
                         Cyroto.Client.BizCommon.SetWinFormPosition(FindDic, this);
                         ShowDialogArgs shadway = new ShowDialogArgs();
                         shadway.Dialog = FindDic;

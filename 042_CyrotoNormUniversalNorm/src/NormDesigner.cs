@@ -231,7 +231,7 @@ namespace Cyroto.Norm.UniversalNorm
             Selection BelongSelection = CurrentTreeNode.Tag as Selection;//所在的节点
 
             //被拖进来的节点
-            Selection DragedSelection = ((NavElement)this.NavBar_MainNorm.DragingLink.Item).Tag as Selection;
+            Selection DragedSelection = ((NavBarItem)this.NavBar_MainNorm.DragingLink.Item).Tag as Selection;
 
             // Only table and column nodes accept field types; drops on the top node or on type
             // nodes are ignored.

@@ -101,6 +101,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             foreach (string strTableName in LstTables)
             {
+                tp = new TableProperty();
                 LongDataColumns = new List<string>();
                 // The name being tested is upper case. DataTable string comparisons ignore case
                 // unless the table's CaseSensitive flag is set, so mixed-case TABLENAME values

@@ -14,14 +14,12 @@ using System.Data;
 using System.Windows.Forms;
 
 using Cyroto.Common;
-using Cyroto.Common.ControlHelpers;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS.Controls;
-using Cyroto.Common.Operations;
 
 namespace CALVOZA
 {
@@ -31,6 +29,10 @@ namespace CALVOZA
 	public class FormChangeListing : JDITEMS
 	{
 		private System.ComponentModel.IContainer components = null;
+		/// <summary>
+		/// 编辑方式：为"修改"时新增行按新增状态写入
+		/// </summary>
+		private string mode = "";
 
 		public FormChangeListing()
 		{
@@ -223,7 +225,7 @@ namespace CALVOZA
 				if(rss[i] == null)
 					continue;
 				bool flag = false;
-				string code  = CommonOperation.GetCodeColNextCode("BIZ_MSP_CHGLIST","CODE","",ref flag);
+				string code  = BizCommon.GetCodeColNextCode("BIZ_MSP_CHGLIST","CODE","",ref flag);
 				rss[i]["Code"]=code;
 				gridControl.SaveCellUpdateBySql("BIZ_MSP_CHGLIST.CODE",code,rss[i]["ID"].ToString());
 			}

@@ -20,6 +20,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common;
 using Cyroto.Services;
+using static Cyroto.Services.Agent;
 using Cyroto.Common.BizCommon;
 namespace CALVOZA
 {

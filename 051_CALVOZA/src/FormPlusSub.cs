@@ -15,6 +15,11 @@ namespace CALVOZA
     public class FormPlusSub : M_QDHS_Base
     {
         /// <summary>
+        /// c：下一次编辑后事件跳过；b：主表已编辑
+        /// </summary>
+        private bool c = false;
+        private bool b = false;
+        /// <summary>
         /// 视图ID
         /// </summary>
         public override string ViewID

@@ -10,7 +10,6 @@ using Cyroto.Client.BizUI.UIBase;
 using System.Data;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
-using IS.VELVETO.WinUI.DataExpress.Grid.GridProperties;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using System.Data.OleDb;
 using System.Windows.Forms;
@@ -21,7 +20,6 @@ using FarPoint.Win.Spread.Model;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
 using System.Resources;
-using CALVOZA.Properties;
 using Cyroto.Common.ContextCache;
 
 

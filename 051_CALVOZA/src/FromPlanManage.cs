@@ -9,7 +9,6 @@ using System.Data ;
 using System.Windows.Forms ;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
-using IS.VELVETO.WinUI.TabEditors ;
 using Cyroto.Client.BizUIS.Controls ;
 using IS.VELVETO.WinUI.DataExpress.Editors ;
 using IS.VELVETO.WinUI.DataExpress.Grid;

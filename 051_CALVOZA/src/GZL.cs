@@ -7,9 +7,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.Client.GridCtrComn;
 using Cyroto.Client;
-using Cyroto.Client.BizExpress ;
 namespace CALVOZA 
 {
     public class GZL : TreeGridBase

@@ -23,6 +23,11 @@ namespace CALVOZA
 {
 	public class JDITEMS : Cyroto.Client.BizUIS.Forms.frmTreeGrid
 	{
+		/// <summary>
+		/// 业务服务程序集：查重与取章节单位的服务
+		/// </summary>
+		protected string implementAssemblyName = "Cyroto.BO.LoginBO.dll";
+
 		public JDITEMS()
 		{
 			this.GUID ="";

@@ -77,7 +77,7 @@ namespace CALVOZA
         #region 窗体加载，载入初始数据
         public override void Start(object[] args)
         {
-            base.Start(ViewID);
+            base.Start(new object[] { ViewID });
         }
         #endregion 窗体加载，载入初始数据
 

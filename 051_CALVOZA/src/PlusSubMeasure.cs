@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
-using IS.VELVETO.WinUI.DataExpress.Grid.Controls;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Client;

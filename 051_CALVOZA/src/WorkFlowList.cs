@@ -9,7 +9,6 @@ using System.Data;
 using System.Windows.Forms;
 using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.Operations;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUI;
@@ -49,7 +48,7 @@ namespace CALVOZA
 
 		public override void Start(params object[] args)
 		{
-			base.Start(ViewID);
+			base.Start(new object[] { ViewID });
 		}
 
 		/// <summary>

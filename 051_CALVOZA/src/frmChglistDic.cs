@@ -7,15 +7,12 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Cyroto.Common;
-using Cyroto.Common.ExceptionHandle;
-using Cyroto.Common.ControlHelpers;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS.Controls;
-using Cyroto.Common.Operations;
 
 namespace CALVOZA
 {
@@ -44,7 +41,7 @@ namespace CALVOZA
 		/// </summary>
 		public override void Start(params object[] args)
 		{
-			base.Start(ViewID);
+			base.Start(new object[] { ViewID });
 		}
 
 		#region Windows Form Designer generated code

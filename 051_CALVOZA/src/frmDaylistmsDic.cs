@@ -7,9 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
-using IS.VELVETO.WinUI.DataExpress.Grid.Views.Tree;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.TabEditors;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 

@@ -30,7 +30,7 @@ namespace CALVOZA
 
 		public override void Start(params object[] args)
 		{
-			base.Start(ViewID);
+			base.Start(new object[] { ViewID });
 		}
 
 		#region Windows Form Designer generated code

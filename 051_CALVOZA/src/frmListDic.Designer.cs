@@ -45,7 +45,7 @@ namespace CALVOZA
                 ht = new Hashtable();
                 Creathashtable();
                 this.ID = ID;
-                this.Start(ViewID);
+                this.Start(new object[] { ViewID });
             }
             catch (System.Exception ex)
             {
@@ -86,7 +86,7 @@ namespace CALVOZA
         public override void Start(object[] args)
         {
             LoadToolBarChild();
-            base.Start(ViewID);
+            base.Start(new object[] { ViewID });
         }
         private void LoadToolBarChild()
         {

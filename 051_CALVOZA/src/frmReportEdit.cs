@@ -12,7 +12,6 @@ using Cyroto.Client.BizUIS;
 using Cyroto.Common.Encoder;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
-using CALVOZA.Properties;
 using System.Resources;
 using FarPoint.Win.Spread;
 

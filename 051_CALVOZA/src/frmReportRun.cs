@@ -5,16 +5,12 @@
  */
 using System.Drawing;
 using System.Windows.Forms;
-using Cyroto.UserControlHost;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Forms;
 using Cyroto.Client.ReportRun;
-using Cyroto.Client.ActiveBizs.ReportRun;
 using Cyroto.Client.BizUI;
-using Cyroto.Client.ReportRun.PrintForms;
 using Cyroto.Client.BizUIS.Controls;
-using Cyroto.Client.ActiveBizs;
 
 using CellRunTime;
 using ManyGridRunTime;
@@ -38,7 +34,7 @@ namespace CALVOZA
 		/// </summary>
 		protected override void ShowReportEdit(string in_ID)
 		{
-			 frmReportEdit frm= new Cyroto.Client.ReportRun.frmReportEdit(in_ID,1);
+			 Cyroto.Client.Report.frmReportEdit frm= new Cyroto.Client.Report.frmReportEdit(in_ID,1);
 			frm.Show();
 		}
 		#region Windows Form Designer generated code

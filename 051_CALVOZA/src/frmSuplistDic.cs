@@ -4,7 +4,6 @@
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS;
-using IS.VELVETO.WinUI.DataExpress.Grid.GridProperties;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using System.Data.OleDb;
 using System.Windows.Forms;
@@ -15,7 +14,6 @@ using FarPoint.Win.Spread.Model;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
 using System.Resources;
-using CALVOZA.Properties;
 using Cyroto.Common.ContextCache;
 
 

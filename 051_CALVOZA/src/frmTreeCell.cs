@@ -16,7 +16,7 @@ namespace CALVOZA
     /// <summary>
     /// 树形风格样例.
     /// </summary>
-    public class frmTreeCell : CellRunTime.frmTreeCell, Cyroto.Client.BizUIS.IBizVoucher
+    public class frmTreeCell : CellRunTime.frmTreeCell, IBizVoucher
     {
         public frmTreeCell()
         {
@@ -764,13 +764,13 @@ namespace CALVOZA
         public DataRow New()
         {
             cellInputControl1.ID = System.Guid.NewGuid().ToString();
-            cellInputControl1.NowEditState = Cyroto.Client.EditState.新增;
+            cellInputControl1.NowEditState = Cyroto.Client.EditState.New;
             DataRow dr = cellInputControl1.CellData.Tables[0].NewRow();
             dr["ID"] = cellInputControl1.ID;
             InitData(dr);
             cellInputControl1.CellData.Tables[0].Rows.Add(dr);
             this.SaveNew();
-            cellInputControl1.NowEditState = Cyroto.Client.EditState.浏览;
+            cellInputControl1.NowEditState = Cyroto.Client.EditState.Browse;
             return dr;
         }
 
@@ -889,7 +889,7 @@ namespace CALVOZA
                     catch
                     {
                     }
-                    cellInputControl1.NowEditState = Cyroto.Client.EditState.浏览;
+                    cellInputControl1.NowEditState = Cyroto.Client.EditState.Browse;
                 }
                 else
                 {
@@ -912,7 +912,7 @@ namespace CALVOZA
         /// <param name="dr"></param>
         public void InitData(DataRow dr)
         {
-            cellInputControl1.NowEditState = Cyroto.Client.EditState.初始加载;
+            cellInputControl1.NowEditState = Cyroto.Client.EditState.New;
             foreach (DataColumn dc in base.CellData.Tables[0].Columns)
             {
                 if (dc.ColumnName.Length <= 0)

@@ -9,6 +9,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client;
 using SheetDesign;
+using CardDesign;
 
 namespace CellInput
 {

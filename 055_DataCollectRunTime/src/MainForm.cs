@@ -10,8 +10,6 @@ using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS;
-using SheetDesign.Controls;
-using SheetDesign.Comm;
 using SheetDesign;
 using FarPoint.Win.Spread;
 

@@ -13,7 +13,6 @@ namespace Cyroto.Client.BizUIS.Forms
     using Cyroto.Client.BizUIS.Controls;
     using Cyroto.Client.BizUI.UIBase;
     using Cyroto.Client.BizUI;
-    using Cyroto.Client.BizUI.Renders;
     using Cyroto.Client.BizUIS;
     using System;
     using System.Data;
@@ -23,16 +22,11 @@ namespace Cyroto.Client.BizUIS.Forms
     using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
     using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
     using Resources;
-    using IS.VELVETO.WinUI.DataExpress.Grid.Viewinfo;
-    using IS.VELVETO.WinUI.DataExpress.Grid.Editors;
-    using IS.VELVETO.WinUI.DataExpress.Grid.Editors.Repository;
     using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
-    using IS.VELVETO.WinUI.DataExpress.Grid.Control;
     using IS.VELVETO.WinUI.DataExpress.Grid.Export;
     using IS.VELVETO.WinUI.DataExport;
     using Cyroto.Client.BizUI.TreeListEdit;
     using IS.VELVETO.WinUI.Docking;
-    using IS.VELVETO.WinUI.DataExpress.Grid.Nodes;
 	/// <summary>
 	/// Implements IGridRunTime by forwarding to gridControl; subclasses change the UI or the data
 	/// rules by overriding the virtual Load methods, event handlers and wrappers.
@@ -640,7 +634,7 @@ namespace Cyroto.Client.BizUIS.Forms
         /// Warns and sets Handled when no tree node is selected, so adds that start inside the grid
         /// are guarded the same way as the toolbar add.
         /// </summary>
-        public virtual void gridControl_DataBeforeAdd(object sender, Cyroto.Client.BizUIS.Controls.DataArgs args)
+        public virtual void gridControl_DataBeforeAdd(object sender, Cyroto.Client.BizUIS.DataArgs args)
         {
             if (treeView1.SelectedNode == null)
             {

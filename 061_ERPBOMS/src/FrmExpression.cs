@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
-using IS.VELVETO.WinUI.DataExpress.Grid.Util;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client.BizUIS;
 

@@ -20,7 +20,6 @@ using ICSharpCode.TextEditor;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using Cyroto.Common.Encoder;
 using ICSharpCode.TextEditor.Actions;
-using Cyroto.Auths.AuthRuntime;
 
 namespace ERPBOMS
 {

@@ -5,12 +5,8 @@ using Cyroto.Client.BizUIS.Forms;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using Cyroto.Client.BizUIS;
-using IS.VELVETO.WinUI.TabEditors;
 using Cyroto.Client.Report;
-using IS.VELVETO.WinUI.DataExpress.Grid.Base.Rows;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
-using IS.VELVETO.WinUI.DataExpress.Grid.Base;
-using Cyroto.Services.Agent.BizMetaCall;
 
 namespace ERPBOMS
 {

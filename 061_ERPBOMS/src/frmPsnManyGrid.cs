@@ -7,7 +7,6 @@ using ManyGridRunTime;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
-using Cyroto.Client.BizUIS.Forms.Dock;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using Cyroto.Common.ContextCache;
 using System.Xml;

@@ -32,6 +32,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 	public enum ValidateTypeEnum
 	{
 		没有格式限制=0x00,
+		None=没有格式限制,
 		数字,
 		布尔值,
 		电子邮件,
@@ -357,6 +358,10 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 			get
 			{
 				return this._colDispType;
+			}
+			set
+			{
+				this._colDispType=value;
 			}
 		}
 

@@ -21,7 +21,6 @@ using Cyroto.Client.BizUI;
 using IS.VELVETO.WinUI.DataExpress;
 using System.Data;
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.DataExpress.Columns;
 using System.Windows.Forms.ComponentModel;
 using Cyroto.Client.BizUIS;
 using Cyroto.Projects.RailwayCell;

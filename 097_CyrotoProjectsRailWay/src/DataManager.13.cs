@@ -17,7 +17,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.TabEditors;
 
 using Cyroto.Bases.ClassBases;
 using Cyroto.Client;

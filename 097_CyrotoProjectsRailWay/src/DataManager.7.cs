@@ -24,7 +24,6 @@ using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
 
 using IS.VELVETO.WinUI.DataExpress.Common;
-using IS.VELVETO.WinUI.TabEditors;
 using IS.VELVETO.WinUI.DataExpress.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;

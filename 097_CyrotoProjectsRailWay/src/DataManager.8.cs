@@ -19,17 +19,14 @@ using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Bases;
 using Cyroto.Bases.ClassBases;
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.DataExpress.Grid.Design;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.DataExpress.Layout;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.BizCommon;
-using IS.VELVETO.WinUI.DataExpress.Grid.Design.Managers;
 using Cyroto.Projects.RailWay.Dialog;
 
 namespace Cyroto.Projects.RailWay

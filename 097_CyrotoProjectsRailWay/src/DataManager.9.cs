@@ -19,14 +19,10 @@ using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using System.Data;
 using IS.VELVETO.WinUI.DataExpress.Common;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.TabEditors;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.ViewInfo;
 using IS.VELVETO.WinUI.DataExpress.Grid;
-using IS.VELVETO.WinUI.DataExpress.Grid.Handler;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using IS.VELVETO.WinUI.DataExpress;
-using IS.VELVETO.WinUI.DataExpress.Preference;
-using IS.VELVETO.WinUI.DataExpress.Printing;
 using Cyroto.Client.BizUI;
 
 using ContextCache = Cyroto.Common.ContextCache;

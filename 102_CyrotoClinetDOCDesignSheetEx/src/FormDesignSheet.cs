@@ -18,14 +18,10 @@ using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.UIBase;
 using Cyroto.Client.BizUIS.Classes;
-using Cyroto.Client.BizUIS.Classes.DBModels.Flag;
-using Cyroto.Client.BizUIS.Classes.DBModels.Normal;
 using Cyroto.Services;
-using Cyroto.Client.BizUIS.Classes.DBModels.SQLModel;
 using Cyroto.Common.ContextCache;
 using SheetDesign;
 using SheetDesign.Dialog;
-using SheetDesign.Cell;
 using DesignSheet;
 using Cyroto.Client.Doc.DataManage ;
 using System.Collections.Specialized;
@@ -441,7 +437,7 @@ namespace Cyroto.Clinet.DOC.DesignSheetEx
             DataRow dr = TempPart.NewRow();
             string OrderNumber = null;
             string OrderDescription = null;
-            GetPrjSort(ref OrderNumber, ref OrderDescription);
+            GetPrjSort(out OrderNumber, out OrderDescription);
             dr.ItemArray = new object[] { "PRJSORT", OrderNumber, OrderDescription };
             TempPart.Rows.Add(dr);
 

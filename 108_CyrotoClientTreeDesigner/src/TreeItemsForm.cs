@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI.TreeListEdit;
-using IS.VELVETO.WinUI.DataExpress.Services;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.Wizard;
 

@@ -210,12 +210,14 @@ namespace Cyroto.Client.TableRelation
         }
 
         /// <summary>
-        /// The library's own link is always cancelled; a RelationArow is added in its place only
+        /// Between table nodes the library's own link is always cancelled; a RelationArow is added in its place only
         /// when both ends are FieldNodes of different tables and, for a YinYong link drawn with
         /// NewLink set, the ConsultForm returns a non-empty CODE.
         /// </summary>
         protected override void OnBeforeAddLink(BeforeAddLinkEventArgs e)
         {
+            // Rows of AddTable(Text, ...)/AddField keep the library's own link.
+            if (!(e.Org is BaseNode) && !(e.Dst is BaseNode)) { base.OnBeforeAddLink(e); return; }
             e.Cancel.Cancel = true;
             if (e.Dst is FieldNode && e.Org is FieldNode)
             {

@@ -29,7 +29,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
     /// Repository settings object for grid cells; its handlers receive the active cell's ButtonEdit
     /// as sender and write their results to that editor.
     /// </summary>
-    public class GridEditor : RepositoryItemButtonEdit//ButtonEdit
+    public partial class GridEditor : RepositoryItemButtonEdit//ButtonEdit
     {
         /// <summary>
         /// Stays 文本框 until a non-empty kind is found for the table and column, and drives both

@@ -15,9 +15,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client;
 using Cyroto.Auths.Runtime;
 using System.Data;
-using Cyroto.Common.ContextCache.Entity;
 using Cyroto.Common.BizCommon;
-using Cyroto.BO;
 using Cyroto.Services;
 using Cyroto.Interfaces;
 using Cyroto.Projects.CellUtility.Controls;
@@ -26,10 +24,7 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using System.Data.SqlClient;
 using Cyroto.Projects.RailWay;
-using Cyroto.Client.DataFactory;
 using WelnoZo.Controls;
-using UpDownLoader;
-using Cyroto.Common.XMLSupport;
 
 namespace WelnoZo
 {
@@ -1405,7 +1400,7 @@ namespace WelnoZo
                         break;
                     case "@Copy":
                         string code = BizCommon.GetNodeCode(MainListTree.SelectedNode, "@PCT");
-                        inv.Copy(MainListTree.SelectedNode,ref CopyDataID,code);
+                        inv.Copy(MainListTree.SelectedNode,out CopyDataID,code);
                         break;
                     case "@Paste":
                         string code2 = BizCommon.GetNodeCode(MainListTree.SelectedNode, "@PCT");
@@ -1888,7 +1883,7 @@ namespace WelnoZo
         }
         #endregion
         #region 打开资料
-        public override void OpenOneData(string UseModeID, List<string> IDS)
+        public virtual void OpenOneData(string UseModeID, List<string> IDS)
         {
             try
             {
@@ -2309,11 +2304,11 @@ namespace WelnoZo
                 Selection toSel = this.SheetTree.SelectedNode.Tag as Selection;
                 if (toSel.TypeFlag == "@SHEETPUBLICMODE")
                 {
-                    temp = Cyroto.Projects.RailwayCell.PublicEnum.publicMode;
+                    temp = Cyroto.Projects.RailwayCell.PublicEnum.PUBLIC;
                 }
                 else
                 {
-                    temp = Cyroto.Projects.RailwayCell.PublicEnum.privateMode;
+                    temp = Cyroto.Projects.RailwayCell.PublicEnum.PRIVATE;
                     prjCode = Cyroto.Client.BizCommon.GetNodeCode(this.SheetTree.SelectedNode, "@SHEETPRIVATPRJ");
                     pctCode = Cyroto.Client.BizCommon.GetNodeCode(this.SheetTree.SelectedNode, "@SHEETPRIVATPCT");
                 }

@@ -693,6 +693,30 @@ namespace DataCollect
                 }
             }
         }
+        /// <summary>
+        /// 重命名节点：在保存对话框中修改汇总表的 NAME
+        /// </summary>
+        private void RenameMenuItem_Click(object sender, EventArgs e)
+        {
+            Selection node = ClickNode.Tag as Selection;
+            if (node == null || node.TypeFlag != "@Comput") return;
+            DlgSaveBasic dlg = new DlgSaveBasic();
+            dlg.IsRunDialog = true;
+            dlg.TableName = "BIZ_CDR_DATARPT";
+            StringCollection col = new StringCollection();
+            col.Add("NAME");
+            dlg.DisplayColumns = col;
+            DataTable dt = new DataTable();
+            dt.Columns.Add("ColName", typeof(string));
+            dt.Columns.Add("DislayText", typeof(string));
+            dt.Columns.Add("Value", typeof(string));
+            dt.Rows.Add(new string[] { "NAME", ClickNode.Text, ClickNode.Text });
+            dlg.SaveOrderByID = node.ID;
+            if (dlg.ShowDialogEx(dt) == DialogResult.OK && dlg.IsSucessed)
+            {
+                ClickNode.Text = ((IS.VELVETO.WinUI.DataExpress.Editors.ButtonEdit)(dlg.Controls.Find("editorNAME", true)[0])).Getvalue().ToString();
+            }
+        }
         #endregion
 
         }

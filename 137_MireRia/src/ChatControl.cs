@@ -12,7 +12,6 @@ using Cyroto.Common;
 using Cyroto.Client;
 using System.Xml;
 using Cyroto.HTMLTextBox.Proxy;
-using Cyroto.HTMLTextBox.Common;
 using Cyroto.Common.Split;
 
 

@@ -28,7 +28,7 @@ namespace Cyroto.Bases
         public ContextMenuStrip ContextMenuStrip_Main;
         public Panel Panel_Main;
         private bool Loaded = false;
-        protected DockingManager DockManager;
+        public DockingManager DockManager;
 
         public ControlStandard()
         {

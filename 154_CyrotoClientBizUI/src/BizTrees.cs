@@ -4,8 +4,8 @@
  * - GetSystemTree / GetTableTypeTree / GetSuchPageTree: table types (SYS_TBLTYPEDIC, SYS_TBLTYPE),
  *   tables (SYS_TABLES) and columns (SYS_COLUMNS);
  * - GetCodeStrucTree: the rows of a table nested by their codes;
- * - GetLocalSiteTree: local sites (SYS_USERSITE), project sorts (BIZ_CDS_PRJSORT) and sheets
- *   (BIZ_CDR_PRJSHEET);
+ * - GetLocalSiteTree: local sites (SYS_USERSITE), project sorts (BIZ_CDS_PRJSORT), sheets
+ *   (BIZ_CDR_PRJSHEET) and templates (BIZ_CDR_PRJMODE), as the IsDisp* flags ask;
  * - GetDocTree / GetDocTree_1 / GetDocTree_2: report folders (SYS_DOCTYPE, SYS_RPTTYPE);
  * - GetMainTree / GetBizTree: main flows (GLB_UISYSMAINFLOW) and businesses (SYS_SOLUTION,
  *   SYS_SOLFORLDR, SYS_SOLCONTENT);
@@ -46,6 +46,26 @@ namespace Cyroto.Client.BizUI
         /// 是否显示工作清单的清单节点
         /// </summary>
         public bool IsDispWorkListList = false;
+        /// <summary>
+        /// 本地站点树是否显示工程类别（为 false 时站点下没有节点）
+        /// </summary>
+        public bool IsDispPrjSort = true;
+        /// <summary>
+        /// 本地站点树的工程类别下是否显示表单 @SHEET
+        /// </summary>
+        public bool IsDispSheet = false;
+        /// <summary>
+        /// 本地站点树的工程类别下是否显示模板 @TEMPLET
+        /// </summary>
+        public bool IsDispTemplet = false;
+        /// <summary>
+        /// 是否允许拖动表单调整同级顺序
+        /// </summary>
+        public bool AllowSheetDrag = false;
+        /// <summary>
+        /// 是否允许拖动模板调整同级顺序
+        /// </summary>
+        public bool AllowTemplateDrag = false;
 
         public BizTrees()
         {
@@ -172,7 +192,9 @@ namespace Cyroto.Client.BizUI
                 string name = row["TABLENAME"].ToString();
                 string type;
                 TreeNode parent = tableType.TryGetValue(name.ToUpper(), out type) && typeNodes.ContainsKey(type) ? typeNodes[type] : root;
-                parent.Nodes.Add(TableNode(row, name, TableFlag, ColumnFlag));
+                BizTreeNode table = TableNode(row, name, TableFlag, ColumnFlag);
+                parent.Nodes.Add(table);
+                table.Reload();
             }
         }
         private static BizTreeNode TableNode(DataRow row, string TableName, string TableFlag, string ColumnFlag)
@@ -238,7 +260,8 @@ namespace Cyroto.Client.BizUI
 
         #region 本地站点
         /// <summary>
-        /// 本地站点树：@TOPNODE、站点 @USERSITE、工程类别 @PRJSORT，类型不是 PRJSORT 时含表单 @SHEET
+        /// 本地站点树：@TOPNODE、站点 @USERSITE、工程类别 @PRJSORT；类型不是 PRJSORT 时按 IsDispSheet、
+        /// IsDispTemplet 含表单 @SHEET、模板 @TEMPLET
         /// </summary>
         public void GetLocalSiteTree(TreeView tree)
         {
@@ -250,10 +273,12 @@ namespace Cyroto.Client.BizUI
                     string scst = site["SCST"].ToString();
                     Selection sel = NewSelection("@USERSITE", site["ID"].ToString(), "", site["SITENAME"].ToString(), site["SITENAME"].ToString());
                     sel.Value1 = scst;
-                    n.Nodes.Add(NewNode(sel.Text == "" ? scst : sel.Text, sel, delegate (BizTreeNode s) { AddPrjSorts(s, scst, ""); }));
+                    BizTreeNode siteNode = NewNode(sel.Text == "" ? scst : sel.Text, sel, !IsDispPrjSort ? (Action<BizTreeNode>)null : delegate (BizTreeNode s) { AddPrjSorts(s, scst, ""); });
+                    n.Nodes.Add(siteNode);
+                    siteNode.Reload();
                 }
             }));
-            if (AllowSortDrag)
+            if (AllowSortDrag || AllowSheetDrag || AllowTemplateDrag)
             {
                 tree.AllowDrop = true;
                 tree.ItemDrag += Tree_ItemDrag;
@@ -281,16 +306,24 @@ namespace Cyroto.Client.BizUI
             if (_TreeType != "PRJSORT")
             {
                 foreach (BizTreeNode node in nodes)
-                    AddSheets(node);
+                {
+                    if (IsDispSheet)
+                        AddItems(node, "BIZ_CDR_PRJSHEET", "@SHEET");
+                    if (IsDispTemplet)
+                        AddItems(node, "BIZ_CDR_PRJMODE", "@TEMPLET");
+                }
             }
             SortByOrder(parent);
         }
-        private static void AddSheets(TreeNode node)
+        /// <summary>
+        /// 工程类别下的表单（BIZ_CDR_PRJSHEET）或模板（BIZ_CDR_PRJMODE），按 DISPORDER
+        /// </summary>
+        private static void AddItems(TreeNode node, string TableName, string TypeFlag)
         {
             string code = ((Selection)node.Tag).Code;
-            foreach (DataRow row in Rows("select * from BIZ_CDR_PRJSHEET where PRJSORT = '" + Text(code) + "' order by DISPORDER"))
+            foreach (DataRow row in Rows("select * from " + TableName + " where PRJSORT = '" + Text(code) + "' order by DISPORDER"))
             {
-                Selection sel = NewSelection("@SHEET", row["ID"].ToString(), row["CODE"].ToString(), row["MODE"].ToString(), row["MODE"].ToString());
+                Selection sel = NewSelection(TypeFlag, row["ID"].ToString(), row["CODE"].ToString(), row["MODE"].ToString(), row["MODE"].ToString());
                 sel.Value1 = row["SCST"].ToString();
                 sel.Value = row["SHEETID"].ToString();
                 node.Nodes.Add(NewNode(sel.Text, sel, null));
@@ -330,15 +363,28 @@ namespace Cyroto.Client.BizUI
         private void Tree_ItemDrag(object sender, ItemDragEventArgs e)
         {
             TreeNode node = e.Item as TreeNode;
-            if (node != null && node.Tag is Selection && ((Selection)node.Tag).TypeFlag == "@PRJSORT")
+            if (node != null && node.Tag is Selection && DragTable(((Selection)node.Tag).TypeFlag) != null)
                 ((TreeView)sender).DoDragDrop(node, DragDropEffects.Move);
+        }
+        /// <summary>
+        /// 允许拖动的节点类型所在的表；不允许拖动时为 null
+        /// </summary>
+        private string DragTable(string TypeFlag)
+        {
+            if (TypeFlag == "@PRJSORT" && AllowSortDrag)
+                return "BIZ_CDS_PRJSORT";
+            if (TypeFlag == "@SHEET" && AllowSheetDrag)
+                return "BIZ_CDR_PRJSHEET";
+            if (TypeFlag == "@TEMPLET" && AllowTemplateDrag)
+                return "BIZ_CDR_PRJMODE";
+            return null;
         }
         private void Tree_DragOver(object sender, DragEventArgs e)
         {
             e.Effect = e.Data.GetDataPresent(typeof(BizTreeNode)) ? DragDropEffects.Move : DragDropEffects.None;
         }
         /// <summary>
-        /// 拖到同级的另一节点上：放到它的位置，并按新顺序写回同级的 DISPORDER
+        /// 拖到同级的同类节点上：放到它的位置，并按新顺序写回同级同类节点的 DISPORDER
         /// </summary>
         private void Tree_DragDrop(object sender, DragEventArgs e)
         {
@@ -346,6 +392,9 @@ namespace Cyroto.Client.BizUI
             TreeNode dragged = e.Data.GetData(typeof(BizTreeNode)) as TreeNode;
             TreeNode target = tree.GetNodeAt(tree.PointToClient(new System.Drawing.Point(e.X, e.Y)));
             if (dragged == null || target == null || target == dragged || target.Parent != dragged.Parent)
+                return;
+            string flag = ((Selection)dragged.Tag).TypeFlag;
+            if (!(target.Tag is Selection) || ((Selection)target.Tag).TypeFlag != flag)
                 return;
             TreeNode parent = dragged.Parent;
             int index = target.Index;
@@ -356,11 +405,12 @@ namespace Cyroto.Client.BizUI
             foreach (TreeNode node in parent.Nodes)
             {
                 Selection sel = node.Tag as Selection;
-                if (sel == null || sel.TypeFlag != "@PRJSORT")
+                if (sel == null || sel.TypeFlag != flag)
                     continue;
                 order++;
-                sel.Value3 = order.ToString();
-                sqls.Add("update BIZ_CDS_PRJSORT set DISPORDER = '" + order + "' where ID = '" + Text(sel.ID) + "'");
+                if (flag == "@PRJSORT")
+                    sel.Value3 = order.ToString();
+                sqls.Add("update " + DragTable(flag) + " set DISPORDER = '" + order + "' where ID = '" + Text(sel.ID) + "'");
             }
             DACClient.ExcuteCommands(sqls.ToArray());
             tree.SelectedNode = dragged;

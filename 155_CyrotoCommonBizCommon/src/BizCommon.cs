@@ -172,11 +172,15 @@ namespace Cyroto.Client
             return dt;
         }
         /// <summary>
-        /// 表各列的可见、可编辑设置（CANBIZSEE、CANBIZEDIT）
+        /// 当前用户在表上的列权限（SYS_COLAUTH：UNAUCOL 列，NOTDISP 不可见，NOTEDIT 不可编辑）
         /// </summary>
         public static DataTable GetColAuth(string TableName)
         {
-            return GetTableColumns(TableName);
+            DataTable dt = CacheTable("SYS_COLAUTH");
+            DataTable ret = dt == null ? new DataTable("SYS_COLAUTH") : dt.Clone();
+            foreach (DataRow row in CacheRows("SYS_COLAUTH", "UNAUTBL = '" + Text(TableName) + "' AND USERNAME = '" + Text(ClientLoginInfos.ClientLoginInfo.UserName) + "'"))
+                ret.ImportRow(row);
+            return ret;
         }
         /// <summary>
         /// 列类型表（SYS_COLTYPES）
@@ -429,22 +433,23 @@ namespace Cyroto.Client
         }
         /// <summary>
         /// ParentCode 下的下一个编码：本级已有的最大编码加一，没有则为本级第一个；
-        /// IsLastLevel 返回新编码是否在末级。没有下级时返回空
+        /// IsLastLevel 返回是否取不到编码（上级已是末级或本级已满），此时返回空
         /// </summary>
         public static string GetCodeColNextCode(string TableName, string ColName, string ParentCode, ref bool IsLastLevel)
         {
             CodeStruct cs = GetCodeStruct(TableName, ColName);
             ParentCode = ParentCode == null ? "" : ParentCode.Trim();
-            IsLastLevel = false;
+            IsLastLevel = true;
             if (cs == null)
                 return "";
             int level = cs.GetCodeLevel(ParentCode) + 1;
             int length = cs.GetCodeLength(level);
             if (level < 1 || length == 0)
                 return "";
-            IsLastLevel = level == cs.TotalLevel;
             object max = DACClient.ExcuteScalar("select max(" + ColName + ") from " + TableName + " where " + ColName + " like '" + Text(ParentCode) + "%' and {fn length(" + ColName + ")} = " + length);
-            return cs.GetNextCode(ParentCode, max == null || max == DBNull.Value ? "" : max.ToString());
+            string next = cs.GetNextCode(ParentCode, max == null || max == DBNull.Value ? "" : max.ToString());
+            IsLastLevel = next == "";
+            return next;
         }
         #endregion
 

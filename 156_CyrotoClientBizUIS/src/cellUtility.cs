@@ -1,8 +1,12 @@
 /*
  * Reads and writes the cell tags of a designer sheet. A sheet keeps its tags as the XML text of a
  * DesignTager in SheetView.Tag; every call reads that text, changes the tags and writes it back.
+ * A sheet-level item (such as @SuperAction) is one DataRow kept as the XML of its table (schema
+ * and that row) in the tag at row -1, column -1.
  */
 using System;
+using System.Data;
+using System.IO;
 using Cyroto.Common.Encoder;
 using FarPoint.Win.Spread;
 
@@ -73,6 +77,35 @@ namespace Cyroto.Client.BizUIS
             DesignTager tager = GetSheetTag(Sheet);
             tager.RemoveTager(X, Y, TypeFlag);
             SetSheetTag(Sheet, tager);
+        }
+        /// <summary>
+        /// 表单级标记：保存一行数据
+        /// </summary>
+        public static void AddSheetTagItem(SheetView Sheet, DataRow Row, string TypeFlag)
+        {
+            DataTable table = Row.Table.Clone();
+            if (table.TableName == "")
+                table.TableName = "t";
+            table.Rows.Add(Row.ItemArray);
+            StringWriter writer = new StringWriter();
+            table.WriteXml(writer, XmlWriteMode.WriteSchema);
+            AddSheetTagItem(Sheet, -1, -1, TypeFlag, writer.ToString());
+        }
+        /// <summary>
+        /// 表单级标记的那一行数据；没有时为 null
+        /// </summary>
+        public static DataRow GetSheetTagItem(SheetView Sheet, string TypeFlag)
+        {
+            string xml = GetSheetTagItemContent(Sheet, -1, -1, TypeFlag);
+            if (xml == "")
+                return null;
+            DataTable table = new DataTable();
+            table.ReadXml(new StringReader(xml));
+            return table.Rows.Count > 0 ? table.Rows[0] : null;
+        }
+        public static void RemoveSheetTagItem(SheetView Sheet, string TypeFlag)
+        {
+            RemoveSheetTagItem(Sheet, -1, -1, TypeFlag);
         }
         public static void RemoveSheetTagItems(SheetView Sheet, string TypeFlag)
         {

@@ -34,7 +34,7 @@ namespace Cyroto.Client.BizUIS.Controls
         public DataSet CellData { get; set; }
         public CellControl Cell { get; set; }
 
-        private string ID = "";
+        public string ID { get; set; } = "";
         // "TABLE.COLUMN" -> {row, col} of its cell
         private Hashtable items = new Hashtable();
         private ArrayList al = new ArrayList();

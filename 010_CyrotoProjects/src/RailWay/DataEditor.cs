@@ -29,7 +29,7 @@ namespace Cyroto.Projects.RailWay
     /// <summary>
     /// 数据编辑器
     /// </summary>
-    public class DataEditor : TempateDesignControl
+    public partial class DataEditor : TempateDesignControl
     {
         #region 公共属性
 
@@ -757,7 +757,7 @@ namespace Cyroto.Projects.RailWay
         {
             SheetView sv = this.Cell.CellActiveSheet;
             int x = 0, y = 0, rc = 0, cc = 0;
-            this.Cell.GetSelection(ref x, ref y, ref rc, ref cc);
+            this.Cell.GetSelection(out x, out y, out rc, out cc);
             for (int i = x; i < x + rc; i++)
             {
                 for (int j = y; j < y + cc; j++)
@@ -774,7 +774,7 @@ namespace Cyroto.Projects.RailWay
         {
             SheetView sv = this.Cell.CellActiveSheet;
             int x = 0, y = 0, rc = 0, cc = 0;
-            this.Cell.GetSelection(ref x, ref y, ref rc, ref cc);
+            this.Cell.GetSelection(out x, out y, out rc, out cc);
             for (int i = x; i < x + rc; i++)
             {
                 for (int j = y; j < y + cc; j++)

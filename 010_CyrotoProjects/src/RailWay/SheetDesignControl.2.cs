@@ -23,7 +23,7 @@ namespace Cyroto.Projects.RailWay
     /// <summary>
     /// 表格打印控件
     /// </summary>
-    public class SheetControl : ControlStandard
+    public partial class SheetControl : ControlStandard
     {
         private System.ComponentModel.IContainer components = null;
 

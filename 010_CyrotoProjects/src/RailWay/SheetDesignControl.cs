@@ -15,10 +15,10 @@ namespace Cyroto.Projects.RailWay
 {
     /// <summary>
     /// Panel_Main, ToolStrip_Main, ContextMenuStrip_Main, SetToolItemEnable and the message dialogs
-    /// are inherited from ControlStandard, because this non-partial class never declares them.
+    /// are inherited from ControlStandard, because this class never declares them.
     /// LoadUI, LoadTool and LoadContextMenu are overridden to fill them.
     /// </summary>
-    public class SheetDesignControl : Cyroto.Bases.ControlStandard
+    public partial class SheetDesignControl : Cyroto.Bases.ControlStandard
     {
         /// <summary>
         /// 数据区显示按钮
@@ -261,27 +261,27 @@ namespace Cyroto.Projects.RailWay
             // BeforeExcute and AfterExcute bracket each CellControl action with NotInitFinished
             // and InitFinished on the affected cell. This is the same pair that wraps the
             // highlight repainting below.
-            in_Cell.BeforeExcute += new Cyroto.Client.BizUI.ExcuteAction(_Cell_BeforeExcute);
+            in_Cell.BeforeExcute += new Cyroto.Interfaces.Interfaces.ExcuteAction(_Cell_BeforeExcute);
 
-            in_Cell.AfterExcute += new Cyroto.Client.BizUI.ExcuteAction(_Cell_AfterExcute);
+            in_Cell.AfterExcute += new Cyroto.Interfaces.Interfaces.ExcuteAction(_Cell_AfterExcute);
         }
 
         /// <summary>
         /// Closes the bracket opened by _Cell_BeforeExcute, using the cell carried in the event
         /// arguments.
         /// </summary>
-        private void _Cell_AfterExcute(object sender, Client.BizUI.ExcuteActionArgs e)
+        private void _Cell_AfterExcute(object sender, Cyroto.Interfaces.Interfaces.ExcuteActionArgs e)
         {
-            Cyroto.Projects.RailwayCell.CellLoaderUtility.InitFinished(e.Cell);
+            Cyroto.Projects.RailwayCell.CellLoaderUtility.InitFinished((Cyroto.Client.BizUI.CellControl)e.Sender);
         }
 
         /// <summary>
         /// Opens the bracket that _Cell_AfterExcute closes, using the cell from the same event
         /// arguments.
         /// </summary>
-        private void _Cell_BeforeExcute(object sender, Client.BizUI.ExcuteActionArgs e)
+        private void _Cell_BeforeExcute(object sender, Cyroto.Interfaces.Interfaces.ExcuteActionArgs e)
         {
-            Cyroto.Projects.RailwayCell.CellLoaderUtility.NotInitFinished(e.Cell);
+            Cyroto.Projects.RailwayCell.CellLoaderUtility.NotInitFinished((Cyroto.Client.BizUI.CellControl)e.Sender);
         }
 
         protected virtual void ContextMenuStrip_Main_Opening(object sender, System.ComponentModel.CancelEventArgs e)

@@ -2437,14 +2437,14 @@ namespace Cyroto.Projects.RailwayCell
                     {
                         cellUtility.AddSheetTagItem(Sheet, i, j, "@RefExpression", f.DictXmL);
                         Sheet.Cells[i, j].Note = "已设计参照";
-                        NameRefCellType nrc = new NameRefCellType();
+                        RefCellType nrc = new RefCellType();
                         Sheet.Cells[i, j].CellType = nrc;
                     }
                 }
             }
         }
         /// <summary>
-        /// Removes the tag and the note over the selection but leaves the NameRefCellType in place;
+        /// Removes the tag and the note over the selection but leaves the RefCellType in place;
         /// DeleteSpecialCell is the method that resets cell types.
         /// </summary>
         public static void DeleteRefrenceZone(SheetView Sheet)
@@ -2962,7 +2962,7 @@ namespace Cyroto.Projects.RailwayCell
                     {
                         if (!string.IsNullOrEmpty(content))
                         {
-                            NameRefCellType i1 = new NameRefCellType();
+                            RefCellType i1 = new RefCellType();
                             i1.RefExpression = content;
                             sheet.Cells[row, column].CellType = i1;
                         }
@@ -3043,7 +3043,7 @@ namespace Cyroto.Projects.RailwayCell
                 {
                     if (!string.IsNullOrEmpty(content))
                     {
-                        NameRefCellType i1 = new NameRefCellType();
+                        RefCellType i1 = new RefCellType();
                         i1.RefExpression = content;
                         sheet.Cells[x, y].CellType = i1;
                     }

@@ -6,11 +6,9 @@
  * as a warning message box rather than thrown.
  */
 using System;
-using Cyroto.Common.ContextVariant;
 using Cyroto.Interfaces;
 using System.Data;
 using System.Windows.Forms;
-using Cyroto.Services.Helpers;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 

@@ -18,7 +18,6 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using IS.VELVETO.WinUI.Docking;
 using IS.VELVETO.WinUI.DataExpress.Editors;
-using IS.VELVETO.WinUI.TabEditors;
 using System.Data;
 using Cyroto.Services;
 using Cyroto.Bases;

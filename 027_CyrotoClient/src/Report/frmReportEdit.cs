@@ -24,6 +24,7 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Common.Encoder;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.CellDialogs.ElriRo;
+using Cyroto.Client.BizUI.TreeListEdit;
 
 namespace Cyroto.Client.Report
 {
@@ -31,7 +32,7 @@ namespace Cyroto.Client.Report
     /// A panel that designs and runs one report whose grid is ctlCell. Most handlers are virtual,
     /// so a subclass can change a single step without rewiring events.
     /// </summary>
-    public class frmReportEdit : ControlStandard
+    public partial class frmReportEdit : ControlStandard
     {
 
         public frmReportEdit()
@@ -1297,11 +1298,11 @@ namespace Cyroto.Client.Report
                 {
                     return false;
                 }
-                if (tvMain.SelectedNode.Tag.GetType() != typeof(Cyroto.Client.BizUI.Selection))
+                if (tvMain.SelectedNode.Tag.GetType() != typeof(Cyroto.Client.Selection))
                 {
                     return false;
                 }
-                Cyroto.Client.BizUI.Selection selectTag = (Cyroto.Client.BizUI.Selection)tvMain.SelectedNode.Tag;
+                Cyroto.Client.Selection selectTag = (Cyroto.Client.Selection)tvMain.SelectedNode.Tag;
                 string cellTagger = selectTag.TypeFlag;
                 // Splits MstTagers on semicolons; the matching index from CheckInStrList is not
                 // used.
@@ -2317,9 +2318,9 @@ namespace Cyroto.Client.Report
                 SetSheetTag(Tags);
 
                 // Any result other than 1 counts as a failed update.
-                object tem = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", ds);
+                object upd = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", ds);
 
-                if ((int)tem != 1)
+                if ((int)upd != 1)
                 {
                     MessageBox.Show("Error4", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return false;

@@ -17,11 +17,9 @@ namespace Cyroto.Client.Report
     using System.Drawing;
     using System.Windows.Forms;
     using Cyroto.Client.BizUI;
+    using Cyroto.Client.BizUI.CellDialogs.ElriRo;
     using Cyroto.Client.BizUI.CellDialogs.ZhanYB;
-    using Cyroto.Client.BizUI.CellDialogs.ZiDuanGS;
-    using Cyroto.Client.BizUI.CPanels;
     using Cyroto.Client.BizUI.TreeListEdit;
-    using Cyroto.Client.BizUIS.CPanels;
     using Cyroto.Services;
     using FarPoint.Win.Spread;
 

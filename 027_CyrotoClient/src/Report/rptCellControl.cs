@@ -11,6 +11,7 @@ using System;
 using FarPoint.Win.Spread;
 using Cyroto.Client.ReportTools;
 using Cyroto.Client.ReportTools.JavaScript;
+using Cyroto.Client.BizUI.TreeListEdit;
 using System.Windows.Forms;
 using Cyroto.Bases;
 

@@ -9,7 +9,6 @@ using ICSharpCode.TextEditor.Document;
 using Cyroto.Client;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
-using Cyroto.Client.Util;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Services;

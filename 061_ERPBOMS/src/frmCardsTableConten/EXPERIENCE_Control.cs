@@ -1,5 +1,4 @@
 using System.Data;
-using Cyroto.Services.Agent.BizMetaCall;
 
 namespace ERPBOMS.frmCardsTableConten
 {

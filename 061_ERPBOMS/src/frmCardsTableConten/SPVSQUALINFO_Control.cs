@@ -16,7 +16,7 @@ namespace ERPBOMS.frmCardsTableConten
         /// <returns>满足查询条件的结果集</returns>
         public override DataSet SelectDAta(string TableName, string NameCode)
         {
-            // Forwards unchanged, so this returns the same GXCH query as BaseData.
+            // Forwards unchanged, so this returns the same query as BaseData.
             return base.SelectDAta(TableName, NameCode);
         }
         /// <summary>
@@ -25,7 +25,7 @@ namespace ERPBOMS.frmCardsTableConten
         /// <param name="dt">数据表</param>
         public override void Save(DataTable dt)
         {
-            // Forwards to BaseData, which sends the table to the BOBase Update service.
+            // Forwards to BaseData, which sends the table to the LoginBO Update service.
             base.Save(dt);
         }
         #endregion

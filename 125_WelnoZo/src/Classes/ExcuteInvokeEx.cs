@@ -18,7 +18,6 @@ using Cyroto.Bases.ClassBases;
 using Cyroto.Services;
 using Cyroto.Client;
 using Cyroto.Common.ContextCache;
-using UpDownLoader;
 
 namespace WelnoZo.Classes
 {

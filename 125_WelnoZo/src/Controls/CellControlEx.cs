@@ -2,7 +2,7 @@
  * Extends a report cell control. Setting the title writes it into row 1, column 0 of the active
  * sheet only. Setting the header writes it into cell 0,0 of every sheet. A layout file is loaded
  * by handing its raw bytes to CellData, and any read error is shown in a message box instead of
- * being thrown.
+ * being thrown. t_Underline, on the second tool strip, underlines the selected cells.
  */
 using System;
 using System.Windows.Forms;
@@ -48,8 +48,19 @@ namespace WelnoZo.Controls
             }
         }
 
+        /// <summary>
+        /// 下划线
+        /// </summary>
+        public readonly ToolStripButton t_Underline = new ToolStripButton("下划线");
+
         public CellControlEx()
         {
+            this.toolStrip2.Items.Add(t_Underline);
+            t_Underline.Click += delegate
+            {
+                Cell.ActiveSheet.Cells[SelectionRange.Row, SelectionRange.Column, SelectionRange.Row + SelectionRange.RowCount - 1, SelectionRange.Column + SelectionRange.ColumnCount - 1].Font
+                    = new System.Drawing.Font(Cell.Font, System.Drawing.FontStyle.Underline);
+            };
         }
 
         public void OpenCellFile(string FileName)

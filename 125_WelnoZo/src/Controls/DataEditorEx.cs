@@ -5,14 +5,12 @@
  * writes a header into the first cell. Failures surface as warnings rather than exceptions.
  */
 using System;
-using Cyroto.Bases.AtomSystem;
 using Cyroto.Common.ContextCache;
 using Cyroto.Client;
 using Cyroto.Common.BizCommon;
 using Cyroto.Bases.ControlBases;
 using Cyroto.Bases;
 using System.Windows.Forms;
-using Cyroto.Bases.BizUtilitis.DataExchange;
 using WelnoZo.FormFold;
 using Cyroto.Services;
 
@@ -20,7 +18,6 @@ using Cyroto.Services;
 using System.Data;
 using Cyroto.Common.Encoder;
 using IS.VELVETO.WinUI.DataExpress;
-using IS.VELVETO.Common.CellExtension;
 using Cyroto.Projects.RailwayCell;
 
 
@@ -87,7 +84,7 @@ namespace WelnoZo.Controls
 
 
                 //加载模板
-                CellLoaderUtility.OpenTemplate(this.Cell, TemplateID, ref SheetNames);
+                CellLoaderUtility.OpenTemplate(this.Cell, TemplateID, out SheetNames, false);
                 //加载数据
                 CellLoaderUtility.OpenDateToSheet(Cell.Cell.Sheets, DataID);
               

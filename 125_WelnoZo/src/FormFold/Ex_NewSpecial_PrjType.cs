@@ -123,7 +123,7 @@ namespace WelnoZo.FormFold
                 {
                     // ExecSql gets the table name and a WHERE on the new ID along with the INSERT;
                     // a false result ends the save.
-                    if (!Cyroto.Client.SQL.ExecSql(SQL, Cyroto.Client.SQL.ExecType.Add, TblName, Where)) return false;
+                    if (!WelnoZo.SQL.ExecSql(SQL, WelnoZo.SQL.ExecType.Add, TblName, Where)) return false;
                 }
                 // Length 8 is a pass-through level with no row and no tree node, so its children
                 // keep the same ParentID and PNode. Example: ticked 8 → 12 → 16 writes a unit row
@@ -393,7 +393,7 @@ namespace WelnoZo.FormFold
                 if (String.IsNullOrEmpty(SQL) && sl.Code.Length != 8) return true;
                 if (sl.Code.Length != 8)
                 {
-                    if (!Cyroto.Client.SQL.ExecSql(SQL, Cyroto.Client.SQL.ExecType.Add, TblName, Where)) return false;
+                    if (!WelnoZo.SQL.ExecSql(SQL, WelnoZo.SQL.ExecType.Add, TblName, Where)) return false;
                 }
                 System.Windows.Forms.TreeNode node1 = PNode;
                 if (sl.Code.Length != 8)
@@ -561,7 +561,7 @@ namespace WelnoZo.FormFold
                 if (String.IsNullOrEmpty(SQL) && sl.Code.Length != 8 && sl.Code.Length != 12 && sl.Code.Length != 16) return true;
                 if (sl.Code.Length != 8 && sl.Code.Length != 12 && sl.Code.Length != 16)
                 {
-                    if (!Cyroto.Client.SQL.ExecSql(SQL, Cyroto.Client.SQL.ExecType.Add, TblName, Where)) return false;
+                    if (!WelnoZo.SQL.ExecSql(SQL, WelnoZo.SQL.ExecType.Add, TblName, Where)) return false;
                 }
                 System.Windows.Forms.TreeNode node1 = PNode;
                 if (sl.Code.Length != 8 && sl.Code.Length != 12 && sl.Code.Length != 16)

@@ -43,7 +43,7 @@ namespace WelnoZo.FormFold
             {
                 // A missing selection makes cmbitem null, so the next line throws and the catch
                 // shows the message instead of opening the dialog.
-                BLL.cmbItem cmbitem = cmbType.SelectedItem as BLL.cmbItem;
+                cmbItem cmbitem = cmbType.SelectedItem as cmbItem;
                 frmPrjType_Select fpts = new frmPrjType_Select(cmbitem.SelItem.Code);
                 fpts.ShowDialog();
                 // Result_TV is read after the dialog closes, whichever way it was closed.
@@ -76,7 +76,7 @@ namespace WelnoZo.FormFold
                 // Only project types whose code is four characters long are offered; these become
                 // the rail class stored as TLJB.
                 string sqlstr = "Select * from BIZ_RWY_PROJECTTYPE where Len(Code)=4 ";
-                System.Data.DataSet ds = BLL.SQL.GetDataSet(sqlstr);
+                System.Data.DataSet ds = SQL.GetDataSet(sqlstr);
                 // When the query yields no rows, the method returns and leaves the combo box as it
                 // was.
                 if (ds == null || ds.Tables.Count < 1 || ds.Tables[0].Rows.Count < 1)
@@ -88,7 +88,7 @@ namespace WelnoZo.FormFold
                     sel.ID = Convert.ToString(dr["ID"]);
                     sel.Code = Convert.ToString(dr["Code"]);
                     sel.Description = Convert.ToString(dr["Description"]);
-                    BLL.cmbItem citem = new BLL.cmbItem();
+                    cmbItem citem = new cmbItem();
                     citem.SelItem = sel;
                     cmbType.Items.Add(citem);
                 }
@@ -423,7 +423,7 @@ namespace WelnoZo.FormFold
                 // are visited.
                 if (string.IsNullOrEmpty(sqlstr))
                     return true;
-                if (!BLL.SQL.ExecSql(sqlstr, BLL.SQL.ExecType.Add, tbl, filter))
+                if (!SQL.ExecSql(sqlstr, SQL.ExecType.Add, tbl, filter))
                     return false;
 
                 // The tree node is added only after its row is written, and its Tag carries the
@@ -531,7 +531,7 @@ namespace WelnoZo.FormFold
 
                 // Save needs a selected rail class; with none, pCmbItem is null, and the exception
                 // ends the save in the catch.
-                BLL.cmbItem pCmbItem = cmbType.SelectedItem as BLL.cmbItem;
+                cmbItem pCmbItem = cmbType.SelectedItem as cmbItem;
                 PrjTypeCode = pCmbItem.SelItem.Code;
 
                 // BeginCode and EndCode come from the chainage handler, while ZLC takes the length
@@ -542,7 +542,7 @@ namespace WelnoZo.FormFold
                         + "','" + SqlText(zje) + "','" + numCount.Value.ToString() + "','" + JSDWID + "','" + JSDWFZID + "','" + KRDWID
                         + "','" + KRDWFZID + "') " ;
                 // The table name and ID filter are passed along with the insert statement.
-                if (!BLL.SQL.ExecSql(sqlstr, BLL.SQL.ExecType.Add, "BIZ_RWY_PROJECT", "ID='" + HTID + "' "))
+                if (!SQL.ExecSql(sqlstr, SQL.ExecType.Add, "BIZ_RWY_PROJECT", "ID='" + HTID + "' "))
                     return false;
                 // The node gets image 1 and the @PRJ flag, and the section and breakdown nodes
                 // below use images 2 to 6.
@@ -569,7 +569,7 @@ namespace WelnoZo.FormFold
                     string thisName = "新合同段" + Convert.ToString(i + 1);
                     sqlstr = "Insert Into BIZ_RWY_CONTANCT (ID,Code,Description,JSXMID)  Values ('" + thisID
                         + "','" + thisCode + "','" + thisName + "','" + HTID + "') ";
-                    if (!BLL.SQL.ExecSql(sqlstr, BLL.SQL.ExecType.Add, "BIZ_RWY_CONTANCT", "ID='" + thisID + "' "))
+                    if (!SQL.ExecSql(sqlstr, SQL.ExecType.Add, "BIZ_RWY_CONTANCT", "ID='" + thisID + "' "))
                         return false;
                     TreeNode htdNode = jsNode.Nodes.Add(thisName);
                     htdNode.ImageIndex = 2;

@@ -5,7 +5,8 @@
  * order, card and cell views); SelectValue queries the table; New and DeleteData add and remove rows
  * and a cell edit changes one. Each of these raises its Before/After events with a DataArgs (a
  * handler stops a Before step with Handled) and, with AutoSave, writes the table back at once.
- * The data columns are captioned "TABLE.COLUMN", the key the card dialogs use.
+ * The data columns are captioned "TABLE.COLUMN", the key the card dialogs use. The card and cell
+ * views named by the list view open through Agent.OpenRuntime.
  */
 using System;
 using System.Collections.Generic;
@@ -13,10 +14,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.Xml;
+using Cyroto.Client.BizUI;
 using Cyroto.Common.Encoder;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
+using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
 namespace Cyroto.Client.BizUIS.Controls
 {
@@ -383,6 +386,127 @@ namespace Cyroto.Client.BizUIS.Controls
                 row[col] = Value ?? DBNull.Value;
                 row.AcceptChanges();
             }
+        }
+
+        /// <summary>
+        /// 列（表.列 或 列名）对应的表格列，没有为空
+        /// </summary>
+        public GridColumn GetColumn(string ColExpression)
+        {
+            return Grid_View.Columns.ColumnByFieldName(ColExpression.Substring(ColExpression.IndexOf('.') + 1).Trim());
+        }
+
+        /// <summary>
+        /// 设列为只读
+        /// </summary>
+        public void SetColReadOnly(string ColExpression)
+        {
+            SetColReadOnly(GetColumn(ColExpression));
+        }
+
+        /// <summary>
+        /// 隐藏列
+        /// </summary>
+        public void SetColUnVisible(GridColumn Column)
+        {
+            if (Column != null) Column.Visible = false;
+        }
+
+        /// <summary>
+        /// 隐藏列
+        /// </summary>
+        public void SetColUnVisible(string ColExpression)
+        {
+            SetColUnVisible(GetColumn(ColExpression));
+        }
+
+        /// <summary>
+        /// 以列描述为列标题，只读时各列只读
+        /// </summary>
+        public void SetGridEditor()
+        {
+            foreach (GridColumn col in Grid_View.Columns)
+            {
+                col.Caption = BizCommon.GetColDesc(TableName, col.FieldName);
+                if (ReadOnlyMode) SetColReadOnly(col);
+            }
+        }
+
+        /// <summary>
+        /// 新行的初值：ID 为新 GUID，日期为当前时间，数值为 0，SCUS 为当前用户
+        /// </summary>
+        public void InitData(DataRow dr)
+        {
+            foreach (DataColumn col in dr.Table.Columns)
+            {
+                string name = col.ColumnName.ToUpper();
+                if (name == "ID") dr[col] = Guid.NewGuid().ToString();
+                else if (name == "SCUS") dr[col] = ClientLoginInfo.UserName;
+                else if (col.DataType == typeof(DateTime)) dr[col] = DateTime.Now;
+                else if (col.DataType.IsPrimitive || col.DataType == typeof(decimal)) dr[col] = 0;
+            }
+        }
+
+        /// <summary>
+        /// 保存新增的行
+        /// </summary>
+        public void SaveNew()
+        {
+            SaveUpdate();
+            NowEditState = EditState.Update;
+        }
+
+        /// <summary>
+        /// 将值写入当前行的列并保存
+        /// </summary>
+        public void SaveCellUpdate(GridColumn Column, object Value)
+        {
+            DataRow row = Grid_View.GetDataRow(Grid_View.FocusedRowHandle);
+            if (row == null || Column == null) return;
+            row[Column.FieldName] = Value ?? DBNull.Value;
+            SaveUpdate();
+        }
+
+        /// <summary>
+        /// 将值写入当前行的列（表.列）并保存
+        /// </summary>
+        public void SaveCellUpdate(string ColExpression, object Value)
+        {
+            SaveCellUpdate(GetColumn(ColExpression), Value);
+        }
+
+        /// <summary>
+        /// 输入查询条件并按条件查询
+        /// </summary>
+        public void DialogSelect()
+        {
+            TextDialog dlg = new TextDialog();
+            dlg.Text = "查询条件";
+            if (dlg.ShowDialog() == DialogResult.OK) BindData(SelectValue(dlg.ReturnValue));
+        }
+
+        /// <summary>
+        /// 打开卡片视图
+        /// </summary>
+        public void ShowCard()
+        {
+            Services.Agent.OpenRuntime(CardID);
+        }
+
+        /// <summary>
+        /// 打开单元格卡片视图
+        /// </summary>
+        public void ShowCellCard()
+        {
+            Services.Agent.OpenRuntime(CellCardID);
+        }
+
+        /// <summary>
+        /// 打开单元格列表视图
+        /// </summary>
+        public void ShowCellList()
+        {
+            Services.Agent.OpenRuntime(CellListID);
         }
 
         private void Grid_View_CellValueChanged(object sender, CellValueChangedEventArgs e)

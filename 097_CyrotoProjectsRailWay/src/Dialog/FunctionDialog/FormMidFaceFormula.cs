@@ -24,7 +24,6 @@ using Cyroto.Common.Encoder;
 using Cyroto.Services;
 using Cyroto.Client.Resources;
 using Cyroto.Client.BizUI;
-using IS.VELVETO.WinUI.TabEditors;
 using Cyroto.Common.ContextCache;
 using System.Collections.Generic;
 

@@ -1,0 +1,108 @@
+/*
+ * The client side of the chat service (net.tcp duplex): IChat is what the client calls (join with
+ * its identity and get the users online, say to all, whisper to one, leave), IChatCallback is what
+ * the service calls back on each client (a message, a whisper, a user coming or going). ChatProxy
+ * is the channel to the service; NetTcpBindinger the binding both sides use.
+ */
+using System;
+using System.ServiceModel;
+
+namespace Cyroto.HTMLTextBox.Proxy
+{
+    /// <summary>
+    /// 聊天服务契约
+    /// </summary>
+    [ServiceContract(SessionMode = SessionMode.Required, CallbackContract = typeof(IChatCallback))]
+    public interface IChat
+    {
+        /// <summary>
+        /// 加入聊天，返回在线用户列表；标识已存在时返回null
+        /// </summary>
+        [OperationContract(IsOneWay = false, IsInitiating = true, IsTerminating = false)]
+        string[] Join(string name);
+
+        [OperationContract(AsyncPattern = true, IsOneWay = false, IsInitiating = true, IsTerminating = false)]
+        IAsyncResult BeginJoin(string name, AsyncCallback callback, object asyncState);
+
+        string[] EndJoin(IAsyncResult result);
+
+        [OperationContract(IsOneWay = true, IsInitiating = false, IsTerminating = false)]
+        void Say(string msg);
+
+        [OperationContract(IsOneWay = true, IsInitiating = false, IsTerminating = false)]
+        void Whisper(string to, string msg);
+
+        [OperationContract(IsOneWay = true, IsInitiating = false, IsTerminating = true)]
+        void Leave();
+    }
+
+    /// <summary>
+    /// 聊天服务回调契约
+    /// </summary>
+    public interface IChatCallback
+    {
+        [OperationContract(IsOneWay = true)]
+        void Receive(string senderName, string message);
+
+        [OperationContract(IsOneWay = true)]
+        void ReceiveWhisper(string senderName, string message);
+
+        [OperationContract(IsOneWay = true)]
+        void UserEnter(string name);
+
+        [OperationContract(IsOneWay = true)]
+        void UserLeave(string name);
+    }
+
+    /// <summary>
+    /// 聊天代理，用来与聊天服务器进行通信
+    /// </summary>
+    public class ChatProxy : DuplexClientBase<IChat>, IChat
+    {
+        public ChatProxy(InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, EndpointAddress remoteAddress)
+            : base(callbackInstance, binding, remoteAddress)
+        {
+        }
+
+        public string[] Join(string name)
+        {
+            return Channel.Join(name);
+        }
+
+        public IAsyncResult BeginJoin(string name, AsyncCallback callback, object asyncState)
+        {
+            return Channel.BeginJoin(name, callback, asyncState);
+        }
+
+        public string[] EndJoin(IAsyncResult result)
+        {
+            return Channel.EndJoin(result);
+        }
+
+        public void Say(string msg)
+        {
+            Channel.Say(msg);
+        }
+
+        public void Whisper(string to, string msg)
+        {
+            Channel.Whisper(to, msg);
+        }
+
+        public void Leave()
+        {
+            Channel.Leave();
+        }
+    }
+
+    /// <summary>
+    /// 聊天服务使用的TCP绑定（不加密）
+    /// </summary>
+    public class NetTcpBindinger : NetTcpBinding
+    {
+        public NetTcpBindinger()
+            : base(SecurityMode.None)
+        {
+        }
+    }
+}

@@ -1,0 +1,168 @@
+/*
+ * The metering module (051 CALVOZA) and the HR/payroll module (061 ERPBOMS): the personnel card's
+ * INSERT and UPDATE statements for BIZ_PSN_BASEINFO (the marriage column written as a number, quotes
+ * doubled, empty fields as ''), the card tables' data service saving a row and reading it back by
+ * name, the payroll formula editor turning field names into row expressions, the module's launcher
+ * opening a screen by class name, and the interim measurement certificate working out list type,
+ * contract section and list number from the node picked in one of its six list trees.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Cyroto.Client;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class CalvozaTests
+    {
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        private static object NewErp(string className)
+        {
+            return Activator.CreateInstance(Type.GetType("ERPBOMS.frmCardsTableConten." + className + ", ERPBOMS"), true);
+        }
+
+        private static object Invoke(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method).Invoke(target, args);
+        }
+
+        [Fact]
+        public void PersonCardBuildsInsertAndUpdateStatements()
+        {
+            object psn = NewErp("PsnBaseinfo");
+            psn.GetType().GetProperty("ID").SetValue(psn, "P1");
+            psn.GetType().GetProperty("Code").SetValue(psn, "0101");
+            psn.GetType().GetProperty("NAME").SetValue(psn, "O'Neil");
+
+            string insert = (string)Invoke(psn, "GetInsetStr");
+            Assert.StartsWith("INSERT INTO BIZ_PSN_BASEINFO ( ID,CODE,NAME,SEX,FOLK,MAYYINFO,", insert);
+            // MAYYINFO is the one number: an empty marriage state goes in as 0, not as ''.
+            Assert.Contains(" VALUES ( 'P1','0101','O''Neil','','', 0,'',", insert);
+            Assert.EndsWith(",'')", insert);
+
+            psn.GetType().GetProperty("MARRIAGE").SetValue(psn, "2");
+            Assert.Contains("'', 2,''", (string)Invoke(psn, "GetInsetStr"));
+
+            string update = (string)Invoke(psn, "GetUpdataStr", "where ID='P1'");
+            Assert.StartsWith("UPDATE    BIZ_PSN_BASEINFO SET CODE='0101',NAME='O''Neil',SEX='',FOLK='',MAYYINFO='2',", update);
+            Assert.DoesNotContain("SET ID=", update);
+            Assert.EndsWith("SCTS='' where ID='P1'", update);
+        }
+
+        [Fact]
+        public void CardTableServiceSavesAndReadsRowsByName()
+        {
+            UseLocalServer();
+            object service = NewErp("SPVSQUALINFO_Control");
+            DataSet empty = (DataSet)Invoke(service, "SelectDAta", "BIZ_PSN_SPVSQUALINFO", "O'Neil");
+            Assert.Equal(0, empty.Tables[0].Rows.Count);
+
+            DataTable table = empty.Tables[0];
+            table.TableName = "BIZ_PSN_SPVSQUALINFO";
+            table.Rows.Add("Q1", "O'Neil", "监理工程师", "1");
+            table.Rows.Add("Q2", "张三", "造价师", "2");
+            Invoke(service, "Save", table);
+
+            DataSet rows = (DataSet)Invoke(service, "SelectDAta", "BIZ_PSN_SPVSQUALINFO", "O'Neil");
+            Assert.Equal(1, rows.Tables[0].Rows.Count);
+            Assert.Equal("监理工程师", rows.Tables[0].Rows[0]["QUALNAME"].ToString());
+        }
+
+        [Fact]
+        public void FormulaEditorTurnsFieldNamesIntoRowExpressions()
+        {
+            using (PelraTec.ERPFormular editor = new PelraTec.ERPFormular())
+            {
+                editor.KeyDictionary = new Dictionary<string, string> { { "如果", "if" } };
+                editor.NewFieldDictionary = new Dictionary<string, PelraTec.FieldType> {
+                    { "实发", new PelraTec.FieldType { type = typeof(decimal), digits = 2 } },
+                    { "应发", new PelraTec.FieldType { type = typeof(decimal), digits = 2 } },
+                    { "姓名", new PelraTec.FieldType { type = typeof(string) } } };
+                // An assigned field is written as the row's cell, a field read in the expression is
+                // parsed from its text, a string field is read as text, keywords stay as they are.
+                editor.CodeEditor.Text = "if ( 姓名 != \"\" ) 实发 = 应发 * 2";
+                Assert.Equal("if ( dr[\"姓名\"].ToString() != \"\" ) dr[\"实发\"] = System.Decimal.Parse(dr[\"应发\"].ToString()) * 2",
+                    editor.Translate(true));
+            }
+        }
+
+        [Fact]
+        public void LauncherOpensTheNamedScreenAndClosesItself()
+        {
+            UseLocalServer();
+            CALVOZA.BIZBOMS launcher = new CALVOZA.BIZBOMS();
+            launcher.Start(new object[0]);
+            Assert.False(launcher.IsDisposed);
+            launcher.Start(new object[] { "CALVOZA.JH" });
+            Assert.True(launcher.IsDisposed);
+            // A bare class name is not found in the module's assembly.
+            Assert.ThrowsAny<Exception>(() => new CALVOZA.BIZBOMS().Start(new object[] { "JH" }));
+        }
+
+        /// <summary>
+        /// The certificate screen with its tree-node check in reach.
+        /// </summary>
+        public class CertificateScreen : CALVOZA.frmTreeCell
+        {
+            public string[] Check(TreeNode node) { return CheckTreeNode(node); }
+        }
+
+        private static TreeNode Node(TreeNodeCollection parent, string code)
+        {
+            TreeNode node = parent.Add(code);
+            node.Tag = new Selection { Code = code };
+            return node;
+        }
+
+        [Fact]
+        public void CertificateReadsListTypeSectionAndNumberFromTheTree()
+        {
+            using (CertificateScreen screen = new CertificateScreen())
+            using (TreeView tree = new TreeView())
+            {
+                TreeNode root = tree.Nodes.Add("变更清单树");
+                TreeNode section = Node(root.Nodes, "C1");
+                TreeNode chapter = Node(section.Nodes, "C101");
+                TreeNode group = Node(chapter.Nodes, "0100");
+                TreeNode item = Node(chapter.Nodes, "010001");
+                TreeNode leaf = Node(group.Nodes, "010002");
+
+                tree.SelectedNode = section;
+                Assert.Equal(new[] { "BIZ_MSP_CHGLIST", "C1", "" }, screen.Check(section));
+                // At the third level a code of four characters is a group: no list number yet.
+                tree.SelectedNode = group;
+                Assert.Equal(new[] { "BIZ_MSP_CHGLIST", "C101", "" }, screen.Check(group));
+                tree.SelectedNode = item;
+                Assert.Equal(new[] { "BIZ_MSP_CHGLIST", "C1", "010001" }, screen.Check(item));
+                tree.SelectedNode = leaf;
+                Assert.Equal(new[] { "BIZ_MSP_CHGLIST", "C1", "010002" }, screen.Check(leaf));
+
+                root.Text = "额外清单树";
+                Assert.Equal("BIZ_MSP_SUPLIST", screen.Check(leaf)[0]);
+                Assert.Null(screen.Check(null));
+            }
+        }
+    }
+}
