@@ -235,7 +235,7 @@ namespace Cyroto.Projects.RailWay
             this.btnEditor_Sort.TableNameAndColName = "BIZ_CDR_PRJDATA|PRJSORT";
             this.btnEditor_Sort.TabStop = false;
             this.btnEditor_Sort.UpLevelCode = "";
-            this.btnEditor_Sort.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.DefaultPass;
+            this.btnEditor_Sort.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.None;
             this.btnEditor_Sort.Value = "";
             this.btnEditor_Sort.ButtonClicked += new Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor.ButtonClickedHandler(this.btnEditor_Sort_ButtonClicked);
             // 
@@ -261,7 +261,7 @@ namespace Cyroto.Projects.RailWay
             this.btnEditor_Subsct.TabIndex = 2;
             this.btnEditor_Subsct.TableNameAndColName = "BIZ_CDR_PRJDATA|CTNUM";
             this.btnEditor_Subsct.UpLevelCode = "";
-            this.btnEditor_Subsct.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.DefaultPass;
+            this.btnEditor_Subsct.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.None;
             this.btnEditor_Subsct.Value = "";
             this.btnEditor_Subsct.ButtonClicked += new Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor.ButtonClickedHandler(this.btnEditor_Subsct_ButtonClicked);
             // 
@@ -287,7 +287,7 @@ namespace Cyroto.Projects.RailWay
             this.btnEditor_Dep.TabIndex = 1;
             this.btnEditor_Dep.TableNameAndColName = "BIZ_CDR_PRJDATA|OFDEP";
             this.btnEditor_Dep.UpLevelCode = "";
-            this.btnEditor_Dep.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.DefaultPass;
+            this.btnEditor_Dep.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.None;
             this.btnEditor_Dep.Value = "";
             this.btnEditor_Dep.ButtonClicked += new Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor.ButtonClickedHandler(this.btnEditor_Dep_ButtonClicked);
             // 
@@ -313,7 +313,7 @@ namespace Cyroto.Projects.RailWay
             this.btnEditor_Prj.TabIndex = 0;
             this.btnEditor_Prj.TableNameAndColName = "BIZ_CDR_PRJDATA|OFPRJITEM";
             this.btnEditor_Prj.UpLevelCode = "";
-            this.btnEditor_Prj.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.DefaultPass;
+            this.btnEditor_Prj.ValidateType = Cyroto.Client.BizUI.TreeListEdit.ValidateTypeEnum.None;
             this.btnEditor_Prj.Value = "";
             this.btnEditor_Prj.ButtonClicked += new Cyroto.Client.BizUI.TreeListEdit.BizCommonButtonEditor.ButtonClickedHandler(this.btnEditor_Prj_ButtonClicked);
             // 
