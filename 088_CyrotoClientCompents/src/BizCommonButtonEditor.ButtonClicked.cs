@@ -1,7 +1,8 @@
 /*
  * The ButtonClicked event of the button editor: raised when one of its buttons is clicked, before
  * the editor's own dialog for the column's type, so that a screen can open its own picker instead.
- * The handler sets ButtonArgs.Hanled when it has done the work; a later handler reads it.
+ * The handler sets ButtonArgs.Hanled when it has done the work; a later handler reads it, and
+ * ButtonClickHanled keeps it for the click so that the editor's own dialog can be skipped.
  */
 using System;
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
@@ -45,10 +46,17 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             remove { _buttonClicked -= value; }
         }
 
+        /// <summary>
+        /// 本次单击已由 ButtonClicked 的处理者处理
+        /// </summary>
+        private bool ButtonClickHanled = false;
+
         private void RaiseButtonClicked(object sender, ButtonPressedEventArgs e)
         {
+            ButtonArgs args = new ButtonArgs();
             if (_buttonClicked != null)
-                _buttonClicked(this, new ButtonArgs());
+                _buttonClicked(this, args);
+            ButtonClickHanled = args.Hanled;
         }
     }
 }

@@ -390,6 +390,8 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 		protected override void OnClickButton(EditorButtonObjectInfoArgs buttonInfo)
 		{
 			base.OnClickButton (buttonInfo);
+			if (ButtonClickHanled)
+				return;
 			// The screen point at the editor's bottom-left corner, so each dialog opens just below
 			// the editor. An editor at screen (100,200) with height 19 gives (100,219).
 			MouseLocaltion = this.PointToScreen(new Point(0,this.Height));

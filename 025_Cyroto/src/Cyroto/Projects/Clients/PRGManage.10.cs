@@ -16,7 +16,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using IS.VELVETO.WinUI.TabEditors;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using Cyroto.Auths;
 using Cyroto.Auths.Runtime;

@@ -37,7 +37,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 
-using IS.VELVETO.WinUI.TabEditors;
 
 using C1.Win.C1FlexGrid;
 

@@ -253,7 +253,7 @@ namespace Cyroto.Projects.Clients
                 {
                     continue;
                 }
-                ChartType chart = c.CellType as ChartType;
+                ChartTypeNew chart = c.CellType as ChartTypeNew;
                 String chartDataArea = chart.chartForm.DataArea;
                 if (chartDataArea == "")
                 {
@@ -449,7 +449,7 @@ namespace Cyroto.Projects.Clients
                 {
                     continue;
                 }
-                ChartType chart = c.CellType as ChartType;
+                ChartTypeNew chart = c.CellType as ChartTypeNew;
                 String chartDataArea = chart.chartForm.DataArea;
                 if (chartDataArea == "")
                 {
@@ -656,7 +656,7 @@ namespace Cyroto.Projects.Clients
                 {
                     continue;
                 }
-                ChartType chart = c.CellType as ChartType;
+                ChartTypeNew chart = c.CellType as ChartTypeNew;
                 String chartDataArea = chart.chartForm.DataArea;
                 if (chartDataArea == "")
                 {

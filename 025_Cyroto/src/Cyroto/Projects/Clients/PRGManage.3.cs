@@ -621,7 +621,7 @@ namespace Cyroto.Projects.Clients
                         // Only cells whose type supports redrawing are updated; all others are
                         // skipped.
                         if (!(cell.CellType is IReDraw)) continue;
-                        ChartType chartType = (ChartType)cell.CellType;
+                        ChartTypeNew chartType = (ChartTypeNew)cell.CellType;
 
                         string area = chartType.chartForm.DataArea;
 

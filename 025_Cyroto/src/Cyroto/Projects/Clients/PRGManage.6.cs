@@ -24,7 +24,6 @@ using Cyroto.Interfaces;
 using Cyroto.Projects.Progress;
 using Cyroto.Services;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
-using IS.VELVETO.WinUI.DataExpress.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Editors;
 using C1.Win.C1FlexGrid;

@@ -19,8 +19,6 @@ using Cyroto.Client;
 using C1.Win.C1FlexGrid;
 using Cyroto.Common.Split;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
-using IS.VELVETO.WinUI.DataExpress.Grid.Columns.Editors.InPlaceEditors;
-using IS.VELVETO.WinUI.DataExpress.Grid.Editors.InPlaceEditors;
 using System.Drawing;
 
 namespace Cyroto.Projects.Clients
@@ -318,7 +316,7 @@ namespace Cyroto.Projects.Clients
 						{
 							Dirty["PLANSUB"] = true;
 						}
-						((RowCol)(Grid_SubPlan.Rows[i])).UserData = true;
+						Grid_SubPlan.Rows[i].UserData = true;
 					}
 				}
 			}
@@ -352,7 +350,7 @@ namespace Cyroto.Projects.Clients
 						{
 							Dirty["PRGINPUTCHECK"] = true;
 						}
-						((RowCol)(Grid_CheckInput.Rows[i])).UserData = true;
+						Grid_CheckInput.Rows[i].UserData = true;
 					}
 				}
 			}
