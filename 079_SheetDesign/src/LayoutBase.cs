@@ -31,6 +31,7 @@ using SheetDesign.Dialog;
 using FarPoint.Win.Spread;
 
 using System.IO;
+using SpecialTimeCell = Cyroto.Projects.RailwayCell.SpecialTimeCell;
 
 namespace SheetDesign {
     /// <summary>
