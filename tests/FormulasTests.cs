@@ -61,10 +61,11 @@ namespace Cyroto.Tests
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             try
             {
-                Sql("insert into SYS_CELLMETHOD (ID, ASSEMBLYDLL, CLASSNAME, NAME, ISSYS) values ('m1', 'Cyroto.Client.dll', 'Cyroto.Client.TwoAverge', 'TwoAverge()', 1)");
+                // 种子数据为 Cyroto.Client.dll 的每个公式登记了一行
                 object[] mthds = Agent.GetCellMthds();
-                Assert.Single(mthds);
-                SheetView sheet = SheetWith((FunctionInfo)mthds[0]);
+                object two = Array.Find(mthds, delegate (object m) { return m.GetType().Name == "TwoAverge"; });
+                Assert.NotNull(two);
+                SheetView sheet = SheetWith((FunctionInfo)two);
                 sheet.Cells[0, 0].Value = 4.8;
                 sheet.Cells[0, 1].Value = 5.1;
                 sheet.Cells[0, 2].Formula = "TwoAverge(A1,B1,0.2,0.5)";

@@ -199,5 +199,38 @@ namespace Cyroto.Tests
             Assert.Equal(-1, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "Begin Tran \r\n" + bad + "\r\nCommit"));
             Assert.Equal(0L, Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", "select count(*) from SYS_DICTIONARY where ID = 't2'"));
         }
+
+        [Fact]
+        public void ReportCopyBatchUpdatesFromTheSourceRow()
+        {
+            DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            ds.ExcuteCommand("insert into SYS_RPT (ID, CODE, TREENAME, TREETOPCODE, RPTTOPCODE) values ('a', '0001', '树', '01', '02')");
+            ds.ExcuteCommand("insert into SYS_RPT (ID, CODE) values ('b', '0002')");
+            // 027 CopyRpt 的写法：UPDATE … FROM 的 SET 列带表名，语句之间只有换行
+            ds.ExcuteCommand("Update SYS_RPT set SYS_RPT.TreeName=a.TreeName,SYS_RPT.SCDL=a.SCDL from (Select * from SYS_RPT where ID='a') a where SYS_RPT.ID='b' \r\n "
+                + "Update SYS_RPT set RptTopCode=(Select RptTopCode from SYS_RPT where ID='a') where ID='b' \r\n "
+                + "Update SYS_RPT set TreeTopCode=(Select TreeTopCode from SYS_RPT where ID='a') where ID='b'");
+            DataTable t = ds.GetDataTable("select TREENAME, RPTTOPCODE, TREETOPCODE from SYS_RPT where ID = 'b'");
+            Assert.Equal("树", t.Rows[0]["TREENAME"]);
+            Assert.Equal("02", t.Rows[0]["RPTTOPCODE"]);
+            Assert.Equal("01", t.Rows[0]["TREETOPCODE"]);
+        }
+
+        [Fact]
+        public void PayrollCarryOverCopiesLastMonthThroughATempTable()
+        {
+            DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            ds.ExcuteCommand("insert into BIZ_GZ (ID, 年, 月, 姓名, 序号) values ('g1', 2026, 11, '张三', 1)");
+            // 061 的月结转：select … into、一条 drop column 删多列、newid() 与 * 并列的 insert … select
+            ds.ExcuteCommands(new string[] {
+                "select * into gz_temp from biz_gz where 年 = 2026 and 月 = 11 ",
+                "alter table gz_temp drop column 年,月,id",
+                "insert into biz_gz select newid(),2026,12,* from gz_temp",
+                "drop table gz_temp" });
+            DataTable t = ds.GetDataTable("select * from biz_gz where 年 = '2026' and 月 = '12'");
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("张三", t.Rows[0]["姓名"]);
+            Assert.NotEqual("g1", t.Rows[0]["ID"]);
+        }
     }
 }

@@ -4,8 +4,9 @@
  * and DataTables (each table named after the first table of its FROM clause), commands, scalars,
  * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
  * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
- * N'' literals, + beside a string literal, ODBC { fn } escapes and the dbo. prefix (a Begin Tran … Commit batch, also wrapped in
- * Begin try/catch, runs as one SQLite transaction: TranBatch), and the other functions the SQL calls
+ * N'' literals, + beside a string literal, ODBC { fn } escapes, the dbo. prefix, SELECT … INTO, a DROP COLUMN of several
+ * columns and the table prefix of SET columns in UPDATE … FROM (a Begin Tran … Commit batch, also wrapped in Begin try/catch,
+ * runs as one SQLite transaction: TranBatch; statements of other batches are parted: Statements), and the other functions the SQL calls
  * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH, and the reference function ReferTo, see ReferTo.cs)
  * are registered with SQLite once per process.
  */
@@ -192,7 +193,7 @@ namespace Cyroto.Data.DataBase
         {
             string batch = TranBatch(sql);
             using (SqliteConnection cn = Open())
-            using (SqliteCommand cmd = NewCommand(batch ?? sql, cn, null))
+            using (SqliteCommand cmd = NewCommand(batch ?? Statements(sql), cn, null))
             {
                 AddParameters(cmd, Param);
                 if (batch == null)
@@ -384,9 +385,8 @@ namespace Cyroto.Data.DataBase
 
         /// <summary>
         /// SQL Server 的事务批："Begin Tran 语句… Commit"，或其中再包一层 Begin try … End try / Begin catch
-        /// RollBack … RAISERROR … End catch。返回其中的语句，以分号隔开（SQL Server 批中语句只以空白隔开：
-        /// 在括号和字面量之外的 insert、update、delete 前断开），由调用方在一个事务中执行，出错时整批回滚、
-        /// 异常照常抛出；不是事务批时返回 null
+        /// RollBack … RAISERROR … End catch。返回其中的语句，以分号隔开（Statements），由调用方在一个事务中执行，
+        /// 出错时整批回滚、异常照常抛出；不是事务批时返回 null
         /// </summary>
         public static string TranBatch(string sql)
         {
@@ -400,7 +400,13 @@ namespace Cyroto.Data.DataBase
                 if (end.Success)
                     body = body.Substring(0, end.Index);
             }
-            body = TrailingCommit.Replace(body, "");
+            return Statements(TrailingCommit.Replace(body, ""));
+        }
+        /// <summary>
+        /// SQL Server 批中语句只以空白隔开：在括号、方括号和字面量之外的 insert、update、delete 前补上分号
+        /// </summary>
+        public static string Statements(string body)
+        {
             string masked = Literal.Replace(body, delegate (Match m) { return new string(' ', m.Length); });
             StringBuilder sb = new StringBuilder();
             int depth = 0;
@@ -411,7 +417,7 @@ namespace Cyroto.Data.DataBase
                     depth++;
                 else if (c == ')')
                     depth--;
-                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(masked[i - 1]) && masked[i - 1] != '_') && StatementStart.IsMatch(masked, i))
+                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(masked[i - 1]) && masked[i - 1] != '_' && masked[i - 1] != '[') && StatementStart.IsMatch(masked, i))
                     sb.Append(";");
                 sb.Append(body[i]);
             }
@@ -453,6 +459,23 @@ namespace Cyroto.Data.DataBase
             }
             sb.Append(Concat(Code(sql.Substring(last)), last > 0, false));
             sql = sb.ToString();
+            if (SqlServerStatement.IsMatch(sql))
+            {
+                // 按字面量之外的分号逐条改写
+                string masked0 = Literal.Replace(sql, delegate (Match m) { return new string(' ', m.Length); });
+                StringBuilder stmts = new StringBuilder();
+                int from = 0;
+                for (int i = 0; i <= sql.Length; i++)
+                {
+                    if (i < sql.Length && masked0[i] != ';')
+                        continue;
+                    stmts.Append(Statement(sql.Substring(from, i - from), masked0.Substring(from, i - from)));
+                    if (i < sql.Length)
+                        stmts.Append(';');
+                    from = i + 1;
+                }
+                sql = stmts.ToString();
+            }
             if (sql.IndexOf("top", StringComparison.OrdinalIgnoreCase) < 0)
                 return sql;
 
@@ -488,6 +511,47 @@ namespace Cyroto.Data.DataBase
             while (limits.Count > 0)
                 ret.Append(" LIMIT ").Append(limits.Pop().Value);
             return ret.ToString();
+        }
+        private static readonly Regex SqlServerStatement = new Regex(@"\b(into|drop|update)\b", RegexOptions.IgnoreCase);
+        private static readonly Regex SelectInto = new Regex(@"^(\s*select\b.*?)\binto\s+(\[?\w+\]?)\s+(?=from\b)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex DropColumns = new Regex(@"^(\s*alter\s+table\s+\S+\s+drop\s+column\s+)(.*?)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex UpdateSet = new Regex(@"^\s*update\s+(\[?\w+\]?)\s+set\s", RegexOptions.IgnoreCase);
+        private static readonly Regex FromOrWhere = new Regex(@"\G(from|where)\b", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// 一条语句中 SQLite 没有的写法：select … into 表 from … 改为 create table 表 as select … from …；
+        /// alter table 表 drop column a, b 改为每列一条 drop column；update 表 set 表.列 = … from … 去掉 SET 列的表名
+        /// （SQLite 的 UPDATE … FROM 只认不带表名的 SET 列）。masked 为字面量换成空格后的语句
+        /// </summary>
+        private static string Statement(string sql, string masked)
+        {
+            Match m = SelectInto.Match(masked);
+            if (m.Success)
+                return "create table " + m.Groups[2].Value + " as " + sql.Substring(0, m.Groups[1].Length) + sql.Substring(m.Length);
+            m = DropColumns.Match(masked);
+            if (m.Success && m.Groups[2].Value.IndexOf(',') >= 0)
+            {
+                List<string> drops = new List<string>();
+                foreach (string col in sql.Substring(m.Groups[2].Index, m.Groups[2].Length).Split(','))
+                    drops.Add(m.Groups[1].Value + col.Trim());
+                return string.Join(";", drops.ToArray());
+            }
+            m = UpdateSet.Match(masked);
+            if (!m.Success)
+                return sql;
+            // SET 列表止于括号外的 from 或 where
+            int depth = 0, end = m.Length;
+            for (; end < masked.Length; end++)
+            {
+                if (masked[end] == '(')
+                    depth++;
+                else if (masked[end] == ')')
+                    depth--;
+                else if (depth == 0 && !char.IsLetterOrDigit(masked[end - 1]) && FromOrWhere.IsMatch(masked, end))
+                    break;
+            }
+            Regex prefix = new Regex(@"(?<=(\bset|,)\s*)" + Regex.Escape(m.Groups[1].Value) + @"\.(?=\[?\w+\]?\s*=)", RegexOptions.IgnoreCase);
+            return sql.Substring(0, m.Index) + prefix.Replace(sql.Substring(m.Index, end - m.Index), "") + sql.Substring(end);
         }
         #endregion
 

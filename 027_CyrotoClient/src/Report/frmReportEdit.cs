@@ -1110,7 +1110,7 @@ namespace Cyroto.Client.Report
                     // Every value entered by the user goes through SqlText, so a name such as
                     // O'Neil is stored as O''Neil inside the SQL string and reaches the database
                     // as typed.
-                    string sql = "Insert Into SYS_RPT Select '" + CNew + "'," +
+                    string sql = "Insert Into SYS_RPT (ID,CODE,RPTCODE,DESCRIPTION,TYPECODE,EXPRESSION,SCTS,SCUS,SCDF,SCPT,SCAP,SCST,SCWT,SCER,SCDL,SCCT,SCSV,TREENAME) Select '" + CNew + "'," +
                         "'" + SqlText(Code) + "'," +
                         "'" + SqlText(Codeing) + "'," +
                         "'" + SqlText(Result) + "'," +
