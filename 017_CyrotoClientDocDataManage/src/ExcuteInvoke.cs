@@ -28,6 +28,7 @@ namespace Cyroto.Client.Doc.DataManage
     using Cyroto.Common.ContextCache;
     using Cyroto.Common.Encoder;
     using Cyroto.Services;
+    using FormUpdateColName = Cyroto.Projects.RailWay.FormUpdateColName;
     #endregion
 
 

@@ -1,6 +1,6 @@
 /*
- * The settings dialogs the resource manager's menus open: roles (SYS_ROLES), users (SYS_USERS,
- * without their passwords) and the sign level of each role (SYS_SIGNLEVER). Each shows the rows
+ * The settings dialogs the resource manager's menus open: roles (SYS_ROLES) and users (SYS_USERS,
+ * without their passwords); the sign levels (FormSignSet) are 097's. Each shows the rows
  * of its table in a grid where they are added, changed and deleted; "保存" writes the changes
  * back through the server's Update.
  */
@@ -83,20 +83,6 @@ namespace Cyroto.Client.UserDesign
     {
         public UserDesignForm()
             : base("用户设计", "select ID, USERNAME, TRUENAME, USERROLE, ROLENAME, OFPOST, INVALIDDATE from SYS_USERS order by USERNAME")
-        {
-        }
-    }
-}
-
-namespace Cyroto.Clinet.DOC.SingSet
-{
-    /// <summary>
-    /// 签名级别设置
-    /// </summary>
-    public class FormSignSet : Cyroto.Client.Doc.DataManage.TableDesignForm
-    {
-        public FormSignSet()
-            : base("签名设置", "select ID, ROLECODE, SIGNLEVEL from SYS_SIGNLEVER order by ROLECODE")
         {
         }
     }

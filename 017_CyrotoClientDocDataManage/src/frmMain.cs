@@ -31,8 +31,9 @@ using Cyroto.Common.BizCommon;
 using Cyroto.Client.DOC.ProjectType;
 using Cyroto.Projects.RailWay;
 using Cyroto.Client.DOC.DataBackup; 
-using Cyroto.Client.DOC.CreatWork; 
 using Cyroto.Client.DOC.DanJaltaNiaHu;
+using FormSelectUnit = Cyroto.Client.DOC.DanJaltaNiaHu.FormSelectUnit;
+using FormProjectType = Cyroto.Client.DOC.ProjectType.FormProjectType;
 using SheetDesign;
 using DataManager;
 
@@ -1221,7 +1222,7 @@ namespace Cyroto.Client.Doc.DataManage
 					FFA.ShowDialog();
 					break;
 				case "@NameDesign":
-					Cyroto.Clinet.DOC.SingSet.FormSignSet SS = new Clinet.DOC.SingSet.FormSignSet();
+					FormSignSet SS = new FormSignSet();
 					SS.ShowDialog();
 					break;
 				case "@TreeFunctionPopedom":

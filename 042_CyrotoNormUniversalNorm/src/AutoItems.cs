@@ -21,6 +21,7 @@ using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Projects.RailWay.Dialog.FunctionDialog;
+using ModiPassword = Cyroto.Projects.RailWay.ModiPassword;
 
 namespace Cyroto.Norm.UniversalNorm
 {

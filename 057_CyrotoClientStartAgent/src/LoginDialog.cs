@@ -14,10 +14,8 @@ using Cyroto.Services;
 using Cyroto.Common.BizCommon;
 using System.Xml;
 using System.IO;
-#if UNIVERSALNORM
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Service;
-#endif
 using System.Net;
 using static Cyroto.Common.ContextCache.ClientLoginInfos;
 
@@ -777,7 +775,6 @@ namespace Cyroto.Client.StartAgent
                     if (File.Exists(FilePath))
                         return;
 
-#if UNIVERSALNORM
                     UpDownLoaderClass myClass = new UpDownLoaderClass();
                     Dictionary<string, TableProperty> tables = new Dictionary<string, TableProperty>();
                     myClass.BackUp_SetTables(ref tables);
@@ -787,7 +784,6 @@ namespace Cyroto.Client.StartAgent
                         string RuleName = "";
                         myDown.ExportDataToFile(tables, FilePath, false, false, ref RuleName);
                     }
-#endif
                 }
                 #endregion
             }

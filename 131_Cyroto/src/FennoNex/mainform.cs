@@ -9,9 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Net;
-#if UNIVERSALNORM
 using Cyroto.Norm.UniversalNorm;
-#endif
 using Cyroto.Common.Encoder;
 using Cyroto.Bases;
 using Cyroto.Common.ContextCache;
@@ -1003,10 +1001,8 @@ namespace FennoNex
             dockManager.SaveAsXml(_Path);
             if (MessageBox.Show("确定要退出系统?", "退出", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-#if UNIVERSALNORM
                 AppExitForm f = new AppExitForm();
                 f.ShowDialog();
-#endif
                 System.Diagnostics.Process[] procs = System.Diagnostics.Process.GetProcesses();
                 string[] AntiKillerFileName = new string[] {System.Windows.Forms.Application.StartupPath+"\\advertising.exe",
                 System.Windows.Forms.Application.StartupPath+"\\SuperActionApp.exe",System.Windows.Forms.Application.StartupPath+"\\RailwayDataEditor.exe",

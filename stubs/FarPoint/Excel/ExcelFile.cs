@@ -11,7 +11,7 @@ using NPOI.XSSF.UserModel;
 namespace FarPoint.Excel
 {
     [Flags]
-    public enum ExcelSaveFlags { NoFlagsSet = 0, SaveCustomRowHeaders = 1, SaveCustomColumnHeaders = 2, SaveBothCustomRowAndColumnHeaders = 3, DataOnly = 4, UseOOXMLFormat = 8 }
+    public enum ExcelSaveFlags { NoFlagsSet = 0, SaveCustomRowHeaders = 1, SaveCustomColumnHeaders = 2, SaveBothCustomRowAndColumnHeaders = 3, DataOnly = 4, UseOOXMLFormat = 8, SaveAsFiltered = 16 }
 
     internal static partial class ExcelFile
     {

@@ -4,7 +4,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Cyroto.Norm.UniversalNorm
+namespace Cyroto.Projects.RailWay
 {
     /// <summary>
     /// 修改密码

@@ -5,7 +5,7 @@
 using Cyroto.Client.BizUI;
 using System.Windows.Forms;
 
-namespace Cyroto.Client.Doc.DataManage
+namespace Cyroto.Projects.RailWay
 {
     /// <summary>
     /// 修改名称

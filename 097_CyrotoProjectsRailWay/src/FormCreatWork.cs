@@ -1,15 +1,18 @@
 /*
  * The work-division dialog of a contract section: it lists the top-level work divisions
- * (BIZ_CDS_PRJSORT), ticks those already linked to the section ComPactCode (BIZ_CDR_CTITEM), and on
- * OK writes the ticked set back as the section's links.
+ * (BIZ_CDS_PRJSORT). Opened for an existing section (ComPactCode), it ticks those already linked
+ * to it (BIZ_CDR_CTITEM) and on OK writes the ticked set back as the section's links. Opened from
+ * the new-contract dialog (InvokeForm "ComPact"), the section does not exist yet: OK only hands
+ * the ticked codes back in PRJSORTS, which that dialog saves with the section.
  */
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Cyroto.Services;
 
-namespace Cyroto.Client.DOC.CreatWork
+namespace Cyroto.Projects.RailWay
 {
     /// <summary>
     /// 合同段工程划分
@@ -29,6 +32,16 @@ namespace Cyroto.Client.DOC.CreatWork
             get { return _ComPactCode; }
             set { _ComPactCode = value; }
         }
+
+        /// <summary>
+        /// 调用窗口："ComPact" 为新建合同段
+        /// </summary>
+        public string InvokeForm = "";
+
+        /// <summary>
+        /// 选定的工程划分编码
+        /// </summary>
+        public string[] PRJSORTS = new string[0];
 
         public FormCreatWork()
         {
@@ -65,18 +78,27 @@ namespace Cyroto.Client.DOC.CreatWork
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            foreach (DataRow row in links.Rows)
-                row.Delete();
+            List<string> sorts = new List<string>();
             for (int i = 0; i < lstWork.Items.Count; i++)
             {
-                if (!lstWork.GetItemChecked(i)) continue;
-                DataRow link = links.NewRow();
-                link["ID"] = Guid.NewGuid().ToString();
-                link["CTNUM"] = _ComPactCode;
-                link["PRJSORT"] = works.Rows[i]["CODE"];
-                links.Rows.Add(link);
+                if (lstWork.GetItemChecked(i))
+                    sorts.Add(works.Rows[i]["CODE"].ToString());
             }
-            Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", links);
+            PRJSORTS = sorts.ToArray();
+            if (InvokeForm != "ComPact")
+            {
+                foreach (DataRow row in links.Rows)
+                    row.Delete();
+                foreach (string sort in PRJSORTS)
+                {
+                    DataRow link = links.NewRow();
+                    link["ID"] = Guid.NewGuid().ToString();
+                    link["CTNUM"] = _ComPactCode;
+                    link["PRJSORT"] = sort;
+                    links.Rows.Add(link);
+                }
+                Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", links);
+            }
             DialogResult = DialogResult.OK;
         }
     }

@@ -1,0 +1,109 @@
+/*
+ * The resource manager's parts and the tree designer: the template tree of 017 lists the public
+ * templates (SCDF 1) under its public template folder, the unit lists of 036 (built into 017) offer
+ * the construction units only, the project-item screen (018) leaves out the withdrawn rows (SCSV 1),
+ * and the tree-item dialog of 108 keeps the node sign in capitals. The
+ * database tests run in the Server collection, on a copy of the template database in local-service
+ * mode.
+ */
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Cyroto.Client;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
+using AppContext = Cyroto.Common.ContextCache.AppContext;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class DocTests
+    {
+        /// <summary>
+        /// 在模板库的副本上走本地服务
+        /// </summary>
+        private static void UseLocalServer()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
+            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
+            ctx.ISSCLocal = true;
+            ctx.ISLocalService = true;
+            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
+            ctx.DataAdapterType = "SQLITE";
+            ctx.DataBaseType = "SQLITE";
+            ctx.DataSource = file;
+            ctx.DataISIntegrated = "False";
+            ctx.DataISAttach = "False";
+        }
+
+        private static TreeNode Child(TreeNode parent, string typeFlag)
+        {
+            foreach (TreeNode node in parent.Nodes)
+                if (((Selection)node.Tag).TypeFlag == typeFlag) return node;
+            return null;
+        }
+
+        [Fact]
+        public void TemplateTreeListsThePublicTemplates()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, DISPORDER) VALUES ('M1', '0001', '检验批模板', '1', '1')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, DISPORDER) VALUES ('M2', '0002', '私有模板', '2', '2')");
+            using (TreeView tree = new TreeView())
+            {
+                Cyroto.Client.Doc.DataManage.RightTreeClass right = new Cyroto.Client.Doc.DataManage.RightTreeClass();
+                right.GetRightTree(tree);
+                TreeNode pub = Child(tree.Nodes[0], "@PUBLIC");
+                right.RightTree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(pub, MouseButtons.Left, 1, 0, 0));
+                TreeNode modes = Child(pub, "@PUBLICMODE");
+                right.RightTree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(modes, MouseButtons.Left, 1, 0, 0));
+                Assert.Equal(1, modes.Nodes.Count);
+                Assert.Equal("检验批模板", modes.Nodes[0].Text);
+                Assert.Equal("M1", ((Selection)modes.Nodes[0].Tag).ID);
+            }
+        }
+
+        [Fact]
+        public void ConstructionUnitListOffersContractorsOnly()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_ORGINFO (ID, CODE, DEPNAME, DEPTYPE) VALUES ('O1', '0001', '一公司', '施工单位')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_ORGINFO (ID, CODE, DEPNAME, DEPTYPE) VALUES ('O2', '0002', '监理公司', '监理单位')");
+            using (ComboBox units = new ComboBox())
+            {
+                Cyroto.Client.DOC.DanJaltaNiaHu.UnitBasic.BindcbShiGongUnit(units, "0001");
+                System.Data.DataTable rows = (System.Data.DataTable)units.DataSource;
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal("0", rows.Rows[0]["CODE"].ToString());
+                Assert.Equal("一公司", rows.Rows[1]["DEPNAME"].ToString());
+            }
+        }
+
+        [Fact]
+        public void ProjectItemListLeavesOutWithdrawnRows()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCSV) VALUES ('P1', '0001', '一标', '0')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCSV) VALUES ('P2', '0002', '二标', '1')");
+            using (Cyroto.Client.DOC.ProjectItem.FormProjectItem form = new Cyroto.Client.DOC.ProjectItem.FormProjectItem())
+            {
+                System.Data.DataTable rows = form.GetListData();
+                Assert.Equal(1, rows.Rows.Count);
+                Assert.Equal("P1", rows.Rows[0]["ID"].ToString());
+            }
+        }
+
+        [Fact]
+        public void TreeItemSignIsKeptInCapitals()
+        {
+            using (Cyroto.Client.TreeDesigner.TreeItemsForm form = new Cyroto.Client.TreeDesigner.TreeItemsForm())
+            {
+                form.txtSign.Text = "@dep";
+                Assert.Equal("@DEP", form.txtSign.Text);
+            }
+        }
+    }
+}
