@@ -1,7 +1,9 @@
 /*
- * The railway sheet engine (010) headless: cross-sheet formulas kept as XML, the special cells a
- * sheet rebuilds from its tags after a load, and the signature rule that keeps a signed sheet of a
- * record from being changed (on the local service over a copy of the template database).
+ * The railway sheet engine (010) and workbench (097) headless: cross-sheet formulas kept as XML,
+ * the special cells a sheet rebuilds from its tags after a load, the signature rule that keeps a
+ * signed sheet of a record from being changed, a record deleted with everything stored under it,
+ * and the Monday-to-Sunday weeks of the weekly reports (on the local service over a copy of the
+ * template database).
  */
 using System;
 using System.IO;
@@ -9,6 +11,8 @@ using System.Xml;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS;
 using Cyroto.Common.ContextCache;
+using Cyroto.Projects.RailWay;
+using Cyroto.Projects.RailWay.Classes;
 using Cyroto.Projects.RailwayCell;
 using Cyroto.Services;
 using FarPoint.Win.Spread;
@@ -79,6 +83,33 @@ namespace Cyroto.Tests
             Assert.False(CellLoaderUtility.CanModifySheet("S1", "D1"));
             Assert.True(CellLoaderUtility.CanModifySheet("S2", "D1"));
             Assert.True(CellLoaderUtility.CanModifySheet("S1", "D2"));
+        }
+    
+        [Fact]
+        public void DeletingARecordDeletesItsCellsSignaturesAndViewRows()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new string[] {
+                "INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME) VALUES ('D1', 'a')",
+                "INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME) VALUES ('D2', 'b')",
+                "INSERT INTO BIZ_SYS_SHEETCELL (ID, OFDATA) VALUES ('C1', 'D1')",
+                "INSERT INTO BIZ_CDR_DATASIGN (ID, OFDATA) VALUES ('G1', 'D1')",
+                "INSERT INTO BIZ_CDR_OUTVIEWDATA (ID, DATAID) VALUES ('V1', 'D1')",
+                "INSERT INTO BIZ_CDR_OUTVIEWDATA (ID, DATAID) VALUES ('V2', 'D2')" } });
+            new ExcuteInvoke().Delete("D1");
+            Assert.Equal("1", Agent.CallService("Cyroto.BO.BOBase.dll", "ExcuteScalar", "SELECT COUNT(*) FROM BIZ_CDR_PRJDATA WHERE ID IN ('D1', 'D2')").ToString());
+            Assert.Equal("0", Agent.CallService("Cyroto.BO.BOBase.dll", "ExcuteScalar", "SELECT COUNT(*) FROM BIZ_SYS_SHEETCELL WHERE OFDATA = 'D1'").ToString());
+            Assert.Equal("0", Agent.CallService("Cyroto.BO.BOBase.dll", "ExcuteScalar", "SELECT COUNT(*) FROM BIZ_CDR_DATASIGN WHERE OFDATA = 'D1'").ToString());
+            Assert.Equal("V2", Agent.CallService("Cyroto.BO.BOBase.dll", "ExcuteScalar", "SELECT ID FROM BIZ_CDR_OUTVIEWDATA").ToString());
+        }
+
+        [Fact]
+        public void WeeklyReportWeeksRunFromMondayToSunday()
+        {
+            DateTime sunday = new DateTime(2026, 12, 20);
+            Assert.Equal(new DateTime(2026, 12, 14), UpDownLoaderClass.GetFirstDayOfWeek(sunday));
+            Assert.Equal(sunday, UpDownLoaderClass.GetLastDayOfWeek(sunday));
+            Assert.Equal(sunday, UpDownLoaderClass.GetLastDayOfWeek(new DateTime(2026, 12, 14)));
         }
     }
 }

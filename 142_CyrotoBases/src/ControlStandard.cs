@@ -1,7 +1,8 @@
 /*
  * The standard screen panel that Agent.OpenDesigner/OpenRuntime create: a menu bar, a toolbar,
  * a context menu and the main panel. A screen fills them in LoadUI, LoadTool, LoadMenu and
- * LoadContextMenu (run once, when the panel first loads); each item carries its command flag in
+ * LoadContextMenu (run once, when the panel first loads or EnsureLoaded is called); Show docks a panel
+ * that stands in no container into the main window, or else a window of its own; each item carries its command flag in
  * Tag, and a click sends it as a CyrotoMessage through InvokeIDEMessage (ExcuteToolStripItem);
  * LoadEvents wires the items of a strip made elsewhere (a control's own context menu) the same way.
  * AddDockControl puts a panel in the main panel: filling it, or in a titled pane docked at a side;
@@ -93,6 +94,15 @@ namespace Cyroto.Bases
 
         protected override void OnLoad(EventArgs e)
         {
+            EnsureLoaded();
+            base.OnLoad(e);
+        }
+
+        /// <summary>
+        /// 首次使用时装载界面、工具栏、菜单和右键菜单（只一次）；显示之前就要用界面的屏幕先调用它
+        /// </summary>
+        protected void EnsureLoaded()
+        {
             if (!Loaded)
             {
                 Loaded = true;
@@ -102,7 +112,6 @@ namespace Cyroto.Bases
                 LoadMenu();
                 LoadContextMenu();
             }
-            base.OnLoad(e);
         }
 
         protected virtual void LoadUI()
@@ -153,9 +162,33 @@ namespace Cyroto.Bases
         {
         }
 
+        /// <summary>
+        /// 显示：已放在别的容器中时照常显示；否则停靠到主程序（缓存中的 WinUILayout），没有主程序时放进
+        /// 自己的窗口，窗口标题随 Text
+        /// </summary>
         public new virtual void Show()
         {
-            base.Show();
+            if (this.Parent != null)
+            {
+                base.Show();
+                return;
+            }
+            EnsureLoaded();
+            this.Dock = DockStyle.Fill;
+            WinUILayout layout = Cache.CustomCache["63B5B22C-2063-4079-A238-913B5AA35BF1"] as WinUILayout;
+            if (layout != null)
+            {
+                layout.GetType().GetMethod("AddControl").Invoke(layout,
+                    new object[] { this.GUID == "" ? Guid.NewGuid().ToString() : this.GUID, this.Text, null, this, LayoutDockType.DockFill, "" });
+                return;
+            }
+            Form form = new Form();
+            form.Text = this.Text;
+            form.Size = new Size(1000, 700);
+            form.StartPosition = FormStartPosition.CenterScreen;
+            form.Controls.Add(this);
+            this.TextChanged += delegate { form.Text = this.Text; };
+            form.Show();
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Cyroto.Projects.RailWay
         /// </summary>
         public virtual CellControl Cell
         {
-            get { return _Cell; }
+            get { EnsureLoaded(); return _Cell; }
         }
 
         /// <summary>

@@ -198,9 +198,8 @@ namespace Cyroto.Projects.RailWay
         /// </summary>
         public virtual Cyroto.Client.BizUI.CellControl Cell
         {
-            // This returns null until LoadControl has run. Every member that reaches Cell.Cell or
-            // Cell.CellActiveSheet therefore depends on LoadUI having run first.
-            get { return _Cell; }
+            // The screen loads (LoadUI -> LoadControl) on first use, so the cell exists before Show.
+            get { EnsureLoaded(); return _Cell; }
         }
         #endregion
 
