@@ -391,7 +391,6 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             this.Name = "ListMainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.ListMainForm_Load);
             this.Controls.SetChildIndex(this.containerControl, 0);
             this.containerControl.ResumeLayout(false);
             this.Panel_Tool.ResumeLayout(false);

@@ -2,8 +2,10 @@
  * Base of the HR record screens. Each screen names its table (whose NAME column holds the
  * employee code), its GUID and its columns; this list screen shows the departments with their
  * employees in the tree, and a double click on a node lists the rows of the employees whose code
- * starts with the node's code. Adding, editing and deleting come from ListMainForm.
+ * starts with the node's code. Adding, editing and deleting come from ListMainForm. Like the other
+ * ListMainForm screens, it builds its panes, menus and toolbar in OnLoad, once.
  */
+using System;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.TreeListEdit;
@@ -26,6 +28,12 @@ namespace Cyroto.Client.PersonParty
             this.treeView1.Parent.Controls.Add(this.panel1);
             this.panel1.Controls.Add(this.treeView1);
             this.SelectByColumn = "NAME";
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            LoadUI();
         }
 
         /// <summary>
