@@ -16,28 +16,13 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Services;
 using Xunit;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
+using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
     [Collection("Server")]
     public class CalvozaTests
     {
-        private static void UseLocalServer()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
-            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
-            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
-            ctx.ISSCLocal = true;
-            ctx.ISLocalService = true;
-            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
-            ctx.DataAdapterType = "SQLITE";
-            ctx.DataBaseType = "SQLITE";
-            ctx.DataSource = file;
-            ctx.DataISIntegrated = "False";
-            ctx.DataISAttach = "False";
-        }
-
         private static object NewErp(string className)
         {
             return Activator.CreateInstance(Type.GetType("ERPBOMS.frmCardsTableConten." + className + ", ERPBOMS"), true);

@@ -12,28 +12,13 @@ using Cyroto.Services;
 using FarPoint.Win.Spread;
 using Xunit;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
+using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
     [Collection("Server")]
     public class CardsTests
     {
-        private static void UseLocalServer()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
-            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
-            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
-            ctx.ISSCLocal = true;
-            ctx.ISLocalService = true;
-            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
-            ctx.DataAdapterType = "SQLITE";
-            ctx.DataBaseType = "SQLITE";
-            ctx.DataSource = file;
-            ctx.DataISIntegrated = "False";
-            ctx.DataISAttach = "False";
-        }
-
         /// <summary>
         /// 两个单元格绑定 BIZ_RWY_PROJECT_USEDREPORT 的 CODE、MODE 列，另一个单元格带公式标记
         /// </summary>

@@ -18,6 +18,7 @@ using Cyroto.Common.Encoder;
 using FarPoint.Win.Spread;
 using Xunit;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
+using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
@@ -78,22 +79,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class ClientHelpersTests
     {
-        private static void UseLocalServer()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
-            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
-            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
-            ctx.ISSCLocal = true;
-            ctx.ISLocalService = true;
-            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
-            ctx.DataAdapterType = "SQLITE";
-            ctx.DataBaseType = "SQLITE";
-            ctx.DataSource = file;
-            ctx.DataISIntegrated = "False";
-            ctx.DataISAttach = "False";
-        }
-
         /// <summary>
         /// BIZ_CDS_PRJSORT.CODE in three levels of two characters, decimal
         /// </summary>

@@ -12,31 +12,13 @@ using Cyroto.Common.ContextCache;
 using Cyroto.Services;
 using Xunit;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
+using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
     [Collection("Server")]
     public class JoinATests
     {
-        /// <summary>
-        /// 在模板库的副本上走本地服务
-        /// </summary>
-        private static void UseLocalServer()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
-            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
-            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
-            ctx.ISSCLocal = true;
-            ctx.ISLocalService = true;
-            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
-            ctx.DataAdapterType = "SQLITE";
-            ctx.DataBaseType = "SQLITE";
-            ctx.DataSource = file;
-            ctx.DataISIntegrated = "False";
-            ctx.DataISAttach = "False";
-        }
-
         /// <summary>
         /// 缓存中放入空的字典表（两个字典窗体按序号取审核规则表）
         /// </summary>

@@ -16,6 +16,7 @@ using Cyroto.Norm.UniversalNorm;
 using Cyroto.Service;
 using Cyroto.Services;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
+using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
@@ -55,22 +56,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class UniversalNormTests
     {
-        private static void UseLocalServer()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
-            File.Copy(Path.Combine(Path.Combine(dir, "Module"), "CyrotoModule.db"), file);
-            AppContext ctx = ClientLoginInfos.ClientLoginInfo;
-            ctx.ISSCLocal = true;
-            ctx.ISLocalService = true;
-            ctx.LocalStartPath = dir.TrimEnd('/', '\\');
-            ctx.DataAdapterType = "SQLITE";
-            ctx.DataBaseType = "SQLITE";
-            ctx.DataSource = file;
-            ctx.DataISIntegrated = "False";
-            ctx.DataISAttach = "False";
-        }
-
         [Fact]
         public void Backup_WithoutSetupFile_TakesTheFixedList()
         {
