@@ -291,8 +291,10 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 					}
 
 					// Runs on every assignment to TableNameAndColName, so each assignment clears
-					// and recreates the buttons and may overwrite the current value.
-					SetEditorButtons(this._colDispType);
+					// and recreates the buttons and may overwrite the current value, unless the
+					// designer keeps its own buttons (NotInitButtons).
+					if (!this.NotInitButtons)
+						SetEditorButtons(this._colDispType);
 				}
 			}
 
