@@ -4,7 +4,8 @@
  * doubled, empty fields as ''), the card tables' data service saving a row and reading it back by
  * name, the payroll formula editor turning field names into row expressions, the module's launcher
  * opening a screen by class name, and the interim measurement certificate working out list type,
- * contract section and list number from the node picked in one of its six list trees.
+ * contract section and list number from the node picked in one of its six list trees, and the
+ * audited certificates shifted into the measure table of their list type.
  */
 using System;
 using System.Collections.Generic;
@@ -148,6 +149,28 @@ namespace Cyroto.Tests
                 Assert.Equal("BIZ_MSP_SUPLIST", screen.Check(leaf)[0]);
                 Assert.Null(screen.Check(null));
             }
+        }
+
+        [Fact]
+        public void AuditedCertificatesShiftIntoTheMeasureTableOfTheirList()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_CHGLIST (ID, CODE, CTCTNUM, LISTPRJ) values ('L1', '0003', 'C1', '010001')",
+                "insert into BIZ_MSP_MIDDLEMS (ID, LISTTYPE, CTCTNUM, LISTPRJ, AUDITING0, AUDITING1, AUDITING2, AUDITING3) values ('M1', 'BIZ_MSP_CHGLIST', 'C1', '010001', 1, 1, 1, 1)" } });
+            // The certificate screen's 转入 button passes the audited rows by list type.
+            DataTable mid = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_msp_middlems" });
+            DataRow[] changes = mid.Select(" LISTTYPE = 'BIZ_MSP_CHGLIST' and AUDITING0 = 1  and AUDITING1 = 1  and AUDITING2 = 1  and AUDITING3 = 1 ");
+            DataRow[] none = new DataRow[0];
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(1, Agent.CallService("Cyroto.BO.LoginBO.dll", "ShiftTo", new object[] { none, changes, none, none, none, none }));
+            }
+            // Shifted twice, the certificate stands once, linked to its list row's CODE.
+            DataTable measures = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from BIZ_MSP_CHGMS" });
+            Assert.Equal(1, measures.Rows.Count);
+            Assert.Equal(new object[] { "M1", "C1", "010001", "0003" },
+                new[] { measures.Rows[0]["ID"], measures.Rows[0]["CTCTNUM"], measures.Rows[0]["LISTPRJ"], measures.Rows[0]["LISTCODE"] });
         }
     }
 }
