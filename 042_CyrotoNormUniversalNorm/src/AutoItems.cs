@@ -1175,11 +1175,11 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 // The control is docked only when both it and the main form exist; otherwise
                 // nothing is shown and no message is sent. Docking comes first, so the @OPEN
-                // message reaches a control already placed in the main dock under its ID, with the
+                // message reaches a control already docked in the main window under its ID, with the
                 // description as caption. Exceptions from opening or docking are swallowed.
                 if ((ctlBase != null) && (FormIDE != null))
                 {
-                    FormIDE.AddControl(sele.ID, sele.Description, null, ctlBase, LayoutDockType.MainDock, null);
+                    FormIDE.AddControl(sele.ID, sele.Description, null, ctlBase, LayoutDockType.DockFill, null);
                     ctlBase.InvokeIDEMessage(Message);
                 }
             }

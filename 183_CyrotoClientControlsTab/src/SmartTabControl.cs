@@ -131,7 +131,7 @@ namespace Cyroto.Client.Controls.Tab
                     if (item.Selected) item.BringToFront();
                 }
                 RefreshHeaders();
-                if (TabStripItemSelectionChanged != null)
+                if (TabStripItemSelectionChanged != null && value != null)
                 {
                     TabStripItemChangedEventArgs e = new TabStripItemChangedEventArgs();
                     e.Item = value;
