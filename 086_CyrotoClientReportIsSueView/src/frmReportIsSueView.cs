@@ -222,12 +222,12 @@ namespace Cyroto.Client.ReportIsSueView
                 //'通知动态库，取新的code号
                 bool retIsOk = true;
 
-                // The new code is requested for SYS_RPTTYPE.Code from the parent's code. A false
-                // retIsOk stops the insert before any row is written.
+                // The new code is requested for SYS_RPTTYPE.Code from the parent's code. A true
+                // retIsOk (no code to give) stops the insert before any row is written.
                 code = BizCommon.GetCodeColNextCode(TreeTable, "Code",
                             code, ref retIsOk);
 
-                if (retIsOk == false)
+                if (retIsOk)
                 {
                     MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -646,7 +646,7 @@ namespace Cyroto.Client.ReportIsSueView
                 code = BizCommon.GetCodeColNextCode(TreeTable, "Code",
                             code, ref retIsOk);
 
-                if (retIsOk == false)
+                if (retIsOk)
                 {
                     MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -708,7 +708,7 @@ namespace Cyroto.Client.ReportIsSueView
                         tpoCode = BizCommon.GetCodeColNextCode(rptDataTable, "Code",
                                     tpoCode, ref retIsOk);
 
-                        if (retIsOk == false)
+                        if (retIsOk)
                         {
                             MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK,
                                 MessageBoxIcon.Information);
@@ -752,7 +752,7 @@ namespace Cyroto.Client.ReportIsSueView
                 // as its Tille, and is placed under the target's code.
                 tpoCode = BizCommon.GetCodeColNextCode(rptDataTable, "Code", tpoCode, ref retIsOk);
 
-                if (retIsOk == false)
+                if (retIsOk)
                 {
                     MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;

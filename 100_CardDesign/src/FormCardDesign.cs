@@ -97,10 +97,9 @@ namespace CardDesign
             // the order in which editors were added or loaded.
             for (int i = 0; i < form.Controls.Count; i++)
             {
-                // Y is written as the control's Bottom, not its Top, while DeSerialize passes the
-                // stored Y to SetBounds as the top edge, so each save and reload cycle moves every
-                // editor down by its own height.
-                str_xml += "\r\n" + "<ITEM_ACTION> \r\n<TAG>" + form.Controls[i].Name + "</TAG>\r\n<X>" + form.Controls[i].Left + "</X>\r\n<Y>" + form.Controls[i].Bottom + "</Y>" + "\r\n<W>" + form.Controls[i].Width + "</W>\r\n<H>" + form.Controls[i].Height + "</H>\r\n\r\n</ITEM_ACTION> \r\n";
+                // Y is the control's Top, the top edge that DeSerialize and the card runtime pass
+                // to SetBounds.
+                str_xml += "\r\n" + "<ITEM_ACTION> \r\n<TAG>" + form.Controls[i].Name + "</TAG>\r\n<X>" + form.Controls[i].Left + "</X>\r\n<Y>" + form.Controls[i].Top + "</Y>" + "\r\n<W>" + form.Controls[i].Width + "</W>\r\n<H>" + form.Controls[i].Height + "</H>\r\n\r\n</ITEM_ACTION> \r\n";
             }
             str_xml = str_xml + "\r\n</MARKER_INPUT>\r\n";
             return str_xml;

@@ -2434,6 +2434,7 @@ namespace Cyroto.Client.Report
 
                 if (Expression == null)
                 {
+                    clsProgress.Quit();
                     return false;
                 }
 
@@ -2457,13 +2458,13 @@ namespace Cyroto.Client.Report
                 {
                 }
 
-                // Only the data and publish modes rebuild SheetTag objects from the compressed tag
-                // bytes here, binding each to its sheet and to this ID.
-                if (OpenType == iData | OpenType == iIsSue)
+                // Every sheet saved with its compressed tag bytes gets its SheetTag object back,
+                // bound to its sheet and to this ID, in every mode.
+                foreach (FarPoint.Win.Spread.SheetView sv in ctlCell.Cell.Sheets)
                 {
-                    foreach (FarPoint.Win.Spread.SheetView sv in ctlCell.Cell.Sheets)
+                    Byte[] bTag = sv.Tag as Byte[];
+                    if (bTag != null)
                     {
-                        Byte[] bTag = sv.Tag as Byte[];
                         Expression = Cyroto.Common.Encoder.Compression.DeCompressBytes(bTag);
                         MemoryStream ms = new MemoryStream(Expression);
                         ms.Position = 0;
