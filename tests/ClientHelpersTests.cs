@@ -117,6 +117,19 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SaveDialogLaysOutBeforeAnyGridViewIsStored()
+        {
+            UseLocalServer();
+            using (Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic dialog = new Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic())
+            {
+                dialog.DisplayColumns = new System.Collections.Specialized.StringCollection();
+                // With no mode stored the grid view is the empty MAIN/SUB structure: no outer columns.
+                dialog.LayoutControls();
+                Assert.Empty(dialog.GridViewSet.Tables[1].Rows);
+            }
+        }
+
+        [Fact]
         public void NextCodeFollowsTheRowsInTheTable()
         {
             UseLocalServer();

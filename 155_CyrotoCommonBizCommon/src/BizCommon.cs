@@ -578,7 +578,7 @@ namespace Cyroto.Client
 
         #region 其它
         /// <summary>
-        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW；不指定模式时取默认模式
+        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW
         /// </summary>
         public static DataSet GetGridViewSet(string ModeID)
         {
@@ -594,11 +594,19 @@ namespace Cyroto.Client
             DataSet ds = GetGridViewSet(ModeID);
             if (!NewIfEmpty || ds.Tables.Count > 1)
                 return ds;
-            ds = new DataSet("CROSSVIEW");
+            ds = GetGridViewSet();
+            ds.Tables[0].Rows.Add(ModeID, null);
+            return ds;
+        }
+        /// <summary>
+        /// 空的网格视图结构：MAIN（MODEID、USEMODEID）与 SUB（各列），都无行
+        /// </summary>
+        public static DataSet GetGridViewSet()
+        {
+            DataSet ds = new DataSet("CROSSVIEW");
             DataTable main = ds.Tables.Add("MAIN");
             main.Columns.Add("MODEID", typeof(string));
             main.Columns.Add("USEMODEID", typeof(string));
-            main.Rows.Add(ModeID, null);
             DataTable sub = ds.Tables.Add("SUB");
             foreach (string col in new string[] { "COLTYPE", "COLLONGEXP", "COLSHORTEXP", "COLDESC", "SHEETID" })
                 sub.Columns.Add(col, typeof(string));
@@ -606,11 +614,6 @@ namespace Cyroto.Client
                 sub.Columns.Add(col, typeof(int));
             sub.Columns.Add("DATATYPE", typeof(string));
             return ds;
-        }
-        public static DataSet GetGridViewSet()
-        {
-            DataTable dt = DACClient.GetDataTable("select ID from BIZ_CDR_PRJMODE order by ID");
-            return dt == null || dt.Rows.Count == 0 ? new DataSet() : GetGridViewSet(dt.Rows[0]["ID"].ToString());
         }
         /// <summary>
         /// 流程节点的各行（GLB_UISYSFLOW 中属于该节点流程的行，含 XMLDOC、BIZID、PICTURE）
