@@ -51,8 +51,9 @@ namespace Cyroto.Tests
 
         /// <summary>
         /// Runs the action while a timer closes every message box it shows; returns their texts.
+        /// Answer, when given, is handed every other form shown meanwhile.
         /// </summary>
-        private static List<string> ClosingMessages(MethodInvoker action)
+        internal static List<string> ClosingMessages(MethodInvoker action, Action<Form> Answer = null)
         {
             List<string> shown = new List<string>();
             Timer timer = new Timer();
@@ -61,8 +62,13 @@ namespace Cyroto.Tests
             {
                 foreach (Form form in new List<Form>(OpenForms()))
                 {
-                    if (!form.GetType().FullName.Contains("MessageBox") || !form.Visible)
+                    if (!form.Visible)
                         continue;
+                    if (!form.GetType().FullName.Contains("MessageBox"))
+                    {
+                        if (Answer != null) Answer(form);
+                        continue;
+                    }
                     // Mono's message box keeps its text in a field of its own form.
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     shown.Add(text == null ? form.Text : (string)text.GetValue(form));
