@@ -160,7 +160,17 @@ namespace Cyroto.Tests
             Assert.Equal("甲", ds.ExcuteScalar("select DESCRIPTION from SYS_DICTIONARY where CODE = N'0001'"));
             Assert.Equal(1L, ds.ExcuteScalar("select count(*) from SYS_DICTIONARY where LEN(CODE) = 4 and DATALENGTH(CODE) = 6"));
             Assert.Equal((long)DateTime.Now.Year, ds.ExcuteScalar("select YEAR(GETDATE())"));
+            // 067 frmPersonPayStruct：YEAR(列) 遇空值为空，不报错
+            ds.ExcuteCommand("insert into BIZ_PSN_ATTENDANCE (ID, NAME) values ('a1', '甲'), ('a2', '甲')");
+            ds.ExcuteCommand("update BIZ_PSN_ATTENDANCE set YEARMONTH = '2026-12-01' where ID = 'a2'");
+            Assert.Equal("a2", ds.ExcuteScalar("select ID from BIZ_PSN_ATTENDANCE where NAME = '甲' and (YEAR(YEARMONTH) = YEAR('2026-12-5') and MONTH(YEARMONTH) = MONTH('2026-12-5'))"));
             Assert.Equal(36L, ds.ExcuteScalar("select length(ID) from SYS_DICTIONARY where CODE = '0001'"));
+
+            // 061 FrmReport 的别名写法 '别名' = (子查询)
+            Assert.Equal("甲", ds.GetDataTable("select CODE, '名称' = (select DESCRIPTION from SYS_DICTIONARY d where d.ID = SYS_DICTIONARY.ID) from SYS_DICTIONARY where CODE = '0001'").Rows[0]["名称"]);
+            // 104 FileManage 的逾期提示：日期列 + 天数 - getdate()、getdate() - 日期列按天计算
+            ds.ExcuteCommand("insert into BIZ_PRJ_WORKMANAG (ID, MNGCODE, FIRSTDATE, PERIOD, ALLFINISH, LATENUM) values ('w1', '01', @p0, '3', '1', '0')", new object[] { DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd") });
+            Assert.Equal(1L, ds.ExcuteScalar("select count(MNGCODE) from BIZ_PRJ_WORKMANAG  where FIRSTDATE + PERIOD * ALLFINISH  - getdate() < 0 and cast((getdate() - FirstDate) as int)/PERIOD -ALLFINISH-LATENUM > 0"));
         }
 
         [Fact]

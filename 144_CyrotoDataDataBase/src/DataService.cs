@@ -5,7 +5,8 @@
  * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
  * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
  * N'' literals, + beside a string literal, ODBC { fn } escapes, the dbo. prefix, SELECT … INTO, a DROP COLUMN of several
- * columns and the table prefix of SET columns in UPDATE … FROM (a Begin Tran … Commit batch, also wrapped in Begin try/catch,
+ * columns, a select-list alias '…' = (…), a date minus GETDATE() (and back) in days,
+ * and the table prefix of SET columns in UPDATE … FROM (a Begin Tran … Commit batch, also wrapped in Begin try/catch,
  * runs as one SQLite transaction: TranBatch; statements of other batches are parted: Statements), and the other functions the SQL calls
  * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH, and the reference function ReferTo, see ReferTo.cs)
  * are registered with SQLite once per process.
@@ -369,14 +370,39 @@ namespace Cyroto.Data.DataBase
         private static readonly Regex IsNull = new Regex(@"\bisnull\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex DeleteWithoutFrom = new Regex(@"\bdelete\s+(?!from\b)(?=[\[\w])", RegexOptions.IgnoreCase);
         private static readonly Regex OdbcFunction = new Regex(@"\{\s*fn\s+([^}]*)\}", RegexOptions.IgnoreCase);
+        private static readonly Regex DateMinusNow = new Regex(@"\b(\w+)(\s*\+[\w\s*]*?)?-\s*getdate\(\s*\)", RegexOptions.IgnoreCase);
+        private static readonly Regex NowMinusDate = new Regex(@"\bgetdate\(\s*\)\s*-\s*(\w+)", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// 字面量之外的部分：去掉 dbo. 前缀和 ODBC 的 { fn ... } 括号，ISNULL( 改为 IFNULL(（SQLite 中 ISNULL 是关键字），
-        /// 不带 from 的 delete 补上 from
+        /// 不带 from 的 delete 补上 from；日期与 getdate() 相减（日期列 [+ 天数] - getdate()、getdate() - 日期列）改用 julianday 按天计算
         /// </summary>
         private static string Code(string part)
         {
+            part = NowMinusDate.Replace(DateMinusNow.Replace(part, "julianday($1)$2- julianday(getdate())"), "(julianday(getdate()) - julianday($1))");
             return DeleteWithoutFrom.Replace(IsNull.Replace(OdbcFunction.Replace(DboPrefix.Replace(part, ""), "$1"), "IFNULL("), "delete from ");
+        }
+        private static readonly Regex SelectAlias = new Regex(@"(\bselect\s|,)\s*('[^']*')\s*=\s*(?=\()", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// select 列表中 SQL Server 的别名写法 '别名' = (子查询) 改为 (子查询) as '别名'
+        /// </summary>
+        private static string Alias(string sql)
+        {
+            for (Match m = SelectAlias.Match(sql); m.Success; m = SelectAlias.Match(sql, m.Index + 1))
+            {
+                string masked = Literal.Replace(sql, delegate (Match l) { return new string(' ', l.Length); });
+                if (masked[m.Index] == ' ')
+                    continue;
+                int start = m.Index + m.Length, end = start, depth = 0;
+                do
+                {
+                    depth += masked[end] == '(' ? 1 : masked[end] == ')' ? -1 : 0;
+                    end++;
+                } while (depth > 0);
+                sql = sql.Substring(0, m.Index + m.Groups[1].Length) + " " + sql.Substring(start, end - start) + " as " + m.Groups[2].Value + sql.Substring(end);
+            }
+            return sql;
         }
         private static readonly Regex BeginTran = new Regex(@"^\s*begin\s+tran(saction)?\b(\s*begin\s+try\b)?", RegexOptions.IgnoreCase);
         private static readonly Regex EndTry = new Regex(@"\bend\s+try\b", RegexOptions.IgnoreCase | RegexOptions.RightToLeft);
@@ -458,7 +484,7 @@ namespace Cyroto.Data.DataBase
                 last = m.Index + m.Length;
             }
             sb.Append(Concat(Code(sql.Substring(last)), last > 0, false));
-            sql = sb.ToString();
+            sql = Alias(sb.ToString());
             if (SqlServerStatement.IsMatch(sql))
             {
                 // 按字面量之外的分号逐条改写
@@ -598,6 +624,8 @@ namespace Cyroto.Data.DataBase
         {
             public override object Invoke(object[] args)
             {
+                if (args[0] == null || args[0] is DBNull)
+                    return DBNull.Value;
                 return Convert.ToDateTime(args[0]).Year;
             }
         }
@@ -606,6 +634,8 @@ namespace Cyroto.Data.DataBase
         {
             public override object Invoke(object[] args)
             {
+                if (args[0] == null || args[0] is DBNull)
+                    return DBNull.Value;
                 return Convert.ToDateTime(args[0]).Month;
             }
         }
