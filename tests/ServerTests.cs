@@ -166,6 +166,9 @@ namespace Cyroto.Tests
             Assert.Equal("a2", ds.ExcuteScalar("select ID from BIZ_PSN_ATTENDANCE where NAME = '甲' and (YEAR(YEARMONTH) = YEAR('2026-12-5') and MONTH(YEARMONTH) = MONTH('2026-12-5'))"));
             Assert.Equal(36L, ds.ExcuteScalar("select length(ID) from SYS_DICTIONARY where CODE = '0001'"));
 
+            // 027 frmSaveDataAs：DateTime.Now.ToString() 写进日期列，读得回
+            ds.ExcuteCommand("Insert Into BIZ_OTH_MODECELL (ID, SCTS) Values ('m1', '" + DateTime.Now.ToString() + "')");
+            Assert.Equal(DateTime.Today, ((DateTime)ds.GetDataTable("select * from BIZ_OTH_MODECELL").Rows[0]["SCTS"]).Date);
             // 061 FrmReport 的别名写法 '别名' = (子查询)
             Assert.Equal("甲", ds.GetDataTable("select CODE, '名称' = (select DESCRIPTION from SYS_DICTIONARY d where d.ID = SYS_DICTIONARY.ID) from SYS_DICTIONARY where CODE = '0001'").Rows[0]["名称"]);
             // 104 FileManage 的逾期提示：日期列 + 天数 - getdate()、getdate() - 日期列按天计算

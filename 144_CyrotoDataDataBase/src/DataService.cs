@@ -5,7 +5,7 @@
  * readers and the write-back of changed DataSet rows. The SQL handed in is written for SQL Server,
  * so every statement first passes ToSqlite, which rewrites TOP, ISNULL, DELETE without FROM,
  * N'' literals, + beside a string literal, ODBC { fn } escapes, the dbo. prefix, SELECT … INTO, a DROP COLUMN of several
- * columns, a select-list alias '…' = (…), a date minus GETDATE() (and back) in days,
+ * columns, a select-list alias '…' = (…), a date minus GETDATE() (and back) in days, a date literal as DateTime.ToString() writes it,
  * and the table prefix of SET columns in UPDATE … FROM (a Begin Tran … Commit batch, also wrapped in Begin try/catch,
  * runs as one SQLite transaction: TranBatch; statements of other batches are parted: Statements), and the other functions the SQL calls
  * (GETDATE, NEWID, LEN, DATALENGTH, YEAR, MONTH, and the reference function ReferTo, see ReferTo.cs)
@@ -14,6 +14,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -450,6 +451,17 @@ namespace Cyroto.Data.DataBase
             return sb.ToString().TrimStart(';');
         }
         /// <summary>
+        /// DateTime.ToString() 写进 SQL 的日期（本机的常规日期时间格式）改为 SQLite 读得回的 'yyyy-MM-dd HH:mm:ss'
+        /// </summary>
+        private static string DateLiteral(string literal)
+        {
+            DateTime d;
+            if (literal.Length > 2 && literal.EndsWith("'") && DateTime.TryParseExact(literal.Substring(1, literal.Length - 2),
+                CultureInfo.CurrentCulture.DateTimeFormat.GetAllDateTimePatterns('G'), CultureInfo.CurrentCulture, DateTimeStyles.None, out d))
+                return "'" + d.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            return literal;
+        }
+        /// <summary>
         /// 紧挨字符串字面量的 + 是字符串连接，改为 ||
         /// </summary>
         private static string Concat(string part, bool AfterLiteral, bool BeforeLiteral)
@@ -480,7 +492,7 @@ namespace Cyroto.Data.DataBase
             int last = 0;
             foreach (Match m in Literal.Matches(sql))
             {
-                sb.Append(Concat(NPrefix.Replace(Code(sql.Substring(last, m.Index - last)), ""), last > 0, true)).Append(m.Value);
+                sb.Append(Concat(NPrefix.Replace(Code(sql.Substring(last, m.Index - last)), ""), last > 0, true)).Append(DateLiteral(m.Value));
                 last = m.Index + m.Length;
             }
             sb.Append(Concat(Code(sql.Substring(last)), last > 0, false));
