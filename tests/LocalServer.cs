@@ -1,10 +1,15 @@
 /*
  * What the tests on the local server share: UseLocalServer points the login context at the local
- * services (ISLocalService) over a fresh copy of the template database Module/CyrotoModule.db.
+ * services (ISLocalService) over a fresh copy of the template database Module/CyrotoModule.db;
+ * CallBiz opens a screen as the start page does; Rows reads a query's rows through the service.
  */
 using System;
+using System.Data;
 using System.IO;
+using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
 using AppContext = Cyroto.Common.ContextCache.AppContext;
 
 namespace Cyroto.Tests
@@ -25,6 +30,21 @@ namespace Cyroto.Tests
             ctx.DataSource = file;
             ctx.DataISIntegrated = "False";
             ctx.DataISAttach = "False";
+        }
+
+        /// <summary>
+        /// 本地服务上按启动页的方式打开业务：程序集从启动目录载入，客户端缓存如登录后那样载入
+        /// </summary>
+        internal static Form CallBiz(string BizID)
+        {
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            return Assert.IsAssignableFrom<Form>(Agent.CallBiz(BizID));
+        }
+
+        internal static DataTable Rows(string sql)
+        {
+            return Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
         }
     }
 }

@@ -17,21 +17,15 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class PersonnelTests
     {
-        private static DataTable Rows(string sql)
-        {
-            return Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
-        }
-
         /// <summary>
         /// 像开始页那样按业务ID打开界面，返回打开的窗体
         /// </summary>
         private static Form Open(string bizId)
         {
             UseLocalServer();
-            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D01', '01', '工程部')");
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P1', '0101', '张三', '01')");
-            return Assert.IsAssignableFrom<Form>(Agent.CallBiz(bizId));
+            return CallBiz(bizId);
         }
 
         [Fact]
