@@ -3,13 +3,17 @@
  * (Cyroto.BO.LoginBO.dll, ...) from the start folder, finds the public class and method that take
  * the given arguments, creates the class and invokes the method. CallRemoteService sends the same
  * call to the application server's message service at NetworkStartPath; LoginRemoteServer logs in
- * there. ClientReadData and GetRemoteUrl read a web page as text or bytes.
+ * there; both go over net.tcp (MessageBinding, the binding the server's host opens), and a server
+ * that does not answer gives null, as a failed call on the server does. ClientReadData and
+ * GetRemoteUrl read a web page as text or bytes.
  */
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Text;
 using Cyroto.Interfaces;
 using Cyroto.Common.ContextCache;
@@ -22,6 +26,10 @@ namespace Cyroto.Services
         /// 消息服务通道，一个客户端一个会话
         /// </summary>
         private static IMessageService Channel;
+        /// <summary>
+        /// 通道所连的服务地址
+        /// </summary>
+        private static string ChannelAddress;
 
         /// <summary>
         /// 本地调用程序服务方法
@@ -83,24 +91,48 @@ namespace Cyroto.Services
         }
 
         /// <summary>
-        /// 远程调用程序服务方法
+        /// 远程调用程序服务方法：服务器不应答时返回空
         /// </summary>
         public static object CallRemoteService(string AssemblyName, string MethodName, object[] Parameters)
         {
-            if (Channel == null)
-            {
-                WSHttpBinding binding = new WSHttpBinding(SecurityMode.None, true);
-                binding.MaxReceivedMessageSize = int.MaxValue;
-                binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-                binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-                EndpointAddress address = new EndpointAddress(ClientLoginInfos.ClientLoginInfo.NetworkStartPath.TrimEnd('/') + "/MessageService.svc");
-                Channel = new ChannelFactory<IMessageService>(binding, address).CreateChannel();
-            }
+            string Address = ClientLoginInfos.ClientLoginInfo.NetworkStartPath.TrimEnd('/') + "/MessageService.svc";
             CompositeType Data = new CompositeType();
             Data.AssemblyName = AssemblyName;
             Data.MethodName = MethodName;
             Data.Parameters = Parameters;
-            return Channel.Excute(Data).ReturnValue;
+            try
+            {
+                if (Channel == null || ChannelAddress != Address)
+                {
+                    //Mono 在建立通道时即连接服务器
+                    Channel = new ChannelFactory<IMessageService>(MessageBinding(), new EndpointAddress(Address)).CreateChannel();
+                    ChannelAddress = Address;
+                }
+                return Channel.Excute(Data).ReturnValue;
+            }
+            catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException || ex is SocketException)
+            {
+                //服务器不应答：丢弃通道，下次调用重新连接
+                if (Channel != null)
+                {
+                    ((ICommunicationObject)Channel).Abort();
+                }
+                Channel = null;
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 消息服务的绑定（TCP，带会话，不加密），服务端与客户端相同
+        /// </summary>
+        public static Binding MessageBinding()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            binding.MaxReceivedMessageSize = int.MaxValue;
+            binding.MaxBufferSize = int.MaxValue;
+            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+            return binding;
         }
 
         /// <summary>
