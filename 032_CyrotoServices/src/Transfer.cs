@@ -132,7 +132,11 @@ namespace Cyroto.Services
             binding.MaxBufferSize = int.MaxValue;
             binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
             binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-            return binding;
+            //不流动事务（本绑定本不流动）：Mono 的事务流元素在调用后把一个未完成的事务留在调用线程上，
+            //此后本地数据库的写入加入该事务而不被提交
+            BindingElementCollection elements = binding.CreateBindingElements();
+            elements.Remove<TransactionFlowBindingElement>();
+            return new CustomBinding(elements);
         }
 
         /// <summary>

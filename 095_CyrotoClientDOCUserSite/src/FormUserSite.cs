@@ -406,7 +406,7 @@ namespace Cyroto.Client.DOC.UserSite
                 string strAddSql = "SELECT * FROM SYS_USERSITE WHERE 1<>1";
                 object countResulte = Cyroto.Services.Agent.CallRemoteService( "Cyroto.BO.LoginBO.dll" , "ServiceDataUpdate" ,
                     strDelSql , strAddSql , dtSite , "SITE" );
-                int count = int.Parse( countResulte.ToString() );
+                int count = Convert.ToInt32( countResulte );
 
                 if ( count == 1 )
                 {

@@ -151,7 +151,7 @@ namespace Cyroto.Client.DOC.DataBackup
             strs[1] = "SELECT * FROM BIZ_CDR_PRJMODE WHERE SCDF = 2 OR SCCT = 1 OR SCCT = 2  ";
             // Sends both queries in one call to the local service; a result that is not a DataSet
             // becomes null through the as cast.
-            DataSet dst = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strs }) as DataSet;
+            DataSet dst = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { strs }) as DataSet;
             if (dst == null)
             {
                 // Button2 makes No the default answer, so pressing Enter stops the upload.
@@ -184,10 +184,9 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (dt_Remote == null)
                         continue;
 
-                    // A row is handed on only when these three checks on SCCT and SCAP all pass.
-                    // UpdateAddData then chooses between updating and inserting by how many rows
-                    // the server returned.
-                    if ((dt.Rows[i]["SCCT"] == null) && (dt_Remote.Rows[0]["SCAP"] != null))
+                    // A row with SCCT and SCAP is handed on, as in UpDataMode; UpdateAddData then
+                    // chooses between updating and inserting by how many rows the server returned.
+                    if (dt.Rows[i]["SCCT"] != null)
                     {
                         if ((dt.Rows[i]["SCAP"] != null))
                         {
@@ -200,8 +199,8 @@ namespace Cyroto.Client.DOC.DataBackup
         public void PrjsortUpdate()
         {
             string[] strs = new string[2];
-            // Category and template-use rows with SCCT 1 or 2. Unlike GetModeUpdate, this asks the
-            // service's GetDataSet method and stops with a warning when no DataSet comes back.
+            // Category and template-use rows with SCCT 1 or 2. Unlike GetModeUpdate, this stops
+            // with a warning when no DataSet comes back.
             strs[0] = "SELECT * FROM BIZ_CDS_PRJSORT where SCCT = 1 OR SCCT = 2   ";
             strs[1] = "SELECT * FROM BIZ_CDR_PRJMODEUSE where SCCT = 1 OR SCCT = 2   ";
             DataSet dst = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { strs }) as DataSet;
@@ -229,10 +228,9 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (dt_Remote == null)
                         continue;
 
-                    // Same gate as in GetModeUpdate: a remote row that passes is overwritten only
-                    // when the local SCAP is higher, and is added when the server has no row with
-                    // this id.
-                    if ((dt.Rows[i]["SCCT"] == null) && (dt_Remote.Rows[0]["SCAP"] != null))
+                    // Same gate as in GetModeUpdate: a remote row is overwritten only when the
+                    // local SCAP is higher, and is added when the server has no row with this id.
+                    if (dt.Rows[i]["SCCT"] != null)
                     {
                         if ((dt.Rows[i]["SCAP"] != null))
                         {
@@ -276,7 +274,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (dt_Remote == null)
                         continue;
 
-                    if ((dt.Rows[i]["SCCT"] == null) && (dt_Remote.Rows[i]["SCAP"] != null))
+                    if (dt.Rows[i]["SCCT"] != null)
                     {
                         if ((dt.Rows[i]["SCAP"] != null))
                         {
@@ -386,11 +384,8 @@ namespace Cyroto.Client.DOC.DataBackup
                         continue;
 
                     // Written as early exits, but the rule is the same as in the other upload
-                    // loops: SCCT check, then the remote SCAP check, then the local SCAP check.
-                    if (dt.Rows[i]["SCCT"] != null)
-                        continue;
-
-                    if (dt_Remote.Rows[0]["SCAP"] == null)
+                    // loops: SCCT check, then the local SCAP check.
+                    if (dt.Rows[i]["SCCT"] == null)
                         continue;
 
                     if (dt.Rows[i]["SCAP"] != null)
@@ -443,9 +438,9 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (dt_Remote == null)
                         continue;
 
-                    // A row reaches UpdateAddData only through the same three checks used by the
-                    // other upload loops.
-                    if ((dt.Rows[i]["SCCT"] == null) && (dt_Remote.Rows[0]["SCAP"] != null))
+                    // A row reaches UpdateAddData through the same checks used by the other
+                    // upload loops.
+                    if (dt.Rows[i]["SCCT"] != null)
                     {
                         if ((dt.Rows[i]["SCAP"] != null))
                         {

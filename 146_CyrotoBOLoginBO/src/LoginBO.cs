@@ -150,7 +150,8 @@ namespace Cyroto.BO
             }
         }
         /// <summary>
-        /// 数据上传：执行删除语句 DelSql，再把 Data 的行作为新行写入查询 AddSql 所取的表（按列名），记录说明
+        /// 数据上传：执行删除语句 DelSql，再把 Data 的行作为新行写入查询 AddSql 所取的表（按列名），记录说明；
+        /// 传来的行在服务端是外来站点的（SCSV 为 1，DelSql 按此删去上次传来的行）
         /// </summary>
         public int ServiceDataUpdate(string DelSql, string AddSql, DataTable Data, string Description)
         {
@@ -168,6 +169,10 @@ namespace Cyroto.BO
                         {
                             r[c] = row[c.ColumnName];
                         }
+                    }
+                    if (dt.Columns.Contains("SCSV"))
+                    {
+                        r["SCSV"] = 1;
                     }
                     dt.Rows.Add(r);
                 }
