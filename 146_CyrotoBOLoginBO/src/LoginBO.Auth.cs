@@ -1,7 +1,8 @@
 /*
  * The rights the authorisation wizard stores in SYS_TREEAUTH: one row per granted item, keyed by
- * the actor (AUTHTYPEFLAG, AUTHOBJ) and the kind of right (AUTHNAME), with the item's catalog
- * (MODULECATLOG), type (TREETAGER) and code (LIKEAS), and for some kinds a condition (EXTRADATA)
+ * the actor (AUTHTYPEFLAG, AUTHOBJ; ISROLE 1 for a role, 0 for a user) and the kind of right
+ * (TREENAME, the tree the runtime checks read), with the item's catalog (MODULECATLOG), type
+ * (TREETAGER) and code (LIKEAS), and for some kinds a condition (EXTRADATA)
  * or edit/browse flags (CANEDIT, CANSEE). A module's records are those whose catalog starts with
  * "<ModuleIndex>.". The command (action) rights of a screen are kept in SYS_ACTIONAUTH, one row
  * per actor (AUTHTYPEFLAG, AUTHOR), screen (UIID), action (ACTIONTYPEFLAG) and mode (UITYPE).
@@ -82,8 +83,10 @@ namespace Cyroto.BO
         }
         private int UpdateTreeAuth(string AuthObjectFlag, string AuthObjectName, string CatlogCode, string ItemTypeFlag, string ItemCode, string AuthName, string Condition, string CanEdit, string CanSee)
         {
-            return Run("insert into SYS_TREEAUTH (ID, AUTHTYPEFLAG, AUTHOBJ, MODULECATLOG, TREETAGER, LIKEAS, AUTHNAME, EXTRADATA, CANEDIT, CANSEE, SCTS) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)",
-                Guid.NewGuid().ToString(), AuthObjectFlag, AuthObjectName, CatlogCode, ItemTypeFlag, ItemCode, AuthName, Condition, CanEdit, CanSee, DateTime.Now);
+            // 角色的授权 ISROLE 为 1，用户的为 0（运行时按此取用户或其角色的授权）
+            object isRole = AuthObjectFlag == "@ROLE" ? (object)1 : AuthObjectFlag == "@USER" ? (object)0 : null;
+            return Run("insert into SYS_TREEAUTH (ID, AUTHTYPEFLAG, AUTHOBJ, ISROLE, MODULECATLOG, TREETAGER, LIKEAS, TREENAME, EXTRADATA, CANEDIT, CANSEE, SCTS) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11)",
+                Guid.NewGuid().ToString(), AuthObjectFlag, AuthObjectName, isRole, CatlogCode, ItemTypeFlag, ItemCode, AuthName, Condition, CanEdit, CanSee, DateTime.Now);
         }
 
         /// <summary>
@@ -119,7 +122,7 @@ namespace Cyroto.BO
             p.Add(AuthObjectFlag);
             p.Add(AuthObjectName);
             p.Add(AuthName);
-            string where = "AUTHTYPEFLAG = @p0 and AUTHOBJ = @p1 and AUTHNAME = @p2";
+            string where = "AUTHTYPEFLAG = @p0 and AUTHOBJ = @p1 and TREENAME = @p2";
             if (ModuleIndex != null)
             {
                 p.Add(ModuleIndex + ".%");

@@ -58,5 +58,13 @@ namespace Cyroto.Client
         /// </summary>
         public TreeNode TreeNode { get; set; }
         public object Tag { get; set; }
+
+        /// <summary>
+        /// 放在列表（如下拉框）中时显示的文本
+        /// </summary>
+        public override string ToString()
+        {
+            return Text;
+        }
     }
 }

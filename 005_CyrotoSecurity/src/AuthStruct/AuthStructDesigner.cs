@@ -34,6 +34,10 @@ namespace Cyroto.Security.AuthStruct
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolTip toolTip1;
         /// <summary>
+        /// The node images the menus take by ImageIndex (blank placeholders: the art is missing).
+        /// </summary>
+        private System.Windows.Forms.ImageList imageList1;
+        /// <summary>
         /// One dialog is reused for units, departments, positions and roles. Each caller sets its
         /// title and clears or fills its fields before showing it, because values from the previous
         /// use would otherwise remain.
@@ -70,6 +74,8 @@ namespace Cyroto.Security.AuthStruct
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
+            this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.Panel_Main.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -82,6 +88,7 @@ namespace Cyroto.Security.AuthStruct
             this.treeView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.treeView1.FullRowSelect = true;
             this.treeView1.HideSelection = false;
+            this.treeView1.ImageList = this.imageList1;
             this.treeView1.Location = new System.Drawing.Point(0, 0);
             this.treeView1.Name = "treeView1";
             this.treeView1.Size = new System.Drawing.Size(588, 348);
@@ -776,12 +783,19 @@ namespace Cyroto.Security.AuthStruct
         }
 
         /// <summary>
-        /// Clearing the selection first makes the reassignment a real change. That way the TreeView
-        /// raises its selection events for Node even when it was already selected, and
+        /// Reloads Node's children from the tree definition, so an object just added under it
+        /// shows. Clearing the selection first makes the reassignment a real change. That way the
+        /// TreeView raises its selection events for Node even when it was already selected, and
         /// treeView1_AfterSelect runs for it again.
         /// </summary>
         protected void RefreshTree(TreeNode Node)
         {
+            // 重新载入节点的下级
+            if (Node is Cyroto.Client.BizUI.BizTreeNode)
+            {
+                ((Cyroto.Client.BizUI.BizTreeNode)Node).Reload();
+                Node.Expand();
+            }
             treeView1.SelectedNode = null;
             this.treeView1.SelectedNode = Node;
         }

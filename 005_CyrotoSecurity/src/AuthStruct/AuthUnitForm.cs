@@ -149,7 +149,7 @@ namespace Cyroto.Security.AuthStruct
             panelUnit.Visible = flag == "@unit" || flag == "@dep";
             panelPosition.Visible = flag == "@position";
             panelRole.Visible = flag == "@role";
-            if (panelRole.Visible && comboBox1.Items.Count == 0) LoadRoleTypes();
+            if (flag == "@role" && comboBox1.Items.Count == 0) LoadRoleTypes();
             return this.ShowDialog();
         }
     }

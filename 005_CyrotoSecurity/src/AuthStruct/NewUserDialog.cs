@@ -4,7 +4,8 @@
  * writes the SYS_USERS row (a new user gets the role and the password of an empty text) and the
  * person row of the same code in BIZ_PSN_BASEINFO (NAME, NATPLACE for the mail box, RESIDENCE for
  * the mobile phone, PERSONID for the phone); a signature picked by clicking the picture goes to
- * SYS_USERS.SIGNIMG.
+ * SYS_USERS.SIGNIMG. The tree then shows it: a role node reloads its users, a user node takes the
+ * new true name.
  */
 using System;
 using System.Data;
@@ -99,10 +100,11 @@ namespace Cyroto.Security.AuthStruct
             return row;
         }
 
-        private static DataSet Select(string Table, string Column, string Value)
+        // only the columns the dialog writes, so a new row takes the table's defaults for the rest
+        private static DataSet Select(string Columns, string Table, string Column, string Value)
         {
             return Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] {
-                "select * from " + Table + " where " + Column + " = @p0", new object[] { Value } }) as DataSet;
+                "select " + Columns + " from " + Table + " where " + Column + " = @p0", new object[] { Value } }) as DataSet;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -116,7 +118,8 @@ namespace Cyroto.Security.AuthStruct
                     return;
                 }
                 Selection tag = (Selection)SelectedNode.Tag;
-                DataSet users = IsUser ? Select("SYS_USERS", "ID", tag.ID) : Select("SYS_USERS", "USERNAME", userName);
+                string userColumns = "ID, USERNAME, USERROLE, PASSWORD, TRUENAME";
+                DataSet users = IsUser ? Select(userColumns, "SYS_USERS", "ID", tag.ID) : Select(userColumns, "SYS_USERS", "USERNAME", userName);
                 if (!IsUser && users.Tables[0].Rows.Count > 0)
                 {
                     MessageEx.WaringMsg("用户名已存在");
@@ -130,7 +133,7 @@ namespace Cyroto.Security.AuthStruct
                 }
                 user["TRUENAME"] = textBox_TrueName.Text.Trim();
 
-                DataSet persons = Select("BIZ_PSN_BASEINFO", "CODE", userName);
+                DataSet persons = Select("ID, CODE, NAME, NATPLACE, RESIDENCE, PERSONID", "BIZ_PSN_BASEINFO", "CODE", userName);
                 DataRow person = GetRow(persons, "CODE", userName);
                 person["NAME"] = textBox_TrueName.Text.Trim();
                 person["NATPLACE"] = textBox_MailBox.Text.Trim();
@@ -144,6 +147,14 @@ namespace Cyroto.Security.AuthStruct
                 }
                 if (m_Sign != null)
                     Agent.CallService("Cyroto.BO.BOBase.dll", "SaveDataToBlobColumn", new object[] { "SYS_USERS", "ID", user["ID"], "SIGNIMG", 0, m_Sign });
+                // 用户节点显示新的姓名，角色节点重新载入其用户
+                if (IsUser)
+                    SelectedNode.Text = textBox_TrueName.Text.Trim();
+                else if (SelectedNode is Cyroto.Client.BizUI.BizTreeNode)
+                {
+                    ((Cyroto.Client.BizUI.BizTreeNode)SelectedNode).Reload();
+                    SelectedNode.Expand();
+                }
                 this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
