@@ -1,6 +1,8 @@
 /*
- * The context menus of the left (resource) tree, the template tree and the data grid of the
- * resource manager. Each item's Name is what the menu's Opening handler looks up and its Tag is
+ * The system menu and the context menus of the left (resource) tree, the template tree and the
+ * data grid of the resource manager. The system menu holds the settings and rights commands that
+ * Excute handles (unit settings and relations, backup, up/download, roles, users, function and tree
+ * rights, sign levels). Each item's Name is what the menu's Opening handler looks up and its Tag is
  * the command passed to Excute, as in the sheet-tree menu; a click goes through
  * SheetConMenu_ItemClicked, which runs Excute on the clicked item's Tag.
  */
@@ -20,6 +22,26 @@ namespace Cyroto.Client.Doc.DataManage
 			item.Tag = Tag;
 			Menu.Items.Add(item);
 			return item;
+		}
+
+		/// <summary>
+		/// 主菜单：基类的菜单之外，"系统"菜单放 Excute 所处理的设置与授权命令（名称同功能授权的列表）
+		/// </summary>
+		public override void LoadMainMenu()
+		{
+			base.LoadMainMenu();
+			ToolStripMenuItem SystemMenu = new ToolStripMenuItem("系统(&S)");
+			string[] texts = { "组织机构维护", "单位关系", "监理单位关系", "数据备份", "数据恢复", "上传下载", "角色设计", "用户设计", "功能授权", "树功能授权", "签名设置" };
+			string[] tags = { "@OrganSetting", "@UnitRelation", "@DanWeiRelation", "@OnLoadSetting", "@BackUpSetting", "@UpdateDownload", "@RoleDesign", "@UserDesign", "@FunctionPopedom", "@TreeFunctionPopedom", "@NameDesign" };
+			for (int i = 0; i < texts.Length; i++)
+			{
+				ToolStripMenuItem item = new ToolStripMenuItem(texts[i]);
+				item.Tag = tags[i];
+				item.Click += new System.EventHandler(MenuOrButton_Click);
+				SystemMenu.DropDownItems.Add(item);
+			}
+			// 放在"帮助"之前
+			this.MyMenuStrip.Items.Insert(this.MyMenuStrip.Items.Count - 1, SystemMenu);
 		}
 
 		//资源树右击

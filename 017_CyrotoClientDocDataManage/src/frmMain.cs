@@ -1231,6 +1231,13 @@ namespace Cyroto.Client.Doc.DataManage
 						FT.ShowDialog();
 
 					break;
+				// 单位关系：监理单位与其施工单位
+				case "@UnitRelation":
+					ShowUnitRelation();
+					break;
+				case "@DanWeiRelation":
+					new FormDanWeiSelect().Show();
+					break;
 				case "@HelpAboutMenu":
 					break;
 				case "@HomepageMenu":

@@ -50,6 +50,8 @@ namespace Cyroto.Projects.RailWay
         private void btnSave_Click(object sender, EventArgs e)
         {
             grid.EndEdit();
+            // 正在编辑的行也写回表中
+            BindingContext[table].EndCurrentEdit();
             DataTable changes = table.GetChanges();
             if (changes == null)
                 return;

@@ -83,9 +83,9 @@ public partial class DataManageBasic:ListMainForm,IDataManage
 
     private int index;
 
-    private ToolStripButton btnPrePage;
+    private ToolStripButton btnPrePage = new ToolStripButton();
 
-    private ToolStripButton btnNextPage;
+    private ToolStripButton btnNextPage = new ToolStripButton();
 
     protected ToolStripMenuItem CopyItem;
 

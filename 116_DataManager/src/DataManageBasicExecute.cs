@@ -146,9 +146,11 @@ namespace DataManager
         }
         private void GetRecordCount()
         {
+            // 选择条件为表格所列数据的条件
+            StrSelect = string.IsNullOrEmpty(Where) ? "1 = 1" : Where;
             StrSelectCount = "select count(id) from BIZ_CDR_PRJDATA where " + StrSelect;
             DataTable aDataTable = (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll","GetDataTable",new object[]{StrSelectCount}); 
-            RecordCount=(int)(aDataTable.Rows[0][0]);
+            RecordCount=Convert.ToInt32(aDataTable.Rows[0][0]);
         }
         /// <summary>
         /// 视图设计，得到一个view的XML字符串，保存到BIZ_CDR_PRJMODE.GRIDVIEW中。

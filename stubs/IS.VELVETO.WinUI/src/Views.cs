@@ -439,13 +439,17 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             if (Grid.IsCurrentCellDirty && Grid.CurrentCell is DataGridViewCheckBoxCell) Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
+        private bool raisingValueChanged;
+        /// <summary>Raises CellValueChanged for an edit; an edit the grid ends again while a handler runs (a handler that saves and reloads the rows) raises none.</summary>
         private void GridCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0 || rebuilding) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || rebuilding || raisingValueChanged) return;
             GridColumn c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             object value = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
             binding.EndEdit();
-            if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value));
+            raisingValueChanged = true;
+            try { if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value)); }
+            finally { raisingValueChanged = false; }
         }
     }
 }
