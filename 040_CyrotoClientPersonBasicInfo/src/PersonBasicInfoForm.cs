@@ -263,7 +263,7 @@ namespace Cyroto.Client.PersonBasicInfo
             RefreshDockWindow();
 
             Cyroto.Client.BizUI.BizTrees btree = new BizTrees();
-            btree.GetCodeStrucTree(treeView1, "BIZ_DEP_BASEINFO", "CODE", "NAME");
+            btree.GetCodeStrucTree(treeView1, "BIZ_DEP_BASEINFO", "DPTCODE", "DPTNAME");
         }
         #endregion
 

@@ -965,7 +965,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         {
             //加载对应表的树结构到左边
             BizTrees biztree = new BizTrees(); //加载窗体指定结构代码表的树结构
-            biztree.GetCodeStrucTree(treeView1, "BIZ_DEP_BASEINFO", "CODE", "NAME");
+            biztree.GetCodeStrucTree(treeView1, "BIZ_DEP_BASEINFO", "DPTCODE", "DPTNAME");
             InitTreeView(treeView1, new EventArgs());
         }
 

@@ -9,7 +9,8 @@
  * - GetDocTree / GetDocTree_1 / GetDocTree_2: report folders (SYS_DOCTYPE, SYS_RPTTYPE);
  * - GetMainTree / GetBizTree: main flows (GLB_UISYSMAINFLOW) and businesses (SYS_SOLUTION,
  *   SYS_SOLFORLDR, SYS_SOLCONTENT);
- * - LoadTrees: a tree defined in SYS_TREES / SYS_TREEITEMS, one item per level.
+ * - LoadTrees: a tree defined in SYS_TREES / SYS_TREEITEMS, one item per level; a node is named by
+ *   its row's ID, the key its callers find it by, and reloads its children when code selects it.
  * A child's code starts with its parent's code, so rows are nested by code prefix.
  */
 using System;
@@ -582,8 +583,9 @@ namespace Cyroto.Client.BizUI
                 items.Add(new TreeItem(row));
             items.Sort(delegate (TreeItem a, TreeItem b) { return a.Order.CompareTo(b.Order); });
             Selection root = NewSelection("@TOPNODE", "", TopCode, TopText, TopText);
-            root.Value = TreeName;
             BizTreeNode rootNode = NewNode(TopText, root, delegate (BizTreeNode n) { AddItemRows(n, items, StartIndex, "", TopCode); });
+            tree.AfterSelect -= DefinedTree_AfterSelect;
+            tree.AfterSelect += DefinedTree_AfterSelect;
             if (KeepNodes)
             {
                 BizTreeNode.Hook(tree);
@@ -595,6 +597,15 @@ namespace Cyroto.Client.BizUI
             {
                 SetRoot(tree, rootNode);
             }
+        }
+        /// <summary>
+        /// 由代码选中节点（如先置空再选中）时重新载入其下级，新加的行随之显示；用户点选不重载
+        /// </summary>
+        private static void DefinedTree_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            BizTreeNode node = e.Node as BizTreeNode;
+            if (node != null && e.Action == TreeViewAction.Unknown)
+                node.Reload();
         }
         private static bool Under(TreeNode Node, TreeNode Parent)
         {
@@ -621,11 +632,11 @@ namespace Cyroto.Client.BizUI
 
         /// <summary>
         /// SYS_TREEITEMS 的一行：编码列、描述列、排序列为"表.列"，关系字段为"表.列"（其值等于上级节点的编码）
-        /// 或"表.列=上级表.上级列"，标记为节点的 TypeFlag
+        /// 或"表.列=上级表.上级列"（其值等于上级行该列的值），标记为节点的 TypeFlag
         /// </summary>
         private class TreeItem
         {
-            public string Table, CodeCol, DescCol, OrderCol, ConnectCol, Sign, ID;
+            public string Table, CodeCol, DescCol, OrderCol, ConnectCol, UpCol, Sign, ID;
             public int Order, ImageIndex;
             public TreeItem(DataRow row)
             {
@@ -635,8 +646,12 @@ namespace Cyroto.Client.BizUI
                 Split(row["DESCCOL"].ToString(), out t, out DescCol);
                 Split(row["ORDERCOL"].ToString(), out t, out OrderCol);
                 string connect = row["CONNECTFIELD"].ToString();
+                UpCol = "";
                 if (connect.IndexOf('=') >= 0)
+                {
+                    Split(connect.Substring(connect.IndexOf('=') + 1).Trim(), out t, out UpCol);
                     connect = connect.Substring(0, connect.IndexOf('='));
+                }
                 Split(connect.Trim(), out t, out ConnectCol);
                 Sign = row["SIGN"].ToString();
                 int.TryParse(row["ODER"].ToString(), out Order);
@@ -648,6 +663,15 @@ namespace Cyroto.Client.BizUI
                 Table = dot < 0 ? "" : TableCol.Substring(0, dot).Trim();
                 Col = dot < 0 ? TableCol.Trim() : TableCol.Substring(dot + 1).Trim();
             }
+        }
+        /// <summary>
+        /// 下一级与本行相连的值：下一级关系字段写了上级列时为本行该列的值，否则为本行的编码
+        /// </summary>
+        private static string ConnectValue(List<TreeItem> items, int Index, DataRow row, string code)
+        {
+            if (Index + 1 >= items.Count || items[Index + 1].UpCol == "" || !row.Table.Columns.Contains(items[Index + 1].UpCol))
+                return code;
+            return row[items[Index + 1].UpCol].ToString();
         }
         /// <summary>
         /// 第 Index 级的行：与上级编码 ConnectCode 相连、编码以 CodePrefix 开头（不含其本身），按编码嵌套；
@@ -667,18 +691,22 @@ namespace Cyroto.Client.BizUI
                 where.Add(item.CodeCol + " like '" + Text(CodePrefix) + "%' and " + item.CodeCol + " <> '" + Text(CodePrefix) + "'");
             string sql = "select * from " + item.Table + (where.Count > 0 ? " where " + string.Join(" and ", where.ToArray()) : "") + " order by " + item.CodeCol;
             string descCol = item.DescCol == "" ? item.CodeCol : item.DescCol;
+            Dictionary<TreeNode, string> connects = new Dictionary<TreeNode, string>();
             List<BizTreeNode> added = AddByCode(parent, Rows(sql), item.CodeCol, delegate (DataRow row)
             {
                 string code = row[item.CodeCol].ToString();
+                string connect = ConnectValue(items, Index, row, code);
                 Selection sel = NewSelection(item.Sign, Field(row, "ID"), code, Field(row, descCol), Field(row, descCol));
                 sel.Value1 = item.Table;
                 sel.Flag = item.ID;
                 BizTreeNode node = NewNode(sel.Text, sel, delegate (BizTreeNode n)
                 {
                     AddItemRows(n, items, Index, ConnectCode, code);
-                    AddItemRows(n, items, Index + 1, code, "");
+                    AddItemRows(n, items, Index + 1, connect, "");
                 });
+                node.Name = sel.ID;
                 node.ImageIndex = node.SelectedImageIndex = item.ImageIndex;
+                connects[node] = connect;
                 return node;
             });
             List<TreeNode> kept = new List<TreeNode>();
@@ -692,7 +720,7 @@ namespace Cyroto.Client.BizUI
                     continue;
                 }
                 kept.Add(node);
-                AddItemRows(node, items, Index + 1, ((Selection)node.Tag).Code, "");
+                AddItemRows(node, items, Index + 1, connects[node], "");
             }
             if (kept.Count > 0)
                 NodesLoaded(parent, kept);

@@ -505,10 +505,11 @@ namespace Cyroto.Client
         {
             if (Node == null)
                 return;
-            Node.Collapse();
             Node.Nodes.Clear();
             TreeNode placeholder = new TreeNode();
             Node.Nodes.Add(placeholder);
+            // 有下级之后再折叠，展开时才会载入（没有下级的节点折叠不了）
+            Node.Collapse();
             Node.Expand();
             if (placeholder.TreeView != null)
                 placeholder.Remove();
