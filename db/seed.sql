@@ -229,9 +229,6 @@ INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER) VALUES 
 -- BIZ_PRG_MPLAN from EXPRESSION, one ITEM_ACTION per column in the order of Y; the tree is the contract tree
 -- (@SUBSCTTREE, @PRJUNIT) its sibling screens name.
 INSERT INTO SYS_LISTINPUT (ID, DESCRIPTION, TREENAME, EXPRESSION) VALUES ('c553a57e-3d15-4d89-8978-eba166e923e3', '进度计划', 'SUBSCTTREE', '<MARKER_INPUT><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.OFCT</TAG><X>0</X><Y>0</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.OFSUBCT</TAG><X>0</X><Y>1</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.STRENGTHNUM</TAG><X>0</X><Y>2</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.VERIFYNUM</TAG><X>0</X><Y>3</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.APPROVENUM</TAG><X>0</X><Y>4</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_PRG_MPLAN.SANCTIONNUM</TAG><X>0</X><Y>5</Y><W>100</W><H>0</H></ITEM_ACTION></MARKER_INPUT>');
--- The code structure of the project categories (BIZ_CDS_PRJSORT.CODE, two characters a level): the template
--- download (083) lists a site's categories and their sublevels by it.
-INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEVEL, ISEQUAL, ISTEN) VALUES ('5d8a3f17-0000-4000-8000-000000000083', 'BIZ_CDS_PRJSORT', 'CODE', '2', '', '3', 1, 1);
 
 -- The permission screens. The role types a new role takes besides the administrator's (the login reads the role's
 -- type here; the screens tell 1, a managing user, and 3, a read-only user, apart). AUTHOBJ, the organisation tree of
