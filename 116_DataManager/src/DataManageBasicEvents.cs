@@ -111,6 +111,14 @@ namespace DataManager
             this.MyToolStrip.Items.Add(btnExport);
 
 
+            btnPrePage = new ToolStripButton("上一页");
+            btnPrePage.Tag = "@PrePage";
+            this.MyToolStrip.Items.Add(btnPrePage);
+
+            btnNextPage = new ToolStripButton("下一页");
+            btnNextPage.Tag = "@NextPage";
+            this.MyToolStrip.Items.Add(btnNextPage);
+
             ToolStripSeparator abtnSep6 = new ToolStripSeparator();
             this.MyToolStrip.Items.Add(abtnSep6);
 
@@ -365,6 +373,23 @@ namespace DataManager
 
 
         #endregion
+        /// <summary>
+        /// 列表只取当前页（每页 pageRecord 条），记录总数按同一条件统计；条件改变时回到第一页
+        /// </summary>
+        public override DataTable GetListData()
+        {
+            string select = string.IsNullOrEmpty(Where) ? "1 = 1" : Where;
+            if (select != StrSelect)
+                pageNum = 0;
+            StrSelect = select;
+            DataTable table = base.GetListData();
+            if (table == null)
+                return null;
+            DataTable page = table.Clone();
+            for (int i = pageNum * pageRecord; i < table.Rows.Count && i < (pageNum + 1) * pageRecord; i++)
+                page.ImportRow(table.Rows[i]);
+            return page;
+        }
         public override void BindGrid()
         {
             base.BindGrid();

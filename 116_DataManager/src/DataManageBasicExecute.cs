@@ -148,7 +148,7 @@ namespace DataManager
         {
             StrSelectCount = "select count(id) from BIZ_CDR_PRJDATA where " + StrSelect;
             DataTable aDataTable = (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll","GetDataTable",new object[]{StrSelectCount}); 
-            RecordCount=(int)(aDataTable.Rows[0][0]);
+            RecordCount=Convert.ToInt32(aDataTable.Rows[0][0]);// SQLite 的 count 为 64 位整数
         }
         /// <summary>
         /// 视图设计，得到一个view的XML字符串，保存到BIZ_CDR_PRJMODE.GRIDVIEW中。
@@ -507,6 +507,11 @@ namespace DataManager
                 catch
                 { return ; }
                 Open(PRJDataID,new TempletBasic());
+            }
+            else if (Tager == "@PrePage" || Tager == "@NextPage")
+            {
+                pageNum += Tager == "@NextPage" ? 1 : -1;
+                BindGrid();
             }
             else if(Tager=="@Exit")
             {

@@ -85,18 +85,19 @@ namespace Cyroto.Client.PsnBaseinfo
 						this.tableName = rootData.Value5;
 						this.colName = rootData.Value4;
 						int selNodeLevel, selCodeLength, dbCodeLength;
-						// bThisTreeFlag is filled by reference and tells whether the code belongs
-						// to the table's code structure. If it does not, the method returns before
-						// filtering and before the hit test.
+						// bThisTreeFlag is filled by reference and tells whether the code is at the
+						// last level of the table's code structure (as in the sibling person
+						// screens). If it is, the method returns before filtering and before the
+						// hit test.
 						selNodeLevel = BizCommon.GetCodeLevel(this.tableName,this.colName,depCode, ref bThisTreeFlag);
 						selCodeLength = BizCommon.GetCodeLength(this.tableName, this.colName,selNodeLevel);
 						// A node below level 0 takes the code length of the next level, and a
 						// level-0 node takes the length of level 1.
-						if(selNodeLevel>0 && bThisTreeFlag)
+						if(selNodeLevel>0 && !bThisTreeFlag)
 						{
 							dbCodeLength = BizCommon.GetCodeLength(this.tableName, this.colName,selNodeLevel+1);
 						}
-						else if(selNodeLevel==0 && bThisTreeFlag)
+						else if(selNodeLevel==0 && !bThisTreeFlag)
 						{
 							dbCodeLength = BizCommon.GetCodeLength(this.tableName, this.colName,1);
 						}
@@ -108,10 +109,10 @@ namespace Cyroto.Client.PsnBaseinfo
 						// Single quotes are doubled because the code is placed inside a SQL string
 						// literal. For example, A'1 becomes A''1.
 						string safeDepCode = depCode.Replace("'", "''");
-						// For "@PSNNODE" nodes, rows match when OFDEP starts with the code, so
-						// code 01 matches 01 and 0102. Other nodes match only the row whose CODE
-						// equals it.
-						if(sSelection.TypeFlag=="@PSNNODE")
+						// For department nodes, rows match when OFDEP starts with the code, so
+						// code 01 matches 01 and 0102. Person ("@PSNNODE") nodes match only the
+						// row whose CODE equals it.
+						if(sSelection.TypeFlag!="@PSNNODE")
 						{
 							this.Where=" BIZ_PSN_BASEINFO.OFDEP like '"+ safeDepCode + "%' " ;
 						}

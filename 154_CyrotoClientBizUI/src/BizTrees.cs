@@ -234,17 +234,25 @@ namespace Cyroto.Client.BizUI
 
         #region 编码结构
         /// <summary>
-        /// 表中各行按编码嵌套的树：根 @TOPNODE（编码为空），各行 @CODENODE（Code 编码，Text、Description 描述）
+        /// 表中各行按编码嵌套的树：根 @TOPNODE（编码为空），各行 @CODENODE（Code 编码，Text、Description 描述）；
+        /// 各节点的 Value5、Value4 为表名和编码列（人员各屏由此取编码级次）
         /// </summary>
         public void GetCodeStrucTree(TreeView tree, string TableName, string CodeCol, string DescCol)
         {
             string title = Cyroto.Client.BizCommon.GetTableDesc(TableName);
-            Selection root = NewSelection("@TOPNODE", "", "", title, title);
+            Func<string, string, string, string, Selection> codeSelection = delegate (string TypeFlag, string ID, string Code, string Text)
+            {
+                Selection sel = NewSelection(TypeFlag, ID, Code, Text, Text);
+                sel.Value5 = TableName;
+                sel.Value4 = CodeCol;
+                return sel;
+            };
+            Selection root = codeSelection("@TOPNODE", "", "", title);
             SetRoot(tree, NewNode(title, root, delegate (BizTreeNode n)
             {
                 List<BizTreeNode> nodes = AddByCode(n, Rows("select * from " + TableName + " order by " + CodeCol), CodeCol, delegate (DataRow row)
                 {
-                    Selection sel = NewSelection("@CODENODE", Field(row, "ID"), row[CodeCol].ToString(), row[DescCol].ToString(), row[DescCol].ToString());
+                    Selection sel = codeSelection("@CODENODE", Field(row, "ID"), row[CodeCol].ToString(), row[DescCol].ToString());
                     return NewNode(sel.Text, sel, null);
                 });
                 if (!_isDispPeople)
@@ -253,7 +261,7 @@ namespace Cyroto.Client.BizUI
                 foreach (BizTreeNode dep in nodes)
                     foreach (DataRow psn in people)
                         if (psn["OFDEP"].ToString() == ((Selection)dep.Tag).Code)
-                            dep.Nodes.Add(NewNode(psn["NAME"].ToString(), NewSelection("@PSNNODE", Field(psn, "ID"), psn["CODE"].ToString(), psn["NAME"].ToString(), psn["NAME"].ToString()), null));
+                            dep.Nodes.Add(NewNode(psn["NAME"].ToString(), codeSelection("@PSNNODE", Field(psn, "ID"), psn["CODE"].ToString(), psn["NAME"].ToString()), null));
             }));
         }
         #endregion

@@ -83,6 +83,22 @@ namespace Cyroto.Hosting
         }
 
         /// <summary>
+        /// 释放：菜单命令服务释放时要向设计面取选择服务，故在设计面释放之前先释放并移出服务容器
+        /// （服务容器释放时会再次释放设计面，此时已无菜单命令服务）
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.MenuService != null)
+            {
+                MenuCommandService menu = this.MenuService;
+                this.MenuService = null;
+                base.ServiceContainer.RemoveService(typeof(IMenuCommandService));
+                menu.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// 当前选中的组件
         /// </summary>
         public object[] Selection
