@@ -182,15 +182,22 @@ namespace Cyroto.BO
             }
         }
         /// <summary>
-        /// 保存功能节点的流程图：以 Flows 的行替换 SYS_SUBFLOW 中该节点（MAINTREECODE）原有的行
+        /// 保存功能节点的流程图：Flows（SYS_SUBFLOW 的结构）的各行按次序替换该节点（GLB_UISYSMAINFLOW 的
+        /// CODE）流程在 GLB_UISYSFLOW 中原有的行，启动页和设计器都从那里读流程
         /// </summary>
         public int SaveFlow(string MainTreeCode, DataTable Flows)
         {
             try
             {
                 DataService ds = DataServer;
-                ds.ExcuteCommand("delete from SYS_SUBFLOW where MAINTREECODE = @p0", new object[] { MainTreeCode });
-                ds.Update(Flows);
+                object process = ds.ExcuteScalar("select PROCESSID from GLB_UISYSMAINFLOW where CODE = @p0", new object[] { MainTreeCode });
+                ds.ExcuteCommand("delete from GLB_UISYSFLOW where PROCESSID = @p0", new object[] { process });
+                for (int i = 0; i < Flows.Rows.Count; i++)
+                {
+                    DataRow row = Flows.Rows[i];
+                    ds.ExcuteCommand("insert into GLB_UISYSFLOW (ID, PROCESSID, DISPORDER, BIZID, PICTURE, XMLDOC) values (@p0, @p1, @p2, @p3, @p4, @p5)",
+                        new object[] { row["ID"], process, i + 1, row["BIZID"], row["PICTURE"], row["XMLDOC"] });
+                }
                 return 1;
             }
             catch (Exception ex)

@@ -59,6 +59,13 @@ namespace Cyroto.Client.BizUI.UIBase
             this.Show();
             layout.GetType().GetMethod("AddControl").Invoke(layout,
                 new object[] { this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
+            //窗体自行关闭（如“退出”）时一并关闭它的停靠页，再次打开时重新停靠
+            this.FormClosed += delegate
+            {
+                Form doc = host.FindForm();
+                if (doc != null && !doc.IsDisposed)
+                    doc.Close();
+            };
         }
     }
 }

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Cyroto.Hosting
 {
-    internal class HostSurface : DesignSurface
+    internal class HostSurface : DesignSurface, IMessageFilter
     {
         public IDesignerHost Host;
         public MenuCommandService MenuService;
@@ -23,6 +23,24 @@ namespace Cyroto.Hosting
             BeginLoad(typeof(Form));
             this.Host = (IDesignerHost)GetService(typeof(IDesignerHost));
             this.Root = (Form)this.Host.RootComponent;
+            Application.AddMessageFilter(this);
+        }
+
+        /// <summary>
+        /// 设计面上右键弹起时弹出宿主的菜单（Mono 的设计器截下右键，不再转为上下文菜单消息）
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            const int WM_RBUTTONUP = 0x0205;
+            if (m.Msg == WM_RBUTTONUP && this.MenuService != null)
+            {
+                Control control = Control.FromHandle(m.HWnd);
+                if (control != null && (control == this.Root || this.Root.Contains(control)))
+                {
+                    this.MenuService.ShowContextMenu(System.Windows.Forms.Design.MenuCommands.SelectionMenu, Control.MousePosition.X, Control.MousePosition.Y);
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -92,6 +110,7 @@ namespace Cyroto.Hosting
             {
                 MenuCommandService menu = this.MenuService;
                 this.MenuService = null;
+                Application.RemoveMessageFilter(this);
                 base.ServiceContainer.RemoveService(typeof(IMenuCommandService));
                 menu.Dispose();
             }

@@ -118,7 +118,7 @@ namespace Cyroto.Projects.Clients
                 // Any failure while docking is swallowed by the empty catch, so the screen still
                 // opens if the panel cannot be docked.
                 AddDockControl(groupBox1, "指标列表", DockStyle.Right);
-                    AddDockControl(groupBox1, "", DockStyle.Fill);
+                    AddDockControl(groupBox2, "", DockStyle.Fill);
             }
             catch { }
 		}
@@ -202,7 +202,14 @@ namespace Cyroto.Projects.Clients
         /// </summary>
         protected virtual void TreeVew_ListTree_MouseDown(object sender, MouseEventArgs e)
         {
+            // Mono 的树在 MouseDown 之前已选中点中的节点（其 AfterSelect 时 RefreshGrid 尚为 false），此时补刷按钮和列表
+            TreeNode pressed = TreeVew_ListTree.GetNodeAt(e.X, e.Y);
+            bool selectedFirst = RefreshGrid == false && pressed != null && pressed == TreeVew_ListTree.SelectedNode;
             RefreshGrid = true;
+            if (selectedFirst)
+            {
+                TreeVew_ListTree_AfterSelect(TreeVew_ListTree, new TreeViewEventArgs(pressed, TreeViewAction.ByMouse));
+            }
             // A right click selects the node under the pointer before the context menu opens. Menu
             // commands then act on the clicked node rather than the one selected before.
             if (e.Button == MouseButtons.Right)
