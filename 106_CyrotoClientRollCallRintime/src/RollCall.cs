@@ -49,6 +49,9 @@ namespace Cyroto.Client.RollCallRintime
 
         public RollCall():base()
         {
+            //运行时有自己的标识（设计器的标识留给设计器），两者可同时停靠在主程序中
+            this.GUID = "7a1d0c2e-0000-4000-8005-000000000003";
+            this.Text = "点名运行";
             this.Load += RollCall_Load;
         }
 
