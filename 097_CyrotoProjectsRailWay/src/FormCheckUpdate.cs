@@ -45,13 +45,22 @@ namespace Cyroto.Projects.RailWay
         }
 
         /// <summary>
-        /// 比较服务器与本地的行：本地没有的，或 Versioned 时服务器版本(SCAP)更高的，记入 NewRows 和列表
+        /// 比较服务器与本地的行：本地没有的，或 Versioned 时服务器版本(SCAP)更高的，记入 NewRows 和列表；
+        /// 连不上服务器时没有可更新的（检查在工作线程上运行，异常会结束程序）
         /// </summary>
         protected bool Check(string Sql, string NameColumn, bool Versioned)
         {
             NewRows.Clear();
             lstNew.Items.Clear();
-            DataSet remote = DACClient.GetDataSetRemote(Sql);
+            DataSet remote;
+            try
+            {
+                remote = DACClient.GetDataSetRemote(Sql);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
             DataSet local = DACClient.GetDataSet(Sql);
             if (remote == null || local == null)
                 return false;

@@ -41,6 +41,8 @@ namespace WelnoZo
 
         public clsMain()
         {
+            //报表列表的拖放、模板的新建打开删除都经由它，作用于工程树和表单树
+            invEx = new WelnoZo.Classes.ExcuteInvokeEx(this.MainListTree, this.SheetTree);
         }
 
         #region 构建菜单

@@ -35,6 +35,8 @@ namespace Cyroto.Bases
         {
             this.Panel_Main = new Panel();
             this.Panel_Main.Dock = DockStyle.Fill;
+            //子类直接在主面板上停靠窗格（DockManager.Contents.Add ...）
+            this.DockManager = new DockingManager(this.Panel_Main);
             this.ToolStrip_Main = new ToolStrip();
             this.ToolStrip_Main.Dock = DockStyle.Top;
             this.ToolStrip_Main.ItemAdded += new ToolStripItemEventHandler(this.Item_Added);

@@ -633,7 +633,7 @@ namespace Cyroto.Client.BizUI
         /// </summary>
         private class TreeItem
         {
-            public string Table, CodeCol, DescCol, OrderCol, ConnectCol, Sign, ID;
+            public string Table, CodeCol, DescCol, OrderCol, ConnectCol, ParentCol, Sign, ID;
             public int Order, ImageIndex;
             public TreeItem(DataRow row)
             {
@@ -643,8 +643,12 @@ namespace Cyroto.Client.BizUI
                 Split(row["DESCCOL"].ToString(), out t, out DescCol);
                 Split(row["ORDERCOL"].ToString(), out t, out OrderCol);
                 string connect = row["CONNECTFIELD"].ToString();
+                ParentCol = "";
                 if (connect.IndexOf('=') >= 0)
+                {
+                    Split(connect.Substring(connect.IndexOf('=') + 1).Trim(), out t, out ParentCol);
                     connect = connect.Substring(0, connect.IndexOf('='));
+                }
                 Split(connect.Trim(), out t, out ConnectCol);
                 Sign = row["SIGN"].ToString();
                 int.TryParse(row["ODER"].ToString(), out Order);
@@ -684,7 +688,7 @@ namespace Cyroto.Client.BizUI
                 BizTreeNode node = NewNode(sel.Text, sel, delegate (BizTreeNode n)
                 {
                     AddItemRows(n, items, Index, ConnectCode, code);
-                    AddItemRows(n, items, Index + 1, code, "");
+                    AddItemRows(n, items, Index + 1, ConnectValue(items, Index + 1, sel), "");
                 });
                 node.ImageIndex = node.SelectedImageIndex = item.ImageIndex;
                 return node;
@@ -700,10 +704,17 @@ namespace Cyroto.Client.BizUI
                     continue;
                 }
                 kept.Add(node);
-                AddItemRows(node, items, Index + 1, ((Selection)node.Tag).Code, "");
+                AddItemRows(node, items, Index + 1, ConnectValue(items, Index + 1, (Selection)node.Tag), "");
             }
             if (kept.Count > 0)
                 NodesLoaded(parent, kept);
+        }
+        /// <summary>
+        /// 第 Index 级与上级节点相连的值：关系字段指明上级的 ID 列时为上级的 ID，否则为上级的编码
+        /// </summary>
+        private static string ConnectValue(List<TreeItem> items, int Index, Selection Parent)
+        {
+            return Index < items.Count && items[Index].ParentCol.ToUpper() == "ID" ? Parent.ID : Parent.Code;
         }
         #endregion
 
