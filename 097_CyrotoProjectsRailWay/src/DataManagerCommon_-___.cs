@@ -909,6 +909,11 @@ namespace Cyroto.Projects.RailWay
             SetRightTemplateTreeContextMenu(TemplateTree);
             /*--------------------添加表单树选择的菜单--------------------*/
             SetSheetTreeContextMenu(SheetTree);
+            //四处右键菜单的项单击时都作为命令发给 InvokeMessage
+            LoadEvents(MainListTree);
+            LoadEvents(gridControl1);
+            LoadEvents(TemplateTree);
+            LoadEvents(SheetTree);
         }
         #region 实例复制
         private TreeNode Tnode = new TreeNode();

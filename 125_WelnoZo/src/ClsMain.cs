@@ -605,6 +605,9 @@ namespace WelnoZo
                 Ditem.Enabled=true;
                 download.DropDownItems.Add(Dsitem);
 
+                //报表列表右键菜单的项也作为命令发出
+                this.LoadEvents(this.lv_Report);
+
                 TabPage page_ReportData = new TabPage("报表数据");
                 TabPage page_List = new TabPage("工程量清单");
                 TabPage page_Property = new TabPage("工程属性");

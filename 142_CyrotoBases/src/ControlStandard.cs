@@ -368,7 +368,10 @@ namespace Cyroto.Bases
         /// </summary>
         protected void LoadEvents(Control Ctl)
         {
-            LoadEvents(Ctl.ContextMenuStrip.Items);
+            if (Ctl.ContextMenuStrip != null)
+            {
+                LoadEvents(Ctl.ContextMenuStrip.Items);
+            }
         }
 
         private void LoadEvents(ToolStripItemCollection Items)
