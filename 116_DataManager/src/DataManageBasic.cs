@@ -321,9 +321,9 @@ public partial class DataManageBasic:ListMainForm,IDataManage
         
         //通过TYPEFLAG区分是不是外置列和真正的列，再通过EXP规则取得对应的类型进行变换
 
-        //本列是否为真正的列
-        string typeFlag = dataColumn.ExtendedProperties["TYPEFLAG"].ToString();
-        if (typeFlag == "@TRUECOL")
+        //本列是否为真正的列（按工程节点列出的行不经模板视图，其列没有标记，也照原样显示）
+        string typeFlag = Convert.ToString(dataColumn.ExtendedProperties["TYPEFLAG"]);
+        if (typeFlag == "@TRUECOL" || typeFlag == "")
         {
             return;
             //真正的栏位，不需要替换  
