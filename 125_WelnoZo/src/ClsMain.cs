@@ -41,6 +41,8 @@ namespace WelnoZo
 
         public clsMain()
         {
+            //报表列表的拖放、模板的新建打开删除都经由它，作用于工程树和表单树
+            invEx = new WelnoZo.Classes.ExcuteInvokeEx(this.MainListTree, this.SheetTree);
         }
 
         #region 构建菜单
@@ -602,6 +604,9 @@ namespace WelnoZo
                 Dsitem.Tag="@StructureDownLoad";
                 Ditem.Enabled=true;
                 download.DropDownItems.Add(Dsitem);
+
+                //报表列表右键菜单的项也作为命令发出
+                this.LoadEvents(this.lv_Report);
 
                 TabPage page_ReportData = new TabPage("报表数据");
                 TabPage page_List = new TabPage("工程量清单");
