@@ -14,6 +14,11 @@ namespace ERPAssets
             // Visual styles must be enabled before the first form is created.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            //先经启动程序的授权检查和登录
+            if (!Cyroto.Client.StartAgent.LoginDialog.LoginAlone())
+            {
+                return;
+            }
             Application.Run(new FrmAssetManager());
         }
     }

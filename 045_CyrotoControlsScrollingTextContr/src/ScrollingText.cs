@@ -225,7 +225,14 @@ namespace Cyroto.Controls.ScrollingTextControl
 					tme.dwFlags = TME_LEAVE;
 					tme.hwndTrack = this.Handle;
 
-					_TrackMouseEvent(ref tme);
+					// Where comctl32 is missing (Mono on Linux), the toolkit raises MouseLeave itself.
+					try
+					{
+						_TrackMouseEvent(ref tme);
+					}
+					catch (DllNotFoundException)
+					{
+					}
 
 					//	Draw border underline
 					TextFrame textFrame = (TextFrame)TextFrames[m_iHoveredTextFrame];

@@ -60,6 +60,11 @@ namespace Cyroto.Client.StartAgent
 
         private bool _LoginPlatForm = false;
 
+        /// <summary>
+        /// 只登录：登录成功后关闭登录窗口，不打开主程序（单独启动的程序用）
+        /// </summary>
+        private bool LoginOnly = false;
+
         private string _AppKey = "";
 
         private string _AppType = "2";
@@ -122,6 +127,16 @@ namespace Cyroto.Client.StartAgent
             AppKey = key;
             Dictionary<string, string> dic = ClientConfig.GetSysConfigValue(AppKey);
             SysDic = dic;
+        }
+
+        /// <summary>
+        /// 单独启动的程序先经授权检查和登录：登录成功（已载入客户端缓存）返回true
+        /// </summary>
+        public static bool LoginAlone()
+        {
+            LoginDialog login = new LoginDialog();
+            login.LoginOnly = true;
+            return login.ShowDialog() == DialogResult.OK;
         }
 
         private void CopyFiles(string topPath)
@@ -657,7 +672,7 @@ namespace Cyroto.Client.StartAgent
             if (!ClientLoginInfo.ISRuntime)  //检查是否为设计版本
             {
                 //调用设计的应用程序
-                Object instance = Agent.GetCellMthdInstance("FennoNex.dll", "FennoNex.MainForm");
+                Object instance = Agent.GetCellMthdInstance("Cyroto.Client.IDEUI.dll", "Cyroto.Client.IDEUI.Forms.MainForm");
                 if (instance != null)
                 {
                     Form frm = instance as Form;
@@ -668,7 +683,7 @@ namespace Cyroto.Client.StartAgent
             else
             {
                 //调用运行的应用程序
-                Object instance = Agent.GetCellMthdInstance("FennoNex.dll", "FennoNex.MainForm");
+                Object instance = Agent.GetCellMthdInstance("Cyroto.Client.RunTimeUI.dll", "Cyroto.Client.RunTimeUI.MainForm");
                 if (instance != null)
                 {
                     Form frm = instance as Form;
@@ -1031,6 +1046,12 @@ namespace Cyroto.Client.StartAgent
                 {
                     label_LoginProcess.Text = "密码验证成功";
                     label_LoginProcess.Refresh();
+                    if (LoginOnly)
+                    {
+                        Agent.LoadCache();
+                        this.DialogResult = DialogResult.OK;
+                        return;
+                    }
                     //登录正确隐藏窗体
                     this.Visible = false;
                     System.Diagnostics.Process p = null;

@@ -14,6 +14,11 @@ namespace ERPBOMS
             Application.EnableVisualStyles();
             // Both settings must come before Run creates the first window.
             Application.SetCompatibleTextRenderingDefault(false);
+            //先经启动程序的授权检查和登录
+            if (!Cyroto.Client.StartAgent.LoginDialog.LoginAlone())
+            {
+                return;
+            }
             Application.Run(new frmDepGrid());
         }
     }

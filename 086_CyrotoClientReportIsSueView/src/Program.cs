@@ -17,6 +17,11 @@ namespace Cyroto.Client.ReportIsSueView
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            //先经启动程序的授权检查和登录
+            if (!Cyroto.Client.StartAgent.LoginDialog.LoginAlone())
+            {
+                return;
+            }
             Application.Run(new frmReportIsSueView());
         }
     }

@@ -54,7 +54,7 @@ namespace advertising
                 // this block is swallowed, leaving AppKey empty and the icon at its default.
                 Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.LocalStartPath = System.Windows.Forms.Application.StartupPath;
 
-                AppKey = Cyroto.ClientConfig.GetAppKey();
+                AppKey = Cyroto.ClientConfig.GetFirstAppKey();
                 this.Icon = Cyroto.ClientConfig.GetAppIcon(AppKey);
             }
             catch

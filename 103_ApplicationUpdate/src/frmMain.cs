@@ -572,12 +572,12 @@ namespace ApplicationUpdate
             }
         }
         /// <summary>
-        /// 判断路径是否位于指定目录之内
+        /// 判断路径是否位于指定目录之内（两者都按本系统的目录分隔符比较）
         /// </summary>
         private static bool IsPathInsideFolder(string basePath, string filePath)
         {
-            string root = Path.GetFullPath(basePath).TrimEnd('\\') + "\\";
-            string full = Path.GetFullPath(filePath);
+            string root = Path.GetFullPath(basePath.Replace('\\', Path.DirectorySeparatorChar)).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(filePath.Replace('\\', Path.DirectorySeparatorChar));
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>

@@ -6,7 +6,7 @@
  * Tag, and a click sends it as a CyrotoMessage through InvokeIDEMessage (ExcuteToolStripItem);
  * LoadEvents wires the items of a strip made elsewhere (a control's own context menu) the same way.
  * AddDockControl puts a panel in the main panel: filling it, or in a titled pane docked at a side;
- * SaveDockWindow/LoadDockWindow keep the panes' sizes and visibility in cfg\Dock\<BizID>.xml.
+ * SaveDockWindow/LoadDockWindow keep the panes' sizes and visibility in cfg\Docks\<BizID>.xml.
  */
 using System;
 using System.Collections.Generic;
@@ -311,7 +311,7 @@ namespace Cyroto.Bases
 
         private string DockFile
         {
-            get { return Path.Combine(Path.Combine(Path.Combine(ClientLoginInfos.ClientLoginInfo.LocalStartPath, "cfg"), "Dock"), this.BizID + ".xml"); }
+            get { return Path.Combine(Path.Combine(Path.Combine(ClientLoginInfos.ClientLoginInfo.LocalStartPath, "cfg"), "Docks"), this.BizID + ".xml"); }
         }
 
         /// <summary>
