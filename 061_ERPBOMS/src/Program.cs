@@ -19,7 +19,9 @@ namespace ERPBOMS
             {
                 return;
             }
-            Application.Run(new frmDepGrid());
+            frmDepGrid frm = new frmDepGrid();
+            frm.Start();
+            Application.Run(frm);
         }
     }
 }

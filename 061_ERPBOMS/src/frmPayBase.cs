@@ -11,6 +11,7 @@ namespace ERPBOMS
         {
             this.GUID = "";
             this.Text = "薪资基础数据";
+            this.panGrid.Controls.Remove(this.cellInputControl1);
             this.cellInputControl1 = null;
             cellInputTables = new Cyroto.Client.BizUIS.Controls.CellInputTables();
             this.cellInputTables.CellData = null;
@@ -26,6 +27,9 @@ namespace ERPBOMS
             this.cellInputTables.TableNames = "";
             this.cellInputTables.TreeName = "";
             this.cellInputTables.ViewID = "";
+            //多表录入控件代替基类的录入控件
+            this.cellInputControl1 = this.cellInputTables;
+            this.panGrid.Controls.Add(this.cellInputTables);
         }
         public override string ViewID
         {

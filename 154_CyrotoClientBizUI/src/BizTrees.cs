@@ -671,7 +671,7 @@ namespace Cyroto.Client.BizUI
             {
                 string code = row[item.CodeCol].ToString();
                 Selection sel = NewSelection(item.Sign, Field(row, "ID"), code, Field(row, descCol), Field(row, descCol));
-                sel.Value1 = item.Table;
+                sel.Value1 = item.Table + "." + item.CodeCol;
                 sel.Flag = item.ID;
                 BizTreeNode node = NewNode(sel.Text, sel, delegate (BizTreeNode n)
                 {

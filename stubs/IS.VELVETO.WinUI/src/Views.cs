@@ -86,6 +86,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         private object dataSource;
         private int lastFocused = InvalidRowHandle;
         private bool rebuilding;
+        // Set while CellValueChanged is raised: a handler that saves ends the edit again, and Mono's
+        // grid then raises CellValueChanged once more from inside the same commit.
+        private bool valueChanging;
 
         public ColumnView() { columns = new GridColumnCollection(this); }
 
@@ -441,11 +444,16 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
 
         private void GridCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0 || rebuilding) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || rebuilding || valueChanging) return;
             GridColumn c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             object value = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
             binding.EndEdit();
-            if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value));
+            valueChanging = true;
+            try
+            {
+                if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value));
+            }
+            finally { valueChanging = false; }
         }
     }
 }
