@@ -1,8 +1,9 @@
 /*
  * Base of the screens that Agent.CallBiz opens. CallBiz picks the type that has Start(object[])
  * beside a DesignerMode property and a non-empty GUID, and calls Start with the business
- * parameters. Start shows the screen: docked in the main window when one is registered as the
- * layout (WinUILayout) in the cache, else as a window of its own.
+ * parameters. Start shows the screen, and so does Show, which the screens that override Start call:
+ * docked in the main window when one is registered as the layout (WinUILayout) in the cache, else
+ * as a window of its own.
  */
 using System.Windows.Forms;
 using Cyroto.Bases.ControlBases;
@@ -43,10 +44,18 @@ namespace Cyroto.Client.BizUI.UIBase
         /// </summary>
         public virtual void Start(object[] args)
         {
+            this.Show();
+        }
+
+        /// <summary>
+        /// 显示：主程序在缓存中登记了布局（WinUILayout）时停靠到主程序，否则作为独立窗口
+        /// </summary>
+        public new void Show()
+        {
             WinUILayout layout = Cache.CustomCache[LayoutKey] as WinUILayout;
-            if (layout == null)
+            if (layout == null || !this.TopLevel)
             {
-                this.Show();
+                base.Show();
                 return;
             }
             //停靠到主程序：窗体放进一个 ControlBase 里交给主程序
@@ -56,9 +65,9 @@ namespace Cyroto.Client.BizUI.UIBase
             this.FormBorderStyle = FormBorderStyle.None;
             this.Dock = DockStyle.Fill;
             host.Controls.Add(this);
-            this.Show();
+            base.Show();
             layout.GetType().GetMethod("AddControl").Invoke(layout,
-                new object[] { this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
+                new object[] { this.GUID == "" ? System.Guid.NewGuid().ToString() : this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
         }
     }
 }
