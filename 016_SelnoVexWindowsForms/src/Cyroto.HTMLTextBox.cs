@@ -467,7 +467,9 @@ namespace SelnoVex.Windows.Forms
 			}
 			set
 			{
-				if (webBrowserBody.Document.Body != null)
+				if (textBody != null)
+					Content += value.Replace("\r\n", "<br>");
+				else if (webBrowserBody.Document.Body != null)
 					webBrowserBody.Document.Body.InnerHtml += value.Replace("\r\n", "<br>");
 			}
 		}
@@ -499,6 +501,8 @@ namespace SelnoVex.Windows.Forms
 		{
 			get
 			{
+				if (textBody != null)
+					return textBody.Text.Trim() != "";
 				if (webBrowserBody.Document.Body != null)
 				{
 					return !IsSpaceContent(webBrowserBody.Document.Body.InnerHtml);
@@ -528,6 +532,12 @@ namespace SelnoVex.Windows.Forms
 
 			//body
 			this.webBrowserBody.DocumentText = string.Empty;
+			if (this.webBrowserBody.Document == null)
+			{
+				UsePlainText();
+				EndUpdate();
+				return;
+			}
 			//事件处理程序
 			this.webBrowserBody.Document.Click += new HtmlElementEventHandler(webBrowserBody_DocumentClick);
 			this.webBrowserBody.Document.Focusing += new HtmlElementEventHandler(webBrowserBody_DocumentFocusing);
@@ -537,6 +547,34 @@ namespace SelnoVex.Windows.Forms
 			webBrowserBody.Document.ExecCommand("LiveResize", false, null);
 
 			EndUpdate();
+		}
+		/// <summary>
+		/// 没有网页编辑文档时（Mono 下的 WebBrowser 没有浏览器内核）由文本框代替正文：
+		/// 正文仍按 HTML 读写，文本框显示其文字
+		/// </summary>
+		void UsePlainText()
+		{
+			textBody = new TextBox();
+			textBody.Multiline = true;
+			textBody.ScrollBars = ScrollBars.Vertical;
+			textBody.Dock = DockStyle.Fill;
+			this.Controls.Remove(this.webBrowserBody);
+			this.Controls.Add(textBody);
+			textBody.BringToFront();
+		}
+		/// <summary>
+		/// 文本框代替的正文（没有网页编辑文档时）
+		/// </summary>
+		TextBox textBody;
+		string textHtml = "";
+		static string HtmlOf(string text)
+		{
+			return System.Net.WebUtility.HtmlEncode(text).Replace("\r\n", "<br>");
+		}
+		static string TextOf(string html)
+		{
+			string text = html.Replace("</p>", "\r\n").Replace("</P>", "\r\n").Replace("<br>", "\r\n").Replace("<BR>", "\r\n");
+			return System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", ""));
 		}
 		void InitStyle()
 		{
@@ -1019,7 +1057,12 @@ namespace SelnoVex.Windows.Forms
 		public void SetEditMode(bool IsEditMode)
 		{
 			BeginUpdate();
-			if (IsEditMode)
+			if (textBody != null)
+			{
+				textBody.ReadOnly = !IsEditMode;
+				bEditMode = IsEditMode;
+			}
+			else if (IsEditMode)
 			{
 				webBrowserBody.Document.ExecCommand("EditMode", false, null);
 				bEditMode = true;
@@ -1037,6 +1080,13 @@ namespace SelnoVex.Windows.Forms
 		/// <returns>ContentStruct 结构模式</returns>
 		public ContentStruct[] HTMLParser()
 		{
+			if (textBody != null)
+			{
+				ContentStruct text = new ContentStruct();
+				text.DisplayText = Content;
+				text.ViewStyle = ContentStyle.HTML;
+				return new ContentStruct[] { text };
+			}
 			if (webBrowserBody.Document.Body == null) return null;
 			//图片处理
 			System.Windows.Forms.HtmlElementCollection images = webBrowserBody.Document.Images;
@@ -1128,6 +1178,8 @@ namespace SelnoVex.Windows.Forms
 		{
 			get
 			{
+				if (textBody != null)
+					return textBody.ReadOnly ? textHtml : HtmlOf(textBody.Text);
 				if (webBrowserBody.Document.Body != null)
 					return webBrowserBody.Document.Body.InnerHtml;
 				else
@@ -1135,7 +1187,12 @@ namespace SelnoVex.Windows.Forms
 			}
 			set
 			{
-				if (webBrowserBody.Document.Body != null)
+				if (textBody != null)
+				{
+					textHtml = value;
+					textBody.Text = TextOf(value);
+				}
+				else if (webBrowserBody.Document.Body != null)
 					webBrowserBody.Document.Body.InnerHtml = value;
 			}
 		}
