@@ -42,5 +42,36 @@ namespace Cyroto.Tests
                 Assert.Equal(0f, (frame.XOffSets[0] - ticker.ClientRectangle.Right) % 5);
             }
         }
+
+        private class HoverTicker : ScrollingText
+        {
+            public void Hover(System.Drawing.Point p) { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0)); }
+            public void Leave() { OnMouseLeave(System.EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void TickerPausesUnderTheMouseAndGoesOnWhenItLeaves()
+        {
+            using (Form form = new Form())
+            {
+                HoverTicker ticker = new HoverTicker();
+                ticker.Dock = DockStyle.Top;
+                form.Controls.Add(ticker);
+                form.Show();
+                ticker.AddScrollText("通知 notice", "");
+                Assert.True(ticker.StartScrolling(true));
+                Timer timer = (Timer)typeof(ScrollingText).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ticker);
+                TextFrame frame = ((List<TextFrame>)typeof(ScrollingText)
+                    .GetField("TextFrames", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ticker))[0];
+                Stopwatch watch = Stopwatch.StartNew();
+                while (frame.XOffSets[0] > ticker.ClientRectangle.Right - frame.TextSize.Width && watch.ElapsedMilliseconds < 5000)
+                    Application.DoEvents();
+
+                ticker.Hover(new System.Drawing.Point((int)frame.XOffSets[0] + 2, ticker.ClientRectangle.Height / 2));
+                Assert.False(timer.Enabled);
+                ticker.Leave();
+                Assert.True(timer.Enabled);
+            }
+        }
     }
 }
