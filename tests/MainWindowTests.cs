@@ -174,7 +174,7 @@ namespace Cyroto.Tests
             WithMainWindow(delegate(Client.RunTimeUI.MainForm main)
             {
                 // 启动页的薪资基础数据（061 frmPayBase，073 frmTreeCell 的 Start 自己调用 Show）
-                CallBiz("E85F1B02-3445-4286-87EA-5C1343DEE9A8");
+                CallBiz("E85F1B02-3445-4286-87EA-5C1343DEE9A8").Dispose();
                 Application.DoEvents();
                 Form screen = null;
                 foreach (Form f in Application.OpenForms)
@@ -189,6 +189,7 @@ namespace Cyroto.Tests
                 Assert.NotNull(cell);
                 Assert.Equal("panGrid", cell.Parent.Name);
                 Assert.NotEmpty(((Cyroto.Client.BizUI.UIBase.DockBase)screen).MyMenuStrip.Items);
+                screen.Dispose();
             });
         }
 
