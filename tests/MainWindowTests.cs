@@ -36,6 +36,8 @@ namespace Cyroto.Tests
         {
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            // 以管理员（角色类型0，如种子中的admin）使用，不受前面测试留下的用户影响
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
             Client.RunTimeUI.MainForm main = new Client.RunTimeUI.MainForm();
             try
             {
