@@ -2274,7 +2274,8 @@ namespace ERPAssets
 
         private void toolStripButton6_Click(object sender, EventArgs e)
         {
-            base.Dispose();
+            //关闭卡片：在卡片自己的模态循环中 Dispose 会使 Mono 下的列表窗口一直不可用
+            this.Close();
         }
 
         /// <summary>

@@ -134,9 +134,11 @@ namespace Cyroto.Client.StartAgent
         /// </summary>
         public static bool LoginAlone()
         {
-            LoginDialog login = new LoginDialog();
-            login.LoginOnly = true;
-            return login.ShowDialog() == DialogResult.OK;
+            using (LoginDialog login = new LoginDialog())
+            {
+                login.LoginOnly = true;
+                return login.ShowDialog() == DialogResult.OK;
+            }
         }
 
         private void CopyFiles(string topPath)
