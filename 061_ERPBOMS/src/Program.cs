@@ -14,7 +14,14 @@ namespace ERPBOMS
             Application.EnableVisualStyles();
             // Both settings must come before Run creates the first window.
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new frmDepGrid());
+            //先经启动程序的授权检查和登录
+            if (!Cyroto.Client.StartAgent.LoginDialog.LoginAlone())
+            {
+                return;
+            }
+            frmDepGrid frm = new frmDepGrid();
+            frm.Start();
+            Application.Run(frm);
         }
     }
 }
