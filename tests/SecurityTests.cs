@@ -288,7 +288,8 @@ namespace Cyroto.Tests
                 screen.Tree.SelectedNode = node;
                 screen.New();
             }
-            Assert.Equal(2, Count("select count(*) from BIZ_CDS_PRJSORT where CODE = '01'"));
+            // 关联列是编码列：新行取所选节点下一级的下一个编码
+            Assert.Equal(1, Count("select count(*) from BIZ_CDS_PRJSORT where CODE = '0102'"));
         }
     }
 }
