@@ -107,7 +107,7 @@ namespace Cyroto.Tests
             Assert.Equal("50", note["character_maximum_length"]);
             Assert.Equal("复制", Call("ExcuteScalar", "select DESCRIPTION from SYS_TABLES where TABLENAME = 'BIZ_B'"));
             Assert.Equal(1, Call("PasteColname", new string[] { "BIZ_A", "NOTE", "备注" }, "NOTE2", "备注2", "BIZ_B"));
-            Assert.Equal(2L, Call("ExcuteScalar", "select count(*) from SYS_COLUMNS where TABLENAME = 'BIZ_B'"));
+            Assert.Equal(2L, Call("ExcuteScalar", "select count(*) from SYS_COLUMNS where TABLENAME = 'BIZ_B' and COLNAME like 'NOTE%'"));
         }
 
         [Fact]

@@ -114,5 +114,9 @@ namespace Cyroto.Client
         Lable,
         ColName,
         ColRelationc,
+        /// <summary>
+        /// 二进制列（SYS_COLUMNS.DISPTYPE 为 PICTURE）即图片
+        /// </summary>
+        PICTURE = 图片,
     }
 }

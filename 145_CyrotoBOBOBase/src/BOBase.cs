@@ -168,11 +168,15 @@ namespace Cyroto.BO
                 return -1;
             }
         }
+        /// <summary>
+        /// 把表中改动的行写回数据库：成功返回 1，出错返回 -1，调用方以 1 判断成功
+        /// </summary>
         public int Update(DataTable dt)
         {
             try
             {
-                return DataServer.Update(dt);
+                DataServer.Update(dt);
+                return 1;
             }
             catch (Exception ex)
             {

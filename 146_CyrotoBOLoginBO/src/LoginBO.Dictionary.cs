@@ -8,11 +8,11 @@ namespace Cyroto.BO
     public partial class LoginBO
     {
         /// <summary>
-        /// 添加字典项（类别下的第一级）
+        /// 添加字典项（类别下的第一级，没有上级编码：PARENTCODE 为空值，字典对话框按此列出第一级）
         /// </summary>
         public int InsertDic(string CanAnyLevel, string Code, string CodeClass, string Description, string ID, string Length, string QuickInput)
         {
-            return InsertDic(CanAnyLevel, Code, CodeClass, Description, ID, Length, "", QuickInput);
+            return InsertDic(CanAnyLevel, Code, CodeClass, Description, ID, Length, null, QuickInput);
         }
         /// <summary>
         /// 添加字典项（ParentCode 下）

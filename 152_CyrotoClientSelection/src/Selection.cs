@@ -15,6 +15,8 @@ namespace Cyroto.Client
     {
         public Selection()
         {
+            // 文本值初始为空串：各处以 Length 为 0 判断未填（如字典对话框的类别节点）
+            ID = Code = Text = Description = TypeFlag = Flag = Value = Value1 = Value2 = Value3 = Value4 = Value5 = ToolTip = "";
         }
 
         /// <summary>

@@ -1,0 +1,57 @@
+-- The data dictionary of the shipped tables, made from the schema as the program's own refreshes make it, so it
+-- runs after schema.sql and the seeds: every column of the database in SYS_COLUMNS as 085's 手动刷新列字典 adds
+-- it (COLTYPE, NULLABLE, COLLENGHT, DECIMALLEN as it reads them from the column list; DESCRIPTION the column name),
+-- the business tables in SYS_TABLES and, as 105's 刷新字典 files them, one SYS_TBLTYPE row each (no type).
+-- CANBIZEDIT/CANBIZSEE 1, the default of the program's own column designer (042 NormTager): BizCommon.IsEdit
+-- then shows 104's workflow buttons. DISPTYPE is named where the screens read it: IMAGE columns are PICTURE,
+-- 085's name for a binary column, which the record dialogs' editor (BizCommonButtonEditor) takes as its picture
+-- (file) editor and the list, save and upload code (ListMainForm, FileManage2, UpDownLoaderClass) as a blob
+-- column. 085's other names (STRING, GUID, INT, ...) are no editor type of the dialogs, so those stay empty.
+INSERT INTO SYS_TABLES (ID, CANBIZSEE, TABLENAME, DESCRIPTION)
+SELECT printf('d1c7ab1e-0000-4000-8000-%012d', row_number() OVER (ORDER BY name)), 1, name, name
+FROM sqlite_master WHERE type = 'table' AND name LIKE 'BIZ\_%' ESCAPE '\';
+
+INSERT INTO SYS_TBLTYPE (ID, TBLNAME)
+SELECT printf('d1c7ba5e-0000-4000-8000-%012d', row_number() OVER (ORDER BY TABLENAME)), TABLENAME FROM SYS_TABLES;
+
+WITH c AS (
+    SELECT m.name AS t, p.name AS col, p.cid AS i, p.pk OR p."notnull" AS nn,
+           upper(trim(CASE WHEN instr(p.type, '(') > 0 THEN substr(p.type, 1, instr(p.type, '(') - 1) ELSE p.type END)) AS ty,
+           CASE WHEN instr(p.type, '(') > 0 THEN trim(substr(p.type, instr(p.type, '(') + 1, length(p.type) - instr(p.type, '(') - 1)) ELSE '' END AS sz
+    FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table')
+INSERT INTO SYS_COLUMNS (ID, COLNAME, TABLENAME, COLTYPE, DESCRIPTION, DISPTYPE, CANBIZEDIT, CANBIZSEE, COLLENGHT, DECIMALLEN, NULLABLE, OPENTYPE)
+SELECT printf('d1c7c010-0000-4000-8000-%012d', row_number() OVER (ORDER BY t, i)), col, t, ty, col,
+       CASE ty WHEN 'IMAGE' THEN 'PICTURE' END, 1, 1,
+       CASE WHEN ty = 'DECIMAL' THEN substr(sz, 1, instr(sz || ',', ',') - 1) WHEN sz = '' THEN '0' ELSE sz END,
+       CASE WHEN ty = 'DECIMAL' AND instr(sz, ',') > 0 THEN trim(substr(sz, instr(sz, ',') + 1)) ELSE '0' END,
+       CASE WHEN nn THEN 'NOT NULL' ELSE 'NULL' END, ''
+FROM c ORDER BY t, i;
+
+-- 104 工作管理 reads the review, approval and submission flags from a yes/no editor (buttonEditor.Value is Boolean).
+UPDATE SYS_COLUMNS SET DISPTYPE = 'BOOL' WHERE TABLENAME = 'BIZ_PRJ_FILES' AND COLNAME IN ('IFASSESSOR', 'IFAPPROVED', 'IFDEPOSIT');
+
+-- The captions the screens give the columns: the labels of the editors bound to them (097's unit, project, contract
+-- and data dialogs) and 025 工程数据清单's captions of the quantity columns.
+UPDATE SYS_COLUMNS SET DESCRIPTION = '单位名称' WHERE TABLENAME = 'BIZ_CDR_ORGINFO' AND COLNAME = 'DEPNAME';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '单位资质' WHERE TABLENAME = 'BIZ_CDR_ORGINFO' AND COLNAME = 'DEPZIZHI';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '单位简称' WHERE TABLENAME = 'BIZ_CDR_ORGINFO' AND COLNAME = 'EXPLAIN';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '所属合同' WHERE TABLENAME = 'BIZ_CDR_PRJDATA' AND COLNAME = 'CTNUM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '创建单位' WHERE TABLENAME = 'BIZ_CDR_PRJDATA' AND COLNAME = 'OFDEP';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '所属工程' WHERE TABLENAME = 'BIZ_CDR_PRJDATA' AND COLNAME = 'OFPRJITEM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '工程划分' WHERE TABLENAME = 'BIZ_CDR_PRJDATA' AND COLNAME = 'PRJSORT';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '工程名称' WHERE TABLENAME = 'BIZ_CDR_PRJITEM' AND COLNAME = 'PRJNAME';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '起讫桩号' WHERE TABLENAME = 'BIZ_CDR_PRJITEM' AND COLNAME = 'ENDNUM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '路线名称' WHERE TABLENAME = 'BIZ_CDR_PRJITEM' AND COLNAME = 'ROADNAME';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '总里程(KM)' WHERE TABLENAME = 'BIZ_CDR_PRJITEM' AND COLNAME = 'MILEAGE';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '总投资额(万元)' WHERE TABLENAME = 'BIZ_CDR_PRJITEM' AND COLNAME = 'PLANINVEST';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '合同段名称' WHERE TABLENAME = 'BIZ_MSP_SUBSCT' AND COLNAME = 'CTCTENGN';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '投资额(万元)' WHERE TABLENAME = 'BIZ_MSP_SUBSCT' AND COLNAME = 'CTCTPRICE';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '起讫桩号' WHERE TABLENAME = 'BIZ_MSP_SUBSCT' AND COLNAME = 'PEGFROM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '编制总量' WHERE TABLENAME = 'BIZ_PRG_PARTLIST' AND COLNAME = 'STRENGTHNUM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '审核总量' WHERE TABLENAME = 'BIZ_PRG_PARTLIST' AND COLNAME = 'VERIFYNUM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '审批总量' WHERE TABLENAME = 'BIZ_PRG_PARTLIST' AND COLNAME = 'APPROVENUM';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '核准总量' WHERE TABLENAME = 'BIZ_PRG_PARTLIST' AND COLNAME = 'SANCTIONNUM';
+
+-- The dictionary classes the screens name (042's 字典 dialog makes a tab of each class row, CODE and PARENTCODE
+-- empty): 公路等级, the class 097's 新建工程 lists its road grades from. Written as 030's 添加类别 writes a class.
+INSERT INTO SYS_DICTIONARY (ID, CANANYLEVEL, CODE, CODECLASS, DESCRIPTION, LENGTH, PARENTCODE, QUICKINPUT) VALUES ('d1c7d1c0-0000-4000-8000-000000000095', 0, NULL, '00000095', '公路等级', '2', NULL, '');
