@@ -150,6 +150,8 @@ namespace Cyroto.Tests
         public void SqlServerFormsRunOnSqlite()
         {
             DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            // 字典表只放下面两行（模板库带的字典类别不参与）
+            ds.ExcuteCommand("delete from SYS_DICTIONARY");
             ds.ExcuteCommand("insert into [dbo].SYS_DICTIONARY (ID, CODE, DESCRIPTION) values (NEWID(), '0001', N'甲')");
             ds.ExcuteCommand("insert into SYS_DICTIONARY (ID, CODE, DESCRIPTION) values ('b', '0002  ', NULL)");
 

@@ -214,6 +214,8 @@ namespace Cyroto.Norm.UniversalNorm
                 this.tvwDic.Size = new System.Drawing.Size(683, 300);
                 this.tvwDic.TabIndex = 0;
                 this.tvwDic.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvwDic_NodeMouseClick);
+                // 页上只留这棵树：载入时本方法会运行两次（Mono 选中第一页的事件和直接调用），先加的树会盖住后加的
+                this.mainsmartTabControl.SelectedTab.Controls.Clear();
                 this.mainsmartTabControl.SelectedTab.Controls.Add(this.tvwDic);
                 string strClassCode = this.mainsmartTabControl.SelectedTab.Tag.ToString();
                 tvwDic.Nodes.Clear();

@@ -95,7 +95,10 @@ namespace Cyroto.Client
         日期时间,
         日期型,
         布尔,
-        Bool,
+        /// <summary>
+        /// 布尔（SYS_COLUMNS.DISPTYPE 的 BOOL；编辑器按布尔给出是否选择）
+        /// </summary>
+        Bool = 布尔,
         勾选框,
         文本框,
         图片,
@@ -115,7 +118,7 @@ namespace Cyroto.Client
         ColName,
         ColRelationc,
         /// <summary>
-        /// 二进制列（SYS_COLUMNS.DISPTYPE 为 PICTURE）即图片
+        /// 图片（SYS_COLUMNS.DISPTYPE 的 PICTURE，二进制列；编辑器按图片给出选择、察看、删除）
         /// </summary>
         PICTURE = 图片,
     }

@@ -447,7 +447,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
 
         /// <summary>
-        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行
+        /// 修改一行：各列带入该行的值，Columns 中的列可改，保存时更新该行
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
         {
@@ -456,9 +456,19 @@ namespace Cyroto.Client.BizUIS.Dialogs
             this._ColumnValues = new StringCollection();
             foreach (string colName in this._DisplayColumns)
             {
-                this._ColumnValues.Add(Columns.Contains(colName) ? Row[colName].ToString() : null);
+                this._ColumnValues.Add(Row[colName].ToString());
             }
-            return this.ShowDialogEx();
+            this.InitilizeControls(null);
+            // 各列都带入该行的值（保存时写回），只有 Columns 中的列可改
+            foreach (string colName in this._DisplayColumns)
+            {
+                if (!Columns.Contains(colName))
+                {
+                    this.Controls.Find("editor" + colName, true)[0].Enabled = false;
+                }
+            }
+            this.RequierSet();
+            return this.ShowDialog();
         }
 
         /// <summary>
@@ -744,6 +754,8 @@ namespace Cyroto.Client.BizUIS.Dialogs
             this.Controls.Add(btnCancel);
 
             Button btnOK = new Button();
+            // 子类（104 的 DlgSave）按名称 btnOk 找到它，在其左侧加按钮
+            btnOK.Name = "btnOk";
             btnOK.Text = "确定(&O)";
             this.AcceptButton = btnOK;
             btnOK.Click += new EventHandler(btnOk_Click);

@@ -369,10 +369,14 @@ namespace Cyroto.Client.DicDesigner
             {
                 // The list is rebuilt from 100 down to 0, so index i holds 100 - i and
                 // SelectedIndex 98 selects 2, the default segment length.
-                this.dupEncodeLength.Items.Clear();
-                for (int i = 100; i >= 0; i = i - 1)
+                // 列表已填好时不再清空重填：Mono 的 DomainUpDown 清空后重填，设 SelectedIndex 会越界
+                if (this.dupEncodeLength.Items.Count != 101)
                 {
-                    this.dupEncodeLength.Items.Add(i);
+                    this.dupEncodeLength.Items.Clear();
+                    for (int i = 100; i >= 0; i = i - 1)
+                    {
+                        this.dupEncodeLength.Items.Add(i);
+                    }
                 }
                 this.dupEncodeLength.SelectedIndex = 98;
                 Cyroto.Client.Selection select = (Cyroto.Client.Selection)tvwNode.SelectedNode.Tag;
