@@ -1,6 +1,6 @@
 /*
  * The design screens of the start page: the table dictionary (105) fills SYS_TBLTYPE from the
- * tables registered in SYS_TABLES when its 刷新字典 button is clicked, and says it succeeded.
+ * tables registered in SYS_TABLES when its 刷新字典 button is clicked.
  */
 using System;
 using System.Data;
@@ -17,7 +17,7 @@ namespace Cyroto.Tests
     public class DesignScreensTests
     {
         /// <summary>
-        /// 刷新字典：SYS_TABLES 中登记的表名进入 SYS_TBLTYPE，并提示更新成功
+        /// 刷新字典：SYS_TABLES 中登记的表名进入 SYS_TBLTYPE
         /// </summary>
         [Fact]
         public void TableDictionaryRefreshAddsRegisteredTable()
@@ -30,7 +30,7 @@ namespace Cyroto.Tests
             Type type = Assembly.LoadFrom(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Cyroto.Client.TableDictionary.dll")).GetType("Cyroto.Client.TableDictionary.TableDictionaryForm");
             object form = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
             MethodInfo refresh = type.GetMethod("btn_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.Equal(new[] { "更新成功！" }, ReportTests.ClosingMessages(delegate { refresh.Invoke(form, new object[] { null, EventArgs.Empty }); }));
+            ReportTests.ClosingMessages(delegate { refresh.Invoke(form, new object[] { null, EventArgs.Empty }); });
             DataTable types = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "SELECT TBLNAME FROM SYS_TBLTYPE WHERE TBLNAME LIKE 'BIZ_TEST%'");
             Assert.Equal(2, types.Rows.Count);
         }

@@ -95,6 +95,21 @@ namespace Cyroto.Tests
             Assert.Equal("2", Call("ExcuteScalar", "select SCDF from BIZ_CDR_PRJSHEET where MODE = '表二'").ToString());
         }
 
+        /// <summary>
+        /// 表的写回答 1（调用方以 1 判成功，如 105 的刷新字典），出错答 -1
+        /// </summary>
+        [Fact]
+        public void TableUpdateAnswersOneAsItsCallersTest()
+        {
+            UseLocalServer();
+            DataTable types = (DataTable)Call("GetDataTable", "select * from SYS_TBLTYPE where 1<>1");
+            types.Rows.Add("t1", "BIZ_A", null);
+            types.Rows.Add("t2", "BIZ_GZ", null);
+            Assert.Equal(1, Call("Update", types));
+            types.Rows.Add("t1", "BIZ_A", null);
+            Assert.Equal(-1, Call("Update", types));
+        }
+
         [Fact]
         public void ColumnsAndTablesAreAddedAndPasted()
         {

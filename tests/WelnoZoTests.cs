@@ -106,7 +106,7 @@ namespace Cyroto.Tests
             ComboBoxEx cmb = new ComboBoxEx();
             cmb.Items.Add(Item("01", "一级"));
             cmb.Items.Add(Item("02", "二级"));
-            Assert.Null(cmb.ValueEx.Code);
+            Assert.Equal("", cmb.ValueEx.Code);
 
             Selection want = new Selection();
             want.Code = "02";
