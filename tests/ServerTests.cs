@@ -95,6 +95,21 @@ namespace Cyroto.Tests
             Assert.Equal("2", Call("ExcuteScalar", "select SCDF from BIZ_CDR_PRJSHEET where MODE = '表二'").ToString());
         }
 
+        /// <summary>
+        /// 表的写回答 1（调用方以 1 判成功，如 105 的刷新字典），出错答 -1
+        /// </summary>
+        [Fact]
+        public void TableUpdateAnswersOneAsItsCallersTest()
+        {
+            UseLocalServer();
+            DataTable types = (DataTable)Call("GetDataTable", "select * from SYS_TBLTYPE where 1<>1");
+            types.Rows.Add("t1", "BIZ_A", null);
+            types.Rows.Add("t2", "BIZ_GZ", null);
+            Assert.Equal(1, Call("Update", types));
+            types.Rows.Add("t1", "BIZ_A", null);
+            Assert.Equal(-1, Call("Update", types));
+        }
+
         [Fact]
         public void ColumnsAndTablesAreAddedAndPasted()
         {
@@ -107,7 +122,7 @@ namespace Cyroto.Tests
             Assert.Equal("50", note["character_maximum_length"]);
             Assert.Equal("复制", Call("ExcuteScalar", "select DESCRIPTION from SYS_TABLES where TABLENAME = 'BIZ_B'"));
             Assert.Equal(1, Call("PasteColname", new string[] { "BIZ_A", "NOTE", "备注" }, "NOTE2", "备注2", "BIZ_B"));
-            Assert.Equal(2L, Call("ExcuteScalar", "select count(*) from SYS_COLUMNS where TABLENAME = 'BIZ_B'"));
+            Assert.Equal(2L, Call("ExcuteScalar", "select count(*) from SYS_COLUMNS where TABLENAME = 'BIZ_B' and COLNAME like 'NOTE%'"));
         }
 
         [Fact]
@@ -150,6 +165,8 @@ namespace Cyroto.Tests
         public void SqlServerFormsRunOnSqlite()
         {
             DataService ds = new DataService("SQLITE", "SQLITE", false, NewDatabase(), "", "", "", false, "");
+            // 字典表只放下面两行（模板库带的字典类别不参与）
+            ds.ExcuteCommand("delete from SYS_DICTIONARY");
             ds.ExcuteCommand("insert into [dbo].SYS_DICTIONARY (ID, CODE, DESCRIPTION) values (NEWID(), '0001', N'甲')");
             ds.ExcuteCommand("insert into SYS_DICTIONARY (ID, CODE, DESCRIPTION) values ('b', '0002  ', NULL)");
 
