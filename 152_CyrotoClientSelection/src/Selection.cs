@@ -13,9 +13,6 @@ namespace Cyroto.Client
     /// </summary>
     public partial class Selection
     {
-        /// <summary>
-        /// 各文本成员初始为空串（树的根节点等只设了部分成员，调用方直接读其余成员）
-        /// </summary>
         public Selection()
         {
             // 文本值初始为空串：各处以 Length 为 0 判断未填（如字典对话框的类别节点）
@@ -25,31 +22,31 @@ namespace Cyroto.Client
         /// <summary>
         /// 记录ID
         /// </summary>
-        public string ID { get; set; } = "";
+        public string ID { get; set; }
         /// <summary>
         /// 编码
         /// </summary>
-        public string Code { get; set; } = "";
+        public string Code { get; set; }
         /// <summary>
         /// 显示文本
         /// </summary>
-        public string Text { get; set; } = "";
+        public string Text { get; set; }
         /// <summary>
         /// 描述
         /// </summary>
-        public string Description { get; set; } = "";
+        public string Description { get; set; }
         /// <summary>
         /// 节点类型标志
         /// </summary>
-        public string TypeFlag { get; set; } = "";
-        public string Flag { get; set; } = "";
-        public string Value { get; set; } = "";
-        public string Value1 { get; set; } = "";
-        public string Value2 { get; set; } = "";
-        public string Value3 { get; set; } = "";
-        public string Value4 { get; set; } = "";
-        public string Value5 { get; set; } = "";
-        public string ToolTip { get; set; } = "";
+        public string TypeFlag { get; set; }
+        public string Flag { get; set; }
+        public string Value { get; set; }
+        public string Value1 { get; set; }
+        public string Value2 { get; set; }
+        public string Value3 { get; set; }
+        public string Value4 { get; set; }
+        public string Value5 { get; set; }
+        public string ToolTip { get; set; }
         /// <summary>
         /// 编码长度
         /// </summary>
