@@ -215,6 +215,160 @@ namespace Cyroto.Tests
             Assert.Equal("季报", run.ctlCell.CellActiveSheet.Cells[0, 0].Text);
         }
 
+        /// <summary>
+        /// The seeded report 部门人数: the department code (A2) and head count (B2) of the node computed on.
+        /// </summary>
+        private const string DepCount = "5e1f0a00-0000-4000-8000-000000000001";
+
+        private static void TwoDepartments()
+        {
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('RD1', '01', '工程部')");
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('RD2', '02', '财务部')");
+            DACClient.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) values ('RP1', '0001', '张三', '01')");
+            DACClient.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) values ('RP2', '0002', '李四', '01')");
+            DACClient.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) values ('RP3', '0003', '王五', '02')");
+        }
+
+        private static T Find<T>(Control Parent) where T : Control
+        {
+            foreach (Control c in Parent.Controls)
+            {
+                T found = c as T ?? Find<T>(c);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static ToolStripItem Button(Control Parent, string Text)
+        {
+            foreach (Control c in Parent.Controls)
+            {
+                ToolStrip strip = c as ToolStrip;
+                if (strip != null)
+                    foreach (ToolStripItem item in strip.Items)
+                        if (item.Text == Text)
+                            return item;
+                ToolStripItem found = Button(c, Text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void TableComputeNodeComputesTheReportOnTheSelectedUnit()
+        {
+            LocalServer.UseLocalServer();
+            TwoDepartments();
+            frmReportEditWithDB editor = null;
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                LocalServer.CallBiz("A678DD7D-C831-4786-9037-C680BBC993A5");
+                foreach (Form form in OpenForms())
+                    if (form.Controls.Count > 0 && form.Controls[0] is frmReportEditWithDB)
+                        editor = (frmReportEditWithDB)form.Controls[0];
+                TreeView units = Find<TreeView>(editor);
+                units.SelectedNode = units.Nodes[0].Nodes[0];
+                editor.Compute();
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal("01", editor.ctlCell.CellActiveSheet.Cells["A2"].Text);
+            Assert.Equal("2", editor.ctlCell.CellActiveSheet.Cells["B2"].Text);
+            editor.FindForm().Close();
+        }
+
+        [Fact]
+        public void ReportMenuItemRunsTheReportOnAPersonOfTheUnitTree()
+        {
+            LocalServer.UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            TwoDepartments();
+            frmReportEditRun run = Assert.IsType<frmReportEditRun>(Agent.OpenRuntime(DepCount));
+            Form host = new Form();
+            run.Dock = DockStyle.Fill;
+            host.Controls.Add(run);
+            CyrotoMessage open = new CyrotoMessage();
+            open.TypeFlag = "@OPEN";
+            open.ID = DepCount;
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                host.Show();
+                run.InvokeMessage(open);
+                TreeView units = Find<TreeView>(run);
+                TreeNode department = units.Nodes[0].Nodes[1];
+                department.Expand();
+                units.SelectedNode = department.Nodes[0];
+                Button(run, "输出").PerformClick();
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal("王五", Find<TreeView>(run).SelectedNode.Text);
+            Assert.Equal("02", run.ctlCell.CellActiveSheet.Cells["A2"].Text);
+            Assert.Equal("1", run.ctlCell.CellActiveSheet.Cells["B2"].Text);
+            host.Close();
+        }
+
+        private class Designer : frmReportEdit
+        {
+            public Designer(string ID) : base(ID, 0) { }
+            public void SaveAs() { ItemSaveAs_Click(mnuSaveAs, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void ReportSaveAsWritesACopyUnderTheNewName()
+        {
+            UseLocalServer();
+            Designer design = new Designer(DepCount);
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                design.Show();
+                design.SaveAs();
+            }, delegate (Form dialog)
+            {
+                frmSaveAs saveAs = dialog as frmSaveAs;
+                if (saveAs == null) return;
+                saveAs.Code = "R02";
+                saveAs.Result = "部门人数副本";
+                saveAs.TypeCode = "01";
+                saveAs.DialogResult = DialogResult.OK;
+            });
+
+            Assert.Empty(messages);
+            DataTable copy = LocalServer.Rows("select * from SYS_RPT where RPTCODE = 'R02'");
+            Assert.Equal(1, copy.Rows.Count);
+            Assert.Equal("部门人数副本", copy.Rows[0]["DESCRIPTION"]);
+            Assert.Equal("MAN", copy.Rows[0]["TREENAME"]);
+            design.FindForm().Close();
+        }
+
+        [Fact]
+        public void NewReportTakesItsFirstRow()
+        {
+            UseLocalServer();
+            string id = Guid.NewGuid().ToString();
+            DACClient.ExcuteCommand("insert into SYS_RPT (ID, CODE, DESCRIPTION, TYPECODE) values ('" + id + "', '07', '新表', '01')");
+            Assert.Equal(1, DataUtility.SaveBinaryData("SYS_RPT", "ID", id, "EXPRESSION", new byte[0], 10240));
+            frmReportEdit design = new frmReportEdit(id, 0);
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                design.Show();
+                Assert.Equal(0, design.ctlCell.CellActiveSheet.RowCount);
+                Button(design.ctlCell, "插入行").PerformClick();
+            });
+
+            Assert.Empty(messages);
+            Assert.True(design.ctlCell.CellActiveSheet.RowCount > 0);
+            Assert.Same(design.shtTag.Normal, design.shtTag.CurrentItem);
+            design.FindForm().Close();
+        }
+
         [Fact]
         public void CellComputeOpensTheReportEditorAndCloses()
         {

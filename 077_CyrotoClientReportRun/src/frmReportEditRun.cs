@@ -23,6 +23,8 @@ namespace Cyroto.Client.ReportRun
                 OpenID = strID;
                 OpenType = 1;
                 base.Create();
+                // 菜单打开时控件已载入（设计模式），按查看模式载入单位树
+                LoadControl();
                 LoadData(strID);
                 return null;
             }

@@ -174,8 +174,9 @@ namespace Cyroto.Client.BizUI
             {
                 SheetView sht = sheetRpt;
                 // The active cell index is 0-based; adding 1 matches the 1-based FromRow scheme.
-                // For example, an active cell at index 4 gives iRow 5.
-                int iRow = sht.ActiveCell.Row.Index + 1;
+                // For example, an active cell at index 4 gives iRow 5. A new report's sheet has no
+                // rows and so no active cell: its active row index still counts.
+                int iRow = sht.ActiveRowIndex + 1;
                 // The test means FromRow <= iRow <= FromRow + count - 1. Sections are tried top to
                 // bottom and the first match wins. For example, with a TableHeader at FromRow 1
                 // holding 3 rows, iRow 5 falls through to the next section.
@@ -341,7 +342,7 @@ namespace Cyroto.Client.BizUI
             // Insertion asks the section to add in_count rows at the active row.
             if (bIncreament )
             {
-                in_Item.IncreamentRow(this.sheetRpt.ActiveCell.Row.Index ,in_count, 1);
+                in_Item.IncreamentRow(this.sheetRpt.ActiveRowIndex ,in_count, 1);
             }
             else
             {

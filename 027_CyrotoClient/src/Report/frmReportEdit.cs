@@ -1101,7 +1101,7 @@ namespace Cyroto.Client.Report
                     // before any SQL runs.
                     Code = BizCommon.GetCodeColNextCode(rptTable, "Code", Code, ref succeed);
 
-                    if (!succeed)
+                    if (succeed)
                     {
                         MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
@@ -1593,14 +1593,14 @@ namespace Cyroto.Client.Report
         }
 
         /// <summary>
-        /// In the data, publish and interface modes, moves the part toolbar into the grid control
+        /// In the view, data, publish and interface modes, moves the part toolbar into the grid control
         /// and fills the tree, either whole or starting from the report's TreeTopCode.
         /// </summary>
         protected virtual void LoadControl()
         {
-            // Design and view modes skip this, so in those modes the tree is neither filled nor
-            // wired here.
-            if (OpenType == iData | OpenType == iIsSue | OpenType == iForInterface)
+            // Design mode skips this; the view mode of the runners fills the tree whose selected
+            // node the output button computes on.
+            if (OpenType == iView | OpenType == iData | OpenType == iIsSue | OpenType == iForInterface)
             {
                 ctlCell.Controls.Add(toolStrip3);
                 toolStrip3.Dock = DockStyle.Top;
@@ -1634,6 +1634,8 @@ namespace Cyroto.Client.Report
                 
 
                 tvMain.NodeMouseDoubleClick += tvMain_NodeMouseDoubleClick;
+                // 树所在的面板停靠在左边，如报表库的树
+                AddDockControl(panel1, "工具", DockStyle.Left);
             }
         }
 
