@@ -19,6 +19,7 @@ using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Client.Report;
 using Cyroto.Client.ReportRun;
 using Cyroto.Client.ReportRunWithDB;
+using Cyroto.Client.ReportTools;
 using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
 using Cyroto.Services;
@@ -367,6 +368,23 @@ namespace Cyroto.Tests
             Assert.True(design.ctlCell.CellActiveSheet.RowCount > 0);
             Assert.Same(design.shtTag.Normal, design.shtTag.CurrentItem);
             design.FindForm().Close();
+        }
+
+        [Fact]
+        public void ReportToolNodeShowsTheCellTemplate()
+        {
+            LocalServer.UseLocalServer();
+            Form screen = null;
+
+            ClosingMessages(delegate
+            {
+                screen = LocalServer.CallBiz("B3E1C7A2-5D4F-4a8e-9C61-2F7D0E8A4B15");
+                screen.Show();
+            });
+
+            Assert.IsType<FrmReports>(screen);
+            Assert.Equal("月报模板", Find<CellControl>(screen).CellActiveSheet.Cells[0, 0].Text);
+            screen.Close();
         }
 
         [Fact]

@@ -34,6 +34,7 @@ namespace Cyroto.Client.ReportTools
         public FrmReports()
         {
             InitializeComponent();
+            this.GUID = "B3E1C7A2-5D4F-4a8e-9C61-2F7D0E8A4B15";
             this.Load += new EventHandler(FrmReports_Load);
         }
 
