@@ -66,6 +66,33 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void FormulaDictionaryOpensOnTheColumnsOfItsTable()
+        {
+            UseLocalServer();
+            Sql("insert into SYS_TBLFML (ID, TBLNAME, COLNAME, EXPRESSION) values ('F1', 'BIZ_PSN_BASEINFO', 'AGE', 'YEAR(GETDATE())-YEAR(BIRTHDAY)')");
+            System.Windows.Forms.Form screen = CallBiz("E7F03124-0BB5-463b-B2DD-2722637D512B");
+            screen.Show();
+
+            IS.VELVETO.WinUI.DataExpress.Grid.GridControl grid = null;
+            foreach (System.Windows.Forms.Control c in Controls(screen))
+                if (c is IS.VELVETO.WinUI.DataExpress.Grid.GridControl) grid = (IS.VELVETO.WinUI.DataExpress.Grid.GridControl)c;
+            DataTable rows = Assert.IsType<DataTable>(grid.DataSource);
+            Assert.Equal("AGE", rows.Rows[0]["COLNAME"]);
+            Assert.NotNull(((IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)grid.MainView).Columns["EXPRESSION"]);
+            screen.Close();
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control Parent)
+        {
+            foreach (System.Windows.Forms.Control c in Parent.Controls)
+            {
+                yield return c;
+                foreach (System.Windows.Forms.Control d in Controls(c))
+                    yield return d;
+            }
+        }
+
+        [Fact]
         public void FieldFormulasQueryTheServer()
         {
             UseLocalServer();

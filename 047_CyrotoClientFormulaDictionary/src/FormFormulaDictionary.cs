@@ -196,7 +196,7 @@ namespace Cyroto.Client.FormulaDictionary
 
         #region 组件设计器生成的代码
         /// <summary>
-        /// Sets the layout, the bound table name SYS_TBLFML and the form title.
+        /// Sets the layout, the bound table name SYS_TBLFML, its columns (all: the grid binds then) and the form title.
         /// </summary>
         private void InitializeComponent()
         {
@@ -261,6 +261,7 @@ namespace Cyroto.Client.FormulaDictionary
             this.Name = "FormFormulaDictionary";
             this.SelectByColumn = "";
             this.TableName = "SYS_TBLFML";
+            this.DisplayColumns = new System.Collections.Specialized.StringCollection();
             this.Text = "公式字典";
             this.Controls.SetChildIndex(this.containerControl, 0);
             ((System.ComponentModel.ISupportInitialize)(this.styleController1)).EndInit();
