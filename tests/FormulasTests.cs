@@ -93,6 +93,24 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void FormularsOfTheCellMethodTableShowTheirMessageFromACell()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            object show = Array.Find(Agent.GetCellMthds(), delegate (object m) { return m != null && m.GetType().FullName == "Cyroto.Formulars.ShowMessage"; });
+            Assert.NotNull(show);
+            SheetView sheet = SheetWith((FunctionInfo)show);
+
+            System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                sheet.Cells[0, 0].Formula = "ShowMessage(\"合格\")";
+                Assert.Equal(DBNull.Value, sheet.Cells[0, 0].Value);
+            });
+
+            Assert.Equal(new[] { "合格" }, messages.ToArray());
+        }
+
+        [Fact]
         public void FieldFormulasQueryTheServer()
         {
             UseLocalServer();
