@@ -262,3 +262,8 @@ INSERT INTO SYS_CELLMOD (ID, FLAGER, EXPRESSION) VALUES ('5e1f0a00-0000-4000-800
 INSERT INTO SYS_CELLMETHOD (ID, ASSEMBLYDLL, CLASSNAME, NAME, DESCRIPTION, ISSYS) VALUES ('5e1f0a00-0000-4000-8000-000000000030', 'Cyroto.Formulars.dll', 'Cyroto.Formulars.GetCardItemValue', 'GetCardItemValue', '取卡片项的值', 1);
 INSERT INTO SYS_CELLMETHOD (ID, ASSEMBLYDLL, CLASSNAME, NAME, DESCRIPTION, ISSYS) VALUES ('5e1f0a00-0000-4000-8000-000000000031', 'Cyroto.Formulars.dll', 'Cyroto.Formulars.SetCardItemValue', 'SetCardItemValue', '设卡片项的值', 1);
 INSERT INTO SYS_CELLMETHOD (ID, ASSEMBLYDLL, CLASSNAME, NAME, DESCRIPTION, ISSYS) VALUES ('5e1f0a00-0000-4000-8000-000000000032', 'Cyroto.Formulars.dll', 'Cyroto.Formulars.ShowMessage', 'ShowMessage', '提示消息', 1);
+
+-- 方法设计器 (090's FuntionDesignDialog, a new cell method in SYS_CELLMETHOD): an item of the menu 系统设计, its window
+-- opened by Agent.OpenRuntime from the view type @FUNCTIONDESIGN.
+INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('5e1f0a00-0000-4000-8000-000000000040', '@FUNCTIONDESIGN', '方法设计器', 'Cyroto.Client.FunctionTools.dll', 'Cyroto.Client.FunctionTools.FuntionDesignDialog', 'Cyroto.Client.FunctionTools.dll', 'Cyroto.Client.FunctionTools.FuntionDesignDialog', '0');
+INSERT INTO SYS_SOLCONTENT (ID, OFFOLDER, OFSOLUTION, TYPEFALG, DESCRIPTION, NAME, ORDERINDEX) VALUES ('5e1f0a00-0000-4000-8000-000000000041', '0002', 'a41d7c30-0000-4000-8000-000000000001', '@FUNCTIONDESIGN', '方法设计器', 'FUNCTIONDESIGN', 5);

@@ -110,6 +110,33 @@ namespace Cyroto.Tests
             Assert.Equal(new[] { "合格" }, messages.ToArray());
         }
 
+        private static System.Windows.Forms.Control Field(object Owner, string Name)
+        {
+            return (System.Windows.Forms.Control)Owner.GetType().GetField(Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Owner);
+        }
+
+        [Fact]
+        public void MethodDesignerMenuItemFilesANewCellMethod()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            System.Windows.Forms.Form dialog = null;
+
+            System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                dialog = (System.Windows.Forms.Form)Agent.OpenRuntime("5e1f0a00-0000-4000-8000-000000000041");
+                Field(dialog, "textBox1").Text = "Twice";
+                Field(dialog, "textBox2").Text = "两倍";
+                ((System.Windows.Forms.Button)Field(dialog, "button1")).PerformClick();
+            });
+
+            Assert.Equal("FuntionDesignDialog", dialog.GetType().Name);
+            Assert.Equal(new[] { "添加成功!" }, messages.ToArray());
+            DataTable rows = Rows("select NAME, DESCRIPTION, ISSYS from SYS_CELLMETHOD where MTHDNAME = 'Twice'");
+            Assert.Equal("两倍", rows.Rows[0]["DESCRIPTION"]);
+        }
+
         [Fact]
         public void FieldFormulasQueryTheServer()
         {

@@ -6,6 +6,7 @@
  * it and return null, or -1 where the caller expects a number.
  */
 using System;
+using System.Collections.Generic;
 using System.Data;
 using Cyroto.Common.ContextCache;
 using Cyroto.Data.DataBase;
@@ -88,6 +89,32 @@ namespace Cyroto.BO
             catch (Exception ex)
             {
                 Log.LogException(this.GetType(), "GetDataTable:" + sql, ex);
+                return null;
+            }
+        }
+        /// <summary>
+        /// 按行权限取数：Sql 加上条件 Where（可空）和当前用户在 SYS_ROWAUTH 中对该表的各条权限表达式
+        /// </summary>
+        public DataTable GetDataTableWithRowAuth(string TableName, string Sql, string Where)
+        {
+            try
+            {
+                DataService ds = DataServer;
+                List<string> where = new List<string>();
+                if (!string.IsNullOrEmpty(Where))
+                {
+                    where.Add("(" + Where + ")");
+                }
+                foreach (DataRow row in ds.GetDataTable("select EXPRESSION from SYS_ROWAUTH where USERNAME = @p0 and upper(UNAUTBL) = upper(@p1)",
+                    new object[] { ServerLoginInfos.ServerLoginInfo.UserName, TableName }).Rows)
+                {
+                    where.Add("(" + row[0] + ")");
+                }
+                return ds.GetDataTable(where.Count == 0 ? Sql : Sql + " where " + string.Join(" and ", where.ToArray()));
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "GetDataTableWithRowAuth:" + Sql, ex);
                 return null;
             }
         }
