@@ -107,6 +107,38 @@ namespace Cyroto.Tests
             Assert.ThrowsAny<Exception>(() => new CALVOZA.BIZBOMS().Start(new object[] { "JH" }));
         }
 
+        [Fact]
+        public void BillOfQuantitiesNodeFilesTheTickedItemsOfAContractSection()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_CDR_LISTMNG (ID, CODE, LISTNUM, CHAPTERNUM, LISTUNIT) values ('D1', '101', '101-1 挖土方', '100', 'm3')",
+                "insert into BIZ_CDR_LISTMNG (ID, CODE, LISTNUM, CHAPTERNUM, LISTUNIT) values ('D2', '102', '102-1 填土方', '100', 'm3')" } });
+            CALVOZA.JLITEMS screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                CallBiz("5e1f0a00-0000-4000-8000-000000000050");
+                foreach (Form form in Application.OpenForms)
+                    if (form is CALVOZA.JLITEMS) screen = (CALVOZA.JLITEMS)form;
+                TreeView items = (TreeView)typeof(Cyroto.Client.BizUIS.Forms.frmTreeGrid).GetField("treeView1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+                screen.TopTree.SelectedNode = screen.TopTree.Nodes[0].Nodes[0];
+                foreach (TreeNode item in items.Nodes[0].Nodes)
+                    item.Checked = true;
+                items.SelectedNode = items.Nodes[0].Nodes[0];
+                screen.New();
+                // Filed again, the items the section holds are not added twice.
+                screen.New();
+            });
+
+            Assert.Empty(messages);
+            DataTable rows = Rows("select CTCTNUM, LISTPRJ, LISTDESC, UNIT, CODE from BIZ_MSP_LISTMNG order by LISTPRJ");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(new object[] { "01", "101", "101-1 挖土方", "m3" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3] });
+            Assert.NotEqual("", rows.Rows[1]["CODE"].ToString());
+            screen.Close();
+        }
+
         /// <summary>
         /// The certificate screen with its tree-node check in reach.
         /// </summary>
