@@ -44,6 +44,38 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void CardDesignerMenuItemKeepsTheCardOfItsContent()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            const string card = "5e1f0a00-0000-4000-8000-000000000061";
+            File.Delete(Path.Combine(Path.Combine(ClientLoginInfos.ClientLoginInfo.LocalStartPath, "longdata"), "SYS_SOLCONTENT_FCONTENT_" + card + ".dat"));
+            Cyroto.Interfaces.IMessage designer = (Cyroto.Interfaces.IMessage)Agent.OpenRuntime(card);
+            Assert.Equal("CardDesigner", designer.GetType().Name);
+            Cyroto.Interfaces.CyrotoMessage message = new Cyroto.Interfaces.CyrotoMessage();
+            message.ID = card;
+
+            System.Windows.Forms.Form host = new System.Windows.Forms.Form();
+            ((System.Windows.Forms.Control)designer).Dock = System.Windows.Forms.DockStyle.Fill;
+            host.Controls.Add((System.Windows.Forms.Control)designer);
+            ReportTests.ClosingMessages(delegate
+            {
+                host.Show();
+                message.TypeFlag = "@OPEN";
+                designer.InvokeMessage(message);
+                message.TypeFlag = "@SAVE";
+                designer.InvokeMessage(message);
+            }, delegate (System.Windows.Forms.Form dialog) { dialog.DialogResult = System.Windows.Forms.DialogResult.Yes; });
+            Assert.True(Cyroto.Client.BizUIS.Classes.DataUtility.HaveBinaryFile("SYS_SOLCONTENT", "FCONTENT", card));
+
+            // 再打开时读回保存的卡片
+            message.TypeFlag = "@OPEN";
+            Assert.Empty(ReportTests.ClosingMessages(delegate { designer.InvokeMessage(message); }));
+            host.Close();
+        }
+
+        [Fact]
         public void TagsOfTheSheetNameColumnsAndFormulas()
         {
             CellInputClass.CellInputClass c = BoundSheet();
