@@ -139,6 +139,39 @@ namespace Cyroto.Tests
             screen.Close();
         }
 
+        [Fact]
+        public void MeasurementNodeTotalsTheMeasuresOfABill()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTDESC, AMOUNT, CHECKAMT) values ('B1', '0001', '01', '101', '挖土方', '500', '0')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTDESC, AMOUNT, CHECKAMT) values ('B2', '0002', '02', '101', '挖土方', '300', '0')" } });
+            CALVOZA.M_QDHS screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                CallBiz("5e1f0a00-0000-4000-8000-000000000070");
+                foreach (Form form in Application.OpenForms)
+                    if (form is CALVOZA.M_QDHS) screen = (CALVOZA.M_QDHS)form;
+                screen.GridTree.SelectedNode = screen.GridTree.Nodes[0].Nodes[0];
+                screen.GridTree_NodeMouseDoubleClick(screen.GridTree, null);
+                screen.Grid_View_SelectionChanged(null, null);
+                TabControl tabs = (TabControl)typeof(ManyGridRunTime.FormManyGridRunTime).GetField("tabControl1", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+                Cyroto.Client.BizUIS.Controls.GridControl measures = (Cyroto.Client.BizUIS.Controls.GridControl)tabs.SelectedTab.Controls[0];
+                screen.NewSub();
+                measures.Grid_View.SetRowCellValue(0, "AMOUNT", "120.5");
+                screen.NewSub();
+                measures.Grid_View.SetRowCellValue(1, "AMOUNT", "79.5");
+            });
+
+            Assert.Empty(messages);
+            DataTable rows = Rows("select CTCTNUM, LISTPRJ, LISTPRJNAME from BIZ_MSP_LISTCHECK");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(new object[] { "01", "101", "0001" }, rows.Rows[0].ItemArray);
+            Assert.Equal(200m, Convert.ToDecimal(Rows("select CHECKAMT from BIZ_MSP_LISTMNG where ID = 'B1'").Rows[0][0]));
+            screen.Close();
+        }
+
         /// <summary>
         /// The certificate screen with its tree-node check in reach.
         /// </summary>

@@ -47,7 +47,7 @@ namespace CALVOZA
 
 		public override void Start(params object[] args)
 		{
-			base.Start(ViewID);
+			base.Start(new object[] { ViewID });
 		}
 
 
