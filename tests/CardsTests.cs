@@ -44,7 +44,7 @@ namespace Cyroto.Tests
         }
 
         [Fact]
-        public void CardDesignerMenuItemKeepsTheCardOfItsContent()
+        public void CardDesignerMenuItemTakesFormulasAndKeepsTheCardOfItsContent()
         {
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
@@ -55,6 +55,28 @@ namespace Cyroto.Tests
             Assert.Equal("CardDesigner", designer.GetType().Name);
             Cyroto.Interfaces.CyrotoMessage message = new Cyroto.Interfaces.CyrotoMessage();
             message.ID = card;
+
+            System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            string dialogType = "";
+            string formula = null;
+
+            ReportTests.ClosingMessages(delegate
+            {
+                // 卡片项菜单“计算公式”取公式的方式
+                formula = (string)((object)designer).GetType().GetMethod("GetFormula", any).Invoke(designer, new object[] { "BIZ_PSN_BASEINFO" });
+            }, delegate (System.Windows.Forms.Form dialog)
+            {
+                // 对话框载入后才有公式编辑控件
+                if (dialog.GetType().Name != "FoumularDialog") return;
+                object condition = dialog.GetType().GetField("conditionCtrl1", any).GetValue(dialog);
+                if (condition == null) return;
+                dialogType = dialog.GetType().Name;
+                condition.GetType().GetProperty("CodeText").SetValue(condition, "[BIZ_PSN_BASEINFO.AGE]+1", null);
+                ((System.Windows.Forms.Button)dialog.GetType().GetField("button_OK", any).GetValue(dialog)).PerformClick();
+            });
+
+            Assert.Equal("FoumularDialog", dialogType);
+            Assert.Contains("<CODE>[BIZ_PSN_BASEINFO.AGE]+1</CODE>", formula);
 
             System.Windows.Forms.Form host = new System.Windows.Forms.Form();
             ((System.Windows.Forms.Control)designer).Dock = System.Windows.Forms.DockStyle.Fill;
@@ -72,7 +94,7 @@ namespace Cyroto.Tests
             // 再打开时读回保存的卡片
             message.TypeFlag = "@OPEN";
             Assert.Empty(ReportTests.ClosingMessages(delegate { designer.InvokeMessage(message); }));
-            host.Close();
+            host.Hide();
         }
 
         [Fact]

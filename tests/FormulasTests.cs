@@ -128,7 +128,8 @@ namespace Cyroto.Tests
                 dialog = (System.Windows.Forms.Form)Agent.OpenRuntime("5e1f0a00-0000-4000-8000-000000000041");
                 Field(dialog, "textBox1").Text = "Twice";
                 Field(dialog, "textBox2").Text = "两倍";
-                ((System.Windows.Forms.Button)Field(dialog, "button1")).PerformClick();
+                // 确定按钮的处理
+                dialog.GetType().GetMethod("button1_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
             });
 
             Assert.Equal("FuntionDesignDialog", dialog.GetType().Name);
