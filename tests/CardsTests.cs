@@ -49,6 +49,8 @@ namespace Cyroto.Tests
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 以管理员登录时的角色打开菜单项
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
             const string card = "5e1f0a00-0000-4000-8000-000000000061";
             File.Delete(Path.Combine(Path.Combine(ClientLoginInfos.ClientLoginInfo.LocalStartPath, "longdata"), "SYS_SOLCONTENT_FCONTENT_" + card + ".dat"));
             Cyroto.Interfaces.IMessage designer = (Cyroto.Interfaces.IMessage)Agent.OpenRuntime(card);

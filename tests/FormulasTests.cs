@@ -121,6 +121,8 @@ namespace Cyroto.Tests
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 以管理员登录时的角色打开菜单项
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
             System.Windows.Forms.Form dialog = null;
 
             System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate

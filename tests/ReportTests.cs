@@ -287,6 +287,8 @@ namespace Cyroto.Tests
             LocalServer.UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 以管理员登录时的角色打开菜单项
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
             TwoDepartments();
             frmReportEditRun run = Assert.IsType<frmReportEditRun>(Agent.OpenRuntime(DepCount));
             Form host = new Form();
@@ -324,7 +326,9 @@ namespace Cyroto.Tests
         public void ReportSaveAsWritesACopyUnderTheNewName()
         {
             UseLocalServer();
-            Designer design = new Designer(DepCount);
+            string id = Guid.NewGuid().ToString();
+            DACClient.ExcuteCommand("insert into SYS_RPT (ID, CODE, RPTCODE, DESCRIPTION, TYPECODE, TREENAME) values ('" + id + "', '0002', 'R05', '名册', '01', 'MAN')");
+            Designer design = new Designer(id);
 
             List<string> messages = ClosingMessages(delegate
             {
@@ -335,7 +339,7 @@ namespace Cyroto.Tests
                 frmSaveAs saveAs = dialog as frmSaveAs;
                 if (saveAs == null) return;
                 saveAs.Code = "R02";
-                saveAs.Result = "部门人数副本";
+                saveAs.Result = "名册副本";
                 saveAs.TypeCode = "01";
                 saveAs.DialogResult = DialogResult.OK;
             });
@@ -343,7 +347,7 @@ namespace Cyroto.Tests
             Assert.Empty(messages);
             DataTable copy = LocalServer.Rows("select * from SYS_RPT where RPTCODE = 'R02'");
             Assert.Equal(1, copy.Rows.Count);
-            Assert.Equal("部门人数副本", copy.Rows[0]["DESCRIPTION"]);
+            Assert.Equal("名册副本", copy.Rows[0]["DESCRIPTION"]);
             Assert.Equal("MAN", copy.Rows[0]["TREENAME"]);
             design.FindForm().Close();
         }
@@ -354,7 +358,6 @@ namespace Cyroto.Tests
             UseLocalServer();
             string id = Guid.NewGuid().ToString();
             DACClient.ExcuteCommand("insert into SYS_RPT (ID, CODE, DESCRIPTION, TYPECODE) values ('" + id + "', '07', '新表', '01')");
-            Assert.Equal(1, DataUtility.SaveBinaryData("SYS_RPT", "ID", id, "EXPRESSION", new byte[0], 10240));
             frmReportEdit design = new frmReportEdit(id, 0);
 
             List<string> messages = ClosingMessages(delegate

@@ -2434,10 +2434,10 @@ namespace Cyroto.Client.Report
                 // loading and saving use matching settings.
                 byte[] Expression = DataUtility.GetBinaryData(rptTable, "ID", ID, "EXPRESSION", 10240);
 
+                // 还没有存过表样的新报表没有表样数据，按空报表处理
                 if (Expression == null)
                 {
-                    clsProgress.Quit();
-                    return false;
+                    Expression = new byte[0];
                 }
 
                 try
