@@ -44,6 +44,62 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void CardDesignerMenuItemTakesFormulasAndKeepsTheCardOfItsContent()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 以管理员登录时的角色打开菜单项
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            const string card = "5e1f0a00-0000-4000-8000-000000000061";
+            File.Delete(Path.Combine(Path.Combine(ClientLoginInfos.ClientLoginInfo.LocalStartPath, "longdata"), "SYS_SOLCONTENT_FCONTENT_" + card + ".dat"));
+            Cyroto.Interfaces.IMessage designer = (Cyroto.Interfaces.IMessage)Agent.OpenRuntime(card);
+            Assert.Equal("CardDesigner", designer.GetType().Name);
+            Cyroto.Interfaces.CyrotoMessage message = new Cyroto.Interfaces.CyrotoMessage();
+            message.ID = card;
+
+            System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            string dialogType = "";
+            string formula = null;
+
+            ReportTests.ClosingMessages(delegate
+            {
+                // 卡片项菜单“计算公式”取公式的方式
+                formula = (string)((object)designer).GetType().GetMethod("GetFormula", any).Invoke(designer, new object[] { "BIZ_PSN_BASEINFO" });
+            }, delegate (System.Windows.Forms.Form dialog)
+            {
+                // 对话框载入后才有公式编辑控件
+                if (dialog.GetType().Name != "FoumularDialog") return;
+                object condition = dialog.GetType().GetField("conditionCtrl1", any).GetValue(dialog);
+                if (condition == null) return;
+                dialogType = dialog.GetType().Name;
+                condition.GetType().GetProperty("CodeText").SetValue(condition, "[BIZ_PSN_BASEINFO.AGE]+1", null);
+                ((System.Windows.Forms.Button)dialog.GetType().GetField("button_OK", any).GetValue(dialog)).PerformClick();
+            });
+
+            Assert.Equal("FoumularDialog", dialogType);
+            Assert.Contains("<CODE>[BIZ_PSN_BASEINFO.AGE]+1</CODE>", formula);
+
+            System.Windows.Forms.Form host = new System.Windows.Forms.Form();
+            ((System.Windows.Forms.Control)designer).Dock = System.Windows.Forms.DockStyle.Fill;
+            host.Controls.Add((System.Windows.Forms.Control)designer);
+            ReportTests.ClosingMessages(delegate
+            {
+                host.Show();
+                message.TypeFlag = "@OPEN";
+                designer.InvokeMessage(message);
+                message.TypeFlag = "@SAVE";
+                designer.InvokeMessage(message);
+            }, delegate (System.Windows.Forms.Form dialog) { dialog.DialogResult = System.Windows.Forms.DialogResult.Yes; });
+            Assert.True(Cyroto.Client.BizUIS.Classes.DataUtility.HaveBinaryFile("SYS_SOLCONTENT", "FCONTENT", card));
+
+            // 再打开时读回保存的卡片
+            message.TypeFlag = "@OPEN";
+            Assert.Empty(ReportTests.ClosingMessages(delegate { designer.InvokeMessage(message); }));
+            host.Hide();
+        }
+
+        [Fact]
         public void TagsOfTheSheetNameColumnsAndFormulas()
         {
             CellInputClass.CellInputClass c = BoundSheet();

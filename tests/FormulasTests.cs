@@ -66,6 +66,81 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void FormulaDictionaryOpensOnTheColumnsOfItsTable()
+        {
+            UseLocalServer();
+            Sql("insert into SYS_TBLFML (ID, TBLNAME, COLNAME, EXPRESSION) values ('F1', 'BIZ_PSN_BASEINFO', 'AGE', 'YEAR(GETDATE())-YEAR(BIRTHDAY)')");
+            System.Windows.Forms.Form screen = CallBiz("E7F03124-0BB5-463b-B2DD-2722637D512B");
+            screen.Show();
+
+            IS.VELVETO.WinUI.DataExpress.Grid.GridControl grid = null;
+            foreach (System.Windows.Forms.Control c in Controls(screen))
+                if (c is IS.VELVETO.WinUI.DataExpress.Grid.GridControl) grid = (IS.VELVETO.WinUI.DataExpress.Grid.GridControl)c;
+            DataTable rows = Assert.IsType<DataTable>(grid.DataSource);
+            Assert.Equal("AGE", rows.Rows[0]["COLNAME"]);
+            Assert.NotNull(((IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)grid.MainView).Columns["EXPRESSION"]);
+            screen.Close();
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control Parent)
+        {
+            foreach (System.Windows.Forms.Control c in Parent.Controls)
+            {
+                yield return c;
+                foreach (System.Windows.Forms.Control d in Controls(c))
+                    yield return d;
+            }
+        }
+
+        [Fact]
+        public void FormularsOfTheCellMethodTableShowTheirMessageFromACell()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            object show = Array.Find(Agent.GetCellMthds(), delegate (object m) { return m != null && m.GetType().FullName == "Cyroto.Formulars.ShowMessage"; });
+            Assert.NotNull(show);
+            SheetView sheet = SheetWith((FunctionInfo)show);
+
+            System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                sheet.Cells[0, 0].Formula = "ShowMessage(\"合格\")";
+                Assert.Equal(DBNull.Value, sheet.Cells[0, 0].Value);
+            });
+
+            Assert.Equal(new[] { "合格" }, messages.ToArray());
+        }
+
+        private static System.Windows.Forms.Control Field(object Owner, string Name)
+        {
+            return (System.Windows.Forms.Control)Owner.GetType().GetField(Name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Owner);
+        }
+
+        [Fact]
+        public void MethodDesignerMenuItemFilesANewCellMethod()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 以管理员登录时的角色打开菜单项
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            System.Windows.Forms.Form dialog = null;
+
+            System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                dialog = (System.Windows.Forms.Form)Agent.OpenRuntime("5e1f0a00-0000-4000-8000-000000000041");
+                Field(dialog, "textBox1").Text = "Twice";
+                Field(dialog, "textBox2").Text = "两倍";
+                // 确定按钮的处理
+                dialog.GetType().GetMethod("button1_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            });
+
+            Assert.Equal("FuntionDesignDialog", dialog.GetType().Name);
+            Assert.Equal(new[] { "添加成功!" }, messages.ToArray());
+            DataTable rows = Rows("select NAME, DESCRIPTION, ISSYS from SYS_CELLMETHOD where MTHDNAME = 'Twice'");
+            Assert.Equal("两倍", rows.Rows[0]["DESCRIPTION"]);
+        }
+
+        [Fact]
         public void FieldFormulasQueryTheServer()
         {
             UseLocalServer();
