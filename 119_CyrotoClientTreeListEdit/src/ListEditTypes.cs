@@ -114,5 +114,13 @@ namespace Cyroto.Client
         Lable,
         ColName,
         ColRelationc,
+        /// <summary>
+        /// 二进制列（SYS_COLUMNS.DISPTYPE 为 PICTURE）即图片
+        /// </summary>
+        PICTURE = 图片,
+        /// <summary>
+        /// 标识列（SYS_COLUMNS.DISPTYPE 为 GUID，新增时生成）即GUID码
+        /// </summary>
+        GUID = GUID码,
     }
 }

@@ -447,18 +447,20 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
 
         /// <summary>
-        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行
+        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行；未带入的列和文件列不显示值，保存时保持原值
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
         {
             this.UpdateRow = Row;
             this._saveOrderByID = Row["ID"].ToString();
-            this._ColumnValues = new StringCollection();
+            this.InitilizeControls(null);
             foreach (string colName in this._DisplayColumns)
             {
-                this._ColumnValues.Add(Columns.Contains(colName) ? Row[colName].ToString() : null);
+                object value = Columns.Contains(colName) ? Row[colName] : null;
+                ((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Value = value is byte[] ? null : value;
             }
-            return this.ShowDialogEx();
+            this.RequierSet();
+            return this.ShowDialog();
         }
 
         /// <summary>
@@ -1018,9 +1020,13 @@ namespace Cyroto.Client.BizUIS.Dialogs
             if (dt == null || dt.Rows.Count == 0) return false;
             foreach (string colName in this._DisplayColumns)
             {
-                // Editor values are stored as their text form here, while Save stores the raw
-                // value.
-                dt.Rows[0][colName] = (((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Getvalue()).ToString();
+                // Editor values are stored as they are, as Save stores them; an editor holding no
+                // value (a column the edit did not bring in) leaves the column as it was.
+                object value = ((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Getvalue();
+                if (value != null)
+                {
+                    dt.Rows[0][colName] = value;
+                }
             }
             if (_notDispColNameAndValue != null)
             {

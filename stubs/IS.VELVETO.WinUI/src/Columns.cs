@@ -125,5 +125,10 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Columns
         public int IndexOf(GridColumn column) { return list.IndexOf(column); }
         public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
         internal void AddSilently(GridColumn c) { c.View = view; list.Add(c); }
+        internal void RemoveWhere(Predicate<GridColumn> match)
+        {
+            foreach (GridColumn c in list) if (match(c)) c.View = null;
+            list.RemoveAll(match);
+        }
     }
 }

@@ -138,7 +138,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         }
 
         private readonly FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
-        private object value;
+        private object value = "";
 
         public ButtonEdit()
         {
@@ -157,8 +157,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
 
         public event ButtonPressedEventHandler ButtonClick;
 
-        /// <summary>The stored value (code, id, flag) behind the shown text.</summary>
-        public object Value { get { return value; } set { this.value = value; } }
+        /// <summary>The stored value (code, id, flag) behind the shown text; a value set shows as the text.
+        /// An editor never set holds its empty text.</summary>
+        public object Value { get { return value; } set { DisplayText = Convert.ToString(value); this.value = value; } }
         private bool settingDisplay;
         public string DisplayText
         {
@@ -171,7 +172,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
             if (!settingDisplay) value = box.Text;
             base.OnTextChanged(e);
         }
-        public void SetValue(string displayText, object value) { DisplayText = displayText; Value = value; }
+        public void SetValue(string displayText, object value) { DisplayText = displayText; this.value = value; }
         public object Getvalue() { return value; }
 
         public override object EditValue

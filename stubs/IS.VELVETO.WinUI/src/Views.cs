@@ -164,7 +164,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             dataSource = source;
             DataTable table = source as DataTable;
             dataView = table != null ? new DataView(table) : source as DataView;
-            if (columns.Count == 0) PopulateColumns();
+            PopulateColumns();
             binding.DataSource = (object)dataView ?? source;
             if (Grid != null)
             {
@@ -176,16 +176,21 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             OnDataSourceChanged();
         }
 
-        /// <summary>Makes one column per field of the data source.</summary>
+        /// <summary>Makes the columns follow the fields of the data source: one column per field that has
+        /// none yet (fields added to the source since it was last bound too), none for a field the source
+        /// no longer has; the columns kept keep their settings.</summary>
         internal void PopulateColumns()
         {
             PropertyDescriptorCollection props = null;
             if (dataView != null) props = ((ITypedList)dataView).GetItemProperties(null);
             else if (dataSource != null) props = ListBindingHelper.GetListItemProperties(dataSource);
             if (props == null) return;
+            columns.RemoveWhere(delegate(GridColumn c) { return props.Find(c.FieldName, true) == null; });
             int i = 0;
+            foreach (GridColumn c in columns) i = Math.Max(i, c.VisibleIndex + 1);
             foreach (PropertyDescriptor p in props)
             {
+                if (columns.ColumnByFieldName(p.Name) != null) continue;
                 GridColumn c = new GridColumn();
                 c.Name = "col" + p.Name;
                 c.FieldName = p.Name;
