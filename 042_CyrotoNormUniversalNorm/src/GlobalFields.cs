@@ -1,13 +1,15 @@
 /*
  * Maintains the global variables: the groups (BIZ_NRM_GLOABLEFIELDS) above and the variables of the
  * selected group (BIZ_NRM_FIELDSDETAIL rows whose COL_NRM_FILEDTYPE is the group's code) below, as
- * the report designer's global-variable tree shows them. New rows get a new ID, new variables the
- * selected group's code; OK writes both tables back.
+ * the report designer's global-variable tree shows them. A row is added with the grid's + button:
+ * new rows get a new ID, new variables the selected group's code; OK writes both tables back.
  */
 using System;
 using System.Data;
 using System.Windows.Forms;
 using Cyroto.Bases.ClassBases;
+using IS.VELVETO.WinUI.DataExpress.Grid;
+using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -18,8 +20,10 @@ namespace Cyroto.Norm.UniversalNorm
     {
         private readonly DataSet groups;
         private readonly DataSet fields;
-        private readonly DataGridView grid_Groups = new DataGridView();
-        private readonly DataGridView grid_Fields = new DataGridView();
+        private readonly GridControl grid_Groups = new GridControl();
+        private readonly GridControl grid_Fields = new GridControl();
+        private readonly GridView view_Groups = new GridView();
+        private readonly GridView view_Fields = new GridView();
 
         public GlobalFields()
         {
@@ -35,21 +39,28 @@ namespace Cyroto.Norm.UniversalNorm
             };
             grid_Groups.Dock = DockStyle.Top;
             grid_Groups.Height = 150;
+            grid_Groups.MainView = view_Groups;
+            grid_Groups.UseEmbeddedNavigator = true;
             grid_Groups.DataSource = groups.Tables[0];
-            grid_Groups.SelectionChanged += delegate
-            {
-                fields.Tables[0].DefaultView.RowFilter = "COL_NRM_FILEDTYPE = '" + GroupCode().Replace("'", "''") + "'";
-            };
+            view_Groups.Columns["ID"].Visible = false;
+            view_Groups.FocusedRowChanged += delegate { ShowGroupFields(); };
             grid_Fields.Dock = DockStyle.Fill;
+            grid_Fields.MainView = view_Fields;
+            grid_Fields.UseEmbeddedNavigator = true;
             grid_Fields.DataSource = fields.Tables[0].DefaultView;
-            grid_Groups.DataBindingComplete += delegate { grid_Groups.Columns["ID"].Visible = false; };
-            grid_Fields.DataBindingComplete += delegate
-            {
-                grid_Fields.Columns["ID"].Visible = false;
-                grid_Fields.Columns["COL_NRM_FILEDTYPE"].Visible = false;
-            };
+            view_Fields.Columns["ID"].Visible = false;
+            view_Fields.Columns["COL_NRM_FILEDTYPE"].Visible = false;
+            ShowGroupFields();
             panel_Body.Controls.Add(grid_Fields);
             panel_Body.Controls.Add(grid_Groups);
+        }
+
+        /// <summary>
+        /// 下表只列选中分组的变量
+        /// </summary>
+        private void ShowGroupFields()
+        {
+            fields.Tables[0].DefaultView.RowFilter = "COL_NRM_FILEDTYPE = '" + GroupCode().Replace("'", "''") + "'";
         }
 
         /// <summary>
@@ -57,13 +68,14 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         private string GroupCode()
         {
-            DataRowView row = grid_Groups.CurrentRow == null ? null : grid_Groups.CurrentRow.DataBoundItem as DataRowView;
+            DataRow row = view_Groups.GetDataRow(view_Groups.FocusedRowHandle);
             return row == null ? "" : row["SYSTEM_DEFAULT_NORM_CODE"].ToString();
         }
 
         protected override bool CheckOK()
         {
-            this.Validate();
+            view_Groups.UpdateCurrentRow();
+            view_Fields.UpdateCurrentRow();
             int result = 1;
             if (groups.GetChanges() != null) result = Math.Min(result, Cyroto.Client.DACClient.UpdateRows100(groups));
             if (fields.GetChanges() != null) result = Math.Min(result, Cyroto.Client.DACClient.UpdateRows100(fields));

@@ -1267,8 +1267,12 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         {
             int row = e.RowHandle;
             gridView1.SetRowCellValue(row, gridView1.Columns["ID"], Guid.NewGuid().ToString());
-            Selection sel = ClickedNode.Tag as Selection;
-            gridView1.SetRowCellValue(row, gridView1.Columns[_selectByColumn], sel.Code);
+            //未选树节点时不设筛选列
+            Selection sel = ClickedNode == null ? null : ClickedNode.Tag as Selection;
+            if (sel != null)
+            {
+                gridView1.SetRowCellValue(row, gridView1.Columns[_selectByColumn], sel.Code);
+            }
             //设置编码列的下一个编码
             string codeColName = BizCommon.GetCodeColumnName(_tableName);
             bool eof = false;

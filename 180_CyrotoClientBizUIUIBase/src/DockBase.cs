@@ -32,6 +32,7 @@ namespace Cyroto.Client.BizUI.UIBase
             this.containerControl.Name = "containerControl";
             this.MyMenuStrip.Name = "MyMenuStrip";
             this.MyToolStrip.Name = "MyToolStrip";
+            this.MyToolStrip.ItemAdded += new ToolStripItemEventHandler(MyToolStrip_ItemAdded);
             this.MyStatus.Name = "MyStatus";
             this.Controls.Add(this.containerControl);
             this.Controls.Add(this.MyToolStrip);
@@ -40,6 +41,17 @@ namespace Cyroto.Client.BizUI.UIBase
             this.MainMenuStrip = this.MyMenuStrip;
             this.ResumeLayout(false);
             this.DockManager = new DockingManager(this.containerControl, VisualStyle.IDE);
+        }
+
+        /// <summary>
+        /// 只有图标的工具按钮以其提示文字为文字（图标为空白占位）
+        /// </summary>
+        private void MyToolStrip_ItemAdded(object sender, ToolStripItemEventArgs e)
+        {
+            if (e.Item is ToolStripButton && string.IsNullOrEmpty(e.Item.Text))
+            {
+                e.Item.Text = e.Item.ToolTipText;
+            }
         }
 
         /// <summary>

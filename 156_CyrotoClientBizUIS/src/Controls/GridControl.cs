@@ -282,10 +282,12 @@ namespace Cyroto.Client.BizUIS.Controls
         }
 
         /// <summary>
-        /// 新增一行，返回新行
+        /// 新增一行，返回新行；还没有载入数据时先载入视图各列的空表
         /// </summary>
         public DataRow New()
         {
+            if (!ReadOnlyMode && (GridData == null || GridData.Tables.Count == 0) && TableName != "")
+                SetValues(DACClient.GetDataSet("SELECT " + GetColSelectItems() + " FROM " + TableName + " WHERE 1<>1"));
             if (ReadOnlyMode || GridData == null || GridData.Tables.Count == 0) return null;
             DataArgs args = new DataArgs();
             if (DataBeforeAdd != null) DataBeforeAdd(this, args);

@@ -382,13 +382,24 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             for (int i = rows.Length - 1; i >= 0; i--) DeleteRow(rows[i]);
         }
 
-        /// <summary>Adds an empty row at the end, focuses it and raises InitNewRow.</summary>
+        /// <summary>Adds an empty row, focuses it and raises InitNewRow. A table's row goes straight into
+        /// the table (Mono's DataView.AddNew reports the pending row twice, and the grid would show it twice).</summary>
         internal void AddNewRow()
         {
             if (dataSource == null) return;
-            binding.AddNew();
-            binding.EndEdit();
-            int handle = RowCount - 1;
+            int handle = -1;
+            if (dataView != null)
+            {
+                DataRow row = dataView.Table.NewRow();
+                dataView.Table.Rows.Add(row);
+                for (int i = 0; i < dataView.Count && handle < 0; i++) if (dataView[i].Row == row) handle = i;
+            }
+            else
+            {
+                binding.AddNew();
+                binding.EndEdit();
+                handle = RowCount - 1;
+            }
             FocusedRowHandle = handle;
             if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(handle));
             binding.EndEdit();
@@ -450,7 +461,11 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             GridColumn c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             object value = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
             binding.EndEdit();
-            if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value));
+            // A handler may save or rebind the data: it runs once the grid has finished the move
+            // (Tab, Enter, a click) that committed the cell.
+            CellValueChangedEventArgs args = new CellValueChangedEventArgs(e.RowIndex, c, value);
+            MethodInvoker raise = delegate { if (CellValueChanged != null) CellValueChanged(this, args); };
+            if (Grid.IsHandleCreated) Grid.BeginInvoke(raise); else raise();
         }
     }
 }
