@@ -54,7 +54,7 @@ namespace QualityManager.QualityPublish
                     {
                         // This is a prefix match with single quotes doubled. For example, code
                         // "0102" matches "0102" and "010203", and "A'B" becomes "A''B".
-                        this.Where = "BIZ_MAS_STANDARD.OFSUBCT like '" + selection.Code.Replace("'", "''") + "%'";
+                        this.Where = "BIZ_MAS_INFOISSUE.OFSUBCT like '" + selection.Code.Replace("'", "''") + "%'";
                         this.BindGrid();
                     }
                 }

@@ -447,10 +447,15 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
 
         /// <summary>
-        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行；未带入的列和文件列不显示值，保存时保持原值
+        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行；未带入的列和文件列不显示值，保存时保持原值。
+        /// 没有选中行时不打开
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
         {
+            if (Row == null)
+            {
+                return DialogResult.Cancel;
+            }
             this.UpdateRow = Row;
             this._saveOrderByID = Row["ID"].ToString();
             this.InitilizeControls(null);
