@@ -134,6 +134,7 @@ namespace Cyroto.Tests
             {
                 Queue<string> places = new Queue<string>(new[] { "一号楼", "二号楼" });
                 List<string> shown = new List<string>();
+                List<string> categories = new List<string>();
                 Action<Form> answer = delegate (Form f)
                 {
                     DlgSaveBasic dialog = f as DlgSaveBasic;
@@ -141,6 +142,8 @@ namespace Cyroto.Tests
                     dialog.Tag = 1;
                     Control place = dialog.Controls.Find("editorPLACE", true)[0];
                     shown.Add(place.Text + "/" + (((BizCommonButtonEditor)dialog.Controls.Find("editorADDEDFILE", true)[0]).ColDispType == ColTypesEnum.图片));
+                    Control category = dialog.Controls.Find("editorOFTYPE", true)[0];
+                    categories.Add(category.Text + "/" + category.Enabled);
                     place.Text = places.Dequeue();
                     dialog.btnOk_Click(null, EventArgs.Empty);
                 };
@@ -155,6 +158,7 @@ namespace Cyroto.Tests
                 Assert.Empty(ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, answer));
 
                 Assert.Equal(new[] { "/True", "/True", "一号楼/True" }, shown.ToArray());
+                Assert.Equal(new[] { "例会/False", "例会/False", "01/False" }, categories.ToArray());
                 DataTable rows = Rows("select PLACE, OFTYPE, ADDEDFILE from BIZ_SAF_MEETING order by PLACE");
                 Assert.Equal(2, rows.Rows.Count);
                 Assert.Equal("三号楼", rows.Rows[0]["PLACE"]);

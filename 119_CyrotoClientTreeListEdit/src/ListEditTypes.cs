@@ -104,6 +104,10 @@ namespace Cyroto.Client
         引用日期,
         唯一编码,
         GUID码,
+        /// <summary>
+        /// GUID码（SYS_COLUMNS.DISPTYPE 的 GUID，标识列；编辑器给出新的 GUID，新增后再给一个）
+        /// </summary>
+        GUID = GUID码,
         短编码,
         自动编排,
         末级流水编码文本,
@@ -115,12 +119,8 @@ namespace Cyroto.Client
         ColName,
         ColRelationc,
         /// <summary>
-        /// 二进制列（SYS_COLUMNS.DISPTYPE 为 PICTURE）即图片
+        /// 图片（SYS_COLUMNS.DISPTYPE 的 PICTURE，二进制列；编辑器按图片给出选择、察看、删除）
         /// </summary>
         PICTURE = 图片,
-        /// <summary>
-        /// 标识列（SYS_COLUMNS.DISPTYPE 为 GUID，新增时生成）即GUID码
-        /// </summary>
-        GUID = GUID码,
     }
 }

@@ -447,7 +447,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
 
         /// <summary>
-        /// 修改一行：Columns 中的列带入该行的值，保存时更新该行；未带入的列和文件列不显示值，保存时保持原值。
+        /// 修改一行：各列带入该行的值，Columns 中的列可改，保存时更新该行；文件列不带入，保存时保持原值。
         /// 没有选中行时不打开
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
@@ -461,8 +461,12 @@ namespace Cyroto.Client.BizUIS.Dialogs
             this.InitilizeControls(null);
             foreach (string colName in this._DisplayColumns)
             {
-                object value = Columns.Contains(colName) ? Row[colName] : null;
-                ((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Value = value is byte[] ? null : value;
+                BizCommonButtonEditor editor = (BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0];
+                editor.Value = Row[colName] is byte[] ? null : Row[colName];
+                if (!Columns.Contains(colName))
+                {
+                    editor.Enabled = false;
+                }
             }
             this.RequierSet();
             return this.ShowDialog();
@@ -1026,7 +1030,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
             foreach (string colName in this._DisplayColumns)
             {
                 // Editor values are stored as they are, as Save stores them; an editor holding no
-                // value (a column the edit did not bring in) leaves the column as it was.
+                // value (a file column the edit did not bring in) leaves the column as it was.
                 object value = ((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Getvalue();
                 if (value != null)
                 {

@@ -72,6 +72,18 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
         }
         public void PrepareEditingControlForEdit(bool selectAll) { box.Focus(); if (selectAll) box.SelectAll(); }
 
+        /// <summary>The key that starts the edit is sent to the editor itself: its character goes into the text.</summary>
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_CHAR = 0x0102;
+            if (m.Msg == WM_CHAR && !char.IsControl((char)m.WParam.ToInt32()))
+            {
+                box.SelectedText = ((char)m.WParam.ToInt32()).ToString();
+                return;
+            }
+            base.WndProc(ref m);
+        }
+
         protected override void OnEditValueChanged(EventArgs e)
         {
             base.OnEditValueChanged(e);

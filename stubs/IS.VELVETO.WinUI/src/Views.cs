@@ -463,9 +463,19 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             binding.EndEdit();
             // A handler may save or rebind the data: it runs once the grid has finished the move
             // (Tab, Enter, a click) that committed the cell.
+            // A save that resets the data sends the grid back to its first cell: the cell the user
+            // moved to stays current.
             CellValueChangedEventArgs args = new CellValueChangedEventArgs(e.RowIndex, c, value);
-            MethodInvoker raise = delegate { if (CellValueChanged != null) CellValueChanged(this, args); };
-            if (Grid.IsHandleCreated) Grid.BeginInvoke(raise); else raise();
+            DataGridView g = Grid;
+            MethodInvoker raise = delegate
+            {
+                Point cell = g.CurrentCellAddress;
+                if (CellValueChanged != null) CellValueChanged(this, args);
+                if (!g.IsDisposed && cell.Y >= 0 && cell.Y < g.Rows.Count && cell.X >= 0 && cell.X < g.Columns.Count &&
+                    g.Columns[cell.X].Visible && g.CurrentCellAddress != cell)
+                    g.CurrentCell = g.Rows[cell.Y].Cells[cell.X];
+            };
+            if (g.IsHandleCreated) g.BeginInvoke(raise); else raise();
         }
     }
 }
