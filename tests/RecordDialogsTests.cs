@@ -34,6 +34,15 @@ namespace Cyroto.Tests
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
         }
 
+        /// <summary>
+        /// 数据字典中列的显示类型（替换已有的该列）
+        /// </summary>
+        private static void DisplayType(string Table, string Column, string DispType)
+        {
+            Sql("DELETE FROM SYS_COLUMNS WHERE TABLENAME = '" + Table + "' AND COLNAME = '" + Column + "'");
+            Sql("INSERT INTO SYS_COLUMNS (ID, TABLENAME, COLNAME, DISPTYPE) VALUES ('" + Guid.NewGuid() + "', '" + Table + "', '" + Column + "', '" + DispType + "')");
+        }
+
         private static object Field(object Target, string Name)
         {
             for (Type t = Target.GetType(); t != null; t = t.BaseType)
@@ -128,7 +137,7 @@ namespace Cyroto.Tests
         {
             UseLocalServer();
             Sql("INSERT INTO BIZ_SAF_INDEX (ID, CODE, DESCRIPTION) VALUES ('I1', '01', '例会')");
-            Sql("INSERT INTO SYS_COLUMNS (ID, TABLENAME, COLNAME, COLTYPE, DISPTYPE) VALUES ('C1', 'BIZ_SAF_MEETING', 'ADDEDFILE', 'IMAGE', 'PICTURE')");
+            DisplayType("BIZ_SAF_MEETING", "ADDEDFILE", "PICTURE");
             ListMainForm screen = OpenOnNode("40FABF60-7D4A-4a6e-BE17-6522842E662C", "例会");
             try
             {
@@ -177,8 +186,8 @@ namespace Cyroto.Tests
         {
             UseLocalServer();
             Sql("INSERT INTO BIZ_CDR_ORGINFO (ID, CODE, DEPNAME) VALUES ('O1', '01', '工程部')");
-            Sql("INSERT INTO SYS_COLUMNS (ID, TABLENAME, COLNAME, COLTYPE, DISPTYPE) VALUES ('C1', 'BIZ_CDR_STAFFER', 'PHOTO', 'IMAGE', 'PICTURE')");
-            Sql("INSERT INTO SYS_COLUMNS (ID, TABLENAME, COLNAME, COLTYPE, DISPTYPE) VALUES ('C2', 'BIZ_CDR_STAFFER', 'ID', 'VARCHAR', 'GUID')");
+            DisplayType("BIZ_CDR_STAFFER", "PHOTO", "PICTURE");
+            DisplayType("BIZ_CDR_STAFFER", "ID", "GUID");
             ListMainForm screen = OpenOnNode("BD51E8D9-F0BD-469c-866F-6E5B89C28A4C", "工程部");
             try
             {
@@ -235,10 +244,11 @@ namespace Cyroto.Tests
         public void ListDesignerSavesEveryColumnAddedToANewList()
         {
             UseLocalServer();
+            Sql("DELETE FROM SYS_TABLES WHERE TABLENAME = 'BIZ_SAF_INDEX'");
             Sql("INSERT INTO SYS_TABLES (ID, TABLENAME, DESCRIPTION) VALUES ('T1', 'BIZ_SAF_INDEX', '安全目录')");
             string[] columns = { "ID", "CODE", "DESCRIPTION" };
-            for (int i = 0; i < columns.Length; i++)
-                Sql("INSERT INTO SYS_COLUMNS (ID, TABLENAME, COLNAME, COLORDER) VALUES ('C" + i + "', 'BIZ_SAF_INDEX', '" + columns[i] + "', '" + i + "')");
+            foreach (string column in columns)
+                DisplayType("BIZ_SAF_INDEX", column, "");
             Form screen = Assert.IsAssignableFrom<Form>(CallBiz("787743F8-A6A3-4f59-98C4-A8ECAB496F46"));
             try
             {
