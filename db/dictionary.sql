@@ -6,7 +6,8 @@
 -- then shows 104's workflow buttons. DISPTYPE is named where the screens read it: IMAGE columns are PICTURE,
 -- 085's name for a binary column, which the record dialogs' editor (BizCommonButtonEditor) takes as its picture
 -- (file) editor and the list, save and upload code (ListMainForm, FileManage2, UpDownLoaderClass) as a blob
--- column. 085's other names (STRING, GUID, INT, ...) are no editor type of the dialogs, so those stay empty.
+-- column; VARCHAR columns (the IDs) are GUID, the GUID editor that fills and renews a new row's ID. 085's other
+-- names (STRING, INT, ...) are no editor type of the dialogs, so those stay empty.
 INSERT INTO SYS_TABLES (ID, CANBIZSEE, TABLENAME, DESCRIPTION)
 SELECT printf('d1c7ab1e-0000-4000-8000-%012d', row_number() OVER (ORDER BY name)), 1, name, name
 FROM sqlite_master WHERE type = 'table' AND name LIKE 'BIZ\_%' ESCAPE '\';
@@ -21,7 +22,7 @@ WITH c AS (
     FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table')
 INSERT INTO SYS_COLUMNS (ID, COLNAME, TABLENAME, COLTYPE, DESCRIPTION, DISPTYPE, CANBIZEDIT, CANBIZSEE, COLLENGHT, DECIMALLEN, NULLABLE, OPENTYPE)
 SELECT printf('d1c7c010-0000-4000-8000-%012d', row_number() OVER (ORDER BY t, i)), col, t, ty, col,
-       CASE ty WHEN 'IMAGE' THEN 'PICTURE' END, 1, 1,
+       CASE ty WHEN 'IMAGE' THEN 'PICTURE' WHEN 'VARCHAR' THEN 'GUID' END, 1, 1,
        CASE WHEN ty = 'DECIMAL' THEN substr(sz, 1, instr(sz || ',', ',') - 1) WHEN sz = '' THEN '0' ELSE sz END,
        CASE WHEN ty = 'DECIMAL' AND instr(sz, ',') > 0 THEN trim(substr(sz, instr(sz, ',') + 1)) ELSE '0' END,
        CASE WHEN nn THEN 'NOT NULL' ELSE 'NULL' END, ''

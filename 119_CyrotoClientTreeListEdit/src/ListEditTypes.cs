@@ -107,6 +107,10 @@ namespace Cyroto.Client
         引用日期,
         唯一编码,
         GUID码,
+        /// <summary>
+        /// GUID码（SYS_COLUMNS.DISPTYPE 的 GUID，标识列；编辑器给出新的 GUID，新增后再给一个）
+        /// </summary>
+        GUID = GUID码,
         短编码,
         自动编排,
         末级流水编码文本,

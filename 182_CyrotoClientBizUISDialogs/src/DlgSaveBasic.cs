@@ -447,24 +447,25 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
 
         /// <summary>
-        /// 修改一行：各列带入该行的值，Columns 中的列可改，保存时更新该行
+        /// 修改一行：各列带入该行的值，Columns 中的列可改，保存时更新该行；文件列不带入，保存时保持原值。
+        /// 没有选中行时不打开
         /// </summary>
         public DialogResult ShowDialogEx(DataRow Row, StringCollection Columns)
         {
+            if (Row == null)
+            {
+                return DialogResult.Cancel;
+            }
             this.UpdateRow = Row;
             this._saveOrderByID = Row["ID"].ToString();
-            this._ColumnValues = new StringCollection();
-            foreach (string colName in this._DisplayColumns)
-            {
-                this._ColumnValues.Add(Row[colName].ToString());
-            }
             this.InitilizeControls(null);
-            // 各列都带入该行的值（保存时写回），只有 Columns 中的列可改
             foreach (string colName in this._DisplayColumns)
             {
+                BizCommonButtonEditor editor = (BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0];
+                editor.Value = Row[colName] is byte[] ? null : Row[colName];
                 if (!Columns.Contains(colName))
                 {
-                    this.Controls.Find("editor" + colName, true)[0].Enabled = false;
+                    editor.Enabled = false;
                 }
             }
             this.RequierSet();
@@ -1030,9 +1031,13 @@ namespace Cyroto.Client.BizUIS.Dialogs
             if (dt == null || dt.Rows.Count == 0) return false;
             foreach (string colName in this._DisplayColumns)
             {
-                // Editor values are stored as their text form here, while Save stores the raw
-                // value.
-                dt.Rows[0][colName] = (((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Getvalue()).ToString();
+                // Editor values are stored as they are, as Save stores them; an editor holding no
+                // value (a file column the edit did not bring in) leaves the column as it was.
+                object value = ((BizCommonButtonEditor)this.Controls.Find("editor" + colName, true)[0]).Getvalue();
+                if (value != null)
+                {
+                    dt.Rows[0][colName] = value;
+                }
             }
             if (_notDispColNameAndValue != null)
             {

@@ -164,7 +164,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             dataSource = source;
             DataTable table = source as DataTable;
             dataView = table != null ? new DataView(table) : source as DataView;
-            if (columns.Count == 0) PopulateColumns();
+            PopulateColumns();
             binding.DataSource = (object)dataView ?? source;
             if (Grid != null)
             {
@@ -176,16 +176,21 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             OnDataSourceChanged();
         }
 
-        /// <summary>Makes one column per field of the data source.</summary>
+        /// <summary>Makes the columns follow the fields of the data source: one column per field that has
+        /// none yet (fields added to the source since it was last bound too), none for a field the source
+        /// no longer has; the columns kept keep their settings.</summary>
         internal void PopulateColumns()
         {
             PropertyDescriptorCollection props = null;
             if (dataView != null) props = ((ITypedList)dataView).GetItemProperties(null);
             else if (dataSource != null) props = ListBindingHelper.GetListItemProperties(dataSource);
             if (props == null) return;
+            columns.RemoveWhere(delegate(GridColumn c) { return props.Find(c.FieldName, true) == null; });
             int i = 0;
+            foreach (GridColumn c in columns) i = Math.Max(i, c.VisibleIndex + 1);
             foreach (PropertyDescriptor p in props)
             {
+                if (columns.ColumnByFieldName(p.Name) != null) continue;
                 GridColumn c = new GridColumn();
                 c.Name = "col" + p.Name;
                 c.FieldName = p.Name;
@@ -377,13 +382,24 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             for (int i = rows.Length - 1; i >= 0; i--) DeleteRow(rows[i]);
         }
 
-        /// <summary>Adds an empty row at the end, focuses it and raises InitNewRow.</summary>
+        /// <summary>Adds an empty row, focuses it and raises InitNewRow. A table's row goes straight into
+        /// the table (Mono's DataView.AddNew reports the pending row twice, and the grid would show it twice).</summary>
         internal void AddNewRow()
         {
             if (dataSource == null) return;
-            binding.AddNew();
-            binding.EndEdit();
-            int handle = RowCount - 1;
+            int handle = -1;
+            if (dataView != null)
+            {
+                DataRow row = dataView.Table.NewRow();
+                dataView.Table.Rows.Add(row);
+                for (int i = 0; i < dataView.Count && handle < 0; i++) if (dataView[i].Row == row) handle = i;
+            }
+            else
+            {
+                binding.AddNew();
+                binding.EndEdit();
+                handle = RowCount - 1;
+            }
             FocusedRowHandle = handle;
             if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(handle));
             binding.EndEdit();
@@ -447,9 +463,23 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             GridColumn c = Grid.Columns[e.ColumnIndex].Tag as GridColumn;
             object value = Grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
             binding.EndEdit();
-            raisingValueChanged = true;
-            try { if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, c, value)); }
-            finally { raisingValueChanged = false; }
+            // A handler may save or rebind the data: it runs once the grid has finished the move
+            // (Tab, Enter, a click) that committed the cell.
+            // A save that resets the data sends the grid back to its first cell: the cell the user
+            // moved to stays current.
+            CellValueChangedEventArgs args = new CellValueChangedEventArgs(e.RowIndex, c, value);
+            DataGridView g = Grid;
+            MethodInvoker raise = delegate
+            {
+                Point cell = g.CurrentCellAddress;
+                raisingValueChanged = true;
+                try { if (CellValueChanged != null) CellValueChanged(this, args); }
+                finally { raisingValueChanged = false; }
+                if (!g.IsDisposed && cell.Y >= 0 && cell.Y < g.Rows.Count && cell.X >= 0 && cell.X < g.Columns.Count &&
+                    g.Columns[cell.X].Visible && g.CurrentCellAddress != cell)
+                    g.CurrentCell = g.Rows[cell.Y].Cells[cell.X];
+            };
+            if (g.IsHandleCreated) g.BeginInvoke(raise); else raise();
         }
     }
 }
