@@ -56,3 +56,9 @@ UPDATE SYS_COLUMNS SET DESCRIPTION = '核准总量' WHERE TABLENAME = 'BIZ_PRG_P
 -- The dictionary classes the screens name (042's 字典 dialog makes a tab of each class row, CODE and PARENTCODE
 -- empty): 公路等级, the class 097's 新建工程 lists its road grades from. Written as 030's 添加类别 writes a class.
 INSERT INTO SYS_DICTIONARY (ID, CANANYLEVEL, CODE, CODECLASS, DESCRIPTION, LENGTH, PARENTCODE, QUICKINPUT) VALUES ('d1c7d1c0-0000-4000-8000-000000000095', 0, NULL, '00000095', '公路等级', '2', NULL, '');
+
+-- 051's interim certificate (frmTreeCell.InitData) reads the display type of each column its cell view binds as a
+-- ColTypesEnum name.
+UPDATE SYS_COLUMNS SET DISPTYPE = '文本' WHERE TABLENAME = 'BIZ_MSP_MIDDLEMS' AND COLNAME IN ('LISTTYPE', 'CTCTNUM', 'LISTPRJ', 'UNIT');
+UPDATE SYS_COLUMNS SET DISPTYPE = '数字' WHERE TABLENAME = 'BIZ_MSP_MIDDLEMS' AND COLNAME = 'AMOUNT';
+UPDATE SYS_COLUMNS SET DISPTYPE = '日期' WHERE TABLENAME = 'BIZ_MSP_MIDDLEMS' AND COLNAME = 'MEASDATE';

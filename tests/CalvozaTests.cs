@@ -237,5 +237,71 @@ namespace Cyroto.Tests
             Assert.Equal(new object[] { "M1", "C1", "010001", "0003" },
                 new[] { measures.Rows[0]["ID"], measures.Rows[0]["CTCTNUM"], measures.Rows[0]["LISTPRJ"], measures.Rows[0]["LISTCODE"] });
         }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)typeof(CALVOZA.frmTreeCell).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(target);
+        }
+
+        private static void Click(Cyroto.Client.BizUI.UIBase.DockBase screen, string button)
+        {
+            foreach (ToolStripItem item in screen.MyToolStrip.Items)
+                if (item.Text == button) item.PerformClick();
+        }
+
+        // 中间计量 opened from the start page as a user of the given role
+        private static CALVOZA.frmTreeCell OpenCertificates(string RoleCode)
+        {
+            ClientLoginInfos.ClientLoginInfo.UserRoleCode = RoleCode;
+            CallBiz("b2c0e0a0-0000-4000-8000-000000000001");
+            CALVOZA.frmTreeCell screen = null;
+            foreach (Form form in Application.OpenForms)
+                if (form is CALVOZA.frmTreeCell) screen = (CALVOZA.frmTreeCell)form;
+            Application.DoEvents();
+            return screen;
+        }
+
+        [Fact]
+        public void InterimCertificateIsEnteredAuditedByFourRolesAndShiftedIntoTheMeasureTable()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTDESC, LISTNUM, UNIT) values ('B1', '0001', '01', '101', '101 土方', '101', '')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTDESC, LISTNUM, UNIT) values ('B2', '0002', '01', '101-1', '101-1 挖土方', '101-1', 'm3')" } });
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                CALVOZA.frmTreeCell screen = OpenCertificates("017");
+                // 原始清单树: 一标 / 101 土方 / 101-1 挖土方
+                TreeView tree = Field<TreeView>(screen, "tvwList");
+                Assert.Equal("原始清单树", tree.Nodes[0].Text);
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+                Click(screen, "添加");
+                screen.Cell.CellActiveSheet.Cells[5, 2].Value = "120.5";
+                Click(screen, "保存");
+                foreach (string role in new[] { "017", "018", "014", "015" })
+                {
+                    if (role != "017")
+                    {
+                        screen.Close();
+                        screen = OpenCertificates(role);
+                        tree = Field<TreeView>(screen, "tvwList");
+                        tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+                    }
+                    screen.OnMouseDoubleClicked(tree.SelectedNode);
+                    Click(screen, "审核通过");
+                }
+                Click(screen, "转入");
+                screen.Close();
+            });
+
+            string audited = "选中的中间计量单已经审核完毕，您可以点击“转入”按钮把这些计量单转入到清单计量表中。";
+            Assert.Equal(new[] { audited, audited, audited, audited, "选中的中间计量单已转入完毕！" }, messages);
+            DataTable certificate = Rows("select LISTTYPE, CTCTNUM, LISTPRJ, UNIT, AMOUNT, AUDITING0, AUDITING1, AUDITING2, AUDITING3, ID from BIZ_MSP_MIDDLEMS");
+            Assert.Equal(1, certificate.Rows.Count);
+            Assert.Equal(new object[] { "BIZ_MSP_LISTMNG", "01", "101-1", "m3", "120.5" }, new[] { certificate.Rows[0][0], certificate.Rows[0][1], certificate.Rows[0][2], certificate.Rows[0][3], certificate.Rows[0][4] });
+            DataTable measure = Rows("select ID, CTCTNUM, LISTPRJ, LISTCODE from BIZ_MSP_LISTMS");
+            Assert.Equal(new object[] { certificate.Rows[0]["ID"], "01", "101-1", "0002" }, measure.Rows[0].ItemArray);
+        }
     }
 }

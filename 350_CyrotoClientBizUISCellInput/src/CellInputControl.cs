@@ -1,15 +1,15 @@
 /*
- * The cell card: a sheet (CellControl) whose cells hold the columns of one table row. The view
- * (SYS_CARDINPUT.EXPRESSION) has one ITEM_ACTION per column: TAG "TABLE.COLUMN", X the sheet column
- * and Y the sheet row of its cell. LoadView reads the view and its settings; BindData/SetValue show
- * a row in the cells; New clears them for a new row (a new ID), SaveNew inserts it, SaveUpdate
- * writes the cells back to the row with that ID and DeleteData deletes it.
+ * The cell card: a sheet (CellControl) whose cells hold the columns of one table row. The view is a
+ * designed sheet (SYS_CELLINPUT.EXPRESSION, the sheet XML that 053's cell designer saves): a cell bound
+ * to a column carries a tag @TBLCOL "TABLE.COLUMN" (row X, column Y) in the sheet's DesignTager.
+ * LoadView reads the view and its settings and starts CellData as the empty table of the view's
+ * columns; BindData/SetValue show a row in the cells; New clears them for a new row (a new ID),
+ * SaveNew inserts it, SaveUpdate writes the cells back to the row with that ID and DeleteData deletes it.
  */
 using System;
 using System.Collections;
 using System.Data;
 using System.Windows.Forms;
-using System.Xml;
 using Cyroto.Common.Encoder;
 using Cyroto.Services;
 using Cyroto.Client.BizUI;
@@ -53,7 +53,7 @@ namespace Cyroto.Client.BizUIS.Controls
         {
             this.ViewID = ViewID;
             DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] {
-                "SELECT EXPRESSION, TREENAME, INPUTTAGER, RELATIONCOL, SORDER FROM SYS_CARDINPUT WHERE ID = @p0",
+                "SELECT EXPRESSION, TREENAME, INPUTTAGER, RELATIONCOL, SORDER FROM SYS_CELLINPUT WHERE ID = @p0",
                 new object[] { ViewID } }) as DataSet;
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return;
             DataRow row = ds.Tables[0].Rows[0];
@@ -62,25 +62,28 @@ namespace Cyroto.Client.BizUIS.Controls
             RelationCol = row["RELATIONCOL"].ToString();
             SelectOrder = row["SORDER"].ToString();
             DeSerialize(row["EXPRESSION"].ToString());
+            if (al.Count > 0)
+                CellData = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] {
+                    "SELECT ID," + GetColSelectItems() + " FROM " + TableName + " WHERE 1<>1", new object[0] }) as DataSet;
         }
 
         /// <summary>
-        /// 按表达式定位各列的单元格
+        /// 载入表单，按其 @TBLCOL 标记定位各列的单元格
         /// </summary>
         public void DeSerialize(string XmlExpression)
         {
-            XmlNodeList nodes = XmlCoder.GetNodeList(XmlExpression, "ITEM_ACTION");
-            if (nodes == null || nodes.Count == 0) return;
+            Cell.XmlDocument = XmlExpression;
+            DesignTager tager = new DesignTager();
+            tager.Deserialize(Cell.CellActiveSheet.Tag as string);
             items.Clear();
             al.Clear();
-            foreach (XmlNode node in nodes)
+            foreach (TagerStruct tag in tager.GetTagers("@TBLCOL"))
             {
-                string xml = node.OuterXml;
-                string tag = XmlCoder.GetFistNodeInnerText(xml, "TAG").Trim();
-                items[tag] = new int[] { Convert.ToInt32(XmlCoder.GetFistNodeInnerText(xml, "Y")), Convert.ToInt32(XmlCoder.GetFistNodeInnerText(xml, "X")) };
-                al.Add(tag);
+                items[tag.Content] = new int[] { tag.X, tag.Y };
+                al.Add(tag.Content);
             }
-            TableName = al[0].ToString().Split('.')[0];
+            if (al.Count > 0)
+                TableName = al[0].ToString().Split('.')[0];
         }
 
         /// <summary>
