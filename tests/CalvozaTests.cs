@@ -303,5 +303,41 @@ namespace Cyroto.Tests
             DataTable measure = Rows("select ID, CTCTNUM, LISTPRJ, LISTCODE from BIZ_MSP_LISTMS");
             Assert.Equal(new object[] { certificate.Rows[0]["ID"], "01", "101-1", "0002" }, measure.Rows[0].ItemArray);
         }
+
+        [Fact]
+        public void ListDictionaryNodeAddsTheItemsTheBillTicks()
+        {
+            UseLocalServer();
+            CallBiz("b2c0e0a0-0000-4000-8000-000000000030");
+            Form screen = null;
+            foreach (Form form in Application.OpenForms)
+                if (form is CALVOZA.frmListmngDic) screen = form;
+            TreeView tree = (TreeView)typeof(Cyroto.Client.BizUIS.Forms.frmTreeGrid).GetField("treeView1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+            Cyroto.Client.BizUIS.Controls.GridControl grid = (Cyroto.Client.BizUIS.Controls.GridControl)typeof(Cyroto.Client.BizUIS.Forms.frmTreeGrid).GetField("gridControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+            tree.SelectedNode = tree.Nodes[0];
+            Click((Cyroto.Client.BizUI.UIBase.DockBase)screen, "添加");
+            grid.Grid_View.SetRowCellValue(0, "CODE", "101");
+            grid.Grid_View.SetRowCellValue(0, "LISTNUM", "101 土方");
+            screen.Close();
+
+            DataTable items = Rows("select CODE, LISTNUM from BIZ_CDR_LISTMNG");
+            Assert.Equal(new object[] { "101", "101 土方" }, items.Rows[0].ItemArray);
+        }
+
+        [Fact]
+        public void ListPickerListsTheItemsOfEachListType()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_CHGLIST (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM, UNIT) values ('L1', '0001', 'C1', '201-1', '201-1', 'm')" } });
+            // The certificate's 添加 on a section of the 变更清单树 opens the picker on that list type.
+            using (CALVOZA.frmMiddleListing picker = new CALVOZA.frmMiddleListing("C1", "BIZ_MSP_CHGLIST"))
+            {
+                picker.Show();
+                IS.VELVETO.WinUI.DataExpress.Grid.GridControl grid = (IS.VELVETO.WinUI.DataExpress.Grid.GridControl)typeof(CALVOZA.frmMiddleListing).GetField("gridControl1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(picker);
+                DataTable rows = (DataTable)grid.DataSource;
+                Assert.Equal(new object[] { "C1", "201-1", "201-1", "m" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3] });
+            }
+        }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * The card / cell parts brought to compile: the cell card (350, used by 073's frmTreeCell) places the
- * columns of its view on sheet cells and reads the values back as one row.
+ * The card / cell parts brought to compile: the cell card (350, used by 073's frmTreeCell) loads its
+ * view's designed sheet, places the columns on the cells the sheet tags and reads the values back as one row.
  */
 using System.ComponentModel;
 using System.Data;
@@ -13,18 +13,23 @@ namespace Cyroto.Tests
     public class Cards2Tests
     {
         [Fact]
-        public void CellInputControlPutsColumnsOnTheirCells()
+        public void CellInputControlPutsColumnsOnTheCellsItsSheetTags()
         {
             CellInputControl c = new CellInputControl();
-            c.Cell.CellActiveSheet.RowCount = 3;
-            c.Cell.CellActiveSheet.ColumnCount = 3;
-            c.DeSerialize("<MARKER_INPUT><ITEM_ACTION><TAG>T_A.CODE</TAG><X>1</X><Y>0</Y><W>0</W><H>0</H></ITEM_ACTION>" +
-                "<ITEM_ACTION><TAG>T_A.NAME</TAG><X>2</X><Y>2</Y><W>0</W><H>0</H></ITEM_ACTION></MARKER_INPUT>");
+            // 053's cell designer saves the sheet with its @TBLCOL tags (row X, column Y) in SYS_CELLINPUT
+            CellControl designed = new CellControl();
+            designed.CellActiveSheet.RowCount = 3;
+            designed.CellActiveSheet.ColumnCount = 3;
+            designed.CellActiveSheet.Cells[2, 0].Value = "名称";
+            Cyroto.Client.BizUIS.cellUtility.AddSheetTagItem(designed.CellActiveSheet, 0, 1, "@TBLCOL", "T_A.CODE");
+            Cyroto.Client.BizUIS.cellUtility.AddSheetTagItem(designed.CellActiveSheet, 2, 2, "@TBLCOL", "T_A.NAME");
+            c.DeSerialize(designed.XmlDocument);
             c.SetItemValue("CODE", "01", null);
             c.SetItemValue("T_A.NAME", "n", "Name");
 
             Assert.Equal("T_A", c.TableName);
             Assert.Equal("T_A.CODE,T_A.NAME", c.GetColSelectItems());
+            Assert.Equal("名称", c.Cell.CellActiveSheet.Cells[2, 0].Value);
             Assert.Equal("01", c.Cell.CellActiveSheet.Cells[0, 1].Value);
             string text;
             Assert.Equal("n", c.GetItemValue("NAME", out text));
