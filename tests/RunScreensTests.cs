@@ -235,6 +235,47 @@ namespace Cyroto.Tests
             }
         }
 
+        [Fact]
+        public void RollCallDesignedInTheDesignerRunsItsOutput()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, STARTTIME) VALUES ('p1', '01', '张三', '2020-03-01')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, STARTTIME) VALUES ('p2', '02', '李四', '2021-05-01')");
+            Form design = CallBiz("8d07fba8-0538-4110-9607-e8693499342d");
+            Cyroto.Client.BizUI.CellControl cell = (Cyroto.Client.BizUI.CellControl)Field(design, "Cell");
+            // 设计函数 tags the active cell with the text typed; 保存 asks the roll call's name.
+            string tag = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                foreach (string[] t in new[] { new[] { "0", "0", "A:BIZ_PSN_BASEINFO.CODE" }, new[] { "0", "1", "B:BIZ_PSN_BASEINFO.NAME" }, new[] { "1", "1", "C:BIZ_PSN_BASEINFO.STARTTIME" } })
+                {
+                    cell.CellActiveSheet.SetActiveCell(int.Parse(t[0]), int.Parse(t[1]));
+                    tag = t[2];
+                    design.GetType().GetMethod("Design").Invoke(design, null);
+                }
+                tag = "人员点名";
+                design.GetType().GetMethod("Save").Invoke(design, null);
+            }, delegate (Form f)
+            {
+                if (f.GetType().Name != "TextDialog" && f.GetType().Name != "NameDialog") return;
+                TextBox box = (TextBox)Field(f, "textBox");
+                box.Text = tag;
+                f.DialogResult = DialogResult.OK;
+            });
+            design.Close();
+            Assert.Equal(new[] { "保存成功！" }, messages);
+
+            Form run = CallBiz("7a1d0c2e-0000-4000-8005-000000000003");
+            cell = (Cyroto.Client.BizUI.CellControl)Field(run, "Cell");
+            ContextMenuStrip menu = (ContextMenuStrip)Field(run, "context_Main");
+            run.GetType().GetMethod("context_Main_ItemClicked").Invoke(run, new object[] { menu, new ToolStripItemClickedEventArgs(menu.Items[0]) });
+            Assert.Equal("输出", menu.Items[0].Text);
+            Assert.Equal("01", cell.CellActiveSheet.Cells[0, 0].Value);
+            Assert.Equal("张三", cell.CellActiveSheet.Cells[0, 1].Value);
+            Assert.Equal("2020-03-01", cell.CellActiveSheet.Cells[1, 1].Value);
+            run.Close();
+        }
+
         private static ControlBase OpenFromMenu(string content)
         {
             Agent.LoadCache();
