@@ -96,7 +96,7 @@ namespace Cyroto.Tests
             // 再打开时读回保存的卡片
             message.TypeFlag = "@OPEN";
             Assert.Empty(ReportTests.ClosingMessages(delegate { designer.InvokeMessage(message); }));
-            host.Hide();
+            host.Close();
         }
 
         [Fact]
