@@ -3,8 +3,10 @@
  * beside a DesignerMode property and a non-empty GUID, and calls Start with the business
  * parameters. Start shows the screen, and so does Show, which the screens that override Start call:
  * docked in the main window when one is registered as the layout (WinUILayout) in the cache, else
- * as a window of its own.
+ * as a window of its own. A screen with no title of its own docks under its business's name
+ * (SYS_BIZ.DESCRIPTION of its GUID, the name its start-page node shows).
  */
+using System.Data;
 using System.Windows.Forms;
 using Cyroto.Bases.ControlBases;
 using Cyroto.Common.ContextCache;
@@ -66,13 +68,19 @@ namespace Cyroto.Client.BizUI.UIBase
             this.Dock = DockStyle.Fill;
             host.Controls.Add(this);
             base.Show();
+            if (this.Text == "" && this.GUID != "")
+            {
+                DataSet biz = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetBizInfo", new object[] { this.GUID }) as DataSet;
+                if (biz != null && biz.Tables[2].Rows.Count > 0)
+                    this.Text = biz.Tables[2].Rows[0]["DESCRIPTION"].ToString();
+            }
             layout.GetType().GetMethod("AddControl").Invoke(layout,
                 new object[] { this.GUID == "" ? System.Guid.NewGuid().ToString() : this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
-            //窗体自行关闭（如“退出”）时一并关闭它的停靠页，再次打开时重新停靠
-            this.FormClosed += delegate
+            //窗体自行关闭（如“退出”）或释放时一并关闭它的停靠页，再次打开时重新停靠
+            this.Disposed += delegate
             {
                 Form doc = host.FindForm();
-                if (doc != null && !doc.IsDisposed)
+                if (doc != null && !doc.IsDisposed && !doc.Disposing)
                     doc.Close();
             };
         }

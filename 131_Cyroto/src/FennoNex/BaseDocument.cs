@@ -1,6 +1,7 @@
 /*
  * The docked window that carries one screen (a ControlBase) in the main window, found again by its
- * key; its closing is passed on to the main window's document events.
+ * key; its closing is passed on to the main window's document events. A screen that disposes
+ * itself closes its window with it, so that no empty tab is left.
  */
 using System;
 using System.Text.RegularExpressions;
@@ -26,6 +27,7 @@ namespace FennoNex
             {
                 if (_EmbedControlBase != null)
                 {
+                    _EmbedControlBase.Disposed -= new EventHandler(EmbedControlBase_Disposed);
                     Controls.Remove(_EmbedControlBase);
                 }
                 _EmbedControlBase = value;
@@ -33,6 +35,7 @@ namespace FennoNex
                 {
                     value.Dock = DockStyle.Fill;
                     Controls.Add(value);
+                    value.Disposed += new EventHandler(EmbedControlBase_Disposed);
                 }
             }
         }
@@ -54,6 +57,14 @@ namespace FennoNex
         private MainForm Host
         {
             get { return DockManager == null ? null : DockManager.FindForm() as MainForm; }
+        }
+
+        private void EmbedControlBase_Disposed(object sender, EventArgs e)
+        {
+            if (!IsDisposed && !Disposing)
+            {
+                Close();
+            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -1,5 +1,6 @@
 /*
- * One area of the DockManager (the document area or a side) holding its windows as tabs.
+ * One area of the DockManager (the document area or a side) holding its windows as tabs; the close
+ * button at the right of the tab strip closes the active window as its own Close does.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ namespace Cyroto.ClientUI
     public class ContentWindow : Panel
     {
         private TabControl tabControl;
+        private Button closeButton;
         private List<Content> _Contents = new List<Content>();
 
         internal ContentWindow(DockManager dockManager, DockState dockState)
@@ -23,6 +25,16 @@ namespace Cyroto.ClientUI
             tabControl.Dock = DockStyle.Fill;
             tabControl.SelectedIndexChanged += new EventHandler(tabControl_SelectedIndexChanged);
             Controls.Add(tabControl);
+            closeButton = new Button();
+            closeButton.Text = "×";
+            closeButton.FlatStyle = FlatStyle.Flat;
+            closeButton.FlatAppearance.BorderSize = 0;
+            closeButton.Size = new System.Drawing.Size(18, 18);
+            closeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            closeButton.Location = new System.Drawing.Point(Width - closeButton.Width - 2, 1);
+            closeButton.Click += new EventHandler(closeButton_Click);
+            Controls.Add(closeButton);
+            closeButton.BringToFront();
         }
 
         /// <summary>
@@ -111,6 +123,15 @@ namespace Cyroto.ClientUI
             if (page != null)
             {
                 page.Text = ((Content)sender).Text;
+            }
+        }
+
+        private void closeButton_Click(object sender, EventArgs e)
+        {
+            Content content = ActiveContent;
+            if (content != null)
+            {
+                content.Close();
             }
         }
 
