@@ -82,6 +82,7 @@ namespace Cyroto.Client.Doc.DataManage
 		public frmMain()
 		{
 			InitializeComponent();
+			this.GUID = "2D0CCDB9-164D-400F-AFBA-149DE3065BD2";//每个页面的唯一编号
 		}
 		#endregion
 

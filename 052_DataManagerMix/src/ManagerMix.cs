@@ -15,6 +15,11 @@ namespace DataManagerMix
     /// </summary>
     public class ManagerMix : DataManageBasic
     {
+        public ManagerMix()
+        {
+            this.GUID = "32AA2AD9-1919-44DB-923A-B64159A29CBD";//每个页面的唯一编号
+        }
+
         #region 实现接口,初始化
 
         /// <summary>

@@ -9,6 +9,11 @@ namespace ManyGridRunTimes
 {
     public class MainForm : FormManyGridRunTime
     {
+        public MainForm()
+        {
+            this.GUID = "D5233C98-2864-496E-BF4C-F307B8BA34FD";//每个页面的唯一编号
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             SelectDialog dialog = new SelectDialog();
