@@ -26,10 +26,10 @@ namespace Cyroto.ClientUI
             tabControl.SelectedIndexChanged += new EventHandler(tabControl_SelectedIndexChanged);
             Controls.Add(tabControl);
             closeButton = new Button();
-            closeButton.Text = "×";
-            closeButton.FlatStyle = FlatStyle.Flat;
-            closeButton.FlatAppearance.BorderSize = 0;
-            closeButton.Size = new System.Drawing.Size(18, 18);
+            closeButton.Text = "X";
+            closeButton.Padding = new Padding(0);
+            closeButton.Font = new System.Drawing.Font(Font.FontFamily, 6f);
+            closeButton.Size = new System.Drawing.Size(20, 18);
             closeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             closeButton.Location = new System.Drawing.Point(Width - closeButton.Width - 2, 1);
             closeButton.Click += new EventHandler(closeButton_Click);
