@@ -1,8 +1,9 @@
 /*
  * The settings dialogs the resource manager's menus open: roles (SYS_ROLES) and users (SYS_USERS,
- * without their passwords); the sign levels (FormSignSet) are 097's. Each is one of 097's one-table
- * dialogs (TableSetForm): the rows of its table in a grid where they are added, changed and deleted;
- * "保存" writes the changes back through the server's Update.
+ * their passwords hidden; a new user gets the empty password, as 005's NewUserDialog gives it); the
+ * sign levels (FormSignSet) are 097's. Each is one of 097's one-table dialogs (TableSetForm): the
+ * rows of its table in a grid where they are added, changed and deleted; "保存" writes the changes
+ * back through the server's Update.
  */
 namespace Cyroto.Client.RoleDesigner
 {
@@ -26,8 +27,15 @@ namespace Cyroto.Client.UserDesign
     public class UserDesignForm : Cyroto.Projects.RailWay.TableSetForm
     {
         public UserDesignForm()
-            : base("用户设计", "select ID, USERNAME, TRUENAME, USERROLE, ROLENAME, OFPOST, INVALIDDATE from SYS_USERS order by USERNAME")
+            : base("用户设计", "select ID, USERNAME, TRUENAME, USERROLE, ROLENAME, OFPOST, INVALIDDATE, PASSWORD from SYS_USERS order by USERNAME")
         {
+            Load += delegate { grid.Columns["PASSWORD"].Visible = false; };
+        }
+
+        protected override void NewRow(System.Data.DataRow row)
+        {
+            base.NewRow(row);
+            row["PASSWORD"] = Cyroto.Common.Encoder.Encrypt.ComputePassword("");
         }
     }
 }

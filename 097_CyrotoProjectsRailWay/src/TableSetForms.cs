@@ -1,7 +1,9 @@
 /*
  * The one-table settings dialogs of the system menu: the sign level of each role (SYS_SIGNLEVER,
  * "签名设置") and the mix-proportion report settings (BIZ_CDR_SETINGINFO, "配合比信息设置").
- * Each shows the rows of its table in a grid where they are added, changed and deleted; "保存"
+ * Each shows the rows of its table in a grid where they are added, changed and deleted; a row
+ * entered in the grid's new row goes into the table at once (Mono's DataGridView fails on Tab in an
+ * uncommitted new row). "保存" gives the added rows their ID (NewRow), drops those left empty and
  * writes the changes back through the server's Update.
  */
 using System;
@@ -21,6 +23,7 @@ namespace Cyroto.Projects.RailWay
         protected DataGridView grid = new DataGridView();
         protected DataTable table;
         private string sql;
+        private bool adding;
 
         public TableSetForm(string Title, string Sql)
         {
@@ -33,6 +36,7 @@ namespace Cyroto.Projects.RailWay
             btnSave.Text = "保存";
             btnSave.Dock = DockStyle.Bottom;
             btnSave.Click += new EventHandler(btnSave_Click);
+            grid.RowEnter += new DataGridViewCellEventHandler(grid_RowEnter);
             Controls.Add(grid);
             Controls.Add(btnSave);
             Load += new EventHandler(TableSetForm_Load);
@@ -42,9 +46,31 @@ namespace Cyroto.Projects.RailWay
         {
             DataSet ds = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { sql }) as DataSet;
             table = ds.Tables[0];
-            table.TableNewRow += delegate(object s, DataTableNewRowEventArgs args) { args.Row["ID"] = Guid.NewGuid().ToString(); };
             grid.DataSource = table;
             grid.Columns["ID"].Visible = false;
+        }
+
+        // 进入新行时把网格为它新建的行直接写入表中，再到这一行编辑：Mono的DataView.AddNew把新行报告两次，
+        // 在新行上按Tab时DataGridView出错
+        private void grid_RowEnter(object sender, DataGridViewCellEventArgs e)
+        {
+            if (adding || e.RowIndex != grid.NewRowIndex)
+                return;
+            adding = true;
+            int column = e.ColumnIndex;
+            BeginInvoke(new MethodInvoker(delegate
+            {
+                try
+                {
+                    BindingContext[table].EndCurrentEdit();
+                    ((CurrencyManager)BindingContext[table]).Refresh();
+                    grid.CurrentCell = grid.Rows[grid.NewRowIndex - 1].Cells[column];
+                }
+                finally
+                {
+                    adding = false;
+                }
+            }));
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -52,12 +78,32 @@ namespace Cyroto.Projects.RailWay
             grid.EndEdit();
             // 正在编辑的行也写回表中
             BindingContext[table].EndCurrentEdit();
+            // 新行保存时取ID；进入新行而什么也没填的行不保存
+            foreach (DataRow row in table.Select("", "", DataViewRowState.Added))
+            {
+                bool empty = true;
+                foreach (DataColumn column in table.Columns)
+                    if (column.ColumnName != "ID" && !row.IsNull(column))
+                        empty = false;
+                if (empty)
+                    row.Delete();
+                else if (row.IsNull("ID"))
+                    NewRow(row);
+            }
             DataTable changes = table.GetChanges();
             if (changes == null)
                 return;
             Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", changes);
             table.AcceptChanges();
             MessageBoxs.ShowInfoMessage("保存成功");
+        }
+
+        /// <summary>
+        /// 新增行保存前的赋值
+        /// </summary>
+        protected virtual void NewRow(DataRow row)
+        {
+            row["ID"] = Guid.NewGuid().ToString();
         }
     }
 
