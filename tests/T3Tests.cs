@@ -119,6 +119,13 @@ namespace Cyroto.Tests
             });
         }
 
+        private static void Tab(DataGridView grid)
+        {
+            typeof(DataGridView).GetMethod("ProcessDataGridViewKey", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new KeyEventArgs(Keys.Tab) });
+            Application.DoEvents();
+        }
+
         [Fact]
         public void UserDesignAddsAUserOverTabWhoLogsInWithTheEmptyPassword()
         {
@@ -136,11 +143,14 @@ namespace Cyroto.Tests
             grid.BeginEdit(true);
             grid.EditingControl.Text = "t3user";
             Application.DoEvents();
-            // Tab 到下一列
-            typeof(DataGridView).GetMethod("ProcessDataGridViewKey", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(grid, new object[] { new KeyEventArgs(Keys.Tab) });
-            Application.DoEvents();
+            // Tab 到下一列：姓名，再到角色
+            Tab(grid);
             Assert.Equal("TRUENAME", grid.CurrentCell.OwningColumn.Name);
+            Tab(grid);
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = "01";
+            Tab(grid);
+            Assert.Equal("ROLENAME", grid.CurrentCell.OwningColumn.Name);
             // 进入新行又离开、未填写的行不保存
             grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["USERNAME"];
             Application.DoEvents();
@@ -156,6 +166,11 @@ namespace Cyroto.Tests
             Assert.Equal(1, users.Rows.Count);
             Assert.NotEqual("", users.Rows[0]["ID"].ToString());
             Assert.True(Agent.CheckUser("t3user", ""));
+            // 登录时读出用户的有效期
+            string user = ClientLoginInfos.ClientLoginInfo.UserName;
+            typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "t3user", "" });
+            Assert.True(ClientLoginInfos.ClientLoginInfo.UserInvalidDate > DateTime.Now);
+            ClientLoginInfos.ClientLoginInfo.UserName = user;
         }
     }
 }
