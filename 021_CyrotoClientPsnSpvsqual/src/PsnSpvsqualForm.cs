@@ -55,8 +55,8 @@ namespace Cyroto.Client.PsnSpvsqual
                 strCol1.Add("JIANJCAPADD");
                 strCol1.Add("IFJIAOJIAN");
                 strCol1.Add("JIAOJNUM");
-                strCol1.Add("JIAOJREGDATE, ");
-                strCol1.Add("JIAOJDEP, ");
+                strCol1.Add("JIAOJREGDATE");
+                strCol1.Add("JIAOJDEP");
                 strCol1.Add("JIAOJCAPADD");
                 strCol1.Add("IFJIAOZHUANJ");
                 strCol1.Add("JIAOZJDEP");
@@ -81,7 +81,7 @@ namespace Cyroto.Client.PsnSpvsqual
                 strCol1.Add("ZXSNUM");
                 strCol1.Add("IFJTBZJ");
                 strCol1.Add("JTBZJADD");
-                strCol1.Add("JTBZJNUM,");
+                strCol1.Add("JTBZJNUM");
                 strCol1.Add("JTBZJMAJOR");
                 strCol1.Add("JTBZJDATE");
                 strCol1.Add("IFSYGCS");

@@ -217,6 +217,7 @@ namespace Cyroto.Client.PersonWagechange
                 Selection selection = (Selection)e.Node.Tag;
                 if (selection != null && selection.TypeFlag == "@PSNNODE")
                 {
+                    depCode = selection.Code;
                     // The person's highest existing RECNUM decides the new row's number; for
                     // example, a max of 3 gives 4, and a null scalar leaves num at 0.
                     object strnum = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar",
@@ -235,8 +236,8 @@ namespace Cyroto.Client.PersonWagechange
 
                     Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
 
-                    // The grid filter is rebuilt and sorted by RECNUM before BindGrid reloads, so
-                    // the new row shows in sequence.
+                    // The grid filter (the person's rows) is rebuilt and sorted by RECNUM before
+                    // BindGrid reloads, so the new row shows in sequence.
                     base.Where = " (" + empName + " IN (SELECT CODE FROM BIZ_PSN_BASEINFO WHERE (CODE = '" + depCode + "'))) ORDER BY  RECNUM ";
                      
                     BindGrid();

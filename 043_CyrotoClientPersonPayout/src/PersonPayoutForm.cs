@@ -158,6 +158,7 @@ namespace Cyroto.Client.PersonPayout
 
                 if(ss!=null&&ss.TypeFlag=="@PSNNODE")
                 {
+					depCode=ss.Code;
 				
 				
 					string anCmd;

@@ -295,10 +295,10 @@ namespace Cyroto.Client.PersonContInue
                     string actionName5 = "GetDataTable";
                     object[] arrParams3 = new object[1];
                     // Runs one query per contract to look up the person's department, matching by
-                    // the contract's NAME against BIZ_PSN_BASEINFO.CODE.
+                    // the contract's NAME against BIZ_PSN_BASEINFO.CODE; no match leaves it empty.
                     arrParams3[0] = "select OFDEP from BIZ_PSN_BASEINFO where code = '" + EscapeSql(NAME) + "'";
                     System.Data.DataTable dtPayOffers2 = Cyroto.Services.Agent.CallService(assemblyNameFile2, actionName5, arrParams3) as DataTable;
-                    string DEP = dtPayOffers2.Rows[0][0].ToString();//部门编码
+                    string DEP = dtPayOffers2.Rows.Count == 0 ? "" : dtPayOffers2.Rows[0][0].ToString();//部门编码（合同的员工不在人员表中时为空）
                     string Post = "";//岗位编码
                     string Position = "";//职务编码
                     string CONTCODE = dtPayOffers1.Rows[i]["CONTCODE"].ToString();//合同编码

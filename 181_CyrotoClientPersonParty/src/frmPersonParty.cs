@@ -2,10 +2,12 @@
  * Base of the HR record screens. Each screen names its table (whose NAME column holds the
  * employee code), its GUID and its columns; this list screen shows the departments with their
  * employees in the tree, and a double click on a node lists the rows of the employees whose code
- * starts with the node's code. Adding, editing and deleting come from ListMainForm. Like the other
+ * starts with the node's code. Adding, editing and deleting come from ListMainForm; a new grid row takes
+ * its employee from the node chosen, and a row with none is not saved. Like the other
  * ListMainForm screens, it builds its panes, menus and toolbar in OnLoad, once.
  */
 using System;
+using System.Data;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.TreeListEdit;
@@ -34,6 +36,20 @@ namespace Cyroto.Client.PersonParty
         {
             base.OnLoad(e);
             LoadUI();
+        }
+
+        /// <summary>
+        /// 新行的员工（NAME）取自树上选中的节点（037 的表格锁定该列）：未选节点时加的行没有员工，不保存
+        /// </summary>
+        public override void gridView1_CellValueChanged(object sender, IS.VELVETO.WinUI.DataExpress.Grid.Views.Base.CellValueChangedEventArgs e)
+        {
+            DataRow row = gridView1.GetDataRow(e.RowHandle);
+            if (row != null && row.Table.Columns.Contains("NAME") && row["NAME"].ToString().Length == 0)
+            {
+                MessageBox.Show("请先在左边的树上选择员工！");
+                return;
+            }
+            base.gridView1_CellValueChanged(sender, e);
         }
 
         /// <summary>
