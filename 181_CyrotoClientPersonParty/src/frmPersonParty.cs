@@ -3,7 +3,7 @@
  * employee code), its GUID and its columns; this list screen shows the departments with their
  * employees in the tree, and a double click on a node lists the rows of the employees whose code
  * starts with the node's code. Adding, editing and deleting come from ListMainForm; a new grid row takes
- * its employee from the node chosen, and a row with none is not saved. Like the other
+ * its employee from the node chosen, and one added with no node chosen is taken back. Like the other
  * ListMainForm screens, it builds its panes, menus and toolbar in OnLoad, once.
  */
 using System;
@@ -39,14 +39,19 @@ namespace Cyroto.Client.PersonParty
         }
 
         /// <summary>
-        /// 新行的员工（NAME）取自树上选中的节点（037 的表格锁定该列）：未选节点时加的行没有员工，不保存
+        /// 新行的员工（NAME，037 的表格锁定该列）取自树上选中的节点：未选节点时加的行没有员工，撤下不存
         /// </summary>
         public override void gridView1_CellValueChanged(object sender, IS.VELVETO.WinUI.DataExpress.Grid.Views.Base.CellValueChangedEventArgs e)
         {
             DataRow row = gridView1.GetDataRow(e.RowHandle);
-            if (row != null && row.Table.Columns.Contains("NAME") && row["NAME"].ToString().Length == 0)
+            if (ClickedNode == null && row != null && row.RowState == DataRowState.Added && row.Table.Columns.Contains("NAME") && row["NAME"].ToString().Length == 0)
             {
-                MessageBox.Show("请先在左边的树上选择员工！");
+                BeginInvoke(new MethodInvoker(delegate
+                {
+                    if (row.RowState != DataRowState.Added) return;
+                    row.Delete();
+                    MessageBox.Show("请先在左边的树上选择员工！");
+                }));
                 return;
             }
             base.gridView1_CellValueChanged(sender, e);

@@ -1,0 +1,248 @@
+/*
+ * The 人事管理 screens as the start page opens them (Agent.CallBiz with the node's business ID): 续签合同提醒
+ * (123) rebuilds its list over a contract whose employee is not filed; 合同签订 (037) saves a grid row only
+ * with the employee chosen in the tree; 监理资格信息表 (021) lists its columns; 薪资发放记录 (043) and 薪资调整变动表
+ * (022) copy the pay rows into their tables and list the person double-clicked; 单位员工注册 (040) lists a
+ * department's staff and files a new one under it, seen by the screens that read OFDEP.
+ */
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyroto.Client.BizUI.TreeListEdit;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+using GridControl = IS.VELVETO.WinUI.DataExpress.Grid.GridControl;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class T2Tests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+        }
+
+        /// <summary>
+        /// 本地库上一个部门（01）及其员工张三（0101）
+        /// </summary>
+        private static void OneEmployee()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D01', '01', '工程部')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P1', '0101', '张三', '01')");
+        }
+
+        private static object Field(object Target, string Name)
+        {
+            for (Type t = Target.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(Name, Members) != null) return t.GetField(Name, Members).GetValue(Target);
+            return null;
+        }
+
+        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                if (n.Text == Text) return n;
+                TreeNode found = Find(n.Nodes, Text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private static TreeNodeMouseClickEventArgs Click(TreeView Tree, string Text, int Clicks)
+        {
+            return new TreeNodeMouseClickEventArgs(Find(Tree.Nodes, Text), MouseButtons.Left, Clicks, 0, 0);
+        }
+
+        /// <summary>
+        /// 打开业务（打开时的提示框关掉）
+        /// </summary>
+        private static ListMainForm Open(string BizID)
+        {
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz(BizID); screen.Show(); });
+            return screen;
+        }
+
+        [Fact]
+        public void ContractRenewalOpensOverAContractWhoseEmployeeIsNotFiled()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE) VALUES ('C1', '0101', 'HT01')");
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE) VALUES ('C2', '', 'HT02')");
+            ListMainForm screen = Open("a456549c-494e-4d2e-aec2-0feddc8a504e");
+            try
+            {
+                DataTable rows = Rows("SELECT NAME, DEP, CONTNUM FROM BIZ_OTH_CONTCONTINUE ORDER BY CONTNUM");
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal("01", rows.Rows[0]["DEP"]);
+                Assert.Equal("", rows.Rows[1]["DEP"]);
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "工程部", 2));
+                Assert.Equal("HT01", screen.GetListData().Rows[0]["CONTNUM"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 按表格的 + 加一行，在该行的合同编号格里输入并离开，返回提示
+        /// </summary>
+        private static string[] AddGridRow(ListMainForm Screen, string ContractNumber)
+        {
+            GridControl grid = (GridControl)Field(Screen, "gridControl1");
+            DataGridView cells = (DataGridView)Field(grid, "Grid");
+            return ReportTests.ClosingMessages(delegate
+            {
+                ((Button)Field(grid.EmbeddedNavigator.Buttons.Append, "Face")).PerformClick();
+                cells.CurrentCell = cells.Rows[cells.Rows.Count - 1].Cells["CONTNUM"];
+                cells.BeginEdit(true);
+                cells.EditingControl.Text = ContractNumber;
+                cells.NotifyCurrentCellDirty(true);
+                typeof(DataGridView).GetMethod("ProcessDialogKey", Members).Invoke(cells, new object[] { Keys.Tab });
+            }).ToArray();
+        }
+
+        [Fact]
+        public void ContractSigningSavesAGridRowOnlyWithItsEmployee()
+        {
+            OneEmployee();
+            ListMainForm screen = Open("8e726bfb-07f1-44b2-b768-ce1e93976bf7");
+            try
+            {
+                GridControl grid = (GridControl)Field(screen, "gridControl1");
+                Assert.Equal(new[] { "请先在左边的树上选择员工！" }, ReportTests.ClosingMessages(((Button)Field(grid.EmbeddedNavigator.Buttons.Append, "Face")).PerformClick).ToArray());
+                Assert.Empty(((DataTable)grid.DataSource).Rows);
+
+                screen.treeView1_NodeMouseClick(screen.treeView1, Click(screen.treeView1, "张三", 1));
+                Assert.Empty(AddGridRow(screen, "N2"));
+                DataRow row = (DataRow)Assert.Single(Rows("SELECT NAME, CONTNUM FROM BIZ_PSN_CONTSIGN").Rows);
+                Assert.Equal("0101", row["NAME"]);
+                Assert.Equal("N2", row["CONTNUM"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void QualificationListShowsTheColumnsItNames()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_PSN_SPVSQUAL (ID, NAME, JIAOJREGDATE, JIAOJDEP, JTBZJNUM) VALUES ('Q1', '0101', '2026-01-01', '交通部', 'J9')");
+            ListMainForm screen = Open("4261d400-464b-4a65-97e4-84235f426db3");
+            try
+            {
+                DataRow row = (DataRow)Assert.Single(screen.GetListData().Rows);
+                Assert.Equal("交通部", row["JIAOJDEP"]);
+                Assert.Equal("J9", row["JTBZJNUM"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 一条审批过、未发放的薪资记录
+        /// </summary>
+        private static void ApprovedPay()
+        {
+            Sql("INSERT INTO BIZ_PSN_PAYSTRUCT (ID, NAME, IFAPPROVED, IFRECORD, REALWAGE, RECNUM, YEARMONTH, POSTGRADE, POSTADD, WAGETABLE, WAGEGRADE, BASEWAGE, QUALIADD) " +
+                "VALUES ('S1', '0101', 1, 0, 3000, 0, '2026-12', '三级', 500, '职员', 3, 2000, 300)");
+        }
+
+        [Fact]
+        public void PayoutRecordsTheApprovedPayAndListsThePersonDoubleClicked()
+        {
+            OneEmployee();
+            ApprovedPay();
+            ListMainForm screen = Open("47b16554-ed58-4902-b2d4-cca08a5af0b8");
+            try
+            {
+                DataRow paid = (DataRow)Assert.Single(Rows("SELECT NAME, REALWAGE, RECNUM, YEARMONTH, SENDTYPE, SENDDATE FROM BIZ_PSN_PAYOUT").Rows);
+                Assert.Equal("0101", paid["NAME"]);
+                Assert.Equal(3000m, Convert.ToDecimal(paid["REALWAGE"]));
+                Assert.Equal("2026-12", paid["YEARMONTH"]);
+                Assert.NotEqual("", paid["SENDDATE"]);
+                Assert.Equal("1", Rows("SELECT IFRECORD FROM BIZ_PSN_PAYSTRUCT").Rows[0][0].ToString());
+
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "张三", 2));
+                DataTable shown = screen.GetListData();
+                Assert.Equal(2, shown.Rows.Count);
+                Assert.True(shown.Columns.Contains("BANKNUM") && shown.Columns.Contains("WAGESUM") && shown.Columns.Contains("CASH"));
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void WageChangeRecordsThePayAndListsThePersonDoubleClicked()
+        {
+            OneEmployee();
+            ApprovedPay();
+            ListMainForm screen = Open("d84037af-43bc-4880-be6f-137df91c6b53");
+            try
+            {
+                DataRow change = (DataRow)Assert.Single(Rows("SELECT NAME, RECNUM, CHGTOCLASS, REALYCLASS, CHANGEDATE FROM BIZ_PSN_WAGECHANGE").Rows);
+                Assert.Equal("0101", change["NAME"]);
+                Assert.Equal("职员", change["CHGTOCLASS"]);
+                Assert.Equal("职员", change["REALYCLASS"]);
+                Assert.NotEqual(DBNull.Value, change["CHANGEDATE"]);
+
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "张三", 2));
+                Assert.Equal(2, screen.GetListData().Rows.Count);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void StaffRegisterListsADepartmentAndFilesANewEmployeeUnderIt()
+        {
+            OneEmployee();
+            Form screen = CallBiz("26c08f08-0e8b-4a33-b808-d40e8a791510");
+            try
+            {
+                screen.Show();
+                TreeView tree = (TreeView)Field(screen, "treeView1");
+                MethodInfo click = screen.GetType().GetMethod("treeView1_NodeMouseClick");
+                click.Invoke(screen, new object[] { tree, Click(tree, "工程部", 1) });
+                DataTable shown = (DataTable)((GridControl)Field(screen, "gridControl1")).DataSource;
+                Assert.Equal("张三", ((DataRow)Assert.Single(shown.Rows))["NAME"]);
+
+                tree.SelectedNode = Find(tree.Nodes, "工程部");
+                bool added = false;
+                string[] messages = ReportTests.ClosingMessages(delegate { screen.GetType().GetMethod("注册新员工ToolStripMenuItem_Click").Invoke(screen, new object[] { null, EventArgs.Empty }); }, delegate (Form f)
+                {
+                    if (!(f is FrmInsertOrUpdate)) return;
+                    foreach (Form o in Application.OpenForms)
+                        if (o.GetType().FullName.Contains("MessageBox")) return;
+                    foreach (Control c in f.Controls)
+                        if (c is Button && c.Text.StartsWith(added ? "取消" : "添加"))
+                            f.BeginInvoke(new MethodInvoker(((Button)c).PerformClick));
+                    if (!added) f.Controls.Find("ed_NAME", true)[0].Text = "李四";
+                    added = true;
+                }).ToArray();
+                Assert.Equal(new[] { "添加成功!" }, messages);
+                Assert.Equal("01", Rows("SELECT OFDEP FROM BIZ_PSN_BASEINFO WHERE NAME = '李四'").Rows[0][0]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+    }
+}
