@@ -3,7 +3,8 @@
  * (123) rebuilds its list over a contract whose employee is not filed; 合同签订 (037) saves a grid row only
  * with the employee chosen in the tree; 监理资格信息表 (021) lists its columns; 薪资发放记录 (043) and 薪资调整变动表
  * (022) copy the pay rows into their tables and list the person double-clicked; 单位员工注册 (040) lists a
- * department's staff and files a new one under it, seen by the screens that read OFDEP.
+ * department's staff and files a new one under it, seen by the screens that read OFDEP; 薪资管理 (067)
+ * saves an edit typed into its grid; 单位培训计划 (008) lists and files a department's plans.
  */
 using System;
 using System.Data;
@@ -238,6 +239,60 @@ namespace Cyroto.Tests
                 }).ToArray();
                 Assert.Equal(new[] { "添加成功!" }, messages);
                 Assert.Equal("01", Rows("SELECT OFDEP FROM BIZ_PSN_BASEINFO WHERE NAME = '李四'").Rows[0][0]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayStructureSavesAnEditTypedIntoItsGrid()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_PSN_PAYSTRUCT (ID, NAME, IFAPPROVED, IFRECORD, REALWAGE, RECNUM, YEARMONTH) VALUES ('S1', '0101', 0, 0, 3000, 0, '2026-12')");
+            ListMainForm screen = Open("D046B292-6DC3-4d26-8392-265B7D5C99FF");
+            try
+            {
+                screen.BindGrid();
+                DataTable rows = (DataTable)((GridControl)Field(screen, "gridControl1")).DataSource;
+                rows.Rows[0]["BASEWAGE"] = "2500";
+                Assert.Equal(1, screen.SaveUpdate());
+                Assert.Equal("2500", Rows("SELECT BASEWAGE FROM BIZ_PSN_PAYSTRUCT").Rows[0][0]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TrainingPlanListsAndFilesADepartmentsPlans()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_DEP_TRAINPLAN (ID, DEPNAME, TRAINNAME) VALUES ('T1', '01', '安全培训')");
+            Sql("INSERT INTO BIZ_DEP_TRAINPLAN (ID, DEPNAME, TRAINNAME) VALUES ('T2', '02', '技术培训')");
+            ListMainForm screen = Open("8ce3f444-40cd-4ae0-92b0-c45dba2d67e9");
+            try
+            {
+                screen.treeView1_NodeMouseClick(screen.treeView1, Click(screen.treeView1, "工程部", 1));
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "工程部", 2));
+                Assert.Equal("安全培训", ((DataRow)Assert.Single(screen.GetListData().Rows))["TRAINNAME"]);
+
+                bool added = false;
+                string[] messages = ReportTests.ClosingMessages(screen.ShowAdd, delegate (Form f)
+                {
+                    if (!(f is FrmInsertOrUpdate)) return;
+                    foreach (Form o in Application.OpenForms)
+                        if (o.GetType().FullName.Contains("MessageBox")) return;
+                    foreach (Control c in f.Controls)
+                        if (c is Button && c.Text.StartsWith(added ? "取消" : "添加"))
+                            f.BeginInvoke(new MethodInvoker(((Button)c).PerformClick));
+                    if (!added) f.Controls.Find("ed_TRAINNAME", true)[0].Text = "质量培训";
+                    added = true;
+                }).ToArray();
+                Assert.Equal(new[] { "添加成功!" }, messages);
+                Assert.Equal("01", Rows("SELECT DEPNAME FROM BIZ_DEP_TRAINPLAN WHERE TRAINNAME = '质量培训'").Rows[0][0]);
             }
             finally
             {

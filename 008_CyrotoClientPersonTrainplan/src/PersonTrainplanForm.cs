@@ -1,7 +1,7 @@
 /*
  * Sets up a screen derived from frmPersonParty for the BIZ_DEP_TRAINPLAN table: the constructor
- * runs the designer setup for layout and grid options, then OnLoad gives the base form a fixed
- * list of column names to show.
+ * runs the designer setup for layout and grid options and selects by the department column, then
+ * OnLoad gives the base form a fixed list of column names to show.
  */
 using System;
 using System.Collections.Specialized;
@@ -30,6 +30,8 @@ namespace Cyroto.Client.PersonTrainplan
 			// Windows 窗体设计器支持所必需的
 			//
 			InitializeComponent();
+			//单位的培训计划：表中无员工列（NAME），按部门（DEPNAME）筛选和预置
+			base.SelectByColumn="DEPNAME";
 		}
 
 

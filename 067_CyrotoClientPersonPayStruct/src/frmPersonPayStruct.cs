@@ -84,6 +84,7 @@ namespace Cyroto.Client.PersonPayStruct
             //View显示顺序
             lstDisplayColumns.Add("RECNUM");
             lstDisplayColumns.Add("NAME");
+            lstDisplayColumns.Add("ID");
             lstDisplayColumns.Add("WAGEGRADE");
             lstDisplayColumns.Add("POSTGRADE");
             lstDisplayColumns.Add("WAGETABLE");
@@ -136,8 +137,8 @@ namespace Cyroto.Client.PersonPayStruct
             lstDisplayColumns.Add("REALWAGE");
 
             // The strings are BIZ_PSN_PAYSTRUCT column names, including those written by pRefresh
-            // and Compute, and the order of the Add calls is the order the view shows them in. The
-            // list is assigned after base.OnLoad has run.
+            // and Compute, and the order of the Add calls is the order the view shows them in; ID
+            // is the key a grid edit is saved by. The list is assigned after base.OnLoad has run.
             this.DisplayColumns = lstDisplayColumns;
         }
 
