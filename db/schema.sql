@@ -265,3 +265,12 @@ ALTER TABLE BIZ_PSN_BASEINFO ADD COLUMN STARTTIME NVARCHAR(255);
 CREATE TRIGGER SYS_ROLLCALL_RUN AFTER INSERT ON SYS_ROLLCALL BEGIN
 INSERT OR REPLACE INTO SYS_BIZPARAMETER (ID, BIZID, PARAMETER) VALUES ('b2c0e0a0-0000-4000-8000-000000000040', '7a1d0c2e-0000-4000-8005-000000000003', NEW.ID);
 END;
+
+-- r1, the ZLGL tree (资源列表 of 097's 资料管理 and 017's 资源管理): a project's units and a unit's contract sections
+-- are rows of BIZ_CDR_CTDEP (InsertUnit: OFPRJ, ATDEP; InsertComPact: OFPRJ, ATDEP, CTNUM), named from BIZ_CDR_ORGINFO
+-- and BIZ_MSP_SUBSCT. A tree level reads one table, so these two views give each level its code, name and link:
+-- a unit by its code (ATDEP) under its project's code, a contract section by its code (CTNUM) under project|unit.
+CREATE VIEW V_ZLGL_DEP AS SELECT c.ID, c.OFPRJ, c.ATDEP AS CODE, o.DEPNAME, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.SCDL, c.SCST
+FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_CDR_ORGINFO o ON o.CODE = c.ATDEP WHERE IFNULL(c.CTNUM, '') = '';
+CREATE VIEW V_ZLGL_PCT AS SELECT c.ID, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.CTNUM AS CODE, s.CTCTENGN, c.SCDL, c.SCST
+FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_MSP_SUBSCT s ON s.CODE = c.CTNUM WHERE IFNULL(c.CTNUM, '') <> '';

@@ -82,7 +82,8 @@ namespace Cyroto.Projects.RailWay
                 // Each case writes the complete set of tree items, so moving between node types
                 // leaves no stale enabled state. The cases differ mainly in which create, delete
                 // and rename actions fit the node's level, with upload, download and export
-                // enabled at every level.
+                // enabled at every level. The new-data item is named @New; Mono's item lookup by
+                // name is case-sensitive, as .NET's is not.
                 switch (selType)
                 {
                     // Top node: creating a project is the only create action offered, nothing can
@@ -90,7 +91,7 @@ namespace Cyroto.Projects.RailWay
                     // all statistic and supervision items are off.
                     case "@TOPNODE":
                         this.MainListTree.ContextMenuStrip.Enabled = true;
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = false;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = false;
                         this.MainListTree.ContextMenuStrip.Items["@NewUnit"].Enabled = false;
 
                         this.SetToolItemEnable("@NewPro", true);
@@ -126,7 +127,7 @@ namespace Cyroto.Projects.RailWay
                     // or renamed.
                     case "@PRJ":
                         this.MainListTree.ContextMenuStrip.Enabled = true;
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = false;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = false;
                         this.MainListTree.ContextMenuStrip.Items["@NewUnit"].Enabled = true;
 
                         this.SetToolItemEnable("@NewPro", false);
@@ -162,7 +163,7 @@ namespace Cyroto.Projects.RailWay
                     // actions, and rename stays available.
                     case "@DEP":
                         this.MainListTree.ContextMenuStrip.Enabled = true;
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = false;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = false;
                         this.MainListTree.ContextMenuStrip.Items["@NewUnit"].Enabled = false;
 
                         this.SetToolItemEnable("@NewPro", false);
@@ -198,7 +199,7 @@ namespace Cyroto.Projects.RailWay
                     // actions.
                     case "@PCT":
                         this.MainListTree.ContextMenuStrip.Enabled = true;
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = false;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = false;
                         this.MainListTree.ContextMenuStrip.Items["@NewUnit"].Enabled = false;
 
                         this.SetToolItemEnable("@NewPro", false);
@@ -234,7 +235,7 @@ namespace Cyroto.Projects.RailWay
                     // the only case that can enable pasting a copied use case.
                     case "@PRJSORT":
                         this.MainListTree.ContextMenuStrip.Enabled = true;
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = false;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = false;
                         this.MainListTree.ContextMenuStrip.Items["@NewUnit"].Enabled = false;
 
                         this.SetToolItemEnable("@NewPro", false);
@@ -293,7 +294,7 @@ namespace Cyroto.Projects.RailWay
                         this.SetToolItemEnable("@DeleteCompacts", false);
                         this.SetToolItemEnable("@DelProType", false);
                         this.SetToolItemEnable("@DelTemlate", true);
-                        this.MainListTree.ContextMenuStrip.Items["@NEW"].Enabled = true;
+                        this.MainListTree.ContextMenuStrip.Items["@New"].Enabled = true;
                         this.MainListTree.ContextMenuStrip.Items["@ReName"].Enabled = true;
                         this.SetToolItemEnable("@DataUpdate", true);
                         this.SetToolItemEnable("@DataDownLoad", true);
