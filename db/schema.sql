@@ -269,8 +269,9 @@ END;
 -- r1, the ZLGL tree (资源列表 of 097's 资料管理 and 017's 资源管理): a project's units and a unit's contract sections
 -- are rows of BIZ_CDR_CTDEP (InsertUnit: OFPRJ, ATDEP; InsertComPact: OFPRJ, ATDEP, CTNUM), named from BIZ_CDR_ORGINFO
 -- and BIZ_MSP_SUBSCT. A tree level reads one table, so these two views give each level its code, name and link:
--- a unit by its code (ATDEP) under its project's code, a contract section by its code (CTNUM) under project|unit.
+-- a unit by its code (ATDEP) under its project's code, a contract section by its code (CTNUM) under project|unit, named
+-- by the ID of its BIZ_MSP_SUBSCT row (the ID 新建合同段 selects the new section by).
 CREATE VIEW V_ZLGL_DEP AS SELECT c.ID, c.OFPRJ, c.ATDEP AS CODE, o.DEPNAME, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.SCDL, c.SCST
 FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_CDR_ORGINFO o ON o.CODE = c.ATDEP WHERE IFNULL(c.CTNUM, '') = '';
-CREATE VIEW V_ZLGL_PCT AS SELECT c.ID, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.CTNUM AS CODE, s.CTCTENGN, c.SCDL, c.SCST
+CREATE VIEW V_ZLGL_PCT AS SELECT IFNULL(s.ID, c.ID) AS ID, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.CTNUM AS CODE, s.CTCTENGN, c.SCDL, c.SCST
 FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_MSP_SUBSCT s ON s.CODE = c.CTNUM WHERE IFNULL(c.CTNUM, '') <> '';

@@ -670,6 +670,9 @@ namespace Cyroto.Client.Doc.DataManage
             string PrjCode1 = BizCommon.GetNodeCode(n, "@PRJ");
             string DepCode = BizCommon.GetNodeCode(n, "@DEP");
             string CTCode = BizCommon.GetNodeCode(n, "@PCT");
+            //合同段、工程划分的下级由本方法载入，先清掉树定义已载入的下级，免得重复
+            if (Select.TypeFlag == "@PCT" || Select.TypeFlag == "@PRJSORT")
+                n.Nodes.Clear();
             //递归实例方法
             LeftTreeAddPrjUserSite(n, 0, PrjCode1, DepCode, CTCode);
 
