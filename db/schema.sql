@@ -275,3 +275,6 @@ CREATE VIEW V_ZLGL_DEP AS SELECT c.ID, c.OFPRJ, c.ATDEP AS CODE, o.DEPNAME, c.OF
 FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_CDR_ORGINFO o ON o.CODE = c.ATDEP WHERE IFNULL(c.CTNUM, '') = '';
 CREATE VIEW V_ZLGL_PCT AS SELECT IFNULL(s.ID, c.ID) AS ID, c.OFPRJ || '|' || c.ATDEP AS PRJDEP, c.CTNUM AS CODE, s.CTCTENGN, c.SCDL, c.SCST
 FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_MSP_SUBSCT s ON s.CODE = c.CTNUM WHERE IFNULL(c.CTNUM, '') <> '';
+-- r1: a template instance records the client program its template refers to (CROSHSFML, empty as 097's and 017's
+-- drop of a template on a project division writes it).
+ALTER TABLE BIZ_CDR_PRJMODEUSE ADD COLUMN CROSHSFML NVARCHAR(255);
