@@ -160,7 +160,8 @@ namespace Cyroto.Projects.RailWay
 
             if (objall != null)
             {
-                int countRecord = (int)objall;
+                // SQLite gives count() as a long, which does not unbox as int.
+                int countRecord = Convert.ToInt32(objall);
                 int totalPage = 0;//总页数
                 totalPage = countRecord / this.NumPertime;
                 int lastPage = countRecord % this.NumPertime;
