@@ -44,6 +44,8 @@ namespace DataManager
             InitTreeView(treeView1, new EventArgs());
 
             Panel_Tool.Controls.Add(treeView1);
+            //父类的树仍在 Panel_Tool 中并排在前面，新树须放到它前面才能显示
+            treeView1.BringToFront();
         }
         /// <summary>
         /// 构建住菜单夹
