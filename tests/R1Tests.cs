@@ -1,0 +1,181 @@
+/*
+ * The ZLGL tree (资源列表) and the screens on it, on a copy of the template database in local-service
+ * mode: 097's 资料管理 (opened from the 工程项目 menu) adds a unit, a contract section and a project
+ * division under the node chosen, each showing under it at once; a template dropped on a division is
+ * its template instance, whose data list opens (paged by SQLite's count); 017's 资源管理 (its start-page node) shows the same
+ * tree once and opens a template instance in TemplateHeiway.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyroto.Bases.ControlBases;
+using Cyroto.Client;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class R1Tests
+    {
+        private static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+        }
+
+        private static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f != null) return f.GetValue(o);
+            }
+            return null;
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(name);
+        }
+
+        private static TreeNode Only(TreeNode parent, string typeFlag)
+        {
+            return Assert.Single(parent.Nodes.Cast<TreeNode>().Where(n => ((Selection)n.Tag).TypeFlag == typeFlag));
+        }
+
+        /// <summary>
+        /// A project with a unit, a contract section and a division, as 097's dialogs file them.
+        /// </summary>
+        private static void Project()
+        {
+            Sql("INSERT INTO BIZ_CDR_PRJITEM (ID, CODE, PRJNAME) VALUES ('p1', '0001', '京沪线')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertComPact", new string[0], "0001", "01", false, "c1", "一标", "9999", "0001", "K0+000", "K6+999");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "AddRowPrjSort", "s1", "01", "路基", "", 0, 1, "0001", "01", "0001", "0001", "");
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, SCDF) VALUES ('h1', '0001', '压实度', '1')");
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, SHEETID, VIEWDLL, VIEWCLASS) VALUES ('m1', '0001', '压实度模板', '1', 'h1', 'Cyroto.Client.Doc.DataManage.dll', 'Cyroto.Client.Doc.DataManage.TemplateHeiway')");
+            Sql("INSERT INTO BIZ_CDR_PRJMODEUSE (ID, CODE, MODE, PRJSORT, OFPRJITEM, OFDEP, CTNUM, PRJMODE, SCSV, DISPORDER) VALUES ('mu1', '0001', '压实度检验', '01', '0001', '01', '0001', 'm1', '0', '0')");
+        }
+
+        private static ControlBase OpenFromMenu(string content)
+        {
+            Agent.LoadCache();
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            string id = Rows("select ID from SYS_SOLCONTENT where DESCRIPTION = '" + content + "'").Rows[0][0].ToString();
+            ControlBase screen = (ControlBase)Agent.OpenRuntime(id);
+            Form page = new Form();
+            screen.Dock = DockStyle.Fill;
+            page.Controls.Add(screen);
+            page.Show();
+            Application.DoEvents();
+            return screen;
+        }
+
+        /// <summary>
+        /// Answers 097's dialogs: a unit's name, a new contract section's name, a division's name.
+        /// </summary>
+        private static void Answer(Form f)
+        {
+            if (f.Tag != null) return;
+            f.Tag = 1;
+            if (f is Cyroto.Projects.RailWay.FormSelectUnit)
+            {
+                ((TextBox)Field(f, "txtDEPNAME")).Text = "二公司";
+                f.BeginInvoke((MethodInvoker)delegate { Call(f, "btnOK_Click", null, EventArgs.Empty); });
+            }
+            else if (f is Cyroto.Projects.RailWay.FormCompact)
+            {
+                ((Button)Field(f, "btnNew")).PerformClick();
+                ((Control)Field(f, "txtCTCTENGN")).Text = "二标";
+                // 保存时的提示框要在计时器的处理之外打开，才能被关掉
+                f.BeginInvoke((MethodInvoker)delegate { Call(f, "btnSubmit_Click", null, EventArgs.Empty); });
+            }
+            else if (f is Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic)
+            {
+                f.BeginInvoke((MethodInvoker)delegate { ((Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic)f).btnOk_Click(null, EventArgs.Empty); });
+            }
+            else if (f is Cyroto.Projects.RailWay.FormSonProjectType)
+            {
+                ((Cyroto.Projects.RailWay.FormSonProjectType)f).txb_Prjsort.Text = "桥涵";
+                f.DialogResult = DialogResult.OK;
+            }
+        }
+
+        [Fact]
+        public void DataManagerAddsUnderEachLevelOfItsProjectTree()
+        {
+            UseLocalServer();
+            Project();
+            ControlBase screen = OpenFromMenu("资料管理");
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            TreeNode project = Only(tree.Nodes[0], "@PRJ");
+            TreeNode unit = Only(project, "@DEP");
+            TreeNode section = Only(unit, "@PCT");
+            TreeNode division = Only(section, "@PRJSORT");
+            Assert.Equal("一公司/一标/路基/压实度检验", unit.Text + "/" + section.Text + "/" + division.Text + "/" + Only(division, "@TEMPLET").Text);
+            // 实例的资料列表（双击实例）按 SQLite 的 count 分页
+            Assert.Equal(new[] { "没有符合条件的数据！" }, ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.DataManager)screen).FirstPage("mu1", ""); }));
+
+            // 选中节点（代码选中时重新载入其下级）后在其下新建，新建的行随即显示在它下面
+            Func<TreeNode, string, string[]> add = delegate (TreeNode node, string command)
+            {
+                tree.SelectedNode = node;
+                node = tree.SelectedNode;
+                Assert.Empty(ReportTests.ClosingMessages(delegate { Call(screen, "ExcuteLeftMainTree", command); }, Answer).Where(m => !m.Contains("成功") && !m.Contains("继续")));
+                return node.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t).ToArray();
+            };
+            Func<string[], TreeNode> find = path => path.Aggregate(tree.Nodes[0], (n, text) => n.Nodes.Cast<TreeNode>().First(c => c.Text == text));
+            Assert.Equal(new[] { "一公司", "二公司" }, add(find(new[] { "京沪线" }), "@NewUnit"));
+            Assert.Equal(new[] { "一标", "二标" }, add(find(new[] { "京沪线", "一公司" }), "@NewCompact"));
+            Assert.Equal(new[] { "桥涵", "路基" }, add(find(new[] { "京沪线", "一公司", "一标" }), "@NewProType"));
+
+            // 模板拖到工程划分上成为它的实例
+            TreeNode template = new TreeNode("压实度模板") { Tag = new Selection() { TypeFlag = "@TEMPLET", ID = "m1" } };
+            TreeNode bridge = find(new[] { "京沪线", "一公司", "一标", "桥涵" });
+            tree.SelectedNode = bridge;
+            Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.ExcuteInvoke)Field(screen, "inv")).SaveTemlateBySheet(bridge, template); }, Answer));
+            Assert.Equal("压实度模板", Only(find(new[] { "京沪线", "一公司", "一标", "桥涵" }), "@TEMPLET").Text);
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void DocumentManagerShowsTheProjectTreeAndOpensATemplateInstance()
+        {
+            UseLocalServer();
+            Project();
+            Sql("INSERT INTO SYS_SIGNLEVER (ID, ROLECODE, SIGNLEVEL) VALUES ('g1', '01', '1')");
+            typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "admin", "" });
+            Form manager = CallBiz("e4a7c1d0-0000-4000-8005-000000000002");
+            manager.Show();
+            Application.DoEvents();
+            TreeView tree = (TreeView)Field(manager, "treeView1");
+            Assert.Same(tree, ((Control)Field(manager, "Panel_Tool")).Controls[0]);
+            TreeNode section = Only(Only(Only(tree.Nodes[0], "@PRJ"), "@DEP"), "@PCT");
+            tree.SelectedNode = section;
+            tree.SelectedNode = null;
+            tree.SelectedNode = section;
+            TreeNode division = Only(section, "@PRJSORT");
+            tree.SelectedNode = division;
+            TreeNode instance = Only(division, "@TEMPLET");
+            Assert.Equal("压实度检验", instance.Text);
+
+            tree.SelectedNode = instance;
+            Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Client.Doc.DataManage.frmMain)manager).New(); }));
+            Form view = Application.OpenForms.Cast<Form>().Last();
+            Assert.IsType<Cyroto.Client.Doc.DataManage.TemplateHeiway>(view);
+            view.Close();
+            manager.Close();
+        }
+    }
+}
