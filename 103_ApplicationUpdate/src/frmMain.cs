@@ -591,7 +591,7 @@ namespace ApplicationUpdate
         {
             byte[] TempData = new byte[0];
             //查找第一个换行符
-            string strUrl = WebSiteUrl.Substring(0, WebSiteUrl.IndexOf("\r\n"));
+            string strUrl = WebSiteUrl.Split('\r', '\n')[0];
             if (strUrl.StartsWith("http://"))
             {
                 try
