@@ -574,7 +574,7 @@ namespace SelnoVex.Windows.Forms
 		static string TextOf(string html)
 		{
 			string text = html.Replace("</p>", "\r\n").Replace("</P>", "\r\n").Replace("<br>", "\r\n").Replace("<BR>", "\r\n");
-			return System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", ""));
+			return System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "</?[A-Za-z!][^>]*>", ""));
 		}
 		void InitStyle()
 		{

@@ -119,7 +119,7 @@ namespace MireRia
             // 
             // groupBox1
             // 
-            this.groupBox1.AutoSize = true;
+            this.groupBox1.AutoSize = false;
             this.groupBox1.Controls.Add(this.ContentViewTextBox);
             this.groupBox1.Controls.Add(this.splitter1);
             this.groupBox1.Controls.Add(this.SendTextBox);

@@ -20,8 +20,10 @@ namespace Cyroto.Interfaces.Interfaces
         Normal,
         TEXTSTYLE,
         INFOSTYLE,
-        HTML,
-        HTML_ATTACH
+        // what 016's HTMLParser gives: the chat shows an HTML page as text and keeps the
+        // pictures of one with attachments as an information part
+        HTML = TEXTSTYLE,
+        HTML_ATTACH = INFOSTYLE
     }
 
     public enum ActionType
