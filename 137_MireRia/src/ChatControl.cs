@@ -905,8 +905,8 @@ namespace MireRia
         {
             if (proxy != null)
             {
+                //Abort 已关闭代理；Mono 下其后的 Close 会等到超时再抛出异常
                 proxy.Abort();
-                proxy.Close();
                 proxy = null;
             }
             ShowConnectMenuItem(true);

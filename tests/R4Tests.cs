@@ -1,0 +1,250 @@
+/*
+ * The chat and the application server: two users of 137's chat window exchange a message through
+ * the chat server; 025 工程数据清单's 全部上传 and 全部下载 move their rows to and from the server
+ * and, with no server, list the tables that failed; 103 takes the file server URL from a file whose
+ * line ends in LF alone.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Cyroto.Client;
+using Cyroto.Common.ContextCache;
+using Cyroto.Interfaces;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    /// <summary>
+    /// 聊天服务器（ChatService.exe，固定地址 net.tcp://localhost:22222/chatservice），测试结束时停止
+    /// </summary>
+    public class ChatHost : IDisposable
+    {
+        private readonly Process Host;
+
+        public ChatHost()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "ChatService.exe") + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            Host = Process.Start(start);
+            Assert.StartsWith("chat service at", Host.StandardOutput.ReadLine());
+        }
+
+        public void Dispose()
+        {
+            Host.Kill();
+            Host.WaitForExit();
+        }
+    }
+
+    [Collection("Server")]
+    public class R4Tests : IClassFixture<MessageHost>, IClassFixture<ChatHost>
+    {
+        private readonly MessageHost Server;
+
+        public R4Tests(MessageHost server, ChatHost chat)
+        {
+            Server = server;
+        }
+
+        private static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// 按聊天窗口的“登录”菜单加入聊天：昵称对话框中选择身份
+        /// </summary>
+        private static void Join(MireRia.ChatControl chat, string identity)
+        {
+            ToolStripItem logon = (ToolStripItem)Field(chat, "menuLogon");
+            ReportTests.ClosingMessages(delegate
+            {
+                chat.GetType().GetMethod("ChatMenus_ItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(chat, new object[] { null, new ToolStripItemClickedEventArgs(logon) });
+            }, delegate(Form form)
+            {
+                MireRia.NickDialog nick = form as MireRia.NickDialog;
+                if (nick == null) return;
+                nick.txtNick.Text = identity;
+                foreach (object item in nick.cBoxJobs.Items)
+                    if (item.ToString().EndsWith("(" + identity + ")")) nick.cBoxJobs.SelectedItem = item;
+                nick.DialogResult = DialogResult.OK;
+            });
+        }
+
+        [Fact]
+        public void TwoUsersExchangeAMessageThroughTheChatServer()
+        {
+            // 如客户端启动时登录：聊天窗口载入时按同一设置（GCZL）重新登录，读其数据库
+            ClientLoginInfos.ClientLoginInfo.LocalStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            Assert.True(Agent.LoginProcess("GCZL", "admin", "", false, Cyroto.ClientConfig.SetHttpUrl("GCZL")));
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 权限结构：部门、其下的岗位，系统管理员角色挂在岗位下（其用户 admin 与 DownLoader）
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('r4d1', 'R4', '工程部')");
+            DACClient.ExcuteCommand("insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('r4p1', 'R401', '经理', 'R4')");
+            DACClient.ExcuteCommand("update SYS_ROLES set OFPOST = 'R401' where ROLECODE = '01'");
+            MireRia.BizChatForm formA = new MireRia.BizChatForm();
+            MireRia.BizChatForm formB = new MireRia.BizChatForm();
+            try
+            {
+                formA.Show();
+                formB.Show();
+                Application.DoEvents();
+                MireRia.ChatControl a = (MireRia.ChatControl)Field(formA, "chatControl");
+                MireRia.ChatControl b = (MireRia.ChatControl)Field(formB, "chatControl");
+                // the send box and its button lie inside the window
+                Rectangle window = formB.RectangleToScreen(formB.ClientRectangle);
+                Assert.True(window.Contains(b.SendTextBox.RectangleToScreen(b.SendTextBox.ClientRectangle)));
+                Button send = (Button)Field(b, "btnSend");
+                Assert.True(window.Contains(send.RectangleToScreen(send.ClientRectangle)));
+
+                // A 的回调不经本线程的窗口消息（两位用户同在一个测试进程中，B 发送时本线程正等待服务器）
+                SynchronizationContext ui = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                Join(a, "@USER_admin");
+                SynchronizationContext.SetSynchronizationContext(ui);
+                Join(b, "@USER_DownLoader");
+                Assert.True(send.Enabled);
+
+                // B 勾选 admin 私聊，在发送框中输入后发送
+                ((Dictionary<string, TreeNode>)Field(b, "UserNodes"))["@USER_admin"].Checked = true;
+                TextBox box = null;
+                foreach (Control c in b.SendTextBox.Controls)
+                    if (c is TextBox) box = (TextBox)c;
+                box.Text = "hello <admin>";
+                send.PerformClick();
+
+                SelnoVex.Windows.Forms.HTMLTextBox view = (SelnoVex.Windows.Forms.HTMLTextBox)Field(a, "ContentViewTextBox");
+                Pump(delegate { return view.Content.Contains("hello"); });
+                Assert.Contains("hello &lt;admin&gt;", view.Content);
+                TextBox shown = null;
+                foreach (Control c in view.Controls)
+                    if (c is TextBox) shown = (TextBox)c;
+                Assert.Contains("hello <admin>", shown.Text);
+                Assert.Equal("", box.Text);
+            }
+            finally
+            {
+                // B 先下线：其离开经服务器通知 A（A 的回调不等本线程）
+                formB.Close();
+                formA.Close();
+                DACClient.ExcuteCommand("update SYS_ROLES set OFPOST = null where ROLECODE = '01'");
+                DACClient.ExcuteCommand("delete from BIZ_DEP_POSITION where ID = 'r4p1'");
+                DACClient.ExcuteCommand("delete from BIZ_DEP_BASEINFO where ID = 'r4d1'");
+            }
+        }
+
+        /// <summary>
+        /// 打开工程数据清单（系统设计菜单的 SYS_SOLCONTENT 项），发出菜单命令，返回传输窗口列出的结果
+        /// </summary>
+        private static List<string> ItemListCommand(string flag)
+        {
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            Cyroto.Projects.Clients.ItemList list = (Cyroto.Projects.Clients.ItemList)Agent.OpenRuntime("a41d7c30-0000-4000-8000-00000000002e", false);
+            Form host = new Form();
+            host.Controls.Add(list);
+            host.Show();
+            Application.DoEvents();
+            CyrotoMessage message = new CyrotoMessage();
+            message.TypeFlag = flag;
+            list.InvokeMessage(message);
+            Form ui = null;
+            Pump(delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is Cyroto.Service.UpDownLoaderUI) ui = f;
+                return ui != null && ((ListBox)Field(ui, "lstResult")).Items.Count >= 5;
+            });
+            List<string> lines = new List<string>();
+            foreach (object item in ((ListBox)Field(ui, "lstResult")).Items)
+                lines.Add(item.ToString());
+            ui.Close();
+            host.Close();
+            return lines;
+        }
+
+        [Fact]
+        public void ItemListUploadsAndDownloadsAllItsTablesThroughTheServer()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Server.Address;
+            Assert.True(Agent.LoginRemoteServer("admin", ""));
+            DACClient.ExcuteCommand("insert into BIZ_CDR_PRJITEM (ID, PRJNAME, SCAP) values ('i1', '一号工程', 1)");
+            DACClient.ExcuteCommand("insert into BIZ_MSP_SUBSCT (ID, SCAP) values ('s1', 1)");
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_PRG_PARTLIST (ID, SCAP) values ('r1', 1)" });
+
+            List<string> up = ItemListCommand("@ALLLSTUP");
+            Assert.Contains("BIZ_CDR_PRJITEM：上传完成，1 行", up);
+            DataTable items = (DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select PRJNAME from BIZ_CDR_PRJITEM where ID = 'i1'" });
+            Assert.Equal("一号工程", items.Rows[0][0]);
+
+            List<string> down = ItemListCommand("@ALLLSTDOWN");
+            Assert.Contains("BIZ_PRG_PARTLIST：下载完成，1 行", down);
+            Assert.Single(Rows("select * from BIZ_PRG_PARTLIST where ID = 'r1'").Rows);
+
+            // 服务器不应答：各表列为失败，程序照常
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = "net.tcp://localhost:1";
+            Assert.Contains("BIZ_CDR_PRJITEM：上传失败", ItemListCommand("@ALLLSTUP"));
+        }
+
+        [Fact]
+        public void UpdaterTakesTheFileServerUrlFromALineEndingInLF()
+        {
+            HttpListener http = new HttpListener();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            http.Prefixes.Add("http://localhost:" + port + "/");
+            http.Start();
+            Thread serve = new Thread(delegate()
+            {
+                HttpListenerContext ctx = http.GetContext();
+                byte[] data = Encoding.ASCII.GetBytes("ABCD");
+                ctx.Response.ContentType = "text/plain";
+                ctx.Response.ContentLength64 = data.Length;
+                ctx.Response.OutputStream.Write(data, 0, data.Length);
+                ctx.Response.Close();
+            });
+            serve.Start();
+            try
+            {
+                // TempUpdateServicePath.txt 的第二段（WriteLine 在 Mono 下只以 LF 结尾）
+                using (ApplicationUpdate.frmMain updater = new ApplicationUpdate.frmMain(false, "", "http://localhost:" + port + "/Update.aspx\n"))
+                {
+                    byte[] got = updater.RemoteGetBinaryData(4, "a.dll", 1024, new ProgressBar());
+                    Assert.Equal("ABCD", Encoding.ASCII.GetString(got));
+                }
+            }
+            finally
+            {
+                serve.Join(5000);
+                http.Stop();
+            }
+        }
+    }
+}
