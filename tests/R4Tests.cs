@@ -246,5 +246,50 @@ namespace Cyroto.Tests
                 http.Stop();
             }
         }
+        [Fact]
+        public void NetworkLoginThroughTheServerSetupShowsTheServersStartPage()
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            string config = Path.Combine(bin, "cfg/MainConfig/GCZL/MainConfig.cfg");
+            byte[] shipped = File.ReadAllBytes(config);
+            ClientLoginInfos.ClientLoginInfo.LocalStartPath = bin;
+            try
+            {
+                // 登录窗口的网络配置向导：填服务地址，不用本地服务
+                using (Cyroto.Client.StartAgent.NetWorkSetWizard wizard = new Cyroto.Client.StartAgent.NetWorkSetWizard())
+                {
+                    wizard.AppKey = "GCZL";
+                    wizard.Show();
+                    ((TextBox)Field(wizard, "textBox_HttpRoot")).Text = Server.Address;
+                    ((CheckBox)Field(wizard, "checkBox_LocalService")).Checked = false;
+                    ((Button)Field(wizard, "button_OK")).PerformClick();
+                }
+                string url = Cyroto.ClientConfig.SetHttpUrl("GCZL");
+                Assert.Equal(Server.Address, url);
+                Assert.False(Agent.LoginProcess("GCZL", "admin", "wrong", false, url));
+                Assert.True(Agent.LoginProcess("GCZL", "admin", "", false, url));
+                Assert.False(ClientLoginInfos.ClientLoginInfo.ISLocalService);
+
+                // 首页面的模块取自服务器的库
+                Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "update GLB_UISYSMAINFLOW set NAME = '人事管理(服务器)' where CODE = '00150001'");
+                using (Form host = new Form())
+                {
+                    DalriLor.NewStartPonit start = new DalriLor.NewStartPonit();
+                    host.Controls.Add(start);
+                    host.Show();
+                    Application.DoEvents();
+                    List<string> groups = new List<string>();
+                    foreach (IS.VELVETO.WinUI.DataExpress.NavBar.NavBarGroup g in start.BizMainFlow.Groups)
+                        groups.Add(g.Caption);
+                    Assert.Contains("人事管理(服务器)", groups);
+                }
+            }
+            finally
+            {
+                File.WriteAllBytes(config, shipped);
+                Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "update GLB_UISYSMAINFLOW set NAME = '人事管理' where CODE = '00150001'" });
+                UseLocalServer();
+            }
+        }
     }
 }
