@@ -291,5 +291,25 @@ namespace Cyroto.Tests
                 UseLocalServer();
             }
         }
+        [Fact]
+        public void TryReportCountsTheServersTrialsAndSaysSoWhenNoServerAnswers()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Server.Address;
+            Agent.LoginRemoteServer("admin", "");
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_CDR_PRJMODE (ID, MODE) values ('m1', '水泥试验')" });
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_CDR_PRJDATA (ID, PRJMODE, TRYTYPE, REPORTDATE, NEWDATE) values ('t1', 'm1', '1', '2026-12-01', '2026-12-01')" });
+            using (Cyroto.Projects.RailWay.Dialog.TryReport report = new Cyroto.Projects.RailWay.Dialog.TryReport("1=1", Cyroto.Projects.RailWay.Dialog.SelectType.Total))
+            {
+                report.Show();
+                ((CheckBox)Field(report, "checkBox_ISServer")).Checked = true;
+                Button ok = (Button)Field(report, "button_OK");
+                Assert.Empty(ReportTests.ClosingMessages(ok.PerformClick));
+                Assert.Contains("水泥试验", ((RichTextBox)Field(report, "richTextBox_Report")).Text);
+
+                ClientLoginInfos.ClientLoginInfo.NetworkStartPath = "net.tcp://localhost:1";
+                Assert.Equal(new[] { "无法登录到远程服务器,无法远程操作！" }, ReportTests.ClosingMessages(ok.PerformClick));
+            }
+        }
     }
 }
