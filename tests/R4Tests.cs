@@ -311,5 +311,45 @@ namespace Cyroto.Tests
                 Assert.Equal(new[] { "无法登录到远程服务器,无法远程操作！" }, ReportTests.ClosingMessages(ok.PerformClick));
             }
         }
+        [Fact]
+        public void RemoteMaintenanceTreeShowsTheServersUploadedSiteAndGoesOnWithoutIt()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Server.Address;
+            Assert.True(Agent.LoginRemoteServer("admin", ""));
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into SYS_USERSITE (ID, SCST, SCSV, SITENAME) values ('S9', 'S9', '1', '九号站')" });
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_CDS_PRJSORT (ID, SCST, SCSV, CODE, PRJSORT) values ('ps9', 'S9', 1, '01', '桥梁工程')" });
+            // 网络方式：各调用经服务器
+            ClientLoginInfos.ClientLoginInfo.ISLocalService = false;
+            try
+            {
+                Form screen = CallBiz("7FF870F0-6C8B-4d72-99BB-6077170D65A9");
+                screen.Show();
+                Application.DoEvents();
+                TreeView tree = (TreeView)Field(screen, "MainTree");
+                TreeNode uploaded = tree.Nodes[0].Nodes[1];
+                // 点击节点如屏幕的树所挂的处理
+                Cyroto.Client.DOC.DistanceTree.DistanceTreeClass dt = new Cyroto.Client.DOC.DistanceTree.DistanceTreeClass();
+                dt.tree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(uploaded, MouseButtons.Left, 1, 0, 0));
+                Assert.Equal("九号站", uploaded.Nodes[0].Text);
+                TreeNode site = uploaded.Nodes[0];
+                dt.tree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(site, MouseButtons.Left, 1, 0, 0));
+                Assert.Equal("桥梁工程", site.Nodes[0].Text);
+
+                // 服务器不应答：代码自己的提示，树照常
+                ClientLoginInfos.ClientLoginInfo.NetworkStartPath = "net.tcp://localhost:1";
+                site.Nodes.Clear();
+                Assert.Equal(new[] { "向工程类别中添加Sheet时获取表为null" }, ReportTests.ClosingMessages(delegate
+                {
+                    dt.tree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(site, MouseButtons.Left, 1, 0, 0));
+                }));
+                Assert.Empty(site.Nodes);
+                screen.Close();
+            }
+            finally
+            {
+                UseLocalServer();
+            }
+        }
     }
 }
