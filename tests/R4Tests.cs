@@ -144,6 +144,8 @@ namespace Cyroto.Tests
                     if (c is TextBox) shown = (TextBox)c;
                 Assert.Contains("hello <admin>", shown.Text);
                 Assert.Equal("", box.Text);
+                // the chat's calls leave no transaction on the thread for later local writes to join
+                Assert.Null(System.Transactions.Transaction.Current);
             }
             finally
             {

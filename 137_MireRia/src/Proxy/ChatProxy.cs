@@ -6,6 +6,7 @@
  */
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 
 namespace Cyroto.HTMLTextBox.Proxy
 {
@@ -103,6 +104,17 @@ namespace Cyroto.HTMLTextBox.Proxy
         public NetTcpBindinger()
             : base(SecurityMode.None)
         {
+        }
+
+        /// <summary>
+        /// 不流动事务（本绑定本不流动）：Mono 的事务流元素在调用后把一个未完成的事务留在调用线程上，
+        /// 此后本地数据库的写入加入该事务而不被提交
+        /// </summary>
+        public override BindingElementCollection CreateBindingElements()
+        {
+            BindingElementCollection elements = base.CreateBindingElements();
+            elements.Remove<TransactionFlowBindingElement>();
+            return elements;
         }
     }
 }
