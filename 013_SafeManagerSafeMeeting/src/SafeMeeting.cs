@@ -130,10 +130,10 @@ namespace SafeManager.SafeMeeting
             dlgSaveBasic.IsRunDialog = true;
             if (dlgSaveBasic.ShowDialogEx(defaultTable) == System.Windows.Forms.DialogResult.OK)
             {
-                // Builds a single left click on the same node and passes it to the base
-                // double-click handler.
+                // Builds a single left click on the same node and passes it to this screen's
+                // double-click handler, which lists the node's meetings by OFTYPE.
                 TreeNodeMouseClickEventArgs e1 = new TreeNodeMouseClickEventArgs(this.ClickedNode, MouseButtons.Left, 1, 0, 0);
-                base.treeView1_NodeMouseDoubleClick(treeView1, e1);
+                this.treeView1_NodeMouseDoubleClick(treeView1, e1);
             }
         }
         #endregion

@@ -764,7 +764,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             #region 加入主表数据
             // A zero-row query again, used only to get an empty row with these columns.
-            DataSet DataSet = DACClient.GetDataSet("select COLLENGHT, COLNAME, COLTYPE, DECIMALLEN, DESCRIPTION, DISPTYPE, ID, NULLABLE, OPENTYPE, TABLENAME, COLORDER, DEMOS, CANBIZSEE, CANBIZEDIT, CODEFML, COMPUTEFML, VERIFYFML, REFFML, CODE FROM SYS_NORM_TABLES WHERE 1<>1");
+            DataSet DataSet = DACClient.GetDataSet("select COLLENGHT, COLNAME, COLTYPE, DECIMALLEN, DESCRIPTION, DISPTYPE, ID, NULLABLE, OPENTYPE, TABLENAME, COLORDER, DEMOS, CANBIZSEE, CANBIZEDIT, CODEFML, COMPUTEFML, VERIFYFML, REFFML, CODE FROM SYS_NORM_COLUMNS WHERE 1<>1");
             DataRow Row = DataSet.Tables[0].NewRow();
 
             string DispTypeStr = Dialog.columnControl1.comboBox_DISPTYPE.SelectedValue.ToString();
