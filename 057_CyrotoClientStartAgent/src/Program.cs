@@ -27,7 +27,20 @@ namespace Cyroto.Client.StartAgent
             Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             Application.Idle += new EventHandler(Application_Idle);
             new LoginDialog().Show();
-            Application.Run();
+            // Mono lets an error of a shortcut key's handler (a menu item's F2, ...) leave the loop
+            // instead of raising ThreadException: it is shown the same way and the loop goes on.
+            for (bool ended = false; !ended; )
+            {
+                try
+                {
+                    Application.Run();
+                    ended = true;
+                }
+                catch (Exception e)
+                {
+                    Application_ThreadException(null, new ThreadExceptionEventArgs(e));
+                }
+            }
         }
 
         /// <summary>
