@@ -529,7 +529,7 @@ namespace SheetDesign
 			// Runs whatever the dialog result was. Clearing and then resetting SelectedNode raises
 			// the tree's selection events again, on the sort node or on the parent of a selected
 			// sheet, so selection handlers run once more after the save.
-			Selection selection = (Selection)this.TreeViewLeft.SelectedNode.Tag;
+			Selection selection = this.TreeViewLeft.SelectedNode == null ? null : (Selection)this.TreeViewLeft.SelectedNode.Tag;
 
 			if(selection != null)
 				
