@@ -1164,13 +1164,13 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         }
 
         /// <summary>
-        /// 双击树节点，按节点代码筛选表格
+        /// 双击树节点，按节点代码筛选表格（筛选列为空时不筛选，如公式字典）
         /// </summary>
         public virtual void treeView1_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             _clickedNode = e.Node;
             Selection selection = _clickedNode.Tag as Selection;
-            if (selection != null && selection.Code != null && selection.Code.Length > 0 && _selectByColumn != null)
+            if (selection != null && selection.Code != null && selection.Code.Length > 0 && !string.IsNullOrEmpty(_selectByColumn))
             {
                 this.Where = _selectByColumn + " like '" + selection.Code.Replace("'", "''") + "%'";
             }
