@@ -4,7 +4,8 @@
  * to a column carries a tag @TBLCOL "TABLE.COLUMN" (row X, column Y) in the sheet's DesignTager.
  * LoadView reads the view and its settings and starts CellData as the empty table of the view's
  * columns; BindData/SetValue show a row in the cells; New clears them for a new row (a new ID),
- * SaveNew inserts it, SaveUpdate writes the cells back to the row with that ID and DeleteData deletes it.
+ * SaveNew inserts it, SaveUpdate writes the cells back to the row with that ID (inserts it after New, as the
+ * runtime's 保存 calls only SaveUpdate) and DeleteData deletes it.
  */
 using System;
 using System.Collections;
@@ -230,10 +231,13 @@ namespace Cyroto.Client.BizUIS.Controls
                 "SELECT * FROM " + TableName + " WHERE 1<>1", new object[0] }) as DataSet, true);
         }
 
+        /// <summary>
+        /// 保存：新增的行（New 之后）插入，其余写回该ID的行
+        /// </summary>
         public void SaveUpdate()
         {
             Save(Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] {
-                "SELECT * FROM " + TableName + " WHERE ID = @p0", new object[] { ID } }) as DataSet, false);
+                "SELECT * FROM " + TableName + " WHERE ID = @p0", new object[] { ID } }) as DataSet, NowEditState == EditState.Insert);
         }
 
         /// <summary>
