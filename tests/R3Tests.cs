@@ -1,0 +1,268 @@
+/*
+ * Screens run as the start page opens them, on a copy of the template database in local-service mode:
+ * 表单编辑 (054 on 079's single-sheet designer) saves a new sheet with no tree node chosen; 公式字典 (047)
+ * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
+ * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 单位部门信息 (031)
+ * and 工程项目 (018) add with every field empty and with fields filled under a node.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyroto.Client.BizUI.TreeListEdit;
+using Cyroto.Client.BizUIS.Dialogs;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+using GridControl = IS.VELVETO.WinUI.DataExpress.Grid.GridControl;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class R3Tests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        private static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+        }
+
+        private static object Field(object Target, string Name)
+        {
+            for (Type t = Target.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(Name, Members) != null) return t.GetField(Name, Members).GetValue(Target);
+            return null;
+        }
+
+        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                if (n.Text == Text) return n;
+                TreeNode found = Find(n.Nodes, Text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 选中树节点并双击（树的全部双击处理）
+        /// </summary>
+        private static void DoubleClick(TreeView Tree, TreeNode Node)
+        {
+            Tree.SelectedNode = Node;
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(Node, MouseButtons.Left, 2, 0, 0) });
+            Application.DoEvents();
+        }
+
+        private static void Press(Form Dialog, string Text)
+        {
+            foreach (Control c in Dialog.Controls)
+                if (c is Button && c.Text.StartsWith(Text))
+                    Dialog.BeginInvoke(new MethodInvoker(((Button)c).PerformClick));
+        }
+
+        private static bool MessageShown()
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f.GetType().FullName.Contains("MessageBox")) return true;
+            return false;
+        }
+
+        [Fact]
+        public void SheetEditorSavesANewSheetWithNoTreeNodeChosen()
+        {
+            UseLocalServer();
+            SheetDesign.SingleSheetBasicForm editor = (SheetDesign.SingleSheetBasicForm)CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105");
+            try
+            {
+                editor.Show();
+                Application.DoEvents();
+                editor.Cell.CellActiveSheet.RowCount = 20;
+                editor.Cell.CellActiveSheet.Cells[0, 0].Text = "压实度";
+                Assert.Empty(ReportTests.ClosingMessages(editor.ToolBarSaveMethod, delegate (Form f)
+                {
+                    DlgSaveBasic dialog = f as DlgSaveBasic;
+                    if (dialog == null || dialog.Tag != null) return;
+                    dialog.Tag = 1;
+                    dialog.Controls.Find("editorCode", true)[0].Text = "S1";
+                    dialog.Controls.Find("editorMode", true)[0].Text = "压实度记录";
+                    dialog.btnOk_Click(null, EventArgs.Empty);
+                }));
+
+                DataTable rows = Rows("select ID, MODE from BIZ_CDR_PRJSHEET");
+                Assert.Equal("压实度记录", rows.Rows[0]["MODE"]);
+                Assert.Equal(rows.Rows[0]["ID"], editor.CureentID);
+            }
+            finally
+            {
+                editor.Dispose();
+            }
+        }
+
+        [Fact]
+        public void FormulaDictionaryKeepsThePlusRowPickedInItsTree()
+        {
+            UseLocalServer();
+            ListMainForm screen = (ListMainForm)CallBiz("E7F03124-0BB5-463b-B2DD-2722637D512B");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                GridControl grid = (GridControl)Field(screen, "gridControl1");
+                ((Button)Field(grid.EmbeddedNavigator.Buttons.Append, "Face")).PerformClick();
+                Application.DoEvents();
+                TreeNode table = Find(screen.treeView1.Nodes, "BIZ_SAF_MEETING");
+                table.Expand();
+                DoubleClick(screen.treeView1, table);
+                DoubleClick(screen.treeView1, Find(table.Nodes, "PLACE"));
+                ((DataTable)grid.DataSource).Rows[0]["EXPRESSION"] = "1+1";
+                Assert.Equal(new[] { "更新成功!" }, ReportTests.ClosingMessages(screen.SaveData));
+
+                DataTable rows = Rows("select TBLNAME, COLNAME, EXPRESSION from SYS_TBLFML");
+                Assert.Equal(1, rows.Rows.Count);
+                Assert.Equal(new object[] { "BIZ_SAF_MEETING", "PLACE", "1+1" }, rows.Rows[0].ItemArray);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SafetyMeetingListsTheMeetingJustAdded()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_SAF_INDEX (ID, CODE, DESCRIPTION) VALUES ('I1', '01', '例会')");
+            ListMainForm screen = (ListMainForm)CallBiz("40FABF60-7D4A-4a6e-BE17-6522842E662C");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                TreeNode node = Find(screen.treeView1.Nodes, "例会");
+                screen.treeView1_NodeMouseClick(screen.treeView1, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
+                Assert.Empty(ReportTests.ClosingMessages(screen.ShowAdd, delegate (Form f)
+                {
+                    DlgSaveBasic dialog = f as DlgSaveBasic;
+                    if (dialog == null || dialog.Tag != null) return;
+                    dialog.Tag = 1;
+                    dialog.Controls.Find("editorPLACE", true)[0].Text = "一号楼";
+                    dialog.btnOk_Click(null, EventArgs.Empty);
+                }));
+
+                DataTable shown = (DataTable)((GridControl)Field(screen, "gridControl1")).DataSource;
+                Assert.Equal(1, shown.Rows.Count);
+                Assert.Equal("一号楼", shown.Rows[0]["PLACE"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        private static void Click(ERPBOMS.frmPayBase Screen, string Button)
+        {
+            foreach (ToolStripItem item in Screen.MyToolStrip.Items)
+                if (item.Text == Button) item.PerformClick();
+        }
+
+        [Fact]
+        public void PayBaseDataShowsItsCardAndSavesAPersonsRow()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D1', '01', '工程部')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P1', '0101', '张三', '01')");
+            string wage = null;
+            Assert.Empty(ReportTests.ClosingMessages(delegate
+            {
+                CallBiz("E85F1B02-3445-4286-87EA-5C1343DEE9A8");
+                ERPBOMS.frmPayBase screen = null;
+                foreach (Form form in Application.OpenForms)
+                    if (form is ERPBOMS.frmPayBase) screen = (ERPBOMS.frmPayBase)form;
+                Application.DoEvents();
+                Assert.Equal("人员编号", screen.Cell.CellActiveSheet.Cells[2, 1].Text);
+                TreeView tree = (TreeView)Field(screen, "treeView1");
+                tree.Nodes[0].ExpandAll();
+                TreeNode person = Find(tree.Nodes, "张三");
+                tree.SelectedNode = person;
+                Click(screen, "添加");
+                screen.Cell.CellActiveSheet.Cells[4, 2].Value = "3000";
+                Click(screen, "保存");
+                screen.Cell.CellActiveSheet.Cells[4, 2].Value = "3200";
+                Click(screen, "保存");
+                screen.Cell.CellActiveSheet.Cells[4, 2].Value = null;
+                screen.treeView1_NodeMouseDoubleClick(tree, new TreeNodeMouseClickEventArgs(person, MouseButtons.Left, 2, 0, 0));
+                wage = screen.Cell.CellActiveSheet.Cells[4, 2].Text;
+                screen.Close();
+            }));
+
+            Assert.Equal("3200", wage);
+            DataTable rows = Rows("select RECNUM, BASEWAGE from BIZ_PSN_PAYSTRUCT");
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(new object[] { "0101", "3200" }, rows.Rows[0].ItemArray);
+        }
+
+        /// <summary>
+        /// 打开业务，不选节点加一条空记录，再在节点下填一个字段加一条
+        /// </summary>
+        private static DataTable AddEmptyThenFilled(string BizID, string Table, string Field)
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_CDR_ORGINFO (ID, CODE, DEPNAME) VALUES ('O1', '01', '工程部')");
+            ListMainForm screen = (ListMainForm)CallBiz(BizID);
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                string text = null;
+                Action<Form> answer = delegate (Form f)
+                {
+                    if (!(f is FrmInsertOrUpdate) || MessageShown()) return;
+                    if (f.Tag != null)
+                    {
+                        Press(f, "取消");
+                        return;
+                    }
+                    f.Tag = 1;
+                    if (text != null) f.Controls.Find(Field, true)[0].Text = text;
+                    Press(f, "添加");
+                };
+                Assert.Equal(new[] { "添加成功!" }, ReportTests.ClosingMessages(screen.ShowAdd, answer));
+                TreeNode node = Find(screen.treeView1.Nodes, "工程部");
+                screen.treeView1_NodeMouseClick(screen.treeView1, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0));
+                text = "一号";
+                Assert.Equal(new[] { "添加成功!" }, ReportTests.ClosingMessages(screen.ShowAdd, answer));
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+            return Rows("select * from " + Table + " where ID <> 'O1' order by " + Field.Substring(3));
+        }
+
+        [Fact]
+        public void UnitsAddWithFieldsEmptyAndFilled()
+        {
+            DataTable rows = AddEmptyThenFilled("FA70B939-BCF3-4cc5-B69E-4ED33DE25881", "BIZ_CDR_ORGINFO", "ed_DEPNAME");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(DBNull.Value, rows.Rows[0]["CODE"]);
+            Assert.Equal("一号", rows.Rows[1]["DEPNAME"]);
+            Assert.Equal("0101", rows.Rows[1]["CODE"]);
+        }
+
+        [Fact]
+        public void ProjectItemsAddWithFieldsEmptyAndFilled()
+        {
+            DataTable rows = AddEmptyThenFilled("e4a7c1d0-0000-4000-8005-000000000001", "BIZ_CDR_PRJITEM", "ed_PRJNAME");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(DBNull.Value, rows.Rows[0]["OFDEP"]);
+            Assert.Equal("一号", rows.Rows[1]["PRJNAME"]);
+            Assert.Equal("01", rows.Rows[1]["OFDEP"]);
+        }
+    }
+}
