@@ -555,15 +555,27 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 
 		private void of_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			Image img=Images.GetImage(of.FileName);
-			// The chosen file is re-encoded with ImageFormat.Jpeg whichever filter was picked, and
-			// preview and clear are enabled only when this produced at least one byte.
-			byte[] piture=Images.SaveImage(img,System.Drawing.Imaging.ImageFormat.Jpeg);
-			SetValue("图片",piture);
-			if(piture!=null && piture.Length>0)
+			// A file that is not a picture fails in GetImage. Mono's FileDialog lets that error out of
+			// its own message loop when Enter chose the file, which leaves the dialog on screen, dead,
+			// over the record dialog; as Windows' FileDialog does, the error goes to the program's
+			// handler and the file is refused, so the dialog stays usable.
+			try
 			{
-				base.Properties.Buttons[1].Enabled=true;
-				base.Properties.Buttons[2].Enabled=true;
+				Image img=Images.GetImage(of.FileName);
+				// The chosen file is re-encoded with ImageFormat.Jpeg whichever filter was picked, and
+				// preview and clear are enabled only when this produced at least one byte.
+				byte[] piture=Images.SaveImage(img,System.Drawing.Imaging.ImageFormat.Jpeg);
+				SetValue("图片",piture);
+				if(piture!=null && piture.Length>0)
+				{
+					base.Properties.Buttons[1].Enabled=true;
+					base.Properties.Buttons[2].Enabled=true;
+				}
+			}
+			catch(Exception ex)
+			{
+				Application.OnThreadException(ex);
+				e.Cancel=true;
 			}
 		}
 
