@@ -397,3 +397,7 @@ INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEV
 -- screen hides), NAME, SIMPNAME and POSTCODE, filtered and added under the node chosen in the DEP tree (the departments
 -- by code, node type @DEP, seeded above), the tree its payroll report (FrmReport) also loads.
 INSERT INTO SYS_LISTINPUT (ID, DESCRIPTION, TREENAME, INPUTTAGER, RELATIONCOL, EXPRESSION) VALUES ('b1c90fc0-5571-43ef-bed1-504484931d21', '部门', 'DEP', '@DEP', 'BIZ_DEP_BASEINFO.CODE', '<MARKER_INPUT><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.CODE</TAG><X>0</X><Y>0</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.NAME</TAG><X>0</X><Y>1</Y><W>160</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.SIMPNAME</TAG><X>0</X><Y>2</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.POSTCODE</TAG><X>0</X><Y>3</Y><W>100</W><H>0</H></ITEM_ACTION></MARKER_INPUT>');
+
+-- t1: the safety categories (BIZ_SAF_INDEX, 117's tree) number their codes by two digits a level, three levels deep;
+-- 117's context menu adds a category under the chosen one with the next code.
+INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEVEL, ISEQUAL, ISTEN) VALUES ('5d8a3f17-0000-4000-8000-000000000030', 'BIZ_SAF_INDEX', 'CODE', '2', '', '3', 1, 1);
