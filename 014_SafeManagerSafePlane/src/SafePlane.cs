@@ -128,10 +128,10 @@ namespace SafeManager.SafePlane
             frm.IsRunDialog = true;
             if (frm.ShowDialogEx(dt) == DialogResult.OK)
             {
-                // After an OK save, the same node is passed to the base class's double-click
-                // handler as a simulated single left click.
+                // After an OK save, the same node is passed to this screen's double-click
+                // handler as a simulated single left click, which lists the node's plans by OFTYPE.
                 TreeNodeMouseClickEventArgs ee = new TreeNodeMouseClickEventArgs(ClickedNode, MouseButtons.Left, 1, 0, 0);
-                base.treeView1_NodeMouseDoubleClick(this.treeView1, ee);
+                this.treeView1_NodeMouseDoubleClick(this.treeView1, ee);
             }
         }
         public override void UpdateData()

@@ -127,11 +127,11 @@ namespace QualityManager.QualityPublish
 
             if (editDlg.ShowDialogEx(dt) == DialogResult.OK)
             {
-                // A left single-click on the same node is passed to the base double-click handler
-                // once the dialog returns OK.
+                // A left single-click on the same node is passed to this screen's double-click
+                // handler once the dialog returns OK, which lists the section's notices by OFSUBCT.
                 TreeNodeMouseClickEventArgs args = new TreeNodeMouseClickEventArgs(this.ClickedNode, MouseButtons.Left, 1, 0, 0);
 
-                base.treeView1_NodeMouseDoubleClick(this.treeView1, args);
+                this.treeView1_NodeMouseDoubleClick(this.treeView1, args);
             }  
         }
 
