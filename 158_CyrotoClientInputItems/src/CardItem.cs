@@ -6,8 +6,10 @@
  * new value and the bound column (Properties["BINDCOLUMN"]).
  */
 using System;
+using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
 using Cyroto.Interfaces.Interfaces;
 using IS.VELVETO.WinUI.DataExpress.Editors;
@@ -33,9 +35,24 @@ namespace Cyroto.Client.InputItems
         /// </summary>
         public TextBox SecondTextBox;
         /// <summary>
-        /// 绑定的列（表.列）
+        /// 绑定的列（表.列）：没有标题时取列字典中该列的描述
         /// </summary>
-        public string BindColumns { get; set; } = "";
+        public string BindColumns
+        {
+            get { return _BindColumns; }
+            set
+            {
+                _BindColumns = value;
+                string[] names = value.Split('.');
+                if (_Caption.Text == "" && names.Length > 1 && Cache.TableDictionary != null)
+                {
+                    DataRow[] rows = Cache.TableDictionary.Tables[1].Select("TABLENAME = '" + names[0] + "' AND COLNAME = '" + names[1] + "'");
+                    if (rows.Length > 0)
+                        _Caption.Text = rows[0]["DESCRIPTION"].ToString();
+                }
+            }
+        }
+        private string _BindColumns = "";
         /// <summary>
         /// 计算公式
         /// </summary>
