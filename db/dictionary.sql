@@ -6,7 +6,8 @@
 -- then shows 104's workflow buttons. DISPTYPE is named where the screens read it: IMAGE columns are PICTURE,
 -- 085's name for a binary column, which the record dialogs' editor (BizCommonButtonEditor) takes as its picture
 -- (file) editor and the list, save and upload code (ListMainForm, FileManage2, UpDownLoaderClass) as a blob
--- column; VARCHAR columns (the IDs) are GUID, the GUID editor that fills and renews a new row's ID. 085's other
+-- column; VARCHAR columns (the IDs) are GUID, the GUID editor that fills and renews a new row's ID; the code columns
+-- (those with a code scheme in SYS_CODECOL) are CODE, 085's name for them. 085's other
 -- names (STRING, INT, ...) are no editor type of the dialogs, so those stay empty.
 INSERT INTO SYS_TABLES (ID, CANBIZSEE, TABLENAME, DESCRIPTION)
 SELECT printf('d1c7ab1e-0000-4000-8000-%012d', row_number() OVER (ORDER BY name)), 1, name, name
@@ -30,6 +31,11 @@ FROM c ORDER BY t, i;
 
 -- 104 工作管理 reads the review, approval and submission flags from a yes/no editor (buttonEditor.Value is Boolean).
 UPDATE SYS_COLUMNS SET DISPTYPE = 'BOOL' WHERE TABLENAME = 'BIZ_PRJ_FILES' AND COLNAME IN ('IFASSESSOR', 'IFAPPROVED', 'IFDEPOSIT');
+
+-- v3: the code columns are CODE, as 085 files them: the record dialog (119 FrmInsertOrUpdate) gives the next code of
+-- the column's SYS_CODECOL scheme after each 添加 (继续添加) and keeps the code of a record it edits.
+UPDATE SYS_COLUMNS SET DISPTYPE = 'CODE'
+WHERE EXISTS (SELECT 1 FROM SYS_CODECOL k WHERE k.TABLENAME = SYS_COLUMNS.TABLENAME AND k.COLNAME = SYS_COLUMNS.COLNAME);
 
 -- The captions the screens give the columns: the labels of the editors bound to them (097's unit, project, contract
 -- and data dialogs) and 025 工程数据清单's captions of the quantity columns.

@@ -125,5 +125,9 @@ namespace Cyroto.Client
         /// 图片（SYS_COLUMNS.DISPTYPE 的 PICTURE，二进制列；编辑器按图片给出选择、察看、删除）
         /// </summary>
         PICTURE = 图片,
+        /// <summary>
+        /// 唯一编码（SYS_COLUMNS.DISPTYPE 的 CODE，编码列；新增后 FrmInsertOrUpdate 给出下一个编码）
+        /// </summary>
+        CODE = 唯一编码,
     }
 }
