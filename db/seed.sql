@@ -404,3 +404,9 @@ INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEV
 -- screen hides), NAME, SIMPNAME and POSTCODE, filtered and added under the node chosen in the DEP tree (the departments
 -- by code, node type @DEP, seeded above), the tree its payroll report (FrmReport) also loads.
 INSERT INTO SYS_LISTINPUT (ID, DESCRIPTION, TREENAME, INPUTTAGER, RELATIONCOL, EXPRESSION) VALUES ('b1c90fc0-5571-43ef-bed1-504484931d21', '部门', 'DEP', '@DEP', 'BIZ_DEP_BASEINFO.CODE', '<MARKER_INPUT><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.CODE</TAG><X>0</X><Y>0</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.NAME</TAG><X>0</X><Y>1</Y><W>160</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.SIMPNAME</TAG><X>0</X><Y>2</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.POSTCODE</TAG><X>0</X><Y>3</Y><W>100</W><H>0</H></ITEM_ACTION></MARKER_INPUT>');
+
+-- r5: GCHF, the work breakdown of the railway project types (125's 工程划分维护, and the breakdown pickers of 新建建设项目,
+-- 新建专业工程 and the levels below it): the rows of BIZ_RWY_PROJECTTYPE nested by code, a class of 4 characters and
+-- each level 4 more.
+INSERT INTO SYS_TREES (ID, TREENAME, DESCRIPTION) VALUES ('3b7f6d20-0000-4000-8705-000000000001', 'GCHF', '铁路工程施工质量验收标准');
+INSERT INTO SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, CONNECTFIELD, SIGN) VALUES ('3b7f6d20-0000-4000-8705-000000000011', 'GCHF', '1', 'BIZ_RWY_PROJECTTYPE.CODE', 'BIZ_RWY_PROJECTTYPE.DESCRIPTION', '', '@PRJTYPE');

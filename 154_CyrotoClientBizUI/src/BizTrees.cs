@@ -646,8 +646,10 @@ namespace Cyroto.Client.BizUI
         {
             public string Table, CodeCol, DescCol, OrderCol, ConnectCol, UpCol, Sign, ID;
             public int Order, ImageIndex;
+            public DataRow Row;
             public TreeItem(DataRow row)
             {
+                Row = row;
                 ID = row["ID"].ToString();
                 Split(row["CODECOL"].ToString(), out Table, out CodeCol);
                 string t;
@@ -706,7 +708,9 @@ namespace Cyroto.Client.BizUI
                 string connect = ConnectValue(items, Index, row, code);
                 Selection sel = NewSelection(item.Sign, Field(row, "ID"), code, Field(row, descCol), Field(row, descCol));
                 sel.Value1 = item.Table + "." + item.CodeCol;
-                sel.Flag = item.ID;
+                //Flag 为本级在树定义各项中的序号，Tag 为各项的行（重命名由此取本级的 DESCCOL/REFCOL）
+                sel.Flag = Index.ToString();
+                sel.Tag = items.ConvertAll(delegate (TreeItem t) { return t.Row; }).ToArray();
                 BizTreeNode node = NewNode(sel.Text, sel, delegate (BizTreeNode n)
                 {
                     AddItemRows(n, items, Index, ConnectCode, code);
