@@ -456,9 +456,9 @@ namespace Cyroto.Projects.RailWay
         }
         /// <summary>
         /// Opens the designer on a blank form and picks public or private the same way PasteSheet
-        /// does. It then refreshes the folder and, if the designer's SheetID is already a child key
-        /// there, selects that new child. If the key is not there yet, the selection stays on the
-        /// folder.
+        /// does. When the designer closes, it refreshes the folder and, if the designer's SheetID is
+        /// a child key there, selects that new child. If the key is not there, the selection stays
+        /// on the folder.
         /// </summary>
         public virtual void NewSheet()
         {
@@ -489,12 +489,17 @@ namespace Cyroto.Projects.RailWay
             open.SetToolEnabled("@OK", false, false);
             open.SetToolEnabled("@CANCEL", false, false);
             open.Show();
-            RefreshNode(SheetTree.SelectedNode);
-            string newkey = open.SheetID;
-            if (SheetTree.SelectedNode.Nodes.ContainsKey(newkey))
+            //设计器不是模态的：它关闭（表单已保存）之后再刷新表单目录、选中新表单
+            TreeNode folder = SheetTree.SelectedNode;
+            open.Disposed += delegate
             {
-                SheetTree.SelectedNode = SheetTree.SelectedNode.Nodes[newkey];
-            }
+                RefreshNode(folder);
+                string newkey = open.SheetID;
+                if (folder.Nodes.ContainsKey(newkey))
+                {
+                    SheetTree.SelectedNode = folder.Nodes[newkey];
+                }
+            };
         }
         /// <summary>
         /// Opens an existing form by ID in the designer. Unlike NewSheet, it disables the OK and

@@ -2321,12 +2321,17 @@ namespace WelnoZo
                 fsc.NewSheet(prjCode, pctCode, prvCode);
                 fsc.PublicEnumType = temp;
                 fsc.Show();
-                this.RefreshNode(this.SheetTree.SelectedNode);
-                string sheetId = fsc.SheetID;
-                if (this.SheetTree.SelectedNode.Nodes.ContainsKey(sheetId))
+                //设计器不是模态的：它关闭（表单已保存）之后再刷新表单目录、选中新表单
+                TreeNode folder = this.SheetTree.SelectedNode;
+                fsc.Disposed += delegate
                 {
-                    this.SheetTree.SelectedNode = this.SheetTree.SelectedNode.Nodes[sheetId];
-                }
+                    this.RefreshNode(folder);
+                    string sheetId = fsc.SheetID;
+                    if (folder.Nodes.ContainsKey(sheetId))
+                    {
+                        this.SheetTree.SelectedNode = folder.Nodes[sheetId];
+                    }
+                };
             }
             catch (Exception error)
             {
