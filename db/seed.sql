@@ -408,3 +408,9 @@ INSERT INTO SYS_LISTINPUT (ID, DESCRIPTION, TREENAME, INPUTTAGER, RELATIONCOL, E
 -- t1: the safety categories (BIZ_SAF_INDEX, 117's tree) number their codes by two digits a level, three levels deep;
 -- 117's context menu adds a category under the chosen one with the next code.
 INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEVEL, ISEQUAL, ISTEN) VALUES ('5d8a3f17-0000-4000-8000-000000000030', 'BIZ_SAF_INDEX', 'CODE', '2', '', '3', 1, 1);
+
+-- r5: GCHF, the work breakdown of the railway project types (125's 工程划分维护, and the breakdown pickers of 新建建设项目,
+-- 新建专业工程 and the levels below it): the rows of BIZ_RWY_PROJECTTYPE nested by code, a class of 4 characters and
+-- each level 4 more.
+INSERT INTO SYS_TREES (ID, TREENAME, DESCRIPTION) VALUES ('3b7f6d20-0000-4000-8705-000000000001', 'GCHF', '铁路工程施工质量验收标准');
+INSERT INTO SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, CONNECTFIELD, SIGN) VALUES ('3b7f6d20-0000-4000-8705-000000000011', 'GCHF', '1', 'BIZ_RWY_PROJECTTYPE.CODE', 'BIZ_RWY_PROJECTTYPE.DESCRIPTION', '', '@PRJTYPE');
