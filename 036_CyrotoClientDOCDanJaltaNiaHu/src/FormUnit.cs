@@ -1,7 +1,8 @@
 // The unit dialog: adds one construction or supervision unit to BIZ_CDR_ORGINFO and links it to the
-// project through the server's InsertUnit. TabOder "1" starts on construction units, "2" on
-// supervision units. The relation dialogs (UnitBasic.ShowUnit) reload their lists after it closes;
-// the resource manager (017) opens it for the unit settings.
+// project through the server's InsertUnit. TabOder "1" starts on supervision units, "2" on
+// construction units, as 新建监理单位 and 新建施工单位 pass them. The relation dialogs
+// (UnitBasic.ShowUnit) reload their lists after it closes; the resource manager (017) opens it for
+// the unit settings.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -16,7 +17,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
     {
         private string _TabOder = "1";
         /// <summary>
-        /// 单位类型：1 施工单位，2 监理单位
+        /// 单位类型：1 监理单位，2 施工单位
         /// </summary>
         public string TabOder
         {
@@ -46,7 +47,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
 
         private void FormUnit_Load(object sender, EventArgs e)
         {
-            cbType.SelectedIndex = TabOder == "2" ? 1 : 0;
+            cbType.SelectedIndex = TabOder == "1" ? 1 : 0;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
