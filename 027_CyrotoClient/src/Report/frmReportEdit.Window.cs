@@ -2,7 +2,7 @@
  * The report editor as a window of its own: the report library, the report dialog plug-in and
  * the runners call Show on an editor that no screen holds, and wait for FormClosed. Such an
  * editor is put in a window of its size and shown there; closing the window clears the editor's
- * cache entries and raises FormClosed. An editor that a screen already holds is shown in place.
+ * cache entries and raises FormClosed. The editor's own 关闭 hides it, and the window goes with it. An editor that a screen already holds is shown in place.
  */
 using System.Windows.Forms;
 
@@ -41,6 +41,13 @@ namespace Cyroto.Client.Report
             base.Show();
             _Window.Show();
             _Window.Activate();
+        }
+
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (_Window != null && _Window.Visible && !Visible)
+                _Window.Close();
         }
 
         private void Window_FormClosed(object sender, FormClosedEventArgs e)
