@@ -1,11 +1,13 @@
 /*
  * What the tests on the local server share: UseLocalServer points the login context at the local
  * services (ISLocalService) over a fresh copy of the template database Module/CyrotoModule.db;
- * CallBiz opens a screen as the start page does; Rows reads a query's rows through the service.
+ * CallBiz opens a screen as the start page does; Rows reads a query's rows through the service and Sql runs
+ * a command; Field and Call reach a screen's own members (those of its base classes too).
  */
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services;
@@ -45,6 +47,31 @@ namespace Cyroto.Tests
         internal static DataTable Rows(string sql)
         {
             return Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
+        }
+
+        internal static void Sql(string sql)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+        }
+
+        internal static object Field(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f != null) return f.GetValue(o);
+            }
+            return null;
+        }
+
+        internal static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(name);
         }
     }
 }

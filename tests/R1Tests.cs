@@ -23,31 +23,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class R1Tests
     {
-        private static void Sql(string sql)
-        {
-            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
-        }
-
-        private static object Field(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                if (f != null) return f.GetValue(o);
-            }
-            return null;
-        }
-
-        private static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m != null) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(name);
-        }
-
         private static TreeNode Only(TreeNode parent, string typeFlag)
         {
             return Assert.Single(parent.Nodes.Cast<TreeNode>().Where(n => ((Selection)n.Tag).TypeFlag == typeFlag));

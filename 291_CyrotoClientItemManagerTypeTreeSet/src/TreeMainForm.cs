@@ -87,7 +87,7 @@ namespace Cyroto.Client.ItemManager.TypeTreeSet
         /// <summary>
         /// 在选中节点下添加类别：编码取下一个，名称在树上输入
         /// </summary>
-        public void AddNode()
+        private void AddNode()
         {
             TreeNode node = this.treeView1.SelectedNode;
             Selection sel = node == null ? null : node.Tag as Selection;
@@ -113,7 +113,7 @@ namespace Cyroto.Client.ItemManager.TypeTreeSet
         /// <summary>
         /// 重命名选中的类别
         /// </summary>
-        public void RenameNode()
+        private void RenameNode()
         {
             TreeNode node = this.treeView1.SelectedNode;
             if (node == null || FindRow(node) == null)
@@ -140,7 +140,7 @@ namespace Cyroto.Client.ItemManager.TypeTreeSet
         /// <summary>
         /// 删除选中的类别及其下级类别
         /// </summary>
-        public void DeleteNode()
+        private void DeleteNode()
         {
             TreeNode node = this.treeView1.SelectedNode;
             DataRow row = FindRow(node);
