@@ -1118,15 +1118,16 @@ namespace Cyroto.Client.Report
                         " Expression,SCTS,SCUS,SCDF,SCPT,SCAP,SCST,SCWT,SCER,SCDL,SCCT,SCSV,TreeName from SYS_RPT where ID='" + SqlText(shtTag.ID) + "'";
                     object tem = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
 
-                    // Any result other than 1 counts as a failed insert. On success nothing
-                    // further happens and no message is shown.
+                    // Any result other than 1 counts as a failed insert. On success no message
+                    // is shown.
                     if ((int)tem != 1)
                     {
                         MessageBox.Show("写数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         return;
                     }
 
-
+                    // 本地模式下表样在 longdata 中，不在 Expression 列里，随新记录复制一份
+                    DataUtility.CopyFile(@"\longdata\" + rptTable + "_EXPRESSION_" + shtTag.ID + ".dat", @"\longdata\" + rptTable + "_EXPRESSION_" + CNew + ".dat");
                 }
             }
         }
