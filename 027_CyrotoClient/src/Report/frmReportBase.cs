@@ -513,6 +513,8 @@ namespace Cyroto.Client.Report
                             MessageBox.Show("Error2", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             return;
                         }
+                        // 本地模式下表样在 longdata 中，随新记录复制一份
+                        Cyroto.Client.BizUIS.Classes.DataUtility.CopyFile(@"\longdata\" + rptTable + "_EXPRESSION_" + myRptTable.Rows[j]["ID"] + ".dat", @"\longdata\" + rptTable + "_EXPRESSION_" + rptID + ".dat");
                     }
                 }
             }
@@ -580,6 +582,8 @@ namespace Cyroto.Client.Report
                     MessageBox.Show("写数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
+                // 本地模式下表样在 longdata 中，随新记录复制一份
+                Cyroto.Client.BizUIS.Classes.DataUtility.CopyFile(@"\longdata\" + rptTable + "_EXPRESSION_" + in_FromSel.ID + ".dat", @"\longdata\" + rptTable + "_EXPRESSION_" + newID + ".dat");
             }
             catch (Exception ex)
             {
