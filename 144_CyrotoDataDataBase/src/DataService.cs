@@ -194,6 +194,9 @@ namespace Cyroto.Data.DataBase
         public int ExcuteCommand(string sql, object[] Param)
         {
             string batch = TranBatch(sql);
+            // 不含语句的事务批（Begin Tran Commit）在 SQL Server 中照常执行，SQLite 不收空命令
+            if (batch != null && batch.Trim() == "")
+                return 0;
             using (SqliteConnection cn = Open())
             using (SqliteCommand cmd = NewCommand(batch ?? Statements(sql), cn, null))
             {
