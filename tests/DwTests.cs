@@ -1,0 +1,80 @@
+/*
+ * 资源管理's 系统 menu (017), on a copy of the template database in local-service mode: 功能授权's
+ * 保存 right for a user lets the design sheet (102) save for that user; 树功能授权 saved with nothing
+ * ticked takes the role's rights away and says so.
+ */
+using System;
+using System.Data;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Cyroto.Client;
+using Cyroto.Client.Doc.ThreeTreeAccredit;
+using Cyroto.Client.FunctionAccredit;
+using Cyroto.Clinet.DOC.DesignSheetEx;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class DwTests
+    {
+        private static TreeNode Node(TreeNodeCollection Nodes, string TypeFlag, string Value)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                Selection s = n.Tag as Selection;
+                if (s != null && s.TypeFlag == TypeFlag && (s.Code == Value || s.Value == Value))
+                    return n;
+                TreeNode found = Node(n.Nodes, TypeFlag, Value);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static void Start()
+        {
+            UseLocalServer();
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+        }
+
+        [Fact]
+        public void SaveRightOfFunctionAccreditLetsTheDesignSheetSave()
+        {
+            Start();
+            ClientLoginInfos.ClientLoginInfo.UserName = "admin";
+            using (FormFunctionAccredit form = new FormFunctionAccredit())
+            {
+                form.Show();
+                TreeView users = (TreeView)Field(form, "tvUser");
+                users.SelectedNode = Node(users.Nodes, "@USER", "admin");
+                DataGridView grid = (DataGridView)Field(form, "dg_GridSm");
+                foreach (DataGridViewRow row in grid.Rows)
+                    if ("保存".Equals(row.Cells[0].Value))
+                        row.Cells[2].Value = true;
+                Assert.Equal(new[] { "数据保存成功！" }, ReportTests.ClosingMessages(delegate { Call(form, "btn_Save_Click", null, EventArgs.Empty); }).ToArray());
+            }
+            // 设计表单的保存按钮所查的权限
+            FormDesignSheet sheet = (FormDesignSheet)FormatterServices.GetUninitializedObject(typeof(FormDesignSheet));
+            Assert.True(sheet.HaveActionAuth("@SaveSM"));
+        }
+
+        [Fact]
+        public void TreeRightsSavedWithNothingTickedAreTakenAway()
+        {
+            Start();
+            Sql("insert into SYS_TREEAUTH (ID, AUTHOBJ, ISROLE, LIKEAS, TREENAME, TREETAGER) values ('t1', '01', 1, '0001', 'ZLGL', '@PRJ')");
+            using (FormThreeTreAcctedit form = new FormThreeTreAcctedit())
+            {
+                form.Show();
+                TreeView users = (TreeView)Field(form, "TreeUse");
+                users.SelectedNode = Node(users.Nodes, "@ROLE", "01");
+                Assert.Equal(new[] { "保存成功!" }, ReportTests.ClosingMessages(delegate { Call(form, "btn_Save_Click", null, EventArgs.Empty); }).ToArray());
+            }
+            Assert.Equal(0, Rows("select * from SYS_TREEAUTH where AUTHOBJ = '01'").Rows.Count);
+        }
+    }
+}
