@@ -307,3 +307,7 @@ FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_MSP_SUBSCT s ON s.CODE = c.CTNUM WHERE IFNULL
 -- r1: a template instance records the client program its template refers to (CROSHSFML, empty as 097's and 017's
 -- drop of a template on a project division writes it).
 ALTER TABLE BIZ_CDR_PRJMODEUSE ADD COLUMN CROSHSFML NVARCHAR(255);
+-- rde: the first save of a record in the data editor (010 CellLoaderUtility.FirstSave, FirstSaveReport) files its site
+-- (SCST) and state (SCSV) with it.
+ALTER TABLE BIZ_CDR_PRJDATA ADD COLUMN SCST NVARCHAR(255);
+ALTER TABLE BIZ_CDR_PRJDATA ADD COLUMN SCSV NVARCHAR(255);
