@@ -308,6 +308,7 @@ FROM BIZ_CDR_CTDEP c LEFT JOIN BIZ_MSP_SUBSCT s ON s.CODE = c.CTNUM WHERE IFNULL
 -- drop of a template on a project division writes it).
 ALTER TABLE BIZ_CDR_PRJMODEUSE ADD COLUMN CROSHSFML NVARCHAR(255);
 -- rde: the first save of a record in the data editor (010 CellLoaderUtility.FirstSave, FirstSaveReport) files its site
--- (SCST) and state (SCSV) with it.
+-- (SCST) and state (SCSV) with it, and a report's (FirstSaveReport) marks it as one (OTHER '1').
 ALTER TABLE BIZ_CDR_PRJDATA ADD COLUMN SCST NVARCHAR(255);
 ALTER TABLE BIZ_CDR_PRJDATA ADD COLUMN SCSV NVARCHAR(255);
+ALTER TABLE BIZ_CDR_PRJDATA ADD COLUMN OTHER NVARCHAR(255);

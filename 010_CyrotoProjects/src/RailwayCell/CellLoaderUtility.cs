@@ -3164,7 +3164,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\RailwayDataEditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 // Processes are scanned from last to first; a match needs both the process name
                 // and the full executable path under StartupPath, compared case-insensitively, so
@@ -3253,7 +3253,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\RailwayDataEditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
@@ -3333,7 +3333,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\RailwayDataEditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
@@ -3412,7 +3412,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\SuperActionApp.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "SuperActionApp.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
@@ -3494,7 +3494,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\SuperActionApp.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "SuperActionApp.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
