@@ -3168,13 +3168,14 @@ namespace Cyroto.Projects.RailwayCell
                 string allname = "";
                 // Processes are scanned from last to first; a match needs both the process name
                 // and the full executable path under StartupPath, compared case-insensitively, so
-                // a copy elsewhere is ignored. Reading MainModule can throw for processes this one
-                // may not inspect, and those are skipped.
+                // a copy elsewhere is ignored. Reading a name or MainModule can throw for processes
+                // this one may not inspect or that have ended since the list was taken (Mono reads them
+                // live), and those are skipped.
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "railwaydataeditor.exe" || ps[i].ProcessName.ToLower() == "railwaydataeditor")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3257,9 +3258,9 @@ namespace Cyroto.Projects.RailwayCell
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "railwaydataeditor.exe" || ps[i].ProcessName.ToLower() == "railwaydataeditor")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3416,9 +3417,9 @@ namespace Cyroto.Projects.RailwayCell
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "superactionapp.exe" || ps[i].ProcessName.ToLower() == "superactionapp")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3498,9 +3499,9 @@ namespace Cyroto.Projects.RailwayCell
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "superactionapp.exe" || ps[i].ProcessName.ToLower() == "superactionapp")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
