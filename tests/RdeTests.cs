@@ -29,7 +29,7 @@ namespace Cyroto.Tests
     public class RdeTests
     {
         /// <summary>
-        /// 表单 h1 with a data zone at C2, its template m1 and the instance mu1 under project 0001
+        /// 表单 rh1 with a data zone at C2, its template rm1 and the instance rmu1 under project 0001
         /// </summary>
         private static void Instance()
         {
@@ -37,10 +37,10 @@ namespace Cyroto.Tests
             design.CellActiveSheet.RowCount = 4;
             design.CellActiveSheet.ColumnCount = 4;
             cellUtility.AddSheetTagItem(design.CellActiveSheet, 1, 2, "@datazone", "1");
-            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, SCDF) VALUES ('h1', '0001', '压实度', '1')");
-            Assert.Equal(1, DataUtility.SaveBinaryData("BIZ_CDR_PRJSHEET", "ID", "h1", "EXPRESSION", design.CellData, 10240));
-            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, SHEETID) VALUES ('m1', '0001', '压实度模板', '1', 'h1')");
-            Sql("INSERT INTO BIZ_CDR_PRJMODEUSE (ID, CODE, MODE, PRJSORT, OFPRJITEM, OFDEP, CTNUM, PRJMODE, SCSV, DISPORDER) VALUES ('mu1', '0001', '压实度检验', '01', '0001', '01', '0001', 'm1', '0', '0')");
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, SCDF) VALUES ('rh1', '0001', '压实度', '1')");
+            Assert.Equal(1, DataUtility.SaveBinaryData("BIZ_CDR_PRJSHEET", "ID", "rh1", "EXPRESSION", design.CellData, 10240));
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, SHEETID) VALUES ('rm1', '0001', '压实度模板', '1', 'rh1')");
+            Sql("INSERT INTO BIZ_CDR_PRJMODEUSE (ID, CODE, MODE, PRJSORT, OFPRJITEM, OFDEP, CTNUM, PRJMODE, SCSV, DISPORDER) VALUES ('rmu1', '0001', '压实度检验', '01', '0001', '01', '0001', 'rm1', '0', '0')");
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Cyroto.Tests
             // 新建资料 hands these on the command line (CellLoaderUtility.NewSheetData); the user fills the data
             // zone, saves (naming the record in the dialog) and closes
             string dataId = Guid.NewGuid().ToString();
-            List<string> messages = Run("RailwayDataEditor.exe", "NEW", "mu1;m1;" + dataId + ";0001;01;0001;01;压实度检验", null, delegate (SheetDesignControl editor)
+            List<string> messages = Run("RailwayDataEditor.exe", "NEW", "rmu1;rm1;" + dataId + ";0001;01;0001;01;压实度检验", null, delegate (SheetDesignControl editor)
             {
                 editor.Cell.CellActiveSheet.Cells[1, 2].Value = "96.5";
                 editor.Save();
@@ -94,7 +94,7 @@ namespace Cyroto.Tests
             Assert.Equal(new[] { "保存成功！" }, messages);
             System.Data.DataTable row = Rows("select DATANAME, SCPT, PRJMODE, OFPRJITEM, OFDEP, CTNUM, PRJSORT from BIZ_CDR_PRJDATA where ID = '" + dataId + "'");
             Assert.Equal(1, row.Rows.Count);
-            Assert.Equal("压实度检验/mu1/m1/0001/01/0001/01", string.Join("/", new object[] { row.Rows[0]["DATANAME"], row.Rows[0]["SCPT"], row.Rows[0]["PRJMODE"], row.Rows[0]["OFPRJITEM"], row.Rows[0]["OFDEP"], row.Rows[0]["CTNUM"], row.Rows[0]["PRJSORT"] }));
+            Assert.Equal("压实度检验/rmu1/rm1/0001/01/0001/01", string.Join("/", new object[] { row.Rows[0]["DATANAME"], row.Rows[0]["SCPT"], row.Rows[0]["PRJMODE"], row.Rows[0]["OFPRJITEM"], row.Rows[0]["OFDEP"], row.Rows[0]["CTNUM"], row.Rows[0]["PRJSORT"] }));
             Assert.Contains("CONTENT=\"96.5\"", DataUtility.GetTxtDatas("BIZ_CDR_PRJDATA", "ID", dataId, "CONTENT", 10240));
         }
 
@@ -104,15 +104,15 @@ namespace Cyroto.Tests
             UseLocalServer();
             Instance();
             // a 统计报表 template on the same sheet, with its grid view, and its instance
-            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, SHEETID, VIEWTYPE) VALUES ('m2', '0002', '月报模板', '1', 'h1', '1')");
-            System.Data.DataTable mode = Rows("select ID, GRIDVIEW from BIZ_CDR_PRJMODE where ID = 'm2'");
-            mode.Rows[0]["GRIDVIEW"] = DataSetCoder.Serialize(BizCommon.GetGridViewSet("m2", true));
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, SCDF, SHEETID, VIEWTYPE) VALUES ('rm2', '0002', '月报模板', '1', 'rh1', '1')");
+            System.Data.DataTable mode = Rows("select ID, GRIDVIEW from BIZ_CDR_PRJMODE where ID = 'rm2'");
+            mode.Rows[0]["GRIDVIEW"] = DataSetCoder.Serialize(BizCommon.GetGridViewSet("rm2", true));
             Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", mode);
-            Sql("INSERT INTO BIZ_CDR_PRJMODEUSE (ID, CODE, MODE, PRJSORT, OFPRJITEM, OFDEP, CTNUM, PRJMODE, SCSV, DISPORDER) VALUES ('mu2', '0002', '压实度月报', '01', '0001', '01', '0001', 'm2', '0', '1')");
+            Sql("INSERT INTO BIZ_CDR_PRJMODEUSE (ID, CODE, MODE, PRJSORT, OFPRJITEM, OFDEP, CTNUM, PRJMODE, SCSV, DISPORDER) VALUES ('rmu2', '0002', '压实度月报', '01', '0001', '01', '0001', 'rm2', '0', '1')");
 
             // CellLoaderUtility.NewRunReport's fifteen values, the check conditions serialized beside them
             string dataId = Guid.NewGuid().ToString();
-            string values = string.Join("<,>", new string[] { "mu2", "m2", dataId, "0001", "01", "0001", "01", "压实度月报", "", "", "2026-12-01", "2026-12-31", "", "", "" });
+            string values = string.Join("<,>", new string[] { "rmu2", "rm2", dataId, "0001", "01", "0001", "01", "压实度月报", "", "", "2026-12-01", "2026-12-31", "", "", "" });
             List<string> messages = Run("SuperActionApp.exe", "NEW", values, Serialize.SerializeToBytes(new List<string>()), delegate (SheetDesignControl report)
             {
                 report.Cell.CellActiveSheet.Cells[1, 2].Value = "97";
@@ -122,7 +122,7 @@ namespace Cyroto.Tests
             Assert.Equal(new[] { "保存成功！" }, messages);
             System.Data.DataTable row = Rows("select DATANAME, SCPT, PRJMODE, OTHER from BIZ_CDR_PRJDATA where ID = '" + dataId + "'");
             Assert.Equal(1, row.Rows.Count);
-            Assert.Equal("压实度月报/mu2/m2/1", string.Join("/", row.Rows[0].ItemArray));
+            Assert.Equal("压实度月报/rmu2/rm2/1", string.Join("/", row.Rows[0].ItemArray));
             Assert.NotNull(DataUtility.GetBinaryData("BIZ_CDR_PRJDATA", "ID", dataId, "CONTENT", 10240));
         }
     }
