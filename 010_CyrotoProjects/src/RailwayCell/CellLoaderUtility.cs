@@ -3164,17 +3164,18 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\railwaydataeditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 // Processes are scanned from last to first; a match needs both the process name
                 // and the full executable path under StartupPath, compared case-insensitively, so
-                // a copy elsewhere is ignored. Reading MainModule can throw for processes this one
-                // may not inspect, and those are skipped.
+                // a copy elsewhere is ignored. Reading a name or MainModule can throw for processes
+                // this one may not inspect or that have ended since the list was taken (Mono reads them
+                // live), and those are skipped.
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "railwaydataeditor.exe" || ps[i].ProcessName.ToLower() == "railwaydataeditor")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3253,13 +3254,13 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\railwaydataeditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "railwaydataeditor.exe" || ps[i].ProcessName.ToLower() == "railwaydataeditor")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3333,7 +3334,7 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\railwaydataeditor.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "RailwayDataEditor.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
@@ -3412,13 +3413,13 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\SuperActionApp.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "SuperActionApp.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "superactionapp.exe" || ps[i].ProcessName.ToLower() == "superactionapp")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
@@ -3494,13 +3495,13 @@ namespace Cyroto.Projects.RailwayCell
                 #region 查找进程
                 bool findRunning = false; Process compareProcess = null;
                 Process[] ps = System.Diagnostics.Process.GetProcesses();
-                string pName = System.Windows.Forms.Application.StartupPath + "\\SuperActionApp.exe";
+                string pName = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "SuperActionApp.exe");
                 string allname = "";
                 for (int i = ps.Length - 1; i >= 0; i--)
                 {
-                    allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                     try
                     {
+                        allname += ps[i].StartInfo.FileName + ps[i].ProcessName + "\r\n";
                         if (ps[i].ProcessName.ToLower() == "superactionapp.exe" || ps[i].ProcessName.ToLower() == "superactionapp")
                         {
                             if (ps[i].MainModule.FileName.ToLower() == pName.ToLower())
