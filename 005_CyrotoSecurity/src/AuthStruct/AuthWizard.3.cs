@@ -389,7 +389,7 @@ namespace Cyroto.Security.AuthStruct
             }
         }
         /// <summary>
-        /// The in-memory tables are dropped and the permission table is reloaded, so rights saved
+        /// The permission table is reloaded in the in-memory tables, so rights saved
         /// in this session take effect.
         /// </summary>
         private void MyWizard_FinishButtonClick(object sender, EventArgs e)
@@ -397,7 +397,6 @@ namespace Cyroto.Security.AuthStruct
             Cyroto.Interfaces.ToolTipUtility.ShowTip("正在更新缓存请稍候...");
             try
             {
-                Cache.TableDictionary = null;
                 Cyroto.Services.Agent.LoadCacheFromServer("SYS_TREEAUTH");
             }
             catch
