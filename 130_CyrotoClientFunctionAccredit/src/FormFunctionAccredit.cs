@@ -454,7 +454,7 @@ namespace Cyroto.Client.FunctionAccredit
             // Labels and flags pair by index, as in ProjectSort, and the loop again runs over the
             // label array.
             string[] sl = { "新建", "保存", "退出", "刷新", "删除", "重命名" };
-            string[] sl1 = { "@SaveSM", "@ExitSM", "@NEWSM", "@RefreshSM", "@DeleteSM", "@ReNameSM" };
+            string[] sl1 = { "@NEWSM", "@SaveSM", "@ExitSM", "@RefreshSM", "@DeleteSM", "@ReNameSM" };
 
             for (int i = 0; i < sl.Length; i++)
             {
