@@ -194,6 +194,9 @@ namespace Cyroto.Data.DataBase
         public int ExcuteCommand(string sql, object[] Param)
         {
             string batch = TranBatch(sql);
+            // 空的事务批（Begin Tran Commit）没有语句可执行
+            if (batch != null && batch.Trim() == "")
+                return 0;
             using (SqliteConnection cn = Open())
             using (SqliteCommand cmd = NewCommand(batch ?? Statements(sql), cn, null))
             {
