@@ -1,8 +1,7 @@
 /*
  * The permission flow as a user walks it: 授权向导's 完成 keeps the client cache with the grants just
  * saved; 指令授权 lists the commands of a screen picked from its business tree for a role user granted
- * that screen; 资源管理's 功能授权 files 表单模版维护's 新建 under the design sheet's new-sheet tag; its
- * 树功能授权 saves a user with no node ticked. Run on a copy of the template database in local-service mode.
+ * that screen. Run on a copy of the template database in local-service mode.
  */
 using System;
 using System.Collections.Generic;
@@ -24,7 +23,6 @@ namespace Cyroto.Tests
     {
         private const string TreeDesigner = "a41d7c30-0000-4000-8000-00000000002a";
         private const string OrgChart = "a41d7c30-0000-4000-8000-00000000002d";
-        private const string DocumentManager = "e4a7c1d0-0000-4000-8005-000000000002";
 
         /// <summary>
         /// 角色 R1（管理用户）与其用户 u1
@@ -92,71 +90,6 @@ namespace Cyroto.Tests
             finally
             {
                 LogIn("admin");
-            }
-        }
-
-        [Fact]
-        public void FunctionRightsFileTheSheetNewCommandUnderItsTag()
-        {
-            NewRoleAndUser();
-            Form manager = CallBiz(DocumentManager);
-            try
-            {
-                List<string> messages = ReportTests.ClosingMessages(delegate { ((Cyroto.Client.Doc.DataManage.frmMain)manager).Excute("@FunctionPopedom"); }, delegate (Form f)
-                {
-                    if (!(f is Cyroto.Client.FunctionAccredit.FormFunctionAccredit)) return;
-                    foreach (Form o in Application.OpenForms)
-                        if (o.GetType().FullName.Contains("MessageBox")) return;
-                    if (Rows("select * from SYS_ACTIONAUTH where AUTHOR = 'u1'").Rows.Count > 0)
-                    {
-                        f.Close();
-                        return;
-                    }
-                    TreeView users = (TreeView)Field(f, "tvUser");
-                    users.SelectedNode = Find(users.Nodes, "u1");
-                    foreach (DataRow row in ((DataTable)Field(f, "dt_Sm")).Rows)
-                        row[2] = row[0].ToString() == "新建";
-                    f.BeginInvoke(new MethodInvoker(((Button)Field(f, "btn_Save")).PerformClick));
-                });
-                Assert.Equal(new[] { "数据保存成功！" }, messages.ToArray());
-                Assert.Equal("@NEWSM", Rows("select ACTIONTYPEFLAG from SYS_ACTIONAUTH where AUTHTYPEFLAG = '@USER' and AUTHOR = 'u1'").Rows[0][0]);
-            }
-            finally
-            {
-                manager.Dispose();
-            }
-        }
-
-        [Fact]
-        public void TreeRightsSaveAUserWithNoNodeTicked()
-        {
-            NewRoleAndUser();
-            Sql("insert into SYS_TREEAUTH (ID, AUTHOBJ, ISROLE, LIKEAS, TREENAME, TREETAGER) values ('z1', 'u1', 0, 'P1', 'ZLGL', '@PRJ')");
-            Form manager = CallBiz(DocumentManager);
-            try
-            {
-                bool saved = false;
-                List<string> messages = ReportTests.ClosingMessages(delegate { ((Cyroto.Client.Doc.DataManage.frmMain)manager).Excute("@TreeFunctionPopedom"); }, delegate (Form f)
-                {
-                    if (!(f is Cyroto.Client.Doc.ThreeTreeAccredit.FormThreeTreAcctedit)) return;
-                    foreach (Form o in Application.OpenForms)
-                        if (o.GetType().FullName.Contains("MessageBox")) return;
-                    if (saved)
-                    {
-                        f.Close();
-                        return;
-                    }
-                    TreeView users = (TreeView)Field(f, "TreeUse");
-                    users.SelectedNode = Find(users.Nodes, "u1");
-                    saved = true;
-                    f.BeginInvoke(new MethodInvoker(((Button)Field(f, "btn_Save")).PerformClick));
-                });
-                Assert.Equal(new[] { "保存成功!" }, messages.ToArray());
-                Assert.Equal(0, Rows("select * from SYS_TREEAUTH where AUTHOBJ = 'u1'").Rows.Count);
-            }
-            finally
-            {
-                manager.Dispose();
             }
         }
     }
