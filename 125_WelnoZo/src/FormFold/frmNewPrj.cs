@@ -586,9 +586,9 @@ namespace WelnoZo.FormFold
                     // with fresh IDs.
                     if (tvMain != null)
                     {
-                        // Only the children of the first child of the first root node are saved,
-                        // so the upper two levels serve as containers and are not written.
-                        foreach (TreeNode childNode in tvMain.Nodes[0].Nodes[0].Nodes)
+                        // The picker's root node stands for the chosen class (its top code), so
+                        // its children, the specialties, are saved.
+                        foreach (TreeNode childNode in tvMain.Nodes[0].Nodes)
                         {
                             if (!Save(childNode, thisID, htdNode))
                                 return false;

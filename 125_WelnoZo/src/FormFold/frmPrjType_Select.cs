@@ -376,9 +376,9 @@ namespace WelnoZo.FormFold
                  // This stores a reference to the live control, not a copy, so later changes to
                  // the tree show through Result_TV.
                  Result_TV = tvMain;
-                 // The form is hidden without setting DialogResult, and the caller reads the
-                 // checks through Result_TV.
-                 this.Visible = false;
+                 // DialogResult ends the dialog (under Mono, hiding a dialog opened from another
+                 // dialog leaves that one disabled); the caller reads the checks through Result_TV.
+                 this.DialogResult = DialogResult.OK;
              }
              catch (Exception ex)
              {
