@@ -607,6 +607,8 @@ namespace WelnoZo
 
                 //报表列表右键菜单的项也作为命令发出
                 this.LoadEvents(this.lv_Report);
+                //点选工程树节点时载入其属性、清单和报表模板
+                this.MainListTree.MouseUp += new MouseEventHandler(MainListTree_MouseUp);
 
                 TabPage page_ReportData = new TabPage("报表数据");
                 TabPage page_List = new TabPage("工程量清单");
