@@ -20,7 +20,7 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class R5Tests
     {
-        private static ControlBase OpenFromMenu(string content)
+        internal static ControlBase OpenFromMenu(string content)
         {
             Agent.LoadCache();
             ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
@@ -35,7 +35,7 @@ namespace Cyroto.Tests
             return screen;
         }
 
-        private static void Set(Form f, string name, string text)
+        internal static void Set(Form f, string name, string text)
         {
             ((Control)Field(f, name)).Text = text;
         }
@@ -43,14 +43,14 @@ namespace Cyroto.Tests
         /// <summary>
         /// 对话框的按钮在计时器处理之后再按：它弹出的窗口（提示、下一级对话框）由计时器照常应答
         /// </summary>
-        private static void Later(Form f, MethodInvoker action)
+        internal static void Later(Form f, MethodInvoker action)
         {
             if (f.Tag as string == "later") return;
             f.Tag = "later";
             f.BeginInvoke(action);
         }
 
-        private static TreeNode Find(TreeNodeCollection nodes, string text)
+        internal static TreeNode Find(TreeNodeCollection nodes, string text)
         {
             foreach (TreeNode n in nodes)
             {
