@@ -801,14 +801,14 @@ namespace Cyroto.Projects.RailWay
                         {
                             if (Slec2.TypeFlag == "@PRJSORT")
                             {
-                                TreeNode tmp = ToNode.TreeView.SelectedNode;
+                                TreeNode tmp = ToNode;
                                 ToNode.TreeView.SelectedNode = null;
                                 ToNode.TreeView.SelectedNode = tmp;
                               
                             }
                             if (Slec2.TypeFlag == "@TEMPLET")
                             {
-                                TreeNode tmp = ToNode.TreeView.SelectedNode.Parent;
+                                TreeNode tmp = ToNode.Parent;
 
                                 ToNode.TreeView.SelectedNode = null;
                                 ToNode.TreeView.SelectedNode = tmp;

@@ -1,8 +1,8 @@
 /*
  * Client-side data access: every call sends the SQL text or the changed DataSet to the server's
  * BOBase data methods through Agent.CallService (in process in local-service mode).
- * UpdateRows100 writes the changed rows back at most 100 at a time; GetDataSetRemote always asks
- * the remote server.
+ * UpdateRows100 writes the changed rows back at most 100 at a time (a read row whose ID the caller
+ * changed is inserted as a copy); GetDataSetRemote always asks the remote server.
  */
 using System;
 using System.Collections.Generic;
@@ -99,7 +99,16 @@ namespace Cyroto.Client
                     part.Tables.Add(partTable);
                     int end = Math.Min(start + 100, rows.Count);
                     for (int i = start; i < end; i++)
+                    {
                         partTable.ImportRow(rows[i]);
+                        //换了 ID 的读出行是复制出的新行（粘贴实例、粘贴资料），插入而不改原行
+                        DataRow copied = partTable.Rows[partTable.Rows.Count - 1];
+                        if (copied.RowState == DataRowState.Modified && partTable.Columns.Contains("ID") && !Equals(copied["ID", DataRowVersion.Original], copied["ID"]))
+                        {
+                            copied.AcceptChanges();
+                            copied.SetAdded();
+                        }
+                    }
                     int n = Update(part);
                     if (n < 0)
                         return n;

@@ -458,6 +458,7 @@ namespace Cyroto.Projects.RailWay.Classes
             Tables.Add("BIZ_CDR_PRJMODE", tp);
 
 
+            tp = new TableProperty();
             _longdatacolumns.Add("EXPRESSION");
             tp.Condition = strWhere;
             tp.LongDataColumns = _longdatacolumns;
