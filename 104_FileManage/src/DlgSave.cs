@@ -179,7 +179,7 @@ namespace FileManage
                 // Reads by SaveOrderByID, the ID of the record this dialog works on. No ID yields
                 // an empty array and the "no file" message.
                 byte[] data= this.GetFileData(this.SaveOrderByID);
-                if (data.Length == 0)
+                if (data == null || data.Length == 0)
                 {
                     MessageBox.Show("  当前记录并没有添加“文件”！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -208,7 +208,7 @@ namespace FileManage
 
        /// <summary>
        /// Reads the RELATEFILE blob of the BIZ_PRJ_FILES row with this ID. Returns an empty array
-       /// on null or empty input and on any failure, never null.
+       /// on null or empty input and on any failure, and null when the row has no file.
        /// </summary>
        public virtual byte[] GetFileData(string id)
         {

@@ -1,8 +1,10 @@
 /*
  * Long data of a row (text or binary too large for a column) lives in files under the data root:
  * longdata\TABLE_COLUMN_ID.txt for text (UTF-8) and longdata\TABLE_COLUMN_ID.dat for binary
- * data, read and written BlockSize bytes at a time. The Remote variants keep the data in the
- * column itself on the remote server, written through BOBase.SaveDataToBlobColumn in blocks.
+ * data, read and written BlockSize bytes at a time; a row with no such file has its binary data read
+ * from the column itself, where the record dialogs and BOBase.SaveDataToBlobColumn write it. The
+ * Remote variants keep the data in the column itself on the remote server, written through
+ * BOBase.SaveDataToBlobColumn in blocks.
  */
 using System;
 using System.Data;
@@ -77,11 +79,15 @@ namespace Cyroto.Client.BizUIS.Classes
             return File.Exists(LongDataPath(TableName, ColumnName, ID, ".txt"));
         }
         /// <summary>
-        /// 读二进制大字段，没有时为 null
+        /// 读二进制大字段（没有长数据文件时读该列本身，记录对话框把文件存在列中），没有时为 null
         /// </summary>
         public static byte[] GetBinaryData(string TableName, string IDColumnName, object ID, string ColumnName, int BlockSize)
         {
-            return ReadFile(LongDataPath(TableName, ColumnName, ID, ".dat"), BlockSize);
+            byte[] data = ReadFile(LongDataPath(TableName, ColumnName, ID, ".dat"), BlockSize);
+            if (data != null)
+                return data;
+            DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "select " + ColumnName + " from " + TableName + " where " + IDColumnName + " = @p0", new object[] { ID } }) as DataSet;
+            return ds == null || ds.Tables[0].Rows.Count == 0 ? null : ds.Tables[0].Rows[0][0] as byte[];
         }
         /// <summary>
         /// 读 Where 条件选中的第一行的二进制大字段，没有该行时为空数组
