@@ -3,15 +3,17 @@
  * into a table and a column, asks BizCommon for the column's display type and reference
  * expression, and then SetEditorButtons rebuilds the buttons and may preset a value. Later,
  * OnClickButton branches on that stored type and on which button index was pressed. It opens a
- * yes/no, date, picture, dictionary or reference-table dialog and writes the chosen display text
+ * yes/no, date, picture, file, dictionary or reference-table dialog and writes the chosen display text
  * and value through SetValue. OnValidated checks the text against the pattern that ValidateType
  * selects. UpLevelCode and InitGuid are only read during setup, so they must be set before
  * TableNameAndColName.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Xml;
 
 using System.Windows.Forms;
@@ -468,6 +470,23 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 				}
 			}
 			#endregion //end 图片
+			#region 附件
+
+			//附件：任意文件，存为文件名、扩展名和内容
+			else if(this._colDispType==ColTypesEnum.附件)
+			{
+				OpenFileDialog fileDialog=new OpenFileDialog();
+				fileDialog.Filter="所有文件(*.*)|*.*";
+				if(fileDialog.ShowDialog()==DialogResult.OK)
+				{
+					Hashtable file=new Hashtable();
+					file["FileName"]=Path.GetFileName(fileDialog.FileName);
+					file["Extension"]=Path.GetExtension(fileDialog.FileName);
+					file["FileData"]=File.ReadAllBytes(fileDialog.FileName);
+					this.SetValue(file["FileName"].ToString(),Serialize.SerializeToBytes(file));
+				}
+			}
+			#endregion //end 附件
 
 			#region 日期
 
@@ -671,6 +690,17 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 			}
 
 			#endregion //end 图片
+			#region 附件
+
+			else if (colType==ColTypesEnum.附件)
+			{
+				EditorButton er = new EditorButton();
+				er.Kind=(ButtonPredefines.Ellipsis);
+				er.ToolTip="选择文件";
+				base.Properties.Buttons.Add(er);
+			}
+
+			#endregion //end 附件
 			#region 数字
 
 			else if (colType==ColTypesEnum.数字)

@@ -126,6 +126,10 @@ namespace Cyroto.Client
         /// </summary>
         PICTURE = 图片,
         /// <summary>
+        /// 附件（SYS_COLUMNS.DISPTYPE 的 BIGBINARY，文件列；编辑器选择任意文件）
+        /// </summary>
+        BIGBINARY = 附件,
+        /// <summary>
         /// 唯一编码（SYS_COLUMNS.DISPTYPE 的 CODE，编码列；新增后 FrmInsertOrUpdate 给出下一个编码）
         /// </summary>
         CODE = 唯一编码,

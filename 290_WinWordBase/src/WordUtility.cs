@@ -1,13 +1,15 @@
 /*
- * Attachment helpers of the screens that store a file in a blob column (ADDEDFILE, ADDDOC, ...).
- * A stored attachment holds its original file name and the file's bytes: a 4-byte length (little
- * endian), that many bytes of the name in UTF-8, then the file itself. unWrapFileData splits them,
- * WriteFileToTem puts the bytes in a temporary file, CanOpenInWord tells which names go to the
- * Word viewer (WordBaseForm) and which to the shell.
+ * Attachment helpers of the screens that store a file in a blob column (RELATEFILE, ADDEDFILE, ...).
+ * A stored attachment is the form a file field keeps a chosen file in (042's NormCardItem reads it,
+ * the record dialogs' file editor writes it): a serialized Hashtable of FileName, Extension and
+ * FileData. unWrapFileData gives the file and its extension, WriteFileToTem puts the bytes in a
+ * temporary file, CanOpenInWord tells which extensions go to the Word viewer (WordBaseForm) and
+ * which to the shell.
  */
 using System;
+using System.Collections;
 using System.IO;
-using System.Text;
+using Cyroto.Common.Encoder;
 
 namespace WinWordBase
 {
@@ -17,14 +19,13 @@ namespace WinWordBase
     public class WordUtility
     {
         /// <summary>
-        /// 拆开附件：取出文件内容和原文件名
+        /// 拆开附件：取出文件内容和扩展名
         /// </summary>
-        public static void unWrapFileData(byte[] wrapData, ref byte[] fileData, ref string fileName)
+        public static void unWrapFileData(byte[] wrapData, ref byte[] fileData, ref string extension)
         {
-            int nameLength = BitConverter.ToInt32(wrapData, 0);
-            fileName = Encoding.UTF8.GetString(wrapData, 4, nameLength);
-            fileData = new byte[wrapData.Length - 4 - nameLength];
-            Array.Copy(wrapData, 4 + nameLength, fileData, 0, fileData.Length);
+            Hashtable file = (Hashtable)Serialize.DeSerializeFromBytes(wrapData);
+            fileData = file["FileData"] as byte[];
+            extension = file["Extension"] as string;
         }
 
         /// <summary>
