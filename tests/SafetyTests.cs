@@ -1,11 +1,12 @@
 /*
  * The safety, quality and file-workflow screens open a row's attachment the same way: the stored
- * blob is split into the original file name and the file (WinWordBase.WordUtility), the file goes
+ * blob is split into the file and its extension (WinWordBase.WordUtility), the file goes
  * to a temporary path named after the row, and Word documents go to the Word window while other
  * files go to the shell. The safety index window (117) puts the SAFEMNGTREE tree under its top
  * node.
  */
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Text;
@@ -13,6 +14,7 @@ using System.Windows.Forms;
 using Cyroto.Client;
 using Cyroto.Client.ItemManager.TypeTreeSet;
 using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
 using WinWordBase;
 using Xunit;
 
@@ -24,17 +26,17 @@ namespace Cyroto.Tests
         [Fact]
         public void AttachmentUnwrapsToTempFile()
         {
-            byte[] name = Encoding.UTF8.GetBytes("安全会议.doc");
             byte[] content = new byte[] { 1, 2, 3 };
-            byte[] stored = new byte[4 + name.Length + content.Length];
-            BitConverter.GetBytes(name.Length).CopyTo(stored, 0);
-            name.CopyTo(stored, 4);
-            content.CopyTo(stored, 4 + name.Length);
+            Hashtable file = new Hashtable();
+            file["FileName"] = "安全会议.doc";
+            file["Extension"] = ".doc";
+            file["FileData"] = content;
+            byte[] stored = Serialize.SerializeToBytes(file);
 
             byte[] data = null;
             string fileName = null;
             WordUtility.unWrapFileData(stored, ref data, ref fileName);
-            Assert.Equal("安全会议.doc", fileName);
+            Assert.Equal(".doc", fileName);
             string path = WordUtility.WriteFileToTem(data, Guid.NewGuid().ToString() + fileName);
             Assert.Equal(content, File.ReadAllBytes(path));
             File.Delete(path);
