@@ -1,7 +1,7 @@
 /*
  * 工作管理 (104) as a user works it: 文件编制 files a document of the user's own in RELATEFILE through the
  * record dialog's file editor, and 文件审核's 打开文件 opens it in 290's WordBaseForm; on a row with no
- * file, 打开文件 says so.
+ * file, 打开文件 says so. 034's 逾期未报文件 opens from its item in the 工程项目 menu.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +11,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUIS.Dialogs;
+using Cyroto.Common.ContextCache;
+using Cyroto.Services;
 using WinWordBase;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
@@ -125,6 +127,26 @@ namespace Cyroto.Tests
             {
                 List<string> shown = ReportTests.ClosingMessages(delegate { Call(screen, "auditClick"); }, OpenTheFile);
                 Assert.Equal(new[] { "  当前记录并没有添加“文件”！" }, shown.ToArray());
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void OverdueFilesOpenFromTheProjectMenu()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            DataTable item = Rows("select SYS_SOLCONTENT.ID from SYS_SOLCONTENT join SYS_SOLFORLDR on SYS_SOLFORLDR.CODE = SYS_SOLCONTENT.OFFOLDER where SYS_SOLFORLDR.NAME = '工程项目' and SYS_SOLCONTENT.DESCRIPTION = '逾期未报文件'");
+            Form screen = Assert.IsAssignableFrom<Form>(Agent.OpenRuntime(item.Rows[0][0].ToString()));
+            try
+            {
+                Assert.Equal("FileExaming.FrmOutDate", screen.GetType().FullName);
+                Assert.True(screen.Visible);
             }
             finally
             {
