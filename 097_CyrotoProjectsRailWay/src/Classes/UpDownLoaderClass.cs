@@ -1024,7 +1024,7 @@ namespace Cyroto.Projects.RailWay.Classes
             try
             {
                 ToolTipUtility.ShowTip("正在启动程序...");
-                string strProcessPath = Application.StartupPath + "\\DataDownload.exe";
+                string strProcessPath = System.IO.Path.Combine(Application.StartupPath, "DataDownload.exe");
                 ProcessStartInfo start = new ProcessStartInfo();
                 start.FileName = strProcessPath;
                 // Each clause is encoded as UTF-8 and then as Base64. Base64 text has no spaces or
@@ -1527,7 +1527,7 @@ namespace Cyroto.Projects.RailWay.Classes
             try
             {
                 ToolTipUtility.ShowTip("正在启动程序...");
-                string strProcessPath = Application.StartupPath + "\\AuthorizationDownload.exe";
+                string strProcessPath = System.IO.Path.Combine(Application.StartupPath, "AuthorizationDownload.exe");
                 ProcessStartInfo start = new ProcessStartInfo();
                 start.FileName = strProcessPath;
                 // The two flags are passed as plain text words, separated by a space.
@@ -2033,7 +2033,7 @@ namespace Cyroto.Projects.RailWay.Classes
             try
             {
                 ToolTipUtility.ShowTip("正在启动程序...");
-                string strProcessPath = Application.StartupPath + "\\AuthorizationDownload.exe";
+                string strProcessPath = System.IO.Path.Combine(Application.StartupPath, "AuthorizationDownload.exe");
                 ProcessStartInfo start = new ProcessStartInfo();
                 start.FileName = strProcessPath;
                 start.Arguments = "true false";
@@ -2057,7 +2057,7 @@ namespace Cyroto.Projects.RailWay.Classes
         /// </summary>
         public void AuthAndStruDownload()
         {
-            string strProcessPath = Application.StartupPath + "\\AuthorizationDownload.exe";
+            string strProcessPath = System.IO.Path.Combine(Application.StartupPath, "AuthorizationDownload.exe");
             ProcessStartInfo start = new ProcessStartInfo();
             start.FileName = strProcessPath;
             start.Arguments = "true true";
