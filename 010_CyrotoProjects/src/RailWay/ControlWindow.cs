@@ -1,8 +1,9 @@
 /*
  * Shows a sheet screen (a ControlStandard panel) in a window of its own and waits for it
  * (ShowDialog), returning how it closed; the window takes the screen's Text as its title. The
- * screens' @OK/@CLOSE and @CANCEL commands (OK_Click, Cancel_Click) close that window with OK or
- * Cancel; a screen docked anywhere else is left as it is.
+ * screens' @OK/@CLOSE and @CANCEL commands (OK_Click, Cancel_Click) close the form that holds the
+ * screen with OK or Cancel: that window, the main window's tab it docks in, or the window of its own
+ * that Show gives it; a screen placed inside another control is left as it is.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -30,12 +31,12 @@ namespace Cyroto.Projects.RailWay
         }
 
         /// <summary>
-        /// 以指定结果关闭控件自己的窗口
+        /// 以指定结果关闭控件所在的窗口（自己的窗口或停靠的标签页）
         /// </summary>
         public static void Close(Control Ctl, DialogResult Result)
         {
             Form form = Ctl.Parent as Form;
-            if (form == null || form.Tag != Ctl)
+            if (form == null)
             {
                 return;
             }
