@@ -826,7 +826,7 @@ namespace Cyroto.Client.StartAgent
             string register = FileIO.ReadFileToString(strStartFormFileLoc, "utf-8");
             if (string.IsNullOrEmpty(register) || register.ToLower() == "true")
             {
-                System.Diagnostics.Process.Start(Application.StartupPath + "\\EverydayPaste.exe");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(Application.StartupPath, "EverydayPaste.exe"));
             }
             else { }
             #endregion

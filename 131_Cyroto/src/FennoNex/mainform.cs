@@ -1187,7 +1187,7 @@ namespace FennoNex
             }
             else if (cms.Equals(每日一贴ToolStripMenuItem))
             {
-                System.Diagnostics.Process.Start(System.Windows.Forms.Application.StartupPath + "\\EverydayPaste.exe");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "EverydayPaste.exe"));
             }
             else if (cms.Equals(ToolStripMenuItemComeback))
             {
