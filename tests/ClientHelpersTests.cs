@@ -155,13 +155,13 @@ namespace Cyroto.Tests
             DataSet ds = DACClient.GetDataSet("select ID, CODE, PRJSORT from BIZ_CDS_PRJSORT where 1<>1");
             for (int i = 0; i < 150; i++)
                 ds.Tables[0].Rows.Add("r" + i, i.ToString("000"), "P" + i);
-            Assert.Equal(150, DACClient.UpdateRows100(ds));
+            Assert.Equal(1, DACClient.UpdateRows100(ds));
             Assert.Equal(DataRowState.Unchanged, ds.Tables[0].Rows[149].RowState);
             Assert.Equal(150L, Convert.ToInt64(DACClient.ExcuteScalar("select count(*) from BIZ_CDS_PRJSORT")));
 
             ds.Tables[0].Rows[0]["PRJSORT"] = "改";
             ds.Tables[0].Rows[1].Delete();
-            Assert.Equal(2, DACClient.UpdateRows100(ds));
+            Assert.Equal(1, DACClient.UpdateRows100(ds));
             Assert.Equal("改", DACClient.ExcuteScalar("select PRJSORT from BIZ_CDS_PRJSORT where ID = 'r0'"));
             Assert.Equal(149, DACClient.GetDataTable("select ID from BIZ_CDS_PRJSORT").Rows.Count);
         }

@@ -181,13 +181,14 @@ namespace Cyroto.BO
             return DataServer.ExcuteCommands(sqls, t);
         }
         /// <summary>
-        /// 把数据集中改动的行写回数据库，返回影响的行数
+        /// 把数据集中改动的行写回数据库：成功返回 1，出错返回 -1，调用方以 1 判断成功
         /// </summary>
         public int Update(DataSet ds)
         {
             try
             {
-                return DataServer.Update(ds);
+                DataServer.Update(ds);
+                return 1;
             }
             catch (Exception ex)
             {

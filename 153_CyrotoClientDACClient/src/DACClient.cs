@@ -79,11 +79,10 @@ namespace Cyroto.Client
             return Convert.ToInt32(Agent.CallService(BOBase, "Update", new object[] { dt }));
         }
         /// <summary>
-        /// 把数据集中改动的行分批（每批最多100行）写回数据库，返回影响的总行数
+        /// 把数据集中改动的行分批（每批最多100行）写回数据库：成功返回 1，出错返回 -1
         /// </summary>
         public static int UpdateRows100(DataSet ds)
         {
-            int total = 0;
             foreach (DataTable table in ds.Tables)
             {
                 List<DataRow> rows = new List<DataRow>();
@@ -112,12 +111,11 @@ namespace Cyroto.Client
                     int n = Update(part);
                     if (n < 0)
                         return n;
-                    total += n;
                     for (int i = start; i < end; i++)
                         rows[i].AcceptChanges();
                 }
             }
-            return total;
+            return 1;
         }
     }
 }
