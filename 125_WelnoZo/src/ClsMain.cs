@@ -43,6 +43,8 @@ namespace WelnoZo
         {
             //报表列表的拖放、模板的新建打开删除都经由它，作用于工程树和表单树
             invEx = new WelnoZo.Classes.ExcuteInvokeEx(this.MainListTree, this.SheetTree);
+            //工程树的拖放由 DataManager.LoadTree 挂在 inv 上，用它的重写
+            inv = invEx;
         }
 
         #region 构建菜单
@@ -609,6 +611,11 @@ namespace WelnoZo
                 this.LoadEvents(this.lv_Report);
                 //点选工程树节点时载入其属性、清单和报表模板
                 this.MainListTree.MouseUp += new MouseEventHandler(MainListTree_MouseUp);
+                //工程树载入建设项目列表
+                BizUIS biz = new BizUIS();
+                this.MainListTree.Nodes.Clear();
+                biz.LoadTrees(this.MainListTree, "RAILWAYMG","建设项目列表");
+                MainListTree.Nodes[0].ExpandAll();
 
                 TabPage page_ReportData = new TabPage("报表数据");
                 TabPage page_List = new TabPage("工程量清单");
