@@ -478,12 +478,13 @@ namespace Cyroto.Client.Doc.DataManage
 		private void RightConMenu_Opening(object sender, CancelEventArgs e)
 		{
 			// Selects the node under the mouse, so the handlers that Excute calls afterwards find
-			// it in RightTree.SelectedNode. Right-clicking empty space cancels the menu.
+			// it in RightTree.SelectedNode. Right-clicking empty space or the top node (it has no
+			// parent) cancels the menu.
 			Point clientPoint = Control.MousePosition;
 			Point nodePoint = this.RightTree.PointToClient(clientPoint);
 			TreeNode NowNode = this.RightTree.GetNodeAt(nodePoint);
 			this.RightTree.SelectedNode = NowNode;
-			if (this.RightTree.SelectedNode == null)
+			if (this.RightTree.SelectedNode == null || this.RightTree.SelectedNode == this.RightTree.Nodes[0])
 			{
 				e.Cancel = true;
 				return;
@@ -662,13 +663,13 @@ namespace Cyroto.Client.Doc.DataManage
 		private void SheetConMenu_Opening(object sender, CancelEventArgs e)
 		{
 			// Works the same way as RightConMenu_Opening: it selects the node under the mouse,
-			// cancels the menu on empty space or an untagged node, then checks the SHEET
+			// cancels the menu on empty space, the top node or an untagged node, then checks the SHEET
 			// permission.
 			Point clientPoint = Control.MousePosition;
 			Point nodePoint = this.SheetTree.PointToClient(clientPoint);
 			TreeNode NowNode = this.SheetTree.GetNodeAt(nodePoint);
 			this.SheetTree.SelectedNode = NowNode;
-			if (this.SheetTree.SelectedNode == null)
+			if (this.SheetTree.SelectedNode == null || this.SheetTree.SelectedNode == this.SheetTree.Nodes[0])
 			{
 				e.Cancel = true;
 				return;
