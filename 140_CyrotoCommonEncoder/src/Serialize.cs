@@ -19,14 +19,23 @@ namespace Cyroto.Common.Encoder
     public static class Serialize
     {
         /// <summary>
-        /// 序列化为字节 (binary); the object must be [Serializable].
+        /// 序列化为字节 (binary); an object that cannot be serialized gives no bytes, which DeSerializeFromBytes
+        /// reads back as null (065's card designer stores every writable property of an item so and skips the
+        /// null ones when it opens the card).
         /// </summary>
         public static byte[] SerializeToBytes(object obj)
         {
             if (obj == null) throw new ArgumentNullException("obj");
             using (MemoryStream ms = new MemoryStream())
             {
-                new BinaryFormatter().Serialize(ms, obj);
+                try
+                {
+                    new BinaryFormatter().Serialize(ms, obj);
+                }
+                catch (Exception)
+                {
+                    return new byte[0];
+                }
                 return ms.ToArray();
             }
         }

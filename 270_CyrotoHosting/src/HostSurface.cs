@@ -31,7 +31,22 @@ namespace Cyroto.Hosting
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
+            const int WM_LBUTTONDOWN = 0x0201;
+            const int WM_RBUTTONDOWN = 0x0204;
             const int WM_RBUTTONUP = 0x0205;
+            // 点中设计窗体上控件内部的子控件（如卡片项的标题和输入框）时选中该控件（Mono 的设计器不截子控件的鼠标）
+            if ((m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN) && this.MenuService != null)
+            {
+                Control control = Control.FromHandle(m.HWnd);
+                while (control != null && control.Parent != this.Root)
+                {
+                    control = control.Parent;
+                }
+                if (control != null && control.Site != null)
+                {
+                    this.SelectionService.SetSelectedComponents(new object[] { control });
+                }
+            }
             if (m.Msg == WM_RBUTTONUP && this.MenuService != null)
             {
                 Control control = Control.FromHandle(m.HWnd);

@@ -10,7 +10,12 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     /// <summary>Grid column whose cells are edited with a ButtonEdit working with the column's repository item.</summary>
     internal partial class ButtonEditColumn : DataGridViewColumn
     {
-        public ButtonEditColumn(RepositoryItemButtonEdit item) : base(new ButtonEditCell()) { Item = item; }
+        public ButtonEditColumn(RepositoryItemButtonEdit item) : base(new ButtonEditCell())
+        {
+            Item = item;
+            // A combo made in code, with no button of its own, has the library's drop-down button.
+            if (item is RepositoryItemComboBox && item.Buttons.Count == 0) item.Buttons.Add(new Editors.Controls.EditorButton(Editors.Controls.ButtonPredefines.Combo));
+        }
         public RepositoryItemButtonEdit Item { get; set; }
         public override object Clone() { ButtonEditColumn c = (ButtonEditColumn)base.Clone(); c.Item = Item; return c; }
     }
