@@ -73,10 +73,9 @@ UPDATE SYS_COLUMNS SET DISPTYPE = '日期' WHERE TABLENAME = 'BIZ_MSP_MIDDLEMS' 
 UPDATE SYS_COLUMNS SET DISPTYPE = 'BIGBINARY' WHERE TABLENAME = 'BIZ_PRJ_FILES' AND COLNAME = 'RELATEFILE';
 
 -- fx: the business tables belong to the seeded category 业务表 (BIZ), as 035 files a table of a category (SYS_TABLES
--- TABLETYPE, SYS_TBLTYPE TBLTYPE): the COLUMNS tree (指标类型 → 业务表 → tables → columns) of the card designer (065)
--- and of the formula dialog (012, through ColumnsTree) lists them under it.
+-- TABLETYPE): the COLUMNS tree (指标类型 → 业务表 → tables → columns) of the card designer (065) and of the formula
+-- dialog (012, through ColumnsTree) lists them under it.
 UPDATE SYS_TABLES SET TABLETYPE = 'BIZ' WHERE TABLETYPE IS NULL OR TABLETYPE = '';
-UPDATE SYS_TBLTYPE SET TBLTYPE = 'BIZ' WHERE TBLTYPE IS NULL OR TBLTYPE = '';
 -- The parameter types a cell method's parameter takes (090's 方法设计器 lists their DESCRIPTION, 012's method dialog
 -- filters the column picker by PARATYPE, ALL plus a ColumnTypeCanViewEnum name, and quotes Text and DateTime
 -- values by ABSTRACTTYPE); the shipped cell methods are called by their NAME (MTHDNAME, which 012's method dialog

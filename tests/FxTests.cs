@@ -76,5 +76,38 @@ namespace Cyroto.Tests
             Assert.Equal("<CONDITION><CODE>MyAvg(3,5)</CODE></CONDITION>", Get(opened, "EditorFormular"));
             host.Close();
         }
+
+        [Fact]
+        public void MethodWithTypedParametersOpensInTheFormulasMethodDialog()
+        {
+            OpenMenuItems();
+            Form designer = null;
+            ReportTests.ClosingMessages(delegate
+            {
+                designer = (Form)Agent.OpenRuntime("5e1f0a00-0000-4000-8000-000000000041");
+                ((TextBox)Get(designer, "textBox1")).Text = "MyAvg";
+                ((TextBox)Get(designer, "textBox2")).Text = "两数平均";
+                // 参数类型 offers the parameter types; two parameters of the first (任意值)
+                IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Get(designer, "gridView1");
+                object anyValue = ((IS.VELVETO.WinUI.DataExpress.Editors.Repository.RepositoryItemComboBox)view.Columns[0].ColumnEdit).Items[0];
+                Assert.Equal("任意值", anyValue.ToString());
+                DataTable parameters = (DataTable)((IS.VELVETO.WinUI.DataExpress.Grid.GridControl)Get(designer, "gridControl1")).DataSource;
+                parameters.Rows.Add(anyValue, "first", "", 0, 0);
+                parameters.Rows.Add(anyValue, "second", "", 0, 0);
+                designer.GetType().GetMethod("button1_Click", Any).Invoke(designer, new object[] { null, EventArgs.Empty });
+            });
+            DataRow row = Rows("select MTHDNAME, DESCRIPTION, PARAMETRERS from SYS_CELLMETHOD where MTHDNAME = 'MyAvg'").Rows[0];
+
+            // 公式对话框双击方法时打开的方法对话框：一个参数一个输入框，确定后写出调用
+            Type dialogType = Agent.GetType("Cyroto.LangueHelper.dll", "Cyroto.LangueHelper.MthdDialog");
+            Form dialog = (Form)Activator.CreateInstance(dialogType, row["MTHDNAME"].ToString(), row["DESCRIPTION"].ToString(), row["PARAMETRERS"].ToString());
+            dialog.Show();
+            Control.ControlCollection items = ((Panel)Get(dialog, "panel1")).Controls;
+            Assert.Equal(2, items.Count);
+            ((Control)Get(items[0], "buttonEdit1")).Text = "3";
+            ((Control)Get(items[1], "buttonEdit1")).Text = "5";
+            dialogType.GetMethod("button_OK_Click", Any).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            Assert.Equal("MyAvg(3,5)", Get(dialog, "ReturnValue"));
+        }
     }
 }
