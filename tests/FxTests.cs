@@ -74,6 +74,11 @@ namespace Cyroto.Tests
             Assert.Empty(ReportTests.ClosingMessages(delegate { ((IMessage)designer).InvokeMessage(message); }));
             Control opened = Assert.Single(((Form)Get(hostControl, "ContainerForm")).Controls.Find("BIZ_PSN_BASEINFO.AGE", false));
             Assert.Equal("<CONDITION><CODE>MyAvg(3,5)</CODE></CONDITION>", Get(opened, "EditorFormular"));
+            // the right-click menu, emptied by the opening, offers the item's formulas again
+            ContextMenuStrip menu = (ContextMenuStrip)Get(hostControl, "Menu_Main");
+            menu.Show(host, 0, 0);
+            Assert.Equal("计算公式", menu.Items[6].Text);
+            menu.Close();
             host.Close();
         }
 

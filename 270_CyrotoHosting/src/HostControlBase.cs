@@ -151,8 +151,9 @@ namespace Cyroto.Hosting
         /// </summary>
         public ToolStripItem[] MenuItems
         {
-            set { this.Menu_Main.Items.AddRange(value); }
+            set { this.menuItems = value; this.Menu_Main.Items.AddRange(value); }
         }
+        private ToolStripItem[] menuItems = new ToolStripItem[0];
 
         /// <summary>
         /// 设计中的窗体
@@ -240,6 +241,12 @@ namespace Cyroto.Hosting
 
         private void Menu_Main_Opening(object sender, CancelEventArgs e)
         {
+            // 设计器清空了右键菜单（新建、打开时），弹出时重新放入标准命令和宿主的菜单项
+            if (this.Menu_Main.Items.Count == 0)
+            {
+                HostSurface.AddStandardItems(this.Menu_Main);
+                this.Menu_Main.Items.AddRange(this.menuItems);
+            }
             if (HostMenuOpening == null)
             {
                 return;
