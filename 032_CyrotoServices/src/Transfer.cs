@@ -123,7 +123,7 @@ namespace Cyroto.Services
         }
 
         /// <summary>
-        /// 消息服务的绑定（TCP，带会话，不加密），服务端与客户端相同
+        /// 消息服务的绑定（TCP，带会话，不加密，文本编码），服务端与客户端相同
         /// </summary>
         public static Binding MessageBinding()
         {
@@ -136,6 +136,11 @@ namespace Cyroto.Services
             //此后本地数据库的写入加入该事务而不被提交
             BindingElementCollection elements = binding.CreateBindingElements();
             elements.Remove<TransactionFlowBindingElement>();
+            //文本编码：Mono 的服务端各连接共用一个二进制编码器，读写时把本连接的会话字典挂在其上；
+            //服务刚启动时几个会话同时首次调用，会用上别的连接的字典，调用失败（再调用则可）
+            TextMessageEncodingBindingElement text = new TextMessageEncodingBindingElement();
+            binding.ReaderQuotas.CopyTo(text.ReaderQuotas);
+            elements[elements.IndexOf(elements.Find<BinaryMessageEncodingBindingElement>())] = text;
             return new CustomBinding(elements);
         }
 
