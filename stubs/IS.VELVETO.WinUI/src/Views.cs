@@ -173,6 +173,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
                 ApplySortAndFilter();
             }
             lastFocused = FocusedRowHandle;
+            lastSelected = Grid != null && Grid.SelectedRows.Count == 1 ? GetDataRow(FocusedRowHandle) : null;
             OnDataSourceChanged();
         }
 
@@ -434,9 +435,17 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             if (SelectionChanged != null) SelectionChanged(this, new SelectionChangedEventArgs(rowHandle, all, deleted));
         }
 
+        private DataRow lastSelected;
+        /// <summary>Raises SelectionChanged when another row is selected. Mono's grid clears and selects the
+        /// current row again when its rows are reset (a table's AcceptChanges): the selection stays, and
+        /// none is raised.</summary>
         private void GridSelectionChanged(object sender, EventArgs e)
         {
             if (rebuilding) return;
+            if (Grid.SelectedRows.Count == 0 && Grid.CurrentRow != null) return;
+            DataRow row = Grid.SelectedRows.Count == 1 ? GetDataRow(FocusedRowHandle) : null;
+            if (row != null && row == lastSelected) return;
+            lastSelected = row;
             RaiseSelectionChanged(FocusedRowHandle, Grid.SelectedRows.Count > 1 && Grid.SelectedRows.Count == RowCount, false);
         }
 
