@@ -1294,7 +1294,7 @@ namespace ManyGridRunTime
 		#endregion
 		#region 工具栏操作
 		/// <summary>
-		/// Adds the Save, Query and Quit buttons to MyToolStrip. Query opens the condition dialog
+		/// Adds the Save, New, Delete, Query and Quit buttons to MyToolStrip; New and Delete act on the grid clicked last. Query opens the condition dialog
 		/// for the main table.
 		/// </summary>
 		public virtual void LoadToolBar()
@@ -1305,6 +1305,16 @@ namespace ManyGridRunTime
 			Save.ToolTipText = ToolText.Save;
 			Save.Click +=new EventHandler(btn_Save_Click);
 			this.MyToolStrip.Items.Add(Save);
+
+			System.Windows.Forms.ToolStripButton New = new System.Windows.Forms.ToolStripButton(ToolText.New,Picture.New);
+			New.ToolTipText = ToolText.New;
+			New.Click +=new EventHandler(btn_New_Click);
+			this.MyToolStrip.Items.Add(New);
+
+			System.Windows.Forms.ToolStripButton Del = new System.Windows.Forms.ToolStripButton(ToolText.Delete,Picture.Delete);
+			Del.ToolTipText = ToolText.Delete;
+			Del.Click +=new EventHandler(btn_Del_Click);
+			this.MyToolStrip.Items.Add(Del);
 
 			System.Windows.Forms.ToolStripButton  Query  = new System.Windows.Forms.ToolStripButton(ToolText.Query,Picture.Query);
 			Query.ToolTipText = ToolText.Query;

@@ -21,6 +21,14 @@ namespace ManyGridRunTime {
             }
         }
 
+        internal static Bitmap Delete {
+            get { return (Bitmap)ResourceManager.GetObject("Delete", resourceCulture); }
+        }
+
+        internal static Bitmap New {
+            get { return (Bitmap)ResourceManager.GetObject("New", resourceCulture); }
+        }
+
         internal static Bitmap Query {
             get { return (Bitmap)ResourceManager.GetObject("Query", resourceCulture); }
         }

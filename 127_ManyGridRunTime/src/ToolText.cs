@@ -20,6 +20,14 @@ namespace ManyGridRunTime {
             }
         }
 
+        internal static string Delete {
+            get { return ResourceManager.GetString("Delete", resourceCulture); }
+        }
+
+        internal static string New {
+            get { return ResourceManager.GetString("New", resourceCulture); }
+        }
+
         internal static string Query {
             get { return ResourceManager.GetString("Query", resourceCulture); }
         }
