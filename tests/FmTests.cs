@@ -78,6 +78,8 @@ namespace Cyroto.Tests
         public void DraftedDocumentOpensInTheWordWindow()
         {
             UseLocalServer();
+            // Mono's file dialog opens on the desktop folder and refuses any file while that folder is missing
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
             string rtf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".rtf");
             File.WriteAllText(rtf, @"{\rtf1\ansi Plan Alpha\par}");
             ListMainForm screen = OpenOnWorkList();
