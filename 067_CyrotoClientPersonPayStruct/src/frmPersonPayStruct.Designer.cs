@@ -29,6 +29,10 @@ namespace Cyroto.Client.PersonPayStruct
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmPersonPayStruct));
+            this.btn = new System.Windows.Forms.Button();
+            this.btn1 = new System.Windows.Forms.Button();
+            this.btn2 = new System.Windows.Forms.Button();
+            this.btn3 = new System.Windows.Forms.Button();
             this.pnlViewHost.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).BeginInit();
@@ -45,8 +49,40 @@ namespace Cyroto.Client.PersonPayStruct
             // 
             // Panel_Property
             // 
+            this.Panel_Property.Controls.Add(this.btn3);
+            this.Panel_Property.Controls.Add(this.btn2);
+            this.Panel_Property.Controls.Add(this.btn);
+            this.Panel_Property.Controls.Add(this.btn1);
             this.Panel_Property.Location = new System.Drawing.Point(0, 0);
             this.Panel_Property.Size = new System.Drawing.Size(150, 353);
+            // 
+            // btn1
+            // 
+            this.btn1.Dock = System.Windows.Forms.DockStyle.Top;
+            this.btn1.Name = "btn1";
+            this.btn1.Text = "刷新";
+            this.btn1.Click += new System.EventHandler(this.btn1_Click);
+            // 
+            // btn
+            // 
+            this.btn.Dock = System.Windows.Forms.DockStyle.Top;
+            this.btn.Name = "btn";
+            this.btn.Text = "计算";
+            this.btn.Click += new System.EventHandler(this.btn_Click);
+            // 
+            // btn2
+            // 
+            this.btn2.Dock = System.Windows.Forms.DockStyle.Top;
+            this.btn2.Name = "btn2";
+            this.btn2.Text = "审核";
+            this.btn2.Click += new System.EventHandler(this.btn2_Click);
+            // 
+            // btn3
+            // 
+            this.btn3.Dock = System.Windows.Forms.DockStyle.Top;
+            this.btn3.Name = "btn3";
+            this.btn3.Text = "发放";
+            this.btn3.Click += new System.EventHandler(this.btn3_Click);
             // 
             // pnlViewHost
             // 
@@ -109,5 +145,10 @@ namespace Cyroto.Client.PersonPayStruct
         }
 
         #endregion
+
+        private System.Windows.Forms.Button btn;
+        private System.Windows.Forms.Button btn1;
+        private System.Windows.Forms.Button btn2;
+        private System.Windows.Forms.Button btn3;
     }
 }

@@ -1,0 +1,34 @@
+/*
+ * sw1's sweep of the 人事管理, 安全管理 and 质量管理 screens, as the start page opens them: 薪资管理's 发放
+ * button pays out the approved pay rows into BIZ_PSN_PAYOUT and flags them as recorded.
+ */
+using System.Windows.Forms;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class Sw1Tests
+    {
+        [Fact]
+        public void PayStructPayOutButtonFilesTheApprovedRows()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PSN_PAYSTRUCT (ID, NAME, RECNUM, YEARMONTH, IFAPPROVED, REALWAGE) VALUES ('S1', '0101', '1', '2026-12-01', 1, '5000')");
+            Form screen = CallBiz("D046B292-6DC3-4d26-8392-265B7D5C99FF");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                ((Button)Field(screen, "btn3")).PerformClick();
+                Assert.Equal("0101", Rows("SELECT NAME FROM BIZ_PSN_PAYOUT WHERE YEARMONTH = '2026-12-01'").Rows[0][0]);
+                Assert.Equal("1", Rows("SELECT IFRECORD FROM BIZ_PSN_PAYSTRUCT WHERE ID = 'S1'").Rows[0][0].ToString());
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+    }
+}
