@@ -607,12 +607,13 @@ namespace Cyroto.Client.BizUI
             }
         }
         /// <summary>
-        /// 由代码选中节点（如先置空再选中）时重新载入其下级，新加的行随之显示；用户点选不重载
+        /// 由代码选中节点（如先置空再选中）时重新载入其下级，新加的行随之显示；用户点选不重载，
+        /// 带勾选框的树也不重载（显示时自动选中首节点，重载会丢掉已勾选的状态）
         /// </summary>
         private static void DefinedTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
             BizTreeNode node = e.Node as BizTreeNode;
-            if (node != null && e.Action == TreeViewAction.Unknown)
+            if (node != null && e.Action == TreeViewAction.Unknown && !node.TreeView.CheckBoxes)
                 node.Reload();
         }
         private static bool Under(TreeNode Node, TreeNode Parent)
