@@ -74,8 +74,8 @@ namespace WorkListManage
                 //如果清单已存在，则checked状态=true;否则，不处理.
                 string code = this.prjCode + o.Code;
                 // The lookup key is the project code followed by the node code, e.g. project P01
-                // and node A1 give LISTCODE = 'P01A1'.
-                DataRow[] rows = this.dt.Select("LISTCODE = '" + code + "'");
+                // and node A1 give MNGCODE = 'P01A1'.
+                DataRow[] rows = this.dt.Select("MNGCODE = '" + code + "'");
                 if (rows.Length == 1)
                 {
                     node.Checked = true;
@@ -191,7 +191,7 @@ namespace WorkListManage
         {
             Selection o = node.Tag as Selection;
             if (o == null || string.IsNullOrEmpty(o.Code)) return;
-            DataRow[] rows = this.dt.Select("LISTCODE ='" + this.prjCode + o.Code + "'");
+            DataRow[] rows = this.dt.Select("MNGCODE ='" + this.prjCode + o.Code + "'");
             foreach (DataRow row in rows)
             {
                 // Delete only marks the row, or drops it outright if it was added since the last
@@ -206,7 +206,7 @@ namespace WorkListManage
             Selection o = node.Tag as Selection;
             if (o == null || string.IsNullOrEmpty(o.Code))
                 return;
-            DataRow[] rows = this.dt.Select("LISTCODE='" + this.prjCode + o.Code + "'");
+            DataRow[] rows = this.dt.Select("MNGCODE='" + this.prjCode + o.Code + "'");
             // A row is created only when none matches, so ticking a node that already has a row
             // adds nothing.
             if (rows.Length == 0)

@@ -1,0 +1,65 @@
+/*
+ * sw2's sweep of 项目管理, 档案管理, 系统管理 and the main window's menus: each test runs a mended job
+ * through the screen the start page opens, on a copy of the template database in local-service mode.
+ */
+using System;
+using System.Windows.Forms;
+using Cyroto.Client.BizUI.TreeListEdit;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class Sw2Tests
+    {
+        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                if (n.Text == Text) return n;
+                TreeNode found = Find(n.Nodes, Text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private static Form Picker()
+        {
+            Form last = null;
+            foreach (Form f in Application.OpenForms)
+                if (f.GetType().FullName == "WorkListManage.SelectForm") last = f;
+            return last;
+        }
+
+        [Fact]
+        public void WorkListPickerFilesATickedItemOnceAndTicksItOnReopening()
+        {
+            UseLocalServer();
+            ListMainForm screen = (ListMainForm)CallBiz("9C3C607D-5764-4419-85F6-AC9B4D31B51B");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                TreeNode project = Find(screen.treeView1.Nodes, "示例工程");
+                screen.treeView1_NodeMouseClick(screen.treeView1, new TreeNodeMouseClickEventArgs(project, MouseButtons.Left, 1, 0, 0));
+                screen.ShowAdd();
+                Form picker = Picker();
+                Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理规划").Checked = true;
+                // 完成 twice: the second finds the row filed by the first
+                for (int i = 0; i < 2; i++)
+                    Assert.Equal(new[] { "保存成功!" }, ReportTests.ClosingMessages(delegate { Call(picker, "toolStripOk_Click", null, EventArgs.Empty); }));
+                Assert.Equal(1, Rows("select * from BIZ_PRJ_WORKMANAG where MNGCODE = '0101' and LISTCODE = '01'").Rows.Count);
+                picker.Close();
+                screen.ShowAdd();
+                picker = Picker();
+                Assert.True(Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理规划").Checked);
+                picker.Close();
+            }
+            finally
+            {
+                screen.Close();
+            }
+        }
+    }
+}
