@@ -5,6 +5,7 @@
 using System;
 using System.Windows.Forms;
 using Cyroto.Client.BizUI.TreeListEdit;
+using Cyroto.Client.BizUIS.Dialogs;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
 
@@ -59,6 +60,31 @@ namespace Cyroto.Tests
             finally
             {
                 screen.Close();
+            }
+        }
+
+        [Fact]
+        public void DataCollectFilesANewSummaryUnderTheNameGiven()
+        {
+            UseLocalServer();
+            Form screen = CallBiz("55C3C4D4-BBBC-4812-BC24-4ECE797001FA");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                Assert.Empty(ReportTests.ClosingMessages(delegate { Call(screen, "ToolBarSaveMethod"); }, delegate (Form f)
+                {
+                    DlgSaveBasic dialog = f as DlgSaveBasic;
+                    if (dialog == null || dialog.Tag != null) return;
+                    dialog.Tag = 1;
+                    dialog.Controls.Find("editorNAME", true)[0].Text = "月汇总";
+                    dialog.btnOk_Click(null, EventArgs.Empty);
+                }));
+                Assert.Equal("月汇总", Rows("select NAME from BIZ_CDR_DATARPT").Rows[0]["NAME"]);
+            }
+            finally
+            {
+                screen.Dispose();
             }
         }
     }

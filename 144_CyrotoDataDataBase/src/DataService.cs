@@ -158,7 +158,7 @@ namespace Cyroto.Data.DataBase
         {
             using (SqliteConnection cn = Open())
             {
-                return Fill("select * from " + TableName + " where 1 = 0", cn, null, TableName);
+                return Fill("select * from " + TableName + " where 1 = 0", cn, null, TableName.Trim());
             }
         }
         public object ExcuteScalar(string sql)
