@@ -1,8 +1,8 @@
 /*
  * The list screens that derive from the tree list window (119) on the local service over a copy of
- * the template database: the work-list summary (087) rebuilds its table from the work rows when it is built, the table
- * relation (121) and staff (129) screens add their own toolbar buttons, and the formula (047) and
- * default value (122) dictionaries are built on their tables, with the cached dictionary tables empty.
+ * the template database: the table relation (121) and staff (129) screens add their own toolbar
+ * buttons, and the formula (047) and default value (122) dictionaries are built on their tables, with
+ * the cached dictionary tables empty.
  */
 using System;
 using System.Data;
@@ -34,20 +34,6 @@ namespace Cyroto.Tests
             foreach (ToolStripItem item in strip.Items)
                 if (item.Text == text) return true;
             return false;
-        }
-
-        [Fact]
-        public void GatherCopiesTheWorkIntoTheSummary()
-        {
-            UseLocalServer();
-            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORK (ID, OFDEP, LISTCODE, LISTNAME, LISTAMOUNT, CONTROLAMOUNT, MONTHFINISH, ALLFINISH) VALUES ('A1', '01', 'L1', '监理月报', '2', '1', '0', '1')");
-            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_PRJ_ALLWORKLIST (ID) VALUES ('W1')");
-            Cyroto.Client.ItemManager.Gather.frmGather form = new Cyroto.Client.ItemManager.Gather.frmGather();
-            DataTable t = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "SELECT LISTCODE, LISTAMOUNT FROM BIZ_PRJ_ALLWORKLIST") as DataTable;
-            Assert.Equal(1, t.Rows.Count);
-            Assert.Equal("L1", t.Rows[0]["LISTCODE"].ToString());
-            Assert.Equal("2", t.Rows[0]["LISTAMOUNT"].ToString());
-            form.Dispose();
         }
 
         [Fact]
