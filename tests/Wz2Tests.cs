@@ -25,25 +25,15 @@ namespace Cyroto.Tests
         }
 
         [Fact]
-        public void ProjectManagerOpensOnItsProjectTree()
-        {
-            UseLocalServer();
-            Sql("INSERT INTO BIZ_RWY_PROJECT (ID, CODE, GCMC) VALUES ('P1', '01', 'PrjOne')");
-            ControlBase screen = OpenFromMenu("建设项目管理");
-            TreeView tree = (TreeView)Field(screen, "MainListTree");
-            Assert.Equal("建设项目列表", tree.Nodes[0].Text);
-            Assert.Equal("PrjOne", tree.Nodes[0].Nodes[0].Text);
-            screen.FindForm().Close();
-        }
-
-        [Fact]
-        public void TemplateDroppedOnANodeOfTheProjectTreeIsFiledThere()
+        public void ProjectManagerOpensOnItsProjectTreeAndFilesATemplateDroppedOnANode()
         {
             UseLocalServer();
             Sql("INSERT INTO BIZ_RWY_PROJECT (ID, CODE, GCMC) VALUES ('P1', '01', 'PrjOne')");
             Sql("INSERT INTO BIZ_RWY_CONTANCT (ID, CODE, DESCRIPTION, JSXMID) VALUES ('C1', '01', 'Sec1', 'P1')");
             ControlBase screen = OpenFromMenu("建设项目管理");
             TreeView tree = (TreeView)Field(screen, "MainListTree");
+            Assert.Equal("建设项目列表", tree.Nodes[0].Text);
+            Assert.Equal("PrjOne", tree.Nodes[0].Nodes[0].Text);
             TreeNode section = Find(tree.Nodes, "Sec1");
 
             // A template node of another tree dropped on the section, named in the name dialog.

@@ -27,7 +27,7 @@ namespace Cyroto.Hosting
         }
 
         /// <summary>
-        /// 设计面上右键弹起时弹出宿主的菜单（Mono 的设计器截下右键，不再转为上下文菜单消息）
+        /// 设计面上按下鼠标时选中所点的控件，右键弹起时弹出宿主的菜单（Mono 的设计器截下右键，不再转为上下文菜单消息）
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
