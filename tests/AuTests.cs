@@ -27,8 +27,10 @@ namespace Cyroto.Tests
             try
             {
                 // 每日一贴 starts the program with no arguments; the user reads a tip, asks for the next and ticks 启动时显示
+                // a quit that Application.Exit posted on another test's thread may wait in this thread's queue: taken out
+                // first, or the program's Application.Run would end at once
                 MethodInfo main = Assembly.LoadFrom(Path.Combine(bin, "EverydayPaste.exe")).EntryPoint;
-                ReportTests.ClosingMessages(delegate { main.Invoke(null, null); }, delegate (Form f)
+                ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
                 {
                     if (f.Text != "每日一贴") return;
                     seen.Add(f.Controls[0].Text);

@@ -49,8 +49,10 @@ namespace Cyroto.Tests
                 DataSet setup = DataSetCoder.DecryAndDecompreeDataSetFromFile(config);
                 DataSetCoder.SetProperty(ref setup, 0, "name", "HttpRoot", "value", Host.Address);
                 DataSetCoder.SaveEncryAndCompressDataSetToFile(config, setup);
+                // a quit that Application.Exit posted on another test's thread may wait in this thread's queue: taken out
+                // first, or the program's Application.Run would end at once
                 MethodInfo main = Assembly.LoadFrom(Path.Combine(bin, Program)).EntryPoint;
-                shown.AddRange(ReportTests.ClosingMessages(delegate { main.Invoke(null, new object[] { Args }); }, delegate (Form f)
+                shown.AddRange(ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, new object[] { Args }); }, delegate (Form f)
                 {
                     if (!(f is Cyroto.Service.UpDownLoaderUI)) return;
                     shown.Add(f.Text);

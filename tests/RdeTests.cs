@@ -55,9 +55,11 @@ namespace Cyroto.Tests
             run.ClientConfig = ClientLoginInfos.ClientLoginInfo;
             run.message = Message;
             string[] args = new string[] { Flag, Convert.ToBase64String(Serialize.SerializeToBytes(run)) };
+            // a quit that Application.Exit posted on another test's thread may wait in this thread's queue: taken out
+            // first, or the program's Application.Run would end at once
             MethodInfo main = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Program)).EntryPoint;
             HashSet<Form> answered = new HashSet<Form>();
-            return ReportTests.ClosingMessages(delegate { main.Invoke(null, new object[] { args }); }, delegate (Form f)
+            return ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, new object[] { args }); }, delegate (Form f)
             {
                 if (!answered.Add(f)) return;
                 SheetDesignControl screen = f.Tag as SheetDesignControl;
