@@ -99,35 +99,35 @@ namespace Cyroto.Client.BizUI
             sel.Value = Code;
             return sel;
         }
-        private static BizTreeNode NewNode(string Text, Selection sel, Action<BizTreeNode> Loader)
+        private static TreeNode NewNode(string Text, Selection sel, Action<TreeNode> Loader)
         {
-            return new BizTreeNode(Text == "" ? sel.Code : Text, sel, Loader);
+            return BizTreeNode.New(Text == "" ? sel.Code : Text, sel, Loader);
         }
         /// <summary>
         /// 清空树，加入根节点并载入其下级
         /// </summary>
-        private static BizTreeNode SetRoot(TreeView tree, BizTreeNode root)
+        private static TreeNode SetRoot(TreeView tree, TreeNode root)
         {
             BizTreeNode.Hook(tree);
             tree.Nodes.Clear();
             tree.Nodes.Add(root);
-            root.Reload();
+            BizTreeNode.Reload(root);
             root.Expand();
             return root;
         }
         /// <summary>
         /// 按编码前缀嵌套：行按编码排序，编码以前一节点编码开头的挂在其下
         /// </summary>
-        private static List<BizTreeNode> AddByCode(TreeNode parent, DataRow[] rows, string CodeCol, Func<DataRow, BizTreeNode> make)
+        private static List<TreeNode> AddByCode(TreeNode parent, DataRow[] rows, string CodeCol, Func<DataRow, TreeNode> make)
         {
-            List<BizTreeNode> added = new List<BizTreeNode>();
-            Stack<BizTreeNode> path = new Stack<BizTreeNode>();
+            List<TreeNode> added = new List<TreeNode>();
+            Stack<TreeNode> path = new Stack<TreeNode>();
             foreach (DataRow row in rows)
             {
                 string code = row[CodeCol].ToString();
                 while (path.Count > 0 && !(code.StartsWith(((Selection)path.Peek().Tag).Code) && code.Length > ((Selection)path.Peek().Tag).Code.Length))
                     path.Pop();
-                BizTreeNode node = make(row);
+                TreeNode node = make(row);
                 (path.Count > 0 ? path.Peek().Nodes : parent.Nodes).Add(node);
                 path.Push(node);
                 added.Add(node);
@@ -152,7 +152,7 @@ namespace Cyroto.Client.BizUI
         public void GetSystemTree(TreeView tree, bool ShowColumns)
         {
             Selection sel = NewSelection("@TOPNODE", "", "", "系统表", "系统表");
-            SetRoot(tree, NewNode("系统表", sel, delegate (BizTreeNode n) { AddTableTypes(n, "@TYPETREE", "@TABLENAME", ShowColumns ? "@TREENODE" : null); }));
+            SetRoot(tree, NewNode("系统表", sel, delegate (TreeNode n) { AddTableTypes(n, "@TYPETREE", "@TABLENAME", ShowColumns ? "@TREENODE" : null); }));
         }
         /// <summary>
         /// 数据字典树：@TOPNODE、表类型 @TABLETYPE、表 @TABLE、列 @COLUMN
@@ -160,7 +160,7 @@ namespace Cyroto.Client.BizUI
         public void GetTableTypeTree(TreeView tree)
         {
             Selection sel = NewSelection("@TOPNODE", "", "", "数据字典", "数据字典");
-            SetRoot(tree, NewNode("数据字典", sel, delegate (BizTreeNode n) { AddTableTypes(n, "@TABLETYPE", "@TABLE", "@COLUMN"); }));
+            SetRoot(tree, NewNode("数据字典", sel, delegate (TreeNode n) { AddTableTypes(n, "@TABLETYPE", "@TABLE", "@COLUMN"); }));
         }
         /// <summary>
         /// 一个表及其各列（@TABLENAME、@TREENODE）
@@ -184,7 +184,7 @@ namespace Cyroto.Client.BizUI
             AddByCode(root, Rows("select * from SYS_TBLTYPEDIC order by CODE"), "CODE", delegate (DataRow row)
             {
                 Selection sel = NewSelection(TypeFlag, Field(row, "ID"), Field(row, "CODE"), Field(row, "DESCRIPTION"), Field(row, "DESCRIPTION"));
-                BizTreeNode node = NewNode(sel.Text, sel, null);
+                TreeNode node = NewNode(sel.Text, sel, null);
                 typeNodes[sel.Code] = node;
                 return node;
             });
@@ -193,17 +193,17 @@ namespace Cyroto.Client.BizUI
                 string name = row["TABLENAME"].ToString();
                 string type;
                 TreeNode parent = tableType.TryGetValue(name.ToUpper(), out type) && typeNodes.ContainsKey(type) ? typeNodes[type] : root;
-                BizTreeNode table = TableNode(row, name, TableFlag, ColumnFlag);
+                TreeNode table = TableNode(row, name, TableFlag, ColumnFlag);
                 parent.Nodes.Add(table);
-                table.Reload();
+                BizTreeNode.Reload(table);
             }
         }
-        private static BizTreeNode TableNode(DataRow row, string TableName, string TableFlag, string ColumnFlag)
+        private static TreeNode TableNode(DataRow row, string TableName, string TableFlag, string ColumnFlag)
         {
             string desc = row == null || row["DESCRIPTION"].ToString() == "" ? TableName : row["DESCRIPTION"].ToString();
             Selection sel = NewSelection(TableFlag, row == null ? "" : row["ID"].ToString(), TableName, TableName, desc);
             sel.Value1 = row == null ? "" : row["TABLETYPE"].ToString();
-            return NewNode(desc, sel, ColumnFlag == null ? (Action<BizTreeNode>)null : delegate (BizTreeNode n) { AddColumns(n, TableName, desc, ColumnFlag); });
+            return NewNode(desc, sel, ColumnFlag == null ? (Action<TreeNode>)null : delegate (TreeNode n) { AddColumns(n, TableName, desc, ColumnFlag); });
         }
         /// <summary>
         /// 表的各列。@COLUMN：Value 列名，Value3 表名，Value4 表描述；@TREENODE：Text 列名，Value 表名，Value1 类型，Value2 小数位
@@ -249,9 +249,9 @@ namespace Cyroto.Client.BizUI
                 return sel;
             };
             Selection root = codeSelection("@TOPNODE", "", "", title);
-            SetRoot(tree, NewNode(title, root, delegate (BizTreeNode n)
+            SetRoot(tree, NewNode(title, root, delegate (TreeNode n)
             {
-                List<BizTreeNode> nodes = AddByCode(n, Rows("select * from " + TableName + " order by " + CodeCol), CodeCol, delegate (DataRow row)
+                List<TreeNode> nodes = AddByCode(n, Rows("select * from " + TableName + " order by " + CodeCol), CodeCol, delegate (DataRow row)
                 {
                     Selection sel = codeSelection("@CODENODE", Field(row, "ID"), row[CodeCol].ToString(), row[DescCol].ToString());
                     return NewNode(sel.Text, sel, null);
@@ -259,7 +259,7 @@ namespace Cyroto.Client.BizUI
                 if (!_isDispPeople)
                     return;
                 DataRow[] people = Rows("select ID, CODE, NAME, OFDEP from BIZ_PSN_BASEINFO order by CODE");
-                foreach (BizTreeNode dep in nodes)
+                foreach (TreeNode dep in nodes)
                     foreach (DataRow psn in people)
                         if (psn["OFDEP"].ToString() == ((Selection)dep.Tag).Code)
                             dep.Nodes.Add(NewNode(psn["NAME"].ToString(), codeSelection("@PSNNODE", Field(psn, "ID"), psn["CODE"].ToString(), psn["NAME"].ToString()), null));
@@ -275,16 +275,16 @@ namespace Cyroto.Client.BizUI
         public void GetLocalSiteTree(TreeView tree)
         {
             Selection root = NewSelection("@TOPNODE", "", "", "本地站点", "本地站点");
-            SetRoot(tree, NewNode("本地站点", root, delegate (BizTreeNode n)
+            SetRoot(tree, NewNode("本地站点", root, delegate (TreeNode n)
             {
                 foreach (DataRow site in Rows("SELECT * FROM SYS_USERSITE WHERE SCSV = 0"))
                 {
                     string scst = site["SCST"].ToString();
                     Selection sel = NewSelection("@USERSITE", site["ID"].ToString(), "", site["SITENAME"].ToString(), site["SITENAME"].ToString());
                     sel.Value1 = scst;
-                    BizTreeNode siteNode = NewNode(sel.Text == "" ? scst : sel.Text, sel, !IsDispPrjSort ? (Action<BizTreeNode>)null : delegate (BizTreeNode s) { AddPrjSorts(s, scst, ""); });
+                    TreeNode siteNode = NewNode(sel.Text == "" ? scst : sel.Text, sel, !IsDispPrjSort ? (Action<TreeNode>)null : delegate (TreeNode s) { AddPrjSorts(s, scst, ""); });
                     n.Nodes.Add(siteNode);
-                    siteNode.Reload();
+                    BizTreeNode.Reload(siteNode);
                 }
             }));
             if (AllowSortDrag || AllowSheetDrag || AllowTemplateDrag)
@@ -303,18 +303,18 @@ namespace Cyroto.Client.BizUI
             string sql = "select * from BIZ_CDS_PRJSORT where SCST = '" + Text(Site) + "'";
             if (ParentCode != "")
                 sql += " and CODE like '" + Text(ParentCode) + "%' and CODE <> '" + Text(ParentCode) + "'";
-            List<BizTreeNode> nodes = AddByCode(parent, Rows(sql + " order by CODE"), "CODE", delegate (DataRow row)
+            List<TreeNode> nodes = AddByCode(parent, Rows(sql + " order by CODE"), "CODE", delegate (DataRow row)
             {
                 Selection sel = NewSelection("@PRJSORT", row["ID"].ToString(), row["CODE"].ToString(), row["PRJSORT"].ToString(), row["PRJSORT"].ToString());
                 sel.Value1 = row["SCST"].ToString();
                 sel.Value2 = row["SCDL"].ToString();
                 sel.Value3 = row["DISPORDER"].ToString();
                 string code = sel.Code;
-                return NewNode(sel.Text, sel, delegate (BizTreeNode s) { AddPrjSorts(s, Site, code); });
+                return NewNode(sel.Text, sel, delegate (TreeNode s) { AddPrjSorts(s, Site, code); });
             });
             if (_TreeType != "PRJSORT")
             {
-                foreach (BizTreeNode node in nodes)
+                foreach (TreeNode node in nodes)
                 {
                     if (IsDispSheet)
                         AddItems(node, "BIZ_CDR_PRJSHEET", "@SHEET");
@@ -390,7 +390,7 @@ namespace Cyroto.Client.BizUI
         }
         private void Tree_DragOver(object sender, DragEventArgs e)
         {
-            e.Effect = e.Data.GetDataPresent(typeof(BizTreeNode)) ? DragDropEffects.Move : DragDropEffects.None;
+            e.Effect = e.Data.GetDataPresent(typeof(TreeNode)) ? DragDropEffects.Move : DragDropEffects.None;
         }
         /// <summary>
         /// 拖到同级的同类节点上：放到它的位置，并按新顺序写回同级同类节点的 DISPORDER
@@ -398,7 +398,7 @@ namespace Cyroto.Client.BizUI
         private void Tree_DragDrop(object sender, DragEventArgs e)
         {
             TreeView tree = (TreeView)sender;
-            TreeNode dragged = e.Data.GetData(typeof(BizTreeNode)) as TreeNode;
+            TreeNode dragged = e.Data.GetData(typeof(TreeNode)) as TreeNode;
             TreeNode target = tree.GetNodeAt(tree.PointToClient(new System.Drawing.Point(e.X, e.Y)));
             if (dragged == null || target == null || target == dragged || target.Parent != dragged.Parent)
                 return;
@@ -465,7 +465,7 @@ namespace Cyroto.Client.BizUI
                 }
             }
             string rootCode = root.Code;
-            SetRoot(tree, NewNode(Title, root, delegate (BizTreeNode n)
+            SetRoot(tree, NewNode(Title, root, delegate (TreeNode n)
             {
                 string sql = "select * from " + TableName + (rootCode == "" ? "" : " where CODE like '" + Text(rootCode) + "%' and CODE <> '" + Text(rootCode) + "'");
                 AddByCode(n, Rows(sql + " order by CODE"), "CODE", delegate (DataRow row)
@@ -513,7 +513,7 @@ namespace Cyroto.Client.BizUI
         public void GetMainTree(TreeView tree)
         {
             Selection root = NewSelection("@MAINTREE", "", "", "主流程", "主流程");
-            SetRoot(tree, NewNode("主流程", root, delegate (BizTreeNode n)
+            SetRoot(tree, NewNode("主流程", root, delegate (TreeNode n)
             {
                 AddByCode(n, Rows("select * from GLB_UISYSMAINFLOW order by CODE"), "CODE", delegate (DataRow row)
                 {
@@ -591,14 +591,14 @@ namespace Cyroto.Client.BizUI
                 items.Add(new TreeItem(row));
             items.Sort(delegate (TreeItem a, TreeItem b) { return a.Order.CompareTo(b.Order); });
             Selection root = NewSelection("@TOPNODE", "", TopCode, TopText, TopText);
-            BizTreeNode rootNode = NewNode(TopText, root, delegate (BizTreeNode n) { AddItemRows(n, items, StartIndex, "", TopCode); });
+            TreeNode rootNode = NewNode(TopText, root, delegate (TreeNode n) { AddItemRows(n, items, StartIndex, "", TopCode); });
             tree.AfterSelect -= DefinedTree_AfterSelect;
             tree.AfterSelect += DefinedTree_AfterSelect;
             if (KeepNodes)
             {
                 BizTreeNode.Hook(tree);
                 tree.Nodes.Add(rootNode);
-                rootNode.Reload();
+                BizTreeNode.Reload(rootNode);
                 rootNode.Expand();
             }
             else
@@ -612,9 +612,8 @@ namespace Cyroto.Client.BizUI
         /// </summary>
         private static void DefinedTree_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            BizTreeNode node = e.Node as BizTreeNode;
-            if (node != null && e.Action == TreeViewAction.Unknown && !node.TreeView.CheckBoxes)
-                node.Reload();
+            if (e.Action == TreeViewAction.Unknown && !e.Node.TreeView.CheckBoxes)
+                BizTreeNode.Reload(e.Node);
         }
         private static bool Under(TreeNode Node, TreeNode Parent)
         {
@@ -703,7 +702,7 @@ namespace Cyroto.Client.BizUI
             string sql = "select * from " + item.Table + (where.Count > 0 ? " where " + string.Join(" and ", where.ToArray()) : "") + " order by " + item.CodeCol;
             string descCol = item.DescCol == "" ? item.CodeCol : item.DescCol;
             Dictionary<TreeNode, string> connects = new Dictionary<TreeNode, string>();
-            List<BizTreeNode> added = AddByCode(parent, Rows(sql), item.CodeCol, delegate (DataRow row)
+            List<TreeNode> added = AddByCode(parent, Rows(sql), item.CodeCol, delegate (DataRow row)
             {
                 string code = row[item.CodeCol].ToString();
                 string connect = ConnectValue(items, Index, row, code);
@@ -712,7 +711,7 @@ namespace Cyroto.Client.BizUI
                 //Flag 为本级在树定义各项中的序号，Tag 为各项的行（重命名由此取本级的 DESCCOL/REFCOL）
                 sel.Flag = Index.ToString();
                 sel.Tag = items.ConvertAll(delegate (TreeItem t) { return t.Row; }).ToArray();
-                BizTreeNode node = NewNode(sel.Text, sel, delegate (BizTreeNode n)
+                TreeNode node = NewNode(sel.Text, sel, delegate (TreeNode n)
                 {
                     AddItemRows(n, items, Index, ConnectCode, code);
                     AddItemRows(n, items, Index + 1, connect, "");
@@ -723,7 +722,7 @@ namespace Cyroto.Client.BizUI
                 return node;
             });
             List<TreeNode> kept = new List<TreeNode>();
-            foreach (BizTreeNode node in added)
+            foreach (TreeNode node in added)
             {
                 if (!Under(node, parent))
                     continue;
@@ -747,12 +746,8 @@ namespace Cyroto.Client.BizUI
         {
             foreach (TreeNode node in tree.Nodes)
             {
-                BizTreeNode root = node as BizTreeNode;
-                if (root != null)
-                {
-                    root.Reload();
-                    root.Expand();
-                }
+                if (BizTreeNode.Reload(node))
+                    node.Expand();
             }
         }
     }

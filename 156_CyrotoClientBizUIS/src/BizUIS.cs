@@ -104,9 +104,8 @@ namespace Cyroto.Client.BizUIS
         /// </summary>
         public void SetTrees_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            BizTreeNode node = e.Node as BizTreeNode;
-            if (node != null && node.Nodes.Count == 1 && node.Nodes[0].Tag == null && node.Nodes[0].Text == "")
-                node.Reload();
+            if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Tag == null && e.Node.Nodes[0].Text == "")
+                BizTreeNode.Reload(e.Node);
         }
         /// <summary>
         /// 按定义载入树，ExpandAll 时展开全部节点

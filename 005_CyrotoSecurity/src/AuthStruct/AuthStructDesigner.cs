@@ -791,11 +791,8 @@ namespace Cyroto.Security.AuthStruct
         protected void RefreshTree(TreeNode Node)
         {
             // 重新载入节点的下级
-            if (Node is Cyroto.Client.BizUI.BizTreeNode)
-            {
-                ((Cyroto.Client.BizUI.BizTreeNode)Node).Reload();
+            if (Cyroto.Client.BizUI.BizTreeNode.Reload(Node))
                 Node.Expand();
-            }
             treeView1.SelectedNode = null;
             this.treeView1.SelectedNode = Node;
         }

@@ -150,11 +150,8 @@ namespace Cyroto.Security.AuthStruct
                 // 用户节点显示新的姓名，角色节点重新载入其用户
                 if (IsUser)
                     SelectedNode.Text = textBox_TrueName.Text.Trim();
-                else if (SelectedNode is Cyroto.Client.BizUI.BizTreeNode)
-                {
-                    ((Cyroto.Client.BizUI.BizTreeNode)SelectedNode).Reload();
+                else if (Cyroto.Client.BizUI.BizTreeNode.Reload(SelectedNode))
                     SelectedNode.Expand();
-                }
                 this.DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
