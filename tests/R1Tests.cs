@@ -2,12 +2,14 @@
  * The ZLGL tree (资源列表) and the screens on it, on a copy of the template database in local-service
  * mode: 097's 资料管理 (opened from the 工程项目 menu) adds a unit, a contract section and a project
  * division under the node chosen, each showing under it at once; a template dropped on a division is
- * its template instance, whose data list opens (paged by SQLite's count); 017's 资源管理 (its start-page node) shows the same
+ * its template instance, whose data list opens (paged by SQLite's count); a division dragged onto its sibling
+ * takes its place, in the tree and in the stored order; 017's 资源管理 (its start-page node) shows the same
  * tree once and opens a template instance in TemplateHeiway.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -121,6 +123,29 @@ namespace Cyroto.Tests
             tree.SelectedNode = bridge;
             Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.ExcuteInvoke)Field(screen, "inv")).SaveTemlateBySheet(bridge, template); }, Answer));
             Assert.Equal("压实度模板", Only(find(new[] { "京沪线", "一公司", "一标", "桥涵" }), "@TEMPLET").Text);
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void DivisionDraggedOntoItsSiblingTakesItsPlaceInTheStoredOrder()
+        {
+            UseLocalServer();
+            Project();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "AddRowPrjSort", "s2", "02", "桥涵", "", 1, 1, "0001", "01", "0001", "0001", "");
+            ControlBase screen = OpenFromMenu("资料管理");
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            TreeNode section = Only(Only(Only(tree.Nodes[0], "@PRJ"), "@DEP"), "@PCT");
+            Assert.Equal(new[] { "路基", "桥涵" }, section.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+            // the tree's ItemDrag hands its own node to DoDragDrop, which wraps it as here
+            Rectangle r = section.Nodes[0].Bounds;
+            Point p = tree.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+            DragEventArgs e = new DragEventArgs(new DataObject(section.Nodes[1]), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move);
+            // the tree's second drop handler then takes the moved node for one of another tree and says only templates
+            // go under a division (first-commit handlers, run in the order they are hooked)
+            ReportTests.ClosingMessages(delegate { Call(tree, "OnDragDrop", e); });
+            Assert.Equal(new[] { "桥涵", "路基" }, section.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            Assert.Equal("1 0", string.Join(" ", Rows("select DISPORDER from BIZ_CDS_PRJSORT where ID in ('s1', 's2') order by ID").Rows.Cast<DataRow>().Select(x => x[0].ToString())));
             screen.FindForm().Close();
         }
 
