@@ -19,7 +19,7 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class Wz2Tests
     {
-        private static Point Center(TreeNode node)
+        internal static Point Center(TreeNode node)
         {
             Rectangle r = node.Bounds;
             return node.TreeView.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));

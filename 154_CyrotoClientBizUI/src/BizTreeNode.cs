@@ -18,7 +18,7 @@ namespace Cyroto.Client.BizUI
     {
         private static readonly ConditionalWeakTable<TreeNode, Action<TreeNode>> Loaders = new ConditionalWeakTable<TreeNode, Action<TreeNode>>();
 
-        public static TreeNode New(string Text, Selection Tag, Action<TreeNode> Loader)
+        internal static TreeNode New(string Text, Selection Tag, Action<TreeNode> Loader)
         {
             TreeNode node = new TreeNode(Text);
             node.Tag = Tag;
