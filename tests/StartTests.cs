@@ -4,7 +4,8 @@
  * trial of the first licence scheme (cfg\auth\auth.cfg) starts on the first check and counts its days
  * from there; after the trial a wrong activation code is refused and nothing is saved.
  * The login dialog works in Application.StartupPath (under the test runner, the runner's folder):
- * what it creates there (its folders, cfg\auth\auth.cfg) is removed after each licence test.
+ * what it creates there (its folders, cfg\auth\auth.cfg) is removed after each licence test. The next
+ * start after an update moves the downloaded files of DllCache, those in its subfolders too, into place.
  */
 using System;
 using System.Data;
@@ -136,6 +137,26 @@ namespace Cyroto.Tests
                     Assert.Null(ReadAuth("ACTIVECODE"));
                     Assert.NotEqual("WRONG-CODE", SerialNumber.GetActiveCode(SerialNumber.GetMachineCode(Cyroto.ClientConfig.GetFirstAppKey(), true, false, false, 1)));
                 }
+            });
+        }
+
+        /// <summary>
+        /// 升级下载到 DllCache 的文件（子文件夹中的也在内）在下次启动时移到程序目录
+        /// </summary>
+        [Fact]
+        public void NextStartMovesDownloadedFilesIntoPlace()
+        {
+            WithAuthFile(delegate
+            {
+                string cache = Path.Combine(Application.StartupPath, "DllCache");
+                Directory.CreateDirectory(Path.Combine(cache, "upddocs"));
+                File.WriteAllText(Path.Combine(Path.Combine(cache, "upddocs"), "note.txt"), "new");
+                File.WriteAllText(Path.Combine(cache, "update_finished.txt"), "");
+                using (new LoginDialog())
+                {
+                }
+                File.Delete(Path.Combine(Application.StartupPath, "update_finished.txt"));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(Path.Combine(Application.StartupPath, "upddocs"), "note.txt")));
             });
         }
     }

@@ -145,7 +145,7 @@ namespace Cyroto.Client.StartAgent
         {
             string dllCacheName = Application.StartupPath + "\\DllCache";
             string filePath = dllCacheName + "\\update_finished.txt";
-            if (!File.Exists(filePath))
+            if (topPath == dllCacheName && !File.Exists(filePath))
             {
                 return;
             }
@@ -165,8 +165,7 @@ namespace Cyroto.Client.StartAgent
                     {
                         File.Delete(curName);
                     }
-                    int last = curName.LastIndexOf("\\");
-                    string cdir = curName.Substring(0, last);
+                    string cdir = Path.GetDirectoryName(curName);
                     if (!Directory.Exists(cdir))
                     {
                         Directory.CreateDirectory(cdir);
