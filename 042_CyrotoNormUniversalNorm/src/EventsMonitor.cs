@@ -5,7 +5,9 @@
  * fire the change handlers that decide which rule controls are enabled and how the rule panels are
  * stacked. LoadBiaoDanTree then fills the tree and tints form nodes through the nodes-added event.
  * Toolbar buttons from LoadTool carry tag strings that InvokeMessage switches on and that the
- * tab-change handler uses to enable one tab's buttons.
+ * tab-change handler uses to enable one tab's buttons. The screen starts its TipEngine on load: a
+ * rule saved on the rule tab puts its event (with the condition text as its reminder) in the event
+ * list and the engine's queue, and the engine hands due events back to ShowTips.
  */
 using Cyroto.Bases;
 using System;
@@ -42,6 +44,16 @@ namespace Cyroto.Norm.UniversalNorm
         #endregion
 
         private static object syncObj = new object();
+
+        /// <summary>
+        /// 提醒引擎
+        /// </summary>
+        private TipEngine m_TipEngine;
+
+        /// <summary>
+        /// 新建或修改中的事件
+        /// </summary>
+        private TipEvent m_TipEvent;
         
         public EventsMonitor()
         {
@@ -147,6 +159,8 @@ namespace Cyroto.Norm.UniversalNorm
             // inside that container.
             if( disposing )
             {
+                // 关闭界面时停止提醒引擎
+                if (m_TipEngine != null) m_TipEngine.Stop();
                 if (components != null) 
                 {
                     components.Dispose();
@@ -1192,14 +1206,41 @@ namespace Cyroto.Norm.UniversalNorm
 					}
 					case "@NEWRULE":
 					{
+						// 新的用户事件，保存规则时加入事件列表
+						m_TipEvent = new TipEvent();
+						m_TipEvent.EventType = EventStyle.UserDefined;
+						RuleInfo.Text = "";
 						break;
 					}
 					case "@EDITRULE":
 					{
+						// 修改事件列表中选中的事件（未选时出错）
+						m_TipEvent = (TipEvent)treeView_EventList.SelectedNode.Tag;
+						textBox_Content.Text = m_TipEvent.Conditions[0].Content;
+						RuleInfo.Text = m_TipEvent.TipRule.GetExplainInfo();
 						break;
 					}
 					case "@SAVERULE":
 					{
+						// 规则推算出时间后才交给事件（未新建或修改事件时出错）；条件的内容即提醒的内容
+						TipRule rule = new TipRule(m_TipEvent);
+						if (RuleType.SelectedIndex == 1)
+							rule.FrequencyType = GetFrequencyType(rule);
+						else
+							rule.ExecuteTime = OnceDate.Value.Date.Add(OnceTime.Value.TimeOfDay);
+						m_TipEvent.TipRule = rule;
+						m_TipEvent.Conditions.Clear();
+						m_TipEvent.Conditions.Add(new Condition(textBox_Content.Text));
+						System.Windows.Forms.TreeNode node = null;
+						foreach (System.Windows.Forms.TreeNode item in treeView_EventList.Nodes)
+							if (item.Tag == m_TipEvent) node = item;
+						if (node == null) node = treeView_EventList.Nodes.Add("");
+						node.Tag = m_TipEvent;
+						node.Text = rule.ExecuteTime.ToString("yyyy-MM-dd HH:mm:ss") + " " + textBox_Content.Text;
+						RuleInfo.Text = rule.GetExplainInfo();
+						// 放入引擎队列，重新定时
+						m_TipEngine.TipEventEnqueue(m_TipEvent);
+						m_TipEngine.Start();
 						break;
 					}
 				}
@@ -1282,6 +1323,9 @@ namespace Cyroto.Norm.UniversalNorm
 				// InitControl runs before the tree loads, so the rule controls and toolbar state
 				// are set even if loading throws.
 				InitControl();
+				// 提醒引擎随界面启动
+				m_TipEngine = new TipEngine(this);
+				m_TipEngine.Start();
 				LoadBiaoDanTree();
             }
         }
@@ -1346,6 +1390,69 @@ namespace Cyroto.Norm.UniversalNorm
         private void treeView_Tables_NodeMouseClick(object sender, System.Windows.Forms.TreeNodeMouseClickEventArgs e)
         {
         }
+        /// <summary>
+        /// 由重复执行的设置生成每天、每周或每月的启动方式，并推算其第一次执行时间
+        /// </summary>
+        private FrequencyType GetFrequencyType(TipRule rule)
+        {
+            EveryDay frequency;
+            switch (ExecuteType.SelectedIndex)
+            {
+                case 1:
+                    EveryWeek everyWeek = new EveryWeek(rule);
+                    System.Windows.Forms.CheckBox[] days = { Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday };
+                    for (int i = 0; i < days.Length; i++)
+                        if (days[i].Checked) everyWeek.WeekOfDay |= (byte)(1 << i);
+                    everyWeek.TipsInterval = TimeSpan.FromDays(7 * (int)WeekInterval.Value);
+                    frequency = everyWeek;
+                    break;
+                case 2:
+                    EveryMonth everyMonth = new EveryMonth(rule);
+                    if (MonthExeInterval0.Checked)
+                    {
+                        everyMonth.Day = (byte)OneDay.Value;
+                        everyMonth.TipsInterval = TimeSpan.FromDays((int)MonthInterval0.Value);
+                    }
+                    else
+                    {
+                        // OneWeekDay自星期一起，WeekOfDay取DayOfWeek的值
+                        everyMonth.Week = (byte)OneWeek.SelectedIndex;
+                        everyMonth.WeekOfDay = (byte)((OneWeekDay.SelectedIndex + 1) % 7);
+                        everyMonth.TipsInterval = TimeSpan.FromDays((int)MonthInterval1.Value);
+                    }
+                    frequency = everyMonth;
+                    break;
+                default:
+                    frequency = new EveryDay(rule);
+                    frequency.TipsInterval = TimeSpan.FromDays((int)DayInterval.Value);
+                    break;
+            }
+            frequency.LaunchDate = StartDate.Value.Date;
+            frequency.HaveFinishDate = HaveFinishDate.Checked;
+            frequency.FinishDate = FinishDate.Value.Date;
+            frequency.EveryDayStyle = DayOnlyOnce.Checked ? TipStyle.OnlyOnce : TipStyle.Repeat;
+            frequency.DayLaunchTime = DayOnlyOnce.Checked ? dateTime_DayOnlyOnce.Value : StartTime.Value;
+            frequency.DayFinishTime = FinishTime.Value;
+            // 执行间隔的单位：小时、分钟、秒
+            if (ExecuteInterval.Checked)
+                frequency.DayInterval = TimeSpan.FromSeconds((int)DayNumber.Value * new int[] { 3600, 60, 1 }[TimeUnit.SelectedIndex]);
+            frequency.UpdateExecuteTime();
+            return frequency;
+        }
+
+        /// <summary>
+        /// 引擎的到时提醒：在界面线程逐个显示事件的内容和规则
+        /// </summary>
+        internal void ShowTips(TipEvent[] tipEvents)
+        {
+            if (!this.IsHandleCreated) return;
+            this.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate
+            {
+                foreach (TipEvent tipEvent in tipEvents)
+                    MessageBox.Show(tipEvent.Conditions[0].Content + "\r\n" + tipEvent.TipRule.GetExplainInfo(), "事件提醒", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }));
+        }
+
         private bool ConditonExist(System.Windows.Forms.TreeNode Node)
         {
             bool b = false;

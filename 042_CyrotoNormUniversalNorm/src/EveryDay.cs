@@ -1,6 +1,9 @@
 /*
  * Daily schedule that adds a time-of-day window, an in-day interval and its own TipStyle to the
- * base date range. TipEngine uses this type for its seed event.
+ * base date range. TipEngine uses this type for its seed event. UpdateExecuteTime moves ExecuteTime
+ * to the next time: on a day IsExecuteDay accepts (every TipsInterval days from LaunchDate here;
+ * EveryWeek and EveryMonth narrow it), at DayLaunchTime, or for a Repeat day style every
+ * DayInterval from DayLaunchTime up to DayFinishTime.
  */
 using System;
 using System.Text;
@@ -77,12 +80,37 @@ namespace Cyroto.Norm.UniversalNorm
             return m_Infomation.ToString();
         }
         /// <summary>
-        /// Goes straight to the base, so ExecuteTime stays whatever was assigned; the daily window
-        /// and interval do not move it.
+        /// 推算下一次执行时间：此刻和上次执行时间之后的第一次；结束日期之后或十年内没有时为DateTime.MaxValue。
+        /// 间隔为0时除零出错，规则不能保存
         /// </summary>
         public override void UpdateExecuteTime()
         {
             base.UpdateExecuteTime();
+            DateTime from = ExecuteTime > DateTime.Now ? ExecuteTime : DateTime.Now;
+            for (DateTime day = LaunchDate.Date > from.Date ? LaunchDate.Date : from.Date; day < from.Date.AddYears(10); day = day.AddDays(1))
+            {
+                if (HaveFinishDate && day > FinishDate.Date) break;
+                if (!IsExecuteDay(day)) continue;
+                long count = EveryDayStyle == TipStyle.Repeat ? (DayFinishTime.TimeOfDay - DayLaunchTime.TimeOfDay).Ticks / DayInterval.Ticks : 0;
+                for (long i = 0; i <= count; i++)
+                {
+                    DateTime time = day.Add(DayLaunchTime.TimeOfDay).AddTicks(i * DayInterval.Ticks);
+                    if (time > from)
+                    {
+                        ExecuteTime = time;
+                        return;
+                    }
+                }
+            }
+            ExecuteTime = DateTime.MaxValue;
+        }
+
+        /// <summary>
+        /// 是否执行的日子：从开始日期起每TipsInterval天
+        /// </summary>
+        protected virtual bool IsExecuteDay(DateTime day)
+        {
+            return (day - LaunchDate.Date).Days % TipsInterval.Days == 0;
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Monthly schedule that holds a day number, a week index and a weekday on top of the inherited
- * daily settings.
+ * daily settings: every TipsInterval months (its Days count the months) from LaunchDate's month,
+ * on day Day, or when Day is 0 on the Week-th (0 first to 4 last) WeekOfDay (a DayOfWeek value).
  */
 namespace Cyroto.Norm.UniversalNorm
 {
@@ -68,12 +69,21 @@ namespace Cyroto.Norm.UniversalNorm
         }
 
         /// <summary>
-        /// Passes through EveryDay to FrequencyType, so Day, Week and WeekOfDay have no effect on
-        /// ExecuteTime.
+        /// Passes through EveryDay, which asks IsExecuteDay below for each day.
         /// </summary>
         public override void UpdateExecuteTime()
         {
             base.UpdateExecuteTime();
+        }
+
+        /// <summary>
+        /// 是否执行的日子：从开始日期那月起每TipsInterval个月，某一天或第几个星期几（最后一周为当月最后一个）
+        /// </summary>
+        protected override bool IsExecuteDay(System.DateTime day)
+        {
+            if (((day.Year - LaunchDate.Year) * 12 + day.Month - LaunchDate.Month) % TipsInterval.Days != 0) return false;
+            if (Day != 0) return day.Day == Day;
+            return (int)day.DayOfWeek == WeekOfDay && (Week == 4 ? day.AddDays(7).Month != day.Month : (day.Day - 1) / 7 == Week);
         }
     }
 

@@ -2,9 +2,9 @@
  * Drives reminders with a one-shot System.Threading.Timer and a list kept sorted by EventTime. The
  * constructor builds the timer disarmed, creates the queue and enqueues a system-defined seed
  * event with a daily rule. Start arms the timer at zero and Stop disarms it. When the timer fires,
- * Run looks at the head event. A user-defined event that is due is collected and posted again, an
- * earlier one is posted again, and a later one re-arms the timer. System-defined events are just
- * posted again.
+ * Run takes the head events up to the instant checked: a user-defined event due at that instant is
+ * collected, and each taken event is posted again (a repeating one at its next time). A later head
+ * event re-arms the timer, after the collected events are handed to the monitor to be shown.
  */
 using System;
 using System.Collections.Generic;
@@ -23,8 +23,8 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         internal List< TipEvent> NotifyTipEventList;
         /// <summary>
-        /// Time of the head event that last re-armed the timer. Run adds DelayTime to it to get the
-        /// instant it checks.
+        /// Time of the head event that last re-armed the timer (the start time after Start); it is
+        /// the instant Run checks.
         /// </summary>
         internal DateTime TipDateTime;
         /// <summary>
@@ -56,8 +56,8 @@ namespace Cyroto.Norm.UniversalNorm
             everyDay.LaunchDate = DateTime.Now;
             everyDay.TipsInterval = new TimeSpan(1, 0, 0, 0);
 
-            // The rule keeps TipStyle OnlyOnce, so SeedEvent.EventTime reads the rule's own
-            // DateTime.MinValue and the seed sorts ahead of every later event.
+            // The frequency makes the rule repeat: the seed comes again at each next midnight, so
+            // the queue is never empty.
             everyDay.UpdateExecuteTime();
             SeedEvent.TipRule.FrequencyType = everyDay;
             TipEventEnqueue(SeedEvent);
@@ -72,37 +72,29 @@ namespace Cyroto.Norm.UniversalNorm
         protected  void Run(object state)
         {
             TipEngine engine = (TipEngine)state;
-            // For example, after Start, TipDateTime still holds its default DateTime.MinValue and
-            // DelayTime is 0, so the first pass checks DateTime.MinValue.
-            DateTime NextTime = this.TipDateTime.AddMilliseconds(DelayTime);
-            TipEvent nextEvent;
-            while (true)
+            lock (EventQueue)
             {
-                nextEvent = engine.Peek();
-                if (nextEvent.EventType ==EventStyle.UserDefined )
+                DateTime NextTime = this.TipDateTime;
+                TipEvent nextEvent;
+                while (true)
                 {
-                    if (nextEvent.EventTime > NextTime)
+                    nextEvent = engine.Peek();
+                    // 头事件未到（或定时器早到）时，先把到时的事件交监视界面提醒，再按头事件定时
+                    if (nextEvent.EventTime > NextTime || NextTime > DateTime.Now)
                     {
+                        if (NotifyTipEventList.Count > 0) Monitor.ShowTips(NotifyTipEventList.ToArray());
                         NotifyTipEventList.Clear();
                         TipDateTime = nextEvent.EventTime;
-                        // TimeSpan.Milliseconds is only the 0–999 millisecond part, not the total;
-                        // a gap of 2 s 250 ms gives 250.
-                        DelayTime = nextEvent.EventTime.Subtract(NextTime).Milliseconds;
+                        DelayTime = (int)Math.Max(0, nextEvent.EventTime.Subtract(DateTime.Now).TotalMilliseconds);
                         this.ChangeDelayTime(DelayTime);
                         return;
                     }
-                    else if (nextEvent.EventTime < NextTime)
-                    {
-                        nextEvent.PostNextEvent(engine);
-                    }
-                    else if (nextEvent.EventTime == NextTime)
+                    // 取出头事件：用户事件正到时的收集起来，早于此刻的不再提醒；都按规则放回队列
+                    engine.TipEventDequeue();
+                    if (nextEvent.EventType == EventStyle.UserDefined && nextEvent.EventTime == NextTime)
                     {
                         NotifyTipEventList.Add(nextEvent);
-                        nextEvent.PostNextEvent(this);
                     }
-                }
-                else if (nextEvent.EventType == EventStyle.SystemDefined)
-                {
                     nextEvent.PostNextEvent(engine);
                 }
             }
@@ -111,6 +103,8 @@ namespace Cyroto.Norm.UniversalNorm
 
         protected void InitTipEngine()
         {
+            // 从此刻查起
+            TipDateTime = DateTime.Now;
         }
  
         /// <summary>
@@ -118,11 +112,14 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         public void Start()
         {
-            // DelayTime 0 makes the timer fire at once on a thread-pool thread, and Run then works
-            // from TipDateTime plus zero.
-            InitTipEngine();
-            DelayTime = 0;
-            m_Engine.Change(DelayTime, -1);
+            // DelayTime 0 makes the timer fire at once on a thread-pool thread, and Run then checks
+            // from the time InitTipEngine set; starting again re-reads the queue after a change.
+            lock (EventQueue)
+            {
+                InitTipEngine();
+                DelayTime = 0;
+                m_Engine.Change(DelayTime, -1);
+            }
         }
 
         /// <summary>
@@ -131,12 +128,17 @@ namespace Cyroto.Norm.UniversalNorm
         public void Stop()
         {
             // A due time of -1 disarms the timer without disposing it, so Start can arm it again.
-            m_Engine.Change(-1, -1);
+            lock (EventQueue) m_Engine.Change(-1, -1);
         }
 
         public void TipEventEnqueue(TipEvent tipEvent)
         {
-            EventQueue.Enqueue(tipEvent);
+            // 已在队列中的（修改了规则的）事件按新时间重新排入
+            lock (EventQueue)
+            {
+                EventQueue.Remove(tipEvent);
+                EventQueue.Enqueue(tipEvent);
+            }
         }
 
 

@@ -1,8 +1,8 @@
 /*
  * Represents one reminder in the engine's queue. Each TipEvent creates its own TipRule, passing
  * itself as the rule's parent. EventTime reports that rule's ExecuteTime, and TipEventQueue sorts
- * by it. PostNextEvent lets a repeating rule refresh its time and then enqueues the event again. A
- * new event starts Suspended and system-defined.
+ * by it. PostNextEvent lets a repeating rule refresh its time and then enqueues the event again; a
+ * one-off event is not enqueued again. A new event starts Suspended and system-defined.
  */
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace Cyroto.Norm.UniversalNorm
     public class TipEvent : IXMLGenerator<TipEvent>
     {
         #region 私有成员
-        private List<Condition> m_Conditions;
+        private List<Condition> m_Conditions = new List<Condition>();
 
         private TipRule m_TipRule;
   
@@ -36,15 +36,15 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
        public void PostNextEvent(TipEngine engine)
         {
-           // OnlyOnce rules keep their stored time. Other styles first let the frequency object
-           // update itself; EveryWeek's version may set this event's State to Suspended instead.
+           // OnlyOnce rules have no next time and leave the queue. Other styles first let the
+           // frequency object move to its next time; EveryWeek's version may also set this event's
+           // State to Suspended.
            if (m_TipRule.TipStyle != TipStyle.OnlyOnce)
            {
                m_TipRule.FrequencyType.UpdateExecuteTime();
+               // The queue position comes from EventTime as read at this moment, after the update.
+               engine.TipEventEnqueue(this);
            }
-            // The queue position comes from EventTime as read at this moment, after any update
-            // above.
-            engine.TipEventEnqueue(this);
         }
 
         #region 公共成员

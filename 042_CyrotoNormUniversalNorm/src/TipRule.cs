@@ -3,7 +3,8 @@
  * between a stored one-off time and a FrequencyType object. ExecuteTime reads and writes the local
  * field for OnlyOnce and otherwise forwards to the frequency object. GetExplainInfo likewise
  * builds its own sentence or delegates. The constructor attaches a base FrequencyType that points
- * back at this rule; the FrequencyType setter can swap in a subclass such as EveryDay.
+ * back at this rule; the FrequencyType setter swaps in a subclass such as EveryDay and makes the
+ * rule repeat.
  */
 using System;
 using System.Text;
@@ -33,8 +34,7 @@ namespace Cyroto.Norm.UniversalNorm
         public TipRule(TipEvent tipEvent)
         {
             m_tipEvent = tipEvent;
-            // TipStyle has no setter, so the style chosen here is the one ExecuteTime and
-            // GetExplainInfo see for this instance.
+            // TipStyle has no setter: a rule is OnlyOnce until a frequency is set.
             m_TipStyle = TipStyle.OnlyOnce;
             // MinValue means no time has been set yet. An OnlyOnce event holding it sorts ahead of
             // any real time in TipEventQueue.
@@ -82,7 +82,7 @@ namespace Cyroto.Norm.UniversalNorm
         public FrequencyType FrequencyType
         {
             get { return m_FrequencyType; }
-            set { m_FrequencyType = value; }
+            set { m_FrequencyType = value; m_TipStyle = TipStyle.Repeat; }
         }
         #endregion
 
@@ -107,7 +107,7 @@ namespace Cyroto.Norm.UniversalNorm
 
         #region XML
         /// <summary>
-        /// 写入XML。TipStyle只有OnlyOnce一种，只需保存执行时间
+        /// 写入XML：只保存执行时间（重复的规则为下一次的时间）
         /// </summary>
         public string WriteXML()
         {
