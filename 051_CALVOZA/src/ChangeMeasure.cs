@@ -131,7 +131,7 @@ namespace CALVOZA
             gc.NowEditState = EditState.Adding;
             int idx = this.gridControl.Grid_View.FocusedRowHandle;
             DataRow curRow = this.gridControl.Grid_View.GetDataRow(idx);
-            args.NowRow["CODE"] = this.GetNextCode("BIZ_MSP_DDCTLIST", "CODE", "");
+            args.NowRow["CODE"] = this.GetNextCode("BIZ_MSP_CHGMS", "CODE", "");
             args.NowRow["CTCTNUM"] = curRow["CTCTNUM"];
             args.NowRow["LISTPRJ"] = curRow["LISTPRJ"];
             // The master row's CODE becomes LISTCODE, linking the measurement to its list entry.

@@ -1,0 +1,118 @@
+/*
+ * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 工程计量 nodes
+ * through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list rows,
+ * each with its code and once; 变更计量 enters measurements against a list item, each with its own code; and 清单管理
+ * files a bill on a contract section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the
+ * contract tree no longer shows as its children.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class MeasureListsTests
+    {
+        private static T Open<T>(string BizID) where T : Form
+        {
+            CallBiz(BizID);
+            T screen = null;
+            foreach (Form form in Application.OpenForms)
+                if (form is T) screen = (T)form;
+            return screen;
+        }
+
+        private static TreeView Items(CALVOZA.JDITEMS screen)
+        {
+            return (TreeView)Field(screen, "treeView1");
+        }
+
+        [Fact]
+        public void ChangeListFilesTheTickedItemsOfAContractSection()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_CDR_CHGLIST (ID, CODE, LISTNUM, CHAPTERNUM, LISTUNIT) values ('D1', '201', '201 变更挖方', '200', 'm3')",
+                "insert into BIZ_CDR_CHGLIST (ID, CODE, LISTNUM, CHAPTERNUM, LISTUNIT) values ('D2', '202', '202 变更填方', '200', 'm3')" } });
+            CALVOZA.FormChangeListing screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Open<CALVOZA.FormChangeListing>("c1a10000-0000-4000-8000-000000000006");
+                TreeView items = Items(screen);
+                screen.TopTree.SelectedNode = screen.TopTree.Nodes[0].Nodes[0];
+                foreach (TreeNode item in items.Nodes[0].Nodes)
+                    item.Checked = true;
+                items.SelectedNode = items.Nodes[0].Nodes[0];
+                screen.New();
+                screen.New();
+            });
+
+            Assert.Empty(messages);
+            DataTable rows = Rows("select CTCTNUM, LISTPRJ, LISTNUM, CHAPTERNUM, UNIT, CODE from BIZ_MSP_CHGLIST order by LISTPRJ");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(new object[] { "01", "201", "201", "200", "m3" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3], rows.Rows[0][4] });
+            Assert.NotEqual(rows.Rows[0]["CODE"], rows.Rows[1]["CODE"]);
+            screen.Close();
+        }
+
+        [Fact]
+        public void ChangeMeasurementsOfAListItemTakeCodesOfTheirOwn()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_MSP_CHGLIST (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM) values ('L1', '0001', '01', '201', '201')" } });
+            CALVOZA.ChangeMeasure screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Open<CALVOZA.ChangeMeasure>("c1a10000-0000-4000-8000-000000000026");
+                screen.GridTree.SelectedNode = screen.GridTree.Nodes[0].Nodes[0];
+                screen.GridTree_NodeMouseDoubleClick(screen.GridTree, null);
+                screen.Grid_View_SelectionChanged(null, null);
+                Cyroto.Client.BizUIS.Controls.GridControl measures = (Cyroto.Client.BizUIS.Controls.GridControl)screen.tabControl1.SelectedTab.Controls[0];
+                screen.NewSub();
+                measures.Grid_View.SetRowCellValue(0, "AMOUNT", "35");
+                screen.NewSub();
+                measures.Grid_View.SetRowCellValue(1, "AMOUNT", "15");
+            });
+
+            Assert.Empty(messages);
+            DataTable rows = Rows("select CTCTNUM, LISTPRJ, LISTCODE, AMOUNT, CODE from BIZ_MSP_CHGMS order by AMOUNT");
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(new object[] { "01", "201", "0001", "15" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3] });
+            Assert.NotEqual("", rows.Rows[0]["CODE"].ToString());
+            Assert.NotEqual(rows.Rows[0]["CODE"], rows.Rows[1]["CODE"]);
+            screen.Close();
+        }
+
+        [Fact]
+        public void BillIsFiledOnAContractSectionThatHasStructures()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, OFCONT) values ('P1', '01', '大桥', '01')",
+                "insert into BIZ_CDR_LISTMNG (ID, CODE, LISTNUM, CHAPTERNUM, LISTUNIT) values ('D1', '101', '101-1 挖土方', '100', 'm3')" } });
+            CALVOZA.JLITEMS screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Open<CALVOZA.JLITEMS>("5e1f0a00-0000-4000-8000-000000000050");
+                TreeView items = Items(screen);
+                screen.TopTree.SelectedNode = screen.TopTree.Nodes[0].Nodes[0];
+                items.Nodes[0].Nodes[0].Checked = true;
+                items.SelectedNode = items.Nodes[0].Nodes[0];
+                screen.New();
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal("01", Rows("select CTCTNUM from BIZ_MSP_LISTMNG").Rows[0][0]);
+            screen.Close();
+        }
+    }
+}
