@@ -1056,6 +1056,14 @@ namespace Cyroto.Client.BizUIS.Dialogs
             if (result > 0)
             {
                 dt.AcceptChanges();
+                // 列表中的这一行（ShowDialogEx 传入的 UpdateRow）换成所存的值，列表及其导出随即显示修改
+                if (this.UpdateRow != null && this.UpdateRow.Table.Columns.Contains("ID") && this.UpdateRow["ID"].ToString() == tid)
+                {
+                    foreach (DataColumn column in this.UpdateRow.Table.Columns)
+                        if (dt.Columns.Contains(column.ColumnName))
+                            this.UpdateRow[column] = dt.Rows[0][column.ColumnName];
+                    this.UpdateRow.AcceptChanges();
+                }
                 return true;
             }
             else
