@@ -248,7 +248,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
 
         /// <summary>
         /// When this is null or empty, the next OK inserts a new record; otherwise OK updates the
-        /// record with this ID. Save fills it with the new record's ID.
+        /// record with this ID. An insert that succeeds fills it with the new record's ID.
         /// </summary>
         string _saveOrderByID = null;
 
@@ -1204,25 +1204,26 @@ namespace Cyroto.Client.BizUIS.Dialogs
             }
 
 
-            // The close flag and OK result are set before the save runs, so the closes below go
-            // through FormClosing.
+            // The close flag is set before the save runs, so the closes below go through
+            // FormClosing. The OK result is given only with a save that succeeded (giving it closes
+            // a modal dialog): after a save that failed or threw, the dialog stays open to be
+            // corrected and confirmed again.
             this.canClose = true;
-            this.DialogResult = DialogResult.OK;
-            // An empty SaveOrderByID means insert. Save writes the new record's ID back into the
-            // field, so a later OK on the same dialog would update that record.
+            // An empty SaveOrderByID means insert. Save's new ID is kept only once the record is
+            // saved, so a later OK on the same dialog updates that record, and an OK after a save
+            // that failed (or threw) tries a fresh insert.
             if (String.IsNullOrEmpty(this._saveOrderByID))
             {
-                
-                this._isSucessed = this.Save(out _saveOrderByID);
+                string newID;
+                this._isSucessed = this.Save(out newID);
                 if (!this._isSucessed)
                 {
                     MessageBox.Show("保存不成功，请检查您输入的数据！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    // Clearing the ID makes the next OK try a fresh insert, not an update of a
-                    // record that was never saved.
-                    this._saveOrderByID = null;
                 }
                 else
                 {
+                    this._saveOrderByID = newID;
+                    this.DialogResult = DialogResult.OK;
                     this.Close();
                 }
             }
@@ -1237,6 +1238,7 @@ namespace Cyroto.Client.BizUIS.Dialogs
                 }
                 else
                 {
+                    this.DialogResult = DialogResult.OK;
                     this.Close();
                 }
             }
