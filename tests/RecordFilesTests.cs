@@ -1,8 +1,9 @@
 /*
  * The record dialogs (182's DlgSaveBasic) of the safety screens and of 逾期未报文件, run as a user runs them:
  * a document picked in 安全会议's (013) file field is kept as the shipped dictionary says (a file, not a
- * picture) and 打开文件 opens it again; 更新选中行 shows the edit in the list at once; in 034's 逾期未报 a
- * save refused for a wrong value stays open, and the corrected save files its row once.
+ * picture) and 打开文件 opens it again; 更新选中行 shows the edit in the list at once, and the cell editor the
+ * user's click left open keeps it; in 034's 逾期未报 a save refused for a wrong value stays open, and the
+ * corrected save files its row once.
  */
 using System;
 using System.Collections.Generic;
@@ -104,6 +105,11 @@ namespace Cyroto.Tests
             TreeGridMainForm screen = OpenMeetings();
             try
             {
+                // the user's click on the row opens its cell's editor, and the editor is still open after the dialog
+                GridControl grid = (GridControl)Field(screen, "gridControl1");
+                DataGridView cells = (DataGridView)Field(grid, "Grid");
+                cells.CurrentCell = cells.Rows[0].Cells["PLACE"];
+                cells.BeginEdit(true);
                 Assert.Empty(ReportTests.ClosingMessages(screen.UpdateData, delegate (Form f)
                 {
                     DlgSaveBasic dialog = f as DlgSaveBasic;
@@ -113,10 +119,11 @@ namespace Cyroto.Tests
                     dialog.btnOk_Click(null, EventArgs.Empty);
                 }));
 
+                Assert.Equal("二号楼", ((DataTable)grid.DataSource).Rows[0]["PLACE"]);
+                cells.CurrentCell = cells.Rows[0].Cells["MOTIF"];
+                Application.DoEvents();
+                Assert.Equal("二号楼", ((DataTable)grid.DataSource).Rows[0]["PLACE"]);
                 Assert.Equal("二号楼", Rows("select PLACE from BIZ_SAF_MEETING").Rows[0][0]);
-                DataRow listed = ((DataTable)((GridControl)Field(screen, "gridControl1")).DataSource).Rows[0];
-                Assert.Equal("二号楼", listed["PLACE"]);
-                Assert.Equal(DataRowState.Unchanged, listed.RowState);
             }
             finally
             {

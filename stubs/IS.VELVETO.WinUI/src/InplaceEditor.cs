@@ -45,6 +45,10 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
             TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
         {
             ButtonEdit.ValueObject vo = formattedValue as ButtonEdit.ValueObject;
+            // An editor the user has not changed posts nothing, as the library's does: the cell keeps
+            // its value, also one the data took while the editor was open.
+            InplaceButtonEdit editor = DataGridView == null ? null : DataGridView.EditingControl as InplaceButtonEdit;
+            if (vo != null && editor != null && !editor.EditingControlValueChanged) return GetValue(RowIndex) ?? DBNull.Value;
             if (vo != null) return vo.EditValue ?? DBNull.Value;
             return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
         }
