@@ -11,8 +11,9 @@
  * colours of the active cell and the first column's width and first row's height of the sheet.
  * ReRegeditMthd registers the cell formulas of SYS_CELLMETHOD (Agent.GetCellMthds) on every sheet
  * of a control; each formula gets the control's GUID, the sheet and the control, so it finds what
- * the screen left in the custom cache under that GUID. The control registers them when it loads;
- * a screen that replaces the sheets afterwards (CellData) registers them again.
+ * the screen left in the custom cache under that GUID. The control registers them when it loads,
+ * and afterwards on each sheet that joins it (New, CellData, a new sheet, a sheet moved in from
+ * another control).
  */
 using System;
 using System.Drawing;
@@ -91,6 +92,7 @@ namespace Cyroto.Client.BizUI
             this.Cell = new MyCell();
             this.Cell.Dock = DockStyle.Fill;
             this.New();
+            this.Cell.Sheets.Changed += new System.ComponentModel.CollectionChangeEventHandler(Sheets_Changed);
             this.Cell.Change += delegate { if (DataDirty != null) DataDirty(); };
             this.toolStrip1 = new ToolStrip();
             this.toolStrip2 = new ToolStrip();
@@ -481,16 +483,30 @@ namespace Cyroto.Client.BizUI
         {
             foreach (SheetView sheet in Cell.Cell.Sheets)
             {
-                foreach (object mthd in Agent.GetCellMthds())
-                {
-                    FunctionInfo function = mthd as FunctionInfo;
-                    if (function == null)
-                        continue;
-                    SetMthdProperty(function, "GUID", Cell.GUID);
-                    SetMthdProperty(function, "Sheet", sheet);
-                    SetMthdProperty(function, "Cell", Cell);
-                    sheet.AddCustomFunction(function);
-                }
+                RegeditMthd(Cell, sheet);
+            }
+        }
+
+        private static void RegeditMthd(CellControl Cell, SheetView sheet)
+        {
+            foreach (object mthd in Agent.GetCellMthds())
+            {
+                FunctionInfo function = mthd as FunctionInfo;
+                if (function == null)
+                    continue;
+                SetMthdProperty(function, "GUID", Cell.GUID);
+                SetMthdProperty(function, "Sheet", sheet);
+                SetMthdProperty(function, "Cell", Cell);
+                sheet.AddCustomFunction(function);
+            }
+        }
+
+        // 载入后加入的表单（新建、CellData、从别的表格移入的表单）也注册单元格公式
+        private void Sheets_Changed(object sender, System.ComponentModel.CollectionChangeEventArgs e)
+        {
+            if (IsHandleCreated && e.Action != System.ComponentModel.CollectionChangeAction.Remove && e.Element is SheetView)
+            {
+                RegeditMthd(this, (SheetView)e.Element);
             }
         }
 
