@@ -691,7 +691,7 @@ namespace Cyroto.Auths.AuthDesigner
                     Target = node.Tag as Selection;
 
                     // Nodes are matched by exact, case-sensitive comparison of the action
-                    // TypeFlag. The root node has no Tag and is skipped.
+                    // TypeFlag. The root node (the screen) carries @SOLCONTENT.
                     if (string.Compare(Target.TypeFlag, TypeFlag) == 0)
                     {
                         nodes.Add(node);
@@ -1090,6 +1090,11 @@ namespace Cyroto.Auths.AuthDesigner
             // A GUID without dashes gives each node a unique Name. The flag maps and
             // EntireAuthNodes use that Name as their key.
             GeneralNode.Name = System.Guid.NewGuid().ToString().Replace("-", "");
+            // 总节点即所选的界面，与业务树中的界面节点一样带其 Selection，勾选后与指令一样保存
+            Selection BizInfo = new Selection();
+            BizInfo.TypeFlag = "@SOLCONTENT";
+            BizInfo.Value = BizID;
+            GeneralNode.Tag = BizInfo;
             BizTree.Nodes.Add(GeneralNode);//加载总节点
 
             //加载子节点
