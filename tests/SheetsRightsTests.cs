@@ -58,6 +58,12 @@ namespace Cyroto.Tests
                 Assert.Equal(4.95, TwoAverge(editor), 10);
                 editor.OpenSheet("S1");
                 Assert.Equal(4.95, TwoAverge(editor), 10);
+                // 模板设置 loads a sheet into a control of its own first and moves it in, its formulas already computed
+                Cyroto.Client.BizUI.CellControl loaded = new Cyroto.Client.BizUI.CellControl();
+                loaded.CellData = editor.Cell.CellData;
+                Assert.Equal("#NAME?", loaded.CellActiveSheet.Cells[0, 2].Value.ToString());
+                editor.Cell.Cell.Sheets[0] = loaded.Cell.Sheets[0];
+                Assert.Equal(4.95, Convert.ToDouble(editor.Cell.Cell.Sheets[0].Cells[0, 2].Value), 10);
             }
             finally
             {

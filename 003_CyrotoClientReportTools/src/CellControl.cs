@@ -501,12 +501,14 @@ namespace Cyroto.Client.BizUI
             }
         }
 
-        // 载入后加入的表单（新建、CellData、从别的表格移入的表单）也注册单元格公式
+        // 载入后加入的表单（新建、CellData、从别的表格移入的表单）也注册单元格公式，
+        // 加入前已算过的公式（未注册时为 #NAME?）随即重算
         private void Sheets_Changed(object sender, System.ComponentModel.CollectionChangeEventArgs e)
         {
             if (IsHandleCreated && e.Action != System.ComponentModel.CollectionChangeAction.Remove && e.Element is SheetView)
             {
                 RegeditMthd(this, (SheetView)e.Element);
+                ((SheetView)e.Element).RecalculateAll();
             }
         }
 
