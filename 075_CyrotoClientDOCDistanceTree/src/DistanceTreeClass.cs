@@ -337,9 +337,9 @@ namespace Cyroto.Client.DOC.DistanceTree
       Selection clicknodeSel = clickNode.Tag as Selection;
       if (clicknodeSel == null || clicknodeSel.TypeFlag != "@PRJSORT") return;
 
-      // Sheets are matched by the category node's ID in SCST and by its code in PRJSORT, within
-      // the same SCSV.
-      string Sql = "select * from BIZ_CDR_PRJSHEET where SCSV=" + UserSiteType + " and SCST ='" + SqlText(clicknodeSel.ID.ToString()) + "' and PRJSORT = '" + SqlText(clicknodeSel.Code) + "' order by CODE";
+      // Sheets are matched by the category's site (Value1) in SCST and by its code in PRJSORT,
+      // within the same SCSV.
+      string Sql = "select * from BIZ_CDR_PRJSHEET where SCSV=" + UserSiteType + " and SCST ='" + SqlText(clicknodeSel.Value1.ToString()) + "' and PRJSORT = '" + SqlText(clicknodeSel.Code) + "' order by CODE";
       DataTable ModeTab = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { Sql });
       if (ModeTab == null) MessageBox.Show("向工程类别中添加Sheet时获取表为null");
       if (ModeTab == null) return;
@@ -379,7 +379,7 @@ namespace Cyroto.Client.DOC.DistanceTree
 
       // Same shape as the sheet query, run against the template table and producing @TEMPLET
       // nodes.
-      string Sql = "select * from BIZ_CDR_PRJMODE where SCSV=" + UserSiteType + " and SCST ='" + SqlText(clicknodeSel.ID.ToString()) + "' and PRJSORT = '" + SqlText(clicknodeSel.Code) + "' order by CODE";
+      string Sql = "select * from BIZ_CDR_PRJMODE where SCSV=" + UserSiteType + " and SCST ='" + SqlText(clicknodeSel.Value1.ToString()) + "' and PRJSORT = '" + SqlText(clicknodeSel.Code) + "' order by CODE";
       DataTable ModeTab = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { Sql });
       if (ModeTab == null) MessageBox.Show("向工程类别中添加Sheet时获取表为null");
       if (ModeTab == null) return;

@@ -18,7 +18,7 @@ namespace Cyroto.BO
     {
         #region 工程划分
         /// <summary>
-        /// 添加工程划分；SiteType（记入 SCSV 和 SCDL）为 1 时是公共的（管理员建），0 时是自己的
+        /// 添加工程划分；SiteType（记入 SCDL）为 1 时是公共的（管理员建），0 时是自己的；本站点的行 SCSV 为 0
         /// </summary>
         public int AddRowPrjSort(string ID, string Code, string PrjSort, string Site, int SiteType, int DispOrder)
         {
@@ -29,7 +29,7 @@ namespace Cyroto.BO
         /// </summary>
         public int AddRowPrjSort(string ID, string Code, string PrjSort, string Site, int SiteType, int DispOrder, string PrjCode, string DepCode, string CTNum)
         {
-            if (Run("insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT, SCST, SCSV, SCDL, DISPORDER, OFPRJITEM, OFDEP, CTNUM) values (@p0, @p1, @p2, @p3, @p4, @p4, @p5, @p6, @p7, @p8)",
+            if (Run("insert into BIZ_CDS_PRJSORT (ID, CODE, PRJSORT, SCST, SCSV, SCDL, DISPORDER, OFPRJITEM, OFDEP, CTNUM) values (@p0, @p1, @p2, @p3, 0, @p4, @p5, @p6, @p7, @p8)",
                 ID, Code, PrjSort, Site, SiteType, DispOrder, PrjCode, DepCode, CTNum) < 0)
             {
                 return -1;
