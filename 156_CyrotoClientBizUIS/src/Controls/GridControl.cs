@@ -3,19 +3,24 @@
  * laid out by a list view (SYS_LISTINPUT.EXPRESSION: one ITEM_ACTION per column, TAG "TABLE.COLUMN",
  * Y its place, W its width, 0 hiding it). LoadView reads the view and its settings (tree, input target, relation column,
  * order, card and cell views); SelectValue queries the table; New and DeleteData add and remove rows
- * and a cell edit changes one. Each of these raises its Before/After events with a DataArgs (a
+ * and a cell edit changes one (a file column, DISPTYPE BIGBINARY, picks its file with a button). Each of these raises its Before/After events with a DataArgs (a
  * handler stops a Before step with Handled) and, with AutoSave, writes the table back at once.
  * The data columns are captioned "TABLE.COLUMN", the key the card dialogs use. The card and cell
  * views named by the list view open through Agent.OpenRuntime.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Cyroto.Client.BizUI;
 using Cyroto.Common.Encoder;
+using IS.VELVETO.WinUI.DataExpress.Editors;
+using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
+using IS.VELVETO.WinUI.DataExpress.Editors.Repository;
 using IS.VELVETO.WinUI.DataExpress.Grid.Columns;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Base;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
@@ -264,6 +269,13 @@ namespace Cyroto.Client.BizUIS.Controls
                 foreach (DataColumn col in table.Columns)
                     if (col.Caption == col.ColumnName) col.Caption = TableName.ToUpper() + "." + col.ColumnName;
             Grid_Control.DataSource = table;
+            if (!NotBindEditor && TableName != "")
+            {
+                List<GridColumn> files = new List<GridColumn>();
+                foreach (GridColumn col in Grid_View.Columns)
+                    if (BizCommon.GetColDispType(TableName, col.FieldName) == "BIGBINARY") files.Add(col);
+                foreach (GridColumn col in files) col.ColumnEdit = FileEditor();
+            }
             if (_Columns.Count == 0) return;
             foreach (GridColumn col in Grid_View.Columns)
             {
@@ -271,6 +283,27 @@ namespace Cyroto.Client.BizUIS.Controls
                 col.Visible = i >= 0 && _Columns[i].W > 0;
                 if (col.Visible) col.Width = _Columns[i].W;
             }
+        }
+
+        /// <summary>
+        /// 文件列（BIGBINARY）的编辑器：选择任意文件，存为文件名、扩展名和内容，同记录对话框的文件编辑器
+        /// </summary>
+        private static RepositoryItemButtonEdit FileEditor()
+        {
+            RepositoryItemButtonEdit item = new RepositoryItemButtonEdit();
+            item.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
+            item.ButtonClick += delegate(object sender, ButtonPressedEventArgs e)
+            {
+                OpenFileDialog dlg = new OpenFileDialog();
+                dlg.Filter = "所有文件(*.*)|*.*";
+                if (dlg.ShowDialog() != DialogResult.OK) return;
+                Hashtable file = new Hashtable();
+                file["FileName"] = Path.GetFileName(dlg.FileName);
+                file["Extension"] = Path.GetExtension(dlg.FileName);
+                file["FileData"] = File.ReadAllBytes(dlg.FileName);
+                ((ButtonEdit)sender).SetValue(file["FileName"].ToString(), Serialize.SerializeToBytes(file));
+            };
+            return item;
         }
 
         /// <summary>
