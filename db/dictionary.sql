@@ -89,3 +89,6 @@ UPDATE SYS_CELLMETHOD SET MTHDNAME = NAME WHERE IFNULL(MTHDNAME, '') = '';
 -- user's own in their attachment column, which 打开文件 (091 TreeGridMainForm.ShowFile) unwraps as the file editor keeps
 -- it: BIGBINARY, as RELATEFILE above.
 UPDATE SYS_COLUMNS SET DISPTYPE = 'BIGBINARY' WHERE COLTYPE = 'IMAGE' AND COLNAME IN ('ADDEDFILE', 'ADDDOC', 'QUALITY', 'DISPATCHCONTENT');
+
+-- 依据标准库's documents keep their file in EXPRESSION (the form 清单管理's 依据标准 and 监理规则 read), picked as RELATEFILE's.
+UPDATE SYS_COLUMNS SET DISPTYPE = 'BIGBINARY' WHERE TABLENAME = 'BIZ_DOC_CLGTDOC' AND COLNAME = 'EXPRESSION';
