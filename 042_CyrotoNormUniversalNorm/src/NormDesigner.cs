@@ -747,12 +747,12 @@ namespace Cyroto.Norm.UniversalNorm
             Dialog.columnControl1.textBox_COLNAME.SecondValue = Guid;
             Dialog.columnControl1.textBox_DESCRIPTION.Text = Description;
 
-            // The display types must be loaded before SelectedValue is set, or the combo box has
-            // no entry to match; clearing the index first lets the dragged DISPTYPE alone decide
-            // the preselected entry.
+            // The display types must be loaded before the dragged DISPTYPE is chosen, or the combo
+            // box has no entry to match; clearing the index first lets the dragged DISPTYPE alone
+            // decide the preselected entry (the items are Selections, whose Value is the DISPTYPE).
             Dialog.columnControl1.LoadColTypes();
             Dialog.columnControl1.comboBox_DISPTYPE.SelectedIndex = -1;
-            Dialog.columnControl1.comboBox_DISPTYPE.SelectedValue = DispType;
+            Dialog.columnControl1.SelectType(DispType);
             Dialog.ShowDialog();
 
             // ShowDialog also stores its result in Dialog.DialogResult, so checking it here is the
@@ -767,14 +767,12 @@ namespace Cyroto.Norm.UniversalNorm
             DataSet DataSet = DACClient.GetDataSet("select COLLENGHT, COLNAME, COLTYPE, DECIMALLEN, DESCRIPTION, DISPTYPE, ID, NULLABLE, OPENTYPE, TABLENAME, COLORDER, DEMOS, CANBIZSEE, CANBIZEDIT, CODEFML, COMPUTEFML, VERIFYFML, REFFML, CODE FROM SYS_NORM_COLUMNS WHERE 1<>1");
             DataRow Row = DataSet.Tables[0].NewRow();
 
-            string DispTypeStr = Dialog.columnControl1.comboBox_DISPTYPE.SelectedValue.ToString();
+            // The chosen type item (a row of SYS_NORM_NORMTYPES, as ColumnControl loads it) carries
+            // the DISPTYPE in Value and its COLTYPE in Code.
+            Selection DispItem = Dialog.columnControl1.comboBox_DISPTYPE.SelectedItem as Selection;
+            string DispTypeStr = DispItem.Value;
             string DemoID = System.Guid.NewGuid().ToString();//新增加的编码的ID
-
-            // Looks up the chosen display type in the cached dictionary's third table to find its
-            // COLTYPE; for example, DISPTYPE X takes COLTYPE from the first row whose DISPTYPE is
-            // X.
-            DataRow[] DispRows = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[2].Select("DISPTYPE = '" + DispTypeStr + "'");
-            string ColTypeStr = DispRows[0]["COLTYPE"].ToString();//如果是None则为空
+            string ColTypeStr = DispItem.Code;//如果是None则为空
 
             // All three flags default to 1 and become 0 only when their check box is cleared, so
             // they are stored as integers rather than booleans.
