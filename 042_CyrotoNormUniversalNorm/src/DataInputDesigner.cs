@@ -898,6 +898,9 @@ namespace Cyroto.Norm.UniversalNorm
             ContextMenuStrip_RightInput.Items.Add(collapse);
 
             TreeView_InputList.ContextMenuStrip = ContextMenuStrip_RightInput;
+            // The tree's own menu is not one of the standard strips, so its items' clicks are
+            // hooked here to reach InvokeMessage through their tags.
+            LoadEvents(TreeView_InputList);
 
             // Removing the handler before adding it keeps a single subscription if this method
             // runs more than once.

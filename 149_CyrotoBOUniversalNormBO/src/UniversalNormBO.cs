@@ -1,7 +1,10 @@
 /*
  * Turns the indicator designer's table definitions into real tables. SaveTableStruct creates the
- * table named in SYS_NORM_TABLES (or adds the columns it lacks) from its SYS_NORM_COLUMNS rows and
- * copies both definitions into SYS_TABLES and SYS_COLUMNS, which the client cache reads; the two
+ * table named in SYS_NORM_TABLES (or adds the columns it lacks) from its SYS_NORM_COLUMNS rows, with the
+ * system columns 042's designers and runtimes read and write on every indicator table (ID, the row's
+ * code SYSTEM_DEFAULT_NORM_CODE, numbered by a SYS_CODECOL scheme of four characters a level, and the
+ * parent row's ID SCPT), and copies both definitions into SYS_TABLES and SYS_COLUMNS, which the client
+ * cache reads; the two
  * delete methods drop a table or a column and its registration. Each returns 1, or -1 after
  * logging an exception.
  */
@@ -36,6 +39,13 @@ namespace Cyroto.BO
                 }
                 List<string> sqls = new List<string>();
                 List<string> defs = new List<string>();
+                foreach (string sys in new string[] { "SYSTEM_DEFAULT_NORM_CODE", "SCPT" })
+                {
+                    if (have.Contains(sys)) continue;
+                    defs.Add(sys + " nvarchar(255)");
+                    if (have.Count > 0)
+                        sqls.Add("alter table [" + TableName + "] add " + sys + " nvarchar(255)");
+                }
                 foreach (DataRow r in cols.Rows)
                 {
                     string name = r["COLNAME"].ToString();
@@ -57,7 +67,10 @@ namespace Cyroto.BO
                 }
                 sqls.Add("delete from SYS_TABLES where TABLENAME = '" + TableName.Replace("'", "''") + "'");
                 sqls.Add("delete from SYS_COLUMNS where TABLENAME = '" + TableName.Replace("'", "''") + "'");
+                sqls.Add("delete from SYS_CODECOL where TABLENAME = '" + TableName.Replace("'", "''") + "' and COLNAME = 'SYSTEM_DEFAULT_NORM_CODE'");
                 ds.ExcuteCommands(sqls.ToArray());
+                ds.ExcuteCommand("insert into SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEVEL, ISEQUAL, ISTEN) values (@p0, @p1, 'SYSTEM_DEFAULT_NORM_CODE', '4', '', '8', 1, 1)",
+                    new object[] { Guid.NewGuid().ToString(), TableName });
 
                 DataSet set = new DataSet();
                 set.Tables.Add(Copy(ds.GetDataTable("select * from SYS_NORM_TABLES where TABLENAME = @p0", p), ds.GetTableStruct("SYS_TABLES")));
