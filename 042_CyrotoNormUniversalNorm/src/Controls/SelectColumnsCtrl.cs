@@ -1,6 +1,6 @@
 /*
- * A check list of columns to show on a node. CheckSelected tells whether any column is ticked;
- * SetupWizard asks it before leaving its field page.
+ * A check list of columns to show on a node. CheckSelected tells whether the choice is made: a column
+ * is ticked, or none is offered (SetupWizard asks it before leaving its resource page and offers none).
  */
 using System;
 using System.Windows.Forms;
@@ -27,7 +27,7 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         /// </summary>
         public bool CheckSelected()
         {
-            return checkedListBox_Columns.CheckedItems.Count > 0;
+            return checkedListBox_Columns.Items.Count == 0 || checkedListBox_Columns.CheckedItems.Count > 0;
         }
     }
 }

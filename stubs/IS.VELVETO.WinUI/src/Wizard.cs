@@ -108,6 +108,7 @@ namespace IS.VELVETO.WinUI.Wizard
             page.Dock = DockStyle.Fill;
             page.Visible = false;
             if (selected == null) Show(page, 0);
+            else SetButtons();
         }
 
         /// <summary>Pages added through Controls (as designer code does) are moved into the page area.</summary>
@@ -124,13 +125,19 @@ namespace IS.VELVETO.WinUI.Wizard
             selected = page;
             page.Visible = true;
             page.BringToFront();
-            int i = pages.IndexOf(page);
-            back.Enabled = i > 0;
-            next.Enabled = i < pages.Count - 1 && !page.IsFinishPage;
-            finish.Enabled = i == pages.Count - 1 || page.IsFinishPage;
+            SetButtons();
             if (direction > 0) page.OnShowFromNext();
             if (direction < 0) page.OnShowFromBack();
             if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
+        }
+
+        /// <summary>Back, Next and Finish follow the shown page's place among the pages (pages added after it count too).</summary>
+        private void SetButtons()
+        {
+            int i = pages.IndexOf(selected);
+            back.Enabled = i > 0;
+            next.Enabled = i < pages.Count - 1 && !selected.IsFinishPage;
+            finish.Enabled = i == pages.Count - 1 || selected.IsFinishPage;
         }
 
         /// <summary>Leaves the page forward; its CloseFromNext may choose another page or keep it.</summary>
