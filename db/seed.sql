@@ -8,8 +8,9 @@ INSERT INTO SYS_USERS (ID, USERNAME, TRUENAME, PASSWORD, USERROLE, CANDELETE, CA
 INSERT INTO SYS_USERS (ID, USERNAME, TRUENAME, PASSWORD, USERROLE, CANDELETE, CANMODIFY, INVALIDDATE) VALUES ('6f2c1b8e-0000-4000-8000-000000000004', 'DownLoader', 'DownLoader', '2jmj7l5rSw0yVb/vlWAYkK/YBwk=', '01', 0, 0, '2099-12-31 00:00:00');
 
 -- The view type the content of a setup names (SYS_SOLCONTENT.TYPEFALG): main/sub data entry, designed
--- and run by the controls of Cyroto.Norm.UniversalNorm.dll (Agent.OpenDesigner / OpenRuntime).
-INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('6f2c1b8e-0000-4000-8000-000000000005', '@MAINSUBINPUTRUN', '主从录入', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputRuntime', '0');
+-- and run by the controls of Cyroto.Norm.UniversalNorm.dll (Agent.OpenDesigner / OpenRuntime). Its SCDL (2: its
+-- data can be granted) is what 部署方案向导 gives its contents and what 授权向导 (005) lists them by (scdl&2=2).
+INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('6f2c1b8e-0000-4000-8000-000000000005', '@MAINSUBINPUTRUN', '主从录入', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputRuntime', '2');
 
 -- The main menu (AutoItems, started from cfg\Autos\Auto.ini): one solution; its top folders (codes four
 -- characters long) are the menus, the contents under a folder (OFFOLDER = the folder's CODE, same OFSOLUTION)

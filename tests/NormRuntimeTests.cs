@@ -147,6 +147,8 @@ namespace Cyroto.Tests
             DataSet solution = DataSetCoder.DeSerializeDataSetFromXml(FileIO.ReadFileToString(yso, "utf-8"));
             DataRow content = Assert.Single(solution.Tables[2].Select("ID = '" + view + "'"));
             Assert.Equal("@MAINSUBINPUTRUN", content["TYPEFLAG"]);
+            // The type's SCDL, by which 授权向导 lists the installed content among the modules whose data it grants.
+            Assert.Equal("2", content["SCDL"]);
             Assert.Equal("NrBill", content["DESCRIPTION"]);
             Assert.Single(solution.Tables[1].Select("CODE = '" + content["OFFORLDER"] + "'"));
 
