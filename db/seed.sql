@@ -8,8 +8,9 @@ INSERT INTO SYS_USERS (ID, USERNAME, TRUENAME, PASSWORD, USERROLE, CANDELETE, CA
 INSERT INTO SYS_USERS (ID, USERNAME, TRUENAME, PASSWORD, USERROLE, CANDELETE, CANMODIFY, INVALIDDATE) VALUES ('6f2c1b8e-0000-4000-8000-000000000004', 'DownLoader', 'DownLoader', '2jmj7l5rSw0yVb/vlWAYkK/YBwk=', '01', 0, 0, '2099-12-31 00:00:00');
 
 -- The view type the content of a setup names (SYS_SOLCONTENT.TYPEFALG): main/sub data entry, designed
--- and run by the controls of Cyroto.Norm.UniversalNorm.dll (Agent.OpenDesigner / OpenRuntime).
-INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('6f2c1b8e-0000-4000-8000-000000000005', '@MAINSUBINPUTRUN', '主从录入', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputRuntime', '0');
+-- and run by the controls of Cyroto.Norm.UniversalNorm.dll (Agent.OpenDesigner / OpenRuntime). Its SCDL (2: its
+-- data can be granted) is what 部署方案向导 gives its contents and what 授权向导 (005) lists them by (scdl&2=2).
+INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('6f2c1b8e-0000-4000-8000-000000000005', '@MAINSUBINPUTRUN', '主从录入', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputRuntime', '2');
 
 -- The main menu (AutoItems, started from cfg\Autos\Auto.ini): one solution; its top folders (codes four
 -- characters long) are the menus, the contents under a folder (OFFOLDER = the folder's CODE, same OFSOLUTION)
@@ -23,7 +24,7 @@ INSERT INTO SYS_SOLFORLDR (ID, CODE, NAME, OFSOLUTION, ORDERINDEX) VALUES ('a41d
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000011', '@NORMDESIGNER', '指标设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NormDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NormDesigner', '0');
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000012', '@INPUTDESIGNER', '录入表设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.InputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.InputDesigner', '0');
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000013', '@REPORTDESIGNER', '报表设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.ReportDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.ReportDesigner', '0');
-INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000014', '@MAINSUBINPUTDESIGNER', '主从录入表设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.MainSubInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.MainSubInputDesigner', '0');
+INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000014', '@MAINSUBINPUTDESIGNER', '主从录入表设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataInputDesigner', '0');
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000015', '@DATAINPUTDESIGNER', '录入视图设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.DataInputDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.DataInputDesigner', '0');
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000016', '@MAINSUBRPTDESIGNER', '主从报表设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataRptDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewDataRptDesigner', '0');
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('a41d7c30-0000-4000-8000-000000000017', '@MAINSUBBILLDESIGNER', '单据设计', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewBillDesigner', 'Cyroto.Norm.UniversalNorm.dll', 'Cyroto.Norm.UniversalNorm.NewBillDesigner', '0');
@@ -219,10 +220,11 @@ INSERT INTO SYS_TREES (ID, TREENAME, DESCRIPTION) VALUES ('3b7f6d20-0000-4000-80
 INSERT INTO SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, SIGN) VALUES ('3b7f6d20-0000-4000-8000-000000000031', 'SAFEMNGTREE', '1', 'BIZ_SAF_INDEX.CODE', 'BIZ_SAF_INDEX.DESCRIPTION', '@SAFEMNG');
 INSERT INTO SYS_TREES (ID, TREENAME, DESCRIPTION) VALUES ('3b7f6d20-0000-4000-8000-000000000022', 'SUBSCTTREE', '合同段');
 INSERT INTO SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, SIGN) VALUES ('3b7f6d20-0000-4000-8000-000000000032', 'SUBSCTTREE', '1', 'BIZ_MSP_SUBSCT.CODE', 'BIZ_MSP_SUBSCT.CTCTENGN', '@SUBSCTTREE');
--- The column types the indicator item designer (039) offers: database type, name, display type.
-INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER) VALUES ('d2c07e00-0000-4000-8000-000000000001', 'NVARCHAR', '文本', '文本', '1');
-INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER) VALUES ('d2c07e00-0000-4000-8000-000000000002', 'DECIMAL', '数字', '数字', '2');
-INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER) VALUES ('d2c07e00-0000-4000-8000-000000000003', 'DATETIME', '日期', '日期', '3');
+-- The column types the indicator item designer (039) offers: database type, name, display type; 042's 指标设计
+-- groups them on its palette by the abstract type (ABSTRACTTYPE, captioned ABSDESC).
+INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER, ABSTRACTTYPE, ABSDESC) VALUES ('d2c07e00-0000-4000-8000-000000000001', 'NVARCHAR', '文本', '文本', '1', 'STRING', '字符');
+INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER, ABSTRACTTYPE, ABSDESC) VALUES ('d2c07e00-0000-4000-8000-000000000002', 'DECIMAL', '数字', '数字', '2', 'NUM', '数值');
+INSERT INTO SYS_COLTYPES (ID, COLTYPE, DESCRIPTION, DISPTYPE, DISPORDER, ABSTRACTTYPE, ABSDESC) VALUES ('d2c07e00-0000-4000-8000-000000000003', 'DATETIME', '日期', '日期', '3', 'DATETIME', '日期');
 
 -- The list view the progress plan screen of part 051 (CALVOZA.JH, opened through the BIZBOMS launcher) starts
 -- with: frmTreeGrid.Start takes its caption from DESCRIPTION and the grid (GridControl.LoadView) its columns of
