@@ -154,8 +154,8 @@ namespace CALVOZA
                 gcSon.NowEditState = EditState.Adding;
                 args.NowRow["OFCT"] = ofct;
                 args.NowRow["OFSUBCT"] = ofsubct;
-                gcSon.SaveCellUpdateBySql("BIZ_PRG_PRG.OFCT", ofct, args.NowRow["ID"].ToString());
-                gcSon.SaveCellUpdateBySql("BIZ_PRG_PRG.OFSUBCT", ofsubct, args.NowRow["ID"].ToString());
+                gcSon.SaveCellUpdateBySql("BIZ_PRG_MPLAN.OFCT", ofct, args.NowRow["ID"].ToString());
+                gcSon.SaveCellUpdateBySql("BIZ_PRG_MPLAN.OFSUBCT", ofsubct, args.NowRow["ID"].ToString());
                 gcSon.NowEditState = EditState.NoEdit;
             }
         }
