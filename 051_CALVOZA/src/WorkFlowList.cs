@@ -87,7 +87,7 @@ namespace CALVOZA
 				{
 					exp = selection.Container["CON"] as string;
 				}
-				where=exp + " and BIZ_DOC_CLGTDOC.CODE = '" + SqlText.Escape(selection.Code) + "'";
+				where=(exp == "" ? "" : exp + " and") + " BIZ_DOC_CLGTDOC.CODE = '" + SqlText.Escape(selection.Code) + "'";
             }
 
 			gridControl.GridData = gridControl.SelectValue(where);			
