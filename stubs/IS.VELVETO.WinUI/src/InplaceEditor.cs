@@ -13,8 +13,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
         public ButtonEditColumn(RepositoryItemButtonEdit item) : base(new ButtonEditCell())
         {
             Item = item;
-            // A combo made in code, with no button of its own, has the library's drop-down button.
-            if (item is RepositoryItemComboBox && item.Buttons.Count == 0) item.Buttons.Add(new Editors.Controls.EditorButton(Editors.Controls.ButtonPredefines.Combo));
+            // A button editor made in code, with no button of its own, has the library's default button (a combo's drop-down).
+            if (item.Buttons.Count == 0) item.Buttons.Add(new Editors.Controls.EditorButton(item is RepositoryItemComboBox ? Editors.Controls.ButtonPredefines.Combo : Editors.Controls.ButtonPredefines.Ellipsis));
         }
         public RepositoryItemButtonEdit Item { get; set; }
         public override object Clone() { ButtonEditColumn c = (ButtonEditColumn)base.Clone(); c.Item = Item; return c; }

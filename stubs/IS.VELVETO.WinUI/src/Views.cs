@@ -366,6 +366,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             }
             binding.EndEdit();
             if (Grid != null) Grid.InvalidateRow(rowHandle);
+            // The cell being edited shows the value set, which its editor then keeps.
+            if (Grid != null && Grid.IsCurrentCellInEditMode && Grid.CurrentCell.RowIndex == rowHandle && Grid.CurrentCell.OwningColumn.DataPropertyName == fieldName) Grid.RefreshEdit();
             if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(rowHandle, columns.ColumnByFieldName(fieldName), value));
         }
 
