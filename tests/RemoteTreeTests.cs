@@ -78,7 +78,7 @@ namespace Cyroto.Tests
             Sql("INSERT INTO BIZ_PRJ_WORKMANAG (ID, MNGCODE, LISTCODE, LISTNAME, OFPROJECT) VALUES ('w1', '0101', '01', '监理规划', '01')");
 
             // 依据标准库: 添加 under the department, its file picked in the EXPRESSION column
-            CallBiz("29e90000-0000-4000-8000-000000000010");
+            CallBiz("c2a20000-0000-4000-8000-00000000002d");
             Application.DoEvents();
             frmTreeGrid library = Application.OpenForms.OfType<CALVOZA.WorkFlowList>().Single();
             TreeView deps = (TreeView)Field(library, "treeView1");
