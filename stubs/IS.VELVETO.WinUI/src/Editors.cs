@@ -157,9 +157,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
 
         public event ButtonPressedEventHandler ButtonClick;
 
-        /// <summary>The stored value (code, id, flag) behind the shown text; a value set shows as the text.
-        /// An editor never set holds its empty text.</summary>
-        public object Value { get { return value; } set { DisplayText = Convert.ToString(value); this.value = value; } }
+        /// <summary>The stored value (code, id, flag) behind the shown text; a value set shows as the text,
+        /// and the text change it raises reads the new value. An editor never set holds its empty text.</summary>
+        public object Value { get { return value; } set { this.value = value; DisplayText = Convert.ToString(value); } }
         private bool settingDisplay;
         public string DisplayText
         {
@@ -172,7 +172,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
             if (!settingDisplay) value = box.Text;
             base.OnTextChanged(e);
         }
-        public void SetValue(string displayText, object value) { DisplayText = displayText; this.value = value; }
+        public void SetValue(string displayText, object value) { this.value = value; DisplayText = displayText; }
         public object Getvalue() { return value; }
 
         public override object EditValue
@@ -293,7 +293,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         }
     }
 
-    /// <summary>Button editor whose combo button drops down a list of Properties.Items.</summary>
+    /// <summary>Button editor whose combo button drops down a list of Properties.Items; the item chosen
+    /// stands highlighted in the box, so SelectedText gives it.</summary>
     public partial class ComboBoxEdit : ButtonEdit
     {
         private int selectedIndex = -1;
@@ -310,6 +311,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
                 selectedIndex = value;
                 object item = value < 0 ? null : Properties.Items[value];
                 SetValue(item == null ? "" : item.ToString(), item);
+                box.SelectAll();
                 if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
             }
         }
