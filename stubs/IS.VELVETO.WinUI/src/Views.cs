@@ -369,8 +369,11 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(rowHandle, columns.ColumnByFieldName(fieldName), value));
         }
 
+        /// <summary>Deletes a row; an open cell editor is closed first (a row taken away under it would leave
+        /// the grid's current cell on a row that is gone).</summary>
         public void DeleteRow(int rowHandle)
         {
+            CloseEditor();
             DataRowView v = GetRow(rowHandle) as DataRowView;
             if (v != null) v.Delete();
             else if (IsValidRowHandle(rowHandle)) binding.RemoveAt(rowHandle);
