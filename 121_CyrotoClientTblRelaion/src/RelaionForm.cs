@@ -383,7 +383,8 @@ namespace Cyroto.Client.TblRelaion
 		/// <summary>
 		/// Lays out the inherited grid, panels and tree image list, and wires FormClosed. It also
 		/// sets the caption and sets TableName to SYS_TBLRELAION, which OnLoad uses to build the
-		/// sort column.
+		/// sort column, and clears SelectByColumn, so a double-click on the tree fills the focused row
+		/// and does not filter the grid.
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -448,6 +449,7 @@ namespace Cyroto.Client.TblRelaion
 			this.ClientSize=new System.Drawing.Size(692, 440);
 			this.GUID="ecc04158-dae5-479d-b297-b3c5c4123c4f";
 			this.Name="RelaionForm";
+			this.SelectByColumn="";
 			this.TableName="SYS_TBLRELAION";
 			this.Text="业务表关系表";
 			this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler(this.RelaionForm_FormClosed);
