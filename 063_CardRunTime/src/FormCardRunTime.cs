@@ -435,8 +435,8 @@ namespace CardRunTime
 										}
 										return;
 									}
-									this.SetItemValue(RelationCol,sl.Value,sl.Description);
 								}
+								this.SetItemValue(RelationCol,sl.Value,sl.Description);
 							}
 						}
 					}
