@@ -162,7 +162,7 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
-        /// 121 表关系: 添加 a row, focus its FIRSTTBL, double-click the table BIZ_PSN_BASEINFO in the tree, 保存列表数据
+        /// 121 表关系: 添加 a row, focus its SECONDTBL, double-click the table BIZ_PSN_BASEINFO in the tree, 保存列表数据
         /// </summary>
         [Fact]
         public void RelationTreeDoubleClickFilesTheTableName()
@@ -176,7 +176,7 @@ namespace Cyroto.Tests
                 Application.DoEvents();
                 GridView view = (GridView)Field(screen, "gridView1");
                 view.FocusedRowHandle = 0;
-                view.FocusedColumn = view.Columns["FIRSTTBL"];
+                view.FocusedColumn = view.Columns["SECONDTBL"];
                 TreeNode table = Find(screen.treeView1.Nodes, n => n.Tag is Selection && ((Selection)n.Tag).TypeFlag == "@TABLENAME" && ((Selection)n.Tag).Text == "BIZ_PSN_BASEINFO");
                 screen.treeView1.SelectedNode = table;
                 List<string> messages = ReportTests.ClosingMessages(delegate
@@ -187,7 +187,7 @@ namespace Cyroto.Tests
                 });
 
                 Assert.Equal(new[] { "更新成功!" }, messages.ToArray());
-                Assert.Equal("BIZ_PSN_BASEINFO", ((DataRow)Assert.Single(Rows("SELECT FIRSTTBL FROM SYS_TBLRELAION").Rows))["FIRSTTBL"]);
+                Assert.Equal("BIZ_PSN_BASEINFO", ((DataRow)Assert.Single(Rows("SELECT SECONDTBL FROM SYS_TBLRELAION").Rows))["SECONDTBL"]);
             }
             finally
             {
