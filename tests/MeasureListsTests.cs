@@ -1,13 +1,15 @@
 /*
- * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 工程计量 nodes
- * through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list rows,
- * each with its code and once; 变更计量 enters measurements against a list item, each with its own code; and 清单管理
- * files a bill on a contract section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the
- * contract tree no longer shows as its children.
+ * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 计量清单 and 清单计量
+ * nodes through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list
+ * rows, each with its code and once; 变更计量 enters measurements against a list item, each with its own code;
+ * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
+ * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
+ * as its children.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Cyroto.Services;
 using Xunit;
@@ -88,6 +90,37 @@ namespace Cyroto.Tests
             Assert.Equal(new object[] { "01", "201", "0001", "15" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3] });
             Assert.NotEqual("", rows.Rows[0]["CODE"].ToString());
             Assert.NotEqual(rows.Rows[0]["CODE"], rows.Rows[1]["CODE"]);
+            screen.Close();
+        }
+
+        [Fact]
+        public void CutEndedWithEnterIsFiledForItsBill()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM) values ('B1', '0001', '01', '101-1', '101-1')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM) values ('B2', '0002', '01', '101-2', '101-2')" } });
+            CALVOZA.FormPlusSub screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Open<CALVOZA.FormPlusSub>("c1a10000-0000-4000-8000-00000000003a");
+                TreeNode section = screen.GridTree.Nodes[0].Nodes[0];
+                screen.GridTree.SelectedNode = section;
+                screen.GridTree_NodeMouseDoubleClick(screen.GridTree, new TreeNodeMouseClickEventArgs(section, MouseButtons.Left, 2, 0, 0));
+                // 第一张清单的本期增补扣款格里输入 5，以回车结束
+                DataGridView grid = (DataGridView)Field(screen.gridControl.Grid_Control, "Grid");
+                grid.CurrentCell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "NTADDCUT").Index];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "5";
+                typeof(Control).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(grid.EditingControl, new object[] { Keys.Enter });
+                Application.DoEvents();
+            });
+
+            Assert.Empty(messages);
+            DataTable cuts = Rows("select LISTPRJ, NTADDCUT from BIZ_MSP_SUBLIST");
+            Assert.Equal(new object[] { "101-1", "5" }, Assert.Single(cuts.Rows.Cast<DataRow>()).ItemArray);
             screen.Close();
         }
 

@@ -39,7 +39,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     /// <summary>Data grid: a DataGridView shown through its main view, with an optional navigator strip.</summary>
     public partial class GridControl : Panel, ISupportInitialize
     {
-        internal readonly DataGridView Grid = new DataGridView();
+        internal readonly DataGridView Grid = new EditingGrid();
         private readonly ControlNavigator navigator = new ControlNavigator();
         private readonly ViewCollection views = new ViewCollection();
         private readonly UserLookAndFeel lookAndFeel = new UserLookAndFeel();
@@ -136,6 +136,21 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
                 case NavigatorButtonType.EndEdit: v.UpdateCurrentRow(); break;
                 case NavigatorButtonType.CancelEdit: v.CancelUpdateCurrentRow(); break;
             }
+        }
+    }
+
+    /// <summary>The grid under GridControl: Enter ends the edit of a cell and keeps it focused, as the library's grid does
+    /// (DataGridView moves to the next row first, so a handler of the change read the row below).</summary>
+    internal sealed class EditingGrid : DataGridView
+    {
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && IsCurrentCellInEditMode)
+            {
+                EndEdit();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
         }
     }
 }
