@@ -1,7 +1,10 @@
 /*
- * The personnel card: one BIZ_PSN_BASEINFO row, each column a caption and a text box. Made with an
- * ID it edits that person; made without, it edits a new row with a new ID. OK writes the row back
- * through LoginBO Update and marks the card dirty (IsInsert for a new row, IsUpdata for an edit);
+ * The personnel card: one BIZ_PSN_BASEINFO row, each column a caption and a text box, and a page for
+ * each of the person's sub-tables, read and saved by its data service (frmCardsTableConten) by the
+ * person's code in NAME. Made with an ID it edits that person; made without, it edits a new row with
+ * a new ID. OK writes the row back through LoginBO Update, then the sub-tables' rows (a new one
+ * takes the person's code; one left empty, as Mono's grid leaves one on entering its new row, is
+ * dropped), and marks the card dirty (IsInsert for a new row, IsUpdata for an edit);
  * RushData reads the row again for the caller's grid.
  */
 using System;
@@ -19,6 +22,13 @@ namespace ERPBOMS
     {
         private string ID;
         private DataTable table;
+        /// <summary>
+        /// 子表的页名、表名、数据服务及数据
+        /// </summary>
+        private string[] subNames = { "学历", "工作经历", "奖励记录", "生产", "监理资质" };
+        private string[] subTables = { "BIZ_PSN_EDUCATION", "BIZ_PSN_EXPERIENCE", "BIZ_PSN_PRAISEREC", "BIZ_PSN_PRODUCTION", "BIZ_PSN_SPVSQUALINFO" };
+        private BaseData[] subServices = { new EDUCATION_Control(), new EXPERIENCE_Control(), new PRAISEREC_Control(), new PRODUCTION_Control(), new SPVSQUALINFO_Control() };
+        private DataTable[] subData;
         /// <summary>
         /// 已保存过
         /// </summary>
@@ -67,7 +77,33 @@ namespace ERPBOMS
             ok.Click += new EventHandler(ok_Click);
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
-            this.Controls.Add(items);
+            TabControl pages = new TabControl { Dock = DockStyle.Fill };
+            TabPage basePage = new TabPage("基本信息");
+            basePage.Controls.Add(items);
+            pages.TabPages.Add(basePage);
+            string code = table.Rows[0]["CODE"].ToString();
+            subData = new DataTable[subTables.Length];
+            for (int i = 0; i < subTables.Length; i++)
+            {
+                subData[i] = subServices[i].SelectDAta(subTables[i], code).Tables[0];
+                subData[i].TableName = subTables[i];
+                subData[i].TableNewRow += delegate (object sender, DataTableNewRowEventArgs e)
+                {
+                    e.Row["ID"] = Guid.NewGuid().ToString();
+                    e.Row["NAME"] = table.Rows[0]["CODE"];
+                };
+                DataGridView grid = new DataGridView { Dock = DockStyle.Fill, DataSource = subData[i] };
+                //ID 不显示，NAME（此人的编号）不在此处改
+                grid.DataBindingComplete += delegate
+                {
+                    grid.Columns["ID"].Visible = false;
+                    grid.Columns["NAME"].ReadOnly = true;
+                };
+                TabPage page = new TabPage(subNames[i]);
+                page.Controls.Add(grid);
+                pages.TabPages.Add(page);
+            }
+            this.Controls.Add(pages);
             this.Controls.Add(buttons);
             this.CancelButton = cancel;
         }
@@ -83,6 +119,23 @@ namespace ERPBOMS
                 return;
             }
             table.AcceptChanges();
+            for (int i = 0; i < subData.Length; i++)
+            {
+                this.BindingContext[subData[i]].EndCurrentEdit();
+                //新行归于此人；进入新行而什么也没填的行不保存
+                foreach (DataRow row in subData[i].Select("", "", DataViewRowState.Added))
+                {
+                    bool empty = true;
+                    foreach (DataColumn column in subData[i].Columns)
+                        if (column.ColumnName != "ID" && column.ColumnName != "NAME" && !row.IsNull(column))
+                            empty = false;
+                    if (empty)
+                        row.Delete();
+                    else
+                        row["NAME"] = table.Rows[0]["CODE"];
+                }
+                subServices[i].Save(subData[i]);
+            }
             Isdirty = true;
             if (isNew) IsInsert = true; else IsUpdata = true;
             this.DialogResult = DialogResult.OK;

@@ -81,7 +81,7 @@ namespace ERPBOMS
             tabControl1.Visible = false;
             panel4.Visible = false;
             pl_Mid.Dock = DockStyle.Fill;
-            base.Start(ViewID);
+            base.Start(new object[] { ViewID });
             int UserRole = ClientLoginInfo.UserRoleType;
 
             if (UserRole == 3)

@@ -91,8 +91,7 @@ namespace ERPBOMS
         private void ToolBtnInsert_Click(object sender, EventArgs e)
         {
             frmPsnManyCard frm = new frmPsnManyCard();
-            // Opens the card form with a null argument.
-            frm.Start((string)null);
+            frm.Start();
         }
 
         protected override void OnLoad(EventArgs e)

@@ -2,7 +2,7 @@
  * The list-input grid: a data grid (Grid_Control / Grid_View) that shows one table's columns as
  * laid out by a list view (SYS_LISTINPUT.EXPRESSION: one ITEM_ACTION per column, TAG "TABLE.COLUMN",
  * Y its place, W its width, 0 hiding it). LoadView reads the view and its settings (tree, input target, relation column,
- * order, card and cell views); SelectValue queries the table; New and DeleteData add and remove rows
+ * order, card and cell views); SelectValue queries the table; New and DeleteData (also its right-click menu's 新增 and 删除) add and remove rows
  * and a cell edit changes one. Each of these raises its Before/After events with a DataArgs (a
  * handler stops a Before step with Handled) and, with AutoSave, writes the table back at once.
  * The data columns are captioned "TABLE.COLUMN", the key the card dialogs use. The card and cell
@@ -156,6 +156,11 @@ namespace Cyroto.Client.BizUIS.Controls
             Grid_Control.Dock = DockStyle.Fill;
             Grid_View.CellValueChanged += Grid_View_CellValueChanged;
             Controls.Add(Grid_Control);
+            //右键菜单：新增、删除（界面按角色禁用其中的项）
+            ContextMenuStrip = new ContextMenuStrip();
+            ContextMenuStrip.Items.Add("新增", null, delegate { New(); });
+            ContextMenuStrip.Items.Add("删除", null, delegate { DeleteData(); });
+            Grid_Control.ContextMenuStrip = ContextMenuStrip;
         }
 
         /// <summary>
