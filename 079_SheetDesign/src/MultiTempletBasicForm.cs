@@ -1223,15 +1223,16 @@ namespace SheetDesign
         /// </summary>
         public virtual void FirstSave()
         {
-            // Shows the generic save dialog for BIZ_CDR_PRJMODE with Code, PRJSORT and Mode shown.
-            // The hidden values supply a new GUID ID, the current user and local site, SCSV 0, and
+            // Shows the generic save dialog for BIZ_CDR_PRJMODE with Code, PRJSORT and Mode shown,
+            // and VIEWDLL and VIEWCLASS, the class the data managers (116, 052) open the template's
+            // data in. The hidden values supply a new GUID ID, the current user and local site, SCSV 0, and
             // the current sheet IDs and formulas. On OK, the new record ID becomes cureentID and
             // the template counts as saved; otherwise both stay unchanged.
             DlgSaveBasic dlg = new DlgSaveBasic();
             dlg.IsRunDialog = true;
             dlg.TableName = "BIZ_CDR_PRJMODE";
             StringCollection col = new StringCollection();
-            col.AddRange(new string[] { "Code", "PRJSORT", "Mode" });
+            col.AddRange(new string[] { "Code", "PRJSORT", "Mode", "VIEWDLL", "VIEWCLASS" });
             dlg.DisplayColumns = col;
 
             #region 生成需要传递的数据

@@ -147,7 +147,8 @@ public partial class DataManageBasic:ListMainForm,IDataManage
 
         //设置列名显示风格
         StringCollection DisplayCols = new StringCollection();
-        DisplayCols.AddRange(new string[] { "CODE", "DATANAME", "PRJSORT", "PRJNUM", "OFDEP", "SCUS", "NEWDATE", "OFPRJITEM","USECLASS"});
+        //ID 为打开、删除所取的行键（列表中宽度为0）
+        DisplayCols.AddRange(new string[] { "CODE", "DATANAME", "PRJSORT", "PRJNUM", "OFDEP", "SCUS", "NEWDATE", "OFPRJITEM","USECLASS","ID"});
         base.DisplayColumns = DisplayCols;
 
         gridView1.DoubleClick += new EventHandler(gridView1_DoubleClick);

@@ -112,6 +112,11 @@ namespace DataManager
             btnExport.Tag = "@Export";
             this.MyToolStrip.Items.Add(btnExport);
 
+            ToolStripButton btnSearch = new ToolStripButton(SheetDesign.StringResource.Search, ImgResource.Search);
+            btnSearch.ToolTipText = SheetDesign.StringResource.Search;
+            btnSearch.Tag = "@Search";
+            this.MyToolStrip.Items.Add(btnSearch);
+
 
             btnPrePage = new ToolStripButton("上一页");
             btnPrePage.Tag = "@PrePage";

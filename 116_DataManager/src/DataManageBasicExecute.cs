@@ -515,6 +515,13 @@ namespace DataManager
                 pageNum += Tager == "@NextPage" ? 1 : -1;
                 BindGrid();
             }
+            else if (Tager == "@Search")
+            {
+                //按查询对话框的条件列出数据（条件为空时列出全部）
+                SearchForm search = new SearchForm();
+                if (search.ShowDialog() == DialogResult.OK)
+                    Where = search.SQLSelect;
+            }
             else if(Tager=="@Exit")
             {
                 this.Close();

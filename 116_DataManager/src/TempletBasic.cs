@@ -309,7 +309,7 @@ namespace DataManager
             // when their tab is clicked or activated.
             if (!string.IsNullOrEmpty(cureentID))
             {
-                OpenDateToSheet(Cell.Cell.Sheets[0], ActiveSheetID);
+                LoadDataToCell(Cell.Cell.Sheets[0], ActiveSheetID);
             }
             SetSpecialCells(Cell.CellActiveSheet);
         }

@@ -579,13 +579,13 @@ namespace Cyroto.Client
 
         #region 其它
         /// <summary>
-        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW
+        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW；未存设置时为空的结构
         /// </summary>
         public static DataSet GetGridViewSet(string ModeID)
         {
             object o = DACClient.ExcuteScalar("select GRIDVIEW from BIZ_CDR_PRJMODE where ID = '" + Text(ModeID) + "'");
             string xml = FieldText(o);
-            return xml.Trim() == "" ? new DataSet() : DataSetCoder.DeSerializeDataSetFromXml(xml);
+            return xml.Trim() == "" ? GetGridViewSet() : DataSetCoder.DeSerializeDataSetFromXml(xml);
         }
         /// <summary>
         /// 网格视图设置；NewIfEmpty 为真且模式未存设置时，返回空的结构（MAIN 一行带模式ID，SUB 为各列）
@@ -593,9 +593,8 @@ namespace Cyroto.Client
         public static DataSet GetGridViewSet(string ModeID, bool NewIfEmpty)
         {
             DataSet ds = GetGridViewSet(ModeID);
-            if (!NewIfEmpty || ds.Tables.Count > 1)
+            if (!NewIfEmpty || ds.Tables[0].Rows.Count > 0)
                 return ds;
-            ds = GetGridViewSet();
             ds.Tables[0].Rows.Add(ModeID, null);
             return ds;
         }

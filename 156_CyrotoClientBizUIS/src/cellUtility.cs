@@ -23,7 +23,8 @@ namespace Cyroto.Client.BizUIS
         public static DesignTager GetSheetTag(SheetView Sheet)
         {
             DesignTager tager = new DesignTager();
-            string xml = Sheet.Tag as string;
+            //没有表单（如全部表单刚清除）时没有标记
+            string xml = Sheet == null ? null : Sheet.Tag as string;
             if (!string.IsNullOrEmpty(xml))
                 tager.Deserialize(xml);
             return tager;
