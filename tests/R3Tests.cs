@@ -201,7 +201,7 @@ namespace Cyroto.Tests
             }));
 
             Assert.Equal("3200", wage);
-            DataTable rows = Rows("select RECNUM, BASEWAGE from BIZ_PSN_PAYSTRUCT");
+            DataTable rows = Rows("select NAME, BASEWAGE from BIZ_PSN_PAYSTRUCT");
             Assert.Equal(1, rows.Rows.Count);
             Assert.Equal(new object[] { "0101", "3200" }, rows.Rows[0].ItemArray);
         }
