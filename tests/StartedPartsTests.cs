@@ -1,0 +1,318 @@
+/*
+ * Parts that nothing started, run as the program reaches them now: 061's personnel screens from their
+ * start-page rows (人员列表 adds a person under the department chosen; 人员档案's 快速添加 opens the card
+ * screen, whose personnel card shows the person's sub-tables and files a new row under his code); a
+ * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
+ * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
+ * narrows the list (an empty one lists all); and a pay base filed in 061's 薪资基础数据 is the row 067's
+ * 薪资管理 lists under the person.
+ */
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using Cyroto.Client.BizUI;
+using Cyroto.Client.BizUI.TreeListEdit;
+using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Dialogs;
+using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
+using Cyroto.Services;
+using Xunit;
+using static Cyroto.Tests.LocalServer;
+
+namespace Cyroto.Tests
+{
+    [Collection("Server")]
+    public class StartedPartsTests
+    {
+        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                if (n.Text == Text) return n;
+                TreeNode found = Find(n.Nodes, Text);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        private static T Shown<T>() where T : Form
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f is T) return (T)f;
+            return null;
+        }
+
+        private static void Click(ToolStrip Strip, string Text)
+        {
+            foreach (ToolStripItem item in Strip.Items)
+                if (item.Text == Text) item.PerformClick();
+        }
+
+        private static void DoubleClick(TreeView Tree, TreeNode Node)
+        {
+            Tree.SelectedNode = Node;
+            typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(Tree, new object[] { new TreeNodeMouseClickEventArgs(Node, MouseButtons.Left, 2, 0, 0) });
+            Application.DoEvents();
+        }
+
+        private static DataTable List(object Screen)
+        {
+            object grid = Field(Screen, "gridControl1");
+            return (DataTable)grid.GetType().GetProperty("DataSource").GetValue(grid, null);
+        }
+
+        private static void Staff()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D1', '01', '工程部')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P1', '0101', '张三', '01')");
+        }
+
+        /// <summary>
+        /// 模板（类为 ViewDll/ViewClass）及其一张表单：B2 为签名区，表单的超级公式列出工程类别
+        /// </summary>
+        private static void Template(string ViewDll, string ViewClass)
+        {
+            Sql("INSERT INTO SYS_USERSITE (ID, SCST, SCSV, SITENAME) VALUES ('u1', 'S01', '0', '本地')");
+            Sql("INSERT INTO BIZ_CDS_PRJSORT (ID, CODE, PRJSORT, SCST) VALUES ('p1', '01', '路基', 'S01')");
+            CellControl design = new CellControl();
+            design.CellActiveSheet.RowCount = 4;
+            design.CellActiveSheet.ColumnCount = 4;
+            cellUtility.AddSheetTagItem(design.CellActiveSheet, 1, 1, "@Sign", "1");
+            DataTable super = new DataTable("t");
+            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount" })
+                super.Columns.Add(c);
+            super.Columns.Add("Para", typeof(byte[]));
+            DataTable para = new DataTable("p");
+            para.Columns.Add("Index", typeof(int));
+            para.Columns.Add("Type", typeof(int));
+            para.Columns.Add("Value");
+            super.Rows.Add("SELECT CODE, PRJSORT FROM BIZ_CDS_PRJSORT &OtherCondition", "A3", "1", Serialize.SerializeToBytes(para));
+            cellUtility.AddSheetTagItem(design.CellActiveSheet, super.Rows[0], "@SuperAction");
+            DataTable sheet = Rows("select ID, CODE, MODE, PRJSORT, EXPRESSION from BIZ_CDR_PRJSHEET where 1 <> 1");
+            sheet.TableName = "BIZ_CDR_PRJSHEET";
+            sheet.Rows.Add("s1", "S1", "压实度记录", "01", design.CellData);
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", sheet);
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, PRJSORT, SHEETID, SCST, VIEWDLL, VIEWCLASS) VALUES ('m1', 'M1', '压实度模板', '01', 's1', 'S01', '" + ViewDll + "', '" + ViewClass + "')");
+        }
+
+        /// <summary>
+        /// 在数据管理台的树上选中模板，新建：按模板的类打开
+        /// </summary>
+        private static DataManager.TempletBasic New(Form Manager)
+        {
+            Manager.Show();
+            Application.DoEvents();
+            TreeView tree = (TreeView)Field(Manager, "treeView1");
+            tree.ExpandAll();
+            tree.SelectedNode = Find(tree.Nodes, "压实度模板");
+            ((DataManager.DataManageBasic)Manager).Excute("@New");
+            return Shown<DataManager.TempletBasic>();
+        }
+
+        [Fact]
+        public void PersonnelScreensOpenFromTheirRowsAndTheListAddsUnderTheDepartment()
+        {
+            Staff();
+            string[] biz = { "e4a40000-0000-4000-8000-000000000001", "e4a40000-0000-4000-8000-000000000002", "e4a40000-0000-4000-8000-000000000003" };
+            Type[] screens = { typeof(ERPBOMS.frmPsnGrid), typeof(ERPBOMS.frmPsnManyGrid), typeof(ERPBOMS.frmDepManyGrid) };
+            for (int i = 0; i < biz.Length; i++)
+            {
+                CallBiz(biz[i]);
+                Form screen = null;
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType() == screens[i]) screen = f;
+                Assert.NotNull(screen);
+                if (i == 0)
+                {
+                    ERPBOMS.frmPsnGrid list = (ERPBOMS.frmPsnGrid)screen;
+                    TreeView tree = (TreeView)Field(list, "treeView1");
+                    tree.Nodes[0].ExpandAll();
+                    tree.SelectedNode = Find(tree.Nodes, "工程部");
+                    list.New();
+                    Assert.Equal(2, Rows("SELECT ID FROM BIZ_PSN_BASEINFO WHERE OFDEP = '01'").Rows.Count);
+                }
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PersonnelCardOfQuickAddShowsTheSubTablesAndFilesARowUnderThePerson()
+        {
+            Staff();
+            Sql("INSERT INTO BIZ_PSN_SPVSQUALINFO (ID, NAME, RECNUM, QUALNAME) VALUES ('Q1', '0101', '0', '监理工程师')");
+            CallBiz("e4a40000-0000-4000-8000-000000000002");
+            ERPBOMS.frmPsnManyGrid grid = Shown<ERPBOMS.frmPsnManyGrid>();
+            Click(grid.MyToolStrip, "快速添加");
+            ERPBOMS.frmPsnManyCard card = Shown<ERPBOMS.frmPsnManyCard>();
+            try
+            {
+                Assert.Equal("人员档案", card.Text);
+                card.GridTree.Nodes[0].ExpandAll();
+                DoubleClick(card.GridTree, Find(card.GridTree.Nodes, "工程部"));
+                string shown = null;
+                ReportTests.ClosingMessages(delegate { Call(card, "ExcuteCommand", "@OPEN"); }, delegate (Form f)
+                {
+                    if (!(f is ERPBOMS.frmCards) || f.Tag != null) return;
+                    f.Tag = 1;
+                    TabControl pages = (TabControl)f.Controls[0];
+                    DataTable qual = (DataTable)((DataGridView)pages.TabPages[5].Controls[0]).DataSource;
+                    shown = pages.TabPages[5].Text + ":" + qual.Rows[0]["QUALNAME"];
+                    qual.Rows.Add(qual.NewRow());
+                    qual.Rows[1]["QUALNAME"] = "造价工程师";
+                    foreach (Control c in f.Controls[1].Controls)
+                        if (c.Text == "确定") ((Button)c).PerformClick();
+                });
+                Assert.Equal("监理资质:监理工程师", shown);
+                Assert.Equal("0101", Rows("SELECT NAME FROM BIZ_PSN_SPVSQUALINFO WHERE QUALNAME = '造价工程师'").Rows[0][0]);
+            }
+            finally
+            {
+                card.Dispose();
+                grid.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TemplateOfClassTempletSignsItsDataAndTakesTheSignatureOff()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.UserName = "admin";
+            ClientLoginInfos.ClientLoginInfo.UserRoleCode = "01";
+            ClientLoginInfos.ClientLoginInfo.UserTrueName = "张三";
+            // 签名时角色的签名级别为 1；签名只能由级别更高者删除
+            Sql("INSERT INTO SYS_SIGNLEVER (ID, ROLECODE, SIGNLEVEL) VALUES ('l1', '01', '1')");
+            Template("DataManagerMix.dll", "DataManagerMix.Templet");
+            Form mix = CallBiz("7a1d0c2e-0000-4000-8005-000000000001");
+            DataManager.TempletBasic data = New(mix);
+            try
+            {
+                Assert.IsType<DataManagerMix.Templet>(data);
+                data.Cell.CellActiveSheet.SetActiveCell(1, 1);
+                Click(data.MyToolStrip, "签名");
+                Assert.Empty(ReportTests.ClosingMessages(data.Save, delegate (Form f)
+                {
+                    DlgSaveBasic dialog = f as DlgSaveBasic;
+                    if (dialog == null || dialog.Tag != null) return;
+                    dialog.Tag = 1;
+                    dialog.btnOk_Click(null, EventArgs.Empty);
+                }));
+                Assert.Equal("张三", Rows("SELECT SIGNATORY FROM BIZ_CDR_DATASIGN WHERE CELLROW = 1 AND CELLCOLUMN = 1").Rows[0][0]);
+                data.Dispose();
+
+                // 级别为 2 时在列表中双击这条数据：按模板的类打开，签名在，删除签名后保存
+                Sql("UPDATE SYS_SIGNLEVER SET SIGNLEVEL = '2'");
+                ((ListMainForm)mix).LoadAll();
+                Control grid = (Control)Field(mix, "gridControl1");
+                DataGridView rows = null;
+                foreach (Control c in grid.Controls)
+                    if (c is DataGridView) rows = (DataGridView)c;
+                Cursor.Position = rows.PointToScreen(rows.GetCellDisplayRectangle(1, 0, false).Location + new System.Drawing.Size(5, 5));
+                string signed = null;
+                Assert.Empty(ReportTests.ClosingMessages(delegate
+                {
+                    ((DataManager.DataManageBasic)mix).gridView1_DoubleClick(rows, EventArgs.Empty);
+                    data = Shown<DataManagerMix.Templet>();
+                    signed = data.Cell.CellActiveSheet.Cells[1, 1].Text;
+                    data.Cell.CellActiveSheet.SetActiveCell(1, 1);
+                    Click(data.MyToolStrip, "删除签名");
+                    data.Save();
+                }));
+                Assert.Equal("张三", signed);
+                Assert.Equal("", Rows("SELECT SIGNATORY FROM BIZ_CDR_DATASIGN WHERE CELLROW = 1 AND CELLCOLUMN = 1").Rows[0][0]);
+            }
+            finally
+            {
+                if (data != null) data.Dispose();
+                mix.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TemplateOfClassTempletSuperActionOutputsItsQuery()
+        {
+            UseLocalServer();
+            Template("DataManager.exe", "DataManager.TempletSuperAction");
+            Form test = CallBiz("1347CB9E-315B-4390-B0CB-29F1F1712897");
+            DataManager.TempletBasic data = New(test);
+            try
+            {
+                Assert.IsType<DataManager.TempletSuperAction>(data);
+                Click(data.MyToolStrip, "输出");
+                Assert.Equal("01", data.Cell.CellActiveSheet.Cells[2, 0].Text);
+                Assert.Equal("路基", data.Cell.CellActiveSheet.Cells[2, 1].Text);
+            }
+            finally
+            {
+                data.Dispose();
+                test.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TestDataListsWhatItsQueryDialogAsksAndAllForAnEmptyQuery()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, DATANAME) VALUES ('t1', '1', '压实度')");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, DATANAME) VALUES ('t2', '2', '含水率')");
+            DataManager.DataManageBasic screen = (DataManager.DataManageBasic)CallBiz("1347CB9E-315B-4390-B0CB-29F1F1712897");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                foreach (string name in new string[] { "含水率", "" })
+                {
+                    ReportTests.ClosingMessages(delegate { screen.Excute("@Search"); }, delegate (Form f)
+                    {
+                        if (!(f is DataManager.SearchForm) || f.Tag != null) return;
+                        f.Tag = 1;
+                        f.Controls.Find("editorDataName", true)[0].Text = name;
+                        ((Button)f.Controls.Find("btnSearch", true)[0]).PerformClick();
+                    });
+                    DataTable list = List(screen);
+                    Assert.Equal(name == "" ? 2 : 1, list.Rows.Count);
+                    Assert.Single(list.Select("DATANAME = '含水率'"));
+                }
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayBaseFiledIn061IsTheRow067ListsUnderThePerson()
+        {
+            Staff();
+            CallBiz("E85F1B02-3445-4286-87EA-5C1343DEE9A8");
+            ERPBOMS.frmPayBase payBase = Shown<ERPBOMS.frmPayBase>();
+            TreeView tree = (TreeView)Field(payBase, "treeView1");
+            tree.Nodes[0].ExpandAll();
+            tree.SelectedNode = Find(tree.Nodes, "张三");
+            Click(payBase.MyToolStrip, "添加");
+            payBase.Cell.CellActiveSheet.Cells[4, 2].Value = "3000";
+            Click(payBase.MyToolStrip, "保存");
+            payBase.Dispose();
+            object filed = Rows("SELECT ID FROM BIZ_PSN_PAYSTRUCT WHERE NAME = '0101' AND BASEWAGE = '3000'").Rows[0][0];
+
+            ListMainForm pay = (ListMainForm)CallBiz("D046B292-6DC3-4d26-8392-265B7D5C99FF");
+            try
+            {
+                pay.Show();
+                Application.DoEvents();
+                TreeView people = (TreeView)Field(pay, "treeView1");
+                people.ExpandAll();
+                DoubleClick(people, Find(people.Nodes, "张三"));
+                DataTable list = List(pay);
+                Assert.Equal(filed, list.Rows[0]["ID"]);
+            }
+            finally
+            {
+                pay.Dispose();
+            }
+        }
+    }
+}
