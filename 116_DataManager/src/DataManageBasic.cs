@@ -150,8 +150,6 @@ public partial class DataManageBasic:ListMainForm,IDataManage
         //ID 为打开、删除所取的行键（列表中宽度为0）
         DisplayCols.AddRange(new string[] { "CODE", "DATANAME", "PRJSORT", "PRJNUM", "OFDEP", "SCUS", "NEWDATE", "OFPRJITEM","USECLASS","ID"});
         base.DisplayColumns = DisplayCols;
-
-        gridView1.DoubleClick += new EventHandler(gridView1_DoubleClick);
         }
         catch (Exception ex)
         {
@@ -168,7 +166,10 @@ public partial class DataManageBasic:ListMainForm,IDataManage
         return value == null ? value : value.Replace("'", "''");
     }
 
-    public virtual void gridView1_DoubleClick(object sender, EventArgs e)
+    /// <summary>
+    /// 双击表格行（ListMainForm 挂接的双击）：按数据所属模板的类打开这条数据
+    /// </summary>
+    public override void gridView1_DoubleClick(object sender, EventArgs e)
     {
         GridHitInfo hi;
 

@@ -1,7 +1,8 @@
 /*
  * Edits a sheet's super action: the query (sSql) whose rows fill the sheet, the cell it starts
  * at, the row count, the last column and the field that groups the rows. The values are read
- * from and, on OK, written back into the row the caller passes in.
+ * from and, on OK, written back into the row the caller passes in, with an empty parameter table
+ * (Para) when the row has none yet.
  */
 using System;
 using System.Data;
@@ -61,6 +62,17 @@ namespace Cyroto.Client.BizUI.CellDialogs.ZhanYB
         {
             for (int i = 0; i < Fields.Length; i++)
                 _Row[Fields[i]] = boxes[i].Text;
+            //还没有参数表时存一张空的（序号、类型、值、输入类型、保存位置），运行时按它替换查询中的 @序号
+            if (_Row.Table.Columns.Contains("Para") && _Row["Para"] == DBNull.Value)
+            {
+                DataTable para = new DataTable("Para");
+                para.Columns.Add("Index", typeof(int));
+                para.Columns.Add("Type", typeof(int));
+                para.Columns.Add("Value");
+                para.Columns.Add("EnterType");
+                para.Columns.Add("SavePosition");
+                _Row["Para"] = Cyroto.Common.Encoder.Serialize.SerializeToBytes(para);
+            }
             this.DialogResult = DialogResult.OK;
         }
     }
