@@ -8,6 +8,7 @@
  * 薪资管理 lists under the person.
  */
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,7 +17,6 @@ using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUIS;
 using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Common.ContextCache;
-using Cyroto.Common.Encoder;
 using Cyroto.Services;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
@@ -82,16 +82,23 @@ namespace Cyroto.Tests
             design.CellActiveSheet.RowCount = 4;
             design.CellActiveSheet.ColumnCount = 4;
             cellUtility.AddSheetTagItem(design.CellActiveSheet, 1, 1, "@Sign", "1");
+            // 超级动作如表单设计器（LayoutBase）那样经其对话框设置
             DataTable super = new DataTable("t");
-            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount" })
+            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount", "EndCol", "GroupFieldName" })
                 super.Columns.Add(c);
             super.Columns.Add("Para", typeof(byte[]));
-            DataTable para = new DataTable("p");
-            para.Columns.Add("Index", typeof(int));
-            para.Columns.Add("Type", typeof(int));
-            para.Columns.Add("Value");
-            super.Rows.Add("SELECT CODE, PRJSORT FROM BIZ_CDS_PRJSORT &OtherCondition", "A3", "1", Serialize.SerializeToBytes(para));
-            cellUtility.AddSheetTagItem(design.CellActiveSheet, super.Rows[0], "@SuperAction");
+            DataRow action = super.NewRow();
+            using (Cyroto.Client.BizUI.CellDialogs.ZhanYB.frmSuperAction dialog = new Cyroto.Client.BizUI.CellDialogs.ZhanYB.frmSuperAction(action))
+            {
+                List<TextBox> boxes = new List<TextBox>();
+                foreach (Control c in dialog.Controls)
+                    if (c is TextBox) boxes.Add((TextBox)c);
+                boxes[0].Text = "SELECT CODE, PRJSORT FROM BIZ_CDS_PRJSORT";
+                boxes[1].Text = "A3";
+                boxes[2].Text = "1";
+                Call(dialog, "btnOK_Click", null, EventArgs.Empty);
+            }
+            cellUtility.AddSheetTagItem(design.CellActiveSheet, action, "@SuperAction");
             DataTable sheet = Rows("select ID, CODE, MODE, PRJSORT, EXPRESSION from BIZ_CDR_PRJSHEET where 1 <> 1");
             sheet.TableName = "BIZ_CDR_PRJSHEET";
             sheet.Rows.Add("s1", "S1", "压实度记录", "01", design.CellData);
@@ -212,15 +219,22 @@ namespace Cyroto.Tests
                     if (c is DataGridView) rows = (DataGridView)c;
                 Cursor.Position = rows.PointToScreen(rows.GetCellDisplayRectangle(1, 0, false).Location + new System.Drawing.Size(5, 5));
                 string signed = null;
+                bool edited = false;
                 Assert.Empty(ReportTests.ClosingMessages(delegate
                 {
-                    ((DataManager.DataManageBasic)mix).gridView1_DoubleClick(rows, EventArgs.Empty);
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows, new object[] { EventArgs.Empty });
                     data = Shown<DataManagerMix.Templet>();
                     signed = data.Cell.CellActiveSheet.Cells[1, 1].Text;
                     data.Cell.CellActiveSheet.SetActiveCell(1, 1);
                     Click(data.MyToolStrip, "删除签名");
                     data.Save();
+                }, delegate (Form f)
+                {
+                    if (!(f is FrmInsertOrUpdate)) return;
+                    edited = true;
+                    f.Close();
                 }));
+                Assert.False(edited);
                 Assert.Equal("张三", signed);
                 Assert.Equal("", Rows("SELECT SIGNATORY FROM BIZ_CDR_DATASIGN WHERE CELLROW = 1 AND CELLCOLUMN = 1").Rows[0][0]);
             }
