@@ -117,7 +117,6 @@ namespace DataManager
             btnSearch.Tag = "@Search";
             this.MyToolStrip.Items.Add(btnSearch);
 
-
             btnPrePage = new ToolStripButton("上一页");
             btnPrePage.Tag = "@PrePage";
             this.MyToolStrip.Items.Add(btnPrePage);
