@@ -72,7 +72,7 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
-        /// 模板（类为 ViewDll/ViewClass）及其一张表单：B2 为签名区，表单的超级公式列出工程类别
+        /// 模板（类为 ViewDll/ViewClass）及其一张表单：B2 为签名区，表单的超级动作列出工程类别
         /// </summary>
         private static void Template(string ViewDll, string ViewClass)
         {
