@@ -2,7 +2,8 @@
  * Lists and cards as the start page opens them, on a copy of the template database in local-service
  * mode: 表内查询 (119's FrmSelectInSingleTable, here on 037 合同签订) narrows the list to a column, an
  * operator and a value picked in its dialog, and refuses a condition left empty; 040 单位员工注册 lists a
- * department after a row was deleted while one of its cells was being edited; a table double-clicked in
+ * department after a row was deleted while one of its cells was being edited, and another department while
+ * a cell is being edited; a table double-clicked in
  * 121 表关系's tree goes into the focused row and is saved; 063 卡片运行时 (人员卡片) files a record made
  * under a department with that department.
  */
@@ -154,6 +155,40 @@ namespace Cyroto.Tests
 
                 Assert.Equal(new object[] { "张三" }, cells.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["NAME"].Value).ToArray());
                 Assert.Single(Rows("SELECT ID FROM BIZ_PSN_BASEINFO").Rows);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 040: a number typed into 李四's row of 工程部, then the department 财务部 (one employee) clicked
+        /// </summary>
+        [Fact]
+        public void StaffListShowsAnotherDepartmentWhileARowIsInEdit()
+        {
+            TwoEmployees();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('b7c70000-0000-4000-8000-000000000002', '02', '财务部')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('b7c70000-0000-4000-8000-000000000013', '0201', '王五', '02')");
+            Form screen = CallBiz("26c08f08-0e8b-4a33-b808-d40e8a791510");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                TreeView tree = (TreeView)Field(screen, "treeView1");
+                MethodInfo click = screen.GetType().GetMethod("treeView1_NodeMouseClick");
+                click.Invoke(screen, new object[] { tree, new TreeNodeMouseClickEventArgs(Find(tree.Nodes, n => n.Text == "工程部"), MouseButtons.Left, 1, 0, 0) });
+                DataGridView cells = (DataGridView)Field((GridControl)Field(screen, "gridControl1"), "Grid");
+                cells.Focus();
+                cells.CurrentCell = cells.Rows.Cast<DataGridViewRow>().Single(r => "李四".Equals(r.Cells["NAME"].Value)).Cells["AGE"];
+                cells.BeginEdit(true);
+                cells.EditingControl.Text = "3";
+
+                click.Invoke(screen, new object[] { tree, new TreeNodeMouseClickEventArgs(Find(tree.Nodes, n => n.Text == "财务部"), MouseButtons.Left, 1, 0, 0) });
+                Application.DoEvents();
+
+                Assert.Equal(new object[] { "王五" }, cells.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["NAME"].Value).ToArray());
             }
             finally
             {

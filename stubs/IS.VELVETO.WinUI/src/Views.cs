@@ -159,6 +159,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
 
         internal override void SetDataSource(object source)
         {
+            // A new source ends the open cell editor first, as the library's grid does: Mono's grid left editing a
+            // row the new source may not have, and failed (ArgumentOutOfRangeException) as it took the rows.
+            CloseEditor();
             DataSet ds = source as DataSet;
             if (ds != null) source = ds.Tables.Count > 0 ? (object)ds.Tables[0] : null;
             dataSource = source;
