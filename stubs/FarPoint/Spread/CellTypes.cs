@@ -79,7 +79,7 @@ namespace FarPoint.Win.Spread.CellType
             return editor;
         }
         public virtual object GetEditorValue() { return editor == null ? null : Parse(editor.Text); }
-        public virtual void SetEditorValue(object value) { if (editor != null) editor.Text = Format(value); }
+        public virtual void SetEditorValue(object value) { if (editor != null) editor.Text = value is string ? (string)value : Format(value); }
         public virtual bool StopEditing() { return true; }
         public virtual void CancelEditing() { }
         public virtual object Clone() { BaseCellType c = (BaseCellType)MemberwiseClone(); c.editor = null; return c; }

@@ -24,6 +24,7 @@ namespace FarPoint.Win.Spread
         private SheetView shownSheet;
         private int topRow, leftCol;
         private Control editor;
+        private TextBoxBase editorText;
         private BaseCellType editType;
         private SheetView editSheet;
         private int editRow = -1, editCol = -1;
@@ -544,6 +545,9 @@ namespace FarPoint.Win.Spread
             Invalidate();
         }
 
+        /// <summary>Typed characters are the cells' own, not mnemonics of the window's menus.</summary>
+        protected override bool IsInputChar(char charCode) { return true; }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
@@ -586,8 +590,21 @@ namespace FarPoint.Win.Spread
             Controls.Add(ed);
             ed.Visible = true;
             ed.Focus();
-            TextBox tb = ed as TextBox;
+            // An editor made of several controls (a text box with buttons) has its focused text box
+            // take the typed text and hand Enter, Tab and Escape back as the editor's own keys.
+            TextBoxBase tb = ed as TextBoxBase ?? FocusedTextBox(ed);
             if (tb != null) { if (text != null) tb.SelectionStart = tb.Text.Length; else tb.SelectAll(); }
+            if (tb != null && tb != ed) { editorText = tb; tb.KeyDown += EditorKeyDown; }
+        }
+
+        private static TextBoxBase FocusedTextBox(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                TextBoxBase tb = child.Focused ? child as TextBoxBase : FocusedTextBox(child);
+                if (tb != null) return tb;
+            }
+            return null;
         }
 
         private void EditorTextChanged(object sender, EventArgs e)
@@ -617,6 +634,7 @@ namespace FarPoint.Win.Spread
             ed.TextChanged -= EditorTextChanged;
             ed.KeyDown -= EditorKeyDown;
             ed.Leave -= EditorLeave;
+            if (editorText != null) { editorText.KeyDown -= EditorKeyDown; editorText = null; }
             if (commit && s != null && editType.StopEditing())
             {
                 object v = editType.GetEditorValue();
