@@ -56,6 +56,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
             Grid.MultiSelect = false;
             Grid.BackgroundColor = SystemColors.Window;
             Grid.RowHeadersWidth = 24;
+            // Mono's DataGridView throws painting a grid with no columns that is narrower than its
+            // row headers (and scroll bar), as in a panel still folded to a pixel: it keeps that width.
+            Grid.MinimumSize = new Size(Grid.RowHeadersWidth + SystemInformation.VerticalScrollBarWidth + 1, 0);
             Grid.EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2;
             Grid.BindingContext = new BindingContext();
             Grid.DataError += delegate(object s, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; };
