@@ -407,6 +407,7 @@ namespace Cyroto.Norm.UniversalNorm
                         flag.ISLevel = islevel;
                         flag.LevelDisplayColumns = "";
                         flag.REFS = refs;
+                        flag.Columns = BillColumns(sheet);
                         this.SheetInputFlag.Add(sheet, flag);
                     }
                     else
@@ -422,6 +423,7 @@ namespace Cyroto.Norm.UniversalNorm
                         flag.ISLevel = islevel;
                         flag.LevelDisplayColumns = "";
                         flag.REFS = refs;
+                        flag.Columns = BillColumns(sheet);
                         this.SheetInputFlag[sheet] = flag;
                     }
 
@@ -609,6 +611,7 @@ namespace Cyroto.Norm.UniversalNorm
                         flag.ISLevel = islevel;
                         flag.LevelDisplayColumns = "";
                         flag.REFS = refs;
+                        flag.Columns = BillColumns(sheet);
                         this.SheetInputFlag.Add(sheet, flag);
                     }
                     else
@@ -624,6 +627,7 @@ namespace Cyroto.Norm.UniversalNorm
                         flag.ISLevel = islevel;
                         flag.LevelDisplayColumns = "";
                         flag.REFS = refs;
+                        flag.Columns = BillColumns(sheet);
                         this.SheetInputFlag[sheet] = flag;
                     }
 
@@ -689,6 +693,37 @@ namespace Cyroto.Norm.UniversalNorm
                 Cyroto.Client.BizUI.MyCell ns = this.SubCell.Cell as Cyroto.Client.BizUI.MyCell;
                 ns.AfterDoubleClick += new Lesson3.ClickedHandler(this.hereCell_AfterDoubleClick);
             }
+        }
+
+        /// <summary>
+        /// 单据表单的录入列：单据的表单是报表，其格子上的指标记为“表.列”，按此绑定、新建数据
+        /// </summary>
+        private static List<INormTager> BillColumns(SheetView sheet)
+        {
+            List<INormTager> columns = new List<INormTager>();
+            foreach (IRPTTager t in NormUtility.GetRPTColTagers(sheet))
+            {
+                string[] tc = Spliter.SplitString(t.Content, ".");
+                NormTager column = new NormTager();
+                column.TABLENAME = tc[0];
+                column.COLNAME = tc[1];
+                column.X = t.X;
+                column.Y = t.Y;
+                columns.Add(column);
+            }
+            return columns;
+        }
+
+        /// <summary>
+        /// 单据按钮：增加单据记录、增加单据子记录、删除单据、删除子记录按添加、添加下级、删除执行
+        /// </summary>
+        protected override void MainSheetToolBarButtonClick(SubToolBarArgs e)
+        {
+            if (e.TypeFlag.EndsWith("BILL"))
+            {
+                e.TypeFlag = e.TypeFlag == "@ADDBILL" ? "@ADD" : e.TypeFlag == "@ADDSUBBILL" ? "@ADDSUB" : "@DEL";
+            }
+            base.MainSheetToolBarButtonClick(e);
         }
 
         /// <summary>
