@@ -58,13 +58,26 @@ namespace Cyroto.Norm.UniversalNorm
             this.ResumeLayout(false);
         }
 
+        private TreeNode chosenTree;
+
         private void button_OK_Click(object sender, EventArgs e)
         {
             if (treeView_RelationTree.SelectedNode == null)
             {
                 return;
             }
+            chosenTree = treeView_RelationTree.SelectedNode;
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// 关闭后选中的树仍为所选（Mono 关闭对话框时清空树的选中节点，调用者随后读取它）
+        /// </summary>
+        public new DialogResult ShowDialog()
+        {
+            DialogResult result = base.ShowDialog();
+            treeView_RelationTree.SelectedNode = chosenTree;
+            return result;
         }
     }
 }
