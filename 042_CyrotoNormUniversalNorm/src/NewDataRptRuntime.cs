@@ -1587,6 +1587,15 @@ namespace Cyroto.Norm.UniversalNorm
                 ToolTipUtility.ShowTip("正在初始化数据，请稍后...");
                 if (ret)
                 {
+                    // 取得焦点的表格即当前处理的表格（导航树双击时向其加载数据）
+                    foreach (CellControl cell in new CellControl[] { MainCell, SubCell })
+                    {
+                        if (cell != null && cell.Cell != null)
+                        {
+                            cell.Cell.GotFocus -= Cell_GotFocus;
+                            cell.Cell.GotFocus += Cell_GotFocus;
+                        }
+                    }
                     SetOtherActions();
                 }
                 ToolTipUtility.CloseTip();
