@@ -4,21 +4,30 @@
  * (SetupWizard) files a design dragged from its resource tree (SYS_NORM_SETUP) with the run-time flag of its view
  * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
+ * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
+ * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
+ * its line and its 增加单据记录 files a new order; 主从报表运行, its navigation tree chosen in 主从报表设计, fills the report
+ * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template.
  * Runs in the Server collection, on a copy of the template database in local-service mode.
  */
 using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyroto.Client;
+using Cyroto.Client.BizUI;
+using Cyroto.Client.BizUIS;
+using Cyroto.Client.BizUIS.Classes;
 using Cyroto.Common.ContextCache;
 using Cyroto.Common.Encoder;
 using Cyroto.Common.Split;
 using Cyroto.Interfaces;
 using Cyroto.Norm.UniversalNorm;
 using Cyroto.Services;
+using FarPoint.Win.Spread;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
 
@@ -172,6 +181,258 @@ namespace Cyroto.Tests
             Sql("insert into BIZ_NRM_NR000001 (ID, COL_NRM_NR000001, SYSTEM_DEFAULT_NORM_CODE, SCPT) values ('a', 'x', '0001', '')");
             Assert.Equal("0002", BizCommon.GetCodeColNextCode("BIZ_NRM_NR000001", "SYSTEM_DEFAULT_NORM_CODE", "", ref last));
             Assert.Equal("00010001", BizCommon.GetCodeColNextCode("BIZ_NRM_NR000001", "SYSTEM_DEFAULT_NORM_CODE", "0001", ref last));
+        }
+
+        private const string Orders = "BIZ_NRM_NRORDERS", Lines = "BIZ_NRM_NRLINES";
+
+        /// <summary>
+        /// Orders and their lines as 录入表设计 files and syncs them, the lines under the orders (表关系: ID = SCPT).
+        /// </summary>
+        private static void OrdersAndLines()
+        {
+            Table(Orders, "COL_NRM_CUSTOMER", "NVARCHAR", "STRING", "COL_NRM_AMOUNT", "DECIMAL", "DECIMAL");
+            Table(Lines, "COL_NRM_ITEM", "NVARCHAR", "STRING", "COL_NRM_QTY", "DECIMAL", "DECIMAL");
+            Sql("insert into SYS_TBLRELAION (ID, FIRSTTBL, SECONDTBL, FIRSTTBLCOL, SECONDTBLCOL, RELATIONNAME, RELATIONTYPE, EXPRESSION) values ('" + Guid.NewGuid() + "', '" + Orders + "', '" + Lines + "', 'ID', 'SCPT', '', 'NORM', '" + Orders + ".ID=" + Lines + ".SCPT')");
+            Agent.LoadCache();
+            // The relations of all tables, as the menu plug-in builds them at the program's start.
+            AutoItems.AllRelationTree = new TreeView();
+            NormUtility.CreateAllRelationTreeByRelation(AutoItems.AllRelationTree);
+        }
+
+        private static void Table(string Table, params string[] Columns)
+        {
+            Sql("insert into SYS_NORM_TABLES (ID, TABLENAME, DESCRIPTION) values ('" + Guid.NewGuid() + "', '" + Table + "', '" + Table + "')");
+            for (int i = 0; i < Columns.Length; i += 3)
+                Sql("insert into SYS_NORM_COLUMNS (ID, TABLENAME, COLNAME, COLTYPE, COLLENGHT, DECIMALLEN, DISPTYPE, DESCRIPTION, COLORDER) values ('" + Guid.NewGuid() + "', '" + Table + "', '" + Columns[i] + "', '" + Columns[i + 1] + "', '18', '2', '" + Columns[i + 2] + "', '" + Columns[i] + "', " + i + ")");
+            Assert.Equal(1, Cyroto.Norm.UniversalNorm.Interfaces.NormAgent.SaveTableStruct(Table));
+        }
+
+        /// <summary>
+        /// A sheet as 录入表设计 (SYS_NORM_INPUT) or 报表设计 (SYS_NORM_RPT) stores it: its table, view type and ID, and a tag a
+        /// field; a 列表 report begins from the template 报表设计 starts it with.
+        /// </summary>
+        private static string StoreSheet(string Store, string Table, string ViewType, params IRPTTager[] Fields)
+        {
+            string id = Guid.NewGuid().ToString();
+            CellControl cell = new CellControl();
+            if (ViewType == "LIST")
+            {
+                Assert.True(DataUtility.HaveBinaryFile("BIZ_CDR_PRJSHEET", "EXPRESSION", "ff9e2bf5-d5e9-43ac-8475-7218893190f0"));
+                cell.CellData = DataUtility.GetBinaryData("BIZ_CDR_PRJSHEET", "ID", "ff9e2bf5-d5e9-43ac-8475-7218893190f0", "EXPRESSION", 10240);
+            }
+            SheetView sheet = cell.Cell.ActiveSheet;
+            cellUtility.AddSheetTagItem(sheet, -1, -1, "@TABLENAME", Table);
+            cellUtility.AddSheetTagItem(sheet, -1, -1, "@VIEWTYPE", ViewType);
+            cellUtility.AddSheetTagItem(sheet, 0, 0, "@SheetID", id);
+            foreach (IRPTTager field in Fields)
+                cellUtility.AddSheetTagItem(sheet, field.X, field.Y, "@NORMCOLUMN", field.Serialize());
+            Sql("insert into " + Store + " (ID, CODE, DESCRIPTION, VIEWTYPE) values ('" + id + "', '91', '" + Table + "', '" + ViewType + "')");
+            Assert.Equal(1, DataUtility.SaveBinaryData(Store, "ID", id, "FILECONTENT", cell.CellData, 10240));
+            return id;
+        }
+
+        private static IRPTTager InputField(string Table, string Column, string DispType, int X, int Y)
+        {
+            NormTager field = new NormTager();
+            field.TABLENAME = Table;
+            field.COLNAME = Column;
+            field.DISPTYPE = DispType;
+            field.DESCRIPTION = Column;
+            field.X = X;
+            field.Y = Y;
+            return field;
+        }
+
+        private static IRPTTager ReportField(string Table, string Column, int X, int Y)
+        {
+            RPTTager field = new RPTTager();
+            field.TypeFlag = "@COLUMN";
+            field.Content = Table + "." + Column;
+            field.X = X;
+            field.Y = Y;
+            return field;
+        }
+
+        private static SheetSet Sheets(string Id)
+        {
+            SheetSetTager sheet = new SheetSetTager();
+            sheet.SheetID = Id;
+            SheetSet set = new SheetSet();
+            set.Sheets = new SheetSetTager[] { sheet };
+            return set;
+        }
+
+        /// <summary>
+        /// A main/sub design saved by its designer with the given main and sub sheets; Designing runs before 保存.
+        /// </summary>
+        private static string StoreDesign(NewDataInputDesigner Designer, string ViewType, string Main, string Sub, Action Designing = null)
+        {
+            string id = Guid.NewGuid().ToString();
+            Sql("insert into SYS_NORM_INPUTRUN (ID, CODE, DESCRIPTION, VIEWTYPE) values ('" + id + "', '91', 'NrDesign', '" + ViewType + "')");
+            Form form = new Form();
+            Designer.Dock = DockStyle.Fill;
+            form.Controls.Add(Designer);
+            Assert.Contains("保存成功!", ReportTests.ClosingMessages(delegate
+            {
+                form.Show();
+                Application.DoEvents();
+                Designer.MainTableContainer.关联表单 = Sheets(Main);
+                Designer.SubTableContainer.关联表单 = Sheets(Sub);
+                if (Designing != null) Designing();
+                typeof(NewDataInputDesigner).GetField("ViewID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Designer, id);
+                Designer.Excute("@SAVE");
+            }));
+            form.Close();
+            return id;
+        }
+
+        /// <summary>
+        /// The run-time screen of a 指标平台 menu item, docked as the main window docks it, with the design opened.
+        /// </summary>
+        private static T OpenRuntime<T>(string Content, string View) where T : NewDataInputDesigner
+        {
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            T runtime = Assert.IsType<T>(Agent.OpenRuntime(Content));
+            Form form = new Form();
+            form.Size = new Size(1200, 800);
+            runtime.Dock = DockStyle.Fill;
+            form.Controls.Add(runtime);
+            form.Show();
+            CyrotoMessage open = new CyrotoMessage();
+            open.TypeFlag = "@OPEN";
+            open.ID = Content;
+            runtime.InvokeIDEMessage(open);
+            Assert.True((bool)Call(runtime, "LoadInputView", View));
+            Application.DoEvents();
+            return runtime;
+        }
+
+        private static void Click(NewDataInputDesigner Runtime, SubToolBar Bar, string Flag)
+        {
+            SubToolBarArgs e = new SubToolBarArgs();
+            e.TypeFlag = Flag;
+            e.BindSheet = Bar.BindSheet;
+            e.ContainerToolBar = Bar;
+            Call(Runtime, Bar == Runtime.MainSheetToolBar ? "MainSheetToolBarButtonClick" : "SubSheetToolBarButtonClick", e);
+            Application.DoEvents();
+        }
+
+        private static SubToolBar SubBar(NewDataInputDesigner Runtime)
+        {
+            return (SubToolBar)Runtime.SubToolBarControl.Items[0].Controls[0];
+        }
+
+        private static SheetView MainSheet(NewDataInputDesigner Runtime) { return ((CellControl)Field(Runtime, "MainCell")).Cell.ActiveSheet; }
+
+        private static SheetView SubSheet(NewDataInputDesigner Runtime) { return ((CellControl)Field(Runtime, "SubCell")).Cell.ActiveSheet; }
+
+        [Fact]
+        public void MainSubInputFromTheMenuFilesAnOrderAndItsLineThatComeBackOnReopening()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            string order = StoreSheet("SYS_NORM_INPUT", Orders, "CELL", InputField(Orders, "COL_NRM_CUSTOMER", "STRING", 1, 1), InputField(Orders, "COL_NRM_AMOUNT", "DECIMAL", 2, 1));
+            string line = StoreSheet("SYS_NORM_INPUT", Lines, "GRID", InputField(Lines, "COL_NRM_ITEM", "STRING", -1, 0), InputField(Lines, "COL_NRM_QTY", "DECIMAL", -1, 1));
+            string view = StoreDesign(new NewDataInputDesigner(), "MAINSUBFM", order, line);
+
+            // 主从录入: 添加 an order and type its cells, 添加 a line under it and type its cells; each cell is saved when set.
+            NewDataInputRuntime runtime = OpenRuntime<NewDataInputRuntime>("d3a30000-0000-4000-8000-000000000022", view);
+            ReportTests.ClosingMessages(delegate
+            {
+                Click(runtime, runtime.MainSheetToolBar, "@ADD");
+                MainSheet(runtime).Cells[1, 1].Value = "Acme";
+                MainSheet(runtime).Cells[2, 1].Value = 125;
+                Click(runtime, SubBar(runtime), "@ADD");
+                SubSheet(runtime).Cells[0, 0].Value = "Bolt";
+                SubSheet(runtime).Cells[0, 1].Value = 7;
+            });
+            runtime.FindForm().Close();
+            DataRow filed = Assert.Single(Rows("select * from " + Orders).Rows.Cast<DataRow>());
+            Assert.Equal("Acme", filed["COL_NRM_CUSTOMER"]);
+            Assert.Equal(125m, Convert.ToDecimal(filed["COL_NRM_AMOUNT"]));
+            DataRow filedLine = Assert.Single(Rows("select * from " + Lines).Rows.Cast<DataRow>());
+            Assert.Equal(filed["ID"], filedLine["SCPT"]);
+            Assert.Equal("Bolt", filedLine["COL_NRM_ITEM"]);
+
+            // Reopened, 刷新 brings the order back with its line.
+            runtime = OpenRuntime<NewDataInputRuntime>("d3a30000-0000-4000-8000-000000000022", view);
+            ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@REFRESH"); });
+            Assert.Equal("Acme", MainSheet(runtime).Cells[1, 1].Text);
+            Assert.Equal("Bolt", SubSheet(runtime).Cells[0, 0].Text);
+            runtime.FindForm().Close();
+        }
+
+        /// <summary>
+        /// An order (Acme, 125) with its lines (Bolt 7, Nut 3) as 主从录入 files them.
+        /// </summary>
+        private static void AcmeOrder()
+        {
+            Sql("insert into " + Orders + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT, COL_NRM_CUSTOMER, COL_NRM_AMOUNT) values ('o1', '0001', '', 'Acme', 125)");
+            Sql("insert into " + Lines + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT, COL_NRM_ITEM, COL_NRM_QTY) values ('l1', '0001', 'o1', 'Bolt', 7)");
+            Sql("insert into " + Lines + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT, COL_NRM_ITEM, COL_NRM_QTY) values ('l2', '0002', 'o1', 'Nut', 3)");
+        }
+
+        [Fact]
+        public void ABillFromTheMenuShowsTheOrderAndFilesANewOne()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            AcmeOrder();
+            string order = StoreSheet("SYS_NORM_RPT", Orders, "CELL", ReportField(Orders, "COL_NRM_CUSTOMER", 1, 1), ReportField(Orders, "COL_NRM_AMOUNT", 2, 1));
+            string line = StoreSheet("SYS_NORM_RPT", Lines, "CELL", ReportField(Lines, "COL_NRM_ITEM", 1, 0), ReportField(Lines, "COL_NRM_QTY", 1, 1));
+            string bill = StoreDesign(new NewBillDesigner(), "MAINSUBBILLFM", order, line);
+
+            NewBillRuntime runtime = OpenRuntime<NewBillRuntime>("d3a30000-0000-4000-8000-000000000025", bill);
+            ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@REFRESH"); });
+            Assert.Equal("Acme", MainSheet(runtime).Cells[1, 1].Text);
+            Assert.Equal(125m, Convert.ToDecimal(MainSheet(runtime).Cells[2, 1].Value));
+            Assert.Equal("Bolt", SubSheet(runtime).Cells[1, 0].Text);
+
+            // 增加单据记录 files a new order.
+            ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@ADDBILL"); });
+            Assert.Equal(2, Rows("select ID from " + Orders).Rows.Count);
+            runtime.FindForm().Close();
+        }
+
+        [Fact]
+        public void AMainSubReportFromTheMenuFillsTheSheetInFocusFromItsNavigationTree()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            AcmeOrder();
+            // The navigation tree as 树设计 files it: the orders, coded and named.
+            Sql("insert into SYS_TREES (ID, TREENAME, DESCRIPTION) values ('" + Guid.NewGuid() + "', 'NRORDERTREE', 'NrOrders')");
+            Sql("insert into SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, ORDERCOL, SIGN) values ('" + Guid.NewGuid() + "', 'NRORDERTREE', '0', '" + Orders + ".SYSTEM_DEFAULT_NORM_CODE', '" + Orders + ".COL_NRM_CUSTOMER', '" + Orders + ".SYSTEM_DEFAULT_NORM_CODE', '@" + Orders + "')");
+            Agent.LoadCache();
+            string order = StoreSheet("SYS_NORM_RPT", Orders, "CELL", ReportField(Orders, "COL_NRM_CUSTOMER", 1, 1), ReportField(Orders, "COL_NRM_AMOUNT", 2, 1));
+            string lines = StoreSheet("SYS_NORM_RPT", Lines, "LIST", ReportField(Lines, "COL_NRM_ITEM", 1, 0), ReportField(Lines, "COL_NRM_QTY", 1, 1));
+            NewDataRptDesigner designer = new NewDataRptDesigner();
+            // 主从报表设计's 导航树: the tree chosen in 选择关联树.
+            string report = StoreDesign(designer, "MAINSUBRPTFM", order, lines, delegate
+            {
+                ReportTests.ClosingMessages(delegate { designer.Excute("@SETNAVTREE"); }, form =>
+                {
+                    TreeSetDialog dialog = form as TreeSetDialog;
+                    if (dialog == null) return;
+                    dialog.treeView_RelationTree.SelectedNode = dialog.treeView_RelationTree.Nodes["NRORDERTREE"];
+                    ((Button)Field(dialog, "button_OK")).PerformClick();
+                });
+            });
+
+            NewDataRptRuntime runtime = OpenRuntime<NewDataRptRuntime>("d3a30000-0000-4000-8000-000000000024", report);
+            TreeNode acme = FindNode(runtime.NavigateTree.Nodes, sel => sel.Text == "Acme");
+            Assert.NotNull(acme);
+            foreach (string cell in new string[] { "MainCell", "SubCell" })
+            {
+                // The sheet clicked takes the focus; a double click on the order fills it.
+                typeof(Control).GetMethod("OnGotFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(((CellControl)Field(runtime, cell)).Cell, new object[] { EventArgs.Empty });
+                Call(runtime, "NavigateTree_NodeMouseDoubleClick", runtime.NavigateTree, new TreeNodeMouseClickEventArgs(acme, MouseButtons.Left, 2, 0, 0));
+            }
+            Assert.Equal("Acme", MainSheet(runtime).Cells[1, 1].Text);
+            SheetView sub = SubSheet(runtime);
+            Assert.Equal(new string[] { "Bolt", "Nut" }, new string[] { sub.Cells[1, 0].Text, sub.Cells[2, 0].Text });
+            Assert.Equal("3", sub.Cells[2, 1].Text);
+            runtime.FindForm().Close();
         }
     }
 }
