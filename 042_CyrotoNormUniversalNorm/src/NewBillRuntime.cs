@@ -130,6 +130,8 @@ namespace Cyroto.Norm.UniversalNorm
             // or a wrong view type therefore still leaves the form empty, with ViewID set to the
             // requested id.
             this.ClearAll();
+            // 清空表单不算编辑了视图（录入运行 DataInputRuntime 打开视图后同样清除 Dirty）
+            this.Dirty = false;
 
             this.ViewID = id;
 
