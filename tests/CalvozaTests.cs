@@ -243,12 +243,6 @@ namespace Cyroto.Tests
             return (T)typeof(CALVOZA.frmTreeCell).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(target);
         }
 
-        private static void Click(Cyroto.Client.BizUI.UIBase.DockBase screen, string button)
-        {
-            foreach (ToolStripItem item in screen.MyToolStrip.Items)
-                if (item.Text == button) item.PerformClick();
-        }
-
         // 中间计量 opened from the start page as a user of the given role
         private static CALVOZA.frmTreeCell OpenCertificates(string RoleCode)
         {

@@ -16,22 +16,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class CvTests
     {
-        private static T Screen<T>(string BizID) where T : Form
-        {
-            CallBiz(BizID);
-            T screen = null;
-            foreach (Form form in Application.OpenForms)
-                if (form is T) screen = (T)form;
-            Application.DoEvents();
-            return screen;
-        }
-
-        private static void Click(Cyroto.Client.BizUI.UIBase.DockBase screen, string button)
-        {
-            foreach (ToolStripItem item in screen.MyToolStrip.Items)
-                if (item.Text == button) item.PerformClick();
-        }
-
         // a click on the grid as the user gives it
         private static void ClickGrid(Cyroto.Client.BizUIS.Controls.GridControl grid)
         {

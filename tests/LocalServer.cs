@@ -1,7 +1,8 @@
 /*
  * What the tests on the local server share: UseLocalServer points the login context at the local
  * services (ISLocalService) over a fresh copy of the template database Module/CyrotoModule.db;
- * CallBiz opens a screen as the start page does; Rows reads a query's rows through the service and Sql runs
+ * CallBiz opens a screen as the start page does (Screen returns it by its class, Click presses a button of its
+ * toolbar, Find finds a tree node by its text); Rows reads a query's rows through the service and Sql runs
  * a command; Field and Call reach a screen's own members (those of its base classes too).
  */
 using System;
@@ -42,6 +43,42 @@ namespace Cyroto.Tests
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
             return Assert.IsAssignableFrom<Form>(Agent.CallBiz(BizID));
+        }
+
+        /// <summary>
+        /// 按启动页的方式打开业务，返回打开的 T 类窗体
+        /// </summary>
+        internal static T Screen<T>(string BizID) where T : Form
+        {
+            CallBiz(BizID);
+            T screen = null;
+            foreach (Form form in Application.OpenForms)
+                if (form is T) screen = (T)form;
+            Application.DoEvents();
+            return screen;
+        }
+
+        /// <summary>
+        /// 按下界面工具栏上文字为 button 的按钮
+        /// </summary>
+        internal static void Click(Cyroto.Client.BizUI.UIBase.DockBase screen, string button)
+        {
+            foreach (ToolStripItem item in screen.MyToolStrip.Items)
+                if (item.Text == button) item.PerformClick();
+        }
+
+        /// <summary>
+        /// 树中（各级子节点在内）第一个文字为 Text 的节点
+        /// </summary>
+        internal static TreeNode Find(TreeNodeCollection Nodes, string Text)
+        {
+            foreach (TreeNode n in Nodes)
+            {
+                if (n.Text == Text) return n;
+                TreeNode found = Find(n.Nodes, Text);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         internal static DataTable Rows(string sql)

@@ -20,15 +20,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class MeasureListsTests
     {
-        private static T Open<T>(string BizID) where T : Form
-        {
-            CallBiz(BizID);
-            T screen = null;
-            foreach (Form form in Application.OpenForms)
-                if (form is T) screen = (T)form;
-            return screen;
-        }
-
         private static TreeView Items(CALVOZA.JDITEMS screen)
         {
             return (TreeView)Field(screen, "treeView1");
@@ -45,7 +36,7 @@ namespace Cyroto.Tests
             CALVOZA.FormChangeListing screen = null;
             List<string> messages = ReportTests.ClosingMessages(delegate
             {
-                screen = Open<CALVOZA.FormChangeListing>("c1a10000-0000-4000-8000-000000000006");
+                screen = Screen<CALVOZA.FormChangeListing>("c1a10000-0000-4000-8000-000000000006");
                 TreeView items = Items(screen);
                 screen.TopTree.SelectedNode = screen.TopTree.Nodes[0].Nodes[0];
                 foreach (TreeNode item in items.Nodes[0].Nodes)
@@ -73,7 +64,7 @@ namespace Cyroto.Tests
             CALVOZA.ChangeMeasure screen = null;
             List<string> messages = ReportTests.ClosingMessages(delegate
             {
-                screen = Open<CALVOZA.ChangeMeasure>("c1a10000-0000-4000-8000-000000000026");
+                screen = Screen<CALVOZA.ChangeMeasure>("c1a10000-0000-4000-8000-000000000026");
                 screen.GridTree.SelectedNode = screen.GridTree.Nodes[0].Nodes[0];
                 screen.GridTree_NodeMouseDoubleClick(screen.GridTree, null);
                 screen.Grid_View_SelectionChanged(null, null);
@@ -104,7 +95,7 @@ namespace Cyroto.Tests
             CALVOZA.FormPlusSub screen = null;
             List<string> messages = ReportTests.ClosingMessages(delegate
             {
-                screen = Open<CALVOZA.FormPlusSub>("c1a10000-0000-4000-8000-00000000003a");
+                screen = Screen<CALVOZA.FormPlusSub>("c1a10000-0000-4000-8000-00000000003a");
                 TreeNode section = screen.GridTree.Nodes[0].Nodes[0];
                 screen.GridTree.SelectedNode = section;
                 screen.GridTree_NodeMouseDoubleClick(screen.GridTree, new TreeNodeMouseClickEventArgs(section, MouseButtons.Left, 2, 0, 0));
@@ -135,7 +126,7 @@ namespace Cyroto.Tests
             CALVOZA.JLITEMS screen = null;
             List<string> messages = ReportTests.ClosingMessages(delegate
             {
-                screen = Open<CALVOZA.JLITEMS>("5e1f0a00-0000-4000-8000-000000000050");
+                screen = Screen<CALVOZA.JLITEMS>("5e1f0a00-0000-4000-8000-000000000050");
                 TreeView items = Items(screen);
                 screen.TopTree.SelectedNode = screen.TopTree.Nodes[0].Nodes[0];
                 items.Nodes[0].Nodes[0].Checked = true;

@@ -36,17 +36,6 @@ namespace Cyroto.Tests
             return null;
         }
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         /// <summary>
         /// 选中树节点并双击（树的全部双击处理）
         /// </summary>

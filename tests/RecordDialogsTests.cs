@@ -57,17 +57,6 @@ namespace Cyroto.Tests
             return null;
         }
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         /// <summary>
         /// 打开业务，选中并双击树节点（节点按文字找）
         /// </summary>

@@ -26,17 +26,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class StartedPartsTests
     {
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         private static T Shown<T>() where T : Form
         {
             foreach (Form f in Application.OpenForms)

@@ -14,17 +14,6 @@ namespace Cyroto.Tests
     [Collection("Server")]
     public class Sw2Tests
     {
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         private static Form Picker()
         {
             Form last = null;

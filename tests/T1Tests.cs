@@ -27,17 +27,6 @@ namespace Cyroto.Tests
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
         }
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         /// <summary>
         /// 右键点节点，按菜单项；Name 非空时在树上输入名称
         /// </summary>

@@ -45,17 +45,6 @@ namespace Cyroto.Tests
             return null;
         }
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         private static TreeNodeMouseClickEventArgs Click(TreeView Tree, string Text, int Clicks)
         {
             return new TreeNodeMouseClickEventArgs(Find(Tree.Nodes, Text), MouseButtons.Left, Clicks, 0, 0);

@@ -23,17 +23,6 @@ namespace Cyroto.Tests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic;
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void SafetyMeetingPictureFieldRefusesATextFileAndTheDialogStillSaves()
         {

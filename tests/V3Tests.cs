@@ -29,17 +29,6 @@ namespace Cyroto.Tests
             return false;
         }
 
-        private static TreeNode Find(TreeNodeCollection Nodes, string Text)
-        {
-            foreach (TreeNode n in Nodes)
-            {
-                if (n.Text == Text) return n;
-                TreeNode found = Find(n.Nodes, Text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void UnitsContinueAddingGivesTheNextCode()
         {
