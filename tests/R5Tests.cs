@@ -50,17 +50,6 @@ namespace Cyroto.Tests
             f.BeginInvoke(action);
         }
 
-        internal static TreeNode Find(TreeNodeCollection nodes, string text)
-        {
-            foreach (TreeNode n in nodes)
-            {
-                if (n.Text == text) return n;
-                TreeNode found = Find(n.Nodes, text);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void WelnoZoMakesAProjectTypeAProjectOfThatTypeAndASpecialtyFromItsBreakdown()
         {
