@@ -80,24 +80,10 @@ namespace Cyroto.Client.BizUI.CellDialogs.ElriRo
             }
         }
 
-        /// <summary>
-        /// 新的参数表
-        /// </summary>
-        private static DataTable NewPara()
-        {
-            DataTable para = new DataTable("Para");
-            para.Columns.Add("Index", typeof(int));
-            para.Columns.Add("Type", typeof(int));
-            para.Columns.Add("Value");
-            para.Columns.Add("EnterType");
-            para.Columns.Add("SavePosition");
-            return para;
-        }
-
         private void btnAdd_Click(object sender, EventArgs e)
         {
             DataRow row = this.Actions.NewRow();
-            row["Para"] = Serialize.SerializeToBytes(NewPara());
+            row["Para"] = Serialize.SerializeToBytes(frmSuperAction.NewPara());
             frmSuperAction dlg = new frmSuperAction(row);
             if (dlg.ShowDialog() == DialogResult.OK)
                 this.Actions.Rows.Add(row);
@@ -133,7 +119,7 @@ namespace Cyroto.Client.BizUI.CellDialogs.ElriRo
             if (ParaOwner != null)
             {
                 byte[] bytes = ParaOwner["Para"] as byte[];
-                para = bytes == null ? NewPara() : (DataTable)Serialize.DeSerializeFromBytes(bytes);
+                para = bytes == null ? frmSuperAction.NewPara() : (DataTable)Serialize.DeSerializeFromBytes(bytes);
             }
             this.dgvPara.DataSource = para;
         }

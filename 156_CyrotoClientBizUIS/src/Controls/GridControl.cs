@@ -296,7 +296,6 @@ namespace Cyroto.Client.BizUIS.Controls
         private static RepositoryItemButtonEdit FileEditor()
         {
             RepositoryItemButtonEdit item = new RepositoryItemButtonEdit();
-            item.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
             item.ButtonClick += delegate(object sender, ButtonPressedEventArgs e)
             {
                 OpenFileDialog dlg = new OpenFileDialog();

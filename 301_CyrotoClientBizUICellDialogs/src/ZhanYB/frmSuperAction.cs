@@ -62,18 +62,24 @@ namespace Cyroto.Client.BizUI.CellDialogs.ZhanYB
         {
             for (int i = 0; i < Fields.Length; i++)
                 _Row[Fields[i]] = boxes[i].Text;
-            //还没有参数表时存一张空的（序号、类型、值、输入类型、保存位置），运行时按它替换查询中的 @序号
+            //还没有参数表时存一张空的，运行时按它替换查询中的 @序号
             if (_Row.Table.Columns.Contains("Para") && _Row["Para"] == DBNull.Value)
-            {
-                DataTable para = new DataTable("Para");
-                para.Columns.Add("Index", typeof(int));
-                para.Columns.Add("Type", typeof(int));
-                para.Columns.Add("Value");
-                para.Columns.Add("EnterType");
-                para.Columns.Add("SavePosition");
-                _Row["Para"] = Cyroto.Common.Encoder.Serialize.SerializeToBytes(para);
-            }
+                _Row["Para"] = Cyroto.Common.Encoder.Serialize.SerializeToBytes(NewPara());
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// 新的参数表（序号、类型、值、输入类型、保存位置）
+        /// </summary>
+        public static DataTable NewPara()
+        {
+            DataTable para = new DataTable("Para");
+            para.Columns.Add("Index", typeof(int));
+            para.Columns.Add("Type", typeof(int));
+            para.Columns.Add("Value");
+            para.Columns.Add("EnterType");
+            para.Columns.Add("SavePosition");
+            return para;
         }
     }
 }
