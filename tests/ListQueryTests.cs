@@ -5,7 +5,7 @@
  * department after a row was deleted while one of its cells was being edited, and another department while
  * a cell is being edited; a table double-clicked in
  * 121 表关系's tree goes into the focused row and is saved; 063 卡片运行时 (人员卡片) files a record made
- * under a department with that department.
+ * under a department with that department, and shows an empty list for a query that finds no one.
  */
 using System;
 using System.Collections.Generic;
@@ -251,6 +251,37 @@ namespace Cyroto.Tests
                 strip.Items[1].PerformClick();
 
                 Assert.Equal("01", ((DataRow)Assert.Single(Rows("SELECT OFDEP FROM BIZ_PSN_BASEINFO WHERE CODE = '0103'").Rows))["OFDEP"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 063 人员卡片: 全部显示, then 查询 with a condition no one meets
+        /// </summary>
+        [Fact]
+        public void CardQueryFindingNoOneShowsAnEmptyList()
+        {
+            TwoEmployees();
+            Form screen = CallBiz("64032A7B-A223-4552-A275-723901996B0C");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                Cyroto.Client.BizUI.UIBase.DockBase card = (Cyroto.Client.BizUI.UIBase.DockBase)screen;
+                Click(card, "全部显示");
+                Application.DoEvents();
+                Assert.Empty(ReportTests.ClosingMessages(delegate { Click(card, "查询"); }, delegate (Form f)
+                {
+                    SelectDialog dialog = f as SelectDialog;
+                    if (dialog == null || dialog.Tag != null) return;
+                    dialog.Tag = 1;
+                    dialog.ConditonStr = "BIZ_PSN_BASEINFO.CODE = 'ZZZ'";
+                    dialog.button1_Click(null, EventArgs.Empty);
+                }));
+                Assert.Equal(0, ((Cyroto.Client.BizUIS.Controls.GridControl)Field(screen, "gridControl")).Grid_View.RowCount);
             }
             finally
             {

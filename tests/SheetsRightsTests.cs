@@ -1,6 +1,7 @@
 /*
  * Sheets and rights as a user reaches them: the cell formulas of SYS_CELLMETHOD on a sheet that 表单编辑's
- * 新建 makes and on one it reopens; 表格运行 on its cell view and tree; 指令授权 filing a ticked screen for a role
+ * 新建 makes and on one it reopens; 表格运行 on its cell view and tree, listing a person under the department he was
+ * added to; 指令授权 filing a ticked screen for a role
  * whose user then holds it; 权限包上传 putting a role made as 权限结构设计 makes it on the application server
  * (its own host on a free port). Run on a copy of the template database in local-service mode.
  */
@@ -85,6 +86,32 @@ namespace Cyroto.Tests
                 Assert.Equal("BIZ_PSN_BASEINFO", card.TableName);
                 TreeView tree = (TreeView)Field(screen, "treeView1");
                 Assert.Equal("工程部", tree.Nodes[0].Nodes[0].Text);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CellRuntimeListsAPersonUnderTheDepartmentHeWasAddedTo()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('d1', '01', '工程部')");
+            Form screen = CallBiz("6DC5F06E-C910-473f-BEE9-022DF11616C0");
+            try
+            {
+                Application.DoEvents();
+                CellInputControl card = (CellInputControl)Field(screen, "cellInputControl1");
+                TreeView tree = (TreeView)Field(screen, "treeView1");
+                TreeNode dep = tree.Nodes[0].Nodes[0];
+                tree.SelectedNode = dep;
+                Click((Cyroto.Client.BizUI.UIBase.DockBase)screen, "添加");
+                card.SetItemValue("BIZ_PSN_BASEINFO.CODE", "0101", "");
+                card.SetItemValue("BIZ_PSN_BASEINFO.NAME", "张三", "");
+                Click((Cyroto.Client.BizUI.UIBase.DockBase)screen, "保存");
+                Call(screen, "treeView1_NodeMouseDoubleClick", tree, new TreeNodeMouseClickEventArgs(dep, MouseButtons.Left, 2, 0, 0));
+                Assert.Equal("张三", ((DataRow)Assert.Single(card.CellData.Tables[0].Rows))["NAME"]);
             }
             finally
             {

@@ -4,8 +4,8 @@
  * screen, whose personnel card shows the person's sub-tables and files a new row under his code); a
  * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
  * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
- * narrows the list (an empty one lists all); and a pay base filed in 061's 薪资基础数据 is the row 067's
- * 薪资管理 lists under the person.
+ * narrows the list (an empty one lists all), and a template double-clicked in its tree lists its records;
+ * and a pay base filed in 061's 薪资基础数据 is the row 067's 薪资管理 lists under the person.
  */
 using System;
 using System.Collections.Generic;
@@ -251,6 +251,29 @@ namespace Cyroto.Tests
             finally
             {
                 data.Dispose();
+                test.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TemplateDoubleClickedInTheTreeListsItsRecords()
+        {
+            UseLocalServer();
+            Template("DataManager.exe", "DataManager.TempletSuperAction");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, DATANAME, PRJMODE) VALUES ('t1', '1', '压实度', 'm1')");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, DATANAME, PRJMODE) VALUES ('t2', '2', '含水率', 'm2')");
+            Form test = CallBiz("1347CB9E-315B-4390-B0CB-29F1F1712897");
+            try
+            {
+                test.Show();
+                Application.DoEvents();
+                TreeView tree = (TreeView)Field(test, "treeView1");
+                tree.ExpandAll();
+                DoubleClick(tree, Find(tree.Nodes, "压实度模板"));
+                Assert.Equal("t1", ((DataRow)Assert.Single(List(test).Rows))["ID"]);
+            }
+            finally
+            {
                 test.Dispose();
             }
         }

@@ -579,13 +579,31 @@ namespace Cyroto.Client
 
         #region 其它
         /// <summary>
-        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW；未存设置时为空的结构
+        /// 网格视图设置：模式（BIZ_CDR_PRJMODE）的 GRIDVIEW，未存设置时为空的结构；
+        /// 其后加资料表（BIZ_CDR_PRJDATA）的各固定列（@TRUECOL），如视图设计器所加
         /// </summary>
         public static DataSet GetGridViewSet(string ModeID)
         {
             object o = DACClient.ExcuteScalar("select GRIDVIEW from BIZ_CDR_PRJMODE where ID = '" + Text(ModeID) + "'");
             string xml = FieldText(o);
-            return xml.Trim() == "" ? GetGridViewSet() : DataSetCoder.DeSerializeDataSetFromXml(xml);
+            DataSet ds = xml.Trim() == "" ? GetGridViewSet() : DataSetCoder.DeSerializeDataSetFromXml(xml);
+            string[] cols = { "DATANAME", "TRYTYPE", "DELEGATEDATE", "NEWDATE", "REPORTDATE", "ISCORRECT", "PRJMODE", "PRJSORT", "ID" };
+            string[] descs = { "资料名称", "试验类别", "委托日期", "创建时间", "报告日期", "是否合格", "所属模板", "工程类别", "ID" };
+            for (int i = 0; i < cols.Length; i++)
+            {
+                DataRow row = ds.Tables[1].NewRow();
+                row["COLTYPE"] = "@TRUECOL";
+                row["COLLONGEXP"] = "BIZ_CDR_PRJDATA." + cols[i];
+                row["COLSHORTEXP"] = cols[i];
+                row["COLDESC"] = descs[i];
+                row["SHEETID"] = "";
+                row["X"] = -1;
+                row["Y"] = -1;
+                row["LEN"] = i == 0 ? 180 : i == 1 ? 100 : 120;
+                row["INDEX"] = 0;
+                ds.Tables[1].Rows.Add(row);
+            }
+            return ds;
         }
         /// <summary>
         /// 网格视图设置；NewIfEmpty 为真且模式未存设置时，返回空的结构（MAIN 一行带模式ID，SUB 为各列）

@@ -446,11 +446,11 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         private DataRow lastSelected;
         /// <summary>Raises SelectionChanged when another row is selected. Mono's grid clears and selects the
         /// current row again when its rows are reset (a table's AcceptChanges): the selection stays, and
-        /// none is raised.</summary>
+        /// none is raised; nor when no row is left selected (a list emptied by a query that found nothing).</summary>
         private void GridSelectionChanged(object sender, EventArgs e)
         {
             if (rebuilding) return;
-            if (Grid.SelectedRows.Count == 0 && Grid.CurrentRow != null) return;
+            if (Grid.SelectedRows.Count == 0) return;
             DataRow row = Grid.SelectedRows.Count == 1 ? GetDataRow(FocusedRowHandle) : null;
             if (row != null && row == lastSelected) return;
             lastSelected = row;
