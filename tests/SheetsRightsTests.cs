@@ -1,7 +1,8 @@
 /*
  * Sheets and rights as a user reaches them: the cell formulas of SYS_CELLMETHOD on a sheet that 表单编辑's
  * 新建 makes and on one it reopens; 表格运行 on its cell view and tree; 指令授权 filing a ticked screen for a role
- * whose user then holds it; 权限包上传 putting a role made as 权限结构设计 makes it on the application server
+ * whose user then holds it and may open it, and showing a plain form as its screen node alone; 权限包上传 putting a
+ * role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传 new categories and sheets, on the application server
  * (its own host on a free port). Run on a copy of the template database in local-service mode.
  */
 using System;
@@ -71,6 +72,18 @@ namespace Cyroto.Tests
             }
         }
 
+        /// <summary>
+        /// 权限结构设计中的部门 01、岗位 0101、其下的角色 R1（资料员）及其用户 u1，如登录后载入缓存
+        /// </summary>
+        private static void RoleR1WithUserU1()
+        {
+            Sql("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('d1', '01', '工程部')");
+            Sql("insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('p1', '0101', '科员', '01')");
+            Sql("insert into SYS_ROLES (ID, ROLECODE, ROLENAME, ROLETYPE, OFPOST) values ('r1', 'R1', '资料员', 1, '0101')");
+            Sql("insert into SYS_USERS (ID, USERNAME, TRUENAME, USERROLE, PASSWORD) values ('u1', 'u1', 'u1', 'R1', '2jmj7l5rSw0yVb/vlWAYkK/YBwk=')");
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+        }
+
         [Fact]
         public void CellRuntimeOpensOnItsCellViewAndTree()
         {
@@ -97,11 +110,7 @@ namespace Cyroto.Tests
         {
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
-            Sql("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('d1', '01', '工程部')");
-            Sql("insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('p1', '0101', '科员', '01')");
-            Sql("insert into SYS_ROLES (ID, ROLECODE, ROLENAME, ROLETYPE, OFPOST) values ('r1', 'R1', '资料员', 1, '0101')");
-            Sql("insert into SYS_USERS (ID, USERNAME, TRUENAME, USERROLE, PASSWORD) values ('u1', 'u1', 'u1', 'R1', '2jmj7l5rSw0yVb/vlWAYkK/YBwk=')");
-            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            RoleR1WithUserU1();
             const string OrgChart = "a41d7c30-0000-4000-8000-00000000002d";
             using (Form f = new Form())
             {
@@ -151,6 +160,84 @@ namespace Cyroto.Tests
             DataTable remote = (DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select ROLENAME from SYS_ROLES where ID = '" + role.ObjectID + "'" });
             Assert.Equal("资料员", remote.Rows[0]["ROLENAME"]);
             Assert.Equal("32", Rows("select SCCT from SYS_ROLES where ID = '" + role.ObjectID + "'").Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void AScreenGrantedInCommandsAuthOpensForTheRolesUser()
+        {
+            UseLocalServer();
+            RoleR1WithUserU1();
+            const string Progress = "a41d7c30-0000-4000-8000-00000000002f";
+            // 指令授权的保存权限：角色 R1 在进度管理上勾选的总节点
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "UpdateCommandsAuth", "@ROLE", "R1", "@SOLCONTENT", Progress, "1");
+            typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "u1", "" });
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            try
+            {
+                Assert.True(AuthCommonRuntime.GetBizAuth(Progress));
+                Assert.False(AuthCommonRuntime.GetBizAuth("e4a7c1d0-0000-4000-8000-000000000044"));
+            }
+            finally
+            {
+                typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "admin", "" });
+            }
+        }
+
+        [Fact]
+        public void CommandsAuthOnAPlainFormShowsTheScreenNodeAloneAndTicksItAgain()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            RoleR1WithUserU1();
+            using (Form f = new Form())
+            {
+                CommandsAuth auth = new CommandsAuth();
+                f.Controls.Add(auth);
+                f.Show();
+                TreeView roles = (TreeView)Field(auth, "AUTHOBJ");
+                TreeNode role = roles.SelectedNode = roles.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+                auth.BizID = "e4a7c1d0-0000-4000-8000-000000000044";
+                auth.TreeDesciption = "工程类别";
+                auth.LoadTree();
+                TreeView screens = (TreeView)Field(auth, "BizTree");
+                Assert.Equal("工程类别", screens.Nodes[0].Text);
+                Assert.Empty(screens.Nodes[0].Nodes);
+                foreach (Form open in Application.OpenForms)
+                    Assert.IsNotType<Cyroto.Client.DOC.ProjectType.FormProjectType>(open);
+                screens.Nodes[0].Checked = true;
+                Call(auth, "BizTree_NodeMouseClick", screens, new TreeNodeMouseClickEventArgs(screens.Nodes[0], MouseButtons.Left, 1, 0, 0));
+                ReportTests.ClosingMessages(delegate { auth.InvokeMessage(new CyrotoMessage() { TypeFlag = "@SAVE" }); });
+                screens.Nodes[0].Checked = false;
+                Call(auth, "AUTHOBJ_NodeMouseClick", roles, new TreeNodeMouseClickEventArgs(role, MouseButtons.Left, 1, 0, 0));
+                Assert.True(screens.Nodes[0].Checked);
+            }
+        }
+
+        [Fact]
+        public void ResourceUploadPutsNewCategoriesAndSheetsOnTheServer()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Host.Address;
+            Assert.True(Agent.LoginRemoteServer("admin", ""));
+            // 工程类别的添加，与表单编辑第一次保存的记录对话框（按表结构建行）
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "AddRowPrjSort", "c33", "01", "路基", "S1", 1, 1);
+            DataTable sheets = Cyroto.Client.DACClient.GetTableStruct("BIZ_CDR_PRJSHEET");
+            DataRow sheet = sheets.NewRow();
+            sheet["ID"] = "s33";
+            sheet["CODE"] = "压实度";
+            sheets.Rows.Add(sheet);
+            Cyroto.Client.DACClient.Update(sheets);
+
+            using (FormUpdateDownloadData form = new FormUpdateDownloadData())
+            {
+                Assert.Empty(ReportTests.ClosingMessages(delegate
+                {
+                    form.PrjsortUpdate();
+                    form.GetModeUpdate();
+                }));
+            }
+            Assert.Equal(1, ((DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from BIZ_CDS_PRJSORT where ID = 'c33'" })).Rows.Count);
+            Assert.Equal(1, ((DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from BIZ_CDR_PRJSHEET where ID = 's33'" })).Rows.Count);
         }
     }
 }

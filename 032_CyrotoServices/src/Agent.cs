@@ -196,9 +196,12 @@ namespace Cyroto.Services
                     {
                         o = GetControlBase(BizID);
                     }
-                    if (o is System.Windows.Forms.Form && IsShow)
+                    if (o is System.Windows.Forms.Form)
                     {
-                        (o as System.Windows.Forms.Form).Show();
+                        if (IsShow)
+                        {
+                            (o as System.Windows.Forms.Form).Show();
+                        }
                         return o;
                     }
                     PropertyInfo propertyTol = o.GetType().GetProperty("BizID");
@@ -320,9 +323,12 @@ namespace Cyroto.Services
                     {
                         o = GetControlBase(BizID);
                     }
-                    if (o is System.Windows.Forms.Form && IsShow)
+                    if (o is System.Windows.Forms.Form)
                     {
-                        (o as System.Windows.Forms.Form).Show();
+                        if (IsShow)
+                        {
+                            (o as System.Windows.Forms.Form).Show();
+                        }
                         return o;
                     }
                     PropertyInfo propertyTol = o.GetType().GetProperty("BizID");

@@ -1082,8 +1082,8 @@ namespace Cyroto.Auths.AuthDesigner
         }
         public virtual void CreateActionTree()
         {
-            // GetActions returns null when the opened object is not a ControlBase. In that case
-            // actions.Length throws before the tree is cleared.
+            // A screen that is not a ControlBase (a plain form) has no commands: the tree is the
+            // screen node alone.
             string[] actions = GetActions();
             BizTree.Nodes.Clear();
             TreeNode GeneralNode = new TreeNode(TreeDesciption);
@@ -1125,17 +1125,18 @@ namespace Cyroto.Auths.AuthDesigner
         public string[] GetActions()
         {
             object actionAuthDesigner = null;
-            // UIType always returns 1 here, so only Agent.OpenDesigner is ever reached.
+            // UIType always returns 1 here, so only Agent.OpenDesigner is ever reached. The screen
+            // is only read for its commands, so it is not shown.
             switch (UIType)
             {
                 case 1:
-                    actionAuthDesigner = Agent.OpenDesigner(BizID);
+                    actionAuthDesigner = Agent.OpenDesigner(BizID, false);
                     break;
                 case 2:
-                    actionAuthDesigner = Agent.OpenRuntime(BizID);
+                    actionAuthDesigner = Agent.OpenRuntime(BizID, false);
                     break;
                 case 3:
-                    actionAuthDesigner = Agent.OpenDesigner(BizID);
+                    actionAuthDesigner = Agent.OpenDesigner(BizID, false);
                     break;
                 default:
                     break;
@@ -1158,7 +1159,7 @@ namespace Cyroto.Auths.AuthDesigner
                 return actions.ToArray();
             }
             else
-                return null;
+                return new string[0];
         }
         #endregion
 

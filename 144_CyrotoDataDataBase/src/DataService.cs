@@ -296,7 +296,8 @@ namespace Cyroto.Data.DataBase
             }
         }
         /// <summary>
-        /// 把各表新增、修改、删除的行写回同名的库表；只写库表中有的列，按库表主键（无则 ID）定位
+        /// 把各表新增、修改、删除的行写回同名的库表；只写库表中有的列，按库表主键（无则 ID）定位；
+        /// 新行中为空而库表有默认值的列取其默认值
         /// </summary>
         public int Update(DataSet ds, Transaction t)
         {
@@ -305,6 +306,7 @@ namespace Cyroto.Data.DataBase
             {
                 List<string> cols = new List<string>();
                 List<string> keys = new List<string>();
+                List<string> defaults = new List<string>();
                 using (IDataReader rd = NewCommand("PRAGMA table_info([" + dt.TableName + "])", t.Connection, t).ExecuteReader())
                 {
                     while (rd.Read())
@@ -315,6 +317,8 @@ namespace Cyroto.Data.DataBase
                         cols.Add(name);
                         if (Convert.ToInt32(rd["pk"]) > 0)
                             keys.Add(name);
+                        if (!(rd["dflt_value"] is DBNull))
+                            defaults.Add(name);
                     }
                 }
                 if (keys.Count == 0)
@@ -329,11 +333,15 @@ namespace Cyroto.Data.DataBase
                     List<string> parts = new List<string>();
                     if (row.RowState == DataRowState.Added)
                     {
+                        List<string> named = new List<string>();
                         foreach (string c in cols)
                         {
+                            if (row[c] is DBNull && defaults.Contains(c))
+                                continue;
+                            named.Add(c);
                             parts.Add(AddValue(cmd, row[c]));
                         }
-                        cmd.CommandText = "insert into [" + dt.TableName + "] ([" + string.Join("],[", cols.ToArray()) + "]) values (" + string.Join(",", parts.ToArray()) + ")";
+                        cmd.CommandText = "insert into [" + dt.TableName + "] ([" + string.Join("],[", named.ToArray()) + "]) values (" + string.Join(",", parts.ToArray()) + ")";
                     }
                     else
                     {

@@ -3,7 +3,8 @@
  * (Cache.TableDictionary). System administrators (role type 0, and -1) hold every right. Other
  * users are checked as the tree-auth runtime does: the user's own SYS_TREEAUTH rows (ISROLE 0,
  * AUTHOBJ = user name) decide when there are any, otherwise the rows of the user's role (ISROLE
- * 1, AUTHOBJ = role code). A business is granted by its ID under the business-catalog tree; a
+ * 1, AUTHOBJ = role code). A business is granted by its ID under the business-catalog tree, or
+ * by a SYS_ACTIONAUTH row (@SOLCONTENT) of the user or role for that screen (指令授权); a
  * tree node when it or a parent matches a row's LIKEAS and TREETAGER; a column by its
  * TABLE.COLUMN row (CANSEE, CANEDIT), and every column while no column rows are granted at all.
  * Actions come from SYS_ACTIONAUTH: the '|'-separated ACTIONTYPEFLAG of the user's or role's row
@@ -50,7 +51,8 @@ namespace Cyroto.Auths.Runtime
                     return true;
                 }
             }
-            return false;
+            // 指令授权中授予了界面本身（总节点 @SOLCONTENT）的，同样可以打开
+            return GetActionAuth(BizID, "@SOLCONTENT", UIType.BizUI);
         }
 
         /// <summary>
