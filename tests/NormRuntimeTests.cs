@@ -2,7 +2,8 @@
  * 042's designed inputs and reports at run time: the menu 指标平台's item 录入视图运行 (its SYS_SOLCONTENT and
  * SYS_SOLFORDERTYPE rows) docks DataInputRuntime, which lists the designed views; the deployment wizard
  * (SetupWizard) files a design dragged from its resource tree (SYS_NORM_SETUP) with the run-time flag of its view
- * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak; 149's
+ * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak, on its default database
+ * type (SQL2005) too; 指标设计 files a field type dropped on an indicator set as a column under it; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
  * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
@@ -165,6 +166,70 @@ namespace Cyroto.Tests
             Assert.True(new DnsFile().UnPackage(Path.Combine(dir, "Nr.bak"), unpacked) > 0);
             string table = File.ReadAllText(Path.Combine(Path.Combine(Path.Combine(unpacked, "system"), "NORMTABLES"), "SYS_NORM_INPUTRUN.tbl"));
             Assert.Contains(view, table);
+        }
+
+        [Fact]
+        public void TheWizardPacksTheSolutionOnItsDefaultDatabaseType()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string yso = Path.Combine(dir, "Nr.yso");
+
+            SetupWizard wizard = new SetupWizard();
+            wizard.Show();
+            try
+            {
+                Application.DoEvents();
+                Assert.Equal("SQL2005", ((ComboBox)Field(wizard, "comboBox_DataBase")).SelectedValue);
+                ((Control)Field(wizard, "buttonEdit_FileName")).Text = yso;
+                MethodInfo excute = typeof(SetupWizard).GetMethod("Excute", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(string), typeof(bool) }, null);
+                Assert.Contains("备份完成", ReportTests.ClosingMessages(() => excute.Invoke(wizard, new object[] { yso, false })));
+            }
+            finally
+            {
+                wizard.Close();
+            }
+
+            string unpacked = Path.Combine(dir, "unpacked");
+            Assert.True(new DnsFile().UnPackage(Path.Combine(dir, "Nr.bak"), unpacked) > 0);
+            DataSet config = DataSetCoder.DecryAndDecompreeDataSetFromFile(Path.Combine(Path.Combine(Path.Combine(unpacked, "system"), "MainConfig"), "MainConfig.cfg"));
+            Assert.Equal("mssqlserver2k5", DataSetCoder.GetProperty(config, 0, "name", "DataBaseType", "value"));
+        }
+
+        [Fact]
+        public void AFieldTypeDroppedOnASetFilesTheDialogsColumnUnderIt()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            Sql("insert into SYS_NORM_TYPE (ID, CODE, DESCRIPTION) values ('NrType', '01', 'NrType')");
+            Sql("insert into SYS_NORM_TABLES (ID, TABLENAME, DESCRIPTION, OFTYPE) values ('NrSet', 'BIZ_NRM_NRSET', 'NrSet', 'NrType')");
+            NormDesigner screen = new NormDesigner();
+            Call(screen, "EnsureLoaded");
+            TreeView tree = (TreeView)Field(screen, "TreeView_Norm");
+            tree.ExpandAll();
+            TreeNode set = FindNode(tree.Nodes, sel => sel.ID == "NrSet");
+
+            // 新建指标项 on a dropped 文本: the type 文本 (STRING), a name, length 20, 可编辑 cleared, 确定.
+            ReportTests.ClosingMessages(() => Call(screen, "AddNormColumn", set, "文本"), form =>
+            {
+                ColumnDialog dialog = form as ColumnDialog;
+                if (dialog == null || dialog.DialogResult == DialogResult.OK) return;
+                dialog.columnControl1.SelectType("STRING");
+                dialog.columnControl1.textBox_DESCRIPTION.Text = "NrName";
+                dialog.columnControl1.numericUpDown_COLLENGHT.Value = 20;
+                dialog.columnControl1.checkBox_CANBIZEDIT.Checked = false;
+                ((Button)Field(dialog, "button_OK")).PerformClick();
+            });
+
+            DataRow row = Assert.Single(Rows("select * from SYS_NORM_COLUMNS where TABLENAME = 'BIZ_NRM_NRSET'").Select());
+            Assert.Equal("NrName", row["DESCRIPTION"]);
+            Assert.Equal("20", row["COLLENGHT"]);
+            Assert.Equal("0001", row["CODE"]);
+            Assert.Equal(new object[] { 1, 0, "1" }, new object[] { row["CANBIZSEE"], row["CANBIZEDIT"], row["NULLABLE"] });
+            Assert.Equal("@NORMCOLUMN", ((Selection)set.Nodes[(string)row["ID"]].Tag).TypeFlag);
+            screen.Dispose();
         }
 
         [Fact]

@@ -802,7 +802,24 @@ namespace Cyroto.Norm.UniversalNorm
             Row["OPENTYPE"] = Dialog.columnControl1.textBox_CurrencySy.Text;
             Row["TABLENAME"] = NormTable;
             Row["DEMOS"] = Dialog.columnControl1.textBox_DEMOS.Text;
+            Row["CANBIZSEE"] = CANBIZSEE;
+            Row["CANBIZEDIT"] = CANBIZEDIT;
+            Row["NULLABLE"] = NULLABLE;
+            Row["CODE"] = NextCode;
+
+            DataSet.Tables[0].Rows.Add(Row);
             #endregion
+            int UpdateRows = DACClient.UpdateRows100(DataSet);
+            // The dropped-on node reloads its children from NORMTREE, where the new row shows
+            // as an @NORMCOLUMN node, and that node is selected.
+            if (UpdateRows == 1)
+            {
+                BizCommon.RefreshNode(Node, DemoID);
+            }
+            else
+            {
+                Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("添加不成功！");
+            }
         }
 
         private void AddTblOK(OkCancalArgs e)
