@@ -263,6 +263,12 @@ INSERT INTO SYS_SOLFORLDR (ID, CODE, NAME, OFSOLUTION, ORDERINDEX) VALUES ('5e1f
 INSERT INTO SYS_SOLFORDERTYPE (ID, TYPEFALG, DESCRIPTION, IDEDLL, IDECLASS, RUNDLL, RUNCLASS, SCDL) VALUES ('5e1f0a00-0000-4000-8000-000000000013', '@REPORT', '报表', 'Cyroto.Client.Report.dll', 'Cyroto.Client.Report.frmReportEdit', 'Cyroto.Client.ReportRun.dll', 'Cyroto.Client.ReportRun.frmReportEditRun', '0');
 INSERT INTO SYS_SOLCONTENT (ID, OFFOLDER, OFSOLUTION, TYPEFALG, DESCRIPTION, NAME, ORDERINDEX) VALUES ('5e1f0a00-0000-4000-8000-000000000001', '0004', 'a41d7c30-0000-4000-8000-000000000001', '@REPORT', '部门人数', 'RPTDEPCOUNT', 1);
 
+-- The stored report 061's 人员登记表 (frmPsnManyCard's toolbar) opens in 027's view mode on the person chosen in its list:
+-- 示例公司人员登记表 (SYS_RPT, its workbook in longdata/, made in 027's designer). TREETAGERS turns the person's node
+-- (@MAN) of tree MAN into the condition its cells read: B1 the person's code (RunTimeValue), B2 to B5 his name, sex,
+-- birthday and department (GetField).
+INSERT INTO SYS_RPT (ID, CODE, RPTCODE, DESCRIPTION, TYPECODE, TREENAME, TREETAGERS) VALUES ('daacb5fa-6ee9-45bc-acc1-3f48004cc9a5', '0002', 'R03', '示例公司人员登记表', '01', 'MAN', '@MAN:BIZ_PSN_BASEINFO.CODE:=');
+
 -- 报表工具 (003's FrmReports, the report-tool window): a start-page node of the 报表 module, and the cell template it
 -- loads (SYS_CELLMOD, FLAGER t1).
 INSERT INTO SYS_ASSEMBLY (ID, ASSNAME, DESCRIPTION, PROCESSGUID, PROCESSTYPE) VALUES ('5e1f0a00-0000-4000-8000-000000000020', 'Cyroto.Client.ReportTools.dll', '报表工具', 'B3E1C7A2-5D4F-4a8e-9C61-2F7D0E8A4B15', 'RUNTIME');

@@ -1,7 +1,8 @@
 /*
  * Parts that nothing started, run as the program reaches them now: 061's personnel screens from their
  * start-page rows (人员列表 adds a person under the department chosen; 人员档案's 快速添加 opens the card
- * screen, whose personnel card shows the person's sub-tables and files a new row under his code); a
+ * screen, whose personnel card shows the person's sub-tables and files a new row under his code, whose 工资报表
+ * shows a month's pay and whose 人员登记表 shows the person chosen); a
  * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
  * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
  * narrows the list (an empty one lists all); and a pay base filed in 061's 薪资基础数据 is the row 067's
@@ -167,6 +168,75 @@ namespace Cyroto.Tests
             }
             finally
             {
+                card.Dispose();
+                grid.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayReportOfQuickAddShowsTheMonthsPay()
+        {
+            Staff();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 人员编码, 姓名, 机构编码, 部门_编号, 序号) VALUES ('G1', 2026, 11, '0101', '张三', '01', '01', 1)");
+            // 工资报表只给角色 000
+            string role = ClientLoginInfos.ClientLoginInfo.UserRoleCode;
+            ClientLoginInfos.ClientLoginInfo.UserRoleCode = "000";
+            CallBiz("e4a40000-0000-4000-8000-000000000002");
+            ERPBOMS.frmPsnManyGrid grid = Shown<ERPBOMS.frmPsnManyGrid>();
+            Click(grid.MyToolStrip, "快速添加");
+            ERPBOMS.frmPsnManyCard card = Shown<ERPBOMS.frmPsnManyCard>();
+            try
+            {
+                DataTable shown = null;
+                ReportTests.ClosingMessages(delegate { Click(card.MyToolStrip, "工资报表"); }, delegate (Form f)
+                {
+                    ERPBOMS.FrmReportCond period = f as ERPBOMS.FrmReportCond;
+                    if (period != null)
+                    {
+                        period.dud_Year.Value = 2026;
+                        period.cmb_Month.Text = "11";
+                        period.DialogResult = DialogResult.OK;
+                    }
+                    if (f is ERPBOMS.FrmReport)
+                    {
+                        shown = ((ERPBOMS.FrmReport)f).dt;
+                        f.Close();
+                    }
+                });
+                Assert.NotNull(shown);
+                Assert.Equal("张三", ((DataRow)Assert.Single(shown.Rows))["姓名"]);
+            }
+            finally
+            {
+                ClientLoginInfos.ClientLoginInfo.UserRoleCode = role;
+                card.Dispose();
+                grid.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PersonRegisterOfQuickAddShowsThePersonChosen()
+        {
+            Staff();
+            CallBiz("e4a40000-0000-4000-8000-000000000002");
+            ERPBOMS.frmPsnManyGrid grid = Shown<ERPBOMS.frmPsnManyGrid>();
+            Click(grid.MyToolStrip, "快速添加");
+            ERPBOMS.frmPsnManyCard card = Shown<ERPBOMS.frmPsnManyCard>();
+            Cyroto.Client.Report.frmReportEdit register = null;
+            try
+            {
+                card.GridTree.Nodes[0].ExpandAll();
+                DoubleClick(card.GridTree, Find(card.GridTree.Nodes, "工程部"));
+                Click(card.MyToolStrip, "人员登记表");
+                foreach (Form f in Application.OpenForms)
+                    if (f.Controls.Count > 0 && f.Controls[0] is Cyroto.Client.Report.frmReportEdit)
+                        register = (Cyroto.Client.Report.frmReportEdit)f.Controls[0];
+                Assert.Equal("示例公司人员登记表", register.FindForm().Text);
+                Assert.Equal("张三", register.ctlCell.CellActiveSheet.Cells["B2"].Text);
+            }
+            finally
+            {
+                if (register != null) register.FindForm().Close();
                 card.Dispose();
                 grid.Dispose();
             }

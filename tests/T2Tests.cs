@@ -2,7 +2,8 @@
  * The 人事管理 screens as the start page opens them (Agent.CallBiz with the node's business ID): 续签合同提醒
  * (123) rebuilds its list over a contract whose employee is not filed; 合同签订 (037) saves a grid row only
  * with the employee chosen in the tree; 监理资格信息表 (021) lists its columns; 薪资发放记录 (043) and 薪资调整变动表
- * (022) copy the pay rows into their tables and list the person double-clicked; 单位员工注册 (040) lists a
+ * (022) copy the pay rows into their tables (043 also those 067 filed without IFRECORD), list the person double-clicked
+ * and file one row a double-click; 单位员工注册 (040) lists a
  * department's staff and files a new one under it, seen by the screens that read OFDEP; 薪资管理 (067)
  * saves an edit typed into its grid; 单位培训计划 (008) lists and files a department's plans.
  */
@@ -197,6 +198,38 @@ namespace Cyroto.Tests
             {
                 screen.Dispose();
             }
+        }
+
+        [Fact]
+        public void OneDoubleClickOnAPersonFilesOneRowInWageChangeAndPayout()
+        {
+            OneEmployee();
+            // 薪资调整变动表（022）与薪资发放记录（043），各自的表
+            string[,] screens = { { "d84037af-43bc-4880-be6f-137df91c6b53", "BIZ_PSN_WAGECHANGE" }, { "47b16554-ed58-4902-b2d4-cca08a5af0b8", "BIZ_PSN_PAYOUT" } };
+            for (int i = 0; i < 2; i++)
+            {
+                ListMainForm screen = Open(screens[i, 0]);
+                try
+                {
+                    // 如鼠标双击：经树的双击事件
+                    typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", Members).Invoke(screen.treeView1, new object[] { Click(screen.treeView1, "张三", 2) });
+                    Assert.Single(Rows("SELECT ID FROM " + screens[i, 1] + " WHERE NAME = '0101'").Rows);
+                }
+                finally
+                {
+                    screen.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void PayoutCopiesTheApprovedPayThatCameWithoutItsRecordedFlag()
+        {
+            OneEmployee();
+            // 薪资管理（067）的表格不带 IFRECORD 列，它存的行不写这一列
+            Sql("INSERT INTO BIZ_PSN_PAYSTRUCT (ID, NAME, IFAPPROVED, REALWAGE, RECNUM, YEARMONTH) VALUES ('S1', '0101', 1, 3000, 0, '2026-12')");
+            Open("47b16554-ed58-4902-b2d4-cca08a5af0b8").Dispose();
+            Assert.Equal("0101", ((DataRow)Assert.Single(Rows("SELECT NAME FROM BIZ_PSN_PAYOUT").Rows))["NAME"]);
         }
 
         [Fact]

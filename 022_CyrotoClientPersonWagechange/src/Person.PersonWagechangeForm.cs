@@ -53,7 +53,6 @@ namespace Cyroto.Client.PersonWagechange
             LoadUI();
 
             base.SelectByColumn = "CODE";
-            treeView1.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(treeView1_NodeMouseDoubleClick);
             try
             {
                 // Column names are added in the order they are meant to appear; an exception here

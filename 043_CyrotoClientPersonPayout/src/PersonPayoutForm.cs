@@ -72,7 +72,6 @@ namespace Cyroto.Client.PersonPayout
 			sc.Add("YEARMONTH");
 
 			this.DisplayColumns=sc;
-			this.treeView1.NodeMouseDoubleClick+=new TreeNodeMouseClickEventHandler(treeView1_NodeMouseDoubleClick);
 		}
 		public override void LoadLeftTree()
 		{
