@@ -1,6 +1,6 @@
 /*
- * The chat and the application server: two users of 137's chat window exchange a message through
- * the chat server; 025 工程数据清单's 全部上传 and 全部下载 move their rows to and from the server
+ * The chat and the application server: two users of 137's chat window exchange messages through
+ * the chat server and one leaves; 025 工程数据清单's 全部上传 and 全部下载 move their rows to and from the server
  * and, with no server, list the tables that failed; 103 takes the file server URL from a file whose
  * line ends in LF alone.
  */
@@ -66,11 +66,38 @@ namespace Cyroto.Tests
 
         private static void Pump(Func<bool> done)
         {
-            for (int i = 0; i < 100 && !done(); i++)
+            for (int i = 0; i < 600 && !done(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
+        }
+
+        /// <summary>
+        /// 聊天框（发送框、内容框）中显示文字的文本框
+        /// </summary>
+        private static TextBox Box(Control html)
+        {
+            foreach (Control c in html.Controls)
+                if (c is TextBox) return (TextBox)c;
+            return null;
+        }
+
+        /// <summary>
+        /// 在发送框中输入后按“发送”
+        /// </summary>
+        private static void Say(MireRia.ChatControl chat, string text)
+        {
+            Box(chat.SendTextBox).Text = text;
+            ((Button)Field(chat, "btnSend")).PerformClick();
+        }
+
+        /// <summary>
+        /// 文本框中有一行正是这句话
+        /// </summary>
+        private static bool Shows(TextBox shown, string text)
+        {
+            return Array.Exists(shown.Lines, delegate(string line) { return line.Trim() == text; });
         }
 
         /// <summary>
@@ -120,36 +147,47 @@ namespace Cyroto.Tests
                 Button send = (Button)Field(b, "btnSend");
                 Assert.True(window.Contains(send.RectangleToScreen(send.ClientRectangle)));
 
-                // A 的回调不经本线程的窗口消息（两位用户同在一个测试进程中，B 发送时本线程正等待服务器）
-                SynchronizationContext ui = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(null);
+                // 两人各自在窗口线程上登录，如各自程序中的聊天窗口；服务器的回调只在窗口线程上改动聊天框
                 Join(a, "@USER_admin");
-                SynchronizationContext.SetSynchronizationContext(ui);
                 Join(b, "@USER_DownLoader");
                 Assert.True(send.Enabled);
+                TextBox shownA = Box((Control)Field(a, "ContentViewTextBox")), shownB = Box((Control)Field(b, "ContentViewTextBox"));
+                List<int> threads = new List<int>();
+                shownA.TextChanged += delegate { threads.Add(Thread.CurrentThread.ManagedThreadId); };
+                shownB.TextChanged += delegate { threads.Add(Thread.CurrentThread.ManagedThreadId); };
 
-                // B 勾选 admin 私聊，在发送框中输入后发送
+                // B 勾选 admin 私聊，A 对大家说，各在发送框中输入后发送两句
                 ((Dictionary<string, TreeNode>)Field(b, "UserNodes"))["@USER_admin"].Checked = true;
-                TextBox box = null;
-                foreach (Control c in b.SendTextBox.Controls)
-                    if (c is TextBox) box = (TextBox)c;
-                box.Text = "hello <admin>";
-                send.PerformClick();
-
-                SelnoVex.Windows.Forms.HTMLTextBox view = (SelnoVex.Windows.Forms.HTMLTextBox)Field(a, "ContentViewTextBox");
-                Pump(delegate { return view.Content.Contains("hello"); });
-                Assert.Contains("hello &lt;admin&gt;", view.Content);
-                TextBox shown = null;
-                foreach (Control c in view.Controls)
-                    if (c is TextBox) shown = (TextBox)c;
-                Assert.Contains("hello <admin>", shown.Text);
-                Assert.Equal("", box.Text);
+                ((CheckBox)Field(a, "cBoxWhisper")).Checked = false;
+                for (int i = 1; i <= 2; i++)
+                {
+                    Say(b, "hello <admin> " + i);
+                    Say(a, "hi " + i);
+                }
+                Pump(delegate { return Shows(shownA, "hello <admin> 2") && Shows(shownB, "hi 2"); });
+                // 每句在对方窗口中各占一行
+                for (int i = 1; i <= 2; i++)
+                {
+                    Assert.True(Shows(shownA, "hello <admin> " + i), shownA.Text);
+                    Assert.True(Shows(shownB, "hi " + i), shownB.Text);
+                }
+                Assert.Contains("hello &lt;admin&gt; 1", ((SelnoVex.Windows.Forms.HTMLTextBox)Field(a, "ContentViewTextBox")).Content);
+                Assert.Equal("", Box(b.SendTextBox).Text);
                 // the chat's calls leave no transaction on the thread for later local writes to join
                 Assert.Null(System.Transactions.Transaction.Current);
+
+                // B 下线，A 的窗口显示其离开
+                ReportTests.ClosingMessages(delegate
+                {
+                    b.GetType().GetMethod("ChatMenus_ItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(b, new object[] { null, new ToolStripItemClickedEventArgs((ToolStripItem)Field(b, "menuLogout")) });
+                });
+                Pump(delegate { return shownA.Text.Contains("下线"); });
+                Assert.Contains("下线", shownA.Text);
+                Assert.All(threads, delegate(int thread) { Assert.Equal(Thread.CurrentThread.ManagedThreadId, thread); });
             }
             finally
             {
-                // B 先下线：其离开经服务器通知 A（A 的回调不等本线程）
                 formB.Close();
                 formA.Close();
                 DACClient.ExcuteCommand("update SYS_ROLES set OFPOST = null where ROLECODE = '01'");

@@ -2,11 +2,13 @@
  * The client side of the chat service (net.tcp duplex): IChat is what the client calls (join with
  * its identity and get the users online, say to all, whisper to one, leave), IChatCallback is what
  * the service calls back on each client (a message, a whisper, a user coming or going). ChatProxy
- * is the channel to the service; NetTcpBindinger the binding both sides use.
+ * is the channel to the service, its callbacks run on the thread that made it where that thread has a
+ * synchronization context (a window's); NetTcpBindinger the binding both sides use.
  */
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 
 namespace Cyroto.HTMLTextBox.Proxy
 {
@@ -60,8 +62,11 @@ namespace Cyroto.HTMLTextBox.Proxy
     /// </summary>
     public class ChatProxy : DuplexClientBase<IChat>, IChat
     {
+        /// <summary>
+        /// 回调在创建代理的线程（窗口线程）的同步上下文中执行，如 .NET 的双工客户端；Mono 的在通道自己的线程上回调
+        /// </summary>
         public ChatProxy(InstanceContext callbackInstance, System.ServiceModel.Channels.Binding binding, EndpointAddress remoteAddress)
-            : base(callbackInstance, binding, remoteAddress)
+            : base(ContextCallback.Of(callbackInstance), binding, remoteAddress)
         {
         }
 
@@ -93,6 +98,51 @@ namespace Cyroto.HTMLTextBox.Proxy
         public void Leave()
         {
             Channel.Leave();
+        }
+    }
+
+    /// <summary>
+    /// 把每个回调交给创建时线程的同步上下文（按到达的次序）
+    /// </summary>
+    internal class ContextCallback : IChatCallback
+    {
+        private readonly IChatCallback callback;
+        private readonly SynchronizationContext context;
+
+        private ContextCallback(IChatCallback callback, SynchronizationContext context)
+        {
+            this.callback = callback;
+            this.context = context;
+        }
+
+        /// <summary>
+        /// 当前线程有同步上下文时，回调经它执行
+        /// </summary>
+        public static InstanceContext Of(InstanceContext callbackInstance)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            if (context == null) return callbackInstance;
+            return new InstanceContext(new ContextCallback((IChatCallback)callbackInstance.GetServiceInstance(), context));
+        }
+
+        public void Receive(string senderName, string message)
+        {
+            context.Post(delegate { callback.Receive(senderName, message); }, null);
+        }
+
+        public void ReceiveWhisper(string senderName, string message)
+        {
+            context.Post(delegate { callback.ReceiveWhisper(senderName, message); }, null);
+        }
+
+        public void UserEnter(string name)
+        {
+            context.Post(delegate { callback.UserEnter(name); }, null);
+        }
+
+        public void UserLeave(string name)
+        {
+            context.Post(delegate { callback.UserLeave(name); }, null);
         }
     }
 
