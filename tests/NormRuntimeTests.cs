@@ -211,18 +211,26 @@ namespace Cyroto.Tests
             tree.ExpandAll();
             TreeNode set = FindNode(tree.Nodes, sel => sel.ID == "NrSet");
 
-            // 新建指标项 on a dropped 文本: the type 文本 (STRING), a name, length 20, 可编辑 cleared, 确定.
-            ReportTests.ClosingMessages(() => Call(screen, "AddNormColumn", set, "文本"), form =>
+            // 新建指标项 on the palette's 文本 dropped (its type preselected): a name, length 20, 可编辑 cleared, 确定.
+            string dropped = (string)Rows("select DISPTYPE from SYS_COLTYPES where DESCRIPTION = '文本'").Rows[0][0];
+            string preselected = null;
+            ReportTests.ClosingMessages(() => Call(screen, "AddNormColumn", set, dropped), form =>
             {
                 ColumnDialog dialog = form as ColumnDialog;
                 if (dialog == null || dialog.DialogResult == DialogResult.OK) return;
-                dialog.columnControl1.SelectType("STRING");
+                preselected = dialog.columnControl1.comboBox_DISPTYPE.Text;
+                if (preselected != "文本")
+                {
+                    dialog.Close();
+                    return;
+                }
                 dialog.columnControl1.textBox_DESCRIPTION.Text = "NrName";
                 dialog.columnControl1.numericUpDown_COLLENGHT.Value = 20;
                 dialog.columnControl1.checkBox_CANBIZEDIT.Checked = false;
                 ((Button)Field(dialog, "button_OK")).PerformClick();
             });
 
+            Assert.Equal("文本", preselected);
             DataRow row = Assert.Single(Rows("select * from SYS_NORM_COLUMNS where TABLENAME = 'BIZ_NRM_NRSET'").Select());
             Assert.Equal("NrName", row["DESCRIPTION"]);
             Assert.Equal("20", row["COLLENGHT"]);
