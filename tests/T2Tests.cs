@@ -5,7 +5,7 @@
  * (022) copy the pay rows into their tables (043 also those 067 filed without IFRECORD), list the person double-clicked
  * and file one row a double-click; 单位员工注册 (040) lists a
  * department's staff and files a new one under it, seen by the screens that read OFDEP; 薪资管理 (067)
- * saves an edit typed into its grid; 单位培训计划 (008) lists and files a department's plans.
+ * saves an edit typed into its grid and shows all its columns with the grid scrolled to the right; 单位培训计划 (008) lists and files a department's plans.
  */
 using System;
 using System.Data;
@@ -281,6 +281,31 @@ namespace Cyroto.Tests
                 rows.Rows[0]["BASEWAGE"] = "2500";
                 Assert.Equal(1, screen.SaveUpdate());
                 Assert.Equal("2500", Rows("SELECT BASEWAGE FROM BIZ_PSN_PAYSTRUCT").Rows[0][0]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayStructureShowsAllColumnsScrolledToTheRight()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_PSN_PAYSTRUCT (ID, NAME, IFAPPROVED, IFRECORD, REALWAGE, RECNUM, YEARMONTH) VALUES ('S1', '0101', 0, 0, 3000, 0, '2026-12')");
+            ListMainForm screen = Open("D046B292-6DC3-4d26-8392-265B7D5C99FF");
+            try
+            {
+                // 表格的横向滚动条拖到最右，再显示全部数据列
+                GridControl grid = (GridControl)Field(screen, "gridControl1");
+                DataGridView view = (DataGridView)Field(grid, "Grid");
+                ScrollBar bar = (ScrollBar)typeof(DataGridView).GetProperty("HorizontalScrollBar", Members).GetValue(view);
+                bar.Value = bar.Maximum - bar.LargeChange;
+                typeof(ScrollBar).GetMethod("OnScroll", Members).Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value, ScrollOrientation.HorizontalScroll) });
+                screen.ShowAllColumns();
+                using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(grid.Width, grid.Height))
+                    grid.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, grid.Width, grid.Height));
+                Assert.True(view.Columns["IFAPPROVED"].Visible);
             }
             finally
             {
