@@ -220,7 +220,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             {
                 // Mono's grid keeps its scroll position as the columns go, and paints from a column past those left (Index out
                 // of range): the current cell goes back to the first column first, which scrolls the grid back.
-                if (g.CurrentCell != null && FirstVisibleColumn() >= 0) g.CurrentCell = g.Rows[g.CurrentCell.RowIndex].Cells[FirstVisibleColumn()];
+                int first = FirstVisibleColumn();
+                if (g.CurrentCell != null && first >= 0) g.CurrentCell = g.Rows[g.CurrentCell.RowIndex].Cells[first];
                 g.Columns.Clear();
                 List<GridColumn> ordered = new List<GridColumn>();
                 foreach (GridColumn c in columns) ordered.Add(c);
