@@ -2,8 +2,9 @@
  * Screens run as the start page opens them, on a copy of the template database in local-service mode:
  * 表单编辑 (054 on 079's single-sheet designer) saves a new sheet with no tree node chosen; 公式字典 (047)
  * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
- * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 单位部门信息 (031)
- * and 工程项目 (018) add with every field empty and with fields filled under a node.
+ * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 工资报表 (061)
+ * saves an amount typed into its bound sheet; 单位部门信息 (031) and 工程项目 (018) add with every field empty
+ * and with fields filled under a node.
  */
 using System;
 using System.Collections.Generic;
@@ -193,6 +194,28 @@ namespace Cyroto.Tests
             DataTable rows = Rows("select NAME, BASEWAGE from BIZ_PSN_PAYSTRUCT");
             Assert.Equal(1, rows.Rows.Count);
             Assert.Equal(new object[] { "0101", "3200" }, rows.Rows[0].ItemArray);
+        }
+
+        [Fact]
+        public void PayReportSavesAmountsTypedInItsCells()
+        {
+            UseLocalServer();
+            Sql("ALTER TABLE BIZ_GZ ADD 基本工资 DECIMAL(18,2)");
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 姓名, 序号) VALUES ('G1', 2026, 12, '张三', 1)");
+            ERPBOMS.FrmReport report = new ERPBOMS.FrmReport();
+            try
+            {
+                Call(report, "SetView");
+                Call(report, "InitData", 2026, 12);
+                FarPoint.Win.Spread.SheetView sheet = (FarPoint.Win.Spread.SheetView)Field(report, "fpGridSheetView");
+                sheet.Cells[0, report.dt.Columns.IndexOf("基本工资")].Text = "5000";
+                Assert.Equal(new[] { "报表保存成功！" }, ReportTests.ClosingMessages(delegate { Call(report, "toolStripButton1_Click", null, EventArgs.Empty); }));
+                Assert.Equal(5000.0, Convert.ToDouble(Rows("select 基本工资 from BIZ_GZ").Rows[0][0]));
+            }
+            finally
+            {
+                report.Dispose();
+            }
         }
 
         /// <summary>

@@ -49,6 +49,8 @@ namespace FarPoint.Win.Spread
         public string DataField;
         public bool PageBreak;
         public Color NoteColor = Color.Empty;
+        /// <summary>The data row shown in this row of a bound sheet.</summary>
+        public System.Data.DataRow DataRow;
         public LineData Clone() { return (LineData)MemberwiseClone(); }
     }
 
@@ -207,9 +209,25 @@ namespace FarPoint.Win.Spread
         {
             CellData d = Data(row, col);
             bool changed = !Equals(d.Value, value) || (!keepFormula && d.Formula != null);
+            if (changed) value = ToRow(row, col, value);
             d.Value = value;
             if (!keepFormula) d.Formula = null;
             if (changed) { Changed(row, col); OnCellChanged(row, col); }
+        }
+
+        /// <summary>On a bound sheet the value goes to the row's field of the column; the cell then holds what the row took.</summary>
+        private object ToRow(int row, int col, object value)
+        {
+            System.Data.DataRow dr = row < rows.Count ? rows[row].DataRow : null;
+            string field = col < cols.Count ? cols[col].DataField : null;
+            if (dr == null || dr.RowState == System.Data.DataRowState.Deleted || field == null || !dr.Table.Columns.Contains(field)) return value;
+            try { dr[field] = value ?? DBNull.Value; } catch (ArgumentException) { }
+            return Shown(dr[field]);
+        }
+        private static object Shown(object v)
+        {
+            if (v is DBNull) return null;
+            return v is int || v is decimal || v is float || v is long || v is short ? Convert.ToDouble(v) : v;
         }
 
         internal string GetTextCore(int row, int col)
@@ -478,13 +496,11 @@ namespace FarPoint.Win.Spread
                 columnHeader.Sheet.Data(columnHeader.RowCount - 1, c).Value = string.IsNullOrEmpty(columns[c].Caption) ? columns[c].ColumnName : columns[c].Caption;
             }
             for (int r = 0; r < view.Count; r++)
+            {
+                rows[r].DataRow = view[r].Row;
                 for (int c = 0; c < columns.Count; c++)
-                {
-                    object v = view[r][c];
-                    if (v is DBNull) continue;
-                    if (v is int || v is decimal || v is float || v is long || v is short) v = Convert.ToDouble(v);
-                    Data(r, c).Value = v;
-                }
+                    if (!(view[r][c] is DBNull)) Data(r, c).Value = Shown(view[r][c]);
+            }
             AutoCalculation = auto;
             Invalidate();
         }
