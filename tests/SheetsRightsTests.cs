@@ -4,7 +4,8 @@
  * added to; 指令授权 filing a ticked screen for a role whose user then holds it and may open it, and showing a plain
  * form as its screen node alone; 权限包上传 putting a role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传
  * new categories and sheets, on the application server
- * (its own host on a free port). Run on a copy of the template database in local-service mode.
+ * (its own host on a free port); 功能授权 saving a role's functions beside its 指令授权 grant.
+ * Run on a copy of the template database in local-service mode.
  */
 using System;
 using System.Data;
@@ -15,6 +16,7 @@ using Cyroto.Auths.Runtime;
 using Cyroto.Client;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.DOC.DataBackup;
+using Cyroto.Client.FunctionAccredit;
 using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
 using Cyroto.Security.AuthStruct;
@@ -265,6 +267,37 @@ namespace Cyroto.Tests
             }
             Assert.Equal(1, ((DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from BIZ_CDS_PRJSORT where ID = 'c33'" })).Rows.Count);
             Assert.Equal(1, ((DataTable)Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from BIZ_CDR_PRJSHEET where ID = 's33'" })).Rows.Count);
+        }
+
+        [Fact]
+        public void FunctionAccreditLeavesTheRolesCommandsAuthGrant()
+        {
+            UseLocalServer();
+            RoleR1WithUserU1();
+            const string ProjectType = "e4a7c1d0-0000-4000-8000-000000000044";
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "UpdateCommandsAuth", "@ROLE", "R1", "@SOLCONTENT", ProjectType, "1");
+            using (FormFunctionAccredit form = new FormFunctionAccredit())
+            {
+                form.Show();
+                TreeView users = (TreeView)Field(form, "tvUser");
+                TreeNode role = users.SelectedNode = Find(users.Nodes, "资料员");
+                DataGridView grid = (DataGridView)Field(form, "dg_GridSm");
+                grid.Rows[0].Cells[2].Value = true;
+                Assert.Equal(new[] { "数据保存成功！" }, ReportTests.ClosingMessages(delegate { Call(form, "btn_Save_Click", null, EventArgs.Empty); }).ToArray());
+                users.SelectedNode = Find(users.Nodes, "u1");
+                users.SelectedNode = role;
+                Assert.Equal(true, grid.Rows[0].Cells[2].Value);
+            }
+            typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "u1", "" });
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            try
+            {
+                Assert.True(AuthCommonRuntime.GetBizAuth(ProjectType));
+            }
+            finally
+            {
+                typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "admin", "" });
+            }
         }
     }
 }

@@ -79,9 +79,11 @@ namespace Cyroto.Client.FunctionAccredit
                 {
                     // Only role and user nodes reach this query. Single quotes in the code are
                     // doubled (a'b becomes a''b) so the code stays inside the SQL literal. The
-                    // type flag is one of the two values just tested.
-                    string s = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where AUTHTYPEFLAG = '" + sele.TypeFlag + "' and AUTHOR = '" + ("" + sele.Code).Replace("'", "''") + "'";
-                    DataTable dt = (DataTable)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataTable", new object[] { s });
+                    // type flag is one of the two values just tested. The fixed UIID is this
+                    // screen's own; 指令授权 files the same role's or user's rows under others.
+                    string s = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where AUTHTYPEFLAG = '" + sele.TypeFlag + "' and AUTHOR = '" + ("" + sele.Code).Replace("'", "''") + "' and UIID = @p0";
+                    DataSet ds = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { s, new object[] { "1347CB9E-315B-4390-B0CB-29F1F1712897" } });
+                    DataTable dt = ds == null ? null : ds.Tables[0];
                     // A null result returns before clearing, so the previous node's ticks stay on
                     // screen.
                     if (dt == null)
@@ -277,7 +279,7 @@ namespace Cyroto.Client.FunctionAccredit
                     {
                         // Same lookup as the select handler, so the row read back is the one that
                         // handler displayed.
-                        string s = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where AUTHTYPEFLAG = '" + sele.TypeFlag + "' and AUTHOR = '" + ("" + sele.Code).Replace("'", "''") + "'";
+                        string s = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where AUTHTYPEFLAG = '" + sele.TypeFlag + "' and AUTHOR = '" + ("" + sele.Code).Replace("'", "''") + "' and UIID = @p0";
                         // Flags are taken from the grids at click time and kept in the field.
                         str_TreeName = Accredit();
 
@@ -291,12 +293,12 @@ namespace Cyroto.Client.FunctionAccredit
                             {
                                 // The row is read through the LoginBO service, and the same
                                 // DataSet, once edited below, goes back to its Update method.
-                                DataSet ds = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { s });
+                                DataSet ds = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { s, new object[] { "1347CB9E-315B-4390-B0CB-29F1F1712897" } });
                                 DataRow dr_sqzk;
                                 // With no row yet, a new one gets a fresh GUID as ID, a fixed
                                 // UIID, the node's type and code, the flags and the current time.
                                 // Otherwise only the first row's flags and timestamp change,
-                                // keeping one row per role or user.
+                                // keeping one such row per role or user.
                                 if (ds.Tables[0].Rows.Count == 0)
                                 {
                                     dr_sqzk = ds.Tables[0].NewRow();
@@ -334,7 +336,7 @@ namespace Cyroto.Client.FunctionAccredit
                         {
                             // Same insert-or-update as the confirmed branch above, reached when at
                             // least one flag is ticked.
-                            DataSet ds = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { s });
+                            DataSet ds = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { s, new object[] { "1347CB9E-315B-4390-B0CB-29F1F1712897" } });
                             DataRow dr_sqzk;
                             if (ds.Tables[0].Rows.Count == 0)
                             {
