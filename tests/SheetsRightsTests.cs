@@ -4,8 +4,8 @@
  * added to; 指令授权 filing a ticked screen for a role whose user then holds it and may open it, and showing a plain
  * form as its screen node alone; 权限包上传 putting a role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传
  * new categories and sheets, on the application server
- * (its own host on a free port); 功能授权 saving a role's functions beside its 指令授权 grant.
- * Run on a copy of the template database in local-service mode.
+ * (its own host on a free port); 功能授权 saving a role's functions beside its 指令授权 grant; 分部分项下载 after an
+ * upload. Run on a copy of the template database in local-service mode.
  */
 using System;
 using System.Data;
@@ -298,6 +298,25 @@ namespace Cyroto.Tests
             {
                 typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "admin", "" });
             }
+        }
+
+        [Fact]
+        public void CategoriesDownloadAfterTheirUploadAndTheServersOwnIsFiled()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Host.Address;
+            Assert.True(Agent.LoginRemoteServer("admin", ""));
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "AddRowPrjSort", "c37a", "01", "路基", "S1", 1, 1);
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "AddRowPrjSort", "c37s", "02", "桥梁", "S2", 1, 2);
+            using (FormUpdateDownloadData form = new FormUpdateDownloadData())
+            {
+                Assert.Empty(ReportTests.ClosingMessages(delegate
+                {
+                    form.PrjsortUpdate();
+                    form.PrjsortDownload();
+                }));
+            }
+            Assert.Equal(1, Rows("select * from BIZ_CDS_PRJSORT where ID = 'c37s'").Rows.Count);
         }
     }
 }
