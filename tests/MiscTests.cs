@@ -1,9 +1,10 @@
 /*
  * The remaining client parts: the table-relation designer's SQL helper writes a relation row and
  * reads it back (112), the asset card's department picker builds its tree from BIZ_DEP_BASEINFO and
- * hands the pick to the card (029), the consult dialog returns the typed expression (300), and the
- * super-action dialog writes its fields back into the sheet's row (301). The tests that touch the
- * database run in the Server collection, on a copy of the template database in local-service mode.
+ * hands the pick to the card (029), a second asset card edits a cell after the first closed while
+ * editing (029), the consult dialog returns the typed expression (300), and the super-action dialog
+ * writes its fields back into the sheet's row (301). The tests that touch the database run in the
+ * Server collection, on a copy of the template database in local-service mode.
  */
 using System;
 using System.Data;
@@ -88,6 +89,21 @@ namespace Cyroto.Tests
             }
             Assert.Equal("10", r["RowCount"]);
             Assert.Equal("select NAME from BIZ_DEP_BASEINFO", r["sSql"]);
+        }
+
+        [Fact]
+        public void ASecondAssetCardEditsACellAfterTheFirstClosedWhileEditing()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                FrmAssetEdit card = new FrmAssetEdit();
+                card.Show();
+                FarPoint.Win.Spread.FpSpread sheet = (FarPoint.Win.Spread.FpSpread)Field(card, "fpSpread1");
+                sheet.ActiveSheet.SetActiveCell(6, 1);
+                Call(sheet, "OnKeyPress", new KeyPressEventArgs('W'));
+                Assert.Equal("W", sheet.Controls.OfType<TextBox>().Single().Text);
+                card.Close();
+            }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace FarPoint.Win.Spread
         private int editRow = -1, editCol = -1;
         private Point anchor = new Point(-1, -1);
         private bool dragging;
-        private static readonly BaseCellType general = new BaseCellType();
+        private readonly BaseCellType general = new BaseCellType();
 
         public FpSpread()
         {
