@@ -2,9 +2,10 @@
  * The remaining client parts: the table-relation designer's SQL helper writes a relation row and
  * reads it back (112), the asset card's department picker builds its tree from BIZ_DEP_BASEINFO and
  * hands the pick to the card (029), a second asset card edits a cell after the first closed while
- * editing (029), the consult dialog returns the typed expression (300), and the super-action dialog
- * writes its fields back into the sheet's row (301). The tests that touch the database run in the
- * Server collection, on a copy of the template database in local-service mode.
+ * editing (029), deleting one of two structures in 工程数据清单 leaves the other (025), the consult
+ * dialog returns the typed expression (300), and the super-action dialog writes its fields back into
+ * the sheet's row (301). The tests that touch the database run in the Server collection, on a copy of
+ * the template database in local-service mode.
  */
 using System;
 using System.Data;
@@ -104,6 +105,40 @@ namespace Cyroto.Tests
                 Assert.Equal("W", sheet.Controls.OfType<TextBox>().Single().Text);
                 card.Close();
             }
+        }
+
+        [Fact]
+        public void DeletingTheSelectedStructureLeavesTheOtherInItemList()
+        {
+            UseLocalServer();
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            Sql("insert into BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCAP) values ('p1', '0001', 'Road1', 1)");
+            Sql("insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ, SCAP) values ('c1', '0001', 'Sect1', '0001', 1)");
+            Sql("insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, OFPRJ, OFCONT, SCAP) values ('b1', '01', 'Bridge1', '0001', '0001', 1)");
+            Sql("insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, OFPRJ, OFCONT, SCAP) values ('b2', '02', 'Bridge2', '0001', '0001', 1)");
+            Cyroto.Projects.Clients.ItemList list = new Cyroto.Projects.Clients.ItemList();
+            Form host = new Form();
+            host.Controls.Add(list);
+            host.Show();
+            Application.DoEvents();
+            TreeView tree = (TreeView)Field(list, "TreeVew_ListTree");
+            typeof(Cyroto.Projects.Clients.ItemList).GetField("RefreshGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(list, true);
+            tree.SelectedNode = Find(tree.Nodes, "Bridge2");
+
+            Timer yes = new Timer();
+            yes.Interval = 200;
+            yes.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "Yes" || b.Text == "OK").ToList()) b.PerformClick();
+            };
+            yes.Start();
+            try { list.Delete(); }
+            finally { yes.Stop(); }
+            Assert.Null(Find(tree.Nodes, "Bridge2"));
+            Assert.Equal("Sect1", tree.SelectedNode.Text);
+            Assert.Equal("Bridge1", Rows("select DESCRIPTION from BIZ_PRG_PARTLIST").Rows.Cast<DataRow>().Single()[0]);
+            host.Close();
         }
     }
 }

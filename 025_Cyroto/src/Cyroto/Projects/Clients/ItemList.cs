@@ -1624,7 +1624,11 @@ namespace Cyroto.Projects.Clients
                 // the row ID, or one of its children.
                 if (TreeVew_ListTree.SelectedNode.Name == RowID)
                 {
-                    TreeVew_ListTree.SelectedNode.Remove();
+                    // The next node, or the parent after the last one, is selected first, as .NET's tree
+                    // does when the selected node is removed; Mono's leaves no node selected.
+                    TreeNode removed = TreeVew_ListTree.SelectedNode;
+                    TreeVew_ListTree.SelectedNode = removed.NextNode ?? removed.Parent;
+                    removed.Remove();
                 }
                 if (TreeVew_ListTree.SelectedNode.Nodes.ContainsKey(RowID))
                 {
