@@ -5,7 +5,8 @@
  * department after a row was deleted while one of its cells was being edited, and another department while
  * a cell is being edited; a table double-clicked in
  * 121 表关系's tree goes into the focused row and is saved; 063 卡片运行时 (人员卡片) files a record made
- * under a department with that department, and shows an empty list for a query that finds no one.
+ * under a department with that department, and shows an empty list for a query that finds no one; 072 安全事故,
+ * its list wider than its view, shows its last column with the scroll bar at its right end.
  */
 using System;
 using System.Collections.Generic;
@@ -282,6 +283,34 @@ namespace Cyroto.Tests
                     dialog.button1_Click(null, EventArgs.Empty);
                 }));
                 Assert.Equal(0, ((Cyroto.Client.BizUIS.Controls.GridControl)Field(screen, "gridControl")).Grid_View.RowCount);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 072 安全事故: two accidents listed (加载全部数据) in a list wider than its view, the scroll bar dragged to its right end
+        /// </summary>
+        [Fact]
+        public void AccidentListScrolledToTheRightEndShowsItsLastColumn()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_SAF_ACCIDENT (ID, OFCTCT, STEP, TYPE) VALUES ('b7c70000-0000-4000-8000-000000000031', '01', 'StepOne', 'Fire')");
+            Sql("INSERT INTO BIZ_SAF_ACCIDENT (ID, OFCTCT, STEP, TYPE) VALUES ('b7c70000-0000-4000-8000-000000000032', '01', 'StepTwo', 'Fall')");
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz("4A137AF5-00DE-4425-BAE3-3AB8069C46DE"); screen.Show(); });
+            try
+            {
+                screen.LoadAll();
+                Application.DoEvents();
+                DataGridView grid = (DataGridView)Field(Field(screen, "gridControl1"), "Grid");
+                ScrollBar bar = (ScrollBar)typeof(DataGridView).GetProperty("HorizontalScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+                Assert.True(bar.Visible);
+                bar.Value = bar.Maximum - bar.LargeChange + 1;
+                Call(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value, ScrollOrientation.HorizontalScroll));
+                Assert.True(grid.GetColumnDisplayRectangle(grid.Columns["TYPE"].Index, false).Right <= grid.ClientSize.Width);
             }
             finally
             {

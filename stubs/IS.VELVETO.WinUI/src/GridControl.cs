@@ -146,6 +146,26 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     /// (DataGridView moves to the next row first, so a handler of the change read the row below).</summary>
     internal sealed class EditingGrid : DataGridView
     {
+        // Mono's grid scrolls by whole columns and finds the first one shown by widths that count the hidden columns, so
+        // at the right end of its scroll bar the last columns stayed out of view: the first column shown is the first
+        // visible one that starts at or past the bar's value, or else the one from which the rest fit (inside the border).
+        private static readonly System.Reflection.FieldInfo FirstColumn = typeof(DataGridView).GetField("first_col_index",
+            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+        public EditingGrid() { if (FirstColumn != null) HorizontalScrollBar.Scroll += HorizontalScrolled; }
+
+        private void HorizontalScrolled(object sender, ScrollEventArgs e)
+        {
+            int left = 0, total = 0, room = ClientSize.Width - 2 - RowHeadersWidth - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
+            foreach (DataGridViewColumn c in Columns) if (c.Visible) total += c.Width;
+            foreach (DataGridViewColumn c in Columns)
+            {
+                if (!c.Visible) continue;
+                if (left >= e.NewValue || total - left <= room) { FirstColumn.SetValue(this, c.DisplayIndex); Invalidate(); return; }
+                left += c.Width;
+            }
+        }
+
         protected override bool ProcessDialogKey(Keys keyData)
         {
             if (keyData == Keys.Enter && IsCurrentCellInEditMode)
