@@ -92,3 +92,9 @@ UPDATE SYS_COLUMNS SET DISPTYPE = 'BIGBINARY' WHERE COLTYPE = 'IMAGE' AND COLNAM
 
 -- 依据标准库's documents keep their file in EXPRESSION (the form 清单管理's 依据标准 and 监理规则 read), picked as RELATEFILE's.
 UPDATE SYS_COLUMNS SET DISPTYPE = 'BIGBINARY' WHERE TABLENAME = 'BIZ_DOC_CLGTDOC' AND COLNAME = 'EXPRESSION';
+
+-- 061's 公式设置 (FrmExpression): a new pay category row (its grid's 增加) takes the defaults of each column's display type,
+-- read as a ColTypesEnum name; the formula grid hides the category and the expression by their captions.
+UPDATE SYS_COLUMNS SET DISPTYPE = '文本' WHERE TABLENAME = 'BIZ_OTH_PAYSORT' AND COLNAME = 'SORTNAME';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '所属类别' WHERE TABLENAME = 'BIZ_OTH_PAYFORMULA' AND COLNAME = 'PAYTYPE';
+UPDATE SYS_COLUMNS SET DESCRIPTION = '表达式' WHERE TABLENAME = 'BIZ_OTH_PAYFORMULA' AND COLNAME = 'FORMULA';

@@ -406,6 +406,19 @@ INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEV
 -- by code, node type @DEP, seeded above), the tree its payroll report (FrmReport) also loads.
 INSERT INTO SYS_LISTINPUT (ID, DESCRIPTION, TREENAME, INPUTTAGER, RELATIONCOL, EXPRESSION) VALUES ('b1c90fc0-5571-43ef-bed1-504484931d21', '部门', 'DEP', '@DEP', 'BIZ_DEP_BASEINFO.CODE', '<MARKER_INPUT><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.CODE</TAG><X>0</X><Y>0</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.NAME</TAG><X>0</X><Y>1</Y><W>160</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.SIMPNAME</TAG><X>0</X><Y>2</Y><W>100</W><H>0</H></ITEM_ACTION><ITEM_ACTION><TAG>BIZ_DEP_BASEINFO.POSTCODE</TAG><X>0</X><Y>3</Y><W>100</W><H>0</H></ITEM_ACTION></MARKER_INPUT>');
 
+-- 061 ERPBOMS 公式设置 (FrmExpression): the standard pay category, whose formulas 增加 copies into each new category
+-- (ITEM, FORMULA and DISPORDER), and 重算 (FrmReport) runs over the BIZ_GZ rows of its category. Its one formula, as the
+-- formula editor (FrmExp) files it (CODE as typed, MARKER the C# statement on the row dr), names three amount columns of
+-- BIZ_GZ, each a report column (BIZ_OTH_RPTCOLS, 报表设计) and a pay column (BIZ_GZ_COLS, which 增加 reads) of one ID.
+INSERT INTO BIZ_OTH_PAYSORT (ID, SORTNAME) VALUES ('9cc25437-6fc6-4391-a07a-9321f3142f4f', '标准类别');
+INSERT INTO BIZ_OTH_PAYFORMULA (ID, DISPORDER, FORMULA, ITEM, PAYTYPE) VALUES ('9cc25437-0000-4000-8000-000000000001', '1', '<?xml version="1.0" encoding="utf-8"?><ERPFORMULAR><CODE>实发金额 = 应发工资 - 各项扣款;</CODE><MARKER>dr["实发金额"] = System.Double.Parse(dr["应发工资"].ToString()) - System.Double.Parse(dr["各项扣款"].ToString());</MARKER><DOCTYPE>FORMULAR</DOCTYPE><VERSION>1.0</VERSION></ERPFORMULAR>', '实发金额', '9cc25437-6fc6-4391-a07a-9321f3142f4f');
+INSERT INTO BIZ_OTH_RPTCOLS (ID, COLORDER, COLNAME, COLTYPE, ISDISP) VALUES ('9cc25437-0000-4000-8000-000000000011', '1', '应发工资', '数字', 1);
+INSERT INTO BIZ_OTH_RPTCOLS (ID, COLORDER, COLNAME, COLTYPE, ISDISP) VALUES ('9cc25437-0000-4000-8000-000000000012', '2', '各项扣款', '数字', 1);
+INSERT INTO BIZ_OTH_RPTCOLS (ID, COLORDER, COLNAME, COLTYPE, ISDISP) VALUES ('9cc25437-0000-4000-8000-000000000013', '3', '实发金额', '数字', 1);
+INSERT INTO BIZ_GZ_COLS (ID, COLORDER, COLNAME, COLTYPE) VALUES ('9cc25437-0000-4000-8000-000000000011', '1', '应发工资', '数字');
+INSERT INTO BIZ_GZ_COLS (ID, COLORDER, COLNAME, COLTYPE) VALUES ('9cc25437-0000-4000-8000-000000000012', '2', '各项扣款', '数字');
+INSERT INTO BIZ_GZ_COLS (ID, COLORDER, COLNAME, COLTYPE) VALUES ('9cc25437-0000-4000-8000-000000000013', '3', '实发金额', '数字');
+
 -- t1: the safety categories (BIZ_SAF_INDEX, 117's tree) number their codes by two digits a level, three levels deep;
 -- 117's context menu adds a category under the chosen one with the next code.
 INSERT INTO SYS_CODECOL (ID, TABLENAME, COLNAME, CODELENGTH, CODELEVEL, TOTALLEVEL, ISEQUAL, ISTEN) VALUES ('5d8a3f17-0000-4000-8000-000000000030', 'BIZ_SAF_INDEX', 'CODE', '2', '', '3', 1, 1);

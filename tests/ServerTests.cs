@@ -1,12 +1,14 @@
 /*
  * The local server: the BO assemblies called by name through Agent.CallService in local-service
  * mode, on a copy of the template database Module/CyrotoModule.db, and the SQL Server forms that
- * DataService makes SQLite take.
+ * DataService makes SQLite take; 061's 公式设置 on the pay category tables and the standard category shipped.
  */
 using System;
 using System.Data;
 using System.IO;
+using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
+using Cyroto.Common.Encoder;
 using Cyroto.Data.DataBase;
 using Cyroto.Services;
 using Xunit;
@@ -261,6 +263,54 @@ namespace Cyroto.Tests
             Assert.Equal(1, t.Rows.Count);
             Assert.Equal("张三", t.Rows[0]["姓名"]);
             Assert.NotEqual("g1", t.Rows[0]["ID"]);
+        }
+
+        /// <summary>
+        /// 061 公式设置（FrmExpression）开在出厂的标准类别上（公式网格按标题藏起表达式）；增加 给新类别一份标准类别的公式，
+        /// 重算 以它算该类别的 BIZ_GZ 行
+        /// </summary>
+        [Fact]
+        public void PayCategoryAddCopiesTheStandardFormulas()
+        {
+            UseLocalServer();
+            Cache.TableDictionary = (DataSet)Call("GetClientCacheData");
+            using (ERPBOMS.FrmExpression form = new ERPBOMS.FrmExpression())
+            {
+                form.Show();
+                Assert.Equal(0, ((ERPBOMS.ERPControls.grid)LocalServer.Field(form, "gridExp")).gridView.Columns["FORMULA"].Width);
+                LocalServer.Call(form, "tbnAdd_Click", null, EventArgs.Empty);
+            }
+            DataRow copy = (DataRow)Assert.Single(((DataTable)Call("GetDataTable", "select FORMULA from BIZ_OTH_PAYFORMULA where PAYTYPE <> '9cc25437-6fc6-4391-a07a-9321f3142f4f'")).Rows);
+            Call("ExcuteCommand", "insert into BIZ_GZ (ID, 年, 月, PAYTYPE, 应发工资) select 'g1', 2026, 12, ID, 5000 from BIZ_OTH_PAYSORT where ID <> '9cc25437-6fc6-4391-a07a-9321f3142f4f'");
+            DataTable pay = (DataTable)Call("GetDataTable", "select * from BIZ_GZ");
+            Assert.Equal("1", new Expression.Expression().Calculate(pay, XmlCoder.GetFistNodeInnerText(copy["FORMULA"].ToString(), "MARKER")));
+            Assert.Equal(5000m, pay.Rows[0]["实发金额"]);
+        }
+
+        /// <summary>
+        /// 061 公式设置：有名字（SORTNAME）的类别下勾选的人员，保存后归入该类别
+        /// </summary>
+        [Fact]
+        public void PersonTickedUnderANamedPayCategoryIsFiled()
+        {
+            UseLocalServer();
+            Cache.TableDictionary = (DataSet)Call("GetClientCacheData");
+            Call("ExcuteCommand", "insert into BIZ_OTH_PAYSORT (ID) values ('t1')");
+            Call("ExcuteCommand", "insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('D1', '01', '工程部')");
+            Call("ExcuteCommand", "insert into BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP, ISWAGE) values ('P1', 'E001', '张三', '01', 1)");
+            using (ERPBOMS.FrmExpression form = new ERPBOMS.FrmExpression())
+            {
+                form.Show();
+                ERPBOMS.ERPControls.grid sorts = (ERPBOMS.ERPControls.grid)LocalServer.Field(form, "gridSort");
+                sorts.gridView.FocusedRowHandle = 1;
+                sorts.gridView.GetDataRow(1)["SORTNAME"] = "甲类";
+                TreeNode person = LocalServer.Find(((TreeView)LocalServer.Field(form, "tvwDep")).Nodes, "张三");
+                person.Checked = true;
+                LocalServer.Call(form, "tvwDep_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(person, System.Windows.Forms.MouseButtons.Left, 1, 0, 0));
+                LocalServer.Call(form, "tbnUpdate_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal("t1", Call("ExcuteScalar", "select OFTYPE from BIZ_PSN_BASEINFO where CODE = 'E001'"));
+            Assert.Equal("甲类", Call("ExcuteScalar", "select SORTNAME from BIZ_OTH_PAYSORT where ID = 't1'"));
         }
     }
 }
