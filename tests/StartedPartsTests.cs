@@ -173,11 +173,11 @@ namespace Cyroto.Tests
             }
         }
 
-        [Fact]
-        public void PayReportOfQuickAddShowsTheMonthsPay()
+        /// <summary>
+        /// 人员档案 → 快速添加 → 工资报表（角色 000），月份 2026/Month；Act 在报表打开后执行
+        /// </summary>
+        private static void PayReport(string Month, Action<ERPBOMS.FrmReport> Act)
         {
-            Staff();
-            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 人员编码, 姓名, 机构编码, 部门_编号, 序号) VALUES ('G1', 2026, 11, '0101', '张三', '01', '01', 1)");
             // 工资报表只给角色 000
             string role = ClientLoginInfos.ClientLoginInfo.UserRoleCode;
             ClientLoginInfos.ClientLoginInfo.UserRoleCode = "000";
@@ -187,24 +187,25 @@ namespace Cyroto.Tests
             ERPBOMS.frmPsnManyCard card = Shown<ERPBOMS.frmPsnManyCard>();
             try
             {
-                DataTable shown = null;
+                bool shown = false;
                 ReportTests.ClosingMessages(delegate { Click(card.MyToolStrip, "工资报表"); }, delegate (Form f)
                 {
                     ERPBOMS.FrmReportCond period = f as ERPBOMS.FrmReportCond;
                     if (period != null)
                     {
                         period.dud_Year.Value = 2026;
-                        period.cmb_Month.Text = "11";
+                        period.cmb_Month.Text = Month;
                         period.DialogResult = DialogResult.OK;
                     }
-                    if (f is ERPBOMS.FrmReport)
+                    // 报表在其 Load（选月份）之后才有数据
+                    if (f is ERPBOMS.FrmReport && ((ERPBOMS.FrmReport)f).dt != null && !shown)
                     {
-                        shown = ((ERPBOMS.FrmReport)f).dt;
+                        shown = true;
+                        Act((ERPBOMS.FrmReport)f);
                         f.Close();
                     }
                 });
-                Assert.NotNull(shown);
-                Assert.Equal("张三", ((DataRow)Assert.Single(shown.Rows))["姓名"]);
+                Assert.True(shown);
             }
             finally
             {
@@ -212,6 +213,29 @@ namespace Cyroto.Tests
                 card.Dispose();
                 grid.Dispose();
             }
+        }
+
+        [Fact]
+        public void PayReportOfQuickAddShowsTheMonthsPay()
+        {
+            Staff();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 人员编码, 姓名, 机构编码, 部门_编号, 序号) VALUES ('G1', 2026, 11, '0101', '张三', '01', '01', 1)");
+            DataTable shown = null;
+            PayReport("11", delegate (ERPBOMS.FrmReport f) { shown = f.dt; });
+            Assert.Equal("张三", ((DataRow)Assert.Single(shown.Rows))["姓名"]);
+        }
+
+        [Fact]
+        public void PayReportsDesignButtonOpensTheColumnDesigner()
+        {
+            Staff();
+            Form designer = null;
+            PayReport("12", delegate (ERPBOMS.FrmReport f)
+            {
+                ReportTests.ClosingMessages(delegate { Click((ToolStrip)Field(f, "toolStrip1"), "报表设计"); },
+                    delegate (Form d) { if (d is ERPBOMS.frmReportDesign) { designer = d; d.Close(); } });
+            });
+            Assert.NotNull(designer);
         }
 
         [Fact]

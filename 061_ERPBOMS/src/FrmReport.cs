@@ -184,6 +184,7 @@ namespace ERPBOMS
                 ToolStripButton tbDesign = new ToolStripButton("报表设计");
                 tbDesign.ToolTipText = "报表设计";
                 tbDesign.Click += new EventHandler(ToolBtnReportDesign_Click);
+                toolStrip1.Items.Add(tbDesign);
 
                 SizeF s;
                 foreach (FarPoint.Win.Spread.Column c in fpGrid.ActiveSheet.Columns)
