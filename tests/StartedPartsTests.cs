@@ -239,6 +239,22 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void ReportDesignersUpdateMakesItsColumnsColumnsOfThePayTable()
+        {
+            UseLocalServer();
+            ERPBOMS.frmReportDesign design = new ERPBOMS.frmReportDesign();
+            design.Show();
+            DataTable cols = ((DataSet)((DataGridView)Field(design, "dgvRptCols")).DataSource).Tables[0];
+            cols.Rows.Add(Guid.NewGuid().ToString(), "1", "基本工资", "数字");
+            cols.Rows.Add(Guid.NewGuid().ToString(), "2", "应发合计", "数字");
+            List<string> shown = ReportTests.ClosingMessages(delegate { Call(design, "cmdUpdate_Click", null, EventArgs.Empty); });
+            design.Close();
+            Assert.Equal(new[] { "报表编辑成功！" }, shown);
+            DataTable gz = Rows("SELECT * FROM BIZ_GZ");
+            Assert.True(gz.Columns.Contains("基本工资") && gz.Columns.Contains("应发合计"));
+        }
+
+        [Fact]
         public void PersonRegisterOfQuickAddShowsThePersonChosen()
         {
             Staff();

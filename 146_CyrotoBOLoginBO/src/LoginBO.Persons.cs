@@ -4,12 +4,14 @@
  * qualification allowance of an employee (BIZ_PSN_SPVSQUALINFO by NAME, priced in
  * BIZ_OTH_QUALIFICATION). A person (BIZ_PSN_BASEINFO, by CODE) is linked to the rows of other
  * tables whose column refers to BIZ_PSN_BASEINFO.CODE in SYS_COLREFS. The person query limits the
- * rows by the current user's row rights (SYS_ROWAUTH).
+ * rows by the current user's row rights (SYS_ROWAUTH). The pay report's column designer saves its columns
+ * (BIZ_OTH_RPTCOLS) as columns of the pay table BIZ_GZ, each listed in BIZ_GZ_COLS.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
 using Cyroto.Common.ContextCache;
+using Cyroto.Data.DataBase;
 
 namespace Cyroto.BO
 {
@@ -79,6 +81,50 @@ namespace Cyroto.BO
                 dt.Columns[i].Caption = captions[i].Trim();
             }
             return dt;
+        }
+        /// <summary>
+        /// 保存工资报表的列设计（BIZ_OTH_RPTCOLS 的行，含标为删除的行）：新列加到工资表 BIZ_GZ（类型"数字"为金额列），
+        /// 改名的列在 BIZ_GZ 中随之改名，删去的列从 BIZ_GZ 删去；BIZ_GZ_COLS 照此登记各列（ID 同设计行）
+        /// </summary>
+        public int SaveTblStruct(DataTable Cols)
+        {
+            try
+            {
+                DataService ds = DataServer;
+                foreach (DataRow row in Cols.Rows)
+                {
+                    if (row.RowState == DataRowState.Unchanged)
+                        continue;
+                    bool added = row.RowState == DataRowState.Added;
+                    // 设计器（Mono 的 DataGridView）送来的新行可能没有 ID
+                    if (added && row["ID"].ToString() == "")
+                        row["ID"] = Guid.NewGuid().ToString();
+                    string old = added ? null : row["COLNAME", DataRowVersion.Original].ToString();
+                    DataColumnCollection gz = ds.GetTableStruct("BIZ_GZ").Columns;
+                    ds.ExcuteCommand("delete from BIZ_GZ_COLS where ID = @p0", new object[] { row["ID", added ? DataRowVersion.Current : DataRowVersion.Original] });
+                    if (row.RowState == DataRowState.Deleted)
+                    {
+                        if (gz.Contains(old))
+                            ds.ExcuteCommand("alter table [BIZ_GZ] drop column [" + old + "]");
+                        continue;
+                    }
+                    string name = row["COLNAME"].ToString();
+                    // 空列名 SQL Server 不收，SQLite 却会加一个无名的列
+                    if (name == "")
+                        return -1;
+                    if (!gz.Contains(name))
+                        ds.ExcuteCommand(old != null && gz.Contains(old) ? "alter table [BIZ_GZ] rename column [" + old + "] to [" + name + "]"
+                            : "alter table [BIZ_GZ] add [" + name + "] " + (row["COLTYPE"].ToString() == "数字" ? "DECIMAL(18,2)" : "NVARCHAR(255)"));
+                    ds.ExcuteCommand("insert into BIZ_GZ_COLS (ID, COLNAME, COLORDER, COLTYPE) values (@p0, @p1, @p2, @p3)", new object[] { row["ID"], name, row["COLORDER"], row["COLTYPE"] });
+                }
+                ds.Update(Cols);
+                return 1;
+            }
+            catch (Exception ex)
+            {
+                Log.LogException(this.GetType(), "SaveTblStruct", ex);
+                return -1;
+            }
         }
         /// <summary>
         /// 别的表中是否有引用该人员编码的数据
