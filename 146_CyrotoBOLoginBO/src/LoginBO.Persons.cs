@@ -83,7 +83,7 @@ namespace Cyroto.BO
             return dt;
         }
         /// <summary>
-        /// 保存工资报表的列设计（BIZ_OTH_RPTCOLS 的行，含标为删除的行）：新列加到工资表 BIZ_GZ（类型"数字"为金额列），
+        /// 保存工资报表的列设计（BIZ_OTH_RPTCOLS 的行，含标为删除的行）：新列加到工资表 BIZ_GZ（类型"数字"为金额列，如同所带的金额列从 0 起：重算的公式逐个解析其金额），
         /// 改名的列在 BIZ_GZ 中随之改名，删去的列从 BIZ_GZ 删去；BIZ_GZ_COLS 照此登记各列（ID 同设计行）
         /// </summary>
         public int SaveTblStruct(DataTable Cols)
@@ -114,7 +114,7 @@ namespace Cyroto.BO
                         return -1;
                     if (!gz.Contains(name))
                         ds.ExcuteCommand(old != null && gz.Contains(old) ? "alter table [BIZ_GZ] rename column [" + old + "] to [" + name + "]"
-                            : "alter table [BIZ_GZ] add [" + name + "] " + (row["COLTYPE"].ToString() == "数字" ? "DECIMAL(18,2)" : "NVARCHAR(255)"));
+                            : "alter table [BIZ_GZ] add [" + name + "] " + (row["COLTYPE"].ToString() == "数字" ? "DECIMAL(18,4) DEFAULT 0" : "NVARCHAR(255)"));
                     ds.ExcuteCommand("insert into BIZ_GZ_COLS (ID, COLNAME, COLORDER, COLTYPE) values (@p0, @p1, @p2, @p3)", new object[] { row["ID"], name, row["COLORDER"], row["COLTYPE"] });
                 }
                 ds.Update(Cols);
