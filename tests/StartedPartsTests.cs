@@ -255,6 +255,27 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void ReportDesignersAddGivesOneRowWithItsIdForTheColumnTyped()
+        {
+            UseLocalServer();
+            ERPBOMS.frmReportDesign design = new ERPBOMS.frmReportDesign();
+            design.Show();
+            DataGridView grid = (DataGridView)Field(design, "dgvRptCols");
+            foreach (string name in new[] { "基本工资", "应发合计" })
+            {
+                Call(design, "cmdAdd_Click", null, EventArgs.Empty);
+                grid.EditingControl.Text = name;
+                grid.CurrentCell = grid.CurrentRow.Cells["coltype"];
+                grid.CurrentCell.Value = "数字";
+            }
+            List<string> shown = ReportTests.ClosingMessages(delegate { Call(design, "cmdUpdate_Click", null, EventArgs.Empty); });
+            design.Close();
+            Assert.Equal(new[] { "报表编辑成功！" }, shown);
+            DataTable gz = Rows("SELECT * FROM BIZ_GZ");
+            Assert.True(gz.Columns.Contains("基本工资") && gz.Columns.Contains("应发合计"));
+        }
+
+        [Fact]
         public void PersonRegisterOfQuickAddShowsThePersonChosen()
         {
             Staff();

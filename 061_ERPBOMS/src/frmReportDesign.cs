@@ -44,11 +44,12 @@ namespace ERPBOMS{
         {
             try
             {
-                // Moves focus to the new-row placeholder, which is always the last row while users
-                // may add rows, and stamps a fresh key there so the cell click handler will open
-                // the picker for it.
-                dgvRptCols.CurrentCell = dgvRptCols.Rows[dgvRptCols.Rows.Count - 1].Cells["colname"];
-                dgvRptCols.Rows[dgvRptCols.Rows.Count - 1].Cells["id"].Value = Guid.NewGuid();
+                // Adds a row with a fresh key to the bound table, which the grid shows just above the
+                // new-row placeholder (always the last row while users may add rows), and moves focus
+                // to it so the cell click handler will open the picker for it. (Mono's grid, entering
+                // the placeholder, adds a pending row of its own that shows no key.)
+                ((DataSet)dgvRptCols.DataSource).Tables[0].Rows.Add(Guid.NewGuid());
+                dgvRptCols.CurrentCell = dgvRptCols.Rows[dgvRptCols.Rows.Count - 2].Cells["colname"];
                 dgvRptCols.BeginEdit(false);
             }
             catch (Exception ex) { }
