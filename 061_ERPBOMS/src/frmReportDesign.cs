@@ -48,7 +48,7 @@ namespace ERPBOMS{
                 // new-row placeholder (always the last row while users may add rows), and moves focus
                 // to it so the cell click handler will open the picker for it. (Mono's grid, entering
                 // the placeholder, adds a pending row of its own that shows no key.)
-                ((DataSet)dgvRptCols.DataSource).Tables[0].Rows.Add(Guid.NewGuid());
+                ((DataSet)dgvRptCols.DataSource).Tables[0].Rows.Add(Guid.NewGuid().ToString());
                 dgvRptCols.CurrentCell = dgvRptCols.Rows[dgvRptCols.Rows.Count - 2].Cells["colname"];
                 dgvRptCols.BeginEdit(false);
             }

@@ -96,7 +96,7 @@ namespace Cyroto.BO
                     if (row.RowState == DataRowState.Unchanged)
                         continue;
                     bool added = row.RowState == DataRowState.Added;
-                    // 设计器（Mono 的 DataGridView）送来的新行可能没有 ID
+                    // 不经 增加、直接在设计器新行中键入的行没有 ID
                     if (added && row["ID"].ToString() == "")
                         row["ID"] = Guid.NewGuid().ToString();
                     string old = added ? null : row["COLNAME", DataRowVersion.Original].ToString();
