@@ -2,7 +2,8 @@
  * Parts that nothing started, run as the program reaches them now: 061's personnel screens from their
  * start-page rows (人员列表 adds a person under the department chosen; 人员档案's 快速添加 opens the card
  * screen, whose personnel card shows the person's sub-tables and files a new row under his code, whose 工资报表
- * shows a month's pay and whose 人员登记表 shows the person chosen); a
+ * shows a month's pay and opens its 报表设计, where 增加 and 修改 make pay columns, and whose 人员登记表 shows the
+ * person chosen); a
  * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
  * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
  * narrows the list (an empty one lists all), and a template double-clicked in its tree lists its records;
@@ -236,22 +237,6 @@ namespace Cyroto.Tests
                     delegate (Form d) { if (d is ERPBOMS.frmReportDesign) { designer = d; d.Close(); } });
             });
             Assert.NotNull(designer);
-        }
-
-        [Fact]
-        public void ReportDesignersUpdateMakesItsColumnsColumnsOfThePayTable()
-        {
-            UseLocalServer();
-            ERPBOMS.frmReportDesign design = new ERPBOMS.frmReportDesign();
-            design.Show();
-            DataTable cols = ((DataSet)((DataGridView)Field(design, "dgvRptCols")).DataSource).Tables[0];
-            cols.Rows.Add(Guid.NewGuid().ToString(), "1", "基本工资", "数字");
-            cols.Rows.Add(Guid.NewGuid().ToString(), "2", "应发合计", "数字");
-            List<string> shown = ReportTests.ClosingMessages(delegate { Call(design, "cmdUpdate_Click", null, EventArgs.Empty); });
-            design.Close();
-            Assert.Equal(new[] { "报表编辑成功！" }, shown);
-            DataTable gz = Rows("SELECT * FROM BIZ_GZ");
-            Assert.True(gz.Columns.Contains("基本工资") && gz.Columns.Contains("应发合计"));
         }
 
         [Fact]

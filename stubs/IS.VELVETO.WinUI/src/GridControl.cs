@@ -156,7 +156,7 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
 
         private void HorizontalScrolled(object sender, ScrollEventArgs e)
         {
-            int left = 0, total = 0, room = ClientSize.Width - 2 - RowHeadersWidth - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
+            int left = 0, total = 0, room = ClientSize.Width - 2 - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
             foreach (DataGridViewColumn c in Columns) if (c.Visible) total += c.Width;
             foreach (DataGridViewColumn c in Columns)
             {
