@@ -4,7 +4,7 @@
  * rows, each with its code and once; 变更计量 enters measurements against a list item, each with its own code;
  * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
  * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
- * as its children.
+ * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together.
  */
 using System;
 using System.Collections.Generic;
@@ -137,6 +137,37 @@ namespace Cyroto.Tests
             Assert.Empty(messages);
             Assert.Equal("01", Rows("select CTCTNUM from BIZ_MSP_LISTMNG").Rows[0][0]);
             screen.Close();
+        }
+
+        [Fact]
+        public void ClassUnderACategoryWithATypeCodeIsFiledWithBothBoxesOfTheCode()
+        {
+            UseLocalServer();
+            Cyroto.Common.ContextCache.Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCAP) values ('p1', '0001', 'Road1', 1)",
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ, SCAP) values ('c1', '0001', 'Sect1', '0001', 1)",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, OFPRJ, OFCONT, SCAP) values ('b1', '01', 'Bridge1', '0001', '0001', 1)",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, NOCODE, OFPRJ, OFCONT, SCAP) values ('k1', '0101', 'Pier', 'T1', '0001', '0001', 1)" } });
+            Cyroto.Projects.Clients.ItemList list = new Cyroto.Projects.Clients.ItemList();
+            Form host = new Form();
+            host.Controls.Add(list);
+            host.Show();
+            Application.DoEvents();
+            TreeView tree = (TreeView)Field(list, "TreeVew_ListTree");
+            tree.SelectedNode = Find(tree.Nodes, "Pier");
+            // 添加指标类别：类型编号的第二个框里输入 01
+            ReportTests.ClosingMessages(delegate { Call(list, "AddListClass"); }, delegate (Form f)
+            {
+                Cyroto.Projects.Progress.CardDialogBasic dia = f as Cyroto.Projects.Progress.CardDialogBasic;
+                if (dia == null) return;
+                ((Cyroto.Client.InputItems.CardItem)dia.CardRuntime.GetCardItem("BIZ_PRG_PARTLIST.NOCODE")).SecondTextBox.Text = "01";
+                dia.CardRuntime.SetItemValue("BIZ_PRG_PARTLIST.DESCRIPTION", "Pier A");
+                dia.btnOk_Click(null, EventArgs.Empty);
+            });
+
+            Assert.Equal("T1-01", Rows("select NOCODE from BIZ_PRG_PARTLIST where DESCRIPTION = 'Pier A'").Rows[0][0]);
+            host.Close();
         }
     }
 }

@@ -154,10 +154,12 @@ namespace Cyroto.Client.InputItems
         }
 
         /// <summary>
-        /// 取值
+        /// 取值（分两段输入时为两段相连）
         /// </summary>
         public object GetValue()
         {
+            if (SecondTextBox != null)
+                return Convert.ToString(buttonEdit_Editor.Value) + SecondTextBox.Text;
             return buttonEdit_Editor.Value;
         }
         /// <summary>
