@@ -4,7 +4,8 @@
  * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
  * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 工资报表 (061)
  * saves an amount typed into its bound sheet; 单位部门信息 (031) and 工程项目 (018) add with every field empty
- * and with fields filled under a node.
+ * and with fields filled under a node; 报表列设计器 (061) saves names ended with Enter and refuses an empty name
+ * changing nothing.
  */
 using System;
 using System.Collections.Generic;
@@ -275,6 +276,41 @@ namespace Cyroto.Tests
             Assert.Equal(DBNull.Value, rows.Rows[0]["OFDEP"]);
             Assert.Equal("一号", rows.Rows[1]["PRJNAME"]);
             Assert.Equal("01", rows.Rows[1]["OFDEP"]);
+        }
+
+        /// <summary>
+        /// 报表列设计器：每个 增加 后键入的列名（Enter 结束），再按 修改；返回提示
+        /// </summary>
+        private static List<string> DesignColumns(params string[] Names)
+        {
+            ERPBOMS.frmReportDesign design = new ERPBOMS.frmReportDesign();
+            design.Show();
+            DataGridView grid = (DataGridView)Field(design, "dgvRptCols");
+            foreach (string name in Names)
+            {
+                Call(design, "cmdAdd_Click", null, EventArgs.Empty);
+                grid.EditingControl.Text = name;
+                Call(grid, "ProcessDataGridViewKey", new KeyEventArgs(Keys.Enter));
+            }
+            List<string> shown = ReportTests.ClosingMessages(delegate { Call(design, "cmdUpdate_Click", null, EventArgs.Empty); });
+            design.Close();
+            return shown;
+        }
+
+        [Fact]
+        public void ReportDesignerSavesNamesEndedWithEnter()
+        {
+            UseLocalServer();
+            Assert.Equal(new[] { "报表编辑成功！" }, DesignColumns("Abc", "Def"));
+            Assert.Equal(5, Rows("select * from BIZ_OTH_RPTCOLS").Rows.Count);
+        }
+
+        [Fact]
+        public void ReportDesignersRefusedUpdateChangesNothing()
+        {
+            UseLocalServer();
+            Assert.Equal(new[] { "报表编辑失败！" }, DesignColumns("Abc", ""));
+            Assert.False(Rows("select * from BIZ_GZ").Columns.Contains("Abc"));
         }
     }
 }

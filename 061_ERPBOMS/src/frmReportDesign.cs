@@ -44,12 +44,16 @@ namespace ERPBOMS{
         {
             try
             {
-                // Adds a row with a fresh key to the bound table, which the grid shows just above the
+                // Adds a row with a fresh key to the bound table, which the grid shows above the
                 // new-row placeholder (always the last row while users may add rows), and moves focus
                 // to it so the cell click handler will open the picker for it. (Mono's grid, entering
-                // the placeholder, adds a pending row of its own that shows no key.)
-                ((DataSet)dgvRptCols.DataSource).Tables[0].Rows.Add(Guid.NewGuid().ToString());
-                dgvRptCols.CurrentCell = dgvRptCols.Rows[dgvRptCols.Rows.Count - 2].Cells["colname"];
+                // the placeholder, as a name ended with Enter does, adds a pending row of its own that
+                // shows no key; the new row comes above that one.)
+                string id = Guid.NewGuid().ToString();
+                ((DataSet)dgvRptCols.DataSource).Tables[0].Rows.Add(id);
+                int i = dgvRptCols.Rows.Count - 2;
+                while (!id.Equals(dgvRptCols.Rows[i].Cells["id"].Value)) i--;
+                dgvRptCols.CurrentCell = dgvRptCols.Rows[i].Cells["colname"];
                 dgvRptCols.BeginEdit(false);
             }
             catch (Exception ex) { }
@@ -71,6 +75,11 @@ namespace ERPBOMS{
             // the service reports success by returning "1".
             DataSet ds = dgvRptCols.DataSource as DataSet;
             DataTable tbl = ds.Tables[0];
+            // Rows Mono's grid added on its own (no id, nothing typed) are dropped, as .NET's grid
+            // never commits a new row left untouched.
+            foreach (DataRow row in tbl.Select("", "", DataViewRowState.Added))
+                if (Array.TrueForAll(row.ItemArray, delegate (object v) { return v.ToString() == ""; }))
+                    tbl.Rows.Remove(row);
 
             string sn = "Cyroto.BO.LoginBO.dll";
             string md = "SaveTblStruct";

@@ -91,6 +91,10 @@ namespace Cyroto.BO
             try
             {
                 DataService ds = DataServer;
+                // 空列名 SQL Server 不收，SQLite 却会加一个无名的列；先查过各行，拒收时什么也不改
+                foreach (DataRow row in Cols.Rows)
+                    if ((row.RowState == DataRowState.Added || row.RowState == DataRowState.Modified) && row["COLNAME"].ToString() == "")
+                        return -1;
                 foreach (DataRow row in Cols.Rows)
                 {
                     if (row.RowState == DataRowState.Unchanged)
@@ -109,9 +113,6 @@ namespace Cyroto.BO
                         continue;
                     }
                     string name = row["COLNAME"].ToString();
-                    // 空列名 SQL Server 不收，SQLite 却会加一个无名的列
-                    if (name == "")
-                        return -1;
                     if (!gz.Contains(name))
                         ds.ExcuteCommand(old != null && gz.Contains(old) ? "alter table [BIZ_GZ] rename column [" + old + "] to [" + name + "]"
                             : "alter table [BIZ_GZ] add [" + name + "] " + (row["COLTYPE"].ToString() == "数字" ? "DECIMAL(18,4) DEFAULT 0" : "NVARCHAR(255)"));
