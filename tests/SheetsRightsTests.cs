@@ -5,7 +5,8 @@
  * form as its screen node alone; 权限包上传 putting a role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传
  * new categories and sheets, on the application server
  * (its own host on a free port); 功能授权 saving a role's functions beside its 指令授权 grant; 分部分项下载 after an
- * upload. Run on a copy of the template database in local-service mode.
+ * upload; 资源管理's 新建表单 opening a designer page of its own each time beside 表单编辑's. Run on a copy of
+ * the template database in local-service mode.
  */
 using System;
 using System.Data;
@@ -17,6 +18,8 @@ using Cyroto.Client;
 using Cyroto.Client.BizUIS.Controls;
 using Cyroto.Client.DOC.DataBackup;
 using Cyroto.Client.FunctionAccredit;
+using Cyroto.ClientUI;
+using Cyroto.Clinet.DOC.DesignSheetEx;
 using Cyroto.Common.ContextCache;
 using Cyroto.Interfaces;
 using Cyroto.Security.AuthStruct;
@@ -72,6 +75,40 @@ namespace Cyroto.Tests
             finally
             {
                 editor.Dispose();
+            }
+        }
+
+        [Fact]
+        public void NewSheetInTheResourceManagerOpensADesignerPageEachTime()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            Client.RunTimeUI.MainForm main = new Client.RunTimeUI.MainForm();
+            try
+            {
+                main.Show();
+                Application.DoEvents();
+                DockManager dock = (DockManager)typeof(FennoNex.MainForm).GetField("dockManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                // 表单编辑 open, then 资源管理 → 表单列表 → 公共资源 → 表单, 新建表单 twice; 表单编辑 started again keeps its one page
+                CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105");
+                Form manager = CallBiz("e4a7c1d0-0000-4000-8005-000000000002");
+                TreeView tree = (TreeView)Field(manager, "SheetTree");
+                ((TabControl)tree.Parent.Parent).SelectedTab = (TabPage)tree.Parent;
+                Application.DoEvents();
+                tree.SelectedNode = Find(tree.Nodes, "公共资源");
+                tree.SelectedNode = Find(tree.SelectedNode.Nodes, "表单");
+                int docs = dock.Documents.Length;
+                Call(manager, "Excute", "@SheetNewMode");
+                Call(manager, "Excute", "@SheetNewMode");
+                CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105");
+                Assert.Equal(docs + 2, dock.Documents.Length);
+                Assert.NotNull(((FormDesignSheet)dock.Documents[docs + 1].Controls[0].Controls[0]).Cell);
+            }
+            finally
+            {
+                Cache.CustomCache.Remove("63B5B22C-2063-4079-A238-913B5AA35BF1");
+                main.Dispose();
             }
         }
 

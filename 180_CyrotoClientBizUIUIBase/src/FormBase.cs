@@ -4,7 +4,9 @@
  * parameters. Start shows the screen, and so does Show, which the screens that override Start call:
  * docked in the main window when one is registered as the layout (WinUILayout) in the cache, else
  * as a window of its own. A screen with no title of its own docks under its business's name
- * (SYS_BIZ.DESCRIPTION of its GUID, the name its start-page node shows).
+ * (SYS_BIZ.DESCRIPTION of its GUID, the name its start-page node shows). A screen started through
+ * base Start docks under its GUID, so starting it again activates its page; a form that another
+ * screen shows (资源管理's 表单模板维护) docks under a key of its own, each in its own page.
  */
 using System.Data;
 using System.Windows.Forms;
@@ -42,10 +44,16 @@ namespace Cyroto.Client.BizUI.UIBase
         }
 
         /// <summary>
+        /// 经 Start 打开的业务界面，停靠时以 GUID 为键
+        /// </summary>
+        private bool _Started = false;
+
+        /// <summary>
         /// 业务入口，args 为业务参数
         /// </summary>
         public virtual void Start(object[] args)
         {
+            _Started = true;
             this.Show();
         }
 
@@ -75,7 +83,7 @@ namespace Cyroto.Client.BizUI.UIBase
                     this.Text = biz.Tables[2].Rows[0]["DESCRIPTION"].ToString();
             }
             layout.GetType().GetMethod("AddControl").Invoke(layout,
-                new object[] { this.GUID == "" ? System.Guid.NewGuid().ToString() : this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
+                new object[] { this.GUID == "" || !_Started ? System.Guid.NewGuid().ToString() : this.GUID, this.Text, this.Icon, host, LayoutDockType.DockFill, "" });
             //窗体自行关闭（如“退出”）或释放时一并关闭它的停靠页，再次打开时重新停靠
             this.Disposed += delegate
             {
