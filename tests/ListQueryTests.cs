@@ -6,7 +6,9 @@
  * a cell is being edited; a table double-clicked in
  * 121 表关系's tree goes into the focused row and is saved; 063 卡片运行时 (人员卡片) files a record made
  * under a department with that department, and shows an empty list for a query that finds no one; 072 安全事故,
- * its list wider than its view, shows its last column with the scroll bar at its right end.
+ * its list wider than its view, shows its last column with the scroll bar at its right end, and one column more
+ * a click of its left arrow; 014 安全预案's row picked by its header is the current row; 121's 添加
+ * with a cell editor open keeps the grid's columns and rows.
  */
 using System;
 using System.Collections.Generic;
@@ -311,6 +313,92 @@ namespace Cyroto.Tests
                 bar.Value = bar.Maximum - bar.LargeChange + 1;
                 Call(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value, ScrollOrientation.HorizontalScroll));
                 Assert.True(grid.GetColumnDisplayRectangle(grid.Columns["TYPE"].Index, false).Right <= grid.ClientSize.Width);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 072 安全事故: an accident listed, two columns widened, the scroll bar at its right end, then its left arrow
+        /// clicked back to its left end
+        /// </summary>
+        [Fact]
+        public void AccidentListScrolledBackLeftShowsOneColumnMoreAClick()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_SAF_ACCIDENT (ID, OFCTCT, STEP, TYPE) VALUES ('b7c70000-0000-4000-8000-000000000031', '01', 'StepOne', 'Fire')");
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz("4A137AF5-00DE-4425-BAE3-3AB8069C46DE"); screen.Show(); });
+            try
+            {
+                screen.LoadAll();
+                Application.DoEvents();
+                DataGridView grid = (DataGridView)Field(Field(screen, "gridControl1"), "Grid");
+                grid.Columns["STEP"].Width = grid.Columns["TYPE"].Width = 400;
+                Application.DoEvents();
+                ScrollBar bar = (ScrollBar)typeof(DataGridView).GetProperty("HorizontalScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+                bar.Value = bar.Maximum - bar.LargeChange + 1;
+                Call(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value, ScrollOrientation.HorizontalScroll));
+                List<DataGridViewColumn> shown = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).ToList();
+                for (int first = shown.IndexOf(grid.Columns[grid.HitTest(grid.RowHeadersWidth + 2, 5).ColumnIndex]); first > 0; )
+                {
+                    Call(bar, "SmallDecrement");
+                    Application.DoEvents();
+                    Assert.Equal(shown[--first].Name, grid.Columns[grid.HitTest(grid.RowHeadersWidth + 2, 5).ColumnIndex].Name);
+                }
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 014 安全预案: two plans listed (加载全部数据), the second one's row header clicked
+        /// </summary>
+        [Fact]
+        public void PlanPickedByItsRowHeaderIsTheCurrentRow()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_SAF_COUNTERPLANE (ID, CODE, NAME) VALUES ('b7c70000-0000-4000-8000-000000000041', '0001', 'PlanOne')");
+            Sql("INSERT INTO BIZ_SAF_COUNTERPLANE (ID, CODE, NAME) VALUES ('b7c70000-0000-4000-8000-000000000042', '0002', 'PlanTwo')");
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz("95976341-BF51-4205-992F-04200A0B6C16"); screen.Show(); });
+            try
+            {
+                screen.LoadAll();
+                Application.DoEvents();
+                DataGridView grid = (DataGridView)Field(Field(screen, "gridControl1"), "Grid");
+                System.Drawing.Rectangle row = grid.GetRowDisplayRectangle(1, false);
+                Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, row.Y + 5, 0));
+                Assert.Same(((DataRowView)grid.Rows[1].DataBoundItem).Row, Call(screen, "GetCurrentDataRow"));
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 121 表关系: 添加, EXPRESSION's button editor opened, 添加 again
+        /// </summary>
+        [Fact]
+        public void RelationAddWithAnEditorOpenKeepsTheGrid()
+        {
+            UseLocalServer();
+            ListMainForm screen = (ListMainForm)CallBiz("ecc04158-dae5-479d-b297-b3c5c4123c4f");
+            try
+            {
+                screen.Show();
+                Press(screen.MyToolStrip, "添加");
+                DataGridView grid = (DataGridView)Field(Field(screen, "gridControl1"), "Grid");
+                grid.CurrentCell = grid.Rows[0].Cells["EXPRESSION"];
+                grid.BeginEdit(true);
+                Press(screen.MyToolStrip, "添加");
+                Assert.Equal(2, grid.Rows.Count);
+                Assert.True(grid.Columns["EXPRESSION"].Visible);
             }
             finally
             {

@@ -148,22 +148,39 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid
     {
         // Mono's grid scrolls by whole columns and finds the first one shown by widths that count the hidden columns, so
         // at the right end of its scroll bar the last columns stayed out of view: the first column shown is the first
-        // visible one that starts at or past the bar's value, or else the one from which the rest fit (inside the border).
+        // visible one that starts at or past the bar's value, or else the one from which the rest fit (inside the border);
+        // going left, the one whose span holds the bar's value (the bar's events that end a move repeat its value). Its left
+        // arrow stepped back by the width of the first column shown: it steps back to the start of the column before it.
         private static readonly System.Reflection.FieldInfo FirstColumn = typeof(DataGridView).GetField("first_col_index",
             System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        private int scrolledTo, shownLeft;
+        private bool scrollingLeft;
 
         public EditingGrid() { if (FirstColumn != null) HorizontalScrollBar.Scroll += HorizontalScrolled; }
 
         private void HorizontalScrolled(object sender, ScrollEventArgs e)
         {
-            int left = 0, total = 0, room = ClientSize.Width - 2 - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
-            foreach (DataGridViewColumn c in Columns) if (c.Visible) total += c.Width;
+            int left = 0, total = 0, back = 0, room = ClientSize.Width - 2 - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
+            foreach (DataGridViewColumn c in Columns) if (c.Visible) { if (total < shownLeft) back = total; total += c.Width; }
+            if (e.Type == ScrollEventType.SmallDecrement && scrolledTo == HorizontalScrollBar.Value) e.NewValue = back;
+            if (e.NewValue != scrolledTo) { scrollingLeft = e.NewValue < scrolledTo; scrolledTo = e.NewValue; }
             foreach (DataGridViewColumn c in Columns)
             {
                 if (!c.Visible) continue;
-                if (left >= e.NewValue || total - left <= room) { FirstColumn.SetValue(this, c.DisplayIndex); Invalidate(); return; }
+                if ((scrollingLeft ? left + c.Width > e.NewValue : left >= e.NewValue) || total - left <= room) { FirstColumn.SetValue(this, c.DisplayIndex); shownLeft = left; Invalidate(); return; }
                 left += c.Width;
             }
+        }
+
+        /// <summary>A click on a row header makes that row current, as .NET's grid does (Mono's selected it and left the current
+        /// cell on the row it was on).</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            int column = CurrentCell != null && CurrentCell.OwningColumn.Visible ? CurrentCell.ColumnIndex : -1;
+            foreach (DataGridViewColumn c in Columns) if (column < 0 && c.Visible) column = c.Index;
+            if (hit.Type == DataGridViewHitTestType.RowHeader && column >= 0) SetCurrentCellAddressCore(column, hit.RowIndex, false, true, true);
+            base.OnMouseDown(e);
         }
 
         protected override bool ProcessDialogKey(Keys keyData)

@@ -215,6 +215,8 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
         {
             DataGridView g = Grid;
             if (g == null || rebuilding) return;
+            // The open cell editor ends first: Mono's grid kept it open as its columns went, floating over a grid with none.
+            CloseEditor();
             rebuilding = true;
             try
             {
