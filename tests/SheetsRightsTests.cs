@@ -101,7 +101,7 @@ namespace Cyroto.Tests
                 int docs = dock.Documents.Length;
                 Call(manager, "Excute", "@SheetNewMode");
                 Call(manager, "Excute", "@SheetNewMode");
-                CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105");
+                Assert.False(CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105").Visible);
                 Assert.Equal(docs + 2, dock.Documents.Length);
                 Assert.NotNull(((FormDesignSheet)dock.Documents[docs + 1].Controls[0].Controls[0]).Cell);
             }

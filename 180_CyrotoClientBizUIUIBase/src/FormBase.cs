@@ -68,6 +68,13 @@ namespace Cyroto.Client.BizUI.UIBase
                 base.Show();
                 return;
             }
+            //再次启动已停靠着的业务：主程序激活它那一页，新开的这个窗体不再显示（否则它未停靠，留作空白窗口）
+            if (_Started && this.GUID != "" && (bool)layout.GetType().GetMethod("Contains", new System.Type[] { typeof(string), typeof(LayoutDockType) })
+                .Invoke(layout, new object[] { this.GUID, LayoutDockType.DockFill }))
+            {
+                layout.GetType().GetMethod("ActiveControl").Invoke(layout, new object[] { this.GUID, LayoutDockType.DockFill });
+                return;
+            }
             //停靠到主程序：窗体放进一个 ControlBase 里交给主程序
             ControlBase host = new ControlBase();
             host.GUID = this.GUID;
