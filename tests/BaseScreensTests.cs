@@ -137,6 +137,11 @@ namespace Cyroto.Tests
             {
                 Added.Add(new object[] { Key, Description, ToAddControl, DockType });
             }
+
+            public bool Contains(string Key, LayoutDockType DockType)
+            {
+                return false;
+            }
         }
 
         [Fact]

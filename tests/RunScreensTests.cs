@@ -45,6 +45,11 @@ namespace Cyroto.Tests
                 page.Show();
                 Pages[Key] = page;
             }
+
+            public bool Contains(string Key, LayoutDockType DockType)
+            {
+                return false;
+            }
         }
 
         private static void Sql(string sql)
