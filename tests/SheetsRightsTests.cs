@@ -90,7 +90,7 @@ namespace Cyroto.Tests
                 main.Show();
                 Application.DoEvents();
                 DockManager dock = (DockManager)typeof(FennoNex.MainForm).GetField("dockManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                // 表单编辑 open, then 资源管理 → 表单列表 → 公共资源 → 表单, 新建表单 twice; 表单编辑 started again keeps its one page
+                // 表单编辑 open, then 资源管理 → 表单列表 → 公共资源 → 表单, 新建表单 twice; 表单编辑 started again activates its one page and shows no new form
                 CallBiz("8D2E6F99-A68F-4df1-8359-60AAD24E9105");
                 Form manager = CallBiz("e4a7c1d0-0000-4000-8005-000000000002");
                 TreeView tree = (TreeView)Field(manager, "SheetTree");
