@@ -4,7 +4,8 @@
  * rows, each with its code and once; 变更计量 enters measurements against a list item, each with its own code;
  * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
  * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
- * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together.
+ * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
+ * typed in the second box taken out of that box.
  */
 using System;
 using System.Collections.Generic;
@@ -142,6 +143,18 @@ namespace Cyroto.Tests
         [Fact]
         public void ClassUnderACategoryWithATypeCodeIsFiledWithBothBoxesOfTheCode()
         {
+            Assert.Equal("T1-01", ClassFiledUnderPier("01"));
+        }
+
+        [Fact]
+        public void SpaceTypedInTheSecondBoxOfATypeCodeLeavesItsPrefix()
+        {
+            Assert.Equal("T1-01", ClassFiledUnderPier("0 1"));
+        }
+
+        // 添加指标类别 under category Pier (类型编号 T1): the second box of 类型编号 is typed key by key, and the class filed
+        private static object ClassFiledUnderPier(string typed)
+        {
             UseLocalServer();
             Cyroto.Common.ContextCache.Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
             Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
@@ -156,18 +169,18 @@ namespace Cyroto.Tests
             Application.DoEvents();
             TreeView tree = (TreeView)Field(list, "TreeVew_ListTree");
             tree.SelectedNode = Find(tree.Nodes, "Pier");
-            // 添加指标类别：类型编号的第二个框里输入 01
             ReportTests.ClosingMessages(delegate { Call(list, "AddListClass"); }, delegate (Form f)
             {
                 Cyroto.Projects.Progress.CardDialogBasic dia = f as Cyroto.Projects.Progress.CardDialogBasic;
                 if (dia == null) return;
-                ((Cyroto.Client.InputItems.CardItem)dia.CardRuntime.GetCardItem("BIZ_PRG_PARTLIST.NOCODE")).SecondTextBox.Text = "01";
+                TextBox second = ((Cyroto.Client.InputItems.CardItem)dia.CardRuntime.GetCardItem("BIZ_PRG_PARTLIST.NOCODE")).SecondTextBox;
+                foreach (char c in typed)
+                    second.SelectedText = c.ToString();
                 dia.CardRuntime.SetItemValue("BIZ_PRG_PARTLIST.DESCRIPTION", "Pier A");
                 dia.btnOk_Click(null, EventArgs.Empty);
             });
-
-            Assert.Equal("T1-01", Rows("select NOCODE from BIZ_PRG_PARTLIST where DESCRIPTION = 'Pier A'").Rows[0][0]);
             host.Close();
+            return Rows("select NOCODE from BIZ_PRG_PARTLIST where DESCRIPTION = 'Pier A'").Rows[0][0];
         }
     }
 }

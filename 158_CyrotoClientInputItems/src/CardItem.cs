@@ -185,12 +185,15 @@ namespace Cyroto.Client.InputItems
             return SecondTextBox == null ? null : SecondTextBox.Text;
         }
         /// <summary>
-        /// 设第二段的值
+        /// 设第二段的值；光标留在原处，输入时去掉的字符之后接着输入
         /// </summary>
         public void SetSecondValue(string DisplayText, object Value)
         {
-            if (SecondTextBox != null)
-                SecondTextBox.Text = Value == null ? DisplayText : Value.ToString();
+            if (SecondTextBox == null)
+                return;
+            int caret = SecondTextBox.SelectionStart;
+            SecondTextBox.Text = Value == null ? DisplayText : Value.ToString();
+            SecondTextBox.SelectionStart = Math.Min(caret, SecondTextBox.TextLength);
         }
 
         protected virtual void OnValueChanged(object Value)

@@ -471,8 +471,9 @@ namespace Cyroto.Projects.Clients
                             return;
                         }
 
-                        // Spaces are removed and written back, so A 1 becomes A1. This check and
-                        // the hyphen check below both test the original text.
+                        // Spaces are removed and written back, so A 1 becomes A1; a value handed on
+                        // by the second box is written back to that box, after the fixed prefix.
+                        // This check and the hyphen check below both test the original text.
                         if (strvalue.Contains(" "))
                         {
                             #region 通知
@@ -482,7 +483,10 @@ namespace Cyroto.Projects.Clients
                             tip.RemoveAll();
                             tip.Show("不允许输入空格！", tb.FirstTextBox, new System.Drawing.Point(20, -64));
                             #endregion
-                            tb.SetValue(strvalue.Replace(" ", ""));
+                            if (tb.SecondTextBox != null && strvalue == tb.SecondTextBox.Text)
+                                tb.SetSecondValue(strvalue.Replace(" ", ""), strvalue.Replace(" ", ""));
+                            else
+                                tb.SetValue(strvalue.Replace(" ", ""));
                         }
 
                         // A hyphen in a single text box is stripped, because the system adds
