@@ -5,7 +5,7 @@
  * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
  * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
  * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
- * typed in the second box taken out of that box.
+ * typed in the second box taken out of that box; a space typed in a one-box code is taken out where it was typed.
  */
 using System;
 using System.Collections.Generic;
@@ -143,17 +143,24 @@ namespace Cyroto.Tests
         [Fact]
         public void ClassUnderACategoryWithATypeCodeIsFiledWithBothBoxesOfTheCode()
         {
-            Assert.Equal("T1-01", ClassFiledUnderPier("01"));
+            Assert.Equal("T1-01", ClassFiledUnder("Pier", "01"));
         }
 
         [Fact]
         public void SpaceTypedInTheSecondBoxOfATypeCodeLeavesItsPrefix()
         {
-            Assert.Equal("T1-01", ClassFiledUnderPier("0 1"));
+            Assert.Equal("T1-01", ClassFiledUnder("Pier", "0 1"));
         }
 
-        // 添加指标类别 under category Pier (类型编号 T1): the second box of 类型编号 is typed key by key, and the class filed
-        private static object ClassFiledUnderPier(string typed)
+        [Fact]
+        public void SpaceTypedInAOneBoxTypeCodeIsTakenOutWhereItWasTyped()
+        {
+            Assert.Equal("T2", ClassFiledUnder("Bridge1", "T 2"));
+        }
+
+        // 添加指标类别 under structure Bridge1 (类型编号 in one box) or category Pier (类型编号 T1, typed in the second box):
+        // the code is typed key by key, and the class filed
+        private static object ClassFiledUnder(string parent, string typed)
         {
             UseLocalServer();
             Cyroto.Common.ContextCache.Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
@@ -168,14 +175,15 @@ namespace Cyroto.Tests
             host.Show();
             Application.DoEvents();
             TreeView tree = (TreeView)Field(list, "TreeVew_ListTree");
-            tree.SelectedNode = Find(tree.Nodes, "Pier");
+            tree.SelectedNode = Find(tree.Nodes, parent);
             ReportTests.ClosingMessages(delegate { Call(list, "AddListClass"); }, delegate (Form f)
             {
                 Cyroto.Projects.Progress.CardDialogBasic dia = f as Cyroto.Projects.Progress.CardDialogBasic;
                 if (dia == null) return;
-                TextBox second = ((Cyroto.Client.InputItems.CardItem)dia.CardRuntime.GetCardItem("BIZ_PRG_PARTLIST.NOCODE")).SecondTextBox;
+                Cyroto.Client.InputItems.CardItem code = (Cyroto.Client.InputItems.CardItem)dia.CardRuntime.GetCardItem("BIZ_PRG_PARTLIST.NOCODE");
                 foreach (char c in typed)
-                    second.SelectedText = c.ToString();
+                    if (code.SecondTextBox != null) code.SecondTextBox.SelectedText = c.ToString();
+                    else code.buttonEdit_Editor.SelectedText = c.ToString();
                 dia.CardRuntime.SetItemValue("BIZ_PRG_PARTLIST.DESCRIPTION", "Pier A");
                 dia.btnOk_Click(null, EventArgs.Empty);
             });

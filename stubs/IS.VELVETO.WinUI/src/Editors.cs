@@ -164,7 +164,13 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
         public string DisplayText
         {
             get { return box.Text; }
-            set { settingDisplay = true; try { box.Text = value ?? ""; } finally { settingDisplay = false; } }
+            set
+            {
+                // The caret stays where it was, so a value cleaned while it is typed takes the next key at its place.
+                int caret = box.SelectionStart;
+                settingDisplay = true;
+                try { box.Text = value ?? ""; box.SelectionStart = Math.Min(caret, box.TextLength); } finally { settingDisplay = false; }
+            }
         }
         /// <summary>Text typed by the user (or set through Text) becomes the value too.</summary>
         protected override void OnTextChanged(EventArgs e)
