@@ -3,8 +3,9 @@
  * their name as the action flag; a TreeLoading handler that sets Handled keeps the tree as it is;
  * saving refuses a missing principal or a missing node list.
  * The organisation designer (005): a new department takes the next code under its unit, an edited
- * position keeps its code, units and departments are told apart by the level of their code, a new
- * user joins the role with the password of an empty text. The indicator designer (035): a new
+ * position keeps its code, a deleted position takes the roles and users of its sub-positions, units
+ * and departments are told apart by the level of their code, a new user joins the role with the
+ * password of an empty text. The indicator designer (035): a new
  * metric set is created as a table and filed under its category, an item added to a set becomes a
  * column of its table. The wage-change screen (022) records each pay change once, with the
  * difference from the record before. The tree-and-grid screen (060) shows the rows under a double
@@ -13,6 +14,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Cyroto.Auths.AuthDesigner;
 using Cyroto.Client;
@@ -109,6 +111,45 @@ namespace Cyroto.Tests
             Assert.True(node.ISLeader);
             Assert.Equal(1, Count("select count(*) from BIZ_DEP_POSITION where ID = 'p1' and POSTCODE = '01' and NAME = '会计主管' and ISLEADER = 1"));
             Assert.Equal(1, Count("select count(*) from BIZ_DEP_POSITION"));
+        }
+
+        /// <summary>
+        /// Runs Act while the OK of each message box it shows is pressed.
+        /// </summary>
+        private static void AnsweringOK(Action Act)
+        {
+            Timer ok = new Timer();
+            ok.Interval = 200;
+            ok.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "OK").ToList()) b.PerformClick();
+            };
+            ok.Start();
+            try { Act(); }
+            finally { ok.Stop(); }
+        }
+
+        [Fact]
+        public void DeletedPositionTakesTheRolesAndUsersOfItsSubPositions()
+        {
+            UseLocalServer();
+            CacheOrganisationCodes();
+            DACClient.ExcuteCommands(new string[] {
+                "insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('p1', '01', '会计', '0101')",
+                "insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('p2', '0101', '出纳', '0101')",
+                "insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('p3', '02', '技术员', '0101')",
+                "insert into SYS_ROLES (ID, ROLECODE, ROLENAME, ROLETYPE, OFPOST) values ('r1', 'R1', '会计组', 1, '01')",
+                "insert into SYS_ROLES (ID, ROLECODE, ROLENAME, ROLETYPE, OFPOST) values ('r2', 'R2', '出纳组', 1, '0101')",
+                "insert into SYS_ROLES (ID, ROLECODE, ROLENAME, ROLETYPE, OFPOST) values ('r3', 'R3', '技术组', 1, '02')",
+                "insert into SYS_USERS (ID, USERNAME, USERROLE) values ('u1', 'li', 'R1')",
+                "insert into SYS_USERS (ID, USERNAME, USERROLE) values ('u2', 'zhao', 'R2')",
+                "insert into SYS_USERS (ID, USERNAME, USERROLE) values ('u3', 'sun', 'R3')" });
+            AnsweringOK(() => new Position("会计", "p1", "01").Delete());
+            Assert.Equal(1, Count("select count(*) from SYS_ROLES where ROLECODE = 'R3'"));
+            Assert.Equal(0, Count("select count(*) from SYS_ROLES where ROLECODE in ('R1', 'R2')"));
+            Assert.Equal(0, Count("select count(*) from SYS_USERS where USERNAME in ('li', 'zhao')"));
+            Assert.Equal(1, Count("select count(*) from SYS_USERS where USERNAME = 'sun' and USERROLE = 'R3'"));
         }
 
         [Fact]

@@ -2,8 +2,8 @@
  * Models an organisation's units, departments, positions and roles as objects that insert, rename
  * and delete their own database rows, and converts them to and from TreeView nodes. Every object
  * carries a display text, a GUID ID and a hierarchical code. New asks BizCommon for the next code
- * under a parent code. Delete first calls AuthCommonRuntime.DeleteAuth for the item's code and
- * type flag, then removes the item, the rows below it and the users holding its roles. Translator
+ * under a parent code. Delete removes the item, the rows below it and the users holding its roles,
+ * then calls AuthCommonRuntime.DeleteAuth for the item's code and type flag. Translator
  * keeps the flag, code and ID in a Selection on the node's Tag, and it rebuilds objects from that
  * Selection plus lookups against an ancestor department.
  */
@@ -261,14 +261,14 @@ namespace Cyroto.Security.AuthStruct
                 "Delete from BIZ_DEP_BASEINFO where Code like '" + SQL.QuoteValue(this.ObjectCode) + "%'";
             sDelSql = sdelUser + ";\r\n" + sRoles + ";\r\n" + sdelDepPost + ";\r\n" + sdelPsn + ";\r\n" + sdelDep + ";\r\n";
 
-            // DeleteAuth is called with this code and the unit's type flag before the SQL batch
-            // runs. The batch then goes through ExecSql, so on non-SQLite servers its five deletes
+            // DeleteAuth is called with this code and the unit's type flag after the SQL batch
+            // succeeds. The batch goes through ExecSql, so on non-SQLite servers its five deletes
             // commit or roll back together.
-            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
-            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
-
             if (!SQL.ExecSql(sDelSql))
                 throw new Exception("删除数据错误");
+
+            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
+            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
         }
         #endregion
 
@@ -295,7 +295,7 @@ namespace Cyroto.Security.AuthStruct
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (this.ObjectID ?? "").GetHashCode() ^ (this.ObjectCode ?? "").GetHashCode();
         }
 
         #endregion
@@ -435,23 +435,23 @@ namespace Cyroto.Security.AuthStruct
             string sDelAuth;
             string sDelRoles;
 
-            // Users and roles are matched on the exact post code, while position rows are deleted
-            // with LIKE 'code%'. Users go first because their subquery reads SYS_ROLES, which the
+            // Users, roles and position rows are all matched with LIKE 'code%', so subordinate
+            // positions are covered too. Users go first because their subquery reads SYS_ROLES, which the
             // next statement empties.
             sDelAuth =
                 "Delete from SYS_USERS where UserRole in "
-                + "(Select RoleCode from SYS_ROLES where OfPost = '" + SQL.QuoteValue(this.ObjectCode) + "') ";
+                + "(Select RoleCode from SYS_ROLES where OfPost like '" + SQL.QuoteValue(this.ObjectCode) + "%') ";
             sDelRoles =
-                "Delete from SYS_ROLES where OfPost = '" + SQL.QuoteValue(this.ObjectCode) + "' ";
+                "Delete from SYS_ROLES where OfPost like '" + SQL.QuoteValue(this.ObjectCode) + "%' ";
             sDelSql = "Delete from BIZ_DEP_POSITION where PostCode like '" + SQL.QuoteValue(this.ObjectCode) + "%' ";
 
             sDelSql = sDelAuth + ";\r\n" + sDelRoles + ";\r\n" + sDelSql;
 
-            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
-            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
-
             if (!SQL.ExecSql(sDelSql))
                 throw new Exception("删除数据错误");
+
+            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
+            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
         }
         #endregion
         /// <summary>
@@ -623,11 +623,11 @@ namespace Cyroto.Security.AuthStruct
 
             sDelSql = sDelAuth + ";\r\n" + sDelSql;
 
-            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
-            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
-
             if (!SQL.ExecSql(sDelSql))
                 throw new Exception("删除数据错误");
+
+            object stru = new AuthUnitStruct() { AuthActor = this.ObjectCode, ActorTypeFlag = this.TypeFlag };
+            AuthCommonRuntime.DeleteAuth((AuthUnitStruct)stru);
         }
         #endregion
 
@@ -674,8 +674,8 @@ namespace Cyroto.Security.AuthStruct
 
         #region override Equals
         /// <summary>
-        /// RoleType is compared by reference, since RoleType does not override Equals, so
-        /// separately loaded roles differ unless they share one RoleType instance. ObjectCode is
+        /// RoleType is compared by its TypeID, so separately loaded roles of the same type can
+        /// compare equal. ObjectCode is
         /// not compared.
         /// </summary>
         public override bool Equals(object obj)
@@ -684,7 +684,9 @@ namespace Cyroto.Security.AuthStruct
             i = obj as Role;
             if (i != null)
             {
-                if (i.Text.Trim() == this.Text.Trim() && i.RoleType == this.RoleType && i.TypeFlag.ToLower() == this.TypeFlag.ToLower()
+                if (i.Text.Trim() == this.Text.Trim()
+                    && (i.RoleType == this.RoleType || (i.RoleType != null && this.RoleType != null && i.RoleType.TypeID == this.RoleType.TypeID))
+                    && i.TypeFlag.ToLower() == this.TypeFlag.ToLower()
                     && i.ObjectID == this.ObjectID)
                     return true;
             }
