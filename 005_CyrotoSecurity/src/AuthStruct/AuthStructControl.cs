@@ -439,8 +439,10 @@ namespace Cyroto.Security.AuthStruct
                 // The flag is cleared only after every node has been written.
                 ExAddFL.Changed = false;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
         #endregion
 
@@ -829,8 +831,8 @@ namespace Cyroto.Security.AuthStruct
 
         /// <summary>
         /// Deletes a node's records and everything that depends on them, and then removes the node
-        /// and its diagram subtree. Permissions tied to the node's code are deleted before the SQL
-        /// runs.
+        /// and its diagram subtree. Permissions tied to the node's code are deleted after the SQL
+        /// succeeds.
         /// </summary>
         private void RemoveNode(ExNode node)
         {
@@ -861,12 +863,11 @@ namespace Cyroto.Security.AuthStruct
                             }
                         case ExNode.NodeTypeEnum.Position:
                             {
-                                // Users and roles are matched on this position's exact code, while
-                                // positions are matched by prefix. Sub-positions that start with
-                                // the code are deleted, but their own roles and users are left in
-                                // place.
-                                sql = "Delete from SYS_USERS where UserRole in (Select RoleCode from SYS_ROLES where OfPost = '" + EscapeSql(node.Code) + "') ;";
-                                sql = sql + "\r\n Delete from SYS_ROLES where OfPost = '" + EscapeSql(node.Code) + "' ;";
+                                // Users, roles and positions are all matched by prefix, so
+                                // sub-positions that start with the code are deleted together
+                                // with their own roles and users.
+                                sql = "Delete from SYS_USERS where UserRole in (Select RoleCode from SYS_ROLES where OfPost like '" + EscapeSql(node.Code) + "%') ;";
+                                sql = sql + "\r\n Delete from SYS_ROLES where OfPost like '" + EscapeSql(node.Code) + "%' ;";
                                 sql = sql + "\r\n Delete from BIZ_DEP_POSITION where PostCode like '" + EscapeSql(node.Code) + "%' ;";
                                 auth.ActorTypeFlag = "@POSITION";
                                 break;
@@ -883,11 +884,11 @@ namespace Cyroto.Security.AuthStruct
                     // are touched, and the node is still taken off the diagram.
                     if (!string.IsNullOrEmpty(sql))
                     {
-                        AuthCommonRuntime.DeleteAuth(auth);
-                        // When the batch fails, the node stays on the diagram. The permissions
-                        // have already been deleted by then.
+                        // When the batch fails, the node stays on the diagram and its permissions
+                        // are kept.
                         if (false == SQL.ExecSql(sql))
                             return;
+                        AuthCommonRuntime.DeleteAuth(auth);
                     }
                     DeleteNode(node);
                     ExAddFL.Changed = true;
@@ -1137,12 +1138,12 @@ namespace Cyroto.Security.AuthStruct
                             node1.FillColor = System.Drawing.Color.FromArgb(Convert.ToInt32(row["NodeColor"]));
                         if (row["NodeStyle"] != System.DBNull.Value)
                             node1.Shape.Style = (Lassalle.Flow.ShapeStyle)row["NodeStyle"];
-                        // A first-layer position links only to a Dept node whose Code equals
-                        // TODEP, so a position whose TODEP names a Unit is drawn unlinked.
+                        // A first-layer position links to the Dept or Unit node whose Code equals
+                        // TODEP.
                         string upCode = Convert.ToString(row["TODEP"]);
                         foreach (ExNode node in ExAddFL.Nodes)
                         {
-                            if ((node is AuthUnitControl_Dept) == false)
+                            if ((node is AuthUnitControl_Dept) == false && (node is AuthUnitControl_Unit) == false)
                             {
                                 continue;
                             }
