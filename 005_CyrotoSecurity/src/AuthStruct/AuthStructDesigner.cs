@@ -145,7 +145,10 @@ namespace Cyroto.Security.AuthStruct
                         break;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("操作失败！\r\n失败原因：" + ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
             return base.InvokeMessage(Message);
         }
 
@@ -235,10 +238,10 @@ namespace Cyroto.Security.AuthStruct
                         }
                         break;
                     case "@DEP":
-                        // A department whose parent is treeView1.TopNode counts as first level
+                        // A department whose parent is a root node of the tree counts as first level
                         // here. It may add a unit or a department but not a position, while deeper
                         // departments may add departments and positions.
-                        if (treeView1.SelectedNode.Parent == treeView1.TopNode)
+                        if (treeView1.SelectedNode.Parent != null && treeView1.SelectedNode.Parent.Parent == null)
                         {
                             switch (e.ClickedItem.Text.Replace(" ", ""))
                             {
@@ -824,7 +827,7 @@ namespace Cyroto.Security.AuthStruct
                         case "@DEP":
                             // Uses the same first-level test as TreeContextMenu_ItemClicked, so
                             // the menu offered and the actions handled stay in step.
-                            if (treeView1.SelectedNode.Parent == treeView1.TopNode)
+                            if (treeView1.SelectedNode.Parent != null && treeView1.SelectedNode.Parent.Parent == null)
                             {
                                 TreeContextMenu.Items.Add("添加部门", GetNextLevelTreeNodeImage());
                                 TreeContextMenu.Items.Add("-");
@@ -953,7 +956,7 @@ namespace Cyroto.Security.AuthStruct
             {
                 // A first-level department enables adding departments but not positions, matching
                 // its context menu.
-                if (treeView1.SelectedNode.Parent == treeView1.TopNode)
+                if (treeView1.SelectedNode.Parent != null && treeView1.SelectedNode.Parent.Parent == null)
                 {
                     SetToolItemEnable("添加单位", false, true);
                     SetToolItemEnable("添加部门", true, true);
