@@ -36,8 +36,8 @@ namespace Cyroto.Security.AuthStruct
             if (ModuleTreeView.SelectedNode == null)
                 ModuleTreeView.SelectedNode = ModuleTreeView.TopNode;
 
-            GroupContextMenu.Items[1].Enabled = (ModuleTreeView.SelectedNode.Text != "没有分组的项" || ModuleTreeView.SelectedNode.Text != "所有分组");
-            GroupContextMenu.Items[2].Enabled = (ModuleTreeView.SelectedNode.Text != "没有分组的项" || ModuleTreeView.SelectedNode.Text != "所有分组"); 
+            GroupContextMenu.Items[1].Enabled = (ModuleTreeView.SelectedNode.Text != "没有分组的项" && ModuleTreeView.SelectedNode.Text != "所有分组");
+            GroupContextMenu.Items[2].Enabled = (ModuleTreeView.SelectedNode.Text != "没有分组的项" && ModuleTreeView.SelectedNode.Text != "所有分组"); 
         }
 
         private void GroupContextMenu_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
@@ -166,7 +166,7 @@ namespace Cyroto.Security.AuthStruct
             TreeNode NewNode = new TreeNode(NewLVG.Header);
             NewNode.Tag = NewLVG;
 
-            ModuleTreeView.TopNode.Nodes.Add(NewNode);
+            ModuleTreeView.Nodes[0].Nodes.Add(NewNode);
             mySelectedNode = NewNode;
             editGroup();
         }
@@ -243,7 +243,7 @@ namespace Cyroto.Security.AuthStruct
         private bool ExistGroup(string GroupHeader)
         {
             bool exist = false;
-            foreach (TreeNode node in ModuleTreeView.TopNode.Nodes)
+            foreach (TreeNode node in ModuleTreeView.Nodes[0].Nodes)
             {
                 if (node.Text == GroupHeader)
                 {
@@ -369,9 +369,9 @@ namespace Cyroto.Security.AuthStruct
             ModuleSpread_Sheet1.Cells[0, 0].ResetText();
             ModuleSpread_Sheet1.Cells[0, 1].ResetText();
             // A click on the grantee root stops after clearing, leaving the sheet empty.
-            if (e.Node == ModuleTreeView1.TopNode)
+            if (e.Node.Parent == null)
                 return;
-            if (ModuleTreeView2.SelectedNode.Tag != null && ModuleTreeView2.SelectedNode.Level == 2)
+            if (ModuleTreeView2.SelectedNode != null && ModuleTreeView2.SelectedNode.Tag != null && ModuleTreeView2.SelectedNode.Level == 2)
             {
                 string Code = ModuleTreeView2.SelectedNode.Tag.ToString();
                 this.InitSubModules(Code);
@@ -400,7 +400,7 @@ namespace Cyroto.Security.AuthStruct
             ModuleSpread_Sheet1.Cells[0, 1].ResetText();
 
             // With the grantee root selected, no grantee is defined, so the sheet stays empty.
-            if (ModuleTreeView1.SelectedNode == ModuleTreeView1.TopNode)
+            if (ModuleTreeView1.SelectedNode == null || ModuleTreeView1.SelectedNode.Parent == null)
                 return;
             TreeNode node = e.Node;
             if (node.Tag != null && node.Level == 2)
@@ -482,7 +482,7 @@ namespace Cyroto.Security.AuthStruct
             this.DataSpread_Sheet1.Cells[0, 1].ResetText();
             this.DataSpread_Sheet1.Cells[0, 1].Tag = null;
 
-            if (DataTreeView.SelectedNode == DataTreeView.TopNode)
+            if (DataTreeView.SelectedNode == null || DataTreeView.SelectedNode.Parent == null)
             {
                 DataLabel.ForeColor = Color.Black;
                 DataLabel.Text = "说明：请选择一个授权对象。";
@@ -515,13 +515,13 @@ namespace Cyroto.Security.AuthStruct
             this.DataSpread_Sheet1.Cells[0, 1].ResetText();
             this.DataSpread_Sheet1.Cells[0, 1].Tag = null;
 
-            if (e.Node == e.Node.TreeView.TopNode)
+            if (e.Node.Parent == null)
             {
                 DataLabel.ForeColor = Color.Black;
                 DataLabel.Text = "说明：请选择一个授权对象。";
                 return;
             }
-            if (DataTreeView1.SelectedNode.Tag != null && DataTreeView1.SelectedNode.Level == 2)
+            if (DataTreeView1.SelectedNode != null && DataTreeView1.SelectedNode.Tag != null && DataTreeView1.SelectedNode.Level == 2)
             {
                 this.InitDynamicTrees(DataTreeView1.SelectedNode.Tag.ToString(), DataTreeView1.SelectedNode.Text);
                 Selection selection = e.Node.Tag as Selection;
@@ -542,7 +542,7 @@ namespace Cyroto.Security.AuthStruct
         /// </summary>
         private string GetModuleSheetName(string ModuleIndex)
         {
-            foreach (TreeNode node1 in DataTreeView1.TopNode.Nodes)
+            foreach (TreeNode node1 in DataTreeView1.Nodes[0].Nodes)
             {
                 foreach (TreeNode node2 in node1.Nodes)
                 {
@@ -574,6 +574,7 @@ namespace Cyroto.Security.AuthStruct
         public List<TableInfo> GetModuleSheets(string ModuleIndex)
         {
             List<TableInfo> result = new List<TableInfo>();
+            string ModuleCode = ModuleIndex;
             string sql = "select name from SYS_SOLCONTENT where id = '" + QuoteSqlValue(ModuleIndex) + "'";
             object obj = DACClient.ExcuteScalar(sql);
             if (obj == null || string.IsNullOrEmpty(obj.ToString()))
@@ -645,7 +646,7 @@ namespace Cyroto.Security.AuthStruct
             else
             {
                 DataLabel.ForeColor = Color.Blue;
-                DataLabel.Text = "说明：模块  ‘" + this.GetModuleSheetName(ModuleIndex) + "’ 没有定义。";
+                DataLabel.Text = "说明：模块  ‘" + this.GetModuleSheetName(ModuleCode) + "’ 没有定义。";
                 System.Media.SystemSounds.Beep.Play();
             }
             return result;
@@ -664,7 +665,7 @@ namespace Cyroto.Security.AuthStruct
             foreach (TableInfo tableinfo in TableInfos)
             {
                 System.Data.DataRow[] Rows = Cache.TableDictionary.Tables[1].Select("TableName='" + tableinfo.Name + "'");
-                if (Rows != null)
+                if (Rows != null && Rows.Length > 0)
                 {
                     InsertDataConditions(DataSpread_Sheet1, tableinfo.Name, tableinfo.Text, Rows);
                 }
@@ -780,7 +781,7 @@ namespace Cyroto.Security.AuthStruct
         /// </summary>
         private string GetModuleTableName(string ModuleIndex)
         {
-            foreach (TreeNode node1 in ColumnTreeView1.TopNode.Nodes)
+            foreach (TreeNode node1 in ColumnTreeView1.Nodes[0].Nodes)
             {
                 foreach (TreeNode node2 in node1.Nodes)
                 {
@@ -799,6 +800,7 @@ namespace Cyroto.Security.AuthStruct
         public List<TableInfo> GetModuleTables(string ModuleIndex)
         {
             List<TableInfo> result = new List<TableInfo>();
+            string ModuleCode = ModuleIndex;
             string sql = "select name from SYS_SOLCONTENT where id = '" + QuoteSqlValue(ModuleIndex) + "'";
             object obj = DACClient.ExcuteScalar(sql);
             if (obj == null || string.IsNullOrEmpty(obj.ToString()))
@@ -858,7 +860,7 @@ namespace Cyroto.Security.AuthStruct
             else
             {
                 ColumnLabel.ForeColor = Color.Blue;
-                ColumnLabel.Text = "说明：模块  ‘" + GetModuleTableName(ModuleIndex) + "’ 没有定义。";
+                ColumnLabel.Text = "说明：模块  ‘" + GetModuleTableName(ModuleCode) + "’ 没有定义。";
                 System.Media.SystemSounds.Beep.Play();
             }
             return result;
@@ -875,7 +877,7 @@ namespace Cyroto.Security.AuthStruct
                 string tablecaption = item.Text;
                 string tablecode = item.Name;
                 System.Data.DataRow[] Rows = Cache.TableDictionary.Tables[1].Select("TableName='" + tablecode + "'");
-                if (Rows != null)
+                if (Rows != null && Rows.Length > 0)
                 {
                     InsertColumnCatlogAndColumn(ColumnSpread_Sheet1, tablecode, tablecaption, Rows);
                 }
@@ -913,7 +915,7 @@ namespace Cyroto.Security.AuthStruct
             ColumnSpread_Sheet1.Rows.Count = 1;
             this.ColumnSpread_Sheet1.Cells[0, 0].ResetText();
             this.ColumnSpread_Sheet1.Cells[0, 1].ResetText();
-            if (ColumnTreeView.SelectedNode == ColumnTreeView.TopNode)
+            if (ColumnTreeView.SelectedNode == null || ColumnTreeView.SelectedNode.Parent == null)
             {
                 ColumnLabel.ForeColor = Color.Black;
                 ColumnLabel.Text = "说明：请选择一个授权对象。";
