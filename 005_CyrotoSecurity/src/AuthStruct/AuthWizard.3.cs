@@ -143,7 +143,7 @@ namespace Cyroto.Security.AuthStruct
 
             // The top node is the root of the actor tree, not an actor, so nothing is loaded and
             // the user is asked to pick one.
-            if (e.Node == e.Node.TreeView.TopNode)
+            if (e.Node.Parent == null)
             {
                 ColumnLabel.ForeColor = Color.Black;
                 ColumnLabel.Text = "说明：请选择一个授权对象。";
@@ -399,8 +399,10 @@ namespace Cyroto.Security.AuthStruct
             {
                 Cyroto.Services.Agent.LoadCacheFromServer("SYS_TREEAUTH");
             }
-            catch
+            catch (Exception ex)
             {
+                Cyroto.Interfaces.ToolTipUtility.CloseTip();
+                MessageBox.Show("更新缓存失败：" + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             Cyroto.Interfaces.ToolTipUtility.CloseTip();
             // bFinish has to be set before Close, or FormClosing would ask the user to confirm
