@@ -37,8 +37,8 @@ namespace Cyroto.Security.AuthStruct
         private void SaveBizAuth()
         {
             // A save needs a concrete authorisation target: with no selection, or with the tree's
-            // TopNode selected, it only colours the hint blue and beeps.
-            if (BizTreeView.SelectedNode == null || BizTreeView.SelectedNode == BizTreeView.TopNode)
+            // root node selected, it only colours the hint blue and beeps.
+            if (BizTreeView.SelectedNode == null || BizTreeView.SelectedNode.Parent == null)
             {
                 BizLabel.ForeColor = System.Drawing.Color.Blue;
                 BizLabel.Text = "说明：请选择一个授权对象...";
@@ -241,7 +241,7 @@ namespace Cyroto.Security.AuthStruct
 
             if (Spread == this.BizSpread || Spread == this.ModuleSpread)
             {
-                if (MyCellRange.Column <= 2 && MyCellRange.Column + MyCellRange.ColumnCount >= 2)
+                if (MyCellRange.Column <= 2 && MyCellRange.Column + MyCellRange.ColumnCount > 2)
                 {
                     for (int i = 0; i < MyCellRange.RowCount; i++)
                     {
@@ -526,6 +526,7 @@ namespace Cyroto.Security.AuthStruct
                     List<String> _BizItemCodes = new List<string>();
                     List<String> _BizItemTypeFlags = new List<string>();
 
+                    if (dtmodule != null)
                     foreach (DataRow row1 in dtmodule.Rows)
                     {
                         _BizItemNames.Add(row1["Description"].ToString());
@@ -608,10 +609,13 @@ namespace Cyroto.Security.AuthStruct
             imageListDrag.Images.Clear();
             Graphics g = this.ModuleListView.CreateGraphics();
             SizeF sizef = g.MeasureString(myDragItem.Text, myDragItem.Font);
+            g.Dispose();
             imageListDrag.ImageSize = new Size((int)sizef.Width, (int)sizef.Height);
             Bitmap bitmap = new Bitmap((int)sizef.Width, (int)sizef.Height);
             Graphics g1 = Graphics.FromImage(bitmap);
-            g1.DrawString(myDragItem.Text, myDragItem.Font, new SolidBrush(myDragItem.ForeColor), 1, 1);
+            using (SolidBrush brush = new SolidBrush(myDragItem.ForeColor))
+                g1.DrawString(myDragItem.Text, myDragItem.Font, brush, 1, 1);
+            g1.Dispose();
             imageListDrag.Images.Add(bitmap);
             Point p = this.ModuleListView.PointToClient(Control.MousePosition);
             Rectangle rt = ModuleListView.GetItemRect(myDragItem.Index);
@@ -623,6 +627,7 @@ namespace Cyroto.Security.AuthStruct
                 this.ModuleListView.DoDragDrop(bitmap, DragDropEffects.Move);
                 DragHelper.ImageList_EndDrag();
             }
+            bitmap.Dispose();
         }
         private void ModuleListView_DragEnter(object sender, DragEventArgs e)
         {
@@ -688,13 +693,14 @@ namespace Cyroto.Security.AuthStruct
         }
         /// <summary>
         /// Moves the dragged item into the group of the item it was dropped on. myDragItem is
-        /// cleared and the timer stopped only when the target differs from the dragged item.
+        /// cleared only when the target differs from the dragged item; the timer always stops.
         /// </summary>
         private void ModuleListView_DragDrop(object sender, DragEventArgs e)
         {
             DragHelper.ImageList_DragLeave(this.ModuleListView.Handle);
             Point p = this.ModuleListView.PointToClient(new Point(e.X, e.Y));
             ListViewItem item = ModuleListView.GetItemAt(p.X, p.Y);
+            timer.Enabled = false;
             if (myDragItem != item)
             {
                 myDragItem.Group = item.Group;
@@ -716,9 +722,8 @@ namespace Cyroto.Security.AuthStruct
             if (clientPoint.Y < 30)
             {
                 index = item.Index - 1;
-                // index must be above 0, so this branch never scrolls to item 0, and hovering item
-                // 1 near the top does nothing.
-                if (index > 0)
+                // index must be 0 or above, so hovering item 0 near the top does nothing.
+                if (index >= 0)
                 {
                     // The drag image is hidden around the scroll and shown again afterwards.
                     DragHelper.ImageList_DragShowNolock(false);
@@ -765,9 +770,9 @@ namespace Cyroto.Security.AuthStruct
             }
             else
             {
-                // The TopNode refuses drops; other nodes accept them, and DragDrop reads the
+                // The root node refuses drops; other nodes accept them, and DragDrop reads the
                 // target group from their Tag.
-                if (Node == Node.TreeView.TopNode)
+                if (Node.Parent == null)
                 {
                     e.Effect = DragDropEffects.None;
                     ModuleLabel.ForeColor = System.Drawing.Color.Blue;
@@ -803,6 +808,7 @@ namespace Cyroto.Security.AuthStruct
             if (!(node.Tag is ListViewGroup))
             {
                 myDragItem = null;
+                return;
             }
             if (myDragItem.Group != node.Tag)
             {
