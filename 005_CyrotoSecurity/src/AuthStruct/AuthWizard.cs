@@ -781,9 +781,9 @@ namespace Cyroto.Security.AuthStruct
         /// </summary>
         private void ModuleAuthSave()
         {
-            // A save is rejected when nothing is selected or the selection is the tree's TopNode.
+            // A save is rejected when nothing is selected or the selection is the tree's root node.
             // The reason is shown in blue and a beep plays.
-            if (ModuleTreeView1.SelectedNode == null || ModuleTreeView1.SelectedNode == ModuleTreeView1.TopNode)
+            if (ModuleTreeView1.SelectedNode == null || ModuleTreeView1.SelectedNode.Parent == null)
             {
                 this.ModuleLabel2.ForeColor = System.Drawing.Color.Blue;
                 ModuleLabel2.Text = "说明：请选择一个授权对象...";
@@ -791,9 +791,9 @@ namespace Cyroto.Security.AuthStruct
                 return;
             }
 
-            // Any other node of the module tree passes this check. A module node supplies its
-            // module ID, and a category node supplies its category code.
-            if (this.ModuleTreeView2.SelectedNode == null || this.ModuleTreeView2.SelectedNode == this.ModuleTreeView2.TopNode)
+            // Only a module node of the module tree passes this check, and it supplies its
+            // module ID.
+            if (this.ModuleTreeView2.SelectedNode == null || this.ModuleTreeView2.SelectedNode.Level != 2)
             {
                 this.ModuleLabel2.ForeColor = System.Drawing.Color.Blue;
                 ModuleLabel2.Text = "说明：请在模块列表中选中一个模块！";
@@ -858,7 +858,7 @@ namespace Cyroto.Security.AuthStruct
         {
             // Same two checks as ModuleAuthSave, applied to the shared principal tree and to the
             // column page's module list.
-            if (ColumnTreeView.SelectedNode == null || ColumnTreeView.SelectedNode == ColumnTreeView.TopNode)
+            if (ColumnTreeView.SelectedNode == null || ColumnTreeView.SelectedNode.Parent == null)
             {
                 this.ColumnLabel.ForeColor = System.Drawing.Color.Blue;
                 ColumnLabel.Text = "说明：请选择一个授权对象...";
@@ -867,8 +867,8 @@ namespace Cyroto.Security.AuthStruct
             }
 
             // Because the root of ColumnTreeView1 was selected during setup, this branch fires
-            // until the user picks another node.
-            if (this.ColumnTreeView1.SelectedNode == null || this.ColumnTreeView1.SelectedNode == this.ColumnTreeView1.TopNode)
+            // until the user picks a module node.
+            if (this.ColumnTreeView1.SelectedNode == null || this.ColumnTreeView1.SelectedNode.Level != 2)
             {
                 this.ColumnLabel.ForeColor = System.Drawing.Color.Blue;
                 ColumnLabel.Text = "说明：请在模块列表中选中一个模块！";
