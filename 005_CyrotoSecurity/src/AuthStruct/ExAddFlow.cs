@@ -80,6 +80,11 @@ namespace Cyroto.Security.AuthStruct
         object CopyNode = null;
 
         /// <summary>
+        /// The menu shown on the last right click, disposed when the next one is built.
+        /// </summary>
+        ContextMenuStrip LastMenu = null;
+
+        /// <summary>
         /// 鼠标单击事件处理
         /// </summary>
         /// <param name="e"></param>
@@ -91,6 +96,11 @@ namespace Cyroto.Security.AuthStruct
                 // always match the type of the node selected at that moment.
                 if (e.Button == MouseButtons.Right)
                 {
+                    if (LastMenu != null)
+                    {
+                        LastMenu.Dispose();
+                        LastMenu = null;
+                    }
                     if (SelectedItem is ExNode)
                     {
                         ContextMenuStrip = new ContextMenuStrip();
@@ -149,8 +159,9 @@ namespace Cyroto.Security.AuthStruct
                                 break;
                         }
                         ContextMenuStrip.Show(this, new Point(e.X, e.Y));
-                        // The property is cleared right after showing, so the control keeps no
+                        // The property is cleared right after showing, so the property holds no
                         // menu between clicks and the next right click builds a fresh one.
+                        LastMenu = ContextMenuStrip;
                         ContextMenuStrip = null;
                     }
                     else if (SelectedItem is ExLink)
@@ -168,6 +179,7 @@ namespace Cyroto.Security.AuthStruct
                             ContextMenuStrip.Items[0].Enabled = true;
 
                         ContextMenuStrip.Show(this, new Point(e.X, e.Y));
+                        LastMenu = ContextMenuStrip;
                         ContextMenuStrip = null;
                     }
                 }
@@ -557,6 +569,11 @@ namespace Cyroto.Security.AuthStruct
         /// <returns>true表示允许链接，false表示不允许链接</returns>
         private bool CheckLink(ExNode DstNode, ExNode OrgNode, ExLink link)
         {
+            if ((DstNode.NodeType == ExNode.NodeTypeEnum.Position || DstNode.NodeType == ExNode.NodeTypeEnum.Role) && DstNode.InLinks.Count > 0 &&
+                !DstNode.InLinks[0].Equals(link))
+            {
+                return false;
+            }
             //单位<财务> 可以连接到单位或部门<会计> 也可以连接到岗位<出纳> 但岗位不能连<单位>
             if (OrgNode.NodeType == ExNode.NodeTypeEnum.Unit && DstNode.NodeType == ExNode.NodeTypeEnum.Unit)
             {
@@ -659,7 +676,7 @@ namespace Cyroto.Security.AuthStruct
                     else if (OrgNode is AuthUnitControl_Position)
                     {
                         // For a position under a position, the loop follows the origin of each
-                        // node's first entry in Links until it reaches a department, then writes
+                        // node's first entry in InLinks until it reaches a department, then writes
                         // that department's code. For a chain D, P1, P2, the new position P2 gets
                         // D's code.
                         ExNode curNode = OrgNode;
@@ -667,7 +684,7 @@ namespace Cyroto.Security.AuthStruct
                         while (curNode.NodeType != ExNode.NodeTypeEnum.Dept)
                         {
                             //向上搜寻
-                            curNode = curNode.Links[0].Org as ExNode;
+                            curNode = curNode.InLinks[0].Org as ExNode;
                         }
 
                         if (string.IsNullOrEmpty(curNode.Code))
