@@ -30,7 +30,7 @@ namespace Cyroto.Security.AuthStruct
         private List<string> PrecedingKeys = new List<string>();
         /// <summary>
         /// Node list that FindNext passes to the list-taking overloads as the set of nodes already
-        /// reported.
+        /// reported; FindFirst empties it.
         /// </summary>
         private List<TreeNode> MatchingTreeNodes = new List<TreeNode>();
 
@@ -95,6 +95,7 @@ namespace Cyroto.Security.AuthStruct
             this.IsEnd = false;
             if (!PrecedingKeys.Contains(Key))
                 PrecedingKeys.Add(Key);
+            MatchingTreeNodes.Clear();
             TreeNode Result = null;
             GetTreeNodes(Source, Key, ref Result);
             this.IsEnd =  (Result == null ? true : false);
@@ -111,7 +112,7 @@ namespace Cyroto.Security.AuthStruct
         {
             if (!PrecedingKeys.Contains(Key))
                 PrecedingKeys.Add(Key);
-            if (MatchingTreeNodes.Contains(PrevNode))
+            if (!MatchingTreeNodes.Contains(PrevNode))
             {
                 MatchingTreeNodes.Add(PrevNode);
             }
@@ -187,9 +188,13 @@ namespace Cyroto.Security.AuthStruct
             // 遍历树型控件中的树节点
             foreach (TreeNode ChildNode in Source.Nodes)
             {
-                // Every child is searched with the same ref Result and the loop has no break, so a
-                // match in a later child replaces one found in an earlier child.
+                // Every child is searched with the same ref Result, and the loop stops at the first
+                // child subtree that produced a match.
                 GetTreeNodes(ChildNode, Key, ref Result);
+                if (Result != null)
+                {
+                    break;
+                }
             }
         }
 
@@ -201,14 +206,14 @@ namespace Cyroto.Security.AuthStruct
             {
                 if (CompareScheme.CompareMode(Source, Key))
                 {
-                    // Matched blocks returning Source; it is set by re-running the rule on Source
-                    // once per entry of MatchedNodes, so with an empty list the loop never runs,
+                    // Matched blocks returning Source; it is set when Source is itself an entry
+                    // of MatchedNodes, so with an empty list the loop never runs,
                     // Matched stays false and Source is returned.
                     bool Matched = false;
                     foreach (TreeNode Node in MatchedNodes)
                     {
                         TreeNode TempNode = Node;
-                        if (CompareScheme.CompareMode(Source, Key))
+                        if (TempNode == Source)
                         {
                             Matched = true;
                             break;
@@ -229,7 +234,7 @@ namespace Cyroto.Security.AuthStruct
                     foreach (TreeNode Node in MatchedNodes)
                     {
                         TreeNode TempNode = Node;
-                        if (DefaultCompareScheme.CompareMode(Source, Key))
+                        if (TempNode == Source)
                         {
                             Matched = true;
                             break;
@@ -246,8 +251,12 @@ namespace Cyroto.Security.AuthStruct
             foreach (object NodeItem in Source.Nodes)
             {
                 TreeNode CurrentChildNode = (TreeNode)NodeItem;
-                // Children are searched with the overload that takes no matched-node list.
-                GetTreeNodes(CurrentChildNode, Key, ref Result);
+                // Children are searched with the same matched-node list.
+                GetTreeNodes(CurrentChildNode, Key, MatchedNodes, ref Result);
+                if (Result != null)
+                {
+                    break;
+                }
             }
         }
 
