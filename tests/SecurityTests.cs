@@ -5,7 +5,8 @@
  * The organisation designer (005): a new department takes the next code under its unit, an edited
  * position keeps its code, a deleted position takes the roles and users of its sub-positions, units
  * and departments are told apart by the level of their code, a new user joins the role with the
- * password of an empty text. The indicator designer (035): a new
+ * password of an empty text, a person picked for a second role keeps the password of his first.
+ * The indicator designer (035): a new
  * metric set is created as a table and filed under its category, an item added to a set becomes a
  * column of its table. The wage-change screen (022) records each pay change once, with the
  * difference from the record before. The tree-and-grid screen (060) shows the rows under a double
@@ -186,6 +187,29 @@ namespace Cyroto.Tests
             }
             Assert.Equal(1, Count("select count(*) from SYS_USERS where USERNAME = 'zhang' and USERROLE = '01' and TRUENAME = '张三' and PASSWORD = '" + Encrypt.ComputePassword("") + "'"));
             Assert.Equal(1, Count("select count(*) from BIZ_PSN_BASEINFO where CODE = 'zhang' and NAME = '张三' and RESIDENCE = '13900000000'"));
+        }
+
+        [Fact]
+        public void PersonPickedForASecondRoleKeepsThePasswordOfHisFirst()
+        {
+            UseLocalServer();
+            DACClient.ExcuteCommands(new string[] {
+                "insert into BIZ_PSN_BASEINFO (ID, CODE, NAME) values ('m1', 'zhang', '张三')",
+                "insert into SYS_USERS (ID, USERNAME, TRUENAME, USERROLE, PASSWORD) values ('u1', 'zhang', '张三', '01', 'x')" });
+            using (frmUser users = new frmUser("R2"))
+            {
+                users.Show();
+                using (frmUserSelect frm = new frmUserSelect("R2", "", (Cyroto.Client.BizUIS.Controls.GridControl)Field(users, "UserGrid")))
+                {
+                    frm.Show();
+                    Call(frm, "btnAllUser_Click", null, EventArgs.Empty);
+                    ((Cyroto.Client.BizUIS.Controls.GridControl)Field(frm, "MainGrid")).Grid_View.SelectRow(0);
+                    AnsweringOK(() => Call(frm, "btnOK_Click", null, EventArgs.Empty));
+                    Assert.Equal(DialogResult.OK, frm.DialogResult);
+                }
+            }
+            Assert.Equal("x", DACClient.ExcuteScalar("select PASSWORD from SYS_USERS where USERNAME = 'zhang' and USERROLE = '01'").ToString());
+            Assert.Equal(Encrypt.ComputePassword(""), DACClient.ExcuteScalar("select PASSWORD from SYS_USERS where USERNAME = 'zhang' and USERROLE = 'R2'").ToString());
         }
 
         /// <summary>

@@ -146,6 +146,7 @@ namespace Cyroto.Security.AuthStruct
                     // to the value returned by Encrypt.ComputePassword.
                     sSaveSql = "Update Sys_Users Set Password='"+Encrypt.ComputePassword("")
                         + "' where UserName='" + SQL.QuoteValue(sUserName)
+                        + "' and UserRole='" + SQL.QuoteValue(RoleID)
                         + "' ";
                     obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sSaveSql });
 
