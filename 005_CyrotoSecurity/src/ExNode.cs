@@ -114,25 +114,25 @@ public class ExNode : Node, ITager
         // Reports the node's current position in the diagram, so it follows any move made in the
         // view; Top, Width and Height likewise read Location and Size.
         get { return this.Location.X; }
-        set { _Left = value; }
+        set { _Left = value; this.Location = new PointF(value, this.Location.Y); }
     }
     private float _Top; 
     public float Top
     {
         get { return this.Location.Y; }
-        set { _Top = value; }
+        set { _Top = value; this.Location = new PointF(this.Location.X, value); }
     }
     private float _Width; 
     public float Width
     {
         get { return this.Size.Width; }
-        set { _Width = value; }
+        set { _Width = value; this.Size = new SizeF(value, this.Size.Height); }
     }
     private float _Height; 
     public float Height
     {
         get { return this.Size.Height; }
-        set { _Height = value; }
+        set { _Height = value; this.Size = new SizeF(this.Size.Width, value); }
     }
 
     /// <summary>
