@@ -150,7 +150,7 @@ namespace Cyroto.Client.ReportRunWithDB
                 string biaoming = "";
 
                 // Looks for the @PKEY tager whose content is BIZ_PSN_BASEINFO.CODE; its Y is used
-                // both as the first row to scan and as the column holding each row's NAME. If none
+                // as the first row to scan and its X as the column holding each row's NAME. If none
                 // matches, both stay 0.
                 TagerStruct[] tsintegers = GetTagers("@PKEY"); //获取单元格体格器
                 foreach (TagerStruct t in tsintegers)
@@ -158,7 +158,7 @@ namespace Cyroto.Client.ReportRunWithDB
                     if (t.Content == "BIZ_PSN_BASEINFO.CODE")
                     {
                         hang = t.X;
-                        lie = t.Y;
+                        lie = t.X;
                         liehang = t.Y;
                         biaoming = t.Content;
                         break;
@@ -221,13 +221,13 @@ namespace Cyroto.Client.ReportRunWithDB
                             row[0]["SCTS"] = DateTime.Now.ToString();
                             row[0]["SCUS"] = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserName;
                             // For each fetched column, the first tager whose Content equals the
-                            // column's Caption supplies the value from row i, column tstr.X of the
-                            // active sheet.
+                            // table name, a dot and the column's Caption supplies the value from
+                            // row i, column tstr.X of the active sheet.
                             for (int j = 0; j < tablecopy[k].Columns.Count; j++)
                             {
                                 foreach (TagerStruct tstr in TBLCOL)
                                 {
-                                    if (tstr.Content == tablecopy[k].Columns[j].Caption)
+                                    if (tstr.Content == tableColl[k] + "." + tablecopy[k].Columns[j].Caption)
                                     {
                                         try
                                         {
@@ -258,7 +258,7 @@ namespace Cyroto.Client.ReportRunWithDB
                             {
                                 foreach (TagerStruct tstr in TBLCOL)
                                 {
-                                    if (tstr.Content == tablecopy[k].Columns[j].Caption)
+                                    if (tstr.Content == tableColl[k] + "." + tablecopy[k].Columns[j].Caption)
                                     {
                                         try
                                         {
