@@ -1,7 +1,7 @@
 /*
  * 资源管理's 系统 menu (017), on a copy of the template database in local-service mode: 功能授权's
  * 保存 right for a user lets the design sheet (102) save for that user; 树功能授权 saved with nothing
- * ticked takes the role's rights away and says so.
+ * ticked takes the role's rights away and says so, and its 反选 reverses the ticks at every level.
  */
 using System;
 using System.Data;
@@ -75,6 +75,27 @@ namespace Cyroto.Tests
                 Assert.Equal(new[] { "保存成功!" }, ReportTests.ClosingMessages(delegate { Call(form, "btn_Save_Click", null, EventArgs.Empty); }).ToArray());
             }
             Assert.Equal(0, Rows("select * from SYS_TREEAUTH where AUTHOBJ = '01'").Rows.Count);
+        }
+
+        [Fact]
+        public void TreeRightsReverseSelectionReversesEveryLevel()
+        {
+            Start();
+            using (FormThreeTreAcctedit form = new FormThreeTreAcctedit())
+            {
+                form.Show();
+                ((TabControl)Field(form, "tabControl")).SelectedTab = (TabPage)Field(form, "tb_Mode");
+                TreeView tree = (TreeView)Field(form, "TreeMode");
+                // 公共资源及其下的模板勾选，文件未勾选
+                TreeNode publicNode = tree.Nodes[0].Nodes[0];
+                tree.SelectedNode = publicNode;
+                publicNode.Checked = true;
+                publicNode.Nodes[0].Checked = true;
+                Call(form, "btn_AllUnSel_Click", null, EventArgs.Empty);
+                Assert.False(publicNode.Checked);
+                Assert.False(publicNode.Nodes[0].Checked);
+                Assert.True(publicNode.Nodes[1].Checked);
+            }
         }
     }
 }

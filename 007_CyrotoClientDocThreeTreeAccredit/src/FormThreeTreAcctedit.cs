@@ -35,15 +35,10 @@ namespace Cyroto.Client.Doc.ThreeTreeAccredit
                 string sIsRole = "1";
                 if (mySelection.TypeFlag == "@USER")
                     sIsRole = "0";
-                string Sql = "DELETE SYS_TREEAUTH WHERE AuthOBJ='" + SqlText(sUser) + "'";
-                object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", Sql);
-                if ((int)obj != 1)
-                {
-                    FrameManager.ShowWarning("删除数据错误");
-                    return;
-                }
+                string Sql = "DELETE SYS_TREEAUTH WHERE AuthOBJ='" + SqlText(sUser) + "' \r\n ";
+                object obj;
 
-                Sql = "Begin Tran \r\n ";
+                Sql = "Begin Tran \r\n " + Sql;
                 Sql += GetSql(TreePrjSort.Nodes[0], sUser, sIsRole, "ZLGL");
                 Sql += GetSql(TreeSheet.Nodes[0], sUser, sIsRole, "SHEET");
                 Sql += GetSql(TreeMode.Nodes[0], sUser, sIsRole, "MODE");
@@ -314,18 +309,18 @@ namespace Cyroto.Client.Doc.ThreeTreeAccredit
             TreeNode In_Node = new TreeNode();
             if ((tabControl.SelectedTab.Name == "tb_PrjSort"))
             {
-                In_Node = TreePrjSort.TopNode;
+                In_Node = TreePrjSort.Nodes[0];
                 LoadAllNodes(In_Node);
 
             }
             if ((tabControl.SelectedTab.Name == "tb_Mode"))
             {
-                In_Node = TreeMode.TopNode;
+                In_Node = TreeMode.Nodes[0];
                 LoadAllNodes(In_Node);
             }
             if ((tabControl.SelectedTab.Name == "tb_Sheet"))
             {
-                In_Node = TreeSheet.TopNode;
+                In_Node = TreeSheet.Nodes[0];
                 LoadAllNodes(In_Node);
             }
         }
@@ -352,18 +347,18 @@ namespace Cyroto.Client.Doc.ThreeTreeAccredit
             TreeNode In_Node = new TreeNode();
             if ((tabControl.SelectedTab.Name == "tb_PrjSort"))
             {
-                In_Node = TreePrjSort.TopNode;
+                In_Node = TreePrjSort.Nodes[0];
                 UnLoadAllNode(In_Node);
                 
             }
             if ((tabControl.SelectedTab.Name == "tb_Mode"))
             { 
-                In_Node = TreeMode.TopNode;
+                In_Node = TreeMode.Nodes[0];
                 UnLoadAllNode(In_Node);
             }
             if ((tabControl.SelectedTab.Name == "tb_Sheet"))
             { 
-                In_Node = TreeSheet.TopNode;
+                In_Node = TreeSheet.Nodes[0];
                 UnLoadAllNode(In_Node);
             }
         }
@@ -372,7 +367,7 @@ namespace Cyroto.Client.Doc.ThreeTreeAccredit
         {
             try
             {
-                in_Node.TreeView.SelectedNode = in_Node;
+                //不选中节点：树在选中时重新载入下级，下级的勾选会丢失
                 foreach (TreeNode Tnode in in_Node.Nodes)
                 {
                     if (Tnode.Checked)
@@ -386,7 +381,7 @@ namespace Cyroto.Client.Doc.ThreeTreeAccredit
                             Tnode.Checked = true;
                         } 
                     }
-                    LoadAllNodes(Tnode);
+                    UnLoadAllNode(Tnode);
                 }
             }
             catch (Exception Exp)
