@@ -15,10 +15,10 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.FilePersistenceServic
     public class FileOperate
     {
         private static string FileName = Assembly.GetExecutingAssembly().Location.Substring(0, Assembly.GetExecutingAssembly().Location.LastIndexOf("\\")) + "\\longdata\\";
-        private static FileStream Stream = null;
 
         public static void Save(Activity rootActivity, Guid id, bool unlock)
         {
+            FileStream Stream = null;
             string path = FileName + id.ToString();
             try
             {
@@ -32,6 +32,7 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.FilePersistenceServic
                 
             }catch
             {
+                throw;
                 
             }
             finally
@@ -44,6 +45,7 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.FilePersistenceServic
 
         public static object Load(Guid id, Activity outerActivity)
         {
+            FileStream Stream = null;
 
             try
             {
@@ -65,6 +67,7 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.FilePersistenceServic
 
         public static void Unlock(Guid id)
         {
+            FileStream Stream = null;
             try
             {
                 string path = FileName + id.ToString();
