@@ -93,8 +93,8 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
 
         private void StartWFEngine()
         {
-            this.WFEngine.Name = this.EngineName;
             this.WFEngine.StopRuntime();
+            this.WFEngine.Name = this.EngineName;
             if (this.IsSqlPersistence)
             {
                 sqlpersistence = new SqlWorkflowPersistenceServiceManager(this.WFEngine);
@@ -327,7 +327,7 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
             }
             catch (WorkflowValidationFailedException)
             {
-
+                throw;
             }
         }
 
@@ -335,12 +335,14 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
         {
             try
             {
-                XmlReader xomlreader = XmlReader.Create(xomlfile);
-                WorkflowInstance instance = WFEngine.CreateWorkflow(xomlreader);
+                using (XmlReader xomlreader = XmlReader.Create(xomlfile))
+                {
+                    WorkflowInstance instance = WFEngine.CreateWorkflow(xomlreader);
+                }
             }
             catch (WorkflowValidationFailedException)
             {
-
+                throw;
             }
         }
 
