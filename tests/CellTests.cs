@@ -133,9 +133,37 @@ namespace Cyroto.Tests
 
             string begin, count;
             string sql = new TempletSuperAction().GetSuperSQL(sheet, cellUtility.GetSheetTagItem(sheet, "@SuperAction"), out begin, out count);
-            Assert.Equal("select code from biz_cds_prjsort where code like '01%' ", sql);
+            Assert.Equal("SELECT CODE FROM BIZ_CDS_PRJSORT WHERE CODE LIKE '01%' ", sql);
             Assert.Equal("A3", begin);
             Assert.Equal("1", count);
+        }
+
+        [Fact]
+        public void ReportSuperActionPutsEachSheetValueInItsOwnPlaceholder()
+        {
+            // The report screen (010 SuperActionRuntime) builds the same query; @0 and @1 are the parameters' Index.
+            DataTable dtSuper = new DataTable("t");
+            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount", "EndCol", "GroupFieldName" })
+                dtSuper.Columns.Add(c);
+            dtSuper.Columns.Add("Para", typeof(byte[]));
+            DataTable para = new DataTable("p");
+            para.Columns.Add("Index", typeof(int));
+            para.Columns.Add("Type", typeof(int));
+            para.Columns.Add("Value");
+            para.Rows.Add(0, 0, "B2");
+            para.Rows.Add(1, 0, "B3");
+            DataRow row = dtSuper.NewRow();
+            row["sSql"] = "SELECT CODE FROM BIZ_CDS_PRJSORT WHERE PRJSORT = '@0' AND SCST = '@1'";
+            row["BeginCell"] = "A5";
+            row["RowCount"] = "1";
+            row["Para"] = Serialize.SerializeToBytes(para);
+            SheetView sheet = new SheetView();
+            sheet.Cells[1, 1].Value = "路基";
+            sheet.Cells[2, 1].Value = "S01";
+
+            string begin, count;
+            string sql = new Cyroto.Projects.CellUtility.Controls.SuperActionRuntime().GetSuperSQL(sheet, row, out begin, out count);
+            Assert.Equal("SELECT CODE FROM BIZ_CDS_PRJSORT WHERE PRJSORT = '路基' AND SCST = 'S01'", sql);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
@@ -327,7 +328,7 @@ namespace DataManager
 				}
 			}
 			//防止移动光标时将值覆盖上
-			for (int i = iBeginRow + 1; i < (dt.Rows.Count - 1) * Convert.ToInt32(sRowCount) + iBeginRow + 1; i++)
+			for (int i = iBeginRow + Convert.ToInt32(sRowCount); i < dt.Rows.Count * Convert.ToInt32(sRowCount) + iBeginRow; i++)
 			{
 				sheet.Rows[i].Tag = "SuperValue";
 			}
@@ -424,13 +425,14 @@ namespace DataManager
 			for (int i = 0; i < dra.Length; i++)
 			{
 				string Position = "";
+				string sIndex = Convert.ToString(dra[i]["Index"]);
 				//判断各种替换符号的值类型
 				switch (Convert.ToInt32(dra[i]["Type"]))
 				{
 					case 0://cell值
 						if (dra[i]["Value"] == DBNull.Value || dra[i]["Value"] == null || Convert.ToString(dra[i]["Value"]) == "")
 							break;
-						Position = sheet.Cells[dra[i]["Value"].ToString()].Text;
+						Position = sheet.Cells[dra[i]["Value"].ToString()].Text.Replace("'", "''");
 						break;
 					case 1://字符类型
 						Position = "'" + Convert.ToString(dra[i]["Value"]) + "'";
@@ -439,7 +441,7 @@ namespace DataManager
 						Position = Convert.ToString(dra[i]["Value"]);
 						break;
 					case 3://Enter输入类型
-						Position = "@" + i.ToString();
+						Position = "@" + sIndex;
 						DataRow newDr3 = dtPosition.NewRow();
 						newDr3["Position"] = Position;
 						newDr3["Show"] = Convert.ToString(dra[i]["Value"]);						newDr3["SavePosition"] = Convert.ToString(dra[i]["SavePosition"]);
@@ -447,7 +449,7 @@ namespace DataManager
 						dtPosition.Rows.Add(newDr3);
 						break;
 				}
-				sSql = sSql.Replace("@" + i.ToString(), Position);
+				sSql = sSql.Replace("@" + sIndex, Position);
 			}
 			if (dtPosition.Rows.Count > 0)
 			{
@@ -457,12 +459,12 @@ namespace DataManager
 				for (int i = 0; i < dtPosition.Rows.Count; i++)
 				{
 					DataRow dr = dtPosition.Rows[i];
-					sSql = sSql.Replace(dr["Position"].ToString(), dr["Value"].ToString());
+					sSql = sSql.Replace(dr["Position"].ToString(), dr["Value"].ToString().Replace("'", "''"));
 					if (!String.IsNullOrEmpty(Convert.ToString(dr["SavePosition"]))) sheet.Cells[Convert.ToString(dr["SavePosition"])].Value = Convert.ToString(dr["Value"]);
 				 }
 			}
 			string otherString = "";
-			sSql = sSql.ToLower().Replace("&othercondition", otherString);
+			sSql = Regex.Replace(sSql, "&othercondition", otherString, RegexOptions.IgnoreCase);
 			return sSql;
 		}
 		/// <summary>

@@ -5,6 +5,7 @@ namespace Cyroto.Projects.CellUtility.Controls
     using System.Collections;
     using System.Data;
     using System.Drawing;
+    using System.Text.RegularExpressions;
     using System.Windows.Forms;
     using FarPoint.Win.Spread;
     using Cyroto.Client;
@@ -483,7 +484,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                 }
 
             }
-            for (int i = iBeginRow + 1; i < (dt.Rows.Count - 1) * Convert.ToInt32(sRowCount) + iBeginRow + 1; i++)
+            for (int i = iBeginRow + Convert.ToInt32(sRowCount); i < dt.Rows.Count * Convert.ToInt32(sRowCount) + iBeginRow; i++)
             {
                 sheet.Rows[i].Tag = "SuperValue";
             }
@@ -564,6 +565,7 @@ namespace Cyroto.Projects.CellUtility.Controls
             for (int i = 0; i < rows.Length; i++)
             {
                 string s = "";
+                string sIndex = Convert.ToString(rows[i]["Index"]);
                 switch (Convert.ToInt32(rows[i]["Type"]))
                 {
                     case 0://单元格取值
@@ -573,7 +575,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                         }
                         else
                         {
-                            s = sheet.Cells[rows[i]["Value"].ToString()].Text;
+                            s = SqlQuote(sheet.Cells[rows[i]["Value"].ToString()].Text);
                         }
                         break;
                     case 1://手工输入值,具备类型
@@ -583,7 +585,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                         s = Convert.ToString(rows[i]["Value"]);
                         break;
                     case 3://手工输入值,无类型
-                        s = "@" + i.ToString();
+                        s = "@" + sIndex;
                         System.Data.DataRow _row = dtTemp_2.NewRow();
                         _row["Position"] = s;
                         _row["Show"] = Convert.ToString(rows[i]["Value"]);
@@ -592,7 +594,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                         dtTemp_2.Rows.Add(_row);
                         break;
                 }
-                sSql = sSql.Replace("@" + i.ToString(), s);
+                sSql = sSql.Replace("@" + sIndex, s);
             }
             if (dtTemp_2.Rows.Count > 0)
             {
@@ -602,7 +604,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                 {
                     foreach (DataRow myrow in dtTemp_2.Rows)
                     {
-                        sSql = sSql.Replace(myrow["Position"].ToString(), myrow["Value"].ToString());
+                        sSql = sSql.Replace(myrow["Position"].ToString(), SqlQuote(myrow["Value"].ToString()));
                         if (!string.IsNullOrEmpty(Convert.ToString(myrow["SavePosition"]))) sheet.Cells[Convert.ToString(myrow["SavePosition"])].Value = Convert.ToString(myrow["Value"]);
                     }
                 }
@@ -613,7 +615,7 @@ namespace Cyroto.Projects.CellUtility.Controls
 
             }
             string strOtherCondition = "";//这是一个附属条件:当在条件窗口中选择的条件为"非当班"的时候需要用到.
-            sSql = sSql.ToLower().Replace("&othercondition", strOtherCondition);
+            sSql = Regex.Replace(sSql, "&othercondition", strOtherCondition, RegexOptions.IgnoreCase);
             return sSql;
         }
 
