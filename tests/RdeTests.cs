@@ -101,6 +101,27 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void DataEditorKeepsTheOpenRecordWhenTheNextOneLostItsInstance()
+        {
+            UseLocalServer();
+            Instance();
+            // rd1 under the instance rmu1, rd2 under an instance that was deleted since
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, SCPT, OFPRJITEM, OFDEP, CTNUM, PRJSORT) VALUES ('rd1', '压实度1', 'rm1', 'rmu1', '0001', '01', '0001', '01')");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, SCPT, OFPRJITEM, OFDEP, CTNUM, PRJSORT) VALUES ('rd2', '压实度2', 'rm1', 'rmu9', '0001', '01', '0001', '01')");
+
+            // with rd1 open, rd2 fails to open: the editor keeps rd1's keys, so a save files rd1's sheets as rd1
+            string id = null;
+            List<string> messages = Run("RailwayDataEditor.exe", "OPEN", "rd1", null, delegate (SheetDesignControl editor)
+            {
+                ((DataEditor)editor).OpenSheetData("rd2");
+                id = ((DataEditor)editor).DataID;
+            });
+
+            Assert.Equal(new[] { "相关数据已经以外删除,无法打开!" }, messages);
+            Assert.Equal("rd1", id);
+        }
+
+        [Fact]
         public void ReportProgramFilesTheNewReportWithItsWorkbook()
         {
             UseLocalServer();

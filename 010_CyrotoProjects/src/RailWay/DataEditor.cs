@@ -51,6 +51,8 @@ namespace Cyroto.Projects.RailWay
         /// can put them back; null until ViewFormat or SAVEFORMATTOFILE first assigns it.
         /// </summary>
         private Dictionary<Cell, System.Drawing.Color> colors;
+        private bool _Highlighted;
+        private bool _OpenSucceeded;
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
@@ -319,8 +321,8 @@ namespace Cyroto.Projects.RailWay
 
         /// <summary>
         /// Each non-empty id is opened into the editor and then printed, in list order; empty ids
-        /// are skipped. When the loop ends, the last printed record is the one left loaded, with
-        /// its keys in DataID and the other properties.
+        /// and ids that fail to open are skipped. When the loop ends, the last printed record is the
+        /// one left loaded, with its keys in DataID and the other properties.
         /// </summary>
         void MulPrintButton_Click(object sender, EventArgs e)
         {
@@ -335,6 +337,7 @@ namespace Cyroto.Projects.RailWay
                 {
                     //打开数据
                     OpenSheetData(id);
+                    if (!_OpenSucceeded) continue;
                     //打印数据
                     Cell.Print();
                 }
@@ -512,6 +515,8 @@ namespace Cyroto.Projects.RailWay
                     if (dt == null || dt.Rows.Count == 0)
                     {
                         MessageBoxs.ShowWarningMessage("改表单没有公式！");
+                        CellLoaderUtility.UnLockChart(this.Cell);
+                        ToolTipUtility.CloseTip();
                         return;
                     }
                     //获取当前工作表
@@ -538,7 +543,12 @@ namespace Cyroto.Projects.RailWay
                 ToolTipUtility.CloseTip();
                 #endregion
             }
-            catch { ToolTipUtility.CloseTip(); }
+            catch (Exception ex)
+            {
+                CellLoaderUtility.UnLockChart(this.Cell);
+                ToolTipUtility.CloseTip();
+                this.ShowWarningMessage(ex.Message);
+            }
         }
 
         /// <summary>
@@ -552,6 +562,7 @@ namespace Cyroto.Projects.RailWay
             // returns before showing any tip or locking charts.
             try
             {
+                _OpenSucceeded = false;
                 #region 获取基本数据
                 string sql = "select ID,DATANAME,PRJSORT,PRJMODE,SCPT,OFPRJITEM,OFDEP,CTNUM FROM BIZ_CDR_PRJDATA WHERE ID ='" + EscapeSql(DataID) + "'";
                 DataTable dt = DACClient.GetDataTable(sql);
@@ -562,6 +573,17 @@ namespace Cyroto.Projects.RailWay
                 }
                 ToolTipUtility.ShowTip("正在获取数据，请稍候...");
                 DataRow dr = dt.Rows[0];
+                // The record's usage instance must still exist. Its MODE value becomes
+                // UseInstanceText; if the row is missing, the tip is closed and the method returns
+                // before any key is changed or charts are locked.
+                sql = @"select BIZ_CDR_PRJMODEUSE.MODE from BIZ_CDR_PRJMODEUSE where id = '" + EscapeSql(dr["SCPT"].ToString()) + "'";
+                object mode = DACClient.ExcuteScalar(sql);
+                if (mode == null)
+                {
+                    ToolTipUtility.CloseTip();
+                    this.ShowWarningMessage("相关数据已经以外删除,无法打开!");
+                    return;
+                }
                 this.DataID = DataID;
                 this.ProjectCode = dr["OFPRJITEM"].ToString();
                 this.DepartmentCode = dr["OFDEP"].ToString();
@@ -589,19 +611,8 @@ namespace Cyroto.Projects.RailWay
                     Cyroto.Common.ContextCache.Cache.CustomCache.Add("ZLGLMAINTREENODE_STRING", name + bs);
                 }
 
-                // The record's usage instance must still exist. Its MODE value becomes
-                // UseInstanceText; if the row is missing, the tip is closed and the method returns
-                // before charts are locked.
-                sql = @"select BIZ_CDR_PRJMODEUSE.MODE from BIZ_CDR_PRJMODEUSE where id = '" + EscapeSql(UseInstanceID) + "'";
-                o = DACClient.ExcuteScalar(sql);
-                if (o == null)
-                {
-                    ToolTipUtility.CloseTip();
-                    this.ShowWarningMessage("相关数据已经以外删除,无法打开!");
-                    return;
-                }
                 CellLoaderUtility.LockChart(this.Cell);
-                UseInstanceText = o.ToString();
+                UseInstanceText = mode.ToString();
                 #endregion
 
                 #region 打开模板
@@ -653,8 +664,14 @@ namespace Cyroto.Projects.RailWay
                 #endregion
                 this.Cell.Refresh();
                 ToolTipUtility.CloseTip();
+                _OpenSucceeded = true;
             }
-            catch { ToolTipUtility.CloseTip(); }
+            catch (Exception ex)
+            {
+                CellLoaderUtility.UnLockChart(this.Cell);
+                ToolTipUtility.CloseTip();
+                this.ShowWarningMessage(ex.Message);
+            }
         }
 
         /// <summary>
@@ -666,11 +683,11 @@ namespace Cyroto.Projects.RailWay
             // record is written.
             bool Result = CellLoaderUtility.SaveSheetData(this.UseInstanceID, this.TemplateID, this.Cell.Cell.Sheets, this.DataID,
                                                             this.ProjectCode, this.DepartmentCode, this.CTCode, this.PrjSortCode, this.UseInstanceText);
-            // The dirty flag is cleared whatever Result holds.
-            this._IsDirty = false;
+            // The dirty flag is cleared only when the save succeeds.
             if (Result)
             {
                 //保存成功
+                this._IsDirty = false;
             }
             else
             {
@@ -800,6 +817,7 @@ namespace Cyroto.Projects.RailWay
             {
                 keys[i].BackColor = colors[keys[i]];
             }
+            _Highlighted = false;
             CellLoaderUtility.InitFinished(sv);
         }
 
@@ -810,6 +828,7 @@ namespace Cyroto.Projects.RailWay
         /// </summary>
         void ViewFormat()
         {
+            if (_Highlighted) NotViewFormat();
             SheetView sv = this.Cell.CellActiveSheet;
             CellLoaderUtility.NotInitFinished(sv);
             TagerStruct[] tags = cellUtility.GetSheeTagItems(sv, "@SAVEFORMAT");
@@ -822,6 +841,7 @@ namespace Cyroto.Projects.RailWay
                 colors.Add(sv.Cells[x, y], sv.Cells[x, y].BackColor);
                 sv.Cells[x, y].BackColor = System.Drawing.Color.LightBlue;
             }
+            _Highlighted = true;
             CellLoaderUtility.InitFinished(sv);
         }
         #endregion
@@ -923,7 +943,7 @@ namespace Cyroto.Projects.RailWay
                     continue;
                 }
                 TagerStruct[] tags = cellUtility.GetSheeTagItems(sv, "@SAVEFORMAT");
-                colors = new Dictionary<Cell, System.Drawing.Color>();
+                if (colors == null) colors = new Dictionary<Cell, System.Drawing.Color>();
                 for (int j = 0; j < tags.Length; j++)
                 {
                     #region 获取数据
@@ -1028,6 +1048,7 @@ namespace Cyroto.Projects.RailWay
             if (dt == null || dt.Rows.Count == 0)
             {
                 MessageBoxs.ShowWarningMessage("改表单没有公式！");
+                CellLoaderUtility.UnLockChart(this.Cell);
                 return;
             }
             //获取当前工作表
