@@ -780,6 +780,8 @@ namespace Cyroto.Projects.RailWay
                     ctd.TypeFlagDesc = "列节点";
                     ctd.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                     ctd.ShowDialog();
+                    if (ctd.ReturnNode == null || ctd.ReturnNode.Parent == null)
+                        break;
                     Cyroto.Client.Selection selecttable = ctd.ReturnNode.Parent.Tag as Cyroto.Client.Selection;
                     Cyroto.Client.Selection selectCol = ctd.ReturnNode.Tag as Cyroto.Client.Selection;
                     // The mark is written as table.column twice, once from Value and once from
@@ -950,7 +952,7 @@ namespace Cyroto.Projects.RailWay
         /// </summary>
         public virtual void NewSheet()
         {
-            // If there are unsaved changes, the user is asked first. Yes saves and then continues,
+            // If there are unsaved changes, the user is asked first. Yes saves and continues only if the save succeeded,
             // No discards the changes and continues, and Cancel stops. Save runs while SheetID
             // still holds the old ID, so it writes the old record, and it may open the FirstSave
             // dialog if that record was never stored.
@@ -961,6 +963,8 @@ namespace Cyroto.Projects.RailWay
                 if (dlgRst == System.Windows.Forms.DialogResult.Yes)
                 {
                     Save();
+                    if (_IsDirty)
+                        return;
                 }
                 //取消
                 if (dlgRst == System.Windows.Forms.DialogResult.Cancel)
