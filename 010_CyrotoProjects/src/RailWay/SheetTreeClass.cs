@@ -349,7 +349,7 @@ namespace Cyroto.Projects.RailWay
                 return;
             Dictionary<string, TreeNode> Dic = new Dictionary<string, TreeNode>();
             List<string> lt = new List<string>();
-            string typename = "";
+            string typename = "@PUBLICSHEET";
 
             foreach (DataRow dr in dt.Rows)
             {
@@ -468,7 +468,7 @@ namespace Cyroto.Projects.RailWay
                 return;
             Dictionary<string, TreeNode> Dic = new Dictionary<string, TreeNode>();
             List<string> lt = new List<string>();
-            string typename = "";
+            string typename = "@SHEETPRIVATPRJ";
             foreach (DataRow dr in dt.Rows)
             {
                 TreeNode node = new TreeNode(dr["PRJNAME"].ToString(), 2, 2);
@@ -544,7 +544,7 @@ namespace Cyroto.Projects.RailWay
                 return;
             Dictionary<string, TreeNode> Dic = new Dictionary<string, TreeNode>();
             List<string> lt = new List<string>();
-            string typename = "";
+            string typename = "@SHEETPRIVATPCT";
             foreach (DataRow dr in dt.Rows)
             {
                 TreeNode node = new TreeNode(dr["CTCTENGN"].ToString(), 2, 2);
@@ -634,7 +634,7 @@ namespace Cyroto.Projects.RailWay
                 return;
             Dictionary<string, TreeNode> Dic = new Dictionary<string, TreeNode>();
             List<string> lt = new List<string>();
-            string typename = "";
+            string typename = "@PRIVATESHEET";
 
             foreach (DataRow dr in dt.Rows)
             {
@@ -840,6 +840,10 @@ namespace Cyroto.Projects.RailWay
             {
                 return;
             }
+            if (DestinationNode == NewNode)
+            {
+                return;
+            }
             int DesIndex = 0;
             //在TreeView中 绑定到当前节点,而非Idex顺序
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
@@ -867,11 +871,12 @@ namespace Cyroto.Projects.RailWay
             //======================================================数据层
             Selection tagParent = (Selection)DestinationNode.Parent.Tag;
             // The PRJSORT written to every row is the parent's Selection.Code, taken from the
-            // public form group or the sub-project.
+            // sub-project. The public form group has no Code: its rows are the public ones
+            // (SCDF = 1, as SheetTreeAddMode reads them) and keep their own PRJSORT.
             string PrjSortCode = tagParent.Code;
             DataSet ds = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet",
-                   "SELECT ID ,DISPORDER ,PRJSORT FROM  BIZ_CDR_PRJSHEET WHERE PRJSORT = '" +
-                   EscapeSqlValue(PrjSortCode) + "' OR ID = '" + EscapeSqlValue(SortID) + "'") as DataSet;
+                   "SELECT ID ,DISPORDER ,PRJSORT FROM  BIZ_CDR_PRJSHEET WHERE " + (string.IsNullOrEmpty(PrjSortCode) ? "SCDF = 1" : "PRJSORT = '" +
+                   EscapeSqlValue(PrjSortCode) + "' OR ID = '" + EscapeSqlValue(SortID) + "'")) as DataSet;
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
             {
                 TreeNode Node = DestinationNode.Parent.Nodes[i];
@@ -886,7 +891,7 @@ namespace Cyroto.Projects.RailWay
                     // Every sibling with a matching row gets its position as DISPORDER, so the
                     // whole group is renumbered without gaps.
                     Rows[0]["DISPORDER"] = i;
-                    Rows[0]["PRJSORT"] = PrjSortCode;
+                    if (!string.IsNullOrEmpty(PrjSortCode)) Rows[0]["PRJSORT"] = PrjSortCode;
                 }
             }
             object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);
