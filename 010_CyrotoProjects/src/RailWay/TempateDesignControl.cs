@@ -42,6 +42,10 @@ namespace Cyroto.Projects.RailWay
         /// </summary>
         private string _TemplateID = "";
         /// <summary>
+        /// True when the last lookup in OpenTemplate found no template record.
+        /// </summary>
+        private bool _TemplateMissing = false;
+        /// <summary>
         /// Replaced as a whole each time a template is opened, through the out argument of
         /// CellLoaderUtility.OpenTemplate.
         /// </summary>
@@ -319,6 +323,7 @@ namespace Cyroto.Projects.RailWay
             // in the id are doubled before it goes into the string literal.
             string sql = "select ID,SCTS,SCCT,SCAP,SCDF,OFPRJITEM,OFDEP,CTNUM from BIZ_CDR_PRJMODE where ID='" + (TemplateID ?? "").Replace("'", "''") + "'";
             DataTable table = DACClient.GetDataTable(sql);
+            _TemplateMissing = table.Rows.Count == 0;
             // When no row is found, a warning is shown and the method returns, leaving the current
             // sheets, codes and _IsDirty as they were.
             if (table.Rows.Count == 0)
@@ -371,8 +376,13 @@ namespace Cyroto.Projects.RailWay
         public virtual void OpenTemplate(string TemplateID)
         {
             // Stores the id first, because the parameterless overload reads it from the property.
+            string previousID = this.TemplateID;
             this.TemplateID = TemplateID;
             OpenTemplate();
+            if (_TemplateMissing)
+            {
+                this.TemplateID = previousID;
+            }
         }
         /// <summary>
         /// 新建模板
@@ -388,6 +398,10 @@ namespace Cyroto.Projects.RailWay
                 if (Result == DialogResult.Yes)
                 {
                     Save();
+                    if (_IsDirty)
+                    {
+                        return;
+                    }
                 }
                 if (Result == DialogResult.Cancel)
                 {
@@ -420,6 +434,23 @@ namespace Cyroto.Projects.RailWay
             // These codes are stored before the blank template is built, so a later Save passes
             // them to SaveTemplate. The parameterless NewTemplate does not change them and keeps
             // the previous template's values.
+            if (_IsDirty)
+            {
+                DialogResult Result = this.ShowCancelAskMessage("数据已经变化，是否保存？");
+                if (Result == DialogResult.Cancel)
+                {
+                    return;
+                }
+                if (Result == DialogResult.Yes)
+                {
+                    Save();
+                    if (_IsDirty)
+                    {
+                        return;
+                    }
+                }
+                _IsDirty = false;
+            }
             this.ProjectCode = ProjectCode;
             this.CTCode = CTCode;
             this.DepartmentCode = DepartmentCode;
