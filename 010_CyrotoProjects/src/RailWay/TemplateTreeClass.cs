@@ -267,7 +267,7 @@ namespace Cyroto.Projects.RailWay
 
                 // 触发节点创建事件
                 NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
-                NodesArgs.Tree = newtreeNode.TreeView;
+                NodesArgs.Tree = clickNode.TreeView;
                 NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
                 NodesArgs.Nodes = Nodes;
                 OnTreeNodesAddedRemoved(NodesArgs);
@@ -312,7 +312,7 @@ namespace Cyroto.Projects.RailWay
 
                 // 触发节点创建事件
                 NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
-                NodesArgs.Tree = newtreeNode.TreeView;
+                NodesArgs.Tree = clickNode.TreeView;
                 NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
                 NodesArgs.Nodes = Nodes;
                 OnTreeNodesAddedRemoved(NodesArgs);
@@ -333,8 +333,7 @@ namespace Cyroto.Projects.RailWay
             // CallService returns an object; anything that is not a DataTable becomes null through
             // the as cast and reaches the warning below.
             DataTable dt = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
-            // Only a null result stops here. An empty table passes through, adds nothing and
-            // leaves modetypeflag empty.
+            // Only a null result stops here. An empty table passes through and adds nothing.
             if (dt == null)
             {
                 MessageBoxs.ShowWarningMessage("您点击的模板节点没有下级节点，清查看模板表.");
@@ -342,7 +341,7 @@ namespace Cyroto.Projects.RailWay
             }
             Dictionary<String, TreeNode> Nodes = new Dictionary<String, TreeNode>();
             List<String> NewNodes = new List<string>();
-            String modetypeflag = "";
+            String modetypeflag = "@TEMPLET";
             // Each row becomes a node whose Name is the row ID. Every ID goes into NewNodes even
             // when its node already exists, because NewNodes is the set of IDs the pruning loop
             // keeps.
@@ -358,9 +357,8 @@ namespace Cyroto.Projects.RailWay
                     continue;
                 Selection sel = new Selection();
                 sel.TypeFlag = "@TEMPLET";
-                // modetypeflag is assigned only when at least one new node is created. If every
-                // row was already present, it stays empty and the pruning loop below removes
-                // nothing.
+                // modetypeflag already holds the template flag, so the pruning loop below also
+                // works when every row was already present.
                 modetypeflag = sel.TypeFlag;
                 sel.ID = dr["ID"].ToString();
                 // Value1 holds SHEETID, Text holds PRJSORT, Value2 holds SCDL and Value3 holds the
@@ -386,7 +384,7 @@ namespace Cyroto.Projects.RailWay
             NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
             // The dictionary holds only the nodes created in this pass, keyed by row ID.
             NodesArgs.Tree = clickNode.TreeView;
-            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesRemoved;
+            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
             NodesArgs.Nodes = Nodes;
             OnTreeNodesAddedRemoved(NodesArgs);
 
@@ -463,7 +461,7 @@ namespace Cyroto.Projects.RailWay
             List<String> NewNodes = new List<string>();
 
             // 判断所有子节点是否需要新加树
-            String prjtypeflag = "";
+            String prjtypeflag = "@PRIVATPRJ";
             foreach (DataRow dr in dt.Rows)
             {
                 TreeNode newtreeNode = new TreeNode(dr["PRJNAME"].ToString(), 2, 2);
@@ -496,7 +494,7 @@ namespace Cyroto.Projects.RailWay
             // 触发节点创建事件
             NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
             NodesArgs.Tree = clickNode.TreeView;
-            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesRemoved;
+            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
             NodesArgs.Nodes = Nodes;
             OnTreeNodesAddedRemoved(NodesArgs);
             // 判断是否已经存在的子节点中哪些项目结点是已经删除了的(目前项目树和合同树只能查看到本人名下所有项目树和合同树，因此本人在这边刷新后如果其他人刚刚建立新的项目树或合同树，无法
@@ -550,7 +548,7 @@ namespace Cyroto.Projects.RailWay
             // 记录所有树节点 
             Dictionary<String, TreeNode> Nodes = new Dictionary<String, TreeNode>();
             List<String> NewNodes = new List<string>();
-            String prjtypeflag = "";
+            String prjtypeflag = "@PRIVATPCT";
 
             // 判断所有子节点是否需要新加树
             foreach (DataRow dr in dt.Rows)
@@ -587,7 +585,7 @@ namespace Cyroto.Projects.RailWay
             // 触发节点创建事件
             NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
             NodesArgs.Tree = clickNode.TreeView;
-            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesRemoved;
+            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
             NodesArgs.Nodes = Nodes;
             OnTreeNodesAddedRemoved(NodesArgs);
             // 判断是否已经存在的子节点中哪些合同结点是已经删除了的(目前项目树和合同树只能查看到本人名下所有项目树和合同树，因此本人在这边刷新后如果其他人刚刚建立新的项目树或合同树，无法
@@ -651,7 +649,7 @@ namespace Cyroto.Projects.RailWay
             Dictionary<String, TreeNode> Nodes = new Dictionary<String, TreeNode>();
             List<String> NewNodes = new List<string>();
 
-            String modetypeflag = "";
+            String modetypeflag = "@TEMPLET";
             foreach (DataRow dr in dt.Rows)
             {
                 TreeNode newtreeNode = new TreeNode(dr["MODE"].ToString(), 2, 2);
@@ -684,7 +682,7 @@ namespace Cyroto.Projects.RailWay
             // 触发节点创建事件
             NodeLoadedEventArgs NodesArgs = new NodeLoadedEventArgs();
             NodesArgs.Tree = clickNode.TreeView;
-            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesRemoved;
+            NodesArgs.NodesAddedRemovedType = BizUIS.TreeNodesAddedRemovedType.NodesAdded;
             NodesArgs.Nodes = Nodes;
             OnTreeNodesAddedRemoved(NodesArgs);
 
@@ -874,7 +872,8 @@ namespace Cyroto.Projects.RailWay
         public virtual void SetNewNodeIndexInModeNode(TreeNode DestinationNode, TreeNode NewNode)
         {
             // Moves the dragged template in front of DestinationNode among its siblings, renumbers
-            // every sibling, and writes the Code of their common parent into PRJSORT.
+            // every sibling, and writes the Code of their common parent, where it has one, into
+            // PRJSORT.
             object objtag = DestinationNode.Tag;
             if (objtag == null)
             {
@@ -882,6 +881,10 @@ namespace Cyroto.Projects.RailWay
             }
             Selection TargetSel = (Selection)objtag;
             if (TargetSel.TypeFlag != "@TEMPLET")
+            {
+                return;
+            }
+            if (DestinationNode == NewNode)
             {
                 return;
             }
@@ -913,13 +916,14 @@ namespace Cyroto.Projects.RailWay
             string ID = ((Selection)NewTreeNode.Tag).ID;
             NewNode.Remove();
 
-            // PRJSORT is taken from the parent of the target template, which is the folder or
-            // contract node that holds the reordered siblings.
+            // PRJSORT is taken from the parent of the target template, which is the contract node
+            // that holds the reordered siblings. The public template folder has no Code: its rows
+            // are the public ones (SCDF = 1, as RightTreeAddMode reads them) and keep their PRJSORT.
             Selection DestinationSel = (Selection)DestinationNode.Parent.Tag;
             string PRJSORT = DestinationSel.Code;
-            DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "SELECT ID ,DISPORDER ,PRJSORT FROM BIZ_CDR_PRJMODE WHERE PRJSORT = '" + (PRJSORT ?? "").Replace("'", "''") + "' OR ID = '" + (ID ?? "").Replace("'", "''") + "'" }) as DataSet;
+            DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "SELECT ID ,DISPORDER ,PRJSORT FROM BIZ_CDR_PRJMODE WHERE " + (string.IsNullOrEmpty(PRJSORT) ? "SCDF = 1" : "PRJSORT = '" + PRJSORT.Replace("'", "''") + "' OR ID = '" + (ID ?? "").Replace("'", "''") + "'") }) as DataSet;
             // Numbers the siblings by their new positions; for A, D, B, C the rows get DISPORDER
-            // 0, 1, 2 and 3 and all get the parent's Code as PRJSORT.
+            // 0, 1, 2 and 3 and, under a contract, all get the parent's Code as PRJSORT.
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
             {
                 TreeNode tmpNode = DestinationNode.Parent.Nodes[i];
@@ -929,7 +933,7 @@ namespace Cyroto.Projects.RailWay
                 if (drs.Length > 0)
                 {
                     drs[0]["DISPORDER"] = i;
-                    drs[0]["PRJSORT"] = PRJSORT;
+                    if (!string.IsNullOrEmpty(PRJSORT)) drs[0]["PRJSORT"] = PRJSORT;
                 }
             }
             // As in the sort-node move, a result other than 1 only shows the warning, and the
