@@ -199,9 +199,8 @@ namespace Cyroto.Projects.RailWay
                         r1["SHEETID"] = item.SheetID;
 
                         // CellXY holds "X,Y,sheet" as the setter writes it, and only the first two
-                        // parts are read, so "3,5,S1" gives X 3 and Y 5. int.Parse throws when
-                        // either part is not an integer, because Check tests only for non-empty
-                        // text.
+                        // parts are read, so "3,5,S1" gives X 3 and Y 5. Check requires both parts
+                        // to be integers before OK closes the dialog.
                         string[] xy = Cyroto.Common.Split.Spliter.SplitString(item.CellXY.Text, ",");
                         r1["X"] = int.Parse(xy[0]);
                         r1["Y"] = int.Parse(xy[1]);
@@ -353,6 +352,9 @@ namespace Cyroto.Projects.RailWay
                 if (item.ColType.SelectedIndex == 0)
                 {
                     if (item.CellXY.Text == "") return false;
+                    string[] xy = Cyroto.Common.Split.Spliter.SplitString(item.CellXY.Text, ",");
+                    int n;
+                    if (xy == null || xy.Length < 2 || !int.TryParse(xy[0], out n) || !int.TryParse(xy[1], out n)) return false;
                 }
             }
             return true;
