@@ -636,15 +636,15 @@ namespace Cyroto.Projects.RailwayCell
 
                 }
                 ToolTipUtility.ShowTip("正在打开模板样表，请稍候...");
-                // The control stays hidden while sheets are swapped in and is shown again only
-                // after the formulas have been set.
+                // The control stays hidden while sheets are swapped in and is shown again after
+                // the formulas have been set, or when the opening stops.
                 Cell.Visible = false;
                 Cell.Cell.Sheets.Clear();
                 
                 string q="select ID,SHEETID,CROSHSFML from BIZ_CDR_PRJMODE where ID='"+EscapeSql(TemplateID)+"'";
                 DataTable dt = DACClient.GetDataTable(q);
-                if (dt == null) { Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("无法打开模板，请确定数据库连接正常！"); return; }
-                if (dt.Rows.Count == 0) { Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("无法打开模板，该模板不存在表单！"); return; }
+                if (dt == null) { Cell.Visible = true; ToolTipUtility.CloseTip(); Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("无法打开模板，请确定数据库连接正常！"); return; }
+                if (dt.Rows.Count == 0) { Cell.Visible = true; ToolTipUtility.CloseTip(); Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("无法打开模板，该模板不存在表单！"); return; }
 
                 string sheetids = dt.Rows[0]["SHEETID"].ToString();
                 string xmlFormular = dt.Rows[0]["CROSHSFML"].ToString();
@@ -664,6 +664,8 @@ namespace Cyroto.Projects.RailwayCell
                 // before the warning is shown.
                 if (tableSheetIDandName == null || tableSheetIDandName.Rows.Count == 0)
                 {
+                    Cell.Visible = true;
+                    ToolTipUtility.CloseTip();
                     Form f = GetParentForm(Cell);
                     if (f != null)
                     {
@@ -760,6 +762,7 @@ namespace Cyroto.Projects.RailwayCell
             }
             catch
             {
+                Cell.Visible = true;
                 ToolTipUtility.CloseTip();
             }
 
@@ -1336,7 +1339,7 @@ namespace Cyroto.Projects.RailwayCell
                         string _type = r["CELLTYPE"].ToString();
                         // Type names are compared case-insensitively; these five types carry plain
                         // values, while images are handled below and any other type is ignored.
-                        if (_type.ToLower() == "@datazone" || _type.ToLower() == "subscript" || _type.ToUpper() == "@TBLCOL" || _type.ToUpper() == "@TBLCOLDESC" || _type.ToLower() =="@sign")
+                        if (_type.ToLower() == "@datazone" || _type.ToLower() == "subscript" || _type.ToLower() == "@subscript" || _type.ToUpper() == "@TBLCOL" || _type.ToUpper() == "@TBLCOLDESC" || _type.ToLower() =="@sign")
                         {
                             // An empty stored value on a formula cell is skipped so the formula
                             // keeps computing, while a non-empty stored value replaces the
@@ -1431,7 +1434,7 @@ namespace Cyroto.Projects.RailwayCell
                         { continue; }
                         if (sheet.Cells[item.X, item.Y].Value != null)
                         {
-                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
+                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToLower() == "@subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
                             {
                                 sheet.Cells[item.X, item.Y].Value = DBNull.Value;
                             }
@@ -1506,9 +1509,10 @@ namespace Cyroto.Projects.RailwayCell
                     }
                     catch { continue; }
                     // A sheet the user may not modify ends the loop, so it and all later sheets
-                    // are absent from the saved XML.
+                    // keep their previously stored values in the saved XML.
                     if (!CanModifySheet(sheetID, DataID))
                     {
+                        KeepStoredSheets(xmlDoc, DataID);
                         break;
                     }
 
@@ -1540,7 +1544,7 @@ namespace Cyroto.Projects.RailwayCell
                             // X and Y are the tag's row and column as decimal strings, and
                             // CONTENTTYPE keeps the tag's own casing, which loading compares
                             // case-insensitively.
-                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
+                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToLower() == "@subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
                             {
                                 value = sheet.Cells[item.X, item.Y].Value.ToString();
                                 nameChiled.SetAttribute("X", rowname);
@@ -1603,6 +1607,36 @@ namespace Cyroto.Projects.RailwayCell
             catch (Exception ex) { return false; }
         }
 
+
+        /// <summary>
+        /// Copies stored OFSHEET elements whose sheet is not yet present in xmlDoc.
+        /// </summary>
+        private static void KeepStoredSheets(XmlDocument xmlDoc, string DataID)
+        {
+            string txt = DataUtility.GetTxtDatas("BIZ_CDR_PRJDATA", "ID", DataID, "CONTENT", 10240);
+            if (string.IsNullOrEmpty(txt)) { return; }
+            txt = txt.Trim();
+            int li1 = txt.IndexOf("<");
+            int li2 = txt.LastIndexOf(">");
+            if (li1 < 0 || li2 < li1) { return; }
+            XmlDocument old = new XmlDocument();
+            old.LoadXml(txt.Substring(li1, li2 - li1 + 1));
+            foreach (XmlNode n in old.DocumentElement.ChildNodes)
+            {
+                XmlElement e = n as XmlElement;
+                if (e == null) { continue; }
+                bool present = false;
+                foreach (XmlNode m in xmlDoc.DocumentElement.ChildNodes)
+                {
+                    XmlElement em = m as XmlElement;
+                    if (em != null && em.GetAttribute("Value") == e.GetAttribute("Value")) { present = true; break; }
+                }
+                if (!present)
+                {
+                    xmlDoc.DocumentElement.AppendChild(xmlDoc.ImportNode(e, true));
+                }
+            }
+        }
 
         /// <summary>
         /// Empty grid-view schema: table MAIN with MODEID and USEMODEID, and table SUB with one row
@@ -1857,10 +1891,11 @@ namespace Cyroto.Projects.RailwayCell
                     double SCAP = 1;
                     try
                     {
-                        double v = double.Parse(gridsheetrow[i]["SCAP"].ToString());
+                        double v = double.Parse(row1["SCAP"].ToString());
                         SCAP = v + 0.0001;
                     }
                     catch { }
+                    row1["SCAP"] = SCAP;
                 }
             }
             object obj;
@@ -2191,9 +2226,10 @@ namespace Cyroto.Projects.RailwayCell
                     }
                     catch { continue; }
                     // A sheet the user may not modify ends the loop, so it and all later sheets
-                    // are missing from the XML.
+                    // keep their previously stored values in the XML.
                     if (!CanModifySheet(sheetID, DataID))
                     {
+                        KeepStoredSheets(xmlDoc, DataID);
                         break;
                     }
                     string sheetName = cellUtility.GetSheetTagItem(sheet, 0, 0, "@SheetID").Content;
@@ -2216,7 +2252,7 @@ namespace Cyroto.Projects.RailwayCell
 
                             rowname = item.X.ToString();
                             colname = item.Y.ToString();
-                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
+                            if (item.TypeFlag.ToLower() == "@datazone" || item.TypeFlag.ToLower() == "subscript" || item.TypeFlag.ToLower() == "@subscript" || item.TypeFlag.ToUpper() == "@TBLCOL" || item.TypeFlag.ToUpper() == "@TBLCOLDESC" || item.TypeFlag.ToLower() == "@sign")
                             {
                                 value = sheet.Cells[item.X, item.Y].Value.ToString();
                                 nameChiled.SetAttribute("X", rowname);
