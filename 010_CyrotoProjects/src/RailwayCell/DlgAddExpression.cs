@@ -61,6 +61,7 @@ namespace Cyroto.Projects.RailwayCell
                 // dict is replaced even when the browser returns null, but the editor text changes
                 // only when a value came back.
                 this.dict = browser.resaultXML;
+                browser.Dispose();
                 if (this.dict != null)
                 {
                     this.bet_Consult.Text = "已设计";
@@ -72,6 +73,7 @@ namespace Cyroto.Projects.RailwayCell
                 Cyroto.Client.Target.ConsultForm ss = new ConsultForm();
                 ss.ShowDialog();
                 dict = ss.CODE;
+                ss.Dispose();
                 if (dict != "" && dict != null)
                 {
                     bet_Consult.Text = "已设计";
@@ -90,6 +92,7 @@ namespace Cyroto.Projects.RailwayCell
                             // Passed by ref so the extended XML replaces dict directly.
                             AddTopCodeToXML(ref this.dict, superCode);
                         }
+                        rd.Dispose();
                         
                     }
                 }
