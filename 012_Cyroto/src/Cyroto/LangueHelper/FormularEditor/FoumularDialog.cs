@@ -87,6 +87,7 @@ namespace Cyroto.LangueHelper.FormularEditor
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.button_Cancel;
+            this.button_Cancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.ClientSize = new System.Drawing.Size(632, 426);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.button_Cancel);
