@@ -114,5 +114,18 @@ namespace Cyroto.Tests
             dialogType.GetMethod("button_OK_Click", Any).Invoke(dialog, new object[] { null, EventArgs.Empty });
             Assert.Equal("MyAvg(3,5)", Get(dialog, "ReturnValue"));
         }
+
+        [Fact]
+        public void MethodDialogTakesANumberTypedWithATrailingDot()
+        {
+            OpenMenuItems();
+            // 任意值参数输入“3.”（末尾带点）后确定，原样写出调用
+            Type dialogType = Agent.GetType("Cyroto.LangueHelper.dll", "Cyroto.LangueHelper.MthdDialog");
+            Form dialog = (Form)Activator.CreateInstance(dialogType, "MyAvg", "两数平均", "<PARAMETERS><PARAMETER><PTYPE>ALL</PTYPE><PDESC>first</PDESC></PARAMETER></PARAMETERS>");
+            dialog.Show();
+            ((Control)Get(((Panel)Get(dialog, "panel1")).Controls[0], "buttonEdit1")).Text = "3.";
+            dialogType.GetMethod("button_OK_Click", Any).Invoke(dialog, new object[] { null, EventArgs.Empty });
+            Assert.Equal("MyAvg(3.)", Get(dialog, "ReturnValue"));
+        }
     }
 }

@@ -161,9 +161,9 @@ namespace Cyroto.LangueHelper
                         str2 = item.Value;
                     }
                     // A dot after the first character marks a possible table.column reference; a
-                    // value with a leading dot such as .5 is skipped, and 3.5 is looked up as
-                    // table 3, column 5, finds nothing and stays unchanged.
-                    if (str2.IndexOf('.') > 0)
+                    // value with a leading or trailing dot such as .5 or 3. is skipped, and 3.5 is
+                    // looked up as table 3, column 5, finds nothing and stays unchanged.
+                    if ((str2.IndexOf('.') > 0) && (str2.TrimEnd('.').IndexOf('.') > 0))
                     {
                         char[] separator = new char[] { '.' };
                         string[] strArray = str2.Split(separator, StringSplitOptions.RemoveEmptyEntries);
@@ -302,6 +302,7 @@ namespace Cyroto.LangueHelper
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.CancelButton = this.button_Cancel;
+            this.button_Cancel.DialogResult = DialogResult.None;
             this.ClientSize = new Size(0x26b, 0x189);
             base.Controls.Add(this.label_ParaTip);
             base.Controls.Add(this.label_MthdTip);
