@@ -456,25 +456,27 @@ namespace Cyroto.LangueHelper
         /// </summary>
         public virtual void ShowMthdParaColDialog()
         {
-            MthdParaColDialog dialog = new MthdParaColDialog();
-            dialog.ColumnDispTypeCanView = this.ColumnDispTypeCanView;
-            dialog.ColumnTypeCanView = this.ColumnTypeCanView;
-            dialog.MainTableName = this.MainTableName;
-            dialog.OnlyOpenedTable = this.OnlyOpenedTable;
-            dialog.SpecialTableNames = this.SpecialTableNames;
-            dialog.TableCanView = this.TableCanView;
-
-            Cyroto.Client.BizCommon.SetWinFormPosition(dialog, this.buttonEdit1, false);
-            dialog.ShowDialog();
-            if (dialog.DialogResult != DialogResult.OK)
+            using (MthdParaColDialog dialog = new MthdParaColDialog())
             {
-                return;
+                dialog.ColumnDispTypeCanView = this.ColumnDispTypeCanView;
+                dialog.ColumnTypeCanView = this.ColumnTypeCanView;
+                dialog.MainTableName = this.MainTableName;
+                dialog.OnlyOpenedTable = this.OnlyOpenedTable;
+                dialog.SpecialTableNames = this.SpecialTableNames;
+                dialog.TableCanView = this.TableCanView;
+
+                Cyroto.Client.BizCommon.SetWinFormPosition(dialog, this.buttonEdit1, false);
+                dialog.ShowDialog();
+                if (dialog.DialogResult != DialogResult.OK)
+                {
+                    return;
+                }
+                System.Windows.Forms.TreeNode tnSelected = dialog.ReturnValue as System.Windows.Forms.TreeNode;
+                Cyroto.Client.Selection sele = tnSelected.Tag as Cyroto.Client.Selection;
+                string TableNode = Cyroto.Client.BizCommon.GetNodeCode(tnSelected, "@TABLE");
+                string strRst = TableNode + "." + sele.Value;
+                this.buttonEdit1.Text = strRst;
             }
-            System.Windows.Forms.TreeNode tnSelected = dialog.ReturnValue as System.Windows.Forms.TreeNode;
-            Cyroto.Client.Selection sele = tnSelected.Tag as Cyroto.Client.Selection;
-            string TableNode = Cyroto.Client.BizCommon.GetNodeCode(tnSelected, "@TABLE");
-            string strRst = TableNode + "." + sele.Value;
-            this.buttonEdit1.Text = strRst;
         }
 
         
@@ -484,15 +486,17 @@ namespace Cyroto.LangueHelper
         /// </summary>
         public virtual void ShowMthdParaCellDialog()
         {
-            MthdParaCellDialog dialog = new MthdParaCellDialog();
-            dialog.CellSheet = this.CellSheet;
-            dialog.ShowDialog();            
-            if (dialog.DialogResult != DialogResult.OK)
+            using (MthdParaCellDialog dialog = new MthdParaCellDialog())
             {
-                return;
+                dialog.CellSheet = this.CellSheet;
+                dialog.ShowDialog();            
+                if (dialog.DialogResult != DialogResult.OK)
+                {
+                    return;
+                }
+                string strRst = dialog.ReturnValue.ToString();
+                this.buttonEdit1.Text = strRst;
             }
-            string strRst = dialog.ReturnValue.ToString();
-            this.buttonEdit1.Text = strRst;
         }
 
         /// <summary>
