@@ -172,6 +172,7 @@ namespace Cyroto.LangueHelper
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.CancelButton = this.button_Cancel;
+            this.button_Cancel.DialogResult = DialogResult.None;
             this.ClientSize = new Size(0x1d0, 0x126);
             base.Controls.Add(this.groupBox1);
             base.Controls.Add(this.button_Cancel);
