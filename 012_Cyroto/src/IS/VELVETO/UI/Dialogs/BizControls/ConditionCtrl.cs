@@ -299,19 +299,21 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
             // The dialog receives the method name, description and parameter text; the help text
             // goes into its tip label, and the dialog type and sheet are forwarded. Text is
             // inserted only when the dialog returns OK with a non-null ReturnValue.
-            MthdDialog dlg = new MthdDialog(mthdname, mthDesc, mthParas);
-            dlg.label_MthdTip.Text = mthHelp;
-            dlg.DialogType = this.DialogType;
-            dlg.CellSheet = this.CellSheet;
-            dlg.ShowDialog();
-            if (dlg.DialogResult != DialogResult.OK)
+            using (MthdDialog dlg = new MthdDialog(mthdname, mthDesc, mthParas))
             {
-                return;
-            }
-            if (dlg.ReturnValue != null)
-            {
-                string rv = dlg.ReturnValue.ToString();
-                this.conditionDockCtrl1.TextArea.InsertString(rv);
+                dlg.label_MthdTip.Text = mthHelp;
+                dlg.DialogType = this.DialogType;
+                dlg.CellSheet = this.CellSheet;
+                dlg.ShowDialog();
+                if (dlg.DialogResult != DialogResult.OK)
+                {
+                    return;
+                }
+                if (dlg.ReturnValue != null)
+                {
+                    string rv = dlg.ReturnValue.ToString();
+                    this.conditionDockCtrl1.TextArea.InsertString(rv);
+                }
             }
 
 
@@ -398,17 +400,19 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                                 string refTypeStr = (Cyroto.Common.Encoder.XmlCoder.GetFistNodeInnerText(expr1, "DOCUMENTTYPE")).ToUpper().Trim();
                                 if (refTypeStr == "REF_COL")
                                 {
-                                    frmRefBrowser frmBrowser = new Cyroto.Client.BizUI.frmRefBrowser(colExpression);
-                                    // Places the browser at the caret's absolute position so it
-                                    // opens next to the text being edited.
-                                    BizCommon.SetWinFormPosition(frmBrowser, AbsPosition, false);
-                                    frmBrowser.ShowDialog();
-                                    if (frmBrowser.DialogResult == DialogResult.OK)
+                                    using (frmRefBrowser frmBrowser = new Cyroto.Client.BizUI.frmRefBrowser(colExpression))
                                     {
-                                        // The chosen value is wrapped in single quotes so that it
-                                        // is inserted as a string literal after the operator.
-                                        string valueStr = "'" + frmBrowser.refCol + "'";
-                                        this.conditionDockCtrl1.TextArea.InsertString(valueStr);
+                                        // Places the browser at the caret's absolute position so it
+                                        // opens next to the text being edited.
+                                        BizCommon.SetWinFormPosition(frmBrowser, AbsPosition, false);
+                                        frmBrowser.ShowDialog();
+                                        if (frmBrowser.DialogResult == DialogResult.OK)
+                                        {
+                                            // The chosen value is wrapped in single quotes so that it
+                                            // is inserted as a string literal after the operator.
+                                            string valueStr = "'" + frmBrowser.refCol + "'";
+                                            this.conditionDockCtrl1.TextArea.InsertString(valueStr);
+                                        }
                                     }
                                 }
                                 else if (refTypeStr == "REF_DICTIONARY")
@@ -426,17 +430,19 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                                         xNode = xXML.SelectSingleNode(strpath);
                                         if (xNode != null && xNode.InnerText != null && xNode.InnerText.Length > 0)
                                         {
-                                            frmDicBrowser dicBrower = new frmDicBrowser(xNode.InnerText);
-                                            BizCommon.SetWinFormPosition(dicBrower, AbsPosition, false);
-                                            dicBrower.ShowDialog();
-                                            if (dicBrower.DialogResult == DialogResult.OK)
+                                            using (frmDicBrowser dicBrower = new frmDicBrowser(xNode.InnerText))
                                             {
-                                                // The dictionary browser returns XML in rXML, and
-                                                // the inner text of its first CODE node becomes the
-                                                // quoted literal that is inserted.
-                                                string dicValueText = Cyroto.Common.Encoder.XmlCoder.GetFistNodeInnerText(dicBrower.rXML, "CODE");
-                                                dicValueText = "'" + dicValueText + "'";
-                                                this.conditionDockCtrl1.TextArea.InsertString(dicValueText);
+                                                BizCommon.SetWinFormPosition(dicBrower, AbsPosition, false);
+                                                dicBrower.ShowDialog();
+                                                if (dicBrower.DialogResult == DialogResult.OK)
+                                                {
+                                                    // The dictionary browser returns XML in rXML, and
+                                                    // the inner text of its first CODE node becomes the
+                                                    // quoted literal that is inserted.
+                                                    string dicValueText = Cyroto.Common.Encoder.XmlCoder.GetFistNodeInnerText(dicBrower.rXML, "CODE");
+                                                    dicValueText = "'" + dicValueText + "'";
+                                                    this.conditionDockCtrl1.TextArea.InsertString(dicValueText);
+                                                }
                                             }
                                         }
                                     }
@@ -503,7 +509,7 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                             string wShowStr = curShowStr;
 
                             DataTable table = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[0];
-                            string flt = "tablename ='" + curShowStr + "'";
+                            string flt = "tablename ='" + curShowStr.Replace("'", "''") + "'";
                             DataRow[] drs = table.Select(flt);
                             if (drs.Length > 0)
                             {
@@ -520,7 +526,7 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                             string colName = curWord.Substring(9, curWord.Length - 9);
                             string wShowStr = colName;
                             DataTable table = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[1];
-                            string flt = "tablename ='" + curShowStr + "' AND colname ='" + colName + "'";
+                            string flt = "tablename ='" + curShowStr.Replace("'", "''") + "' AND colname ='" + colName.Replace("'", "''") + "'";
                             DataRow[] drs = table.Select(flt);
                             if (drs.Length > 0)
                             {
@@ -536,7 +542,7 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                             string mthName = curWord.Substring(9, curWord.Length - 9);
                             string wShowStr = mthName;
                             DataTable table = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[7];
-                            string flt = "mthdname ='" + mthName + "'";
+                            string flt = "mthdname ='" + mthName.Replace("'", "''") + "'";
                             DataRow[] drs = table.Select(flt);
                             if (drs.Length > 0)
                             {
@@ -561,14 +567,14 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                                 if (tbls.Length == 2)
                                 {
                                     DataTable table = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[1];
-                                    string flt = "colname ='" + tbls[1] + "' and tablename ='" + tbls[0] + "'";
+                                    string flt = "colname ='" + tbls[1].Replace("'", "''") + "' and tablename ='" + tbls[0].Replace("'", "''") + "'";
                                     DataRow[] drs = table.Select(flt);
                                     if (drs.Length > 0)
                                     {
                                         colDesc = drs[0]["description"].ToString();
 
                                         table = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[0];
-                                        flt = " tablename ='" + tbls[0] + "'";
+                                        flt = " tablename ='" + tbls[0].Replace("'", "''") + "'";
                                         drs = table.Select(flt);
                                         if (drs.Length > 0)
                                         {
