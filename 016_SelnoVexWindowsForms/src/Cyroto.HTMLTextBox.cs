@@ -670,7 +670,8 @@ namespace SelnoVex.Windows.Forms
 		{
 			if (Updating)
 				return;
-			int color = (int)((IHTMLDocument2)webBrowserBody.Document.DomDocument).queryCommandValue("ForeColor");
+			object colorValue = ((IHTMLDocument2)webBrowserBody.Document.DomDocument).queryCommandValue("ForeColor");
+			int color = colorValue is int ? (int)colorValue : 0;
 
 			ColorDialog colorDialog = new ColorDialog();
 			colorDialog.Color = Color.FromArgb(0xff, color & 0xff, (color >> 8) & 0xff, (color >> 16) & 0xff);
@@ -783,6 +784,7 @@ namespace SelnoVex.Windows.Forms
 				try
 				{
 					img = Image.FromFile(this.openFileDialog1.FileName);
+					img.Dispose();
 				}
 				catch
 				{
@@ -825,7 +827,19 @@ namespace SelnoVex.Windows.Forms
 		bool IsChooseImage = false;
 		private void webBrowserBody_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
-
+			HtmlDocument doc = this.webBrowserBody.Document;
+			if (doc == null)
+				return;
+			doc.Click -= new HtmlElementEventHandler(webBrowserBody_DocumentClick);
+			doc.Focusing -= new HtmlElementEventHandler(webBrowserBody_DocumentFocusing);
+			doc.MouseMove -= new HtmlElementEventHandler(webBrowserBody_DocumentMouseMove);
+			doc.ContextMenuShowing -= new HtmlElementEventHandler(Document_ContextMenuShowing);
+			doc.Click += new HtmlElementEventHandler(webBrowserBody_DocumentClick);
+			doc.Focusing += new HtmlElementEventHandler(webBrowserBody_DocumentFocusing);
+			doc.MouseMove += new HtmlElementEventHandler(webBrowserBody_DocumentMouseMove);
+			doc.ContextMenuShowing += new HtmlElementEventHandler(Document_ContextMenuShowing);
+			doc.ExecCommand(bEditMode ? "EditMode" : "BrowseMode", false, null);
+			doc.ExecCommand("LiveResize", false, null);
 		}
 		private void Document_ContextMenuShowing(object sender, HtmlElementEventArgs e)
 		{
@@ -899,7 +913,7 @@ namespace SelnoVex.Windows.Forms
 							oldFile = oldFile.Replace("file:///", "").Replace("%20"," ");
 							string folder = System.IO.Path.GetDirectoryName(sfd.FileName);
 							int i = 1;
-							string newname = System.IO.Path.Combine(folder, System.IO.Path.GetFileNameWithoutExtension(sfd.FileName) + "(" + i.ToString() + ")" + System.IO.Path.GetExtension(sfd.FileName));
+							string newname = !File.Exists(sfd.FileName) ? sfd.FileName : System.IO.Path.Combine(folder, System.IO.Path.GetFileNameWithoutExtension(sfd.FileName) + "(" + i.ToString() + ")" + System.IO.Path.GetExtension(sfd.FileName));
 							while (File.Exists(newname))
 							{
 								i++;
@@ -915,7 +929,7 @@ namespace SelnoVex.Windows.Forms
 				case "@COPY":
 					IHTMLDocument2 document = this.webBrowserBody.Document.DomDocument as IHTMLDocument2;
 					IHTMLTxtRange range = document.selection.createRange() as IHTMLTxtRange;
-					if (range.text != null)
+					if (range != null && range.text != null)
 					{
 						System.Windows.Forms.Clipboard.Clear();
 						System.Windows.Forms.Clipboard.SetText(range.text);
@@ -1111,7 +1125,8 @@ namespace SelnoVex.Windows.Forms
 					AttachmentItem Attachment = new AttachmentItem();
 
 					Attachment.FileName = Path.GetFileName(Item) + ":" + i;
-					Attachment.ItemType = (AttachmentType)Enum.Parse(typeof(AttachmentType), images[i].GetAttribute("ItemType"));
+					string itemType = images[i].GetAttribute("ItemType");
+					Attachment.ItemType = string.IsNullOrEmpty(itemType) ? AttachmentType.IMAGE : (AttachmentType)Enum.Parse(typeof(AttachmentType), itemType);
 					Attachment.Content = "";
 
 					if (File.Exists(Item))
@@ -1120,10 +1135,12 @@ namespace SelnoVex.Windows.Forms
 						byte[] bytes;
 						try
 						{
-							image = System.Drawing.Image.FromFile(Item);
-							bytes = Cyroto.Common.Encoder.Images.SaveImage(image, image.RawFormat);
+							using (image = System.Drawing.Image.FromFile(Item))
+							{
+								bytes = Cyroto.Common.Encoder.Images.SaveImage(image, image.RawFormat);
+							}
 						}
-						catch (FieldAccessException e)
+						catch (Exception e)
 						{
 							MessageBox.Show(e.Message, "文件读取失败！");
 							continue;
