@@ -120,11 +120,12 @@ namespace Cyroto.Client.Doc.DataManage
         public void Debug1(TreeNode Node)
         {
 
+            TemplateHeiway sheetEditor = null;
             try
             {
 
                 TreeNode node = Node;
-                TemplateHeiway sheetEditor = new TemplateHeiway();
+                sheetEditor = new TemplateHeiway();
                 Selection suSelect = Node.Tag as Selection;
                 if (suSelect.TypeFlag != "@TEMPLET")
                 {
@@ -170,6 +171,13 @@ namespace Cyroto.Client.Doc.DataManage
             catch (Exception ex)
             {
                 FileIO.AppendFile(k.ToString() + " -> " + DateTime.Now.ToString() + " -> " + ex.ToString() + "\r\n", "utf-8", Application.StartupPath + "\\temp\\debug.txt");
+            }
+            finally
+            {
+                if (sheetEditor != null)
+                {
+                    sheetEditor.Dispose();
+                }
             }
         }
 
@@ -479,6 +487,7 @@ namespace Cyroto.Client.Doc.DataManage
             string TemlateID = TemplateID;
             if (MessageBox.Show("如果删该模版吗？所有与之有关的数据也将删除，确定要删除吗？", "询问", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
+                bln_Sign = false;
                 return;
             }
             //删除数据信息
@@ -492,7 +501,10 @@ namespace Cyroto.Client.Doc.DataManage
 
             string[] sql = new string[] { "delete from BIZ_CDR_PRJMODEUSE where PRJMODE='" + EscapeSql(TemlateID) + "'", "delete from BIZ_CDR_PRJMODE where ID='" + EscapeSql(TemlateID) + "'" };
             object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { sql });
+            bln_Sign = true;
         }
+
+        protected bool bln_Sign = false;
 
 
         /// <summary>
@@ -570,13 +582,13 @@ namespace Cyroto.Client.Doc.DataManage
                 {
                     if (ToSelect.TypeFlag == "@PRJSORT")
                     {
-                        TreeNode selectNode = ToNode.TreeView.SelectedNode;
+                        TreeNode selectNode = ToNode;
                         ToNode.TreeView.SelectedNode = null;
                         ToNode.TreeView.SelectedNode = selectNode;
                     }
                     if (ToSelect.TypeFlag == "@TEMPLET")
                     {
-                        TreeNode parentNode = ToNode.TreeView.SelectedNode.Parent;
+                        TreeNode parentNode = ToNode.Parent;
                         ToNode.TreeView.SelectedNode = null;
                         ToNode.TreeView.SelectedNode = parentNode;
                     }
@@ -1048,7 +1060,7 @@ namespace Cyroto.Client.Doc.DataManage
                 return;
             }
             Selection TargetSelect = (Selection)DestinationNodeTag;
-            if (TargetSelect.TypeFlag != "@TEMPLET")
+            if (TargetSelect.TypeFlag != "@TEMPLET" || DestinationNode == NewNode)
             {
                 return;
             }
@@ -1122,7 +1134,10 @@ namespace Cyroto.Client.Doc.DataManage
             else
             {
                 this.DelTrueTemlate(ModeID);
-                Tree.SelectedNode.Remove();
+                if (this.bln_Sign)
+                {
+                    Tree.SelectedNode.Remove();
+                }
             }
         }
 
@@ -1260,7 +1275,7 @@ namespace Cyroto.Client.Doc.DataManage
             while (true)
             {
                 dlg = new NameDialog();
-                dlg.textBox.Text = this.CopiedSheetDesc;
+                dlg.textBox.Text = this.CopiedTemplateDesc;
                 if (dlg.ShowDialog() != DialogResult.OK)
                 {
                     return;
