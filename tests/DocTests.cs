@@ -48,6 +48,30 @@ namespace Cyroto.Tests
             }
         }
 
+        [Theory]
+        [InlineData("@PRIVATPCT", "C1")]
+        [InlineData("@PUBLICMODE", "")]
+        public void TemplateDroppedOnItsSiblingTakesItsPlaceAndKeepsItsSort(string folder, string code)
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, CTNUM, PRJSORT, DISPORDER) VALUES ('M1', '0001', '压实度模板', 'C1', '01', '0')");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, CTNUM, PRJSORT, DISPORDER) VALUES ('M2', '0002', '弯沉模板', 'C1', '02', '1')");
+            using (TreeView tree = new TreeView())
+            {
+                TreeNode parent = tree.Nodes.Add("模板");
+                parent.Tag = new Selection { TypeFlag = folder, Code = code };
+                parent.Nodes.Add("压实度模板").Tag = new Selection { TypeFlag = "@TEMPLET", ID = "M1" };
+                parent.Nodes.Add("弯沉模板").Tag = new Selection { TypeFlag = "@TEMPLET", ID = "M2" };
+                Cyroto.Client.Doc.DataManage.RightTreeClass right = new Cyroto.Client.Doc.DataManage.RightTreeClass();
+                right.SetNewNodeIndexInModeNode(parent.Nodes[1], parent.Nodes[1]);
+                right.SetNewNodeIndexInModeNode(parent.Nodes[0], parent.Nodes[1]);
+                Assert.Equal("M2", ((Selection)parent.Nodes[0].Tag).ID);
+            }
+            System.Data.DataTable rows = (System.Data.DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "SELECT ID, DISPORDER, PRJSORT, CTNUM FROM BIZ_CDR_PRJMODE ORDER BY ID");
+            Assert.Equal("M1 1 01 C1", string.Join(" ", rows.Rows[0].ItemArray));
+            Assert.Equal("M2 0 02 C1", string.Join(" ", rows.Rows[1].ItemArray));
+        }
+
         [Fact]
         public void ConstructionUnitListOffersContractorsOnly()
         {

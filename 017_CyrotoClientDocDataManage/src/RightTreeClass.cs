@@ -504,7 +504,7 @@ namespace Cyroto.Client.Doc.DataManage
             }
 
             Selection conditionsTop = (Selection)oTag;
-            if (conditionsTop.TypeFlag != "@TEMPLET")
+            if (conditionsTop.TypeFlag != "@TEMPLET" || DestinationNode == NewNode)
             {
                 return;
             }
@@ -524,11 +524,14 @@ namespace Cyroto.Client.Doc.DataManage
             string IDCloned = ((Selection)CloneNode.Tag).ID;
             NewNode.Remove();
 
-            Selection conditionsFather = (Selection)DestinationNode.Parent.Tag;
-            string codeFather = conditionsFather.Code;
+            string ids = "'" + EscapeSql(IDCloned) + "'";
+            foreach (TreeNode sibling in DestinationNode.Parent.Nodes)
+            {
+                ids += ",'" + EscapeSql(((Selection)sibling.Tag).ID) + "'";
+            }
 
             DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { 
-                "SELECT ID ,DISPORDER ,PRJSORT FROM BIZ_CDR_PRJMODE WHERE PRJSORT = '" + EscapeSql(codeFather) + "' OR ID = '" + EscapeSql(IDCloned) + "'" }) as DataSet;
+                "SELECT ID ,DISPORDER ,PRJSORT FROM BIZ_CDR_PRJMODE WHERE ID IN (" + ids + ")" }) as DataSet;
 
             for (i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
             {
@@ -539,7 +542,6 @@ namespace Cyroto.Client.Doc.DataManage
                 if (rows.Length > 0)
                 {
                     rows[0]["DISPORDER"] = i;
-                    rows[0]["PRJSORT"] = codeFather;
                 }
             }
 
