@@ -568,7 +568,7 @@ namespace Cyroto.Client.Doc.DataManage
             else
             {
                 Selection destSel = (Selection)oDestTag;
-                if (destSel.TypeFlag != "@PRIVATESHEET" && destSel.TypeFlag != "@PUBLICSHEET")
+                if ((destSel.TypeFlag != "@PRIVATESHEET" && destSel.TypeFlag != "@PUBLICSHEET") || DestinationNode == NewNode)
                 {
                     return;
                 }
@@ -601,13 +601,15 @@ namespace Cyroto.Client.Doc.DataManage
                 string oldNodeID = ((Selection)newNodeTemp.Tag).ID;
                 NewNode.Remove();
 
-                //目标节点属性
-                Selection sel = (Selection)DestinationNode.Parent.Tag;
-                string code = sel.Code;
+                string ids = "'" + SqlText(oldNodeID) + "'";
+                foreach (TreeNode sibling in DestinationNode.Parent.Nodes)
+                {
+                    ids += ",'" + SqlText(((Selection)sibling.Tag).ID) + "'";
+                }
 
                 DataSet ds = (DataSet)Cyroto.Services.Agent.CallService(
                         "Cyroto.BO.BOBase.dll", "GetDataSet",
-                    "SELECT ID ,DISPORDER ,PRJSORT FROM  BIZ_CDR_PRJSHEET WHERE PRJSORT = '" + SqlText(code) + "' OR ID = '" + SqlText(oldNodeID) + "'");
+                    "SELECT ID ,DISPORDER ,PRJSORT FROM  BIZ_CDR_PRJSHEET WHERE ID IN (" + ids + ")");
 
                 // As in the sort version, each sibling's index becomes its DISPORDER; with A, D',
                 // B, C that is 0, 1, 2 and 3.
@@ -620,7 +622,6 @@ namespace Cyroto.Client.Doc.DataManage
                     if (dr.Length > 0)
                     {
                         dr[0]["DISPORDER"] = i;
-                        dr[0]["PRJSORT"] = code;
                     }
                 }
 
