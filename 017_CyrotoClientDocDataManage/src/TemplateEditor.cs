@@ -154,10 +154,10 @@ namespace Cyroto.Client.Doc.DataManage
                 Cell.Cell.Sheets.Add(cell.Cell.Sheets[0]);
 
                 // After each sheet is added, the formulas recorded in XMLDOC for currentID and the
-                // static special-cell layout are applied to the sheet at position i.
-                SetFormula(Cell.Cell.Sheets[i], currentID, ref XMLDOC);
+                // static special-cell layout are applied to the sheet just appended.
+                SetFormula(Cell.Cell.Sheets[Cell.Cell.Sheets.Count - 1], currentID, ref XMLDOC);
 
-                LayoutBase.SetSpecialCellsStatic(Cell.Cell.Sheets[i]);
+                LayoutBase.SetSpecialCellsStatic(Cell.Cell.Sheets[Cell.Cell.Sheets.Count - 1]);
             }
         }
 
@@ -408,10 +408,10 @@ namespace Cyroto.Client.Doc.DataManage
         /// </summary>
         public override int SaveSheet(string SheetID)
         {
-            // The active sheet is put into the first slot of a new control, which is then passed
-            // to SaveSheetToFile under SheetID.
+            // A copy of the active sheet is put into the first slot of a new control, which is
+            // then passed to SaveSheetToFile under SheetID.
             CellControl cell = new CellControl();
-            cell.Cell.Sheets[0] = MyLoadedCell.Cell.ActiveSheet;
+            cell.Cell.Sheets[0] = (SheetView)FarPoint.Win.Serializer.LoadObjectXml(typeof(SheetView), FarPoint.Win.Serializer.GetObjectXml(MyLoadedCell.Cell.ActiveSheet, "CopySheet"), "CopySheet");
             try
             {
                 // Every cell is scanned. A formula containing '!' refers to another sheet and is
