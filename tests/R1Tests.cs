@@ -176,5 +176,52 @@ namespace Cyroto.Tests
             view.Close();
             manager.Close();
         }
+
+        [Fact]
+        public void TemplateInstanceWithAFilledImageCellOpensAgainAfterSaving()
+        {
+            UseLocalServer();
+            Project();
+            string id = Guid.NewGuid().ToString();
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, PRJMODE) VALUES ('" + id + "', '0001', 'm1')");
+            using (Cyroto.Client.Doc.DataManage.TemplateHeiway view = new Cyroto.Client.Doc.DataManage.TemplateHeiway())
+            {
+                view.OpenData(id);
+                FarPoint.Win.Spread.SheetView sheet = view.Cell.Cell.Sheets[0];
+                Cyroto.Client.BizUIS.cellUtility.AddSheetTagItem(sheet, 2, 3, "@Image", "");
+                sheet.Cells[2, 3].Value = "照片";
+                Assert.True(view.saveSheetCell());
+                view.OpenDateToSheet(sheet, "h1");
+                view.Close();
+            }
+        }
+
+        [Fact]
+        public void TemplateInstanceSavedWithASignedSheetKeepsEverySheet()
+        {
+            UseLocalServer();
+            Project();
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, SCDF) VALUES ('h2', '0002', '弯沉', '1')");
+            Sql("UPDATE BIZ_CDR_PRJMODE SET SHEETID = 'h1|h2' WHERE ID = 'm1'");
+            string id = Guid.NewGuid().ToString();
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, CODE, PRJMODE) VALUES ('" + id + "', '0001', 'm1')");
+            Cyroto.Client.BizUIS.Classes.DataUtility.SaveTextData("BIZ_CDR_PRJDATA", "", id, "CONTENT", "<DataRoot><OFSHEET Value=\"h1\"><DATAITEM X=\"1\" Y=\"1\" CONTENT=\"已签\" /></OFSHEET></DataRoot>", 10240);
+            using (Cyroto.Client.Doc.DataManage.TemplateHeiway view = new Cyroto.Client.Doc.DataManage.TemplateHeiway())
+            {
+                view.OpenData(id);
+                view.DtSign = new DataTable();
+                view.DtSign.Columns.Add("OFSHEET");
+                view.DtSign.Columns.Add("SIGNCLAS");
+                view.DtSign.Rows.Add("h1", "9");
+                FarPoint.Win.Spread.SheetView sheet = view.Cell.Cell.Sheets[1];
+                Cyroto.Client.BizUIS.cellUtility.AddSheetTagItem(sheet, 2, 3, "@DataZone", "");
+                sheet.Cells[2, 3].Value = "12.5";
+                Assert.True(view.saveSheetCell());
+                view.Close();
+            }
+            string content = Cyroto.Client.BizUIS.Classes.DataUtility.GetTxtDatas("BIZ_CDR_PRJDATA", "", id, "CONTENT", 10240);
+            Assert.Contains("CONTENT=\"已签\"", content);
+            Assert.Contains("<OFSHEET Value=\"h2\"><DATAITEM X=\"2\" Y=\"3\" CONTENT=\"12.5\" /></OFSHEET>", content);
+        }
     }
 }

@@ -535,7 +535,21 @@ namespace Cyroto.Client.Doc.DataManage
                 {
                     if (CanModifySheet(cellUtility.GetSheetTagItem(sheet, 0, 0, "@SheetID").Content, DtSign) == false)
                     {
-                        break;
+                        //不能修改的表单保留原来保存的内容
+                        string oldContent = DataUtility.GetTxtDatas("BIZ_CDR_PRJDATA", "", cureentID, "CONTENT", 10240);
+                        if (oldContent != null && oldContent.IndexOf("<") != -1)
+                        {
+                            XmlDocument oldDoc = new XmlDocument();
+                            oldDoc.LoadXml(oldContent.Substring(oldContent.IndexOf("<"), oldContent.LastIndexOf(">") - oldContent.IndexOf("<") + 1));
+                            foreach (XmlElement oldElt in oldDoc.SelectNodes("DataRoot/OFSHEET"))
+                            {
+                                if (oldElt.GetAttribute("Value") == cellUtility.GetSheetTagItem(sheet, 0, 0, "@SheetID").Content)
+                                {
+                                    root.AppendChild(doc.ImportNode(oldElt, true));
+                                }
+                            }
+                        }
+                        continue;
                     }
 
                     //1、加载显示区域一般性的控件元素
@@ -568,6 +582,7 @@ namespace Cyroto.Client.Doc.DataManage
                             else if (ts.TypeFlag == "@Image")
                             {
                                 content = sheet.Cells[ts.X, ts.Y].Value.ToString();
+                                elt.RemoveChild(itemElt);
                             }
                         } 
                     } 
