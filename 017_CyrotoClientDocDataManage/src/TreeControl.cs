@@ -522,7 +522,7 @@ namespace Cyroto.Client.Doc.DataManage
                 TreeSelection.ID = site["ID"].ToString();
                 TreeSelection.Value1 = site["SCST"].ToString();
                 TreeSelection.Code = site["CODE"].ToString();
-                TreeSelection.Value = Sel.Code.ToString();
+                TreeSelection.Value = Sel.Value.ToString();
                 TreeSelection.Value4 = Sel.Value4.ToString();
                 TreeSelection.Value5 = Sel.Value5.ToString();
                 TreeSelection.Text = site["PRJSORT"].ToString();
@@ -560,6 +560,7 @@ namespace Cyroto.Client.Doc.DataManage
                 // DragOver checks no TypeFlag. Once attached, it blocks drops onto a node with a
                 // different parent for every kind of dragged node in this tree, including sheets
                 // and templates.
+                clickNode.TreeView.DragOver -= new DragEventHandler(TreeView_DragOver);
                 clickNode.TreeView.DragOver += new DragEventHandler(TreeView_DragOver);
             }
             #endregion
@@ -911,7 +912,7 @@ namespace Cyroto.Client.Doc.DataManage
             if (DestinationNodeTag == null)
                 return;
             Selection DestNode = (Selection)DestinationNodeTag;
-            if (DestNode.TypeFlag != "@TEMPLET")
+            if (DestNode.TypeFlag != "@TEMPLET" || DestinationNode == NewNode)
             {
                 return;
             }
@@ -1283,7 +1284,7 @@ namespace Cyroto.Client.Doc.DataManage
             if (DestinationNodeTag == null)
                 return;
             Selection DestNode = (Selection)DestinationNodeTag;
-            if (DestNode.TypeFlag != "@SHEET")
+            if (DestNode.TypeFlag != "@SHEET" || DestinationNode == NewNode)
             {
                 return;
             }
@@ -1482,7 +1483,7 @@ namespace Cyroto.Client.Doc.DataManage
             if (DestinationNodeTag == null)
                 return;
             Selection DestNode = (Selection)DestinationNodeTag;
-            if (DestNode.TypeFlag != "@TEMPLET")
+            if (DestNode.TypeFlag != "@TEMPLET" || DestinationNode == NewNode)
             {
                 return;
             }
@@ -1578,12 +1579,17 @@ namespace Cyroto.Client.Doc.DataManage
                 return;
 
             _AutoRefresh = true;
-            // Reruns the click path on the selected node, clearing its children and reloading them
-            // with current data. The mouse values passed here are never read.
-            LeftTree_NodeMouseClick(LeftTree, new System.Windows.Forms.TreeNodeMouseClickEventArgs(LeftTree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
-
-            // Cleared afterwards so the next Refresh is allowed.
-            _AutoRefresh = false;
+            try
+            {
+                // Reruns the click path on the selected node, clearing its children and reloading them
+                // with current data. The mouse values passed here are never read.
+                LeftTree_NodeMouseClick(LeftTree, new System.Windows.Forms.TreeNodeMouseClickEventArgs(LeftTree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
+            }
+            finally
+            {
+                // Cleared afterwards so the next Refresh is allowed.
+                _AutoRefresh = false;
+            }
         }
         #endregion
     }
