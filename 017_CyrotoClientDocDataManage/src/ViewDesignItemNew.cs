@@ -24,6 +24,7 @@ namespace Cyroto.Client.Doc.DataManage
             this.CellXY.Text = editor.Cell.CellActiveSheet.ActiveRowIndex.ToString() + ","
                 + editor.Cell.CellActiveSheet.ActiveColumnIndex.ToString() + ","
                 + this.SheetID;
+            editor.Dispose();
         }
 
         #endregion
