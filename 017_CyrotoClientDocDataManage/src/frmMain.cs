@@ -94,15 +94,15 @@ namespace Cyroto.Client.Doc.DataManage
 		#region 启动窗体
 		public override void Start(object[] args)
 		{
-			// Any exception from the base start-up is discarded, so a failed start shows no
-			// message.
+			// Any exception from the base start-up is shown as a warning.
 			try
 			{
 				base.Start(args);
 				 
 			}
-			catch
+			catch (Exception exp)
 			{				 
+				MessageBox.Show(exp.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 		#endregion
@@ -472,6 +472,7 @@ namespace Cyroto.Client.Doc.DataManage
 			}
 			catch (Exception ex)
 			{ 
+				MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 
@@ -505,11 +506,13 @@ namespace Cyroto.Client.Doc.DataManage
 				return;
 			}
 			TreeNode Parent = NowNode.Parent;
-			Selection ps = (Selection)Parent.Tag;
+			Selection ps = Parent == null ? null : Parent.Tag as Selection;
 			string TYPEFLAG = s.TypeFlag;
 			// The template-editing items are disabled first, then each case below re-enables what
 			// that node type allows.
 			this.RightTree.ContextMenuStrip.Items["@BiaoDan"].Enabled=false;
+			this.RightTree.ContextMenuStrip.Items["@DelMode"].Enabled = false;
+			this.RightTree.ContextMenuStrip.Items["@ViewDesignMode"].Enabled = false;
 			this.RightTree.ContextMenuStrip.Items["@PingBiao"].Enabled = false;
 			this.RightTree.ContextMenuStrip.Items["@NewMode"].Enabled = false;
 			this.RightTree.ContextMenuStrip.Items["@CopyMode"].Enabled = false;
@@ -688,7 +691,7 @@ namespace Cyroto.Client.Doc.DataManage
 				return;
 			}
 			TreeNode Parent = NowNode.Parent;
-			Selection ps = (Selection)Parent.Tag;
+			Selection ps = Parent == null ? null : Parent.Tag as Selection;
 			string TYPEFLAG = s.TypeFlag;
 			// Every sheet item is disabled before the switch, so a node type not listed below
 			// opens a menu with nothing enabled.
@@ -2057,7 +2060,7 @@ namespace Cyroto.Client.Doc.DataManage
 					string pctcode=BizCommon.GetNodeCode(tn,"@PCT").Trim();
 					object oResult=(object)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","DeletePrjSort",new object[]{prjcode,unitcode,pctcode,pjsortcode});
 					// Any result other than "1" shows a warning. On success the parent is selected
-					// again to refresh it. Exceptions are dropped without a message.
+					// again to refresh it. Exceptions are shown as a warning.
 					if(oResult.ToString()!="1")
 					{
 						FrameManager.ShowWarning("删除分部分分项出错！");
@@ -2067,8 +2070,9 @@ namespace Cyroto.Client.Doc.DataManage
 					this.treeView1.SelectedNode=tn.Parent;
 				}	
 			}
-			catch
+			catch(Exception exp)
 			{
+				FrameManager.ShowWarning(exp.ToString());
 				return;
 			}
 		}
@@ -2154,11 +2158,11 @@ namespace Cyroto.Client.Doc.DataManage
 		{
 			FormCreatProJect pj=new FormCreatProJect();
 			pj.ShowDialog();
-			// On OK the tree is refreshed by clearing the selection and then selecting TopNode.
+			// On OK the tree is refreshed by clearing the selection and then selecting the root node.
 			if(pj.DialogResult==DialogResult.OK)
 			{
 				this.treeView1.SelectedNode=null;
-				this.treeView1.SelectedNode=this.treeView1.TopNode;
+				this.treeView1.SelectedNode=this.treeView1.Nodes.Count>0?this.treeView1.Nodes[0]:null;
 			}
 		}
 		private void Relation_Closeing()
