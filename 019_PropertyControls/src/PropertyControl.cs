@@ -24,9 +24,12 @@ namespace PropertyControls
       this.MyPropertyGrid.SelectedObject = ToBindObject;
       if (OnlyCyrotoAtrribute == true)
       {
-        // The filter is set only when the flag is true and never cleared, so it stays for later
-        // binds.
+        // The filter is set when the flag is true and restored to the default otherwise.
         this.MyPropertyGrid.BrowsableAttributes = new AttributeCollection(new PropertyView());
+      }
+      else
+      {
+        this.MyPropertyGrid.BrowsableAttributes = new AttributeCollection(BrowsableAttribute.Yes);
       }
     }
 
