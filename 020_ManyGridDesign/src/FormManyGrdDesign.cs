@@ -113,7 +113,7 @@ namespace ManyGridDesign
         }
 
         /// <summary>
-        /// Builds the layout XML by concatenating the values as they are. It also changes str_SubId
+        /// Builds the layout XML by concatenating the values, escaped for XML. It also changes str_SubId
         /// and str_SubText by removing one trailing comma from each. For example, "A,B," becomes
         /// "A,B", and SubView gets "A,B".
         /// </summary>
@@ -140,10 +140,10 @@ namespace ManyGridDesign
             // DeSerialize reads these four tags back by name, so renaming any of them breaks
             // loading of saved layouts.
             strExpression += "\r\n<GRIDS> \r\n";
-            strExpression += "<MainView>" + GridViewID + "</MainView>\r\n";
-            strExpression += "<MainViewText>" + GridText + "</MainViewText>\r\n";
-            strExpression += "<SubView>" + str_SubId + "</SubView>\r\n";
-            strExpression += "<SubViewText>" + str_SubText + "</SubViewText>\r\n";
+            strExpression += "<MainView>" + System.Security.SecurityElement.Escape(GridViewID) + "</MainView>\r\n";
+            strExpression += "<MainViewText>" + System.Security.SecurityElement.Escape(GridText) + "</MainViewText>\r\n";
+            strExpression += "<SubView>" + System.Security.SecurityElement.Escape(str_SubId) + "</SubView>\r\n";
+            strExpression += "<SubViewText>" + System.Security.SecurityElement.Escape(str_SubText) + "</SubViewText>\r\n";
             strExpression += "</GRIDS> \r\n";
 
             // Closes the root element opened in the header string.
@@ -167,9 +167,9 @@ namespace ManyGridDesign
             {
                 // Setting GridViewID here means a later save writes back the same main view.
                 GridViewID = XmlCoder.GetFistNodeInnerText(xnList[0].OuterXml, "MainView");
-                // The main caption is read into a local variable only and does not update
-                // GridText.
+                // The main caption is read into a local variable and copied to GridText.
                 string strMainView = XmlCoder.GetFistNodeInnerText(xnList[0].OuterXml, "MainViewText");
+                GridText = strMainView;
                 str_SubId = XmlCoder.GetFistNodeInnerText(xnList[0].OuterXml, "SubView");
                 str_SubText = XmlCoder.GetFistNodeInnerText(xnList[0].OuterXml, "SubViewText");
                 // The main view is loaded before any child tab is created.
@@ -273,6 +273,9 @@ namespace ManyGridDesign
                     object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dtNew);
                     if (obj.ToString() == "1")
                     {
+                        dtNew.AcceptChanges();
+                        dt = dtNew;
+                        CardViewID = dr["ID"].ToString();
                         FrameManager.ShowInformation("数据保存成功！");
                     }
                     else
@@ -354,8 +357,8 @@ namespace ManyGridDesign
                     string sql = "SELECT * FROM SYS_GRIDGRIDVIEW WHERE ID = '" + (CardViewID ?? string.Empty).Replace("'", "''") + "'";
                     dt = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
                     // If no row is found, the method returns with the tabs already cleared and
-                    // CardViewID already set.
-                    if (dt == null || dt.Rows.Count == 0) return;
+                    // CardViewID reset.
+                    if (dt == null || dt.Rows.Count == 0) { CardViewID = string.Empty; return; }
                     string XmlExpression = dt.Rows[0]["EXPRESSION"].ToString();
                     // str_Xml is taken before rebuilding the grids, so the relation dialog later
                     // opens with the stored relations.
@@ -391,17 +394,24 @@ namespace ManyGridDesign
 
                     string strText = string.Empty;
                     int I = 0;
+                    int k = 0;
+                    for (int t = 0; t < selectindex; t++)
+                    {
+                        if (tabControl1.Controls[t].Text.Trim().ToUpper() == text.Trim().ToUpper()) k++;
+                    }
                     for (int i = 0; i < StrArry.Length; i++)
                     {
                         if (StrArry[i].Trim() != string.Empty)
                         {
-                            if (StrArry[i].Trim().ToUpper() != text.Trim().ToUpper())
+                            if (StrArry[i].Trim().ToUpper() != text.Trim().ToUpper() || k != 0)
                             {
                                 strText += StrArry[i].Trim() + ",";
+                                if (StrArry[i].Trim().ToUpper() == text.Trim().ToUpper()) k--;
                             }
                             else
                             {
                                 I = i;
+                                k--;
                             }
                         }
                     }
@@ -493,7 +503,9 @@ namespace ManyGridDesign
                 GridControl GC = (tabControl1.Controls[i].Controls[0] as GridControl);
                 // This local dt hides the dt field; the field is not changed here.
                 DataTable dt = GC.Grid_Control.DataSource as DataTable;
-                ds.Tables.Add(dt.Copy());
+                DataTable dtCopy = dt.Copy();
+                dtCopy.TableName = string.Empty;
+                ds.Tables.Add(dtCopy);
                 // Each child table is described as "TableName:tab caption", one entry per tab in
                 // tab order.
                 arrMain.Add(dt.TableName + ":" + tabControl1.Controls[i].Text);
@@ -980,8 +992,8 @@ namespace ManyGridDesign
 
         /// <summary>
         /// Deletes the SYS_GRIDGRIDVIEW row whose ID is CardViewID, meaning the last double-clicked
-        /// layout. The selected node is used only for its type check. On success the tabs and the
-        /// main grid columns are cleared, while the other fields keep their values.
+        /// layout. The selected node is used only for its type check. On success the tabs, the
+        /// main grid columns and the open row are cleared, while the other fields keep their values.
         /// </summary>
         private void btn_DelDoc_Click(object sender, EventArgs e)
         {
@@ -1004,6 +1016,8 @@ namespace ManyGridDesign
                             if (obj.ToString() == "1")
                             {
                                 FrameManager.ShowInformation("数据删除成功！");
+                                CardViewID = string.Empty;
+                                dt = new DataTable();
                                 tabControl1.Controls.Clear();
                                 ((ColumnView)gridControl.Grid_View).Columns.Clear();
                             }
