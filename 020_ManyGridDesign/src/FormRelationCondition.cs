@@ -122,7 +122,7 @@ namespace ManyGridDesign
                     // inner loop, so scanning continues at the same i, which now holds the next
                     // row.
                     if (pl.Controls[i].Controls[j].Focused == true)
-                    { pl.Controls.RemoveAt(i); break; }
+                    { Control c = pl.Controls[i]; pl.Controls.RemoveAt(i); c.Dispose(); break; }
                 }
             }
 
@@ -413,7 +413,7 @@ namespace ManyGridDesign
                     bool bl_JudgeSonTable = false;
                     for (int j = 0; j < alSonTable.Count; j++)
                     {
-                        if (str_SonTable == alSonTable[j].ToString().Split('.')[0].Trim().ToUpper())
+                        if (str_SonTable == alSonTable[j].ToString().Split(':')[0].Trim().ToUpper())
                         {
                             bl_JudgeSonTable = true;
                             break;
