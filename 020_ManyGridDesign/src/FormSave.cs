@@ -50,7 +50,7 @@ namespace ManyGridDesign
 			}
 			catch
 			{
-
+				throw;
 			}
 		}
 
@@ -316,6 +316,7 @@ namespace ManyGridDesign
 				this.str_value = ctd.SelValue;
 				this.btnEdit_TreeName.Text = this.str_value;
 			}
+			ctd.Dispose();
 		}
 
 		private void btnEdit_Type_ButtonClick(object sender, IS.VELVETO.WinUI.DataExpress.Editors.Controls.ButtonPressedEventArgs e)
@@ -329,6 +330,7 @@ namespace ManyGridDesign
 				this.str_value = ctd.SelValue;
 				this.btnEdit_Type.Text = this.str_value;
 			}
+			ctd.Dispose();
 		}
 
 		private void btnEdit_TreeRelation_ButtonClick(object sender, IS.VELVETO.WinUI.DataExpress.Editors.Controls.ButtonPressedEventArgs e)
@@ -349,6 +351,7 @@ namespace ManyGridDesign
 				this.str_value = tn.Parent.Tag.ToString().Trim().ToUpper() + "." + ctd.SelValue;
 				this.btnEdit_TreeRelation.Text = this.str_value;
 			}
+			ctd.Dispose();
 		}
 	}
 }
