@@ -106,7 +106,7 @@ namespace Cyroto.Client.PersonWagechange
         /// <summary>
         /// Each pay-structure row supplies the new side, and the same name's RECNUM minus one row
         /// supplies the earlier side. Any parse or service exception ends the whole loop through
-        /// the empty catch, so rows after the failing one are not processed on this opening.
+        /// the catch, which shows the error, so rows after the failing one are not processed on this opening.
         /// </summary>
         private void InsertWagecHange()
         {
@@ -204,8 +204,9 @@ namespace Cyroto.Client.PersonWagechange
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -242,7 +243,10 @@ namespace Cyroto.Client.PersonWagechange
                     BindGrid();
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
         }
 
