@@ -1108,11 +1108,15 @@ namespace Cyroto.Projects.Clients
                     }
                 }
             }
-            // With no node selected, all buttons are disabled; the command below is still
-            // dispatched.
+            // With no node selected, all buttons are disabled; an add command stops here, and
+            // any other command below is still dispatched.
             if (TreeVew_ListTree.SelectedNode == null)
             {
                 SetActionEnable(TreeVew_ListTree.SelectedNode);
+                if (Message.TypeFlag.StartsWith("@ADD"))
+                {
+                    return null;
+                }
             }
             #endregion
 
@@ -2193,7 +2197,7 @@ namespace Cyroto.Projects.Clients
                 SetToolItemEnable("@ADDLISTCLASS", false, false);
 
                 SetToolItemEnable("@LSTUP", false, false);
-                SetToolItemEnable("@LSDOWN", false, false);
+                SetToolItemEnable("@LSTDOWN", false, false);
             }
             else if (SelectionNode.Tag is Cyroto.Client.Selection)
             {
@@ -2211,7 +2215,7 @@ namespace Cyroto.Projects.Clients
                     SetToolItemEnable("@ADDLISTCLASS", false, false);
 
                     SetToolItemEnable("@LSTUP", true, true);
-                    SetToolItemEnable("@LSDOWN", true, true);
+                    SetToolItemEnable("@LSTDOWN", true, true);
                 }
                 else if (si.TypeFlag == "@TOPNODE")
                 {
@@ -2226,7 +2230,7 @@ namespace Cyroto.Projects.Clients
                     SetToolItemEnable("@ADDLISTCLASS", false, false);
 
                     SetToolItemEnable("@LSTUP", true, true);
-                    SetToolItemEnable("@LSDOWN", true, true);
+                    SetToolItemEnable("@LSTDOWN", true, true);
                 }
                 else if (si.TypeFlag == "@PCT")
                 {
@@ -2250,7 +2254,7 @@ namespace Cyroto.Projects.Clients
                     SetToolItemEnable("@ADDLISTCLASS", true, true);
 
                     SetToolItemEnable("@LSTUP", true, true);
-                    SetToolItemEnable("@LSDOWN", true, true);
+                    SetToolItemEnable("@LSTDOWN", true, true);
                 }
                 else if (si.TypeFlag == "@LST")
                 {
@@ -2294,7 +2298,7 @@ namespace Cyroto.Projects.Clients
                     }
                     #endregion
                     SetToolItemEnable("@LSTUP", true, true);
-                    SetToolItemEnable("@LSDOWN", true, true);
+                    SetToolItemEnable("@LSTDOWN", true, true);
                 }
                 else
                 {
