@@ -209,8 +209,8 @@ namespace Cyroto.Projects.Clients
         /// <summary>
         /// Asks for a target file, then writes Spread_Report to it with its custom column headers,
         /// using the SaveAsFiltered flag. Cancelling the dialog writes nothing. Any exception from
-        /// the dialog or the save is caught and dropped, so the user sees no message when saving
-        /// fails.
+        /// the dialog or the save is caught and shown to the user as a warning, so a failed save
+        /// is reported.
         /// </summary>
         public virtual void SaveExcel()
         {
@@ -230,8 +230,9 @@ namespace Cyroto.Projects.Clients
                         Spread_Report.SaveExcel(File, ExcelSaveFlags.SaveCustomColumnHeaders | ExcelSaveFlags.SaveAsFiltered, NewFile);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    this.ShowWarningMessage("保存Excel文件失败：" + ex.Message);
                 }
             }
             catch
