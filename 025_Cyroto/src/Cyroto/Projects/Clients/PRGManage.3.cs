@@ -421,8 +421,8 @@ namespace Cyroto.Projects.Clients
             // sub bar counts rows inside each loop.
             mainBar.Maximum = 100;
             mainBar.Value = 5;
-            string tbegin = "";
-            string tend = "";
+            string tbegin = StartDate.ToShortDateString();
+            string tend = EndDate.ToShortDateString();
             mainBar.Value = 15;
             // Looks up the work item by exact code. Only the first matching row is read, and its
             // table is then reused as the template for the plan rows.
