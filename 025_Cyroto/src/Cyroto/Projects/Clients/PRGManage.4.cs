@@ -60,6 +60,11 @@ namespace Cyroto.Projects.Clients
                 #region set value
 
                 DataRow dr = Grid_MainPlan.Grid_View.GetDataRow(Grid_MainPlan.Grid_View.FocusedRowHandle);
+                if (dr == null)
+                {
+                    ShowWarningMessage("请先在“计划编制”选项卡选中特定的计划，然后再做此操作。");
+                    return;
+                }
                 string starttm = dr["STARTTM"].ToString();
                 string endtm = dr["ENDTM"].ToString();
                 string planid = dr["ID"].ToString();
