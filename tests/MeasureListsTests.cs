@@ -6,6 +6,7 @@
  * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
  * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
  * typed in the second box taken out of that box; a space typed in a one-box code is taken out where it was typed.
+ * 025's 进度管理 loads 计划明细 over an item whose progress is not yet sanctioned.
  */
 using System;
 using System.Collections.Generic;
@@ -156,6 +157,44 @@ namespace Cyroto.Tests
         public void SpaceTypedInAOneBoxTypeCodeIsTakenOutWhereItWasTyped()
         {
             Assert.Equal("T2", ClassFiledUnder("Bridge1", "T 2"));
+        }
+
+        [Fact]
+        public void PlanDetailLoadsAnItemWhoseProgressIsNotYetSanctioned()
+        {
+            Cyroto.Projects.Clients.PRGManage screen = PlanDetailOfBridge1("('g1', '0001', '0001', 'pl1', '01', '" + DateTime.Today.ToString("yyyy-MM-dd") + "', NULL, 1)");
+            C1.Win.C1FlexGrid.C1FlexGrid plan = (C1.Win.C1FlexGrid.C1FlexGrid)Field(screen, "Grid_SubPlan");
+            screen.FindForm().Close();
+            Assert.Equal("Bridge1", plan.Rows[1][2]);
+        }
+
+        // 进度管理 → 计划明细 of structure Bridge1 (total 100) under a plan of this week, with the progress rows given
+        private static Cyroto.Projects.Clients.PRGManage PlanDetailOfBridge1(params string[] progress)
+        {
+            UseLocalServer();
+            Cyroto.Common.ContextCache.Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            List<string> sql = new List<string> {
+                "insert into BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCAP) values ('p1', '0001', 'Road1', 1)",
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ, SCAP) values ('c1', '0001', 'Sect1', '0001', 1)",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, OFPRJ, OFCONT, SANCTIONNUM, SCAP) values ('b1', '01', 'Bridge1', '0001', '0001', '100', 1)",
+                "insert into BIZ_PRG_PLANMAIN (ID, DESCRIPTION, STARTTM, ENDTM, OFPRJ, OFCONT, SCAP) values ('pl1', 'Plan1', '" + DateTime.Today.ToString("yyyy-MM-dd") + "', '" + DateTime.Today.AddDays(7).ToString("yyyy-MM-dd") + "', '0001', '0001', 1)",
+                "insert into BIZ_PRG_MPLAN (ID, OFPRJ, OFCT, OFPLAN, OFSUBCT, SCAP) values ('m1', '0001', '0001', 'pl1', '01', 1)" };
+            foreach (string row in progress)
+                sql.Add("insert into BIZ_PRG_PRG (ID, OFPRJ, OFCT, OFPLAN, OFSUBCT, STARTTM, SANCTIONNUM, SCAP) values " + row);
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { sql.ToArray() });
+            Cyroto.Projects.Clients.PRGManage screen = new Cyroto.Projects.Clients.PRGManage();
+            Form host = new Form();
+            host.Controls.Add(screen);
+            ReportTests.ClosingMessages(delegate
+            {
+                host.Show();
+                Application.DoEvents();
+                TreeView tree = (TreeView)Field(screen, "TreeView_List");
+                tree.SelectedNode = Find(tree.Nodes, "Sect1");
+                tree.SelectedNode = Find(tree.Nodes, "Bridge1");
+                Call(screen, "LoadSubPlan");
+            });
+            return screen;
         }
 
         // 添加指标类别 under structure Bridge1 (类型编号 in one box) or category Pier (类型编号 T1, typed in the second box):

@@ -158,7 +158,7 @@ namespace Cyroto.Projects.Clients
                     object upper = 0;
                     if (arr.Length > 0)
                     {
-                        upper = arr[0]["SANCTIONNUM"].ToString();
+                        upper = arr[0]["SANCTIONNUM"];
                         dataset.Tables[0].Rows[i]["UPPERNUM"] = upper;
                     }
                     #endregion
@@ -171,7 +171,7 @@ namespace Cyroto.Projects.Clients
                     object total = 0;
                     if (arrtotal.Length > 0)
                     {
-                        total = arrtotal[0]["SANCTIONNUM"].ToString();
+                        total = arrtotal[0]["SANCTIONNUM"];
                         dataset.Tables[0].Rows[i]["TOTALNUM"] = total;
 
                     }

@@ -142,7 +142,7 @@ namespace Cyroto.Projects.Clients
                         Object upnum_temp = 0;
                         if (drs_c.Length > 0)
                         {
-                            upnum_temp = drs_c[0]["SANCTIONNUM"].ToString();
+                            upnum_temp = drs_c[0]["SANCTIONNUM"];
                             p.Tables[0].Rows[i]["UPPERNUM"] = upnum_temp;
                         }
 
@@ -152,7 +152,7 @@ namespace Cyroto.Projects.Clients
                         Object totalnum_temp = 0;
                         if (drs_c.Length > 0)
                         {
-                            totalnum_temp = drs_c[0]["SANCTIONNUM"].ToString();
+                            totalnum_temp = drs_c[0]["SANCTIONNUM"];
                             p.Tables[0].Rows[i]["TOTALNUM"] = totalnum_temp;
                         }
 
@@ -219,8 +219,12 @@ namespace Cyroto.Projects.Clients
                                 newdr["STARTTM"] = drs_c2[k]["STARTTM"].ToString();
 
                                 string upcode = Cyroto.Client.BizCommon.GetUpCode("BIZ_PRG_PARTLIST", "CODE", pcode);
-                                // Rows whose upper code is empty get no copies inserted.
-                                if (upcode != "")
+                                // Rows whose upper code is empty get their copies directly below the leaf itself.
+                                if (upcode == "")
+                                {
+                                    p.Tables[0].Rows.InsertAt(newdr, p.Tables[0].Rows.IndexOf(drs_c[0]) + 1);
+                                }
+                                else
                                 {
                                     // Falls back to the last row when no row carries the upper
                                     // code.

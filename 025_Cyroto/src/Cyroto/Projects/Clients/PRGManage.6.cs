@@ -188,7 +188,7 @@ namespace Cyroto.Projects.Clients
                 object upperComp = 0; //上期末完成
                 if (drs.Length > 0)
                 {
-                    upperComp = drs[0]["SANCTIONNUM"].ToString();
+                    upperComp = drs[0]["SANCTIONNUM"];
                     spd.Tables[0].Rows[i]["UPPERNUM"] = upperComp;
                 }
 
@@ -201,7 +201,7 @@ namespace Cyroto.Projects.Clients
                 object total = 0;
                 if (drs.Length > 0)
                 {
-                    total = drs[0]["SANCTIONNUM"].ToString();
+                    total = drs[0]["SANCTIONNUM"];
                     spd.Tables[0].Rows[i]["TOTALNUM"] = total;
                 }
 

@@ -305,11 +305,11 @@ namespace Cyroto.Projects.Clients
                 CurrRows = prg.Tables[0].Select("OFSUBCT = '" + code + "'");
                 // prgnum starts as the integer 0, whose text "0" makes the percentage test below
                 // fail when the item has no completion yet. Once a sum is found, prgnum holds it
-                // as text.
+                // as it comes; a null sum is DBNull, whose empty text also fails the test.
                 object prgnum = 0;
                 if (CurrRows.Length > 0)
                 {
-                    prgnum = CurrRows[0]["SANCTIONNUM"].ToString();
+                    prgnum = CurrRows[0]["SANCTIONNUM"];
                     partlist.Tables[0].Rows[i]["TOTALNUM"] = prgnum;
                 }
                 // The text checks skip empty bases and a literal "0". The double check below

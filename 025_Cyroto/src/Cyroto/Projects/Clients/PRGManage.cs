@@ -141,9 +141,9 @@ namespace Cyroto.Projects.Clients
 
 				if(prgRow.Length > 0)
 				{
-					// The sum is stored in its string form, and the decimal TOTALNUM column
-					// converts it on assignment.
-					totalnum = prgRow[0]["SANCTIONNUM"].ToString();
+					// The sum is stored as it comes, and the decimal TOTALNUM column converts it
+					// on assignment; a null sum stays DBNull, whose empty text skips the percentage.
+					totalnum = prgRow[0]["SANCTIONNUM"];
 					partlist.Tables[0].Rows[i]["TOTALNUM"] = totalnum;
 				}
 
@@ -237,7 +237,7 @@ namespace Cyroto.Projects.Clients
 				object totalnum = 0;
 				if(prgRow.Length > 0)
 				{
-					totalnum = prgRow[0]["SANCTIONNUM"].ToString();
+					totalnum = prgRow[0]["SANCTIONNUM"];
 					partlist.Tables[0].Rows[i]["TOTALNUM"] = totalnum;
 				}
 
@@ -323,7 +323,7 @@ namespace Cyroto.Projects.Clients
 				object totalnum = 0;
 				if(prgRow.Length > 0)
 				{
-					totalnum = prgRow[0]["SANCTIONNUM"].ToString();
+					totalnum = prgRow[0]["SANCTIONNUM"];
 					partlist.Tables[0].Rows[i]["TOTALNUM"] = totalnum;
 				}
 
@@ -407,7 +407,7 @@ namespace Cyroto.Projects.Clients
 				object totalnum = 0;
 				if(prgRow.Length > 0)
 				{
-					totalnum = prgRow[0]["SANCTIONNUM"].ToString();
+					totalnum = prgRow[0]["SANCTIONNUM"];
 					partlist.Tables[0].Rows[i]["TOTALNUM"] = totalnum;
 				}
 
