@@ -7,6 +7,7 @@
  * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
  * typed in the second box taken out of that box; a space typed in a one-box code is taken out where it was typed.
  * 025's 进度管理 loads 计划明细 over an item whose progress is not yet sanctioned.
+ * 025's 进度管理 checks a plan typed in 计划明细 against the total with what was done before its period only.
  */
 using System;
 using System.Collections.Generic;
@@ -157,6 +158,21 @@ namespace Cyroto.Tests
         public void SpaceTypedInAOneBoxTypeCodeIsTakenOutWhereItWasTyped()
         {
             Assert.Equal("T2", ClassFiledUnder("Bridge1", "T 2"));
+        }
+
+        [Fact]
+        public void PlanThatFillsTheTotalWithProgressOfItsOwnPeriodPassesTheCheck()
+        {
+            // total 100, 60 done before the plan, 30 within it: a plan of 40 fits
+            Cyroto.Projects.Clients.PRGManage screen = PlanDetailOfBridge1(
+                "('g0', '0001', '0001', 'pl0', '01', '" + DateTime.Today.AddDays(-30).ToString("yyyy-MM-dd") + "', '60', 1)",
+                "('g1', '0001', '0001', 'pl1', '01', '" + DateTime.Today.ToString("yyyy-MM-dd") + " 08:00:00', '30', 1)");
+            C1.Win.C1FlexGrid.C1FlexGrid plan = (C1.Win.C1FlexGrid.C1FlexGrid)Field(screen, "Grid_SubPlan");
+            plan.Rows[1][10] = 40;
+            plan.Rows[1].UserData = true;
+            object over = Call(screen, "CheckPlanTotal");
+            screen.FindForm().Close();
+            Assert.Equal(false, over);
         }
 
         [Fact]

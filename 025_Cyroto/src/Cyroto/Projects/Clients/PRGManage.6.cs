@@ -608,8 +608,8 @@ namespace Cyroto.Projects.Clients
                 }
                 //上期末完成累加
                 double last = 0;
-                // In the layout set up by LoadSubPlan, column 8 is TOTALNUM (累计完成).
-                obj = Grid_SubPlan.Rows[i][8];
+                // In the layout set up by LoadSubPlan, column 7 is UPPERNUM (上期末完成).
+                obj = Grid_SubPlan.Rows[i][7];
                 if (obj != null && obj.ToString() != "")
                 {
                     last = double.Parse(obj.ToString());
@@ -642,8 +642,8 @@ namespace Cyroto.Projects.Clients
                 {
                     design = double.Parse(obj.ToString());
                 }
-                // Each of the four plan columns, 10 to 13, is added to column 8 on its own and
-                // compared with the total. For example, a total of 100, column 8 at 60 and column
+                // Each of the four plan columns, 10 to 13, is added to column 7 on its own and
+                // compared with the total. For example, a total of 100, column 7 at 60 and column
                 // 10 at 50 gives 110 > 100, so the row turns red.
                 if (last + verify > total || last + check > total || last + final > total || last + design > total)
                 {
