@@ -851,9 +851,11 @@ namespace Cyroto.Projects.Clients
 					frm.ShowDialog();
 					if (frm.DialogResult != DialogResult.OK)
 					{
+						frm.Dispose();
 						return;
 					}
 					DateTime Today = (DateTime)frm.ReturnValue;
+					frm.Dispose();
 					ExportRPT_001(Today);
 				}
 				else if (s.Value == "RPT-002")
@@ -870,9 +872,11 @@ namespace Cyroto.Projects.Clients
 					frm.ShowDialog();
 					if (frm.DialogResult != DialogResult.OK)
 					{
+						frm.Dispose();
 						return;
 					}
 					DateTime Today = (DateTime)frm.ReturnValue;
+					frm.Dispose();
 					ExportRPT_002(Today);
 				}
 				else if (s.Value == "RPT-003")
@@ -888,9 +892,11 @@ namespace Cyroto.Projects.Clients
 					frm.ShowDialog();
 					if (frm.DialogResult != DialogResult.OK)
 					{
+						frm.Dispose();
 						return;
 					}
 					DateTime Today = (DateTime)frm.ReturnValue;
+					frm.Dispose();
 					ExportRPT_003(Today);
 				}
 			}
