@@ -319,7 +319,7 @@ namespace Cyroto.Projects.Clients
             DataSet ds_constract = GetConstructList(prj, pct);
             // ds_constract supplies one row per contract section. ds_prg holds the progress
             // values, which are looked up below by section CODE prefix and by NOCODE.
-            DataSet ds_prg = ListPRGSet(prj, pct, DateTime.Today, "");
+            DataSet ds_prg = ListPRGSet(prj, pct, ExportDate, "");
 
             for (int SheetIndex = 0; SheetIndex < Sheets.Count; SheetIndex++)
             {
@@ -562,16 +562,15 @@ namespace Cyroto.Projects.Clients
                     //取出每页中树列表集合
                     if (pageNodeList.ContainsKey(m))
                     {
-                        // Parents are matched here by their displayed text rather than by node, so
-                        // leaves under two different parents with the same description can share a
-                        // page. Otherwise the same first-fit rule of up to three leaves per page
-                        // applies.
+                        // Parents are matched here by node, so only leaves under the same parent
+                        // share a page. Otherwise the same first-fit rule of up to three leaves
+                        // per page applies.
                         PageNode page = pageNodeList[m];
 
                         //1是每页工程量开始生成
                         //2是每页工程量列表中没有相同父节点的列表
                         //3是每页中列表没有达到页容量
-                        if (page.ParentNode.Text == eachNode.Parent.Text && page.Nodes.Count < 3)
+                        if (page.ParentNode == eachNode.Parent && page.Nodes.Count < 3)
                         {
                             //如果父节点存在，将节点加入到父节点下
                             page.Nodes.Add(eachNode);
