@@ -318,21 +318,20 @@ namespace Cyroto.Projects.Clients
                 if (OriginalNum.Trim() != "0" && OriginalNum.Trim() != "" && prgnum.ToString() != "" && prgnum.ToString() != "0")//累计进度
                 {
                     double originalnum = double.Parse(OriginalNum);
-                    if (originalnum == 0)
+                    if (originalnum != 0)
                     {
-                        continue;
+                        // Example: TOTALNUM 45 and ORIGINALNUM 120 give 37.5, which formats with ".##"
+                        // as "37.5". The format drops the leading zero, so 0.5 becomes ".5", and 0.004
+                        // formats to an empty string that is replaced by "0".
+                        decimal p = decimal.Parse(prgnum.ToString()) / decimal.Parse(OriginalNum) * 100;
+                        string ps = p.ToString(".##");
+                        if (ps == "")
+                        {
+                            ps = "0";
+                        }
+                        // The string is converted to the column's decimal type on assignment.
+                        partlist.Tables[0].Rows[i]["PERCENT"] = ps;
                     }
-                    // Example: TOTALNUM 45 and ORIGINALNUM 120 give 37.5, which formats with ".##"
-                    // as "37.5". The format drops the leading zero, so 0.5 becomes ".5", and 0.004
-                    // formats to an empty string that is replaced by "0".
-                    decimal p = decimal.Parse(prgnum.ToString()) / decimal.Parse(OriginalNum) * 100;
-                    string ps = p.ToString(".##");
-                    if (ps == "")
-                    {
-                        ps = "0";
-                    }
-                    // The string is converted to the column's decimal type on assignment.
-                    partlist.Tables[0].Rows[i]["PERCENT"] = ps;
                 }
 
                 //下周计划
