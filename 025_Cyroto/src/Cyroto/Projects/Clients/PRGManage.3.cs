@@ -457,8 +457,8 @@ namespace Cyroto.Projects.Clients
                 // Selects only plans whose whole period lies between StartDate and EndDate for
                 // this project and contract, in order of start date.
                 sql = "select ID,STARTTM,ENDTM FROM BIZ_PRG_PLANMAIN where " +
-                    "  STARTTM >= '" + StartDate + "' " +
-                    "AND ENDTM <= '" + EndDate + "' " +
+                    "  STARTTM >= '" + StartDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' " +
+                    "AND ENDTM <= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "' " +
                     "AND OFPRJ = '" + SqlEscape(prj) + "' " +
                     "AND OFCONT = '" + SqlEscape(pct) + "' ORDER BY STARTTM";
                 DataSet dt = DACClient.GetDataSet(sql);

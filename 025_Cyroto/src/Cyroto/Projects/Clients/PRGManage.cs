@@ -9,6 +9,7 @@
  */
 using System;
 using System.Data;
+using System.Globalization;
 
 using System.Windows.Forms;
 using Cyroto.Bases;
@@ -80,11 +81,11 @@ namespace Cyroto.Projects.Clients
 			obj = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{query});
 			DataSet partlist = obj as DataSet;
 			
-			// Sums recorded quantity per item code up to the cutoff. EndDate is joined in through
-			// DateTime.ToString, so the literal follows the current culture's date format.
+			// Sums recorded quantity per item code up to the cutoff. EndDate is joined in as a
+			// yyyy-MM-dd HH:mm:ss literal, independent of the current culture.
 			query = "select OFSUBCT,SUM(SANCTIONNUM) AS SANCTIONNUM  FROM BIZ_PRG_PRG where OFPRJ = '" + 
 				EscapeSql(prj) + "' AND OFCT = '" + EscapeSql(pct) + "' AND OFSUBCT LIKE '" + EscapeSql(lst) + "%'" 
-				+ " AND STARTTM <= '" + EndDate + "'"
+				+ " AND STARTTM <= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
 				+ " GROUP BY OFSUBCT  ORDER BY OFSUBCT ";
 			obj = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{query});
 			DataSet prg = obj as DataSet;
@@ -196,7 +197,7 @@ namespace Cyroto.Projects.Clients
 			// Counts only records with the same NOCODE and STARTTM up to midnight of EndDate.
 			query = "select OFSUBCT,SUM(SANCTIONNUM) AS SANCTIONNUM  FROM BIZ_PRG_PRG where OFPRJ = '" + 
 				EscapeSql(prj) + "' AND OFCT = '" + EscapeSql(pct) + "' AND NOCODE = '" + EscapeSql(NoCode) + "'"
-				+ " AND STARTTM <= '" + EndDate + "'"
+				+ " AND STARTTM <= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
 				+ " GROUP BY OFSUBCT  ORDER BY OFSUBCT ";
 			obj = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{query});
 			DataSet prg = obj as DataSet;
@@ -281,7 +282,7 @@ namespace Cyroto.Projects.Clients
 			query = "select OFSUBCT,SUM(SANCTIONNUM) AS SANCTIONNUM  FROM BIZ_PRG_PRG where OFPRJ = '" + 
 				EscapeSql(prj) + "' AND OFCT = '" + EscapeSql(pct) + "' AND NOCODE = '" + EscapeSql(NoCode) 
 				+ "' AND OFSUBCT LIKE '" + EscapeSql(LikeLst) + "%'"
-				+ " AND STARTTM <= '" + EndDate + "'"
+				+ " AND STARTTM <= '" + EndDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
 				+ " GROUP BY OFSUBCT  ORDER BY OFSUBCT ";
 			obj = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{query});
 			DataSet prg = obj as DataSet;
