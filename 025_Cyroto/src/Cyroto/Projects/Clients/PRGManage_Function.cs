@@ -124,8 +124,9 @@ namespace Cyroto.Projects.Clients
 
                 dialog.PrintSet = Spread_Report.ActiveSheet.PrintInfo;
                 dialog.ShowDialog();
-                if (dialog.DialogResult != System.Windows.Forms.DialogResult.OK) { return; }
+                if (dialog.DialogResult != System.Windows.Forms.DialogResult.OK) { dialog.Dispose(); return; }
                 Spread_Report.ActiveSheet.PrintInfo = dialog.PrintSet;
+                dialog.Dispose();
 
             }
             if (tab.SelectedItem == this.TabPage_Chart)
@@ -136,8 +137,9 @@ namespace Cyroto.Projects.Clients
 
                 dialog.PrintSet = ChartSheetDesigner.Cell.Cell.ActiveSheet.PrintInfo;
                 dialog.ShowDialog();
-                if (dialog.DialogResult != System.Windows.Forms.DialogResult.OK) { return; }
+                if (dialog.DialogResult != System.Windows.Forms.DialogResult.OK) { dialog.Dispose(); return; }
                 ChartSheetDesigner.Cell.Cell.ActiveSheet.PrintInfo = dialog.PrintSet;
+                dialog.Dispose();
 
             }
         }
@@ -336,7 +338,6 @@ namespace Cyroto.Projects.Clients
                 {
                     Dst.Tables[0].Rows[i][3] = rows[0]["NAME"].ToString();
                 }
-                this.ShowDataDialog(Dst);
                 // Table columns from index 2 onward go to sheet columns shifted left by two, so ID
                 // and CODE are not written: CTCTENGN lands in column 0 and PERCENT in column 7.
                 for (int j = 2; j < Dst.Tables[0].Columns.Count; j++)
