@@ -604,6 +604,7 @@ namespace Cyroto.Projects.Progress
         /// </summary>
         public virtual void btnOk_Click(object sender, EventArgs e)
         {
+            canClose = false;
             for (int i = 0; i < NotNullColumns.Count; i++ )
             {
                 String colName = NotNullColumns[i];
