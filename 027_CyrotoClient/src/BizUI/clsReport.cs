@@ -446,6 +446,7 @@ namespace Cyroto.Client.BizUI
                 _WholeConditionXml = slect.ConditionXML; //增加XML格式语句 
                 CurrentItem.Refresh();
             }
+            slect.Dispose();
         }
         //去除整体过滤条件
         public void DelWholeCondition()
@@ -469,6 +470,7 @@ namespace Cyroto.Client.BizUI
                 RunTimeCondition = slect.ConditonStr;
                 AddCondition = slect.ConditonStr;
             }
+            slect.Dispose();
         }
 
         public void SetRunTimeCondition(string in_con)
@@ -783,11 +785,12 @@ namespace Cyroto.Client.BizUI
                 int tempRRow;
                 tempRRow = ritem.GetRRow(Y);
                 DataRow[] rls;
-                // A DataTable.Select filter compares the values as strings, with X and Y as
-                // sheet-relative indexes. For example, X 3, Y 5 and @PKEY give CalType='@PKEY' and
-                // RColIndex='3' and RRowIndex='5'. If several rows match, the first is used.
+                // A DataTable.Select filter compares the values as strings, with X as the column
+                // index and the row taken relative to the section. For example, X 3, relative row 2
+                // and @PKEY give CalType='@PKEY' and RColIndex='3' and RRowIndex='2'. If several
+                // rows match, the first is used.
                 rls = ritem.ColumnCollection.Select("CalType='" + TypeFlag + 
-                    "' and RColIndex='" + X.ToString() + "' and RRowIndex='" + Y.ToString() + "' ");
+                    "' and RColIndex='" + X.ToString() + "' and RRowIndex='" + tempRRow.ToString() + "' ");
 
                 if (rls.Length < 1) return zz;
 
