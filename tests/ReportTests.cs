@@ -138,6 +138,71 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void DetailFilledTwiceFromItsDataInsertsItsRowsOnce()
+        {
+            UseLocalServer();
+            FpSpread spread = new FpSpread();
+            SheetView sheet = new SheetView();
+            spread.Sheets.Add(sheet);
+            sheet.RowCount = 4;
+            sheet.ColumnCount = 4;
+            SheetTag tag = new SheetTag(sheet);
+            sheet.Tag = tag;
+            DataSet data = new DataSet();
+            data.Tables.Add().Columns.Add("BIZ_PSN_BASEINFO.NAME");
+            foreach (string name in new string[] { "甲", "乙", "丙" })
+                data.Tables[0].Rows.Add(name);
+            int before = 0, first = 0;
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                tag.SetItemVisible(tag.Detail);
+                Assert.True(tag.Detail.ColModify("B1", "BIZ_PSN_BASEINFO", "人员", "BIZ_PSN_BASEINFO.NAME", "姓名", ""));
+                Assert.True(tag.Detail.SetDataTable(data));
+                before = sheet.RowCount;
+                Assert.True(tag.Detail.SetCellValueForInterFace());
+                first = sheet.RowCount;
+                Assert.True(tag.Detail.SetCellValueForInterFace());
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal("丙", sheet.Cells["B3"].Text);
+            Assert.Equal(before + 2, first);
+            Assert.Equal(first, sheet.RowCount);
+        }
+
+        [Fact]
+        public void WholeConditionOnARelatedTableKeepsItsOutputTablePart()
+        {
+            UseLocalServer();
+            DACClient.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, CODE, NAME) values ('RP1', '9901', '甲')");
+            DACClient.ExcuteCommand("insert into BIZ_PSN_BASEINFO (ID, CODE, NAME) values ('RP2', '9902', '甲')");
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('RD1', '9901', '工程部')");
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('RD2', '9902', '工程部')");
+            DACClient.ExcuteCommand("insert into SYS_TBLRELAION (ID, FIRSTTBL, FIRSTTBLCOL, SECONDTBL, SECONDTBLCOL) values ('RR1', 'BIZ_PSN_BASEINFO', 'CODE', 'BIZ_DEP_BASEINFO', 'CODE')");
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            FpSpread spread = new FpSpread();
+            SheetView sheet = new SheetView();
+            spread.Sheets.Add(sheet);
+            sheet.RowCount = 4;
+            sheet.ColumnCount = 4;
+            SheetTag tag = new SheetTag(sheet);
+            sheet.Tag = tag;
+            tag.Normal.Visible = true;
+
+            List<string> messages = ClosingMessages(delegate
+            {
+                Assert.True(tag.Normal.ColModify("B2", "BIZ_PSN_BASEINFO", "人员", "BIZ_PSN_BASEINFO.NAME", "姓名", ""));
+                Assert.True(tag.Normal.ColModify("C2", "BIZ_PSN_BASEINFO", "人员", "BIZ_PSN_BASEINFO.CODE", "编码", "Count"));
+                tag.WholeCondition = "BIZ_DEP_BASEINFO.NAME = '工程部' and BIZ_PSN_BASEINFO.CODE = '9901'";
+                Assert.True(tag.SetCellValue());
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal(1, Convert.ToInt32(sheet.Cells["C2"].Value));
+        }
+
+        [Fact]
         public void SavedReportKeepsItsCellBindings()
         {
             UseLocalServer();

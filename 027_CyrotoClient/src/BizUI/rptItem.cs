@@ -127,9 +127,12 @@ namespace Cyroto.Client.BizUI
             get
             {
                 if (ColumnCollection == null) return 0;
-                DataRow[] rs=ColumnCollection.Select("", "RRowIndex Asc");
+                DataRow[] rs=ColumnCollection.Select();
                 if (rs.Length < 1) return 0;
-                return Convert.ToInt32(rs[0]["RRowIndex"]);
+                int iMin = Convert.ToInt32(rs[0]["RRowIndex"]);
+                foreach (DataRow r in rs)
+                    iMin = Math.Min(iMin, Convert.ToInt32(r["RRowIndex"]));
+                return iMin;
             }
         }
         private int MaxRowIndex
@@ -137,9 +140,12 @@ namespace Cyroto.Client.BizUI
             get
             {
                 if (ColumnCollection == null) return 0;
-                DataRow[] rs=ColumnCollection.Select("", "RRowIndex Desc");
+                DataRow[] rs=ColumnCollection.Select();
                 if (rs.Length < 1) return 0;
-                return Convert.ToInt32(rs[0]["RRowIndex"]);
+                int iMax = Convert.ToInt32(rs[0]["RRowIndex"]);
+                foreach (DataRow r in rs)
+                    iMax = Math.Max(iMax, Convert.ToInt32(r["RRowIndex"]));
+                return iMax;
             }
         }
         private int IncreateStep
@@ -979,8 +985,7 @@ namespace Cyroto.Client.BizUI
             tblReturn.Columns.Add("TableName");
             tblReturn.Columns.Add("Condition");
             tblReturn.Columns.Add("ConditionStyle");
-            string sCondition = "";
-            string sStyle = "";
+            string sLastJoin = "";
             while (in_Condition.Trim() != "")
             {
                 int iPos, iLen;
@@ -1027,26 +1032,23 @@ namespace Cyroto.Client.BizUI
                         sJoin = "";
                     }
                 }
-                if (sStyle == "Mut")
-                    sStyle = sJoin;
                 string sItem = in_Condition.Substring(0, iPos).Trim();
                 in_Condition = in_Condition.Substring(iPos + iLen);
                 string TableName = "";
                 string ColName = "";
                 AnlyString(sItem, ref TableName, ref ColName);
-                if (sCondition == "")
-                    sCondition = sItem;
-                else
-                    sCondition = sCondition + sJoin + sItem;
-                if (tblReturn.Select("TableName='" + TableName.Trim() + "'").Length < 1)
+                DataRow[] rs = tblReturn.Select("TableName='" + TableName.Trim() + "'");
+                if (rs.Length < 1)
                 {
                     DataRow r = tblReturn.NewRow();
                     r["TableName"] = TableName.Trim();
-                    r["Condition"] = sCondition;
-                    r["ConditionStyle"] = sStyle;
+                    r["Condition"] = sItem;
+                    r["ConditionStyle"] = sLastJoin;
                     tblReturn.Rows.Add(r);
-                    sStyle = "Mut";
                 }
+                else
+                    rs[0]["Condition"] = rs[0]["Condition"] + sLastJoin + sItem;
+                sLastJoin = sJoin;
             }
             return tblReturn;
         }
@@ -1062,7 +1064,10 @@ namespace Cyroto.Client.BizUI
                 string Condition = tblCon.Rows[i]["Condition"].ToString();
                 string ConditionStyle = tblCon.Rows[i]["ConditionStyle"].ToString();
                 if (TableCollection.Select("TableName='" + TableName + "'").Length > 0)
+                {
+                    strCon = strCon + ConditionStyle + " " + Condition + " ";
                     continue;
+                }
                 bool bFind = false;
                 if (TableCollection.Rows.Count < 1)
                     bFind = true;
@@ -1273,6 +1278,10 @@ namespace Cyroto.Client.BizUI
                     SelectConditionDlg.FormClosed += new FormClosedEventHandler(SelectConditionDlg_FormClosed);
                     SelectConditionDlg.Show();
                 }
+                SelectConditionDlg.AfterOK -= new Cyroto.Client.BizUI.TreeListEdit.AfterOKEventHandler(sd_AfterOK);
+                SelectConditionDlg.AfterOK += new Cyroto.Client.BizUI.TreeListEdit.AfterOKEventHandler(sd_AfterOK);
+                SelectConditionDlg.FormClosed -= new FormClosedEventHandler(SelectConditionDlg_FormClosed);
+                SelectConditionDlg.FormClosed += new FormClosedEventHandler(SelectConditionDlg_FormClosed);
                 SelectConditionDlg.ConditionXML = ConditionXML;
                 ClickOK = 0;
                 while (ClickOK == 0)
@@ -1838,7 +1847,7 @@ namespace Cyroto.Client.BizUI
         {
             try
             {
-                bool bCountCell = true;
+                bool bCountCell = ValueRow == null;
                 if (tbl == null)
                 {
                     tbl = ReturnTable;
@@ -1913,9 +1922,9 @@ namespace Cyroto.Client.BizUI
                                     try
                                     {
                                         byte[] imgBytes = (byte[])(ValueRow[j][ColName]);
-                                        MemoryStream mStream = new MemoryStream(imgBytes);
-                                        Image Ima = Image.FromStream(mStream);
-                                        SetCellImage(iRow + j * IncreateStep, iCol, Ima);
+                                        using (MemoryStream mStream = new MemoryStream(imgBytes))
+                                        using (Image Ima = Image.FromStream(mStream))
+                                            SetCellImage(iRow + j * IncreateStep, iCol, Ima);
                                     }
                                     catch
                                     {
@@ -2027,9 +2036,9 @@ namespace Cyroto.Client.BizUI
                                     try
                                     {
                                         byte[] imgBytes = (byte[])(ValueRow[j][ColName]);
-                                        MemoryStream mStream = new MemoryStream(imgBytes);
-                                        Image Ima = Image.FromStream(mStream);
-                                        SetCellImage(iRow + j * IncreateStep, iCol, Ima);
+                                        using (MemoryStream mStream = new MemoryStream(imgBytes))
+                                        using (Image Ima = Image.FromStream(mStream))
+                                            SetCellImage(iRow + j * IncreateStep, iCol, Ima);
                                     }
                                     catch
                                     {
@@ -2089,7 +2098,7 @@ namespace Cyroto.Client.BizUI
                 tbl.Columns.Add("RowCount");
                 tbl.Columns.Add("Para", Type.GetType("System.Byte[]"));
                 tbl.Columns.Add("BeginCol");
-                tbl.Columns.Add("BeginRow");
+                tbl.Columns.Add("BeginRow", typeof(int));
                 tbl.Columns.Add("ColCount");
                 tbl.Columns.Add("GroupFieldName");
 
@@ -2285,7 +2294,7 @@ namespace Cyroto.Client.BizUI
                 tbl.Columns.Add("RowCount");
                 tbl.Columns.Add("Para", Type.GetType("System.Byte[]"));
                 tbl.Columns.Add("BeginCol");
-                tbl.Columns.Add("BeginRow");
+                tbl.Columns.Add("BeginRow", typeof(int));
                 tbl.Columns.Add("ColCount");
 
                 foreach (DataRow dr in SuperActionCollection.Rows)
@@ -2429,7 +2438,7 @@ namespace Cyroto.Client.BizUI
                         }
                         if ((i+1) % 10 == 0)
                         {
-                            sheet.SetRowPageBreak(i, true);
+                            sheet.SetRowPageBreak(i * Convert.ToInt32(RowHeiht) + iRow, true);
                         }
                     }
                     for (int i = iRow + 1; i < (reTable.Rows.Count - 1) * Convert.ToInt32(RowHeiht) + iRow + 1; i++)
@@ -2558,7 +2567,7 @@ namespace Cyroto.Client.BizUI
         {
             try
             {
-                if (Style == ItemStyle.Detail)
+                if (Style == ItemStyle.Detail && ColumnCollection.Rows.Count > 0)
                 {
                     int iRow =
                         Convert.ToInt32(ColumnCollection.Rows[0]["RRowIndex"]) + FromRow - 2;
@@ -2567,7 +2576,10 @@ namespace Cyroto.Client.BizUI
                     if (ValueRow != null)
                     {
                         if (ValueRow.Length > 1)
-                            sheet.RemoveRows(iRow + 1, ValueRow.Length - 1);
+                        {
+                            sheet.RemoveRows(iRow + IncreateStep, (ValueRow.Length - 1) * IncreateStep);
+                            _RowCount -= (ValueRow.Length - 1) * IncreateStep;
+                        }
                     }
                     for (int i = 0; i < sheet.ColumnCount; i++)
                     {
@@ -2589,9 +2601,11 @@ namespace Cyroto.Client.BizUI
                 #endregion
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                tbl = null;
+                ValueRow = null;
             }
 
         }
@@ -2632,7 +2646,7 @@ namespace Cyroto.Client.BizUI
                 {
                     int iNewCol =
                         sheet.Cells[r["CellName"].ToString()].Column.Index + ColCount;
-                    if (sheet.Cells[r["CellName"].ToString()].Row.Index < FromCol)
+                    if (sheet.Cells[r["CellName"].ToString()].Column.Index < FromCol)
                         continue;
                     int iNewRow =
                         sheet.Cells[r["CellName"].ToString()].Row.Index + 1;
@@ -2674,7 +2688,7 @@ namespace Cyroto.Client.BizUI
                 {
                     int iNewCol =
                         sheet.Cells[r["CellName"].ToString()].Column.Index - ColCount;
-                    if (sheet.Cells[r["CellName"].ToString()].Row.Index < FromCol)
+                    if (sheet.Cells[r["CellName"].ToString()].Column.Index < FromCol)
                         continue;
                     int iNewRow =
                         sheet.Cells[r["CellName"].ToString()].Row.Index + 1;
