@@ -179,7 +179,7 @@ namespace Cyroto.Client.Report
             this.ltvMain.LargeImageList = this.imageList1;
             this.ltvMain.Location = new System.Drawing.Point(0, 28);
             this.ltvMain.Name = "ltvMain";
-            this.ltvMain.Scrollable = false;
+            this.ltvMain.Scrollable = true;
             this.ltvMain.Size = new System.Drawing.Size(607, 316);
             this.ltvMain.SmallImageList = this.imageList1;
             this.ltvMain.StateImageList = this.imageList1;
