@@ -256,21 +256,23 @@ namespace Cyroto.Client.Report
         {
             try
             {
-                CommonTreeDialog dlg = new CommonTreeDialog();
-                dlg.TreeName =string.Empty;
-                dlg.TypeFlag = "@TREE";
-
-                BizUIS.BizUIS bizUI = new BizUIS.BizUIS();
-                // The tree view is filled before the dialog is shown, so a load failure is caught
-                // below and no picker opens.
-                bizUI.LoadTrees(dlg.treeView1,"TreeDic");
-
-                if (dlg.ShowDialog() == DialogResult.OK)
+                using (CommonTreeDialog dlg = new CommonTreeDialog())
                 {
-                    this.TxtTreeName.Text = dlg.SelValue;
+                    dlg.TreeName =string.Empty;
+                    dlg.TypeFlag = "@TREE";
+
+                    BizUIS.BizUIS bizUI = new BizUIS.BizUIS();
+                    // The tree view is filled before the dialog is shown, so a load failure is caught
+                    // below and no picker opens.
+                    bizUI.LoadTrees(dlg.treeView1,"TreeDic");
+
+                    if (dlg.ShowDialog() == DialogResult.OK)
+                    {
+                        this.TxtTreeName.Text = dlg.SelValue;
+                    }
+                    else
+                        return;
                 }
-                else
-                    return;
             }
             catch (System.Exception ee)
             {
