@@ -81,7 +81,7 @@ namespace Cyroto.Client.Report
             if (ret)
             {
                 MessageBox.Show("取编码错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                this.Close();
+                this.Load += delegate { this.Close(); };
             }
             else
             {
@@ -173,6 +173,7 @@ namespace Cyroto.Client.Report
                     {
                         // One step per cell: a 3-row, 4-column sheet gives a maximum of 12 and 12
                         // inserts, taken column by column.
+                        base.Enabled = false;
                         clsProgress.MaxValue = this.sheet.ColumnCount * this.sheet.RowCount;
                         clsProgress.value = 0;
                         for (col = 0; col < this.sheet.ColumnCount; col++)
@@ -188,13 +189,17 @@ namespace Cyroto.Client.Report
                                 string sqlString = "Insert Into BIZ_OTH_MODECELL (OFMode,OFData,CellRow,CellColumn,Content,ID,SCTS) Values ('" + SqlText(this.TypeID) + "','" + id + "','" + rowIndex.ToString() + "','" + col.ToString() + "','" + SqlText(this.sheet.Cells[rowIndex, col].Text) + "','" + Guid.NewGuid().ToString() + "','" + DateTime.Now.ToString() + "')";
                                 if (((int) Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sqlString })) != 1)
                                 {
+                                    base.Enabled = true;
+                                    Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "Delete From BIZ_OTH_MODECELL Where OFData='" + id + "'" });
+                                    Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "Delete From BIZ_OTH_MODEDATA Where ID='" + id + "'" });
                                     MessageBox.Show("写行列数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                    // Returns without setting DialogResult, so the dialog stays
-                                    // open even though the record row was already written.
+                                    // Removes the record row and the cells written so far, then
+                                    // returns without setting DialogResult, so the dialog stays open.
                                     return;
                                 }
                             }
                         }
+                        base.Enabled = true;
                     }
                     // Setting DialogResult closes a modally shown form and tells the caller the
                     // save succeeded; it is reached when the record write succeeds and either
@@ -208,6 +213,7 @@ namespace Cyroto.Client.Report
             }
             catch (Exception exception)
             {
+                base.Enabled = true;
                 MessageBox.Show(exception.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
