@@ -40,7 +40,7 @@ namespace QuasaLix.DAL
             {
                 while (reader.Read())
                 {
-                    MyActionEnum action = reader.GetValue(3) == System.DBNull.Value ?
+                    MyActionEnum action = reader.GetValue(3) == System.DBNull.Value || string.IsNullOrEmpty(reader.GetString(3)) ?
                         MyActionEnum.Page : (MyActionEnum)Enum.Parse(typeof(MyActionEnum), reader.GetString(3));
                     string target = GetURLTarget(reader);
                     string url = GetCustomURL(reader);
@@ -69,11 +69,11 @@ namespace QuasaLix.DAL
         public IList<CatalogInfo> GetCatalogs(string parentID)
         {
             string QueryID = string.IsNullOrEmpty(parentID) ? DEFAULTCATALOG : parentID;
-            SQL_SELECT_CATALOG += " where ParentID ='" + EscapeSql(QueryID) + "' AND ID NOT IN "+SubSele +" order by ordernum asc";
+            string sql = SQL_SELECT_CATALOG + " where ParentID ='" + EscapeSql(QueryID) + "' AND ID NOT IN "+SubSele +" order by ordernum asc";
 
             DataService ds = new DataService();
             IList<CatalogInfo> list = new List<CatalogInfo>();
-            using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_SELECT_CATALOG))
+            using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(sql))
             {
                 while (reader.Read())
                 {
@@ -107,9 +107,9 @@ namespace QuasaLix.DAL
         /// <returns>目录实体</returns>
         public CatalogInfo GetCatalog(string id)
         {
-            SQL_SELECT_CATALOG += " where ID ='" + EscapeSql(id) + "' order by ordernum asc";
+            string sql = SQL_SELECT_CATALOG + " where ID ='" + EscapeSql(id) + "' order by ordernum asc";
             DataService ds = new DataService();
-            using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_SELECT_CATALOG))
+            using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(sql))
             {
                 if (reader.Read())
                 {
@@ -200,7 +200,7 @@ namespace QuasaLix.DAL
         private string GetURLTarget(SqlDataReader reader)
         {
             return (reader.GetValue(5) != System.DBNull.Value && reader.GetString(5).Length >= 4) ?
-                    reader.GetString(5) : DEFAULTCATALOG;
+                    reader.GetString(5) : DEFAULTTARGET;
         }
         private string GetCustomURL(SqlDataReader reader)
         {
@@ -213,8 +213,8 @@ namespace QuasaLix.DAL
             SortInfo sortInfo = s.GetSort(reader.GetString(1));
             string viewMod = reader.GetValue(3) == System.DBNull.Value ? DEFAULTVIEWMOD : reader.GetString(3);
             string customUrl = reader.GetValue(4) != System.DBNull.Value && !string.IsNullOrEmpty(reader.GetString(4)) && reader.GetString(4).Length >= 3 ?
-                "<a href='" + reader.GetString(4) + "' Target = '" + framTarget + "' >" :
-                string.Format("<a href='Formindex.aspx?sort={0}&catalogID={1}&viewMod={2}' Target='" + framTarget + "'>",
+                "<a href='" + System.Security.SecurityElement.Escape(reader.GetString(4)) + "' Target = '" + System.Security.SecurityElement.Escape(framTarget) + "' >" :
+                string.Format("<a href='Formindex.aspx?sort={0}&catalogID={1}&viewMod={2}' Target='" + System.Security.SecurityElement.Escape(framTarget) + "'>",
                 sortInfo.Code, reader.GetString(0), viewMod);
             return customUrl;
         }
