@@ -20,13 +20,13 @@ namespace QuasaLix.DAL
         {
             IList<DetailInfo> list = new List<DetailInfo>();
 
-            SQL_select += " where CatalogID='" + EscapeSql(CatalogID) + "' order by orderNum desc";
+            SQL_select = "select id, CATALOGID, TITLE, CONTENT,picture,customUrl,SCTS,orderNum,OFTAG from GWB_DETAIL where CatalogID='" + EscapeSql(CatalogID) + "' order by orderNum desc";
 
 
             DataService ds = new DataService();
             using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_select ))
             {
-                while (reader.Read())
+                while (ReadNextRow(reader))
                 {
                     SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
@@ -63,12 +63,12 @@ namespace QuasaLix.DAL
             IList<DetailInfo> list = new List<DetailInfo>();
 
             SQL_select = "select top " + PageSize + " id, CATALOGID, TITLE, CONTENT,picture,customUrl,SCTS,orderNum,OFTAG from GWB_DETAIL where id not in (select top " +
-                PageSize * PageNum + " id from GWB_DETAIL) and catalogID='" + EscapeSql(CatalogID) + "'";
+                PageSize * PageNum + " id from GWB_DETAIL where catalogID='" + EscapeSql(CatalogID) + "' order by id) and catalogID='" + EscapeSql(CatalogID) + "' order by id";
 
             DataService ds = new DataService();
             using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_select))
             {
-                while (reader.Read())
+                while (ReadNextRow(reader))
                 {
                     SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
@@ -97,13 +97,13 @@ namespace QuasaLix.DAL
         {
             IList<DetailInfo> list = new List<DetailInfo>();
 
-            SQL_select = "select top " + PageSize + " id, CATALOGID, TITLE, CONTENT,picture,customUrl,SCTS,orderNum,OFTAG from GWB_DETAIL where OFTAG not in (select top " +
-                PageSize * pageNum + " oftag from GWB_DETAIL where oftag='" + EscapeSql(tagID) + "') and oftag ='" + EscapeSql(tagID) +"'";
+            SQL_select = "select top " + PageSize + " id, CATALOGID, TITLE, CONTENT,picture,customUrl,SCTS,orderNum,OFTAG from GWB_DETAIL where id not in (select top " +
+                PageSize * pageNum + " id from GWB_DETAIL where oftag='" + EscapeSql(tagID) + "' order by id) and oftag ='" + EscapeSql(tagID) +"' order by id";
 
             DataService ds = new DataService();
             using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_select))
             {
-                while (reader.Read())
+                while (ReadNextRow(reader))
                 {
                     SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
@@ -116,7 +116,7 @@ namespace QuasaLix.DAL
                     string date = reader.GetDateTime(6).ToShortDateString();
                     string tag = GetOfTag(reader);
                     int orderNum = reader.GetValue(7) != System.DBNull.Value ? reader.GetInt32(7) : 0;
-                    DetailInfo entity = new DetailInfo(reader.GetString(0), reader.GetString(1), reader.GetString(2),
+                    DetailInfo entity = new DetailInfo(reader.GetString(0), reader.GetString(1), GetTitle(reader),
                         content, pictureUrl, customUrl, date, orderNum, tag);
                     list.Add(entity);
                 }
@@ -144,7 +144,7 @@ namespace QuasaLix.DAL
                 {
                     if (reader.GetValue(0) != System.DBNull.Value && !string.IsNullOrEmpty(reader.GetString(0)))
                         taglist.Add(reader.GetString(0));
-                    else break;
+                    else continue;
                 }
             }
             return taglist;
@@ -189,13 +189,13 @@ namespace QuasaLix.DAL
 
         public DetailInfo GetDetail(string ID)
         {
-            SQL_select += " where ID='" + EscapeSql(ID) + "' order by ordernum desc";
+            SQL_select = "select id, CATALOGID, TITLE, CONTENT,picture,customUrl,SCTS,orderNum,OFTAG from GWB_DETAIL where ID='" + EscapeSql(ID) + "' order by ordernum desc";
 
 
             DataService ds = new DataService();
             using (SqlDataReader reader = (SqlDataReader)ds.DataServer.ExcuteReader(SQL_select))
             {
-                if (reader.Read())
+                if (ReadNextRow(reader))
                 {
                     SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
@@ -207,7 +207,7 @@ namespace QuasaLix.DAL
 
                     string tag =GetOfTag(reader);
                     int orderNum = reader.GetValue(7) != System.DBNull.Value ? reader.GetInt32(7) : 0;
-                    DetailInfo entity = new DetailInfo(reader.GetString(0), reader.GetString(1), reader.GetString(2),
+                    DetailInfo entity = new DetailInfo(reader.GetString(0), reader.GetString(1), GetTitle(reader),
                         content, pictureUrl, customUrl, date, orderNum,tag);
                     try
                     {
@@ -239,7 +239,7 @@ namespace QuasaLix.DAL
         private string GetCustomURL(SqlDataReader reader)
         {
             string customUrl = reader.GetValue(5) != System.DBNull.Value ?
-                "<a href='" + reader.GetString(5)+"' Target = '"+ DEFAULTTARGET +"' >" :
+                "<a href='" + System.Security.SecurityElement.Escape(reader.GetString(5))+"' Target = '"+ DEFAULTTARGET +"' >" :
                 string.Format("<a href='Detail.aspx?id={0}' Target='" + DEFAULTTARGET + "'>", reader.GetString(0));
             return customUrl;
         }
@@ -265,6 +265,16 @@ namespace QuasaLix.DAL
             {
                 reader.Read();
             }
+        }
+
+        private bool ReadNextRow(SqlDataReader reader)
+        {
+            while (reader.Read())
+            {
+                if (reader.GetValue(2) != System.DBNull.Value || reader.GetValue(3) != System.DBNull.Value)
+                    return true;
+            }
+            return false;
         }
 
         private static string EscapeSql(string value)
