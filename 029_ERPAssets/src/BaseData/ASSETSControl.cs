@@ -182,14 +182,14 @@ namespace ERPAssets.BaseData
             // the save failed.
             try
             {
-                if (ds != null && ds.Tables[0].Rows.Count > 0)
+                if (ds != null && ds.Tables[0].Rows.Count > 0 && Img != null)
                 {
                     DataTable dt = ds.Tables[0];
                     dt.Rows[0]["PICTURE"] = Images.SaveImage(Img, System.Drawing.Imaging.ImageFormat.Jpeg);
                     Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dt);
 
                 }
-                else
+                else if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
                     DataTable dt = ds.Tables[0];
                     dt.Rows[0]["PICTURE"] = System.DBNull.Value;
@@ -215,12 +215,14 @@ namespace ERPAssets.BaseData
                     DataTable dt = ds.Tables[0];
                     dt.Rows[0]["ofdep"] = ofdepcode;
                     dt.Rows[0]["ofdepname"] = ofdepname;
-                    Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dt);
+                    if (Convert.ToInt32(Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dt)) != 1)
+                        throw new Exception("写所属部门错误");
 
                 }
             }
             catch (Exception err)
             {
+                throw;
             }
         }
 
@@ -242,12 +244,14 @@ namespace ERPAssets.BaseData
                     dt.Rows[0]["HANDLES"] = HANDLES;
                     dt.Rows[0]["CHECKED"] = CHECKED;
                     dt.Rows[0]["FINANCE"] = FINANCE;
-                    Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dt);
+                    if (Convert.ToInt32(Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", dt)) != 1)
+                        throw new Exception("写经办信息错误");
 
                 }
             }
             catch (Exception err)
             {
+                throw;
             }
         }
 
