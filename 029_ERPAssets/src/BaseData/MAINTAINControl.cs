@@ -74,7 +74,10 @@ namespace ERPAssets.BaseData
             {
                 DataSet ds = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet",
                    "select * from BIZ_ASS_MAINTAIN where id='-1'") as DataSet;
-                return ds.Tables[0];
+                if (ds != null)
+                    return ds.Tables[0];
+                else
+                    return null;
             }
 
         }
