@@ -2,7 +2,8 @@
  * The remaining client parts: the table-relation designer's SQL helper writes a relation row and
  * reads it back (112), the asset card's department picker builds its tree from BIZ_DEP_BASEINFO and
  * hands the pick to the card (029), a second asset card edits a cell after the first closed while
- * editing (029), deleting one of two structures in 工程数据清单 leaves the other (025), the consult
+ * editing (029), saving a stored asset card updates its change rows in place and keeps its photo
+ * (029), deleting one of two structures in 工程数据清单 leaves the other (025), the consult
  * dialog returns the typed expression (300), and the super-action dialog writes its fields back into
  * the sheet's row (301). The tests that touch the database run in the Server collection, on a copy of
  * the template database in local-service mode.
@@ -105,6 +106,34 @@ namespace Cyroto.Tests
                 Assert.Equal("W", sheet.Controls.OfType<TextBox>().Single().Text);
                 card.Close();
             }
+        }
+
+        [Fact]
+        public void SavingAStoredAssetCardUpdatesItsChangeRowsAndKeepsItsPhoto()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_ASS_ASSETS (ID, ASSETNAME, OFDEP, OFDEPNAME) values ('A1', '车床', '01', '工程部')");
+            Sql("insert into BIZ_ASS_CHANGES (ID, ASSETSID, TYPE) values ('C1', 'A1', '调拨')");
+            DataTable asset = Rows("select * from BIZ_ASS_ASSETS where ID='A1'");
+            using (System.Drawing.Bitmap photo = new System.Drawing.Bitmap(4, 4))
+                asset.Rows[0]["PICTURE"] = Cyroto.Common.Encoder.Images.SaveImage(photo, System.Drawing.Imaging.ImageFormat.Png);
+            Assert.Equal(1, Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", asset));
+
+            FrmAssetEdit card = new FrmAssetEdit("A1", true);
+            card.Show();
+            FarPoint.Win.Spread.SheetView changes = ((FarPoint.Win.Spread.FpSpread)Field(card, "fpSpread4")).Sheets[0];
+            changes.Cells[0, 1].Text = "报废";
+            changes.Cells[1, 1].Text = "出借";
+            System.Collections.Generic.List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                Call(card, "toolStripButton5_Click", null, EventArgs.Empty);
+            });
+            card.Close();
+
+            Assert.Contains("保存成功", messages);
+            Assert.Equal(new object[] { "出借", "报废" }, Rows("select TYPE from BIZ_ASS_CHANGES where ASSETSID='A1' order by TYPE").Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
+            Assert.Equal("报废", Rows("select TYPE from BIZ_ASS_CHANGES where ID='C1'").Rows[0][0]);
+            Assert.IsType<byte[]>(Rows("select PICTURE from BIZ_ASS_ASSETS where ID='A1'").Rows[0][0]);
         }
 
         [Fact]

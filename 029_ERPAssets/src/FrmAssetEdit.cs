@@ -111,6 +111,7 @@ namespace ERPAssets
         {
             this.InitializeComponent();
             this.IninDataClass();
+            ASSETSControl.ID = "";
             this.fpSpread1.Sheets[0].Cells[1, 7].Text = DateTime.Now.ToString("yyyy 年 MM 月 dd 日");
         }
 
@@ -245,8 +246,8 @@ namespace ERPAssets
 
         /// <summary>
         /// Merges the depreciation sheet into the stored rows for this asset. Sheet rows map to
-        /// table rows by position. While the sheet holds more non-empty rows than the table, each
-        /// pass appends a new row with a fresh Guid instead. On existing rows, an emptied date or
+        /// table rows by position. A sheet row past the end of the table is appended as a new row
+        /// with a fresh Guid instead. On existing rows, an emptied date or
         /// amount cell keeps the stored value; on new rows those columns are not assigned.
         /// </summary>
         private System.Data.DataTable EditAmortizes()
@@ -254,7 +255,7 @@ namespace ERPAssets
             System.Data.DataTable dt = this.Amortizes.GetAMORTIZESData(ASSETSControl.ID);
             for (int i = 0; i < this.fpSpread5.Sheets[0].NonEmptyRowCount; i++)
             {
-                if (this.fpSpread5.Sheets[0].NonEmptyRowCount > dt.Rows.Count)
+                if (i >= dt.Rows.Count)
                 {
                     System.Data.DataRow row = dt.NewRow();
                     row["ID"] = Guid.NewGuid();
@@ -308,7 +309,7 @@ namespace ERPAssets
             System.Data.DataTable dt = this.AttachmentControl.GetATTACHMENTData(ASSETSControl.ID);
             for (int i = 0; i < this.fpSpread2.Sheets[0].NonEmptyRowCount; i++)
             {
-                if (this.fpSpread2.Sheets[0].NonEmptyRowCount > dt.Rows.Count)
+                if (i >= dt.Rows.Count)
                 {
                     System.Data.DataRow row = dt.NewRow();
                     row["ID"] = Guid.NewGuid();
@@ -345,7 +346,7 @@ namespace ERPAssets
             System.Data.DataTable dt = this.ChangsControl.GetCHANGESData(ASSETSControl.ID);
             for (int i = 0; i < this.fpSpread4.Sheets[0].NonEmptyRowCount; i++)
             {
-                if (this.fpSpread4.Sheets[0].NonEmptyRowCount > dt.Rows.Count)
+                if (i >= dt.Rows.Count)
                 {
                     System.Data.DataRow row = dt.NewRow();
                     row["ID"] = Guid.NewGuid();
@@ -398,7 +399,7 @@ namespace ERPAssets
             System.Data.DataTable dt = this.MaintainControl.GetMAINTAINData(ASSETSControl.ID);
             for (int i = 0; i < this.fpSpread3.Sheets[0].NonEmptyRowCount; i++)
             {
-                if (this.fpSpread3.Sheets[0].NonEmptyRowCount > dt.Rows.Count)
+                if (i >= dt.Rows.Count)
                 {
                     System.Data.DataRow row = dt.NewRow();
                     row["REASON"] = this.fpSpread3.Sheets[0].Cells[i, 1].Text;
@@ -621,6 +622,7 @@ namespace ERPAssets
             {
                 this.fpSpread4.Sheets[0].Rows[this.ChangsIndex].Remove();
                 this.ChangsControl.DeleteDataBYID(this.ChangsID);
+                this.ChangsID = "";
                 this.dt_Changs = null;
                 this.dt_Changs = this.ChangsControl.GetCHANGESData(ASSETSControl.ID);
             }
@@ -635,6 +637,7 @@ namespace ERPAssets
             {
                 this.fpSpread3.Sheets[0].Rows[this.MaintainIndex].Remove();
                 this.MaintainControl.DeleteDataBYID(this.MaintainID);
+                this.MaintainID = "";
                 this.dt_Maintain = null;
                 this.dt_Maintain = this.MaintainControl.GetMAINTAINData(ASSETSControl.ID);
             }
@@ -649,6 +652,7 @@ namespace ERPAssets
             {
                 this.fpSpread2.Sheets[0].Rows[this.AttachmentIndex].Remove();
                 this.AttachmentControl.DeleteDataBYID(this.AttachmentID);
+                this.AttachmentID = "";
                 this.dt_Attachment = null;
                 this.dt_Attachment = this.AttachmentControl.GetATTACHMENTData(ASSETSControl.ID);
             }
@@ -663,6 +667,7 @@ namespace ERPAssets
             {
                 this.fpSpread5.Sheets[0].Rows[this.AmortizesIndex].Remove();
                 this.Amortizes.DeleteDataBYID(this.AmortizesID);
+                this.AmortizesID = "";
                 this.dt_Amortizes = null;
                 this.dt_Amortizes = this.Amortizes.GetAMORTIZESData(ASSETSControl.ID);
             }
@@ -1845,7 +1850,8 @@ namespace ERPAssets
         {
             string assetId = (ASSETSControl.ID ?? "").Replace("'", "''");
             System.Data.DataSet dataSet = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { "select * from BIZ_ASS_ASSETS where  ID  = '" + assetId + "'" }) as System.Data.DataSet;
-            this.pictureBox1.Image = Images.GetImage(dataSet.Tables[0].Rows[0]["PICTURE"] as byte[]);
+            this.Img = Images.GetImage(dataSet.Tables[0].Rows[0]["PICTURE"] as byte[]);
+            this.pictureBox1.Image = this.Img;
         }
 
         /// <summary>
