@@ -157,8 +157,9 @@ namespace Cyroto.Norm.UniversalNorm
                 // skips this and the node stays in the tree.
                 tvwDic.SelectedNode.Remove();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -192,8 +193,9 @@ namespace Cyroto.Norm.UniversalNorm
                 dt.AcceptChanges();
                 tvwDic.SelectedNode.Remove();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -367,8 +369,9 @@ namespace Cyroto.Norm.UniversalNorm
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -200,16 +200,17 @@ namespace Cyroto.Client.DicBrowser
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>
-        /// Recolours the whole tree on every keystroke, starting from tvwDic.TopNode.
+        /// Recolours the whole tree on every keystroke, starting from each root node.
         /// </summary>
         private void txtSpell_TextChanged(object sender, EventArgs e)
         {
             try
             {
-                findNode(this.txtSpell.Text, tvwDic.TopNode);
+                foreach (TreeNode root in tvwDic.Nodes) findNode(this.txtSpell.Text, root);
             }
             catch (Exception ex)
             {
@@ -484,6 +485,7 @@ namespace Cyroto.Client.DicBrowser
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -523,6 +525,7 @@ namespace Cyroto.Client.DicBrowser
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
