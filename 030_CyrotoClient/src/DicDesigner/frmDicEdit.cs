@@ -315,7 +315,8 @@ namespace Cyroto.Client.DicDesigner
             }
             catch (Exception me)
             {
-                // Any exception ends the click with no message, and the dialog stays open.
+                // Any exception ends the click with a message, and the dialog stays open.
+                MessageBox.Show(me.Message);
                 return;
             }
         }
@@ -564,8 +565,8 @@ namespace Cyroto.Client.DicDesigner
                 iCode += (int)gbBytes[1];
             }
 
-            // This single code is checked before the ranges because it lies between the 'x' range
-            // ending 0xD188 and the 'y' range starting 0xD1B9.
+            // This single code is checked before the ranges; it lies inside the 'x' range ending
+            // 0xD1B8, so it gives the same letter.
             if (iCode == 0xD1A7)
             {
                 return ('x');
@@ -624,7 +625,7 @@ namespace Cyroto.Client.DicDesigner
             if (In(0xC8BB, 0xC8F5, iCode))
                 return ('r');
 
-            if (In(0xC8F6, 0xCBF0, iCode))
+            if (In(0xC8F6, 0xCBF9, iCode))
                 return ('s');
 
             if (In(0xCBFA, 0xCDD9, iCode))
@@ -633,7 +634,7 @@ namespace Cyroto.Client.DicDesigner
             if (In(0xCDDA, 0xCEF3, iCode))
                 return ('w');
 
-            if (In(0xCEF4, 0xD188, iCode))
+            if (In(0xCEF4, 0xD1B8, iCode))
                 return ('x');
 
             if (In(0xD1B9, 0xD4D0, iCode))
