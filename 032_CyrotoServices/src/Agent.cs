@@ -134,7 +134,10 @@ namespace Cyroto.Services
             message.Parameters = new Dictionary<string, object>();
             ((Dictionary<string, object>)message.Parameters).Add("PXML", ParameterXml);
             message.TypeFlag = "@OPEN";
-            msgHandler.InvokeMessage(message);
+            if (isOpen && msgHandler != null)
+            {
+                msgHandler.InvokeMessage(message);
+            }
         }
         /// <summary>
         /// 将指定的IDE类型的业务添加到主程序中来
