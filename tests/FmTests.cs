@@ -1,7 +1,8 @@
 /*
  * 工作管理 (104) as a user works it: 文件编制 files a document of the user's own in RELATEFILE through the
  * record dialog's file editor, and 文件审核's 打开文件 opens it in 290's WordBaseForm; on a row with no
- * file, 打开文件 says so. 034's 逾期未报文件 opens from its item in the 工程项目 menu.
+ * file, 打开文件 says so. 034's 逾期未报文件 opens from its item in the 工程项目 menu, and lists a work list
+ * whose project is not registered.
  */
 using System;
 using System.Collections.Generic;
@@ -149,6 +150,29 @@ namespace Cyroto.Tests
             {
                 Assert.Equal("FileExaming.FrmOutDate", screen.GetType().FullName);
                 Assert.True(screen.Visible);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void OverdueFilesListAWorkListOfAnUnregisteredProject()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            ClientLoginInfos.ClientLoginInfo.UserRoleType = 0;
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            Sql("INSERT INTO BIZ_PRJ_WORKMANAG (ID, MNGCODE, LISTCODE, LISTNAME, LISTNUM, OFPROJECT, FIRSTDATE, PERIOD, ALLFINISH, LATENUM) VALUES ('w9', '0901', '01', '监理规划', 'L-9', '09', '2020-01-01', 30, 0, 0)");
+            DataTable item = Rows("select SYS_SOLCONTENT.ID from SYS_SOLCONTENT join SYS_SOLFORLDR on SYS_SOLFORLDR.CODE = SYS_SOLCONTENT.OFFOLDER where SYS_SOLFORLDR.NAME = '工程项目' and SYS_SOLCONTENT.DESCRIPTION = '逾期未报文件'");
+            Form screen = Assert.IsAssignableFrom<Form>(Agent.OpenRuntime(item.Rows[0][0].ToString()));
+            try
+            {
+                ListView list = (ListView)screen.Controls.Find("listView", true)[0];
+                ListViewItem row = Assert.Single(list.Items.Cast<ListViewItem>());
+                Assert.Equal("", row.Text);
+                Assert.Equal("L-9", row.SubItems[1].Text);
             }
             finally
             {

@@ -149,9 +149,8 @@ namespace FileExaming
 
                 DataTable r = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select PRJNAME from BIZ_PRJ_REGISTER where code = '" + row["OFPROJECT"].ToString().Replace("'", "''") + "'")
                 as DataTable;
-                // Assumes every OFPROJECT has a BIZ_PRJ_REGISTER row; with none, Rows[0] throws
-                // and loading stops.
-                string prjname = r.Rows[0][0] as string;
+                // An OFPROJECT with no BIZ_PRJ_REGISTER row is listed with an empty project name.
+                string prjname = (r != null && r.Rows.Count > 0) ? (r.Rows[0][0] as string ?? "") : "";
                 ListViewItem item = new ListViewItem(prjname);
                 item.SubItems.AddRange(new string[]{ row["LISTNUM"].ToString (),row["LISTNAME"].ToString (),row["FIRSTDATE"].ToString (),
                 row["PERIOD"].ToString () ,row["AHEADOF"].ToString (),row["LISTAMOUNT"].ToString (),row["ALLFINISH"].ToString(),

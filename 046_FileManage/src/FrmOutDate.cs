@@ -347,9 +347,8 @@ namespace FileManage
 				DataTable t = (DataTable)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll",
 					"GetDataTable", new object[] {"select PRJNAME from BIZ_PRJ_REGISTER where code = '" + row["OFPROJECT"].ToString().Replace("'", "''") + "'"});
 
-				// This assumes the project code always matches a BIZ_PRJ_REGISTER row. If no row
-				// comes back, Rows[0] throws.
-				string p = t.Rows[0][0] as string;
+				// A project code with no BIZ_PRJ_REGISTER row is listed with an empty project name.
+				string p = (t != null && t.Rows.Count > 0) ? (t.Rows[0][0] as string ?? "") : "";
 
 				
 				ListViewItem item = new ListViewItem(p);//第一列关联项目

@@ -37,8 +37,8 @@ namespace FileManage
                 // A Leave of 0 is shown as 1, because a listed row still has one report due.
                 string listcout = int.Parse(row["Leave"].ToString()) == 0 ? "1" : row["Leave"].ToString();
                 DataTable dttemp = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select PRJNAME from BIZ_PRJ_REGISTER where code = '" + row["OFPROJECT"].ToString().Replace("'", "''") + "'") as DataTable;
-                // Expects the project row to exist; with no match, Rows[0] throws.
-                string prjname =dttemp.Rows[0][0]as string;
+                // A project code with no BIZ_PRJ_REGISTER row is listed with an empty project name.
+                string prjname = (dttemp != null && dttemp.Rows.Count > 0) ? (dttemp.Rows[0][0] as string ?? "") : "";
 
                 ListViewItem item = new ListViewItem(prjname);
                 item.SubItems.AddRange(new string[8] { row["LISTNUM"].ToString(), row["LISTNAME"].ToString(), 
