@@ -65,8 +65,8 @@ namespace FileExaming
                 // into the Value column), so the rule lookup keys on MNGCODE.
                 byte[] fileData1 = this.GetRuleData(this.UpdateRow["WORKLIST"].ToString());
 
-                // GetRuleData returns an empty array for a missing key, no row, a null column or
-                // any query failure, so all of these reach this message.
+                // GetRuleData returns an empty array for a missing key, no row or a null column,
+                // so all of these reach this message.
                 if (fileData1.Length == 0)
                 {
                     MessageBox.Show("  当前清单不存在“监理规则”文件！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -120,7 +120,7 @@ namespace FileExaming
                 DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
 
                 // Only the first row is used; if the nested subqueries return more than one row,
-                // SQL Server raises an error, which the catch turns into an empty array.
+                // SQL Server raises an error, which the catch passes on to the caller.
                 if (dt.Rows.Count > 0 && dt.Rows[0]["EXPRESSION"] != DBNull.Value)
                 {
                     return dt.Rows[0]["EXPRESSION"] as byte[];
@@ -132,7 +132,7 @@ namespace FileExaming
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
 
@@ -193,7 +193,7 @@ namespace FileExaming
             try
             {
                 // The inner select has to return at most one row for this WORKLIST; more than one
-                // makes the query fail and return an empty array.
+                // makes the query fail.
                 string sql = "select RELATEFILE from BIZ_PRJ_FILES where FILECODE =(select FILENAME from BIZ_PRJ_EXAMINE where WORKLIST ='" + id.Replace("'", "''") + "')";
                 DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
 
@@ -213,7 +213,7 @@ namespace FileExaming
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
 
@@ -290,7 +290,7 @@ namespace FileExaming
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
     }

@@ -137,8 +137,8 @@ namespace FileManage
         }
 
         /// <summary>
-        /// Every failure, including a missing row, a null column or a service error, returns an
-        /// empty array, so callers only need to test Length.
+        /// A missing row or a null column returns an empty array, so callers only need to test
+        /// Length; a service error is passed on.
         /// </summary>
         public virtual byte[] GetStandardFileData(string workcode)
         {
@@ -165,7 +165,7 @@ namespace FileManage
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
 
@@ -233,7 +233,7 @@ namespace FileManage
             }
             catch
             {
-                return new byte[0];
+                throw;
             }
         }
     }

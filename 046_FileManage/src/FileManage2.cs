@@ -924,8 +924,7 @@ namespace FileManage
             {
                 byte[] fileData = GetStandardFileData(currentRow["WORKLIST"].ToString());
 
-                // GetStandardFileData reports "missing" and "failed" the same way, as an empty
-                // array.
+                // GetStandardFileData reports "missing" as an empty array.
                 if (fileData.Length == 0)
                 {
                     MessageBox.Show("  当前清单不存在“依据标准”文件！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -989,7 +988,7 @@ namespace FileManage
                 }
                 catch
                 {
-                    return new byte[] { };
+                    throw;
                 }
             }
         }

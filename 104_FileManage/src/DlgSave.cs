@@ -105,7 +105,7 @@ namespace FileManage
             {
                 byte[] data = this.GetStandardFileData(worklist);
                 // An empty array is the "nothing stored" signal from GetStandardFileData. It also
-                // covers a missing work list and a failed query.
+                // covers a missing work list.
                 if (data.Length == 0)
                 {
                     MessageBox.Show("  当前清单不存在“依据标准”文件！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -139,7 +139,7 @@ namespace FileManage
         /// <summary>
         /// Looks up the standard linked, through the work list's LISTCODE, to the management row
         /// whose MNGCODE equals workcode. Single quotes are doubled so the code stays inside the
-        /// SQL string literal. Returns an empty array on null or empty input and on any failure.
+        /// SQL string literal. Returns an empty array on null or empty input; a failure is passed on.
         /// </summary>
         public virtual byte[] GetStandardFileData(string workcode)
         {
@@ -158,7 +158,7 @@ namespace FileManage
             }
             catch
             {
-                return new byte[] { };
+                throw;
             }
 
 
@@ -208,7 +208,7 @@ namespace FileManage
 
        /// <summary>
        /// Reads the RELATEFILE blob of the BIZ_PRJ_FILES row with this ID. Returns an empty array
-       /// on null or empty input and on any failure, and null when the row has no file.
+       /// on null or empty input, and null when the row has no file; a failure is passed on.
        /// </summary>
        public virtual byte[] GetFileData(string id)
         {
@@ -225,7 +225,7 @@ namespace FileManage
            }
            catch
            {
-               return new byte[] {};
+               throw;
            }
            }
 

@@ -915,7 +915,7 @@ namespace FileManage
             {
                 byte[] fileData = this.GetStandardFileData(currentRow["WORKLIST"].ToString());
                 // An empty array means there is no standard document. GetStandardFileData returns
-                // one when the work-list code is blank or the lookup throws.
+                // one when the work-list code is blank.
                 if (fileData.Length == 0)
                 {
                     MessageBox.Show("  当前清单不存在“依据标准”文件！", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -972,7 +972,7 @@ namespace FileManage
                 }
                 catch
                 {
-                    return new byte[0];
+                    throw;
                 }
             }
         }

@@ -1075,7 +1075,7 @@ namespace FileManage
                     else
                         return new byte[0];
                 }
-                catch { return new byte[0];}
+                catch { throw;}
 
             }
         }
