@@ -605,14 +605,13 @@ namespace Cyroto.Client.TableColumns
                 Selection ss = (Selection)e.Node.Tag;
                 ss.TreeNode = e.Node;
 
-                // With no current selection, as on the first selection at load, the handler
-                // returns before any editor is loaded.
-                if (tvMain.SelectedNode == null) return;
-                Selection ps = (Selection)tvMain.SelectedNode.Tag;
-                ps.TreeNode = tvMain.SelectedNode;
+                // With no current selection, as on the first selection at load or in RefreshNode,
+                // ps stays null and the editor for the new node is built and loaded below.
+                Selection ps = tvMain.SelectedNode == null ? null : (Selection)tvMain.SelectedNode.Tag;
+                if (ps != null) ps.TreeNode = tvMain.SelectedNode;
                 bool enable = true;
                 CyrotoMessage msg;
-                switch (ps.TypeFlag)
+                switch (ps == null ? null : ps.TypeFlag)
                 {
                     case "@TOPNODE":
                         break;
@@ -710,6 +709,9 @@ namespace Cyroto.Client.TableColumns
                 if (ps == null || (ss.TypeFlag != ps.TypeFlag))
                 {
                     ClearPages();
+                    ctl_TableType = null;
+                    ctl_Table = null;
+                    ctl_Field = null;
                     switch (ss.TypeFlag)
                     {
                         case "@TOPNODE":
@@ -1100,7 +1102,7 @@ namespace Cyroto.Client.TableColumns
                                       + "\r\nDelete from SYS_CODECOL where TableName='" + tableName + "' "
                                       + "\r\nDelete from SYS_VERIFY where TblName='" + tableName + "' "
                                       + "\r\nDelete from SYS_TBLFML where TblName='" + tableName + "' "
-                                      + "\r\nDelete from SYS_TBLRELAION where FirstTbl='" + tableName + "' or SecondTbl='" + SqlText(Convert.ToString(ss.ID)) + "' \r\n;"
+                                      + "\r\nDelete from SYS_TBLRELAION where FirstTbl='" + tableName + "' or SecondTbl='" + tableName + "' \r\n;"
                                       + "\r\nDrop Table [dbo]." + SqlName(ss.Value) + " \r\n";
                                     if (SQL.ExecSql(sql))
                                     {
