@@ -320,15 +320,16 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     }
 
                 }
+                bool allSaved = true;
+                bool sent = false;
                 for (int i = 0; i < cbJianLiUnit.Length; i++)
                 {
                     string JianliUnitCode = cbJianLiUnit[i].SelectedValue.ToString();
 
-                    // A group left on the placeholder ends the whole submit: later groups are not
-                    // sent and the success message is skipped, though the dialog still closes.
+                    // A group left on the placeholder is skipped, and later groups are still sent.
                     if (JianliUnitCode == "0")
                     {
-                        return;
+                        continue;
                     }
                     string ShiGongUnitCode = "";
 
@@ -343,9 +344,10 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     }
                     if (String.IsNullOrEmpty(ShiGongUnitCode))
                     {
-                        return;
+                        continue;
                     }
                     object obj = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "JianLiUnitRelation", JianliUnitCode, ShiGongUnitCode);
+                    sent = true;
                
                     try
                     {
@@ -362,13 +364,17 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     catch
                     {
                         FrameManager.ShowWarning("单位关系添加添加失败");
+                        allSaved = false;
 
                         cbJianLiUnit[i].SelectedIndex = 0;
                         cbListShiGongUnit[i].ClearSelected();
                     }
                 }
-                // Shown once after the loop, even when some groups raised the warning.
-                FrameManager.ShowInformation("单位关系添加成功");
+                // Shown once after the loop, only when a group was sent and none raised the warning.
+                if (allSaved && sent)
+                {
+                    FrameManager.ShowInformation("单位关系添加成功");
+                }
             }
 
             catch
