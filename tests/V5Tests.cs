@@ -1,7 +1,7 @@
 /*
  * 资源管理's 监理单位关系 (036, opened from 017's 系统 menu), on a copy of the template database in
  * local-service mode: 新建监理单位 files a supervision unit and 新建施工单位 a construction unit for the
- * project chosen in its first step.
+ * project chosen in its first step; 确定 with a group left empty says so, files nothing and stays open.
  */
 using System.Data;
 using System.Linq;
@@ -66,6 +66,31 @@ namespace Cyroto.Tests
             Assert.Equal(new object[] { "SupA", "监理单位" }, rows.Rows[0].ItemArray);
             Assert.Equal(new object[] { "ConA", "施工单位" }, rows.Rows[1].ItemArray);
             Assert.Equal(2, Rows("select * from BIZ_CDR_CTDEP where OFPRJ = '0001'").Rows.Count);
+        }
+
+        [Fact]
+        public void SupervisionRelationsWithAGroupLeftEmptySayItAndStayOpen()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", "INSERT INTO BIZ_CDR_PRJITEM (ID, CODE, PRJNAME) VALUES ('p1', '0001', 'PrjA')");
+            FormDanWeiRelation relation = new FormDanWeiRelation(2);
+            relation.ProCode = "0001";
+            relation.Show();
+            try
+            {
+                Application.DoEvents();
+                NewUnit(relation, "新建监理单位", "SupA");
+                NewUnit(relation, "新建施工单位", "ConA");
+                ((ComboBox)relation.Controls.Find("cbJianLiUnit1", true)[0]).SelectedIndex = 1;
+                ((CheckedListBox)relation.Controls.Find("cbListShiGongUnit1", true)[0]).SetItemChecked(0, true);
+                string[] shown = ReportTests.ClosingMessages(Find(relation, "确定").PerformClick).ToArray();
+                Assert.Equal(new[] { "单位关系添加添加失败" }, shown);
+                Assert.True(relation.Visible);
+            }
+            finally
+            {
+                relation.Dispose();
+            }
         }
     }
 }

@@ -83,6 +83,8 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
         /// <param name="e"></param>
         private void btnSubmit_Click(object sender, EventArgs e)
         {
+            bool saved = false;
+            bool failed = false;
             try
             {
                 ComboBox[] cbJianLi = new ComboBox[UnitNum];
@@ -99,6 +101,24 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                         FrameManager.ShowWarning("单位关系添加添加失败");
                         return;
                     }
+                }
+                bool chosen = false;
+                bool complete = true;
+                for (int j = 0; j < cbJianLi.Length; j++)//判断是否填写完全
+                {
+                    bool jianli = cbJianLi[j].SelectedValue != null && cbJianLi[j].SelectedValue.ToString() != "0";
+                    chosen = chosen || jianli || cbShiGong[j].CheckedItems.Count != 0;
+                    complete = complete && jianli && cbShiGong[j].CheckedItems.Count != 0;
+                }
+                if (!chosen)//什么都没选：不提交，照旧关闭
+                {
+                    saved = true;
+                    return;
+                }
+                if (!complete)
+                {
+                    FrameManager.ShowWarning("单位关系添加添加失败");
+                    return;
                 }
                 for (int j = 0; j < cbJianLi.Length; j++)
                 {
@@ -125,23 +145,36 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                             cbJianLi[j].SelectedIndex = 0;
                             cbShiGong[j].ClearSelected();
                         }
+                        else
+                        {
+                            failed = true;
+                            FrameManager.ShowWarning("单位关系添加添加失败");
+                        }
 
                     }
                     catch
                     {
+                        failed = true;
                         FrameManager.ShowWarning("单位关系添加添加失败");
                         cbJianLi[j].SelectedIndex = 0;
                         cbShiGong[j].ClearSelected();
                     }
                 }
-                FrameManager.ShowInformation("单位关系添加成功");
+                if (!failed) FrameManager.ShowInformation("单位关系添加成功");
+                saved = true;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                FrameManager.ShowWarning(ex.Message);
+            }
             finally
             {
-                this.OnCloseinging();
-                DialogResult = DialogResult.OK;
-                Close();
+                if (saved)
+                {
+                    this.OnCloseinging();
+                    DialogResult = DialogResult.OK;
+                    Close();
+                }
             }
         }
 
