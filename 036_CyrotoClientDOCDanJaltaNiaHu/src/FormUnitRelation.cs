@@ -46,12 +46,12 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     dr["PRJNAME"] = "请选择";
                     dr["CODE"] = "0";
                     dt.Rows.InsertAt(dr, 0);
-                    cbPrj.DataSource = dt;
                     cbPrj.DisplayMember = "PRJNAME";
                     cbPrj.ValueMember = "CODE";
+                    cbPrj.DataSource = dt;
                 }
             }
-            catch { }       
+            catch (Exception ex) { FrameManager.ShowWarning(ex.Message); }
         }
 
         private void InitLoad()
@@ -72,6 +72,11 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
 
         private void btnSubmit_Click(object sender, EventArgs e)
         {
+            if (cbJianLiUnit.SelectedValue == null)
+            {
+                FrameManager.ShowInformation("请选择项目");
+                return;
+            }
             string jianliCode = cbJianLiUnit.SelectedValue.ToString();
             string shiCode = "";
             string sql = "select distinct biz_cdr_orginfo.depname ,BIZ_DEPRELATION.LOWERDEP from biz_cdr_orginfo,BIZ_DEPRELATION where biz_cdr_orginfo.code=BIZ_DEPRELATION.LOWERDEP and BIZ_DEPRELATION.OFPRJ='" + EscapeSql(ProCode) + "'and BIZ_DEPRELATION.LOWERDEP in ('";
@@ -133,6 +138,11 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                             FrameManager.ShowInformation("单位关系添加成功");
                             cbJianLiUnit.SelectedIndex = 0;
                             cbListShiGongUnit.ClearSelected();
+                            DialogResult = DialogResult.OK;
+                        }
+                        else
+                        {
+                            FrameManager.ShowWarning("单位关系添加添加失败");
                         }
                     }
                     catch
@@ -143,7 +153,6 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     }
                     finally
                     {
-                        DialogResult = DialogResult.OK;
                         Close();
                     }   
                 }
@@ -159,6 +168,11 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                         FrameManager.ShowInformation("单位关系添加成功");
                         cbJianLiUnit.SelectedIndex = 0;
                         cbListShiGongUnit.ClearSelected();
+                        DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        FrameManager.ShowWarning("单位关系添加添加失败");
                     }
                 }
                 catch
@@ -169,7 +183,6 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                 }
                 finally
                 {
-                    DialogResult = DialogResult.OK;
                     Close();
                 }   
                 
@@ -185,6 +198,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
             {
                 InitLoad();
             }
+            formselectunit.Dispose();
         }
 
         private void cbPrj_SelectedIndexChanged(object sender, EventArgs e)
@@ -251,8 +265,9 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    FrameManager.ShowWarning(ex.Message);
                 }
             
             }
