@@ -404,15 +404,16 @@ namespace Cyroto.Client.BesidesTarget
         {
             // Selecting selTreeNode first raises AfterSelect, which rebuilds the grid and
             // re-highlights the row. It also makes MainTree.SelectedNode the node that UPdate
-            // later writes to. Any exception is swallowed and nothing is edited, including a null
+            // later writes to. Any exception is reported with a warning, including a null
             // selTreeNode before any grid row was matched.
             try
             {
                 this.MainTree.SelectedNode = this.selTreeNode;
                 this.UpdateMenuItem_Click(sender, e);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                FrameManager.ShowWarning(ex.Message);
             }
         }
         #endregion
@@ -956,8 +957,8 @@ namespace Cyroto.Client.BesidesTarget
         /// <summary>
         /// Opens the edit dialog with the column's current values and its name locked. It loops
         /// while a 编码 type lacks a code scheme, and returns without changes on cancel. After OK it
-        /// sends UpdateSystem, replaces the selected tree node's Selection, rewrites the grid row
-        /// with the same ID, and patches the cached column and reference rows.
+        /// sends UpdateSystem and, when it succeeds, replaces the selected tree node's Selection,
+        /// rewrites the grid row with the same ID, and patches the cached column and reference rows.
         /// MainTree.SelectedNode must be the column being edited, which the callers arrange.
         /// </summary>
         private void UPdate(string id, string tablename, string came, string dsc, string tpe, int len,int Digit)
@@ -975,14 +976,14 @@ namespace Cyroto.Client.BesidesTarget
                 frm.nud_Digit.Value = Digit;
                 // The lookup and code-scheme buttons show 已设计 when something is already set. The
                 // grid row that is both red and selected is taken as the current column, and its
-                // sub-item at index 5 decides the text.
+                // sub-item at index 6 decides the lookup text; the code-scheme text reads index 5.
                 if (frm.bet_Consult.Enabled)
                 {
                     for (int i = 0; i < this.listView1.Items.Count; i++)
                     {
                         if (this.listView1.Items[i].ForeColor == Color.Red && this.listView1.Items[i].Selected)
                         {
-                            string str = this.listView1.Items[i].SubItems[5].Text;
+                            string str = this.listView1.Items[i].SubItems.Count > 6 ? this.listView1.Items[i].SubItems[6].Text : "";
                             if (str != "")
                             {
                                 frm.bet_Consult.Text = "已设计";
@@ -1100,6 +1101,11 @@ namespace Cyroto.Client.BesidesTarget
             }
             object objResult = Agent.CallService("Cyroto.BO.LoginBO.dll", "UpdateSystem", Guid, tablename, colname, dsc, dbtype, showtype, length, MyDigit, DictEpxression, design, blnTableCode);
             int iResult = System.Convert.ToInt32(objResult);
+            if (iResult != 1)
+            {
+                FrameManager.ShowWarning("数据库操作失败，请重新操作！");
+                return;
+            }
             // The old Selection is kept so its ID can be used to find the cached rows after the
             // tag is replaced.
             Selection set = (Selection)this.MainTree.SelectedNode.Tag;
@@ -1165,8 +1171,8 @@ namespace Cyroto.Client.BesidesTarget
 
         #region 树节点的删除方法
         /// <summary>
-        /// Asks for confirmation and calls DeleteSystem with the table and column names. It then
-        /// removes the selected tree node and its cached column row by ID. The selected node must
+        /// Asks for confirmation and calls DeleteSystem with the table and column names. On success
+        /// it removes the selected tree node and its cached column row by ID. The selected node must
         /// be the column, as DeleteMenuItem_Click and its callers arrange.
         /// </summary>
         private void Delete(string tablename, string colname)
@@ -1178,10 +1184,11 @@ namespace Cyroto.Client.BesidesTarget
             {
                 object objResult = Agent.CallService("Cyroto.BO.LoginBO.dll", "DeleteSystem", tablename, colname);
                 int iResult = System.Convert.ToInt32(objResult);
-                // Any result other than 1 shows a warning.
+                // Any result other than 1 shows a warning and leaves the node and the cache as they are.
                 if (iResult != 1)
                 {
                     FrameManager.ShowWarning("数据库操作失败，请重新操作！");
+                    return;
                 }
                 // The tag is read before Remove so that the ID is still available for the cache
                 // lookup.
@@ -1258,6 +1265,11 @@ namespace Cyroto.Client.BesidesTarget
                 str = (string)idata.GetData(DataFormats.Text);
                 //从粘贴板中获取的值,将关联表名与列名分开
                 string[] Array_Tabcolname = str.Split('/');
+                if (Array_Tabcolname.Length < 3)
+                {
+                    FrameManager.ShowWarning("复制的数据出错，请重新操作！");
+                    return;
+                }
                 // The clipboard text must split on '/' into at least three parts: source table,
                 // column and description, as CopyToolStripMenuItem_Click writes them.
                 string sourceTablename = Array_Tabcolname[0];
@@ -1571,7 +1583,7 @@ namespace Cyroto.Client.BesidesTarget
 
         #region 更新缓存中的SYS_COLREFS的值
         /// <summary>
-        /// Appends one row per staged reference row, filling in COLNAME (or the source name when
+        /// Appends one row per staged reference row, copying every field and then setting COLNAME (or the source name when
         /// *Colname* is passed), a new ID and the target TABLENAME.
         /// </summary>
         private void SonTableColrefs(DataTable dt_Colrefs, DataTable dt_TableColrefs, string sColname, string Tablename)
@@ -1581,6 +1593,7 @@ namespace Cyroto.Client.BesidesTarget
                 DataRow ddr = dt_TableColrefs.NewRow();
                 for (int m = 0; m < dt_Colrefs.Columns.Count; m++)
                 {
+                    ddr[dt_Colrefs.Columns[m].ColumnName] = dt_Colrefs.Rows[maxrow][dt_Colrefs.Columns[m].ColumnName];
                     if (dt_Colrefs.Columns[m].ColumnName.ToUpper() == "COLNAME")
                     {
                         if (sColname == "*Colname*")
@@ -1657,6 +1670,11 @@ namespace Cyroto.Client.BesidesTarget
                 str = (string)idata.GetData(DataFormats.Text);
                 //从粘贴板中获取的值,将关联表名与列名分开
                 string[] Array = str.Split('/');
+                if (Array.Length < 2)
+                {
+                    FrameManager.ShowWarning("复制的数据出错，请重新操作！");
+                    return;
+                }
                 string sourceTablename = Array[0];
                 string sourceTabledesc = Array[1];
 
@@ -1710,7 +1728,7 @@ namespace Cyroto.Client.BesidesTarget
         {
             //更新SYS_TABLES增加记录
             DataTable dt = (DataTable)(Cache.TableDictionary.Tables[(int)CACHETABLEINDEX.SYS_TABLES]);
-            AddTables(dt, str_NTablename, str_Type, str_Desc);
+            AddTables(dt, str_NTablename, str_Code, str_Desc);
 
             //修改SYS_COLUMNS内存
             DataTable dt_Columns = (DataTable)(Cache.TableDictionary.Tables[(int)CACHETABLEINDEX.SysTablecols]);
@@ -1755,7 +1773,7 @@ namespace Cyroto.Client.BesidesTarget
         #region 更新缓存中的SYS_TABLES的值
         /// <summary>
         /// Adds one SYS_TABLES row with a new GUID; TABLETYPE gets str_Type, which the table paste
-        /// fills with the copied second clipboard part.
+        /// fills with the target type node's code.
         /// </summary>
         private void AddTables(DataTable dt, string str_NTablename, string str_Type, string str_Desc)
         {
