@@ -70,14 +70,14 @@ namespace Cyroto.Client.PersonBasicInfo
                 btnSaveData.Click += new EventHandler(saveData_Click);
                 this.MyToolStrip.Items.Add(btnSaveData);
                 //添加分隔符4
-                this.MyToolStrip.Items.Add(tsSeparator3);
+                this.MyToolStrip.Items.Add(new ToolStripSeparator());
 
                 ////添加更新数据按钮
                 ToolStripButton btnUpdateData = new ToolStripButton("修改选中行数据",Properties.Resources.Update);
                 btnUpdateData.Click += new EventHandler(update_Click);
                 this.MyToolStrip.Items.Add(btnUpdateData);
                 //添加分隔符5
-                this.MyToolStrip.Items.Add(tsSeparator3);
+                this.MyToolStrip.Items.Add(new ToolStripSeparator());
 
                 ////添加删除数据按钮
                 ToolStripButton btnDeleteData = new ToolStripButton("删除选中行数据", Properties.Resources.Delete);
@@ -279,6 +279,7 @@ namespace Cyroto.Client.PersonBasicInfo
             DataTable dt = Agent.CallService(serviceUrl, commandID, 
                            parameters) as DataTable;
 
+            gridView1.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridView1_CustomDrawCell);
             gridView1.CustomDrawCell += new RowCellCustomDrawEventHandler(gridView1_CustomDrawCell);
             this.gridView1.OptionsView.ColumnAutoWidth = false;
 
@@ -350,7 +351,10 @@ namespace Cyroto.Client.PersonBasicInfo
                {
                    #region  图片等需要特殊处理的栏位
                    e.DisplayText = "";
-                   e.Graphics.FillRectangle(new SolidBrush(e.Style.BackColor), e.Bounds);
+                   using (SolidBrush backBrush = new SolidBrush(e.Style.BackColor))
+                   {
+                       e.Graphics.FillRectangle(backBrush, e.Bounds);
+                   }
                    if (e.CellValue != null)
                    {
                        if (e.CellValue.GetType() != typeof(System.DBNull))
