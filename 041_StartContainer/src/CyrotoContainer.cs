@@ -257,6 +257,7 @@ namespace StartContainer
 							}
 							catch
 							{
+								continue;
 							}
 						}
 						long length=long.Parse(out1[i]["S_LENGTH"].ToString());
@@ -293,6 +294,8 @@ namespace StartContainer
 						}
 						catch(Exception)
 						{
+							try { File.Delete(filename); } catch { }
+							continue;
 							
 						}
 						System.IO.File.SetLastWriteTime(filename,time);
@@ -332,7 +335,10 @@ namespace StartContainer
 		public string[] DownLoadFiles()
 		{
 			string[] strs;
-			this.DownLoad(out strs);
+			if(!this.DownLoad(out strs))
+			{
+				return null;
+			}
 			return strs;
 		}
 
@@ -666,7 +672,7 @@ namespace StartContainer
                     form.Show();
                     form.Refresh();
                     string[] fs=form.DownLoadFiles();
-                    bool result= form.UnPackage(fs);
+                    bool result= fs!=null && form.UnPackage(fs);
                     form.Close();
                     if(result)
                     {
@@ -681,11 +687,15 @@ namespace StartContainer
 		}
 		private void CyrotoContainer_Paint(object sender, PaintEventArgs e)
 		{
-			e.Graphics.DrawString("CYROTO ERP 平台",new Font("宋体",72,FontStyle.Bold),Brushes.DarkBlue,40,120);
-			e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",new Font("宋体",36),Brushes.DarkBlue,40,300);
-			e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",new Font("宋体",36),Brushes.DarkBlue,40,400);
-			e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",new Font("宋体",36),Brushes.DarkBlue,40,500);
-			e.Graphics.DrawString("引领技术的先锋",new Font("宋体",36),Brushes.DarkBlue,40,600);
+			using(Font bigFont=new Font("宋体",72,FontStyle.Bold))
+			using(Font smallFont=new Font("宋体",36))
+			{
+				e.Graphics.DrawString("CYROTO ERP 平台",bigFont,Brushes.DarkBlue,40,120);
+				e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",smallFont,Brushes.DarkBlue,40,300);
+				e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",smallFont,Brushes.DarkBlue,40,400);
+				e.Graphics.DrawString("CYROTO ERP 平台 CYROTO ERP 平台",smallFont,Brushes.DarkBlue,40,500);
+				e.Graphics.DrawString("引领技术的先锋",smallFont,Brushes.DarkBlue,40,600);
+			}
 		}
 
 
