@@ -274,10 +274,15 @@ namespace Cyroto.Norm.UniversalNorm
             }
             f.ShowDialog();
             // Closing the designer without OK leaves the parameter text unchanged.
-            if (f.DialogResult != DialogResult.OK) return;
+            if (f.DialogResult != DialogResult.OK)
+            {
+                f.Dispose();
+                return;
+            }
 
             //设置命令参数
             this.buttonEdit_Para.Text = f.Serialize();
+            f.Dispose();
         }
         #endregion
     }
