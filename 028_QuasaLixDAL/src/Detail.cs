@@ -28,7 +28,6 @@ namespace QuasaLix.DAL
             {
                 while (ReadNextRow(reader))
                 {
-                    SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
                         string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
                     string detailContent = reader.GetValue(3) != System.DBNull.Value ?
@@ -70,7 +69,6 @@ namespace QuasaLix.DAL
             {
                 while (ReadNextRow(reader))
                 {
-                    SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
                         string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
@@ -105,7 +103,6 @@ namespace QuasaLix.DAL
             {
                 while (ReadNextRow(reader))
                 {
-                    SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
                         string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
@@ -197,7 +194,6 @@ namespace QuasaLix.DAL
             {
                 if (ReadNextRow(reader))
                 {
-                    SkipDbNull(reader);
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
                         string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
@@ -257,16 +253,8 @@ namespace QuasaLix.DAL
         }
 
         /// <summary>
-        /// 标题和内容都为空时跳到下一条记录
+        /// 读到下一条标题或内容不为空的记录，没有时返回 false
         /// </summary>
-        private void SkipDbNull(SqlDataReader reader)
-        {
-            if (reader.GetValue(2) == System.DBNull.Value && reader.GetValue(3) == System.DBNull.Value)
-            {
-                reader.Read();
-            }
-        }
-
         private bool ReadNextRow(SqlDataReader reader)
         {
             while (reader.Read())

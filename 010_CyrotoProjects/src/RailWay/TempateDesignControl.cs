@@ -431,30 +431,19 @@ namespace Cyroto.Projects.RailWay
         /// <param name="DepartmentCode"></param>
         public virtual void NewTemplate(string ProjectCode, string CTCode, string DepartmentCode)
         {
-            // These codes are stored before the blank template is built, so a later Save passes
-            // them to SaveTemplate. The parameterless NewTemplate does not change them and keeps
-            // the previous template's values.
-            if (_IsDirty)
+            // These codes are stored once the blank template is built, so a later Save passes
+            // them to SaveTemplate. The parameterless NewTemplate does not change them; it gives
+            // the blank template a new id, so an id left as it was means the user cancelled or the
+            // save failed, and the current template keeps its codes.
+            string previousID = TemplateID;
+            this.NewTemplate();
+            if (TemplateID == previousID)
             {
-                DialogResult Result = this.ShowCancelAskMessage("数据已经变化，是否保存？");
-                if (Result == DialogResult.Cancel)
-                {
-                    return;
-                }
-                if (Result == DialogResult.Yes)
-                {
-                    Save();
-                    if (_IsDirty)
-                    {
-                        return;
-                    }
-                }
-                _IsDirty = false;
+                return;
             }
             this.ProjectCode = ProjectCode;
             this.CTCode = CTCode;
             this.DepartmentCode = DepartmentCode;
-            this.NewTemplate();
 
         }
         /// <summary>

@@ -163,7 +163,7 @@ namespace Cyroto.LangueHelper
                     // A dot after the first character marks a possible table.column reference; a
                     // value with a leading or trailing dot such as .5 or 3. is skipped, and 3.5 is
                     // looked up as table 3, column 5, finds nothing and stays unchanged.
-                    if ((str2.IndexOf('.') > 0) && (str2.TrimEnd('.').IndexOf('.') > 0))
+                    if (str2.TrimEnd('.').IndexOf('.') > 0)
                     {
                         char[] separator = new char[] { '.' };
                         string[] strArray = str2.Split(separator, StringSplitOptions.RemoveEmptyEntries);
