@@ -407,7 +407,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// <summary>
         /// Draws one target table at x 280 below earlier target tables and tags each field
         /// "table.column". It records the nodes under the table name in ToTbls; if that name is
-        /// already present, the earlier node list is kept.
+        /// already present, the new nodes are appended to the earlier node list.
         /// </summary>
         public virtual void InitToTable(string TableName)
         {
@@ -441,6 +441,10 @@ namespace Cyroto.Norm.UniversalNorm
             if (!this.ToTbls.ContainsKey(tabelName))
             {
                 this.ToTbls.Add(tabelName, list);
+            }
+            else
+            {
+                this.ToTbls[tabelName].AddRange(list);
             }
 
         }
@@ -581,7 +585,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// TOTBL names in order of first appearance, clears ToTbls and redraws each target table.
         /// It then links each saved row's source field to its target field, using the same styling
         /// as SetLink. Source fields are found through FromTbls, so InitFromTable must already have
-        /// run. Any exception ends loading without a message and leaves whatever was drawn so far.
+        /// run. Any exception ends loading with a warning and leaves whatever was drawn so far.
         /// </summary>
         public void DeSerialize(string xml)
         {
@@ -645,8 +649,9 @@ namespace Cyroto.Norm.UniversalNorm
 
 
             }
-            catch
+            catch (Exception ex)
             {
+                ClassBases.MessageBoxs.ShowWarningMessage("加载失败：" + ex.Message);
             }
         }
 
