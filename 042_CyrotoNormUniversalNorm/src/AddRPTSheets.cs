@@ -57,6 +57,9 @@ namespace Cyroto.Norm.UniversalNorm
         public AddRPTSheets()
         {
             InitializeComponent();
+            // Set after InitializeComponent, because assigning CancelButton there gives the button
+            // the Cancel result again; button_Cancel_Click sets the result itself.
+            this.button_Cancel.DialogResult = DialogResult.None;
         }
 
         /// <summary>
@@ -122,8 +125,7 @@ namespace Cyroto.Norm.UniversalNorm
 
         void biz_TreeNodesAddedRemoved(NodeLoadedEventArgs NodesArgs)
         {
-            // Batches of removed nodes are not filtered, but they still pass to the indexing loop
-            // below.
+            // Batches of removed nodes are not filtered, and the indexing loop below skips them.
             if (NodesArgs.Nodes != null
                 && NodesArgs.NodesAddedRemovedType != BizUIS.TreeNodesAddedRemovedType.Removed)
             {
@@ -157,13 +159,22 @@ namespace Cyroto.Norm.UniversalNorm
             }
 
 
-            // Each node in the batch and its descendants is added to TreeNodes; ids already
-            // present keep their first node.
+            // Each node of an added batch that is still in the tree, with its descendants, is
+            // added to TreeNodes; ids already present keep their first node.
+            if (NodesArgs.Nodes == null)
+            {
+                return;
+            }
             string[] keys = new string[NodesArgs.Nodes.Count];
             NodesArgs.Nodes.Keys.CopyTo(keys, 0);
             for (int i = 0; i < keys.Length;i++ )
             {
-                LoadDic(NodesArgs.Nodes[keys[i]], this.TreeNodes);
+                TreeNode batchNode = NodesArgs.Nodes[keys[i]];
+                if (NodesArgs.NodesAddedRemovedType == BizUIS.TreeNodesAddedRemovedType.Removed || batchNode.TreeView == null)
+                {
+                    continue;
+                }
+                LoadDic(batchNode, this.TreeNodes);
             }
         }
 
