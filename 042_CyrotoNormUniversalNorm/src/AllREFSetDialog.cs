@@ -153,8 +153,12 @@ namespace Cyroto.Norm.UniversalNorm
                 Cyroto.Client.BizCommon.SetWinFormPosition(frmDicChoose as Form, bet_Consult, false);
                 frmDicChoose.ShowDialog();
                 if (frmDicChoose.DialogResult != DialogResult.OK)
+                {
+                    frmDicChoose.Dispose();
                     return;
+                }
                 string resaultXML = frmDicChoose.resaultXML;
+                frmDicChoose.Dispose();
                 // The description is the inner text of the first DESCRIPTION element in the
                 // returned XML.
                 string desc = XmlCoder.GetFistNodeInnerText(resaultXML, "DESCRIPTION");
@@ -189,18 +193,22 @@ namespace Cyroto.Norm.UniversalNorm
                 dialog.TypeFlagDesc = "全局变量";
                 Cyroto.Client.BizCommon.SetWinFormPosition(dialog as Form, bet_Consult, false);
                 if (System.Windows.Forms.DialogResult.OK != dialog.ShowDialog())
+                {
+                    dialog.Dispose();
                     return;
+                }
 
                 bet_Consult.Text = dialog.ReturnNode.Text;
                 string glVarName = BizCommon.GetGlobalRefNameByCode(dialog.ReturnSelection.Value);
+                dialog.Dispose();
                 string nodeText = BizCommon.GetGlobalRefTextByName(glVarName);
                 StringBuilder xml = new StringBuilder();
                 // Uses the same element set as GetSheetRefXml, with DOCUMENTTYPE REF_GLOBLEFIELD
                 // and the variable name in CODE.
                 xml.Append("<?xml version=\"1.0\" encoding=\"utf-8\" ?><EXPRESSION FLAG = \"1.0\"><DOCUMENTTYPE>REF_GLOBLEFIELD</DOCUMENTTYPE><CODE>");
-                xml.Append(glVarName);
+                xml.Append(System.Security.SecurityElement.Escape(glVarName));
                 xml.Append("</CODE><MARKER></MARKER><DESCRIPTION>");
-                xml.Append(nodeText);
+                xml.Append(System.Security.SecurityElement.Escape(nodeText));
                 xml.Append("</DESCRIPTION><VIEWSTYLE></VIEWSTYLE><CONTENT></CONTENT><TBLCLASS></TBLCLASS><ORDER></ORDER><GROUP></GROUP><TYPEFLAG></TYPEFLAG><FLAG></FLAG></EXPRESSION>");
 
                 bet_Consult.Tag = xml.ToString();
@@ -273,6 +281,7 @@ namespace Cyroto.Norm.UniversalNorm
                 if (dt.Rows.Count == 0)
                 {
                     Bases.ClassBases.MessageBoxs.ShowWarningMessage("内容为空，不能参照引用。");
+                    RefDlg.Dispose();
                     return "";
                 }
                 string toTableName = dt.Rows[0]["TABLENAME"].ToString();
@@ -284,6 +293,7 @@ namespace Cyroto.Norm.UniversalNorm
             RefDlg.ShowDialog();
             if (RefDlg.DialogResult != DialogResult.OK)
             {
+                RefDlg.Dispose();
                 return "";
             }
 
@@ -292,6 +302,7 @@ namespace Cyroto.Norm.UniversalNorm
             // once the dialog returns OK.
             string fromTableName1 = RefDlg.buttonEdit_Ref.Tag.ToString();
             string fromtableDesc1 = RefDlg.buttonEdit_Ref.Text;
+            RefDlg.Dispose();
             FromTableDesc = fromtableDesc1;
             string result = GetSheetRefXml(fromTableName1, fromtableDesc1,links);
             return result;

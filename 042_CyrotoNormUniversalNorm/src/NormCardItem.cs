@@ -715,7 +715,7 @@ namespace Cyroto.Norm.UniversalNorm
                     DocumentType = "REF_GLOBLEFIELD";
                     strExp = "<?xml version=\"1.0\" encoding=\"utf-8\" ?><EXPRESSION FLAG = \"1.0\">" +
                     "<DOCUMENTTYPE>" + "REF_GLOBLEFIELD" + "</DOCUMENTTYPE>" +
-                    "<CODE>" + GloblefieldCode + "</CODE>" +
+                    "<CODE>" + System.Security.SecurityElement.Escape(GloblefieldCode) + "</CODE>" +
                     "<MARKER></MARKER>" +
                     "<DESCRIPTION>" + "性别类" + "</DESCRIPTION>" +
 

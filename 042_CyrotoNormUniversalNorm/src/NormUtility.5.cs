@@ -258,7 +258,7 @@ namespace Cyroto.Norm.UniversalNorm
                     expression = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>" +
                         "<EXPRESSION FLAG = \"1.0\">" +
                         "<DOCUMENTTYPE>" + RefType.ToString() + "</DOCUMENTTYPE>" +
-                        "<CODE>" + glocleField + "</CODE>" +
+                        "<CODE>" + System.Security.SecurityElement.Escape(glocleField) + "</CODE>" +
                         "<MARKER></MARKER>" +
                         "<DESCRIPTION>性别类</DESCRIPTION>" +
                         "<VIEWSTYLE></VIEWSTYLE>" +
