@@ -377,6 +377,8 @@ namespace Cyroto.Norm.UniversalNorm
 
             FileStream fs = new FileStream( filepath , FileMode.Open , FileAccess.Read , FileShare.ReadWrite );
             XmlTextReader xmlIn = new XmlTextReader( fs );
+            try
+            {
             xmlIn.XmlResolver = null;
             xmlIn.WhitespaceHandling = WhitespaceHandling.None;
             lock ( syncObj )
@@ -408,9 +410,13 @@ namespace Cyroto.Norm.UniversalNorm
                 this.BackPath.UserBackPath = xmlIn.GetAttribute( "FilePath" );
 
             }
-            xmlIn.Close( );
-            fs.Close( );
-            fs.Dispose( );
+            }
+            finally
+            {
+                xmlIn.Close( );
+                fs.Close( );
+                fs.Dispose( );
+            }
         }
 
         private void BackExitButton_Click(object sender, EventArgs e)
