@@ -35,6 +35,10 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 this.Info.Image = e.Node.TreeView.ImageList.Images[e.Node.ImageIndex];
             }
+            else
+            {
+                this.Info.Image = null;
+            }
             // The leading spaces leave room for the node image, which the designer aligns to the
             // label's middle left.
             this.Info.Text = "     " + e.Node.Text;
