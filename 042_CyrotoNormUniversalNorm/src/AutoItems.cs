@@ -561,7 +561,7 @@ namespace Cyroto.Norm.UniversalNorm
                 menuitem = new ToolStripMenuItem();
                 menuitem.Text = "更新缓存(&C)";
                 menuitem.Tag = "@UPDATECACHE";
-                menuitem.ShortcutKeys = Keys.U | Keys.Shift | Keys.Alt;
+                menuitem.ShortcutKeys = Keys.F5 | Keys.Shift | Keys.Alt;
                 menuitem.Click += new EventHandler(item_Click);
                 items.DropDownItems.Add(menuitem);
 
