@@ -41,6 +41,7 @@ namespace Cyroto.Norm.UniversalNorm
             // only once it has run.
             this.button_OK.Click += new EventHandler(this.button_OK_Click);
             this.button_Cancel.Click += new EventHandler(this.button_Cancel_Click);
+            this.button_Cancel.DialogResult = DialogResult.None;
             this.StartPosition = FormStartPosition.CenterScreen;
         }
 
