@@ -215,7 +215,10 @@ namespace Cyroto.Norm.UniversalNorm
                  ThisRow["DEMOS"] = textBox_ToolTip.Text;
             }
             //写入动作信息
-            markSet.Tables[2].Clear();//清空动作表中已有的数据
+            foreach (DataRow oldRow in markSet.Tables[2].Select("COMMID = '" + CommandID + "'"))//清空当前命令在动作表中已有的数据
+            {
+                markSet.Tables[2].Rows.Remove(oldRow);
+            }
             // List position, not subitem 1, becomes INDEX. If the second of two items was moved
             // up, it is written with INDEX 0 and the other item with INDEX 1.
             for (int i = 0; i < listView_List.Items.Count;i++ )
