@@ -14,6 +14,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Text;
 using System.Runtime.InteropServices;
+using System.Globalization;
 
 namespace Cyroto.Norm.UniversalNorm.Controls
 {
@@ -61,6 +62,13 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         /// <returns></returns>
         [DllImport("User32.dll")]
         private static extern bool DestroyCaret();
+        /// <summary>
+        /// 删除GDI对象
+        /// </summary>
+        /// <param name="hObject"></param>
+        /// <returns></returns>
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// 退格键的ASCII值
         /// </summary>
@@ -117,6 +125,10 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         /// 光标
         /// </summary>
         private Bitmap m_Caret;
+        /// <summary>
+        /// 光标位图句柄
+        /// </summary>
+        private IntPtr m_CaretBitmap = IntPtr.Zero;
         /// <summary>
         /// 字体
         /// </summary>
@@ -183,6 +195,9 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         {
             if (disposing)
             {
+                this.m_Caret.Dispose();
+                this.myFont.Dispose();
+                this.Format.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -213,17 +228,17 @@ namespace Cyroto.Norm.UniversalNorm.Controls
             // has no digit before the point, so 0 gives "00" and 0.5 gives "50".
             if(value is int || value is short || value is long || value is float || value is double)
             {
-                return Convert.ToDouble(value).ToString(".00").Replace(".","");
+                return Convert.ToDouble(value).ToString(".00", CultureInfo.InvariantCulture).Replace(".","");
             }else if(value is decimal)
             {
-                return ((decimal)value).ToString(".00").Replace(".","");
+                return ((decimal)value).ToString(".00", CultureInfo.InvariantCulture).Replace(".","");
             }else
             {
                 // Other types go through their string form; text that does not parse leaves 0 and
                 // yields "00", and a null value throws at ToString.
                 double val = 0;
                 double.TryParse(value.ToString(), out val);
-                return val.ToString(".00").Replace(".","");
+                return val.ToString(".00", CultureInfo.InvariantCulture).Replace(".","");
             }
         }
 
@@ -329,7 +344,11 @@ namespace Cyroto.Norm.UniversalNorm.Controls
             // The caret is centred horizontally and placed below the cell's vertical centre by a
             // digit's height less 3 pixels. E.g. cell (100, 20, 14.87, 30) and a digit 14 high: X
             // = 100 + 2.935 → 103, Y = 20 + 10.5 + 11 = 41.5 → 42.
-            SizeF size = this.GetCharSize(this.CreateGraphics(), "9");
+            SizeF size;
+            using (Graphics g = this.CreateGraphics())
+            {
+                size = this.GetCharSize(g, "9");
+            }
             PointF pt = new Point()
             {
                 X = Convert.ToInt32(r.X + (r.Width - CaretSize) / 2),
@@ -405,6 +424,7 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         /// <param name="e"></param>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
+            base.OnKeyPress(e);
             //e.Handled:约定 true：不需要处理按键事件 false：需要处理
             //如果按下的不是有意义的键（退格，0-9），设置不需要处理
             if (this.m_Displaystyle == Displaystyle.Header)
@@ -476,12 +496,14 @@ namespace Cyroto.Norm.UniversalNorm.Controls
 
         protected override void OnGotFocus(EventArgs e)
         {
+            base.OnGotFocus(e);
             if (this.m_Displaystyle == Displaystyle.Header)
                 return;
             // The caret exists only while focused: created from the bitmap on each focus and
             // destroyed in OnLostFocus. It is shown only when a draw has already set the current
             // cell's rectangle.
-            CreateCaret(this.Handle, this.m_Caret.GetHbitmap(), 0, this.CaretSize);
+            this.m_CaretBitmap = this.m_Caret.GetHbitmap();
+            CreateCaret(this.Handle, this.m_CaretBitmap, 0, this.CaretSize);
             if (!this.DigitalRectangles[this.m_CurrentCaretIndex].IsEmpty)
             {
                 SetCaretPos(m_CurrentCaretIndex);
@@ -491,11 +513,17 @@ namespace Cyroto.Norm.UniversalNorm.Controls
 
         protected override void OnLostFocus(EventArgs e)
         {
+            base.OnLostFocus(e);
             if (this.m_Displaystyle == Displaystyle.Header)
                 return;
             // The Win32 caret is one per thread, so it is released as soon as focus leaves.
             HideCaret(this.Handle);
             DestroyCaret();
+            if (this.m_CaretBitmap != IntPtr.Zero)
+            {
+                DeleteObject(this.m_CaretBitmap);
+                this.m_CaretBitmap = IntPtr.Zero;
+            }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -517,6 +545,7 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         {
             // Paints through the same drawing path that Finance_GetImage uses.
             this.Finance_Draw(e.Graphics, this.ClientRectangle, this.BackColor);
+            base.OnPaint(e);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
