@@ -145,7 +145,9 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         {
             if (this.textBox_Second.Text.Contains(" "))
             {
+                string before = this.textBox_Second.Text.Substring(0, this.textBox_Second.SelectionStart).Replace(" ", "");
                 this.textBox_Second.Text = this.textBox_Second.Text.Replace(" ", "");
+                this.textBox_Second.SelectionStart = before.Length;
             }
         }
 
