@@ -123,7 +123,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             DataSet conditionDS = GetRPTConditionStruct();
             conditionDS = DeSerialize(conditionDS, contion);
-            if ((conditionDS != null) && (conditionDS.Tables.Count >= 2) && (conditionDS.Tables[0].Rows.Count > 0))
+            if ((conditionDS != null) && (conditionDS.Tables.Count >= 2) && (conditionDS.Tables[0].Rows.Count > 0) && (conditionDS.Tables[1].Rows.Count > 0))
             {
                 return conditionDS.Tables[1].Rows[0][0].ToString();
             }
@@ -162,6 +162,8 @@ namespace Cyroto.Norm.UniversalNorm
             irpt.TypeFlag = "@COLUMN";
             irpt.Content = tableName + ".ID";
             listCols.Add(irpt);
+            if (!slistCol.Contains(irpt.Content))
+                slistCol.Add(irpt.Content);
             #endregion
 
             #region 要查询默认内置列
@@ -169,6 +171,8 @@ namespace Cyroto.Norm.UniversalNorm
             irpt.TypeFlag = "@COLUMN";
             irpt.Content = tableName + ".SYSTEM_DEFAULT_NORM_CODE";
             listCols.Add(irpt);
+            if (!slistCol.Contains(irpt.Content))
+                slistCol.Add(irpt.Content);
             #endregion
 
             #region 要查询安全策略组列
@@ -176,6 +180,8 @@ namespace Cyroto.Norm.UniversalNorm
             irpt.TypeFlag = "@COLUMN";
             irpt.Content = tableName + ".SCPT";
             listCols.Add(irpt);
+            if (!slistCol.Contains(irpt.Content))
+                slistCol.Add(irpt.Content);
             #endregion
 
             string cols = "";
@@ -613,8 +619,8 @@ namespace Cyroto.Norm.UniversalNorm
                 DataSet dsRet = DACClient.GetDataSet("select * FROM " + TableName + " WHERE ID='" + QuoteSqlValue(ID) + "'");
                 DataRow witerRow = dsRet.Tables[0].Rows[0];
                 witerRow[ColName] = IDValue;
-                dsRet.AcceptChanges();
                 int irw = DACClient.UpdateRows100(dsRet);
+                dsRet.AcceptChanges();
             }
             catch
             { }
@@ -834,7 +840,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
 
                 string FileTypeCode = globleRows[0]["COL_NRM_FILEDTYPE"].ToString();
-                if (FileTypeCode == "000003")
+                if (FileTypeCode == "000001")
                 {
                     askListG.Add(_globleAssign);
                 }
@@ -984,11 +990,13 @@ namespace Cyroto.Norm.UniversalNorm
             form.ShowDialog();
             if (form.DialogResult != DialogResult.OK)
             {
+                form.Dispose();
                 return;
             }
             else
             {
                 Dictionary<string, object> dics = form.RetunValue;
+                form.Dispose();
                 string[] keys = new string[dics.Count];
                 dics.Keys.CopyTo(keys, 0);
                 for (int i = 0; i < keys.Length; i++)
