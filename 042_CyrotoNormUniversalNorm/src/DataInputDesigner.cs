@@ -344,6 +344,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             else
             {
+                CyrotoGroupBox_Sheets.MarkSet = null;
                 NewView();
                 ViewID = id;
             }
@@ -419,10 +420,10 @@ namespace Cyroto.Norm.UniversalNorm
         private List<string> GetTbls()
         {
             // Unlike SetSheetRelation, names come from NormUtility.GetTableName and are not
-            // filtered for empty values; duplicates are still dropped. The group box is expected
-            // to hold at least one control, because Controls[0] is read without a count check.
+            // filtered for empty values; duplicates are still dropped. An empty group box yields
+            // an empty list.
             List<string> tbls = new List<string>();
-            if (!(CyrotoGroupBox_Sheets.Controls[0] is Cyroto.Client.BizUI.CellControl))
+            if (CyrotoGroupBox_Sheets.Controls.Count == 0 || !(CyrotoGroupBox_Sheets.Controls[0] is Cyroto.Client.BizUI.CellControl))
             {
                 return tbls;
             }
@@ -1067,6 +1068,10 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 GetCellFormular();
             }
+            else if (tag == "@SETCOMMANDS")
+            {
+                SetCommands();
+            }
         }
 
         protected virtual void TreeView_InputList_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -1084,6 +1089,10 @@ namespace Cyroto.Norm.UniversalNorm
                         // Save writes under the old ViewID before LoadInputView switches it, so
                         // the changes go to the view being left.
                         Save();
+                        if (Dirty)
+                        {
+                            return;
+                        }
                         string pageName = iDEselection.ID;
                         LoadInputView(pageName);
                         Dirty = false;
