@@ -423,7 +423,10 @@ namespace Cyroto.Norm.UniversalNorm
                 DataSet dd1 = dd.GetChanges();
                 if (dd1 == null) return;
 
-                DACClient.UpdateRows100(dd1);
+                if (DACClient.UpdateRows100(dd1) != -1)
+                {
+                    dd.AcceptChanges();
+                }
 
             }
             catch
@@ -498,7 +501,8 @@ namespace Cyroto.Norm.UniversalNorm
                 {
                     DataRow r1 = dd.Tables[0].NewRow();
                     r1["ID"] = System.Guid.NewGuid().ToString();
-                    r1[ToCol] = cuRow[FromCol];
+                    decimal subtractValue;
+                    r1[ToCol] = decimal.TryParse(cuRow[FromCol].ToString(), out subtractValue) ? (object)(-subtractValue) : cuRow[FromCol];
                     dd.Tables[0].Rows.Add(r1);
 
                     InitRowRelation(r1, cuRow, FromCol, ToCol, RelationSet);
@@ -513,7 +517,7 @@ namespace Cyroto.Norm.UniversalNorm
                         if (col.DataType == typeof(int) || col.DataType == typeof(short) || col.DataType == typeof(Int64) ||
                             col.DataType == typeof(decimal) || col.DataType == typeof(double))
                         {
-                            decimal oldValue = decimal.Parse(Row[ToCol].ToString());
+                            decimal oldValue = Row[ToCol] == DBNull.Value ? 0 : decimal.Parse(Row[ToCol].ToString());
                             decimal subtractValue = decimal.Parse(cuRow[FromCol].ToString());
                             decimal newValue = oldValue - subtractValue;
 
@@ -533,7 +537,10 @@ namespace Cyroto.Norm.UniversalNorm
                 DataSet dd1 = dd.GetChanges();
                 if (dd1 == null) return;
 
-                DACClient.UpdateRows100(dd1);
+                if (DACClient.UpdateRows100(dd1) != -1)
+                {
+                    dd.AcceptChanges();
+                }
 
             }
             catch
@@ -568,7 +575,7 @@ namespace Cyroto.Norm.UniversalNorm
                         if (col.DataType == typeof(int) || col.DataType == typeof(short) || col.DataType == typeof(Int64) ||
                             col.DataType == typeof(decimal) || col.DataType == typeof(double))
                         {
-                            decimal oldValue = decimal.Parse(Row[ToCol].ToString());
+                            decimal oldValue = Row[ToCol] == DBNull.Value ? 0 : decimal.Parse(Row[ToCol].ToString());
                             decimal addValue = decimal.Parse(cuRow[FromCol].ToString());
                             decimal newValue = addValue + oldValue;
 
@@ -588,7 +595,10 @@ namespace Cyroto.Norm.UniversalNorm
                 DataSet dd1 = dd.GetChanges();
                 if (dd1 == null) return;
 
-                DACClient.UpdateRows100(dd1);
+                if (DACClient.UpdateRows100(dd1) != -1)
+                {
+                    dd.AcceptChanges();
+                }
 
             }
             catch
@@ -2113,6 +2123,10 @@ namespace Cyroto.Norm.UniversalNorm
                 if (!string.IsNullOrEmpty(NormTreeName))
                 {
                     //加载动态树-----------
+                    if (cyrotoTreeView_RimtimeTree != null)
+                    {
+                        cyrotoTreeView_RimtimeTree.Dispose();
+                    }
                     this.TabPage_RuntimeTree.Controls.Clear();
                     cyrotoTreeView_RimtimeTree = new CyrotoTreeView();
                     cyrotoTreeView_RimtimeTree.Dock = DockStyle.Fill;
@@ -2139,6 +2153,10 @@ namespace Cyroto.Norm.UniversalNorm
             if (Type == "REF_DICTIONARY")
             {
                 //加载动态树-----------
+                if (cyrotoTreeView_RimtimeTree != null)
+                {
+                    cyrotoTreeView_RimtimeTree.Dispose();
+                }
                 this.TabPage_RuntimeTree.Controls.Clear();
                 cyrotoTreeView_RimtimeTree = new CyrotoTreeView();
                 cyrotoTreeView_RimtimeTree.Dock = DockStyle.Fill;
@@ -2816,6 +2834,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (s.TypeFlag == "@TOPNODE")
             {
+                if (e.Label == null) return;
                 try
                 {
                     DataSet ds = DACClient.GetDataSet("select ID,TREENAME,DESCRIPTION FROM SYS_TREES WHERE TREENAME = '" + EscapeSqlText(treeName) + "'");
@@ -3423,7 +3442,10 @@ namespace Cyroto.Norm.UniversalNorm
 
                 try
                 {
-                    Value1 = Convert.ChangeType(value, tp);
+                    if (value != DBNull.Value || tp == typeof(string))
+                    {
+                        Value1 = Convert.ChangeType(value, tp);
+                    }
                 }
                 catch
                 {
@@ -3569,7 +3591,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             catch
             {
-
+                MessageBoxs.ShowWarningMessage("保存变化失败！");
             }
 
         }
@@ -4929,7 +4951,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
 
                 this.DataEditStatus = EditStatus.Editing;
-                return 1;
+                return res != -1 ? 1 : -1;
             }
             catch
             {
@@ -5028,7 +5050,7 @@ namespace Cyroto.Norm.UniversalNorm
                         MessageBoxs.ShowInfoMessage("删除成功！");
                     }
                 }
-                return 1;
+                return res != -1 ? 1 : -1;
             }
             catch
             {
@@ -5132,6 +5154,13 @@ namespace Cyroto.Norm.UniversalNorm
                 return;
             }
 
+            if (res == -1)
+            {
+                MessageBoxs.ShowWarningMessage("保存历史记录失败，无法继续调动。");
+
+                return;
+            }
+
             CurrentRows[0]["SCPT"] = ParentRow["ID"];
             this.SetAllREFData(flag.TableName, ParentRow, CurrentRows[0]);
 
@@ -5139,12 +5168,6 @@ namespace Cyroto.Norm.UniversalNorm
             DataSet d1 = flag.Data.GetChanges();
             if (d1 == null)
             {
-                return;
-            }
-            if (res == -1)
-            {
-                MessageBoxs.ShowWarningMessage("保存历史记录失败，无法继续调动。");
-
                 return;
             }
 
@@ -5190,7 +5213,7 @@ namespace Cyroto.Norm.UniversalNorm
                 string DOCTYPE = XmlCoder.GetFistNodeInnerText(exp, "DOCUMENTTYPE");
                 if (DOCTYPE != "REF_SHEET")
                 {
-                    return;
+                    continue;
                 }
 
                 // 处理引用

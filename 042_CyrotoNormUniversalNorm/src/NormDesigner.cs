@@ -107,7 +107,8 @@ namespace Cyroto.Norm.UniversalNorm
         void TreeView_Norm_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             // Nothing here sets e.CancelEdit, so the typed label stays on the node whatever the
-            // database save returns.
+            // database save returns. A null label means the text was left unchanged.
+            if (e.Label == null) return;
             this.ModifyNode(e);
         }
 

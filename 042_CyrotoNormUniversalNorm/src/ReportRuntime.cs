@@ -610,6 +610,10 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (Selection.TypeFlag == "@TOPNODE")
             {
+                if (e.Label == null)
+                {
+                    return;
+                }
                 try
                 {
                     string Sql = "select ID,TREENAME,DESCRIPTION FROM SYS_TREES WHERE TREENAME = '" + SqlValue(TreeName) + "'";
