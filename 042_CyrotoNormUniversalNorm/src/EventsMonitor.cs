@@ -367,6 +367,7 @@ namespace Cyroto.Norm.UniversalNorm
 			this.textBox_Content.Name = "textBox_Content";
 			this.textBox_Content.Size = new System.Drawing.Size(378, 344);
 			this.textBox_Content.TabIndex = 2;
+			this.textBox_Content.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			// 
 			// collapsibleSplitter3
 			// 
@@ -395,6 +396,7 @@ namespace Cyroto.Norm.UniversalNorm
 			this.textBox_XML.ReadOnly = true;
 			this.textBox_XML.Size = new System.Drawing.Size(378, 128);
 			this.textBox_XML.TabIndex = 4;
+			this.textBox_XML.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			// 
 			// collapsibleSplitter2
 			// 
@@ -419,6 +421,7 @@ namespace Cyroto.Norm.UniversalNorm
 			this.treeView_Tables.Name = "treeView_Tables";
 			this.treeView_Tables.Size = new System.Drawing.Size(139, 480);
 			this.treeView_Tables.TabIndex = 0;
+			this.treeView_Tables.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			// 
 			// RuleDesigner
 			// 
