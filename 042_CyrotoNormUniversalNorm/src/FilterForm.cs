@@ -516,6 +516,8 @@ namespace Cyroto.Norm.UniversalNorm
             // Only the "@CANCEL" flag is acted on; other flags are ignored here.
             if (e.TypeFlag == "@CANCEL")
             {
+                NormCardItem owner = GetParent(b);
+                if (owner != null) CurrentControl = owner;
                 this.DelItem();
             }
         }
@@ -794,7 +796,7 @@ namespace Cyroto.Norm.UniversalNorm
             DataSet ds = new DataSet();
             ds.Tables.Add(dt.Copy());
             int iRet = DACClient.UpdateRows100(ds);
-            if (iRet == -1) { MessageBoxs.ShowWarningMessage("保存失败！"); return; }
+            if (iRet == -1) { ContextCache.Cache.TableDictionary.Tables[14].Rows.Remove(row); MessageBoxs.ShowWarningMessage("保存失败！"); return; }
             // Accepting here keeps this row out of the next GetChanges, so later saves do not send
             // it again.
             ContextCache.Cache.TableDictionary.Tables[14].AcceptChanges();
@@ -909,12 +911,17 @@ namespace Cyroto.Norm.UniversalNorm
             int OperResult = DACClient.ExcuteCommand(SQL);
             if (OperResult != -1)
             {
+                ContextCache.Cache.TableDictionary.Tables[14].AcceptChanges();
                 MessageBoxs.ShowInfoMessage("删除成功！");
                 // The list is reloaded only on success.
                 this.InitConditions();
             }
             else
             {
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    rows[i].RejectChanges();
+                }
                 MessageBoxs.ShowWarningMessage("删除失败！");
             }
         }
