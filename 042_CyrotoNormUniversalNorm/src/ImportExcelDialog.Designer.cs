@@ -25,11 +25,13 @@ namespace Cyroto.Norm.UniversalNorm
 			td.ShowDialog();
 			if (td.DialogResult != DialogResult.OK)
 			{
+				td.Dispose();
 				return;
 			}
 			Cyroto.Client.Selection selection = td.ReturnSelection;
 			TypeFlag = selection.ID;
 			string NodeName = td.ReturnNode.Text;
+			td.Dispose();
 			this.ButtonEdit_OfForlder.SetValue(NodeName, TypeFlag);
 		}
 
@@ -237,6 +239,7 @@ namespace Cyroto.Norm.UniversalNorm
 				string COLCOUNT = dr["COLCOUNT"].ToString().Trim().ToUpper();
 				string VIEWTYPE = dr["VIEWTYPE"].ToString().Trim().ToUpper();
 				int rowNum = i + 1;
+				int rowStartCount = mcount;
 				string beforeMess = " 第" + rowNum.ToString() + "行：";
 				if (string.IsNullOrEmpty(TBLDESC))
 				{
@@ -406,7 +409,7 @@ namespace Cyroto.Norm.UniversalNorm
 					});
 					ret = false;
 				}
-				if (!ret)
+				if (mcount > rowStartCount)
 				{
 					this.dataGridView_Sheets.Rows[i].DefaultCellStyle.BackColor = System.Drawing.Color.Red;
 				}
@@ -439,7 +442,7 @@ namespace Cyroto.Norm.UniversalNorm
 				"{",
 				"}",
 				"[",
-				"}",
+				"]",
 				"|",
 				"\\",
 				"<",
