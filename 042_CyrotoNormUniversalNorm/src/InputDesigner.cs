@@ -828,10 +828,11 @@ namespace Cyroto.Norm.UniversalNorm
         }
 
         /// <summary>
-        /// Only form nodes open a sheet. If there are unsaved edits, Yes saves and then opens, No
-        /// discards and opens, and Cancel keeps the current sheet. Without unsaved edits,
-        /// double-clicking the form already open does nothing. Dirty is reset after each load
-        /// because LoadInputView can change the CanLevel item, which marks the sheet dirty.
+        /// Only form nodes open a sheet. If there are unsaved edits, Yes saves and then opens (a
+        /// failed save keeps the current sheet), No discards and opens, and Cancel keeps the
+        /// current sheet. Without unsaved edits, double-clicking the form already open does
+        /// nothing. Dirty is reset after each load because LoadInputView can change the CanLevel
+        /// item, which marks the sheet dirty.
         /// </summary>
         void treeView_Input_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
@@ -842,7 +843,7 @@ namespace Cyroto.Norm.UniversalNorm
                 DialogResult dialogResult = Cyroto.Bases.ClassBases.MessageBoxs.ShowYesNoCancelAskMessage("数据已经变化，保存吗？");
                 if (dialogResult == DialogResult.Yes)
                 {
-                    Save();
+                    if (Save() == -1) return;
                     LoadInputView(selection.ID);
                     Dirty = false;
                 }
@@ -915,12 +916,14 @@ namespace Cyroto.Norm.UniversalNorm
                 else
                 {
                     Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("内容不存在，无法修改！");
+                    e.CancelEdit = true;
                     return;
                 }
                 int rst = IClient.UpdateRows100(dataSet);
                 if (rst != 1)
                 {
                     Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("修改不成功！");
+                    e.CancelEdit = true;
                 }
             }
             if (selection.TypeFlag == "@INPUTTYPE")
@@ -934,12 +937,14 @@ namespace Cyroto.Norm.UniversalNorm
                 else
                 {
                     MessageBoxs.ShowWarningMessage("内容不存在，无法修改！");
+                    e.CancelEdit = true;
                     return;
                 }
                 int rst = IClient.UpdateRows100(dataSet);
                 if (rst != 1)
                 {
                     MessageBoxs.ShowWarningMessage("修改不成功！");
+                    e.CancelEdit = true;
                 }
             }
             if (selection.TypeFlag == "@INPUT")
@@ -953,12 +958,14 @@ namespace Cyroto.Norm.UniversalNorm
                 else
                 {
                     MessageBoxs.ShowWarningMessage("内容不存在，无法修改！");
+                    e.CancelEdit = true;
                     return;
                 }
                 int rst = IClient.UpdateRows100(dataSet);
                 if (rst != 1)
                 {
                     MessageBoxs.ShowWarningMessage("修改不成功！");
+                    e.CancelEdit = true;
                 }
                 else
                 {
@@ -1040,7 +1047,8 @@ namespace Cyroto.Norm.UniversalNorm
         #region 表单
         /// <summary>
         /// Creates a form under the folder that encloses the selection. Unsaved edits are offered
-        /// for saving first: Cancel stops, and No goes on and loses them when the new form loads.
+        /// for saving first: Cancel or a failed save stops, and No goes on and loses them when the
+        /// new form loads.
         /// After the dialog the form row is inserted. With the new-table option a SYS_NORM_TABLES
         /// row follows, and if that insert fails the form row is deleted again. The new form is
         /// then opened.
@@ -1051,7 +1059,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
 
                 DialogResult dialogResult = Cyroto.Bases.ClassBases.MessageBoxs.ShowYesNoCancelAskMessage("刚刚编辑的数据已经变化，是否保存？点击“是”保存后继续，点击“否”不保存继续，点击“取消”取消本次操作。");
-                if (dialogResult == DialogResult.Yes) Save();
+                if (dialogResult == DialogResult.Yes && Save() == -1) return;
                 if (dialogResult == DialogResult.Cancel) return;
             }
             if (treeView_Input.SelectedNode == null)
@@ -1480,8 +1488,8 @@ namespace Cyroto.Norm.UniversalNorm
         /// Deletes only a leaf node; a node with children is refused. Deleting a folder removes the
         /// COLREFS of every table used by its forms, then the folder row, then its form rows. The
         /// COLREFS subquery reads SYS_NORM_INPUT, so it must run while those form rows still exist.
-        /// Deleting a form removes its COLREFS and its row. Success is judged by the first result
-        /// being 1.
+        /// Deleting a form removes its COLREFS and its row. Success is judged by the folder or form
+        /// row delete being 1.
         /// </summary>
         protected virtual void Delete()
         {
@@ -1506,11 +1514,12 @@ namespace Cyroto.Norm.UniversalNorm
                 sqls[1] = "delete from SYS_NORM_INPUTTYPE where id = '" + SqlText(ID) + "'";
                 sqls[2] = "delete from SYS_NORM_INPUT where OFTYPE = '" + SqlText(ID) + "'";
                 int[] RST = IClient.ExcuteCommands(sqls);
-                if (RST[0] == 1)
+                if (RST[1] == 1)
                 {
-                    treeView_Input.SelectedNode.Remove();
+                    TreeNode delNode = treeView_Input.SelectedNode;
+                    delNode.Remove();
                     Cyroto.Bases.ClassBases.MessageBoxs.ShowInfoMessage("删除成功！");
-                    if (this.treeView_Input.SelectedNode.Nodes.ContainsKey(ViewID))
+                    if (delNode.Nodes.ContainsKey(ViewID))
                     {
                         Dirty = false;
                         InputControl.Cell.New();
@@ -1528,7 +1537,7 @@ namespace Cyroto.Norm.UniversalNorm
                 sqls[0] = "delete from SYS_NORM_COLREFS where TABLENAME IN (select TABLENAME from SYS_NORM_INPUT where id = '" + SqlText(ID) + "')";
                 sqls[1] = "delete from SYS_NORM_INPUT where id = '" + SqlText(ID) + "'";
                 int[] RST = IClient.ExcuteCommands(sqls);
-                if (RST[0] == 1)
+                if (RST[1] == 1)
                 {
                     treeView_Input.SelectedNode.Remove();
                     Cyroto.Bases.ClassBases.MessageBoxs.ShowInfoMessage("删除成功！");
@@ -1598,7 +1607,7 @@ namespace Cyroto.Norm.UniversalNorm
                 int[] RST = IClient.ExcuteCommands(sqls);
                 string mess = "";
                 int i = 0;
-                if (RST[0] == 1)
+                if (RST[1] == 1)
                 {
                     treeView_Input.SelectedNode.Remove();
                     // The tree node is removed as soon as the form row is deleted, before the
@@ -1626,11 +1635,11 @@ namespace Cyroto.Norm.UniversalNorm
                     if (delAllSheet)
                     {
                         DataTable data4 = IClient.GetDataTable("select * from SYS_NORM_INPUT where TABLENAME = '" + SqlText(TableName) + "'");
-                        data1.Merge(data4);
+                        dataset.Tables[0].Merge(data4);
                         sqls = new string[1];
                         sqls[0] = "delete from SYS_NORM_INPUT where TABLENAME = '" + SqlText(TableName) + "'";
-                        IClient.ExcuteCommands(sqls);
-                        if(RST[0]== -1)
+                        RST = IClient.ExcuteCommands(sqls);
+                        if(RST == null || RST[0]== -1)
                         {
                             i++;
                             mess += i.ToString() + ". 相关表单删除失败！ \r\n";
@@ -2282,9 +2291,9 @@ namespace Cyroto.Norm.UniversalNorm
 #region 保存
         /// <summary>
         /// Saves the open form and shows the resulting message, as a warning on -1 and as
-        /// information otherwise.
+        /// information otherwise, and returns the result.
         /// </summary>
-        private void Save()
+        private int Save()
         {
             string mess;
             int ret = Save(InputControl.Cell, ViewID, out mess);
@@ -2296,6 +2305,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 Cyroto.Bases.ClassBases.MessageBoxs.ShowInfoMessage(mess);
             }
+            return ret;
         }
 
         protected virtual int Save(CellControl Cell, string SheetID, out string mess)
@@ -2309,8 +2319,8 @@ namespace Cyroto.Norm.UniversalNorm
             }
 
             string chkMess;
-            // Check inspects InputControl's active sheet.
-            if (!Check(out chkMess))
+            // Check inspects the active sheet of the control being saved.
+            if (!Check(Cell.CellActiveSheet, out chkMess))
             {
                 mess += chkMess;
                 return -1;
@@ -2370,10 +2380,9 @@ namespace Cyroto.Norm.UniversalNorm
         /// with ColumnCount 5 and fields on 0, 1 and 3: column 4 is skipped, 3 sets counter, and 2
         /// is empty, so the check fails. Fields on 0, 1 and 2 pass. CELL view always passes.
         /// </summary>
-        private bool Check(out string mess)
+        private bool Check(SheetView sheet, out string mess)
         {
             mess = "";
-            SheetView sheet = InputControl.Cell.Cell.ActiveSheet;
             ViewType view = NormUtility.GetViewType(sheet);
             if (view == ViewType.CELL) return true;
             int counter = -1;
@@ -2538,7 +2547,11 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 IClient.ExcuteCommand("delete from SYS_NORM_COLREFS where TABLENAME = '" + SqlText(TableName) + "'");
                 DataSet dataSet = new DataSet();
-                dataSet.Tables.Add(dataTableCols.Copy());
+                DataTable insertCols = dataTableCols.Copy();
+                // The rows were just deleted, so every row is written as a new one.
+                insertCols.AcceptChanges();
+                foreach (DataRow insertRow in insertCols.Rows) insertRow.SetAdded();
+                dataSet.Tables.Add(insertCols);
 
                 IClient.UpdateRows100(dataSet);
             }
@@ -3025,7 +3038,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// SYS_NORM_COLUMNS and SYS_NORM_COLREFS from each failing form; No only reports; Cancel
         /// stops. Each form is opened through LoadInputView, so the last form checked stays on the
         /// sheet and any unsaved edits are replaced without a prompt. An error in one form is
-        /// swallowed and the loop continues.
+        /// added to the report and the loop continues.
         /// </summary>
         private void CHECHCORRECT(bool OnlyOne)
         {
@@ -3103,9 +3116,10 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                     ToolTipUtility.CloseTip();
                 }
-                catch
+                catch (Exception ex)
                 {
                     ToolTipUtility.CloseTip();
+                    mess.AppendLine("表单：" + selects[i].Text + " 校验出错：" + ex.Message);
                 }
                 Thread.Sleep(200);
             }
@@ -3224,9 +3238,9 @@ namespace Cyroto.Norm.UniversalNorm
         /// bytes are loaded into a separate CellControl, whose tags give the table name and view.
         /// The user edits the table name until it is BIZ_NRM_ plus a non-empty suffix. An existing
         /// table or form with that name asks whether to go on (Yes), enter another name (No) or
-        /// stop (Cancel). A description and a folder are then chosen, the SYS_NORM_INPUT and
-        /// SYS_NORM_TABLES rows are inserted, and Save writes the sheet, its columns and its
-        /// references.
+        /// stop (Cancel). A description and a folder are then chosen, the SYS_NORM_INPUT row and,
+        /// for a new table, the SYS_NORM_TABLES row are inserted, and Save writes the sheet, its
+        /// columns and its references.
         /// </summary>
         protected virtual void FromCyrotoCell()
         {
@@ -3243,6 +3257,7 @@ namespace Cyroto.Norm.UniversalNorm
             string tableDesc = "";
             string Demos = "";
             ViewType view = NormUtility.GetViewType(sheet);
+            bool tableExists = false;
 
 
             // An existing table lends its description as the default shown in the dialog.
@@ -3330,6 +3345,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // Cancel ends the import.
                 string sql = "select DESCRIPTION from SYS_NORM_TABLES where tablename = '" + SqlText(TableName) + "'";
                 object obj = IClient.ExcuteScalar(sql);
+                tableExists = obj != null;
                 if (obj != null)
                 {
                     DialogResult dr = MessageBoxs.ShowYesNoCancelAskMessage("编码：" + TableName + "【" + obj.ToString() + "】已经存在，是否继续？");
@@ -3419,8 +3435,9 @@ namespace Cyroto.Norm.UniversalNorm
                 dataRow["DEMOS"] = Demos;
                 dataRow["VIEWTYPE"] = view.ToString();
                 dataSet.Tables[0].Rows.Add(dataRow);
-                // The table row is inserted only after the form row succeeds. Save runs in either
-                // case, using the separate control and the new SheetID.
+                // The table row is inserted only after the form row succeeds, and only for a table
+                // not yet filed. Save runs in either case, using the separate control and the new
+                // SheetID.
                 int rst = IClient.UpdateRows100(dataSet);
 
                 if (rst == 1)
@@ -3436,7 +3453,10 @@ namespace Cyroto.Norm.UniversalNorm
                     dataRow2["CANBIZSEE"] = 1;
                     dataRow2["DEMOS"] = Demos;
                     dataSet2.Tables[0].Rows.Add(dataRow2);
-                    int rst2 = IClient.UpdateRows100(dataSet2);
+                    if (!tableExists)
+                    {
+                        int rst2 = IClient.UpdateRows100(dataSet2);
+                    }
                 }
                 else
                 {
@@ -3552,7 +3572,10 @@ namespace Cyroto.Norm.UniversalNorm
                     dataRow2["CANBIZSEE"] = 1;
                     dataRow2["DEMOS"] = demos;
                     dataSet2.Tables[0].Rows.Add(dataRow2);
-                    int rst2 = IClient.UpdateRows100(dataSet2);
+                    if (obj == null)
+                    {
+                        int rst2 = IClient.UpdateRows100(dataSet2);
+                    }
                 }
                 else
                 {
