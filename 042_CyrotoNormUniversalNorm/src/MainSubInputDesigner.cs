@@ -160,7 +160,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             MainSubWizard dlg = new MainSubWizard();
             // Cancelling the wizard leaves the database and the tree untouched.
-            if (dlg.ShowDialog() != DialogResult.OK) { return; }
+            if (dlg.ShowDialog() != DialogResult.OK) { dlg.Dispose(); return; }
             RPTTYPE rt = dlg.SelectedReportType;
 
             string RPTName = dlg.RPTName;
@@ -178,6 +178,7 @@ namespace Cyroto.Norm.UniversalNorm
             dr["TABLENAME"] = "";
             dr["OFTYPE"] = oftype;
             dr["DEMOS"] = dlg.DEMO;
+            dlg.Dispose();
             dr["VIEWTYPE"] = "MAINSUBPG";
             ds.Tables[0].Rows.Add(dr);
             int res = DACClient.UpdateRows100(ds);
