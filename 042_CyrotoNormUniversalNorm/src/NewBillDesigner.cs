@@ -379,9 +379,9 @@ namespace Cyroto.Norm.UniversalNorm
             setdlg.OnlyOneTable = true;
             setdlg.InitControls(MainTableContainer.关联表单);
             setdlg.ShowDialog();
-            if (setdlg.DialogResult != DialogResult.OK)
-                return;
-            this.MainTableContainer.关联表单 = setdlg.SelectedValue;
+            if (setdlg.DialogResult == DialogResult.OK)
+                this.MainTableContainer.关联表单 = setdlg.SelectedValue;
+            setdlg.Dispose();
         }
 
         /// <summary>
@@ -398,9 +398,9 @@ namespace Cyroto.Norm.UniversalNorm
 
             setdlg.InitControls(SubTableContainer.关联表单);
             setdlg.ShowDialog();
-            if (setdlg.DialogResult != DialogResult.OK)
-                return;
-            this.SubTableContainer.关联表单 = setdlg.SelectedValue;
+            if (setdlg.DialogResult == DialogResult.OK)
+                this.SubTableContainer.关联表单 = setdlg.SelectedValue;
+            setdlg.Dispose();
         }
 
         protected override void biz_TreeNodesAddedRemoved(NodeLoadedEventArgs NodesArgs)

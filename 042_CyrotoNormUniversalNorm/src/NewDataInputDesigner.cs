@@ -2400,6 +2400,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             else
                 this.SubTableContainer.关联表单 = dlg.SelectedValue;
+            dlg.Dispose();
         }
 
         /// <summary>
@@ -2421,6 +2422,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             else
                 this.MainTableContainer.关联表单 = dlg.SelectedValue;
+            dlg.Dispose();
         }
 
 
