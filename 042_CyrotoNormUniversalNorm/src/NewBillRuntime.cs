@@ -688,11 +688,13 @@ namespace Cyroto.Norm.UniversalNorm
                 // The cell is cast to MyCell to reach its AfterDoubleClick event, which is routed
                 // to hereCell_AfterDoubleClick.
                 Cyroto.Client.BizUI.MyCell ns = this.MainCell.Cell as Cyroto.Client.BizUI.MyCell;
+                ns.AfterDoubleClick -= new Lesson3.ClickedHandler(this.hereCell_AfterDoubleClick);
                 ns.AfterDoubleClick += new Lesson3.ClickedHandler(this.hereCell_AfterDoubleClick);
             }
             if (this.SubCell != null)
             {
                 Cyroto.Client.BizUI.MyCell ns = this.SubCell.Cell as Cyroto.Client.BizUI.MyCell;
+                ns.AfterDoubleClick -= new Lesson3.ClickedHandler(this.hereCell_AfterDoubleClick);
                 ns.AfterDoubleClick += new Lesson3.ClickedHandler(this.hereCell_AfterDoubleClick);
             }
         }
