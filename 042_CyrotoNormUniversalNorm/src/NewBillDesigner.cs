@@ -233,6 +233,9 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (this.InputListTreeView.SelectedNode.Tag == null)
                 return;
+            // Unsaved changes are offered for saving first: Cancel or a failed save stops.
+            if (!SavedBeforeAdd())
+                return;
 
             TreeNode tn = BizCommon.GetNode(InputListTreeView.SelectedNode, "@INPUTTYPE");
 
@@ -273,6 +276,7 @@ namespace Cyroto.Norm.UniversalNorm
                 BizCommon.RefreshNode(InputListTreeView.SelectedNode, id);
 
                 this.LoadInputView(id);
+                Dirty = false;
 
             }
             else
@@ -443,7 +447,8 @@ namespace Cyroto.Norm.UniversalNorm
 
 
             // The screen is cleared and ViewID is recorded before the row is checked, so a
-            // rejected id still leaves an empty designer.
+            // rejected id still leaves an empty designer, with ViewID cleared so that a later
+            // Save does not write over that row.
             ClearAll();
 
             ViewID = id;
@@ -452,6 +457,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (ds.Tables[0].Rows.Count == 0)
             {
+                ViewID = "";
                 return false;
             }
             string viewtype = ds.Tables[0].Rows[0]["VIEWTYPE"].ToString();
@@ -459,6 +465,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (viewtype != "MAINSUBBILLFM")
             {
                 MessageBoxs.ShowWarningMessage("视图不符合，不能打开！");
+                ViewID = "";
                 return false;
             }
 
@@ -534,8 +541,9 @@ namespace Cyroto.Norm.UniversalNorm
             catch
             {
 
-                // Any exception while loading ends with false, and the exception is not reported
-                // further.
+                // Any exception while loading clears ViewID and ends with false, and the exception
+                // is not reported further.
+                ViewID = "";
                 return false;
             }
 

@@ -941,6 +941,10 @@ namespace Cyroto.Norm.UniversalNorm
                     // Save writes under the current ViewID, so it must run before LoadInputView
                     // replaces ViewID with the clicked one.
                     Save();
+                    if (Dirty)
+                    {
+                        return;
+                    }
                     string idd = sele.ID;
                     LoadInputView(idd);
                     // Dirty is cleared after loading because filling the containers can fire the
@@ -1175,6 +1179,11 @@ namespace Cyroto.Norm.UniversalNorm
             this.InputListTreeView.LabelEdit = true;
             this.InputListTreeView.AllowDrop = true;
             #region 绑定左侧树的一些事件
+            this.InputListTreeView.AfterLabelEdit -= new NodeLabelEditEventHandler(TreeView_InputList_AfterLabelEdit);
+            this.InputListTreeView.NodeMouseDoubleClick -= new TreeNodeMouseClickEventHandler(TreeView_InputList_NodeMouseDoubleClick);
+            this.InputListTreeView.ItemDrag -= new ItemDragEventHandler(InputListTreeView_ItemDrag);
+            this.InputListTreeView.DragDrop -= new DragEventHandler(InputListTreeView_DragDrop);
+            this.InputListTreeView.DragEnter -= new DragEventHandler(InputListTreeView_DragEnter);
             this.InputListTreeView.AfterLabelEdit += new NodeLabelEditEventHandler(TreeView_InputList_AfterLabelEdit);
             this.InputListTreeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(TreeView_InputList_NodeMouseDoubleClick);
             this.InputListTreeView.ItemDrag += new ItemDragEventHandler(InputListTreeView_ItemDrag);
@@ -1316,7 +1325,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 catch
                 {
-
+                    MessageBoxs.ShowWarningMessage("移动节点失败！");
                 }
             }
 
@@ -1833,6 +1842,10 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 return;
             }
+            if (!SavedBeforeAdd())
+            {
+                return;
+            }
 
             // BizCommon.GetNode supplies the @INPUTTYPE node for the selection, and its ID becomes
             // the new layout's OFTYPE.
@@ -1862,6 +1875,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 BizCommon.RefreshNode(InputListTreeView.SelectedNode, nid);
                 LoadInputView(nid);
+                Dirty = false;
             }
             else
             {
@@ -2097,6 +2111,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             tree.HideSelection = false;
             tree.LabelEdit = true;
+            tree.AfterLabelEdit -= new NodeLabelEditEventHandler(tree_AfterLabelEdit);
             tree.AfterLabelEdit += new NodeLabelEditEventHandler(tree_AfterLabelEdit);
             string treeName = e.Value.Sheets[0].TreeName;
             tree.Nodes.Clear();
@@ -2666,6 +2681,7 @@ namespace Cyroto.Norm.UniversalNorm
             dia.ShowDialog();
             if (dia.DialogResult != DialogResult.OK)
             {
+                ss.Cell.TabStripRatio = 0;
                 return;
             }
             // On OK the dialog's formulas become the sub container's CrossFormulars and the tab
@@ -2691,6 +2707,24 @@ namespace Cyroto.Norm.UniversalNorm
 
 
 
+
+        /// <summary>
+        /// Unsaved changes are offered for saving before a new layout is added, as before another
+        /// layout is opened: Cancel or a failed save gives false, and nothing is added.
+        /// </summary>
+        protected bool SavedBeforeAdd()
+        {
+            if (!Dirty)
+            {
+                return true;
+            }
+            DialogResult d = MessageBoxs.ShowYesNoCancelAskMessage("数据已经变化，保存吗？");
+            if (d == DialogResult.Yes)
+            {
+                Save();
+            }
+            return d == DialogResult.No || (d == DialogResult.Yes && !Dirty);
+        }
 
         /// <summary>
         /// 保存修改
@@ -2733,18 +2767,21 @@ namespace Cyroto.Norm.UniversalNorm
             if (id == ViewID)
                 return false;
             // ClearAll and the new ViewID take effect before the row check. A missing row, or a
-            // VIEWTYPE other than MAINSUBFM, returns false with the designer left empty.
+            // VIEWTYPE other than MAINSUBFM, returns false with the designer left empty and
+            // ViewID cleared, so a later Save does not write over that row.
             this.ClearAll();
             ViewID = id;
             DataSet set = DACClient.GetDataSet("select ID,VIEWTYPE FROM SYS_NORM_INPUTRUN WHERE ID = '" + SqlText(id) + "'");
             if (set.Tables[0].Rows.Count == 0)
             {
+                ViewID = "";
                 return false;
             }
             string viewtype = set.Tables[0].Rows[0]["VIEWTYPE"].ToString();
             if (viewtype != "MAINSUBFM")
             {
                 MessageBoxs.ShowWarningMessage("视图不符合，不能打开！");
+                ViewID = "";
                 return false;
             }
             try
@@ -2841,13 +2878,14 @@ namespace Cyroto.Norm.UniversalNorm
                 this.panel_LayoutMiddle.Enabled = true;
                 #region 设置图标编辑
                 // Icon edits are applied from ICONEDITINFO when it exists; otherwise default texts
-                // are restored. An exception anywhere in the load returns false.
+                // are restored. An exception anywhere in the load clears ViewID and returns false.
                 haveFile = DataUtility.HaveBinaryFile("SYS_NORM_INPUTRUN", "ICONEDITINFO", id);
                 SetToolIconEdit(haveFile);
                 #endregion
             }
             catch
             {
+                ViewID = "";
                 return false;
             }
             return true;
@@ -3113,6 +3151,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             // On OK the editor's MarkSet replaces the commands and actions.
             SetCommMarkSet(form.MarkSet);
+            Dirty = true;
         }
         /// <summary>
         /// 将commdialog的结果给相应的三个DataTable，并更新CommandsSet
@@ -3266,6 +3305,7 @@ namespace Cyroto.Norm.UniversalNorm
                 CommandsSet.Tables["INTERFACES"].ImportRow(r);
             }
             CommandsSet.AcceptChanges();
+            Dirty = true;
         }
         #endregion
         protected override void TabControl_Trees_TabChanged(object sender, EventArgs e)

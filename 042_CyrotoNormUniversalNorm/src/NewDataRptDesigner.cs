@@ -249,6 +249,9 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (this.InputListTreeView.SelectedNode.Tag == null)
                 return;
+            // Unsaved changes are offered for saving first: Cancel or a failed save stops.
+            if (!SavedBeforeAdd())
+                return;
 
             TreeNode tn = BizCommon.GetNode(InputListTreeView.SelectedNode, "@INPUTTYPE");
 
@@ -290,6 +293,7 @@ namespace Cyroto.Norm.UniversalNorm
                 BizCommon.RefreshNode(InputListTreeView.SelectedNode, id);
 
                 this.LoadInputView(id);
+                Dirty = false;
 
             }
             else
@@ -434,7 +438,8 @@ namespace Cyroto.Norm.UniversalNorm
 
 
             // The screen is cleared and ViewID is set before the row is looked up. An id that
-            // fails the checks below therefore still leaves an empty screen with that ViewID.
+            // fails the checks below therefore still leaves an empty screen, with ViewID cleared
+            // so that a later Save does not write over that row.
             ClearAll();
 
             ViewID = id;
@@ -443,6 +448,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (ds.Tables[0].Rows.Count == 0)
             {
+                ViewID = "";
                 return false;
             }
             string viewtype = ds.Tables[0].Rows[0]["VIEWTYPE"].ToString();
@@ -451,6 +457,7 @@ namespace Cyroto.Norm.UniversalNorm
             if (viewtype != "MAINSUBRPTFM")
             {
                 MessageBoxs.ShowWarningMessage("视图不符合，不能打开！");
+                ViewID = "";
                 return false;
             }
 
@@ -527,8 +534,9 @@ namespace Cyroto.Norm.UniversalNorm
             catch
             {
 
-                // Any exception during loading is swallowed, and only false is reported to the
-                // caller.
+                // Any exception during loading is swallowed: ViewID is cleared and only false is
+                // reported to the caller.
+                ViewID = "";
                 return false;
             }
 
