@@ -44,9 +44,9 @@ namespace Cyroto.Norm.UniversalNorm
                string colref = Cyroto.Client.BizUIS.Classes.DataUtility.GetTxtDatas("SYS_COLREFS", "ID", ConnectValue, "EXPRESSION", 1024 * 10);
 
                string DocType = Cyroto.Common.Encoder.XmlCoder.GetFistNodeInnerText(colref,"DOCUMENTTYPE");
-               // A document type other than REF_SHEET returns from the whole method rather than
-               // skipping this definition, so definitions later in rows are not applied.
-               if(DocType != "REF_SHEET")return;//目前只处理引用表单
+               // A document type other than REF_SHEET skips only this definition, so definitions
+               // later in rows are still applied.
+               if(DocType != "REF_SHEET")continue;//目前只处理引用表单
                string xml = Cyroto.Common.Encoder.XmlCoder.GetFistNodeInnerText(colref,"CONTENT");
                // CONTENT holds the serialized link mapping. Its first table has one row per mapped
                // column, pairing a parent column FROMCOL with a child column TOCOL.
