@@ -513,7 +513,7 @@ namespace Cyroto.Norm.UniversalNorm
                 this.OpenBiz(Message);
             }
             #endregion
-            // From here each branch handles one code, and every branch except @LAYOUTSAVE returns
+            // From here each branch handles one code, and every branch returns
             // null itself.
             if (Message.TypeFlag == "@ADDTREE")
             {
@@ -596,8 +596,8 @@ namespace Cyroto.Norm.UniversalNorm
                     string sLayout = NormUtility.SerializeMainSubInputUI(this);
                     byte[] bytes = System.Text.Encoding.UTF8.GetBytes(sLayout);
                     Cyroto.Common.Encoder.FileIO.WriteFile(bytes, sLayoutFilePath);
-                    // The success box is shown only when every step above has completed. The empty
-                    // catch below drops any failure, so a failed save shows no message at all.
+                    // The success box is shown only when every step above has completed. The
+                    // catch below shows the error message of any failure.
                     System.Windows.Forms.MessageBox.Show("你的布局已经保存成功", "成功");
                     args = new ExcuteActionArgs();
                     args.CurrentGuid = this.GUID;
@@ -605,10 +605,14 @@ namespace Cyroto.Norm.UniversalNorm
                     args.TypeFalg = Message.TypeFlag;
                     OnAfterExcute(this, args);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message, "错误");
+                }
+                return null;
             }
-            // This if starts a new chain, so a @LAYOUTSAVE message, which has no return of its
-            // own, continues here and ends in the final else.
+            // This if starts a new chain after the @LAYOUTSAVE branch, which returns on its
+            // own.
             if (Message.TypeFlag == "@OPENNVDATE")
             {
                 try

@@ -865,7 +865,7 @@ namespace Cyroto.Norm.UniversalNorm
                     // Layout files live at <startup>\cfg\Docks\<UserName>_<ViewID>.dc as UTF-8
                     // text, e.g. ADMIN_R01.dc for user ADMIN and view R01. SetLayoutInfo builds
                     // the same path to read them back, so both places must change together.
-                    // Exceptions are swallowed, so a failed write shows no message.
+                    // A failed write shows the error message.
                     string path = Application.StartupPath + "\\cfg\\Docks\\";
                     if (!System.IO.Directory.Exists(path))
                     {
@@ -884,7 +884,11 @@ namespace Cyroto.Norm.UniversalNorm
                     args.TypeFalg = Message.TypeFlag;
                     this.OnAfterExcute(this, args);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "错误");
+                }
+                return null;
             }
 
 
@@ -1124,8 +1128,8 @@ namespace Cyroto.Norm.UniversalNorm
                 return null;
             }
             
-            // Flags not matched above are handed to the base implementation, and so are "@OPEN"
-            // and "@LAYOUTSAVE" after their own work.
+            // Flags not matched above are handed to the base implementation, and so is "@OPEN"
+            // after its own work.
             base.InvokeMessage(Message);
 
             args = new Cyroto.Interfaces.Interfaces.ExcuteActionArgs();
