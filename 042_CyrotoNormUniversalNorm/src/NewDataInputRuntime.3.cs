@@ -62,6 +62,7 @@ namespace Cyroto.Norm.UniversalNorm
             selectNew.FromCols = colsList;
             selectNew.OpenSheets(tableName);
             selectNew.ShowDialog();
+            selectNew.Dispose();
         }
 
         /// <summary>
@@ -363,10 +364,12 @@ namespace Cyroto.Norm.UniversalNorm
 
                 if (fd.DialogResult != DialogResult.OK)
                 {
+                    fd.Dispose();
                     return;
                 }
 
                 int filterPos = int.Parse(fd.Value);
+                fd.Dispose();
 
                 // The range is checked again after parsing, so an out-of-range number never
                 // reaches BindData or the currency manager.
@@ -1182,10 +1185,12 @@ namespace Cyroto.Norm.UniversalNorm
 
             if (dr != DialogResult.OK)
             {
+                f.Dispose();
                 return;
             }
 
             string sql = f.SQL;
+            f.Dispose();
 
             LockSave();
 
@@ -1201,7 +1206,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// cells in the copy get their ValueDisplayText, so the file shows display text. The copy
         /// becomes the only sheet of a new CellControl, whose SaveExcel writes the file. Progress
         /// tips are shown while combining and exporting and closed at the end. Any exception is
-        /// caught and only closes the tip, so a failed export ends without a message.
+        /// caught, closes the tip and is shown to the user in a message box.
         /// </summary>
         private void SaveToExcel()
         {
@@ -1280,9 +1285,10 @@ namespace Cyroto.Norm.UniversalNorm
                 c.SaveExcel();
                 ToolTipUtility.CloseTip();
             }
-            catch
+            catch (Exception ex)
             {
                 ToolTipUtility.CloseTip();
+                MessageBoxs.ShowWarningMessage(ex.Message);
             }
         }
 
