@@ -598,6 +598,7 @@ namespace Cyroto.Norm.UniversalNorm
                         return res;
                     }
                 }
+                dd.AcceptChanges();
             }
             return true;
         }
@@ -853,9 +854,17 @@ namespace Cyroto.Norm.UniversalNorm
                     IsAdd = true;
                     r = dd.Tables[0].NewRow();
                     r["ID"] = System.Guid.NewGuid().ToString();
-                    // A new row receives the source value itself, not its negative, so subtracting
-                    // 3 with no existing target stores 3.
-                    r[ToCol] = cuRow[FromCol];
+                    // A new row receives the negative of a numeric source value, so subtracting
+                    // 3 with no existing target stores -3.
+                    decimal NewValue;
+                    if (decimal.TryParse(cuRow[FromCol].ToString(), out NewValue))
+                    {
+                        r[ToCol] = -NewValue;
+                    }
+                    else
+                    {
+                        r[ToCol] = cuRow[FromCol];
+                    }
                     dd.Tables[0].Rows.Add(r);
 
                     string SubTableName = dd.Tables[0].TableName.ToUpper();
