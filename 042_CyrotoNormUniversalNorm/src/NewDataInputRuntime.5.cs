@@ -286,9 +286,8 @@ namespace Cyroto.Norm.UniversalNorm
                 
                 // The dynamic tree is counted only when it raised this event and its Tag is the
                 // very sheet being refreshed.
-                if (e.Node.TreeView == this.DynamicTree && DynamicTree.SelectedNode != null)
                 {
-                    if (DynamicTree.Tag is SheetView)
+                    if (e.Node.TreeView == this.DynamicTree && DynamicTree.SelectedNode != null && DynamicTree.Tag is SheetView)
                     {
                         SheetView sv = DynamicTree.Tag as SheetView;
                         if (sv == sheet)
@@ -420,7 +419,7 @@ namespace Cyroto.Norm.UniversalNorm
                     args.ViewID = ViewID;
                     args.DataID = dataID;
                     args.flag = flag;
-                    args.ChangedCell = sheet.Cells[row, col];
+                    args.ChangedCell = sheet.Cells[e.Row, e.Column];
                     OnInvokeDLLAddIn(args, "@SYSEVENT", "@MODIDATA", "@BEFORE");
                     if (args.Handled)
                     {
@@ -534,7 +533,7 @@ namespace Cyroto.Norm.UniversalNorm
                     args.ViewID = ViewID;
                     args.DataID = dataID;
                     args.flag = flag;
-                    args.ChangedCell = sheet.Cells[row, col];
+                    args.ChangedCell = sheet.Cells[e.Row, e.Column];
                     OnInvokeDLLAddIn(args, "@SYSEVENT", "@MODIDATA", "@AFTER");
                     if (args.Handled)
                     {
@@ -727,7 +726,7 @@ namespace Cyroto.Norm.UniversalNorm
                 args.ViewID = ViewID;
 
                 //修复2012年3月15日14:43:32此窗体无DataID的bug
-                if (SheetInputFlag.ContainsKey(args.sheet))
+                if (args.sheet != null && SheetInputFlag.ContainsKey(args.sheet))
                 {
                     InputFlag flag = SheetInputFlag[args.sheet];
                     args.flag = flag;
@@ -780,7 +779,7 @@ namespace Cyroto.Norm.UniversalNorm
                 args.ViewID = ViewID;
                 
                 //修复2012年3月15日14:43:32此窗体无DataID的bug
-                if (SheetInputFlag.ContainsKey(args.sheet))
+                if (args.sheet != null && SheetInputFlag.ContainsKey(args.sheet))
                 {
                     InputFlag flag = SheetInputFlag[args.sheet];
                     args.flag = flag;
@@ -1054,8 +1053,11 @@ namespace Cyroto.Norm.UniversalNorm
                     // Whichever sheet has focus at load time becomes the dynamic tree's filter
                     // target, which Tree_AfterSelect reads back from Tag; the tooltip names that
                     // sheet.
-                    this.DynamicTree.Tag = this.ActiveCell.ActiveSheet;
-                    NormUtility.PublicToolTipController.SetToolTip(this.DynamicTree, "该动态树筛选对象是："+this.ActiveCell.ActiveSheet.SheetName+"，点击右键菜单【打开数据】可以筛选数据");
+                    if (this.ActiveCell != null)
+                    {
+                        this.DynamicTree.Tag = this.ActiveCell.ActiveSheet;
+                        NormUtility.PublicToolTipController.SetToolTip(this.DynamicTree, "该动态树筛选对象是："+this.ActiveCell.ActiveSheet.SheetName+"，点击右键菜单【打开数据】可以筛选数据");
+                    }
                     //按跟踪规范 V1.3 版 （2011 年 11 月 7 日） 原则 8：应用程序初始化的时候指定动态树tab为默认打开tab，否则取子规范动态树数据的时候查询条件发生变化。
 
                     this.TabControl_Trees.SelectedIndex = 0;
