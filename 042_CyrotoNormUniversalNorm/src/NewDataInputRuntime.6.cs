@@ -629,13 +629,15 @@ namespace Cyroto.Norm.UniversalNorm
             if (this.MainCell != null)
             {
                 // The cell controls must be MyCell instances; otherwise this cast throws. The
-                // handler is added with += only.
+                // handler is removed before it is added, so it stays single.
                 MyCell cell = (MyCell)this.MainCell.Cell;
+                cell.AfterDoubleClick -= new Lesson3.ClickedHandler(hereCell_AfterDoubleClick);
                 cell.AfterDoubleClick += new Lesson3.ClickedHandler(hereCell_AfterDoubleClick);
             }
             if (this.SubCell != null)
             {
                 MyCell cell = (MyCell)this.SubCell.Cell;
+                cell.AfterDoubleClick -= new Lesson3.ClickedHandler(hereCell_AfterDoubleClick);
                 cell.AfterDoubleClick += new Lesson3.ClickedHandler(hereCell_AfterDoubleClick);
             }
 
@@ -650,7 +652,8 @@ namespace Cyroto.Norm.UniversalNorm
             // with VIEWTYPE CELL for the same table in SYS_NORM_INPUT. It then finds the row's
             // data by ID in the toolbar's SheetData and shows it in a modal dialog. On OK, it
             // writes the returned row back into the grid. Each early exit closes the progress tip,
-            // and any exception is caught and only closes the tip.
+            // and any exception is caught, closes the tip and is shown to the user.
+            MainOrREFTblDataSelect select = null;
             try
             {
                 ToolTipUtility.ShowTip("正在初始化，请稍后...");
@@ -691,14 +694,14 @@ namespace Cyroto.Norm.UniversalNorm
                     return;
                 }
                 ToolTipUtility.ShowTip("正在打开表样，请稍后...");
-                MainOrREFTblDataSelect select = new MainOrREFTblDataSelect();
+                select = new MainOrREFTblDataSelect();
                 select.ISLoadSheetControl = true;
                 // The dialog loads the input view before the row is looked up, so a row that is
                 // not found still returns after this load.
                 select.REFSelectorCtlNew.LoadInputView(viewID);
                 select.StartPosition = FormStartPosition.CenterScreen;
                 // Throws if the sheet was never cached by GetSheetAndTableRelations; the catch
-                // below then only closes the tip.
+                // below then closes the tip and reports the error.
                 InputFlag flag = SheetInputFlag[sheet];
                 // The row ID is read from the active row, in the third column counted from the
                 // right. For example, on a sheet with 20 columns this is column index 17.
@@ -747,11 +750,18 @@ namespace Cyroto.Norm.UniversalNorm
                 // that row back into the same sheet.
                 BindGridDataRow(sheet, ReturnBindRow);
             }
-            catch
+            catch (Exception ex)
             {
-                // Every failure in this handler is swallowed here, and the only visible effect is
-                // the closed tip.
+                // Every failure in this handler closes the tip and is reported to the user.
                 ToolTipUtility.CloseTip();
+                MessageBoxs.ShowWarningMessage("数据编辑失败：" + ex.Message);
+            }
+            finally
+            {
+                if (select != null)
+                {
+                    select.Dispose();
+                }
             }
         }
         /// <summary>
@@ -799,17 +809,18 @@ namespace Cyroto.Norm.UniversalNorm
         {
             // The base class changes the columns first, so the serialized layout already contains
             // the new column. The whole form is serialized, encoded as UTF-8 and saved as binary
-            // into FILECONTENT of the SYS_NORM_INPUTRUN row whose ID is ViewID. Any exception from
-            // serializing or saving is swallowed, so the column change stays on screen even if
-            // saving fails.
+            // into FILECONTENT of the SYS_NORM_INPUTRUN row whose ID is ViewID. A failed save or
+            // any exception from serializing or saving is reported to the user, and the column
+            // change stays on screen even if saving fails.
             base.AddDetailCol(Tbl, Col);
             try
             {
                 string FileContent = NormUtility.SerializeMainSubInputUI(this);
                 byte[] bt = System.Text.Encoding.UTF8.GetBytes(FileContent);
                 int result = DataUtility.SaveBinaryData("SYS_NORM_INPUTRUN", "ID", this.ViewID, "FILECONTENT", bt, 10240);
+                if (result != 1) MessageBoxs.ShowWarningMessage("表样保存失败！");
             }
-            catch { }
+            catch (Exception ex) { MessageBoxs.ShowWarningMessage("表样保存失败：" + ex.Message); }
         }
 
         /// <summary>
@@ -818,15 +829,16 @@ namespace Cyroto.Norm.UniversalNorm
         protected override void DelDetailCol()
         {
             // Same save as AddDetailCol, run after the base class removes the column, with errors
-            // swallowed in the same way.
+            // reported in the same way.
             base.DelDetailCol();
             try
             {
                 string FileContent = NormUtility.SerializeMainSubInputUI(this);
                 byte[] bt = System.Text.Encoding.UTF8.GetBytes(FileContent);
                 int result = DataUtility.SaveBinaryData("SYS_NORM_INPUTRUN", "ID", this.ViewID, "FILECONTENT", bt, 10240);
+                if (result != 1) MessageBoxs.ShowWarningMessage("表样保存失败！");
             }
-            catch { }
+            catch (Exception ex) { MessageBoxs.ShowWarningMessage("表样保存失败：" + ex.Message); }
         }
         #endregion
 
