@@ -94,6 +94,14 @@ namespace Cyroto.Norm.UniversalNorm
 
         private void button_OK_Click(object sender, EventArgs e)
         {
+            // An OKing handler that sets Handled keeps the dialog open.
+            Cyroto.Interfaces.OkCancalArgs args = new Cyroto.Interfaces.OkCancalArgs();
+            args.sender = this;
+            this.OnOKing(args);
+            if (args.Handled)
+            {
+                return;
+            }
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

@@ -235,6 +235,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                         //否则弹出来一个对话框，让用户选择该表单数据录入在那个表单下一级数据的下面
                         MainOrREFTblDataSelect refDia=new MainOrREFTblDataSelect();
+                        refDia.OKing += refDia_OKing;
                         // The dialog lists the parent table's records; cancelling it aborts
                         // creation, and its DataID becomes the parent ID.
                         refDia.OpenSheets(ParentTableName);
