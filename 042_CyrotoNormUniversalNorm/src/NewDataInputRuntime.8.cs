@@ -383,6 +383,8 @@ namespace Cyroto.Norm.UniversalNorm
                         else
                         {
                             //屏幕刷新.
+                            flag.Tool.CurrentPage = (PageIndex + 1) + "/" + flag.Tool.PageCount;
+                            SheetInputFlag[sheet] = flag;
                             NormUtility.ReDrawChart(sheet);
                             return;
                         }
@@ -532,6 +534,7 @@ namespace Cyroto.Norm.UniversalNorm
                                 LoadSubData(sheet, despSheet);
                             }
                         }
+                        NormUtility.ReDrawChart(sheet);
                         return;
                     }
 
@@ -587,6 +590,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                     if (sheet.ColumnCount - 3 < 0)
                     {
+                        NormUtility.ReDrawChart(sheet);
                         return;
                     }
                     //把 ID,PARENTID,PARENT三列隐藏起来
@@ -607,11 +611,13 @@ namespace Cyroto.Norm.UniversalNorm
                         }
                         else
                         {
+                            NormUtility.ReDrawChart(sheet);
                             return;
                         }
                     }
                     else
                     {
+                        NormUtility.ReDrawChart(sheet);
                         return;
                     }
                 }
