@@ -53,8 +53,8 @@ namespace Cyroto.Norm.UniversalNorm
         public virtual int DeleteData(SheetView sheet, bool ShowMess)
         {
             // Returns -1 when no record is selected, when the table has no node in the relation
-            // tree or when anything throws; returns 0 when the user does not answer Yes or an
-            // add-in sets Handled; returns 1 otherwise.
+            // tree, when the final delete fails or when anything throws; returns 0 when the user
+            // does not answer Yes or an add-in sets Handled; returns 1 otherwise.
             try
             {
                 // The sheet's InputFlag supplies the table name, the input mode and, in CELL mode,
@@ -299,7 +299,7 @@ namespace Cyroto.Norm.UniversalNorm
                         MessageBoxs.ShowInfoMessage(mess);
                     }
                 }
-                return 1;
+                return result == -1 ? -1 : 1;
             }
             catch
             {
@@ -383,8 +383,8 @@ namespace Cyroto.Norm.UniversalNorm
                         MessageBoxs.ShowInfoMessage("删除成功！");
                     }
                 }
-                // Unlike the sheet version this returns the delete command's own result, so -1 can
-                // also mean the final delete failed.
+                // Unlike the sheet version this returns the delete command's own result rather
+                // than 1; in both, -1 can also mean the final delete failed.
                 return result;
             }
             catch
@@ -579,7 +579,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 // The overload is called with messages off so the success message appears only
                 // once, from here.
-                int result = SaveHistory(false, HISACTIONTYPE.HIS, tag.TableName, DataID);
+                int result = SaveHistory(false, Action, tag.TableName, DataID);
                 if (result == 1)
                 {
                     ToolTipUtility.CloseTip();
@@ -1038,6 +1038,7 @@ namespace Cyroto.Norm.UniversalNorm
                     MessageBoxs.ShowWarningMessage("数据尚未打开，无法调动！");
                     return;
                 }
+                object[] oldValues = SourRows[0].ItemArray;
                 // With parent row ID p1, SCPT becomes p1, which links the record to its new
                 // parent.
                 SourRows[0]["SCPT"] = PageRow["ID"];//产生外键关系的字段
@@ -1090,12 +1091,14 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                     else
                     {
+                        RestoreRowValues(SourRows[0], oldValues);
                         ToolTipUtility.CloseTip();
                         MessageBoxs.ShowWarningMessage("调动失败");
                     }
                 }
                 else
                 {
+                    RestoreRowValues(SourRows[0], oldValues);
                     ToolTipUtility.CloseTip();
                     MessageBoxs.ShowWarningMessage("保存历史记录失败，无法继续调动。");
                 }
@@ -1128,6 +1131,19 @@ namespace Cyroto.Norm.UniversalNorm
             }
             string tbName = nodes[0].Parent.Name;
             return tbName;
+        }
+        /// <summary>
+        /// 恢复数据行的原值
+        /// </summary>
+        private static void RestoreRowValues(DataRow row, object[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (!object.Equals(row[i], values[i]))
+                {
+                    row[i] = values[i];
+                }
+            }
         }
         #endregion
     }
