@@ -1413,6 +1413,10 @@ namespace Cyroto.Norm.UniversalNorm
             }
 
             TreeNode ClassNode = Cyroto.Client.BizCommon.GetNode(TreeView_InputList.SelectedNode, "@INPUTTYPE");
+            if (ClassNode == null)
+            {
+                return;
+            }
             Cyroto.Client.Selection typeSelection = ClassNode.Tag as Cyroto.Client.Selection;
             string ClassCode = typeSelection.ID;
 

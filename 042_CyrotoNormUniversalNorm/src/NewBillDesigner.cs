@@ -238,6 +238,8 @@ namespace Cyroto.Norm.UniversalNorm
                 return;
 
             TreeNode tn = BizCommon.GetNode(InputListTreeView.SelectedNode, "@INPUTTYPE");
+            if (tn == null)
+                return;
 
             Selection sel = tn.Tag as Selection;
 

@@ -1850,6 +1850,10 @@ namespace Cyroto.Norm.UniversalNorm
             // BizCommon.GetNode supplies the @INPUTTYPE node for the selection, and its ID becomes
             // the new layout's OFTYPE.
             TreeNode node = BizCommon.GetNode(InputListTreeView.SelectedNode, "@INPUTTYPE");
+            if (node == null)
+            {
+                return;
+            }
             Ys o = node.Tag as Ys;
             string id = o.ID;
             // WHERE 1<>1 returns no rows, only the table's schema, so NewRow gets the right
