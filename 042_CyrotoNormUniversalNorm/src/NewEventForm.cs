@@ -511,11 +511,13 @@ namespace Cyroto.Norm.UniversalNorm
                     catch { }
                     actionsele.TypeFlag = "@ACTION";
                     actionsele.Flag = actionType;
-                    // Value1 and Value2 keep the owning command's ID and name. Value5 keeps the
-                    // serialized expression, or the message text for message actions, which
-                    // EndSelect later turns back into canvas content or text box content.
+                    // Value1 and Value2 keep the owning command's ID and name, and Code its table.
+                    // Value5 keeps the serialized expression, or the message text for message
+                    // actions, which EndSelect later turns back into canvas content or text box
+                    // content.
                     actionsele.Value1 = id;
                     actionsele.Value2 = commname;
+                    actionsele.Code = tblname;
                     actionsele.Value5 = ActionExpress;
                     actionnode.Tag = actionsele;
                     commnode.Nodes.Add(actionnode);
@@ -929,8 +931,8 @@ namespace Cyroto.Norm.UniversalNorm
             tage.ToTbls = new Dictionary<string, List<Node>>();
             this.FlowControl.Tag = tage;
 
-            // The selected node's Code becomes the only source table. New actions from
-            // AddParameter carry their command's table in Code.
+            // The selected node's Code becomes the only source table. Loaded actions and new
+            // actions from AddParameter carry their command's table in Code.
             Selection sele = treeView_Commands.SelectedNode.Tag as Selection;
             if (sele != null)
             {
@@ -1288,9 +1290,14 @@ namespace Cyroto.Norm.UniversalNorm
             commnode.Tag = newsele;
             this.treeView_Commands.Nodes.Add(commnode);
             // Selecting the node runs BeforeSelect, which saves the previous node's page, and
-            // AfterSelect, which fills the pages from this node. The lines below then reset the
-            // panels and fields to empty defaults.
+            // AfterSelect, which fills the pages from this node. When BeforeSelect cancels the
+            // move, nothing more is done; otherwise the lines below reset the panels and fields
+            // to empty defaults.
             this.treeView_Commands.SelectedNode = commnode;
+            if (this.treeView_Commands.SelectedNode != commnode)
+            {
+                return;
+            }
 
             //清空主界面
             panel_PreConContainer.Controls.Clear();
@@ -1359,9 +1366,14 @@ namespace Cyroto.Norm.UniversalNorm
             actionsele.Code = sele.Code;
             actionnode.Tag = actionsele;
             commnode.Nodes.Add(actionnode);
-            // Selecting the new node runs the BeforeSelect and AfterSelect handlers; the lines
-            // after it reset the action fields to their defaults.
+            // Selecting the new node runs the BeforeSelect and AfterSelect handlers; unless
+            // BeforeSelect cancels the move, the lines after it reset the action fields to their
+            // defaults.
             this.treeView_Commands.SelectedNode = actionnode;
+            if (this.treeView_Commands.SelectedNode != actionnode)
+            {
+                return;
+            }
 
             this.textBox_ActionName.Text = actionName;
             label_ActionTypeTip.Text = "";
