@@ -209,6 +209,7 @@ namespace Cyroto.Norm.UniversalNorm
                 if (nodes.Count == 0)
                 {
                     ToolTipUtility.CloseTip();
+                    UnLockSave();
                     return;
                 }
                 string relationWhere = "";
@@ -319,7 +320,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                                 this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                           "@SELEDATA", "@BEFORE");
-                                if (nohandle.Handled) return;
+                                if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                             }
                             catch
                             {
@@ -354,7 +355,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                                 this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                           "@SELEDATA", "@AFTER");
-                                if (nohandle.Handled) return;
+                                if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                             }
                             catch
                             {
@@ -396,7 +397,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                         this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                   "@SELEDATA", "@BEFORE");
-                        if (nohandle.Handled) return;
+                        if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                     }
                     catch
                     {
@@ -429,7 +430,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                         this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                   "@SELEDATA", "@AFTER");
-                        if (nohandle.Handled) return;
+                        if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                     }
                     catch
                     {
@@ -444,7 +445,7 @@ namespace Cyroto.Norm.UniversalNorm
                     List<SheetView> sheets = this.TableSheetViewRelations[temp];//父节点表相联的SheetView
                     // A parent table with no sheets leaves nothing to filter by, so nothing is
                     // loaded.
-                    if (sheets.Count == 0) { ToolTipUtility.CloseTip(); return; }
+                    if (sheets.Count == 0) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                     SheetView gonggao = sheets[0];//默认公告栏
                     InputFlag fg = this.SheetInputFlag[gonggao];
                     string 父表ID = "";//选中主表编辑区行的ID
@@ -476,6 +477,7 @@ namespace Cyroto.Norm.UniversalNorm
                         {
                             //已经加载了，则返回
                             ToolTipUtility.CloseTip();
+                            UnLockSave();
                             return;
                         }
                     }
@@ -485,6 +487,7 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         OpenData(sheet, "1<>1");
                         ToolTipUtility.CloseTip();
+                        UnLockSave();
                         return;
                     }
                     string ChildTable = NormUtility.GetTableName(sheet);
@@ -575,7 +578,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                         this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                   "@SELEDATA", "@BEFORE");
-                        if (nohandle.Handled) return;
+                        if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                     }
                     catch
                     {
@@ -608,7 +611,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                         this.OnInvokeDLLAddIn(nohandle, "@SYSEVENT",
                   "@SELEDATA", "@AFTER");
-                        if (nohandle.Handled) return;
+                        if (nohandle.Handled) { ToolTipUtility.CloseTip(); UnLockSave(); return; }
                     }
                     catch
                     {
@@ -763,7 +766,8 @@ namespace Cyroto.Norm.UniversalNorm
                     if (set == null) continue;
                     Type type = set.Tables[0].Columns[COL].DataType;
                     object convertvalue = value;
-                    // On a failed conversion, DateTime columns skip the cell, numeric columns get
+                    // On a failed conversion, DateTime columns get DBNull for an empty value and
+                    // otherwise skip the cell and mark the save as failed, numeric columns get
                     // 0, and byte[] and all other types get DBNull. For example, "abc" in an int
                     // column is saved as 0, and so is a cleared numeric cell, because DBNull does
                     // not convert to int.
@@ -775,7 +779,15 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         if (type == typeof(DateTime))
                         {
-                            continue;
+                            if (value is DBNull || (value is string && ((string)value).Trim() == ""))
+                            {
+                                convertvalue = DBNull.Value;
+                            }
+                            else
+                            {
+                                r = false;
+                                continue;
+                            }
                         }
                         else if (type == typeof(byte[]))
                         {
@@ -794,7 +806,9 @@ namespace Cyroto.Norm.UniversalNorm
                     if (set.Tables[0].Rows.Count == 0)
                     {
                         DataRow row = set.Tables[0].NewRow();
+                        row["ID"] = DataID;
                         row[COL] = convertvalue;
+                        set.Tables[0].Rows.Add(row);
                     }
                     else
                     {
@@ -839,8 +853,8 @@ namespace Cyroto.Norm.UniversalNorm
 
                     string disptype = BizCommon.GetColDispType(TABLE, COL);
                     // Binary display types are written by SaveBinaryData instead of the DataSet
-                    // update, with null or DBNull written as an empty array. A -1 result moves on
-                    // to the next cell and leaves r unchanged. No after-save event is sent on this
+                    // update, with null or DBNull written as an empty array. A -1 result marks the
+                    // save as failed and moves on to the next cell. No after-save event is sent on this
                     // path.
                     if (disptype == "IMAGEUSER" || disptype == "BIGBINARY" || disptype=="PICTURE")
                     {
@@ -849,7 +863,7 @@ namespace Cyroto.Norm.UniversalNorm
                             byte[] buffer = convertvalue as Byte[];
                             string rowid = set.Tables[0].Rows[0]["ID"].ToString();
                             int newstate = DataUtility.SaveBinaryData(TABLE, "ID", DataID, COL, buffer, 10240);
-                            if (newstate == -1) continue;
+                            if (newstate == -1) { r = false; continue; }
                             // Marks the sheet's loaded data as unchanged once the column is
                             // stored.
                             flag.Tool.SheetData.AcceptChanges();
@@ -858,7 +872,7 @@ namespace Cyroto.Norm.UniversalNorm
                         {
                             byte[] buffer = new byte[0];
                             int newstate = DataUtility.SaveBinaryData(TABLE, "ID", DataID, COL, buffer, 10240);
-                            if (newstate == -1) continue;
+                            if (newstate == -1) { r = false; continue; }
                             flag.Tool.SheetData.AcceptChanges();
                         }
                     }
@@ -870,14 +884,14 @@ namespace Cyroto.Norm.UniversalNorm
                         {
                             string strvalue = convertvalue.ToString();
                             int newstate = DataUtility.SaveTextData(TABLE, "ID", DataID, COL, strvalue, 10240);
-                            if (newstate == -1) continue;
+                            if (newstate == -1) { r = false; continue; }
                             flag.Tool.SheetData.AcceptChanges();
                         }
                         else if (convertvalue is System.DBNull || convertvalue == null)
                         {
                             string strvalue = "";
                             int newstate = DataUtility.SaveTextData(TABLE, "ID", DataID, COL, strvalue, 10240);
-                            if (newstate == -1) continue;
+                            if (newstate == -1) { r = false; continue; }
                             flag.Tool.SheetData.AcceptChanges();
                         }
                         
