@@ -568,7 +568,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // A value is quoted when the column's display type is not numeric or boolean. It
                 // is also quoted when the type is numeric but the text is not a plain number. For
                 // example, an INT column with "12" stays 12, while "12a" becomes '12a'. An empty
-                // value under a numeric type is left without quotes.
+                // value under a numeric type is written as NULL.
                 if ((tager.DISPTYPE != "BOOL"
                     && tager.DISPTYPE != "CURRENCY"
                     && tager.DISPTYPE != "SHORT"
@@ -579,6 +579,10 @@ namespace Cyroto.Norm.UniversalNorm
                     || (dataStr.Length > 0 && !IsNumericLiteral(dataStr)))
                 {
                     dataStr = "'" + EscapeSqlValue(dataStr.ToString()) + "'";
+                }
+                else if (dataStr.Length == 0)
+                {
+                    dataStr = "NULL";
                 }
                 // The child column is qualified with TableName, while the right side is a literal
                 // taken from the parent row.
@@ -626,8 +630,8 @@ namespace Cyroto.Norm.UniversalNorm
                 //单引号是否要加入取决于表类型和字段
                 var tager = Cyroto.Client.BizCommon.GetColDispType(TableName, TableNameColumn);
                 // The quoting rule is the same as in the sheet overload: non-numeric types are
-                // always quoted, and numeric types are quoted only for text that is not empty and
-                // not a plain number.
+                // always quoted, numeric types are quoted only for text that is not empty and not
+                // a plain number, and empty text under a numeric type is written as NULL.
                 if ((tager != "BOOL"
                     && tager != "CURRENCY"
                     && tager != "SHORT"
@@ -638,6 +642,10 @@ namespace Cyroto.Norm.UniversalNorm
                     || (dataStr.Length > 0 && !IsNumericLiteral(dataStr)))
                 {
                     dataStr = "'" + EscapeSqlValue(dataStr.ToString()) + "'";
+                }
+                else if (dataStr.Length == 0)
+                {
+                    dataStr = "NULL";
                 }
                 returnWhere += TableName + "." + TableNameColumn + " = " + dataStr + " AND ";
             }
