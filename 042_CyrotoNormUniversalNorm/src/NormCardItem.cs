@@ -449,6 +449,10 @@ namespace Cyroto.Norm.UniversalNorm
                     }
 
                 }
+                else if (DispType != "BIGBINARY" && DispType != "PICTURE")
+                {
+                    this.Visible = true;
+                }
             }
         }
         bool m_CanEdit = false;
@@ -481,6 +485,10 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         this.Enabled = false;
                     }
+                }
+                else if (DispType != "BIGBINARY" && DispType != "PICTURE")
+                {
+                    this.Enabled = true;
                 }
             }
         }
@@ -1158,6 +1166,10 @@ namespace Cyroto.Norm.UniversalNorm
             buttonArgs.DispType = DispType;
 
             OnButtonClicking(null, buttonArgs);
+            if (buttonArgs.Handled)
+            {
+                return;
+            }
 
             if (!string.IsNullOrEmpty(DocumentType))
             {
@@ -1295,7 +1307,7 @@ namespace Cyroto.Norm.UniversalNorm
                     if (tide.DialogResult == DialogResult.OK)
                     {
                         DateTime strDate = DateTime.Parse(tide.dateEdit1.EditValue.ToString());
-                        this.SetValue(strDate.Date.ToString(), strDate.Date.ToString());
+                        this.SetValue(strDate.ToString(), strDate.ToString());
                     }
 
                 }
@@ -1495,7 +1507,7 @@ namespace Cyroto.Norm.UniversalNorm
                         if (!string.IsNullOrEmpty(path))
                         {
                             path = path.TrimStart(" ".ToCharArray());
-                            if (path.IndexOf("http://") == 0)
+                            if (path.IndexOf("http://") == 0 || path.IndexOf("https://") == 0)
                             {
                                 System.Diagnostics.Process.Start(path);
                             }
@@ -1518,6 +1530,7 @@ namespace Cyroto.Norm.UniversalNorm
                             if (Rows.Length == 0)
                             {
                                 this.SetValue("", System.DBNull.Value);
+                                canceled = true;
                                 break;
                             }
                             string Id = Rows[0]["ID"].ToString();
