@@ -430,10 +430,19 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         // Hyperlinks are drawn underlined in pure blue by changing the appearance
                         // passed in before the base paint.
+                        Font oldFont = appearance.Font;
                         Font f = new Font(appearance.Font.Name, appearance.Font.Size, FontStyle.Underline);
-                        appearance.Font = f;
-                        appearance.ForeColor = Color.FromArgb(0, 0, 0xff);
-                        base.PaintCell(g, r, appearance, value, isSelected, isLocked, zoomFactor);
+                        try
+                        {
+                            appearance.Font = f;
+                            appearance.ForeColor = Color.FromArgb(0, 0, 0xff);
+                            base.PaintCell(g, r, appearance, value, isSelected, isLocked, zoomFactor);
+                        }
+                        finally
+                        {
+                            appearance.Font = oldFont;
+                            f.Dispose();
+                        }
                     }
                     else if (DocumentTypeTemp == "IMAGEUSER" || DocumentTypeTemp == "PICTURE")
                     {
@@ -494,8 +503,15 @@ namespace Cyroto.Norm.UniversalNorm
                         RectangleF imagerect = new RectangleF(x, y, widthtocompare, heighttocompare);
                         // Fills the whole cell with the back colour first, so the bands beside the
                         // scaled image do not keep earlier content.
-                        g.FillRectangle(new SolidBrush(appearance.BackColor), r);
+                        using (SolidBrush backBrush = new SolidBrush(appearance.BackColor))
+                        {
+                            g.FillRectangle(backBrush, r);
+                        }
                         g.DrawImage(image, imagerect);
+                        if (data is byte[])
+                        {
+                            image.Dispose();
+                        }
                         // The display text becomes a fixed picture label instead of the data's
                         // string.
                         if (value != null)
