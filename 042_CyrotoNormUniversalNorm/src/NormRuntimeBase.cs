@@ -420,9 +420,9 @@ namespace Cyroto.Norm.UniversalNorm
 
                     try
                     {
-                        // The text uses the assessor held in m_WorkInfo before the cancel, and it
-                        // is sent to the participant GetLower picks.
-                        string m = "‘" + m_WorkInfo.Assessor_Value + "’撤销了报送的文件！";
+                        // The text names the current user as the one who cancelled, and it is
+                        // sent to the participant GetLower picks.
+                        string m = "‘" + ClientLoginInfo.UserName + "’撤销了报送的文件！";
                         SendMessageToLower(m, "@撤销");
                     }
                     catch
@@ -595,7 +595,14 @@ namespace Cyroto.Norm.UniversalNorm
                     //发送审批消息
                     string m = "用户‘" + m_WorkInfo.Assessor_Value + "’完成审批（" + m_WorkInfo.Name + "）！";
                     // Tells the participant chosen by GetLower that this user has approved.
-                    SendMessageToLower(m, "@审批");
+                    try
+                    {
+                        SendMessageToLower(m, "@审批");
+                    }
+                    catch
+                    {
+                        MessageBoxs.ShowInfoMessage("发送通知消息失败！");
+                    }
 
                     MessageBoxs.ShowInfoMessage("文件审批完成！");
                     IsAssessor = true;
@@ -648,6 +655,8 @@ namespace Cyroto.Norm.UniversalNorm
 
             m_WorkInfo.IsRead = false;
 
+            m_WorkInfo.IsEnd = false;
+
             // Step 1 with status "个人发起", and the initiator as assessor. CancelSend looks for
             // exactly this pair to decide whether cancelling should clear the flow name.
             m_WorkInfo.Step = 1;
@@ -662,7 +671,8 @@ namespace Cyroto.Norm.UniversalNorm
             }
             else
             {
-                MessageBoxs.ShowInfoMessage("文件审批发起成功！");
+                ResetWorkflowInfo(true, "");
+                MessageBoxs.ShowInfoMessage("文件审批发起失败！");
             }
             
         }
@@ -769,7 +779,9 @@ namespace Cyroto.Norm.UniversalNorm
             imgs.Images.Add(Cyroto.Client.Resources.IcoResource.user);
             imgs.Images.Add(Cyroto.Client.Resources.IcoResource.OneUser);
 
+            ImageList oldImgs = UsersTree.ImageList;
             UsersTree.ImageList = imgs;
+            if (oldImgs != null) oldImgs.Dispose();
 
             // The "@TOPNODE" flag marks the root, where the upward search in SendBoss stops.
             TreeNode topTreeNode = new TreeNode("报送用户表");
