@@ -560,6 +560,10 @@ namespace Cyroto.Norm.UniversalNorm
             }
             else
             {
+                for (int k = ctl.Controls.Count - 1; k >= 0; k--)
+                {
+                    ctl.Controls[k].Dispose();
+                }
                 ctl.Controls.Clear();
             }
 
