@@ -30,14 +30,15 @@ namespace Cyroto.Norm.UniversalNorm
         /// Clears the control and refills it with one sheet per id, with names[i] naming the sheet
         /// for sheets[i], so names must be at least as long as sheets. GRID sheets are replaced by
         /// a generated one-row sheet, while other sheets are added as fetched. Any exception ends
-        /// the whole load silently, so sheets after a failing one are not added.
+        /// the whole load silently, so sheets after a failing one are not added; the control is
+        /// still shown again.
         /// </summary>
         public static void OpenTemplate(CellControl Cell, string[] sheets, string[] names,string FormulaXml)
         {
             try
             {
-                // The control stays hidden while sheets are rebuilt and is shown again only after
-                // the formula pass at the end of the try block.
+                // The control stays hidden while sheets are rebuilt and is shown again after the
+                // formula pass at the end of the try block, or in the catch when the load fails.
                 Cell.Visible = false;
                 Cell.Cell.Sheets.Clear();
                 TreeGrid tree = Cell.Cell as TreeGrid;
@@ -109,7 +110,9 @@ namespace Cyroto.Norm.UniversalNorm
                 Cell.Visible = true;
             }
             catch
-            { }
+            {
+                Cell.Visible = true;
+            }
         }
 
         /// <summary>
@@ -177,7 +180,9 @@ namespace Cyroto.Norm.UniversalNorm
                 Cell.Visible = true;
             }
             catch
-            { }
+            {
+                Cell.Visible = true;
+            }
         }
 
 
@@ -211,7 +216,9 @@ namespace Cyroto.Norm.UniversalNorm
                 Cell.Visible = true;
             }
             catch
-            { }
+            {
+                Cell.Visible = true;
+            }
         }
 
         /// <summary>
@@ -244,7 +251,9 @@ namespace Cyroto.Norm.UniversalNorm
                 Cell.Visible = true;
             }
             catch
-            { }
+            {
+                Cell.Visible = true;
+            }
         }
 
         /// <summary>
