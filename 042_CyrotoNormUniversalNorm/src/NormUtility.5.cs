@@ -932,7 +932,8 @@ namespace Cyroto.Norm.UniversalNorm
         }
         /// <summary>
         /// Children are the distinct tables owning a row whose REFEDCOLEXP starts with this table's
-        /// name and a dot, i.e. the tables that reference it. Each child is expanded the same way.
+        /// name and a dot, i.e. the tables that reference it; a table's reference to itself adds no
+        /// child. Each child is expanded the same way.
         /// </summary>
         private static void CreateRelationTreeByRefrence(TreeNode Node, DataTable Table)
         {
@@ -943,7 +944,7 @@ namespace Cyroto.Norm.UniversalNorm
             for (int i = 0; i < rows.Length; i++)
             {
                 string subtbl = rows[i]["TABLENAME"].ToString();
-                if (tbls.Contains(subtbl))
+                if (tbls.Contains(subtbl) || subtbl == tbl)
                 {
                     continue;
                 }
