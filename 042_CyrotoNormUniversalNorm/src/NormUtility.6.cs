@@ -298,11 +298,11 @@ namespace Cyroto.Norm.UniversalNorm
             // Image 0 marks the top node and image 1 marks code nodes. The list is assigned only
             // when the tree has none, so an existing ImageList is kept and indices 0 and 1 then
             // refer to its images.
-            ImageList iml = new ImageList();
-            iml.Images.Add(IcoResource.server);
-            iml.Images.Add(IcoResource.Col);
             if (Tree.ImageList == null)
             {
+                ImageList iml = new ImageList();
+                iml.Images.Add(IcoResource.server);
+                iml.Images.Add(IcoResource.Col);
                 Tree.ImageList = iml;
             }
 
@@ -902,6 +902,7 @@ namespace Cyroto.Norm.UniversalNorm
             tblRelation.ShowDialog();
             if (tblRelation.DialogResult != DialogResult.OK)
             {
+                tblRelation.Dispose();
                 return;
             }
 
@@ -997,6 +998,7 @@ namespace Cyroto.Norm.UniversalNorm
             // The shared relation tree is replaced with a copy of the dialog's tree, built by
             // ColneTree.
             AutoItems.AllRelationTree = ColneTree(Tree);
+            tblRelation.Dispose();
         }
 
 
