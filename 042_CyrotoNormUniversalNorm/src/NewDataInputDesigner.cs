@@ -2151,7 +2151,7 @@ namespace Cyroto.Norm.UniversalNorm
             // different table clears the target panel before the new item is added.
             if (this.ActiveConditionContainer.TableName != TableName)
             {
-                ActCtlContainer.Controls.Clear();
+                NormUtility.ClearAndDisposeCards(ActCtlContainer);
                 this.ActiveConditionContainer.TableName = TableName;
             }
             bool IsNum = false;
@@ -2456,7 +2456,7 @@ namespace Cyroto.Norm.UniversalNorm
         {
             // Runs when the main sheets change, because existing filter items refer to columns of
             // the previous sheet.
-            this.ActiveConditionContainer.Controls.Clear();
+            NormUtility.ClearAndDisposeCards(this.ActiveConditionContainer);
         }
 
         /// <summary>
@@ -2469,7 +2469,7 @@ namespace Cyroto.Norm.UniversalNorm
             // the sub tabs and the command structure. ViewID and Dirty are left to the callers.
             this.MainCell = null;
             this.SubCell = null;
-            this.MainSheetToolBar.ActiveConditionContainer.Controls.Clear();
+            NormUtility.ClearAndDisposeCards(this.MainSheetToolBar.ActiveConditionContainer);
             this.MainSheetToolBar.CurrentDetailName = "";
             DetailDataGridControl.DataSource = null;
             DetailDataGridView.Columns.Clear();
@@ -2498,7 +2498,7 @@ namespace Cyroto.Norm.UniversalNorm
             // cell is read, and a cell without a table binding adds nothing.
             if (Cell == null)
             {
-                ActiveContainer.Controls.Clear();
+                NormUtility.ClearAndDisposeCards(ActiveContainer);
                 return;
             }
             SheetView sheet = Cell.CellActiveSheet;

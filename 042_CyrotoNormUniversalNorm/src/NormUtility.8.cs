@@ -122,7 +122,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                 // Existing items are removed first, so the restored conditions replace what the
                 // panel showed instead of adding to it.
-                Panel.Controls.Clear();
+                ClearAndDisposeCards(Panel);
 
                 //根据条件重建querycarditem列
                 for (int i = 0; i < ds.Tables[1].Rows.Count; i++)
@@ -168,7 +168,7 @@ namespace Cyroto.Norm.UniversalNorm
         {
             if (ActCtlContainer.TableName != TableName)
             {
-                ActCtlContainer.Controls.Clear();
+                ClearAndDisposeCards(ActCtlContainer);
                 ActCtlContainer.TableName = TableName;
             }
             bool repeated = false;
@@ -263,7 +263,7 @@ namespace Cyroto.Norm.UniversalNorm
         {
             if (ActCtlContainer.TableName != TableName)
             {
-                ActCtlContainer.Controls.Clear();
+                ClearAndDisposeCards(ActCtlContainer);
                 ActCtlContainer.TableName = TableName;
             }
             bool repeated = false;
@@ -356,6 +356,22 @@ namespace Cyroto.Norm.UniversalNorm
                 int y = Height + 4;
                 c.Controls[k].Location = new System.Drawing.Point(x, y);
                 Height = c.Controls[k].Bottom;
+            }
+        }
+
+        /// <summary>
+        /// Removes all children of c and disposes the removed filter cards.
+        /// </summary>
+        internal static void ClearAndDisposeCards(Control c)
+        {
+            List<Control> removed = new List<Control>();
+            foreach (Control ctl in c.Controls)
+                removed.Add(ctl);
+            c.Controls.Clear();
+            foreach (Control ctl in removed)
+            {
+                if (ctl is NormCardItem)
+                    ctl.Dispose();
             }
         }
 
