@@ -116,14 +116,14 @@ namespace Cyroto.Norm.UniversalNorm
                 // Dictionary.Add throws ArgumentException when two sheets carry the same table
                 // name, so the whole call fails instead of merging the sheets.
                 _Dictionary.Add(tablename, nt);
+                nt.TableName = tablename;
                 //获取页面布局中规范表中的规范属性
                 TagerStruct[] normColumns = cellUtility.GetSheeTagItems(Cell.Cell.Sheets[i], "@NORMCOLUMN");
                 //每个规范字段以NormTager添加到NormTableStruct的字典Fields中;并以NormTableStruct的description作为key添加到NormTableStruct的字典Description中
                 for (int j = 0; j < normColumns.Length; j++)
                 {
-                    // TableName is assigned only inside this loop. A sheet with a table tag but no
-                    // @NORMCOLUMN tags therefore leaves the entry's TableName at whatever a new
-                    // NormTableStruct holds.
+                    // TableName is also assigned before this loop, so a sheet with a table tag but
+                    // no @NORMCOLUMN tags still names its entry.
                     nt.TableName = tablename;
                     string content = normColumns[j].Content;
                     NormTager nTager = new NormTager();
@@ -158,6 +158,7 @@ namespace Cyroto.Norm.UniversalNorm
                 //每个规范表作为一个NormTableStruct结构存入字典中
                 NormTableStruct nt = new NormTableStruct();
                 _Dictionary.Add(tablename, nt);
+                nt.TableName = tablename;
                 //获取页面布局中规范表中的规范属性
                 TagerStruct[] normColumns = cellUtility.GetSheeTagItems(Cell.Cell.Sheets[i], "@NORMCOLUMN");
                 //每个规范字段以NormTager添加到NormTableStruct的字典Fields中;并以NormTableStruct的description作为key添加到NormTableStruct的字典Description中
@@ -262,7 +263,8 @@ namespace Cyroto.Norm.UniversalNorm
                 nt.Fields.Add(nTager.COLNAME, nTager);
                 nt.FieldDescriptions.Add(nTager.DESCRIPTION, nTager);
             }
-            // This method never assigns nt.TableName.
+            // The requested name is recorded as nt.TableName.
+            nt.TableName = TableName;
             return nt;
         }
         #endregion
