@@ -274,7 +274,21 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         private void button_OK_Click(object sender, EventArgs e)
         {
-            this.SaveGloble();
+            string mess;
+            if (!this.CheckGloble(out mess))
+            {
+                MessageBox.Show(mess);
+                return;
+            }
+            try
+            {
+                this.SaveGloble();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
             DialogResult ok = MessageBoxs.ShowYesNoAskMessage("重新启动程序生效，现在重新启动程序吗？");
             if (ok == DialogResult.Yes)
             {
@@ -341,6 +355,7 @@ namespace Cyroto.Norm.UniversalNorm
                             bool isChacekTextWidth = false;
                             newrow["SYSTEM_DEFAULT_NORM_CODE"] = Cyroto.Client.BizCommon.GetCodeColNextCode("BIZ_NRM_FIELDSDETAIL", "SYSTEM_DEFAULT_NORM_CODE", "", ref isChacekTextWidth);
                             newrow["COL_NRM_DETAILNAME"] = seid;
+                            newrow["COL_NRM_FILEDTYPE"] = "000004";
                             newrow["COL_NRM_CURRENTDATA"] = value;
                             set.Tables[0].Rows.Add(newrow);
                         }
@@ -356,6 +371,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             catch 
             {
+                throw;
             }
         }
 
