@@ -264,8 +264,8 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                     this.FromCols = lst;
                     OpenSheets(TableName);
-                    GetIDSet(TableName);
-                    LoadData(TableName, NF.SQL);
+                    IDSet = DACClient.GetDataSet("select ID from " + TableName + " WHERE " + NF.SQL + " order by SYSTEM_DEFAULT_NORM_CODE");
+                    LoadData();
                 }
             }
             if (Message.TypeFlag == "@SHOWALL")
@@ -663,6 +663,11 @@ namespace Cyroto.Norm.UniversalNorm
                 string cols = GetCols(TableName);
                 string sql = "select " + cols + " from " + TableName + " WHERE " + where + " order by SYSTEM_DEFAULT_NORM_CODE";
                 DataSet d1 = DACClient.GetDataSet(sql);
+                if (d1 == null)
+                {
+                    ds = null;
+                    break;
+                }
                 if (ds == null)
                 {
                     ds = d1.Copy();
