@@ -119,7 +119,7 @@ namespace Cyroto.Norm.UniversalNorm
             // button_Cancel
             // 
             this.button_Cancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.button_Cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.button_Cancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.button_Cancel.Location = new System.Drawing.Point(530, 357);
             this.button_Cancel.Name = "button_Cancel";
             this.button_Cancel.Size = new System.Drawing.Size(75, 23);
