@@ -159,9 +159,13 @@ namespace Cyroto.Norm.UniversalNorm
 
 			// Cancelling the tree dialog leaves any earlier pick and mapping unchanged.
 			if (dialog.DialogResult != DialogResult.OK)
+			{
+				dialog.Dispose();
 				return;
+			}
 
 			Cyroto.Client.Selection selection = dialog.ReturnNode.Tag as Cyroto.Client.Selection;
+			dialog.Dispose();
 
 			string id = selection.ID;
 
