@@ -213,7 +213,7 @@ namespace Cyroto.Norm.UniversalNorm
             node11 = new TreeNode("执行后", 3, 3);
             ss0 = new Cyroto.Client.Selection();
             ss0.TypeFlag = "@INVOKETIME";
-            ss0.Flag = "@SYSEVENT";
+            ss0.Flag = "@USEREVENT";
             ss0.Value = "@AFTER";
             node11.Tag = ss0;
             node2.Nodes.Add(node11);
