@@ -417,7 +417,7 @@ namespace Cyroto.Norm.UniversalNorm
 			{
 				curNode.TreeView.DoDragDrop(e.Item,System.Windows.Forms.DragDropEffects.Copy);
 			}
-			if (curSelection.TypeFlag == "@GLOBLEFIELD")
+			else if (curSelection.TypeFlag == "@GLOBLEFIELD")
 			{
 				curNode.TreeView.DoDragDrop(e.Item,System.Windows.Forms.DragDropEffects.Copy);
 			}
@@ -818,6 +818,10 @@ namespace Cyroto.Norm.UniversalNorm
 					if (res == DialogResult.Yes)
 					{
 						this.Save();
+						if (this.Dirty)
+						{
+							return;
+						}
 						string t = sel.ID;
 						this.LoadInputView(t,null);
 						this.Dirty = false;
@@ -1333,8 +1337,8 @@ namespace Cyroto.Norm.UniversalNorm
 				DataRow dr = null;
 				string demos ="";
 				DataSet dst = null;
-				// Any failure while the wizard is being prefilled is swallowed, and the wizard
-				// still opens with whatever was set.
+				// Any failure while the wizard is being prefilled is reported, and the wizard
+				// does not open.
 				try
 				{
 					dst = DACClient.GetDataSet("select ID,CODE,DESCRIPTION,TABLENAME,OFTYPE,DEMOS,VIEWTYPE FROM SYS_NORM_RPT WHERE ID = '"+sheetID.Replace("'","''")+"'");
@@ -1363,8 +1367,10 @@ namespace Cyroto.Norm.UniversalNorm
 					demos = dr["DEMOS"].ToString();
 					f.textBox_Demo.Text = demos;
 				}
-				catch
+				catch (Exception ex)
 				{
+					Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage(ex.Message);
+					return;
 				}
 				if (f.ShowDialog() != DialogResult.OK)
 				{
@@ -1373,9 +1379,10 @@ namespace Cyroto.Norm.UniversalNorm
 				string rptName = f.RPTName;
 				List<string> rpTables = f.SelectedTables;
 				dr["DESCRIPTION"] = rptName;
-				dr["DEMOS"] = demos;
+				dr["DEMOS"] = f.DEMO;
 				DACClient.UpdateRows100(dst);
 				this.LoadColumns(rpTables.ToArray());
+				this._ResourceTables = rpTables.ToArray();
 
 				//覆盖现在的表字段标记
 
@@ -1397,8 +1404,9 @@ namespace Cyroto.Norm.UniversalNorm
 				// already written above.
 				this.Dirty = true;
 			}
-			catch
+			catch (Exception ex)
 			{
+				Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage(ex.Message);
 			}
 		}
 
@@ -2079,7 +2087,9 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 else
                 {
+                    this.treeView_Navigate.关联表单 = new SheetSet();
                     this.treeView_Navigate.Nodes.Clear();
+                    this.NavTreeName = "";
                 }
                 #endregion
 				#endregion
@@ -2119,6 +2129,11 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 // This path needs RptTables. AddNormTable supplies the wizard's list, while the
                 // double-click path passes null and relies on FILECONTENT already existing.
+                if (RptTables == null)
+                {
+                    Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("表单有错误，无法设置");
+                    return;
+                }
                 this._ResourceTables = RptTables.ToArray();
                 this.LoadColumns(this._ResourceTables);
                 this.ViewID = ID;
