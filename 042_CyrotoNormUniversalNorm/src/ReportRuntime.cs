@@ -1904,12 +1904,13 @@ namespace Cyroto.Norm.UniversalNorm
                 if (!string.IsNullOrEmpty(ParentWhere))
                 {
                     string TopItems = "";
+                    string PageSelectItems = SelectItems;
 
                     if (TopOne)
                     {
                         if (ContextCache.ServerLoginInfos.ServerLoginInfo.DataBaseType.Trim().ToLower() != "sqlite")
                         {
-                            SelectItems = " top 1 " + SelectItems;
+                            PageSelectItems = " top 1 " + SelectItems;
 
                             TopItems = "";
                         }
@@ -1920,7 +1921,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                     }
 
-                    Sql = "select " + SelectItems + " from " + TableName + " where " + ParentWhere + "";
+                    Sql = "select " + PageSelectItems + " from " + TableName + " where " + ParentWhere + "";
                     Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
                     DataSet TempSet = DACClient.GetDataSet(Sql);
@@ -2470,6 +2471,11 @@ namespace Cyroto.Norm.UniversalNorm
             if (MainSet.Tables[0].Rows.Count > 1)
             {
                 //显示多条数据的选择窗口
+                if (CellRowsDialog != null && !CellRowsDialog.IsDisposed)
+                {
+                    CellRowsDialog.Close();
+                    CellRowsDialog.Dispose();
+                }
                 CellRowsDialog = new MainOrREFTblDataSelect();
 
                 CellRowsDialog.StartPosition = FormStartPosition.Manual;
@@ -3232,7 +3238,7 @@ namespace Cyroto.Norm.UniversalNorm
                         Sheet.CopyRange(offsetRow - contentCount, 0, offsetRow, 0, contentCount, Sheet.ColumnCount, false);
 
 
-                        for (int k = 0; k < 2; k++)
+                        for (int k = 0; k < contentCount; k++)
                         {
                             int z = offsetRow + k;
                             int y = z - contentCount;
@@ -3257,7 +3263,7 @@ namespace Cyroto.Norm.UniversalNorm
                         Sheet.AddRows(offsetTop, contentCount);
 
 
-                        for (int k = 0; k < 2; k++)
+                        for (int k = 0; k < contentCount; k++)
                         {
                             int z = offsetTop + k;
                             int y = z - contentCount;
@@ -4683,6 +4689,7 @@ namespace Cyroto.Norm.UniversalNorm
 
                     //先清空当前的动态树
                     this.TabPage_RuntimeTree.Controls.Clear();
+                    cyrotoTreeView_RimtimeTree.Dispose();
 
                     //new一个YqunTreeView对象.
 
@@ -4714,6 +4721,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 //清空当前导航树
                 this.TabPage_RuntimeTree.Controls.Clear();
+                cyrotoTreeView_RimtimeTree.Dispose();
 
                 //new一个YqunTreeView对象.
 
