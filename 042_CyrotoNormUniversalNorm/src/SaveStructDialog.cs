@@ -2,7 +2,8 @@
  * Lets the user tick data tables, then rebuilds each table's database structure and reloads the
  * client cache, logging progress in the report box. Tables come from SYS_NORM_TABLES through
  * LoadCheckItems, or from SYS_NORM_INPUT through LoadInputViewCheckItems. The OK path runs Check,
- * then the OnOKing hooks, then StartSave, which runs Start on a new thread, then the OnOKed hooks.
+ * then the OnOKing hooks, then StartSave, whose new thread hands Start to the UI thread, then the
+ * OnOKed hooks.
  * StartFromOut is the unattended path: it ticks every table, forces drop-and-rebuild mode, runs
  * Start on the caller's thread and closes. The ShowMessage flag is shared with the checkbox
  * handler, and it must be cleared before the checkbox is set in code so that no warning pops up.
@@ -70,8 +71,8 @@ namespace Cyroto.Norm.UniversalNorm
 
         /// <summary>
         /// Order matters: validation first, then OnOKing, which can veto the run, then the sync.
-        /// StartSave returns as soon as the thread starts, so OnOKed fires while tables may still
-        /// be syncing.
+        /// StartSave returns as soon as the thread starts, so OnOKed fires before the tables are
+        /// synced.
         /// </summary>
         protected virtual void button_OK_Click(object sender, EventArgs e)
         {
@@ -110,8 +111,8 @@ namespace Cyroto.Norm.UniversalNorm
         public void StartSave()
         {
             ThreadStart ts = new ThreadStart(this.Start);
-            Thread th = new Thread(ts);
-            th.Start();
+            this.th = new Thread(ts);
+            this.th.Start();
         }
         /// <summary>
         /// Passing null with SelectedAll true loads every SYS_NORM_TABLES row already ticked.
@@ -136,6 +137,11 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         private void Start()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(this.Start));
+                return;
+            }
             try
             {
                 // Disabling the close box and both buttons keeps the dialog from being closed or
