@@ -1725,13 +1725,12 @@ namespace Cyroto.Norm.UniversalNorm
 
         #region 打包
         /// <summary>
-        /// Runs the whole export and packaging on a separate thread so the click handler returns at
-        /// once. That thread reads the controls and moves the progress bars.
+        /// Runs the whole export and packaging on the UI thread, which reads the controls and
+        /// moves the progress bars.
         /// </summary>
         private void button_Excute_Click(object sender, EventArgs e)
         {
-            Thread thread = new Thread(Excute);
-            thread.Start();
+            Excute();
         }
 
         #endregion
@@ -2039,7 +2038,7 @@ namespace Cyroto.Norm.UniversalNorm
 
 
                         ///受SQL2005 CTE语法限制，只能以:+索引排序
-                        if (ParentNode == NewNode.Parent)
+                        if (ParentNode == NewNode.Parent && DestinationNodeValue.TypeFlag == "@SOLCONTENT")
                         {
                             Value1.Value5 = DestinationNodeValue.Value5;
                             DestinationNodeValue.Value5 = NewNodeValue.Value5;
@@ -2063,6 +2062,14 @@ namespace Cyroto.Norm.UniversalNorm
                     else
                     {
 
+                        // A folder dropped onto itself or one of its subfolders stays where it is.
+                        for (TreeNode p = DestinationNode; p != null; p = p.Parent)
+                        {
+                            if (p == NewNode)
+                            {
+                                return;
+                            }
+                        }
                         // Moving a folder onto the root gives it a new top-level code and appends
                         // it. DragSameFolder copies its whole subtree with fresh codes.
                         if (DestinationNodeValue.TypeFlag == "@TOPNODE")
@@ -2226,7 +2233,7 @@ namespace Cyroto.Norm.UniversalNorm
                     {
 
                         // Content keeps its Code and Flag. Its folder link Value1 becomes the new
-                        // folder's code, and its ID becomes a new GUID.
+                        // folder's code, and its ID is kept.
                         TreeNode InputToNode1 = new TreeNode(dablenodeValue.Text, 1, 1);
                         Selection Value2 = new Selection();
                         Value2.Text = dablenodeValue.Text;
@@ -2234,7 +2241,7 @@ namespace Cyroto.Norm.UniversalNorm
                         Value2.Flag = dablenodeValue.Flag;
                         Value2.Value1 = Code;
                         Value2.Code = dablenodeValue.Code;
-                        Value2.ID = Guid.NewGuid().ToString();
+                        Value2.ID = dablenodeValue.ID;
                         Value2.Value5 = Value1.Value5 + (InputToNode.Nodes.Count + 1);
                         InputToNode1.Tag = Value2;
                         InputToNode.Nodes.Add(InputToNode1);
@@ -2521,6 +2528,7 @@ namespace Cyroto.Norm.UniversalNorm
                 string c = Path.GetTempFileName();
                 FileIO.WriteFile(b, c);
                 this.AssIcon = Icon.ExtractAssociatedIcon(c);
+                File.Delete(c);
                 pictureBox_ICO.Invalidate();
                 #endregion
 
@@ -2690,7 +2698,7 @@ namespace Cyroto.Norm.UniversalNorm
         }
         #endregion
         /// <summary>
-        /// Runs on the worker thread. It picks the solution path the same way SaveSolution does and
+        /// Runs on the UI thread. It picks the solution path the same way SaveSolution does and
         /// passes the chosen output type, .exe or .bak.
         /// </summary>
         private void Excute()
@@ -2885,6 +2893,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             // Packaging runs only after every staging step has finished.
             Package(SolutionPath,IsExe);
+            if (progressBar_Main.Value == 0) return;
 
             progressBar_Main.Value = 100;
             string mark = "打包完成!";
