@@ -234,8 +234,8 @@ namespace Cyroto.Norm.UniversalNorm
                 // Args.Handled is not read back on this path, unlike the navigator path.
                 this.OnButtonClicked(this.toolStrip_Tools, Args); 
             }
-            catch
-            { }
+            catch (Exception ex)
+            { MessageBox.Show(ex.Message); }
         }
         private void dataViewNavigater1_ButtonClick(object sender, NavigatorButtonClickEventArgs e)
         {
@@ -256,8 +256,11 @@ namespace Cyroto.Norm.UniversalNorm
                 // click.
                 e.Handled = Args.Handled;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                e.Handled = true;
+                MessageBox.Show(ex.Message);
+            }
         }
         /// <summary>
         /// 设置宽度
