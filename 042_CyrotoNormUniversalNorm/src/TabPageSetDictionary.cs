@@ -73,7 +73,8 @@ namespace Cyroto.Norm.UniversalNorm
         }
 
         /// <summary>
-        /// Any exception ends the loop and is ignored, leaving whatever tabs were added so far.
+        /// Any exception ends the loop and is shown in a message box, leaving whatever tabs were
+        /// added so far.
         /// </summary>
         private void TabPageSetDictionary_Load(object sender, EventArgs e)
         {
@@ -115,8 +116,9 @@ namespace Cyroto.Norm.UniversalNorm
                 mainsmartTabControl.SelectedIndex = 0;
                 mainsmartTabControl_SelectedIndexChanged(null, null);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, this.Text);
             }
         }
 
@@ -126,12 +128,14 @@ namespace Cyroto.Norm.UniversalNorm
             // Passes the current tab's tree and a mode text to frmDicEdit, shown modally.
             Cyroto.Client.DicDesigner.frmDicEdit fde = new Cyroto.Client.DicDesigner.frmDicEdit(this.tvwDic, "添加类别");
             fde.ShowDialog();
+            fde.Dispose();
         }
         //类别修改
         private void 修改类别MToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Cyroto.Client.DicDesigner.frmDicEdit fde = new Cyroto.Client.DicDesigner.frmDicEdit(this.tvwDic, "修改类别");
             fde.ShowDialog();
+            fde.Dispose();
         }
         //类别删除
         private void 删除类别DToolStripMenuItem_Click(object sender, EventArgs e)
@@ -168,12 +172,14 @@ namespace Cyroto.Norm.UniversalNorm
         {
             Cyroto.Client.DicDesigner.frmDicEdit fde = new Cyroto.Client.DicDesigner.frmDicEdit(this.tvwDic, "添加字典项");
             fde.ShowDialog();
+            fde.Dispose();
         }
         //字典项修改
         private void 修改字典项MToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Cyroto.Client.DicDesigner.frmDicEdit fde = new Cyroto.Client.DicDesigner.frmDicEdit(this.tvwDic, "修改字典项");
             fde.ShowDialog();
+            fde.Dispose();
         }
         //字典项删除
         private void 删除字典项DToolStripMenuItem_Click(object sender, EventArgs e)
@@ -273,13 +279,17 @@ namespace Cyroto.Norm.UniversalNorm
                 DataTable dt = null;
                 dt = Cyroto.Client.BizCommon.GetDataTable();
                 TreeNode node = e.Node;
+                if (e.Button == MouseButtons.Right)
+                {
+                    node.TreeView.SelectedNode = node;
+                }
                 Cyroto.Client.Selection sel = (Cyroto.Client.Selection)node.Tag;               
                 if (node.Text == "快捷字典列表")
                 {
                     if (e.Button == MouseButtons.Right)
                     {
                         // At the root, only item 0 (add category) stays enabled.
-                        this.popMenu.Show(e.X, e.Y);
+                        this.popMenu.Show(node.TreeView, e.X, e.Y);
                         this.popMenu.Items[0].Enabled = true;
                         for (int i = 1; i < this.popMenu.Items.Count; i++)
                         {
@@ -344,7 +354,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // items, 3 is the separator (never toggled), 4 to 6 are entry items.
                 if (e.Button == MouseButtons.Right)
                 { 
-                    this.popMenu.Show(e.X, e.Y);
+                    this.popMenu.Show(node.TreeView, e.X, e.Y);
                     // A category allows editing or deleting itself and adding an entry, but not
                     // editing or deleting entries.
                     if (e.Node.Level == 1)
