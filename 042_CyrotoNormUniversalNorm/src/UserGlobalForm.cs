@@ -186,7 +186,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             // The panel auto-sizes as items are added, so the form height follows it. For example,
             // a 195-pixel panel and a 23-pixel button give a client height of 228.
-            this.ClientSize = new Size(this.Width, cyrotoPanel1.Height + button_OK.Height+10);
+            this.ClientSize = new Size(this.ClientSize.Width, cyrotoPanel1.Height + button_OK.Height+10);
         }
 
         private void button_OK_Click(object sender, EventArgs e)
@@ -209,7 +209,7 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         NormCardItem normItem = c as NormCardItem;
                         string strPlatForm = normItem.PlatformField;
-                        string strValue = normItem.Getvalue().ToString();
+                        object strValue = normItem.Getvalue();
                         string strRealValue = "";
                         if (strValue != null)
                         {
