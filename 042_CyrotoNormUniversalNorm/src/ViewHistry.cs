@@ -114,6 +114,7 @@ namespace Cyroto.Norm.UniversalNorm
                 Boolean LoadSheet = this.LoadInputView(sheetCtl, this.SheetID);
                 if (!LoadSheet)
                 {                    
+                    Cyroto.Interfaces.ToolTipUtility.CloseTip();
                     ClassBases.MessageBoxs.ShowWarningMessage("表单样式不存在，无法打开数据!");            
                     return;
                 }
