@@ -180,8 +180,9 @@ namespace Cyroto.Client.PersonPayout
 					this.BindGrid();
 				}
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				MessageBox.Show(ex.Message,"提示",MessageBoxButtons.OK,MessageBoxIcon.Hand);
 			}
 		}
 		#endregion
