@@ -147,7 +147,7 @@ namespace CellInputClass
                string content = tag[i].Content;
                string[] nameSplit = Spliter.SplitString(content, ".");
                string fldName = nameSplit[1];
-               dr[fldName] =Sheet.Cells[x,y].Value;
+               dr[fldName] =Sheet.Cells[x,y].Value ?? DBNull.Value;
                
           }
 //保存数据
@@ -199,7 +199,7 @@ namespace CellInputClass
                     string content = tag[i].Content;
                     string[] nameSplit = Spliter.SplitString(content, ".");
                     string fldName = nameSplit[1];
-                    dataRow[fldName] = Sheet.Cells[x, y].Value;
+                    dataRow[fldName] = Sheet.Cells[x, y].Value ?? DBNull.Value;
                 }
 
                 //保存数据
