@@ -1,7 +1,7 @@
 /*
  * Animates the ticker on each timer tick. Every on-screen copy of an item is shifted, and the
  * whole area is redrawn straight onto a Graphics from CreateGraphics. The oldest copy is dropped
- * once it has left at the left side, and the next item is queued when enough gap has opened. Each
+ * once it has left the area, and the next item is queued when enough gap has opened. Each
  * occurrence of an item index in TextFramesScrolling pairs, in order, with one entry in that
  * item's XOffSets. The pointer hit test walks the same two lists.
  */
@@ -53,7 +53,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 			IncrementScrollingTextFramesPosition();
 			// Drawing comes after the move and before the drop and add steps, so a copy added on
 			// this tick is first moved and drawn on the next one.
-			DrawScrollingText(CreateGraphics());
+			using (Graphics g = CreateGraphics()) DrawScrollingText(g);
 			RemoveFinishedScrollingText();
 			AddOnNewScrollingText();
 		}
@@ -184,7 +184,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 		}
 
 		/// <summary>
-		/// Only the oldest copy is checked, and only against the left edge. Both lists lose their
+		/// Only the oldest copy is checked, against the edge it leaves by. Both lists lose their
 		/// first entry together, so the pairing used by NumOfSameElement still holds.
 		/// </summary>
 		private void RemoveFinishedScrollingText()
@@ -195,7 +195,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 				int iCheckIfScrollIsStillInScrollingRegion = (int)(TextFramesScrolling[0]);
 				TextFrame textFrame = (TextFrame)TextFrames[iCheckIfScrollIsStillInScrollingRegion];
 				
-				if (textFrame.XOffSets[0] + textFrame.TextSize.Width <= ClientRectangle.Left)
+				if (ScrollDirection == ScrollDirection.LeftToRight ? textFrame.XOffSets[0] >= ClientRectangle.Right : textFrame.XOffSets[0] + textFrame.TextSize.Width <= ClientRectangle.Left)
 				{
 					textFrame.XOffSets.RemoveAt(0);
 					TextFramesScrolling.RemoveAt(0);
