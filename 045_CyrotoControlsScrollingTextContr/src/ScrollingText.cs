@@ -176,7 +176,8 @@ namespace Cyroto.Controls.ScrollingTextControl
 			{
 				TextFrame tempTextFrame = (TextFrame)TextFrames[i];
 				tempTextFrame.XOffSets.Clear();
-				tempTextFrame.TextSize = CreateGraphics().MeasureString(tempTextFrame.Text, Font);
+				using (Graphics g = CreateGraphics())
+					tempTextFrame.TextSize = g.MeasureString(tempTextFrame.Text, Font);
 			}
 
 			//	We're gonna plot this then
@@ -244,7 +245,7 @@ namespace Cyroto.Controls.ScrollingTextControl
 																textFrame.YOffset,
 																textFrame.TextSize.Width, 
 																ClientRectangle.Height - textFrame.YOffset);
-						Graphics g = this.CreateGraphics();
+						using (Graphics g = this.CreateGraphics())
 						g.DrawLine(Pens.Red, 
 									TextRect.Left, TextRect.Bottom - 5,
 									TextRect.Right, TextRect.Bottom - 5);
