@@ -161,6 +161,8 @@ namespace FileManage
             DataTable dt;
             Notify notify;
 
+            NotifyBottom = 0;
+
             if (bAlertFile)
             {
                 if (this.add.Visible)
@@ -204,9 +206,8 @@ namespace FileManage
                             else
                             {
                                 // Each later popup sits one NotifyHeight (80) above the previous
-                                // one, so 586 becomes 506. NotifyBottom is never reset here, so a
-                                // repeated run keeps stacking upward from where the last run
-                                // stopped.
+                                // one, so 586 becomes 506. NotifyBottom is reset at the start of
+                                // each run, so a repeated run stacks from the same origin.
                                 NotifyBottom = NotifyBottom - NotifyHeight;
                             }
                         }
@@ -462,8 +463,8 @@ namespace FileManage
         }
 
         /// <summary>
-        /// Every call attaches another ContentClick handler to each live popup in the slots,
-        /// including popups kept from earlier runs.
+        /// Every call attaches one ContentClick handler to each live popup in the slots,
+        /// replacing any attached by an earlier call.
         /// </summary>
         public void PopNotify()
         {
@@ -471,6 +472,7 @@ namespace FileManage
             {
                 if (noti != null && !noti.IsDisposed)
                 {
+                    noti.ContentClick -= new EventHandler(notify_ContentClick);
                     noti.ContentClick +=new EventHandler(notify_ContentClick);
                     // The three values are passed straight to Notify.Show. The popup class is not
                     // shown here, so their exact meaning is left to that class.
@@ -769,11 +771,19 @@ namespace FileManage
                 dlg.FileVisible = false;
                 dlg.IsRunDialog = true;
                 // The status is reset to pending review on the in-memory row before the dialog
-                // opens, so it is already changed even if the dialog is cancelled.
+                // opens, and restored if the dialog is cancelled.
+                DataRowState oldRowState = currentRow.RowState;
+                object oldState = currentRow["STATENOW"];
                 currentRow["STATENOW"] = "待审核";
                 if (dlg.ShowDialogEx(currentRow, controlCols) == DialogResult.OK)
                 {
 
+                }
+                else
+                {
+                    currentRow["STATENOW"] = oldState;
+                    if (oldRowState == DataRowState.Unchanged)
+                        currentRow.RejectChanges();
                 }
             } 
         }
@@ -851,13 +861,25 @@ namespace FileManage
         {
             bAlertFile = false;
             bAlertExam = true;
+            ClearNotifys();
             this.RunSTA();
         }
         private void fileAlert_Click(object sender, EventArgs e)
         {
             bAlertFile = true;
             bAlertExam = false;
+            ClearNotifys();
             this.RunSTA();
+        }
+
+        private void ClearNotifys()
+        {
+            for (int i = 0; i < Notifys.Length; i++)
+            {
+                if (Notifys[i] != null && !Notifys[i].IsDisposed)
+                    Notifys[i].Close();
+                Notifys[i] = null;
+            }
         }
 
         /// <summary>
@@ -1115,10 +1137,10 @@ namespace FileManage
                                  }
                              }
                              int rows = (int)Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { dtUpdate });
-                             // Exactly one updated row counts as success. If several rows had
-                             // pending changes, the save reports failure and none of the local
-                             // changes are accepted.
-                             if (rows == 1)
+                             // Success means every row with pending changes was updated. If
+                             // fewer rows were updated, the save reports failure and none of the
+                             // local changes are accepted.
+                             if (rows == dtUpdate.Rows.Count)
                              {
                                  // Accepting changes only on success means a failed save leaves
                                  // the row marked modified, so the next save attempt sends it
@@ -1168,8 +1190,7 @@ namespace FileManage
                 string strID=Guid.NewGuid().ToString();
                 newrow["ID"] = strID;
 
-                // When no matching work record exists, the entry is still inserted, holding only
-                // its new ID.
+                // When no matching work record exists, no entry is inserted.
                 if (dtJob != null && dtJob.Rows.Count > 0)
                 {
                     newrow["WORKLIST"] = dtJob.Rows[0]["MNGCODE"];
@@ -1179,6 +1200,11 @@ namespace FileManage
                     newrow["PERIOD"] = dtJob.Rows[0]["PERIOD"];
                     newrow["FILESCORE"] = dtJob.Rows[0]["FILESCORE"];
                     newrow["FILENAME"] = row ["FILECODE"];
+                }
+                else
+                {
+                    FrameManager.ShowWarning(Strmsg);
+                    return false;
                 }
                 dt.Rows.Add(newrow);
 

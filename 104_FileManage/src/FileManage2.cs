@@ -256,9 +256,17 @@ namespace FileManage
                     dlgsave.FileVisible = false;
 
                     dlgsave.IsRunDialog = true;
+                    DataRowState oldRowState = currentRow.RowState;
+                    object oldState = currentRow["STATENOW"];
                     currentRow["STATENOW"] = "待审核";
                     if (dlgsave.ShowDialogEx(currentRow, sc2) == DialogResult.OK) 
                     {
+                    }
+                    else
+                    {
+                        currentRow["STATENOW"] = oldState;
+                        if (oldRowState == DataRowState.Unchanged)
+                            currentRow.RejectChanges();
                     }
             }
         }
@@ -362,7 +370,7 @@ namespace FileManage
 				    }
                 );
 
-                if (rows == 1)
+                if (rows == dt.Rows.Count)
                 {
                     dtTemp.AcceptChanges();
                     return true;
@@ -495,6 +503,11 @@ namespace FileManage
                      newdr["FILESCORE"] = dt.Rows[0]["FILESCORE"];
                      newdr["FILENAME"] = row["FILECODE"];
 
+                 }
+                 else
+                 {
+                     FrameManager.ShowWarning(Strmsg);
+                     return false;
                  }
                  NewTb.Rows.Add(newdr);
 
@@ -713,6 +726,7 @@ namespace FileManage
         {
             bAlertFile = true;
             bAlertExam = false;
+            ClearNotifys();
             RunSTA();
         }
 
@@ -735,6 +749,7 @@ namespace FileManage
             Exception e1;
             string clcs;
             string cwjs;
+            this.NotifyBottom = 0;
             if (bAlertFile)
             {
                 if (add.Visible)
@@ -941,6 +956,7 @@ namespace FileManage
                 {
                     if (!notify.IsDisposed)
                     {
+                        notify.ContentClick -= new EventHandler(this.notify_ContentClick);
                         notify.ContentClick += new EventHandler(this.notify_ContentClick);
                         notify.Show(500, 10000, 500);
                     }
@@ -997,7 +1013,18 @@ namespace FileManage
         {
             bAlertFile = false;
             bAlertExam = true;
+            ClearNotifys();
             RunSTA();
+        }
+
+        private void ClearNotifys()
+        {
+            for (int i = 0; i < Notifys.Length; i++)
+            {
+                if (Notifys[i] != null && !Notifys[i].IsDisposed)
+                    Notifys[i].Close();
+                Notifys[i] = null;
+            }
         }
 
         /// <summary>
