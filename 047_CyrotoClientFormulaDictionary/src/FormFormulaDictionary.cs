@@ -80,6 +80,7 @@ namespace Cyroto.Client.FormulaDictionary
                     row["EXPRESSION"] = FROM.Str;
                 }
             }
+            FROM.Dispose();
         }
 
         /// <summary>
