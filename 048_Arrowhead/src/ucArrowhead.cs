@@ -34,14 +34,14 @@ namespace Arrowhead
         public ucArrowhead()
         {
             InitializeComponent();
+            // Colour and direction defaults are set at construction, so values assigned through
+            // XmlDoc before the control loads are kept.
+            c = Color.FromArgb(0, 51, 102);
+            headArrowhead = head.Left;
         }
         private void ucArrowhead_Load(object sender, EventArgs e)
         {
 
-            // Colour and direction are set on Load, so values assigned through XmlDoc before the
-            // control loads are overwritten by these defaults.
-            c = Color.FromArgb(0, 51, 102);
-            headArrowhead = head.Left;
         }
         #endregion
 
@@ -157,8 +157,10 @@ namespace Arrowhead
                     // arrow outline.
                     dp.DashStyle = DashStyle.Solid;
                     e.Graphics.DrawPolygon(dp, pfArrowhead);
-                    SolidBrush sb = new SolidBrush(c);
-                    e.Graphics.FillPolygon(sb, pfArrowhead, FillMode.Alternate);
+                    using (SolidBrush sb = new SolidBrush(c))
+                    {
+                        e.Graphics.FillPolygon(sb, pfArrowhead, FillMode.Alternate);
+                    }
                 }
                 dp.Dispose();
             }

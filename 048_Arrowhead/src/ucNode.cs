@@ -33,10 +33,8 @@ namespace Arrowhead
         }
         private void ucNode_Load(object sender, EventArgs e)
         {
-            // Load always resets to 100 x 100, replacing any size assigned before the control
-            // loaded.
-            this.Width = 100;
-            this.Height = 100;
+            // The 100 x 100 default comes from InitializeComponent, so a size assigned through
+            // XmlDoc before the control loads is kept.
         }
         #endregion
 
