@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Xml;
+using System.Security;
 using Cyroto.Client.BizUI;
 
 namespace Arrowhead
@@ -45,9 +46,9 @@ namespace Arrowhead
             Font Form = new Font("宋体", 9);
             SolidBrush BColor = new SolidBrush(Color.Black);
             SizeF dataSize = e.Graphics.MeasureString(Data, Form);
-            // Average character width. An empty title divides by zero here, giving infinity or NaN
-            // rather than an exception.
-            float aSize = dataSize.Width / Data.Length;
+            // Average character width. An empty title gives zero here, so the text block takes no
+            // height.
+            float aSize = Data.Length == 0 ? 0 : dataSize.Width / Data.Length;
             float aHeight = dataSize.Height;
             float left = 0;//渲染水平坐标
 
@@ -64,6 +65,7 @@ namespace Arrowhead
             float wid = width < aSize ? aSize : width;
             RectangleF rect = new RectangleF(x, y, wid, test);
             e.Graphics.DrawString(Data, Form, BColor, rect, aFormat);
+            Form.Dispose(); BColor.Dispose(); aFormat.Dispose();
 
             try
             {
@@ -122,8 +124,8 @@ namespace Arrowhead
                 return "<msg><name>Node</name>"
                     + "<pos>" + this.Location.X.ToString() + "," + this.Location.Y.ToString() + "</pos>"
                     + "<size>" + this.Size.Width.ToString() + "," + this.Size.Height.ToString() + "</size>"
-                    + "<bizid>" + nodeBizID + "</bizid>"
-                    + "<nodetitle>" + nodeTitle + "</nodetitle>"
+                    + "<bizid>" + SecurityElement.Escape(nodeBizID) + "</bizid>"
+                    + "<nodetitle>" + SecurityElement.Escape(nodeTitle) + "</nodetitle>"
                     + "</msg>";
             }
             set
