@@ -43,7 +43,9 @@ namespace Cyroto.Client.RollCallDesiner
 				this.Load += new EventHandler(Desiner_Load);
 			}
 			catch
-			{}
+			{
+				throw;
+			}
 		}
 		private void Desiner_Load(object sender, EventArgs e)
 		{
@@ -222,7 +224,8 @@ namespace Cyroto.Client.RollCallDesiner
 		/// </summary>
 		public virtual void Open()
 		{
-            TextDialog Dlg = new TextDialog();
+            using (TextDialog Dlg = new TextDialog())
+            {
 			Dlg.ShowDialog();
 			if(Dlg.DialogResult != DialogResult.OK)
 				return;
@@ -233,6 +236,7 @@ namespace Cyroto.Client.RollCallDesiner
                 string Xml = dt.Rows[0]["EXPRESSION"].ToString();
 				Cell.XmlDocument = Xml;
 			}
+            }
 		}
         /// <summary>
         /// 打开已存的点名表
@@ -253,7 +257,8 @@ namespace Cyroto.Client.RollCallDesiner
 		public virtual void Design()
 		{
 			object CellTag = Cell.GetCellTag();
-            TextDialog Dlg = new TextDialog();
+            using (TextDialog Dlg = new TextDialog())
+            {
 			if(CellTag != null )
 			{
 				Dlg.ReturnValue = CellTag.ToString();
@@ -262,6 +267,7 @@ namespace Cyroto.Client.RollCallDesiner
 			if(Dlg.DialogResult != DialogResult.OK)
 				return;
 			Cell.SetCellTag(Dlg.ReturnValue);
+            }
 		}
 		/// <summary>
 		/// 保存
@@ -272,12 +278,14 @@ namespace Cyroto.Client.RollCallDesiner
             System.Data.DataTable table = (System.Data.DataTable)rowCount;
 			System.Data.DataRow dr = table.NewRow();
 			dr["ID"] = System.Guid.NewGuid().ToString();
-            NameDialog Dlg = new NameDialog();
+            using (NameDialog Dlg = new NameDialog())
+            {
 			Dlg.HereValueType = NameDialog.ValueType.Char;
 			Dlg.ShowDialog();
 			if(Dlg.DialogResult != DialogResult.OK)
 				return;
 			dr["DESCRIPTION"] = Dlg.Value;
+            }
 			
 			dr["EXPRESSION"] = Cell.XmlDocument;
 
