@@ -131,6 +131,11 @@ namespace CALVOZA
             gc.NowEditState = EditState.Adding;
             int idx = this.gridControl.Grid_View.FocusedRowHandle;
             DataRow curRow = this.gridControl.Grid_View.GetDataRow(idx);
+            if (curRow == null)
+            {
+                gc.NowEditState = EditState.NoEdit;
+                return;
+            }
             args.NowRow["CODE"] = this.GetNextCode("BIZ_MSP_CHGMS", "CODE", "");
             args.NowRow["CTCTNUM"] = curRow["CTCTNUM"];
             args.NowRow["LISTPRJ"] = curRow["LISTPRJ"];

@@ -132,6 +132,11 @@ namespace CALVOZA
             gc.NowEditState = EditState.Adding;
             int idx = this.gridControl.Grid_View.FocusedRowHandle;
             DataRow curRow = this.gridControl.Grid_View.GetDataRow(idx);
+            if (curRow == null)
+            {
+                gc.NowEditState = EditState.NoEdit;
+                return;
+            }
             // The code comes from the measurement table itself; the master row's CODE is kept as
             // LISTCODE.
             args.NowRow["CODE"] = this.GetNextCode("BIZ_MSP_DAYLISTMS", "CODE", "");

@@ -46,8 +46,7 @@ namespace CALVOZA
 
         public override void GridTree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            // Any exception raised up to the read-only step is caught and dropped without a
-            // message.
+            // Any exception raised up to the read-only step is caught and its message is shown.
             try
             {
                 // The tag is read with as, so a node without a Selection tag gives null here.
@@ -82,7 +81,7 @@ namespace CALVOZA
                 this.SetColumnOlnyRead();
 
             }
-            catch (Exception rr) { }
+            catch (Exception rr) { MessageBox.Show(rr.Message); }
             if (this.tabControl1.Controls.Count == 0)
             {
                 return;
@@ -133,6 +132,11 @@ namespace CALVOZA
             // The parent is the main grid's focused row when the add completes, so the new record
             // belongs to whichever item is focused then.
             DataRow Parrow = this.gridControl.Grid_View.GetDataRow(rHandle);
+            if (Parrow == null)
+            {
+                grid.NowEditState = EditState.Browse;
+                return;
+            }
 
             // CTCTNUM and LISTPRJ are copied as they are, and the parent's CODE goes into
             // LISTCODE.
