@@ -143,7 +143,7 @@ namespace CALVOZA
 		{
 			// A contract node with any descendants, counted recursively, is rejected, so rows are
 			// only added under leaf contracts.
-			int m = TopTree.SelectedNode.GetNodeCount(true);
+			int m = TopTree.SelectedNode==null ? 0 : TopTree.SelectedNode.GetNodeCount(true);
 			if(m > 0 )
 			{
 				FrameManager.ShowWarning("该节点有子节点，请选中最低级节点！");

@@ -147,7 +147,7 @@ namespace CALVOZA
 		{
 			// Only a leaf section node is accepted: GetNodeCount(true) counts all descendants, so
 			// any child at all stops the add.
-			int count=TopTree.SelectedNode.GetNodeCount(true);
+			int count=TopTree.SelectedNode==null ? 0 : TopTree.SelectedNode.GetNodeCount(true);
 			if(count>0)
 			{
 				FrameManager.ShowWarning("该节点有子节点，请选中最低级节点！");
