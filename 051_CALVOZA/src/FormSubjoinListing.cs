@@ -152,7 +152,7 @@ namespace CALVOZA
 		{
 			// Only a leaf contract is accepted; GetNodeCount(true) counts every descendant, so any
 			// child at any depth refuses the request.
-			int NodeCount =this.TopTree .SelectedNode.GetNodeCount (true);
+			int NodeCount =this.TopTree .SelectedNode==null ? 0 : this.TopTree .SelectedNode.GetNodeCount (true);
 			if(NodeCount>0)
 			{
                 FrameManager.ShowWarning("该节点有子节点，请选中最低级节点！");
