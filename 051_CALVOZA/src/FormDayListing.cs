@@ -209,8 +209,8 @@ namespace CALVOZA
 			// The rows are saved first so they exist in the database before their CODE is written
 			// by id below.
 			SaveNew();
-			gridControl.NowEditState=EditState.Modify;
 			gridControl.NowEditState=EditState.Browsed;
+			gridControl.NowEditState=EditState.Modify;
 			for(int i=0;i<cts.Length;i++)
 			{
 				if(cts[i]==null)
@@ -222,7 +222,7 @@ namespace CALVOZA
 				//更新数据库
 				this.gridControl.SaveCellUpdateBySql("BIZ_MSP_DAYLIST.CODE",newcode,cts[i]["ID"].ToString());
 			}
-			gridControl.NowEditState=EditState.Modify;
+			gridControl.NowEditState=EditState.Browsed;
 			// The method always returns null; its rows were already added and saved here.
 			return null ;
 

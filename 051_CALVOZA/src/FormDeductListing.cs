@@ -220,8 +220,8 @@ namespace CALVOZA
 
             // Saving comes before code assignment, since codes are written back by row ID.
             SaveNew();
-            gridControl.NowEditState = EditState.Modify;
             gridControl.NowEditState = EditState.Browsing;
+            gridControl.NowEditState = EditState.Modify;
 
             for (int i = 0; i < rss.Length; i++)
             {
@@ -237,7 +237,7 @@ namespace CALVOZA
                 gridControl.SaveCellUpdateBySql("BIZ_MSP_DDCTLIST.CODE", Code, rss[i]["ID"].ToString());
             }
 
-            gridControl.NowEditState = EditState.Modify;
+            gridControl.NowEditState = EditState.Browsing;
             // Returns null in every case.
             return null;
         }

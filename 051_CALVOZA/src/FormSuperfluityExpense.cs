@@ -187,8 +187,8 @@ namespace CALVOZA
 
             // Rows are saved first so that the code loop can update them by ID.
             SaveNew();
-            gridControl.NowEditState = EditState.Modify;
             gridControl.NowEditState = EditState.Browsing;
+            gridControl.NowEditState = EditState.Modify;
 
             for (int i = 0; i < rss.Length; i++)
             {
@@ -204,7 +204,7 @@ namespace CALVOZA
                 gridControl.SaveCellUpdateBySql("BIZ_MSP_SUPLIST.CODE", Code, rss[i]["ID"].ToString());
             }
 
-            gridControl.NowEditState = EditState.Modify;
+            gridControl.NowEditState = EditState.Browsing;
             // Always returns null; results appear through GridData.
             return null;
         }

@@ -378,8 +378,8 @@ namespace CALVOZA
             // The rows are saved before any code is generated; the loop below then updates the
             // saved rows by their ID.
             SaveNew();
-            gridControl.NowEditState = EditState.Modify;
             gridControl.NowEditState = EditState.Browsing;
+            gridControl.NowEditState = EditState.Modify;
 
             for (int i = 0; i < rss.Length; i++)
             {
@@ -396,7 +396,7 @@ namespace CALVOZA
                 gridControl.SaveCellUpdateBySql("BIZ_PRG_PARTLIST.CODE", Code, rss[i]["ID"].ToString());
             }
 
-            gridControl.NowEditState = EditState.Modify;
+            gridControl.NowEditState = EditState.Browsing;
             // Always returns null, whether rows were added or not; the new rows reach the grid
             // through GridData.
             return null;
