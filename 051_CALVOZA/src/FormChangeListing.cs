@@ -190,7 +190,7 @@ namespace CALVOZA
 				// If an id already exists for this contract and code, the code is skipped, which
 				// keeps one row per contract and bill.
 				object interiorNum=Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{"select id from BIZ_MSP_CHGLIST where CTCTNUM = '" + SqlText.Escape(sublistnum) + "' AND LISTPRJ = '"+SqlText.Escape(code)+"'"});
-				if(interiorNum==null)
+				if(interiorNum==null && list.IndexOf(list[i])==i)
 				{									
 					// Chapter number and unit come from the first dictionary row with this code.
 					DataTable tablename = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","GetDataTable",new object[]{"select chapternum,listunit from BIZ_CDR_CHGLIST where code = '"+SqlText.Escape(code)+"'"}) as DataTable;			

@@ -185,7 +185,7 @@ namespace CALVOZA
 				string code=lst[i].ToString();
 				//查询有没有重复的
 				object obj=CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{"select id from BIZ_MSP_DAYLIST where CTCTNUM = '"+SqlText(ctcttnum)+"' AND LISTPRJ = '"+SqlText(code)+"'"});
-				 if(obj==null)
+				 if(obj==null && lst.IndexOf(lst[i])==i)
 				{
 					//查出核心表的分章节编号
 					obj=CallService("Cyroto.BO.LoginBO.dll","GetDataTable",new object[]{"select chapternum,listunit from BIZ_CDR_DAYLISTMS where code = '"+SqlText(code)+"'"});

@@ -197,7 +197,7 @@ namespace CALVOZA
                 // If the section already has a row for this setting, the slot stays null and no
                 // row or code is made.
                 object obj = Agent.CallService(implementAssemblyName, "ExcuteScalar", new object[] { "select id from BIZ_MSP_DDCTLIST where CTCTNUM = '" + EscapeSql(CTCTNUM) + "' AND LISTPRJ = '" + EscapeSql(LISTPRJ) + "'" });
-                if (obj == null)
+                if (obj == null && al.IndexOf(al[i]) == i)
                 {
                     // The setting's code must have a row in BIZ_CDR_DDCTLIST; chapter and unit
                     // come from the first row returned, with the unit read through a

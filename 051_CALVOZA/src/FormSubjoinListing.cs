@@ -199,7 +199,7 @@ namespace CALVOZA
                 // existing entries are not duplicated.
                 object o = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", "select id from BIZ_MSP_SUBLIST where CTCTNUM = '" + SqlText(CTCTNUM) + "' AND LISTPRJ = '" + SqlText(code) + "'");
 
-				if(o == null)
+				if(o == null && List.IndexOf(List[i]) == i)
 				{
                     DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select chapternum,listunit from BIZ_CDR_SUBLIST where code = '" + SqlText(code) + "'") as DataTable;
                     // This assumes BIZ_CDR_SUBLIST has a row for the code and takes only the first

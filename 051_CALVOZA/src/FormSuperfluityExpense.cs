@@ -164,7 +164,7 @@ namespace CALVOZA
                 // A setting already linked to this section keeps a null slot and gets no new row
                 // or code.
                 object obj = Agent.CallService(implementAssemblyName, "ExcuteScalar", new object[] { "select id from BIZ_MSP_SUPLIST where CTCTNUM = '" + EscapeSql(CTCTNUM) + "' AND LISTPRJ = '" + EscapeSql(LISTPRJ) + "'" });
-                if (obj == null)
+                if (obj == null && al.IndexOf(al[i]) == i)
                 {
                     // The ticked value is looked up as a code in BIZ_CDR_SUPLIST; each ticked code
                     // needs a row there, and only the first returned row is read.

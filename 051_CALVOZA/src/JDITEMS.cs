@@ -364,7 +364,7 @@ namespace CALVOZA
                 // When a row for this section and item already exists, its rss slot stays null, so
                 // running New again adds no second row for that pair.
                 object obj = Agent.CallService(implementAssemblyName, "ExcuteScalar", new object[] { "select id from BIZ_PRG_PARTLIST where OFCONT = '" + EscapeSql(OFCONT) + "' AND SUNPRJ = '" + EscapeSql(SUNPRJ) + "'" });
-                if (obj == null)
+                if (obj == null && al.IndexOf(al[i]) == i)
                 {
                     DataRow dr = gridControl.GridData.Tables[0].NewRow();
                     dr["ID"] = System.Guid.NewGuid().ToString();
