@@ -162,7 +162,7 @@ namespace CALVOZA
             // GetNodeCount(true) counts all descendants, so any contract node with children is
             // rejected and rows can only be added under a lowest-level contract; this check runs
             // before the contract selection check.
-            int i = this.TopTree.SelectedNode.GetNodeCount(true);
+            int i = this.TopTree.SelectedNode == null ? 0 : this.TopTree.SelectedNode.GetNodeCount(true);
             if (i > 0)
             {
                 Cyroto.Client.BizUI.FrameManager.ShowWarning("该节点有子节点，请选中最低级节点！");
