@@ -184,25 +184,33 @@ namespace CALVOZA
 					DataTable dtMain=((DataTable)gridControl.Grid_Control.DataSource);
 					
 					// Finds the focused item's row in the main grid's bound table by both keys.
-					DataRow[] drMain = dtMain.Select("CTCTNUM = '"+ctctnum+"' AND  LISTPRJ = '"+prjcode + "'");
+					DataRow[] drMain = dtMain.Select("CTCTNUM = '"+SqlText.Escape(ctctnum)+"' AND  LISTPRJ = '"+SqlText.Escape(prjcode) + "'");
 
 					// The main grid is in NewAdded only for the SaveUpdate below, and is set back
-					// to Normal after it.
+					// to Normal after it, also when the sum or the save throws.
 					gridControl.NowEditState=EditState.NewAdded;
-
-					DataTable dt=(DataTable)g.Grid_Control.DataSource;
-					// CHECKAMT is the plain sum of AMOUNT over every row in the sub-grid table;
-					// for example, 120.5 plus 79.5 stores 200.
-					decimal totamt =0;
-					for(int i=0;i<dt.Rows.Count;i++)
+					try
 					{
-						totamt+=decimal.Parse(dt.Rows[i]["AMOUNT"].ToString());
+						DataTable dt=(DataTable)g.Grid_Control.DataSource;
+						// CHECKAMT is the plain sum of AMOUNT over the sub-grid table's rows, leaving
+						// out deleted rows and rows with no amount yet; for example, 120.5 plus 79.5
+						// stores 200.
+						decimal totamt =0;
+						for(int i=0;i<dt.Rows.Count;i++)
+						{
+							if(dt.Rows[i].RowState==DataRowState.Deleted || dt.Rows[i]["AMOUNT"].ToString()=="")
+								continue;
+							totamt+=decimal.Parse(dt.Rows[i]["AMOUNT"].ToString());
+						}
+
+						drMain[0]["CHECKAMT"]=totamt;
+
+						gridControl.SaveUpdate();
 					}
-
-					drMain[0]["CHECKAMT"]=totamt;
-
-					gridControl.SaveUpdate();
-					gridControl.NowEditState=EditState.Normal;
+					finally
+					{
+						gridControl.NowEditState=EditState.Normal;
+					}
 					break;
 				}
 				
