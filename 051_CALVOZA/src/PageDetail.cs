@@ -72,6 +72,7 @@ namespace CALVOZA
             {
                 this.gridControl.Grid_View.SetRowCellValue(this.gridControl.Grid_View.FocusedRowHandle, this.gridControl.Grid_View.Columns["CONTENT"], frm.HTML); 
             }
+            frm.Dispose();
         }
         #endregion 构造函数
         #region 窗体加载，载入初始数据
