@@ -118,6 +118,11 @@ namespace CALVOZA
             int rHandle = gridControl.Grid_View.FocusedRowHandle;
             // Uses the main grid's focused row as the parent of the new record.
             DataRow Parrow = this.gridControl.Grid_View.GetDataRow(rHandle);
+            if (Parrow == null)
+            {
+                grid.NowEditState = EditState.Browse;
+                return;
+            }
 
             args.NowRow["CODE"] = GetNextCode();
             args.NowRow["CTCTNUM"] = Parrow["CTCTNUM"];
