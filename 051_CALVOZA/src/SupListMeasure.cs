@@ -39,6 +39,8 @@ namespace CALVOZA
         public override void GridTree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             Selection gr = this.GridTree.SelectedNode.Tag as Selection;
+            if (gr == null)
+                return;
             string condition = "";
             // A contract node filters by contract prefix. An item node adds its own value as an
             // item prefix and takes the contract from its @SUBSCTTREE ancestor. Any other node
@@ -97,6 +99,11 @@ namespace CALVOZA
             
             DataRow dr = this.gridControl.Grid_View.GetDataRow(index);
             
+            if (dr == null)
+            {
+                gc.NowEditState = EditState.Saved;
+                return;
+            }
             // LISTCODE stores the parent item's CODE, while CODE is the next value of
             // BIZ_MSP_SUPMS.CODE.
             args.NowRow["CODE"] = this.GetNextCode("BIZ_MSP_SUPMS","CODE","");
