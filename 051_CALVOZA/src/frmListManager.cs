@@ -147,7 +147,7 @@ namespace CALVOZA
             }
             catch (Exception e)
             {
-
+                throw;
             }
         }
 
@@ -195,9 +195,8 @@ namespace CALVOZA
                     cbboxIndex = cbbox.SelectedIndex;
                     frmListManager child = new frmListManager(ListGuid(cbboxIndex), cbboxIndex);
                     child.Show();
-                    // Dispose(false) skips the components branch of this class's Dispose and
-                    // passes false on to the base.
-                    this.Dispose(false);
+                    // Dispose() releases this window's components and passes true on to the base.
+                    this.Dispose();
                 }
                 Initfrm = true;
             }
@@ -336,7 +335,7 @@ namespace CALVOZA
         {
             // GetNodeCount(true) counts all descendants, so only a leaf contract can receive new
             // rows.
-            int RowCount = TopTree.SelectedNode.GetNodeCount(true);
+            int RowCount = TopTree.SelectedNode == null ? 0 : TopTree.SelectedNode.GetNodeCount(true);
             if (RowCount > 0)
             {
                 FrameManager.ShowWarning("该节点有子节点，请选中最低级节点！");
