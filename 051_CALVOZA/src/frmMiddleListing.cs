@@ -65,8 +65,9 @@ namespace CALVOZA
         /// </summary>
         private Hashtable textValueTable = null;
         /// <summary>
-        /// Table most recently bound; the selection handlers index its rows by the grid's focused
-        /// row handle and read columns 0 to 5 by position, so both must follow query order.
+        /// Table most recently bound; the selection handlers index its rows by the data-source
+        /// index of the grid's focused row and read columns 0 to 5 by position, so both must
+        /// follow query order.
         /// </summary>
         private DataTable dt = null;
         /// <summary>
@@ -134,11 +135,11 @@ namespace CALVOZA
         /// </summary>
         public frmMiddleListing(string ctctnum,string FalgName)
         {
-            if (ctctnum != "" && FalgName == "")
+            if (FalgName == "")
             {
                 InitializeComponent();
                 this.GUID = "";//设置GUID已经无用
-                ListingType = FalgName;
+                ListingType = "BIZ_MSP_LISTMNG";
                 this.Text = "选择清单";
                 P_ctctnum = ctctnum;
                 StarListTable = "BIZ_MSP_LISTMNG";
@@ -260,7 +261,10 @@ namespace CALVOZA
                 {
                     e.DisplayText = "";
                     //先把图像画出来在判断单元格是否是DBNull，以保证单元格的底色正常
-                    e.Graphics.FillRectangle(new SolidBrush(e.Style.BackColor), e.Bounds);
+                    using (SolidBrush backBrush = new SolidBrush(e.Style.BackColor))
+                    {
+                        e.Graphics.FillRectangle(backBrush, e.Bounds);
+                    }
                     // Only byte arrays are drawn; null, DBNull or any other type leaves just the
                     // background fill.
                     if (e.CellValue != null && e.CellValue.GetType() != typeof(DBNull) && e.CellValue.GetType() == typeof(byte[]))
@@ -299,6 +303,7 @@ namespace CALVOZA
 
                         RectangleF r = new RectangleF(pLeft, pTop, pWith, pHeight);
                         e.Graphics.DrawImage(img, r);
+                        img.Dispose();
                     }
                 }
             }
@@ -532,7 +537,9 @@ namespace CALVOZA
 
         private void gridView1_DoubleClick(object sender, EventArgs e)
         {
-            int row =  gridView1.FocusedRowHandle;
+            int row =  gridView1.GetDataSourceRowIndex(gridView1.FocusedRowHandle);
+            if (row < 0)
+                return;
             // Rows whose LISTNUM (column 1) has four characters or fewer are rejected: 101 is
             // refused, while 101-1 passes.
             if (dt.Rows[row][1].ToString().Length <= 4)
@@ -570,7 +577,7 @@ namespace CALVOZA
                 // keep their previous values.
                 if (dirty)
                 {
-                    int row =  gridView1.FocusedRowHandle;
+                    int row =  gridView1.GetDataSourceRowIndex(gridView1.FocusedRowHandle);
                     if (dt.Rows[row][1].ToString().Length <= 4)
                     {
                         MessageBox.Show("选择正确的清单！");
@@ -609,7 +616,9 @@ namespace CALVOZA
         {
             // Any character key in the grid accepts the focused row with the same check and format
             // as a double-click, but refCol is not updated.
-            int row = gridView1.FocusedRowHandle;
+            int row = gridView1.GetDataSourceRowIndex(gridView1.FocusedRowHandle);
+            if (row < 0)
+                return;
             if (dt.Rows[row][1].ToString().Length <= 4)
             {
                 MessageBox.Show("请选择正确清单！");

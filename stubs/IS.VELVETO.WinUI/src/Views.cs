@@ -339,6 +339,11 @@ namespace IS.VELVETO.WinUI.DataExpress.Grid.Views.Base
             DataRowView v = GetRow(rowHandle) as DataRowView;
             return v == null ? null : v.Row;
         }
+        public int GetDataSourceRowIndex(int rowHandle)
+        {
+            DataRow row = GetDataRow(rowHandle);
+            return row == null ? -1 : row.Table.Rows.IndexOf(row);
+        }
         public object GetRow(int rowHandle)
         {
             if (!IsValidRowHandle(rowHandle)) return null;
