@@ -112,8 +112,8 @@ namespace CALVOZA
             tvwDdctlist.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwDdctlist_NodeMouseDoubleClick);
             tvwSublist.NodeMouseDoubleClick -= new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSublist_NodeMouseDoubleClick);
             tvwSublist.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSublist_NodeMouseDoubleClick);
-            tvwSuplist.NodeMouseClick -= new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSuplist_NodeMouseClick);
-            tvwSuplist.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSuplist_NodeMouseClick);
+            tvwSuplist.NodeMouseDoubleClick -= new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSuplist_NodeMouseClick);
+            tvwSuplist.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(tvwSuplist_NodeMouseClick);
             tbC.SelectedIndexChanged -= new EventHandler(tbC_SelectedIndexChanged);
             tbC.SelectedIndexChanged += new EventHandler(tbC_SelectedIndexChanged);
         }
@@ -429,6 +429,8 @@ namespace CALVOZA
             string CtctNum = "";
             string ListPrj = "";
             string[] array = this.CheckTreeNode(CurrentNode);
+            if (array == null)
+                return;
             ListType = array[0];
             CtctNum = array[1];
             ListPrj = array[2];
@@ -625,7 +627,7 @@ namespace CALVOZA
                         this.SetItemValue("biz_msp_middlems.listprj".ToUpper(), infos[2], "");//清单项目号
                         cellInputControl1.Cell.Cell.ActiveSheet.Cells[3, 6].Value = infos[2];//清单项目号
                         object obj = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", new object[] { "select unit from " + infos[0] + " where  listprj = '" + infos[2].Replace("'", "''") + "'" });
-                        cellInputControl1.Cell.Cell.ActiveSheet.Cells[4, 2].Value = obj.ToString();//单位
+                        cellInputControl1.Cell.Cell.ActiveSheet.Cells[4, 2].Value = Convert.ToString(obj);//单位
                     }
                 }
                 //设置参照单元格类型
@@ -1030,6 +1032,7 @@ namespace CALVOZA
             }
             catch(Exception)
             {
+                Cyroto.Client.BizUI.FrameManager.ShowInformation("审核失败！");
             }
         }
 
@@ -1061,7 +1064,9 @@ namespace CALVOZA
                 }
             }
             catch (Exception)
-            { }
+            {
+                Cyroto.Client.BizUI.FrameManager.ShowInformation("转入失败！");
+            }
         }
 
         // 加载数据
@@ -1162,9 +1167,11 @@ namespace CALVOZA
                             ListType = frm.DataRow.Split(',')[0];
                             ContractNum = frm.DataRow.Split(',')[1];
                             ListNum = frm.DataRow.Split(',')[2];
+                            frm.Dispose();
                         }
                         else
                         {
+                            frm.Dispose();
                             return;
                         }
                     }
