@@ -33,8 +33,9 @@ namespace DataManagerMix
             {
                 base.Start(args);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
 
@@ -62,7 +63,7 @@ namespace DataManagerMix
 
                 System.Data.DataTable dt = Cyroto.Services.Agent.CallService("CYROTO.BO.BoBase.dll", "GetDataTable", sqlStr) as System.Data.DataTable;
 
-                if (dt.Rows.Count == 0)
+                if (dt == null || dt.Rows.Count == 0)
                 {
                     MessageBox.Show("无法打开。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -88,6 +89,11 @@ namespace DataManagerMix
                     }
 
                     IReportCompute repMthdObj = comobj as IReportCompute;
+                    if (repMthdObj == null)
+                    {
+                        MessageBox.Show("无法打开。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
 
                     xsj = repMthdObj;
 
@@ -103,8 +109,9 @@ namespace DataManagerMix
 
 
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
         #endregion
