@@ -40,9 +40,14 @@ namespace DataManagerMix
         public override void LoadDataToCell(SheetView sheet, string SheetID)
         {
             base.LoadDataToCell(sheet, SheetID);
-            string vSql = "select CELLROW,CELLCOLUMN,SIGNATORY,SIGNCLAS from BIZ_CDR_DATASIGN where OFDATA='" + EscapeSql(this.CureentID) + "' and OFMODE ='" + EscapeSql(this.TempletID) + "' and OFSHEET='" + EscapeSql(SheetID) + "'";
-            DtSignLevel = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", vSql);
-            foreach (DataRow dr in DtSignLevel.Rows)
+            string vSql = "select CELLROW,CELLCOLUMN,SIGNATORY,SIGNCLAS,OFSHEET from BIZ_CDR_DATASIGN where OFDATA='" + EscapeSql(this.CureentID) + "' and OFMODE ='" + EscapeSql(this.TempletID) + "' and OFSHEET='" + EscapeSql(SheetID) + "'";
+            DataTable dtSheet = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", vSql);
+            if (DtSignLevel == null)
+                DtSignLevel = dtSheet.Clone();
+            foreach (DataRow old in DtSignLevel.Select("OFSHEET='" + EscapeSql(SheetID) + "'"))
+                DtSignLevel.Rows.Remove(old);
+            DtSignLevel.Merge(dtSheet);
+            foreach (DataRow dr in dtSheet.Rows)
             {
                 int row = (int)dr["CELLROW"];
                 int coloumn = (int)dr["CELLCOLUMN"];
@@ -76,7 +81,7 @@ namespace DataManagerMix
                         des.GetTager(row, column, "@Sign", ref bFind);
                         if (bFind)
                         {//找到需要填入签名
-                            DataRow[] drTemp = DtSignLevel.Select("CELLROW =" + row + " and CELLCOLUMN=" + column);
+                            DataRow[] drTemp = DtSignLevel.Select("OFSHEET='" + EscapeSql(cellUtility.GetSheetTagItem(this.Cell.Cell.ActiveSheet, 0, 0, "@SheetID").Content) + "' and CELLROW =" + row + " and CELLCOLUMN=" + column);
                             int iSignLevel = Cyroto.Client.BizCommon.GetUserSignLevel(ClientLoginInfos.ClientLoginInfo.UserName);
                             if (drTemp.Length > 0)
                             {
