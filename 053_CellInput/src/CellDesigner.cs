@@ -119,7 +119,7 @@ namespace CellInput
         {
             string sql = "select EXPRESSION from SYS_CELLINPUT where ID='" + EscapeSql(ViewID) + "'";
             DataTable dt = this.callWrap.GetDataTable(sql);
-            if (dt != null)
+            if (dt != null && dt.Rows.Count > 0)
             {
                 this.Cell.XmlDocument = dt.Rows[0][0].ToString();
                 // A freshly loaded template counts as saved.
