@@ -43,6 +43,7 @@ namespace Cyroto.Client.StartAgent
         /// SavePruductsAsXml writes out.
         /// </summary>
         private List<Cyroto.Common.ContextCache.PruductInfo> PruductsInfo = new List<Cyroto.Common.ContextCache.PruductInfo>();
+        private bool pruductsLoadFailed = false;
         private ComboBox cBox_Adapter;
         private ComboBox cBox_DatabaseType;
         private CheckBox Check_IsAttachFile;
@@ -948,19 +949,19 @@ namespace Cyroto.Client.StartAgent
             ToolStripMenuItem menuItem = e.ClickedItem as ToolStripMenuItem;
             if (menuItem != null && menuItem.Text != "产品名称")
             {
-                // Counts checked entries up to and including the clicked one to get its zero-based
+                // Counts checked entries before the clicked one to get its zero-based
                 // position among visible columns. For example, with the first three entries
                 // checked and the third one clicked, index is 2.
-                int index = -1;
+                int index = 0;
                 foreach (ToolStripMenuItem item in this.contextMenuStrip1.Items)
                 {
+                    if (item.Text == e.ClickedItem.Text)
+                    {
+                        break;
+                    }
                     if (item.Checked)
                     {
                         index++;
-                        if (item.Text == e.ClickedItem.Text)
-                        {
-                            break;
-                        }
                     }
                 }
 
@@ -1139,8 +1140,10 @@ namespace Cyroto.Client.StartAgent
         public void SavePruductsAsXml()
         {
             // Saves through the service agent, calling an assembly and method by name with
-            // ConfigFileName and the full list. Any exception is swallowed, so a failed save gives
-            // no sign.
+            // ConfigFileName and the full list. Nothing is saved when an existing list could not be
+            // loaded, and any exception is shown in a message box.
+            if (this.pruductsLoadFailed)
+                return;
             try
             {
                 string DllName = "Cyroto.Client.NewPlatFormBO.dll";
@@ -1148,13 +1151,16 @@ namespace Cyroto.Client.StartAgent
                 object[] param = new object[] { this.ConfigFileName, this.PruductsInfo };
                 Cyroto.Services.Agent.CallService(DllName, DllMethod, param);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
         /// Loads through the service agent. If the result is not a list of setups, an empty list is
         /// used. If an exception is thrown, the list keeps its previous contents, which start
-        /// empty.
+        /// empty; when the file exists, the error is shown and the list is not saved afterwards.
         /// </summary>
         public void LoadPruductsFromXml()
         {
@@ -1167,7 +1173,14 @@ namespace Cyroto.Client.StartAgent
                 if (this.PruductsInfo == null)
                     this.PruductsInfo = new List<Cyroto.Common.ContextCache.PruductInfo>();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (System.IO.File.Exists(this.ConfigFileName))
+                {
+                    this.pruductsLoadFailed = true;
+                    MessageBox.Show(ex.Message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
         }
 
         public void LoadServiceFromXml(string filename)
@@ -1215,6 +1228,7 @@ namespace Cyroto.Client.StartAgent
             Rectangle rect = new Rectangle(bounds.X + 5, bounds.Y, 16, 0x10);
             if ((e.Button == MouseButtons.Left) && rect.Contains(e.X, e.Y))
             {
+                item.Selected = true;
                 this.SelectListViewItem(item);
             }
             else if (e.Button == MouseButtons.Right)
@@ -1337,9 +1351,10 @@ namespace Cyroto.Client.StartAgent
             ConnectionInfo.Adapter = this.cBox_Adapter.SelectedIndex;
             ConnectionInfo.DatabaseType = this.cBox_DatabaseType.SelectedIndex;
             ConnectionInfo.DataInstance = this.tBox_DataInstance.Text.Trim();
+            ConnectionInfo.DataPath = this.tBox_DataPath.Text.Trim();
             // The unresolved text is stored, so %app_path% stays in the setting and is resolved
             // again when the setup is deleted.
-            ConnectionInfo.DataSource = this.tBox_DataSource.Text.Trim();
+            ConnectionInfo.DataSource = DataSource;
             ConnectionInfo.UserName = this.tBox_UserName.Text.Trim();
             ConnectionInfo.Password = this.tBox_Password.Text.Trim();
             ConnectionInfo.WebpageAddress = this.NetworkServiceAddress;
@@ -1368,11 +1383,11 @@ namespace Cyroto.Client.StartAgent
                 info.GetValue(columnHeader.Text, out value);
                 if (columnHeader.Text == "适配器")
                 {
-                    value = this.cBox_Adapter.Items[Convert.ToInt16(value)].ToString();
+                    value = this.cBox_Adapter.GetItemText(this.cBox_Adapter.Items[Convert.ToInt16(value)]);
                 }
                 else if (columnHeader.Text == "数据库类型")
                 {
-                    value = this.cBox_DatabaseType.Items[Convert.ToInt16(value)].ToString();
+                    value = this.cBox_DatabaseType.GetItemText(this.cBox_DatabaseType.Items[Convert.ToInt16(value)]);
                 }
                 if (isFirst)
                 {
@@ -1475,6 +1490,7 @@ namespace Cyroto.Client.StartAgent
                 this.cBox_DatabaseType.SelectedValue = DataType;
                 this.tBox_DataInstance.Text = connection.DataInstance;
                 this.tBox_DataSource.Text = connection.DataSource;
+                this.tBox_DataPath.Text = connection.DataPath;
                 this.tBox_UserName.Text = connection.UserName;
                 this.tBox_Password.Text = connection.Password;
                 this.T_HttpRoot.Text = connection.WebpageAddress;
@@ -1486,8 +1502,11 @@ namespace Cyroto.Client.StartAgent
                 this.Check_IsLocalService.Checked = connection.IsLocalService;
                 if (item.ModuleList == null)
                     item.ModuleList = new List<Cyroto.Common.ContextCache.ModuleInfo>();
-                // Modules are matched by ModuleKey against whatever the module list currently
-                // holds. A setup whose modules are not loaded yet gets no check marks.
+                // Earlier check marks are cleared, then modules are matched by ModuleKey against
+                // whatever the module list currently holds. A setup whose modules are not loaded
+                // yet gets no check marks.
+                for (int i = 0; i < this.checkedListBox1.Items.Count; i++)
+                    this.checkedListBox1.SetItemChecked(i, false);
                 for (int i = 0; i < item.ModuleList.Count; i++)
                 {
                     Cyroto.Common.ContextCache.ModuleInfo Type = item.ModuleList[i];
