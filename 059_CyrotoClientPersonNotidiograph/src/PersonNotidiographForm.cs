@@ -54,7 +54,7 @@ namespace Cyroto.Client.PersonNotidiograph
 			try
 			{
 				// The reminder table is rebuilt before the display columns are set, and any
-				// exception is swallowed so the form still opens.
+				// exception is shown in a message box and the form still opens.
 				this.InsertContNeed();
 				StringCollection dcs = new StringCollection();
 				dcs.Add("NAME");
@@ -68,7 +68,7 @@ namespace Cyroto.Client.PersonNotidiograph
 			}
 			catch(Exception ex) 
 			{
-
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -88,7 +88,10 @@ namespace Cyroto.Client.PersonNotidiograph
 					{
 						// The root node's tag holds the table (Value5) and code column (Value4)
 						// used to look up the clicked code's level.
-						Selection selection = (Selection)e.Node.TreeView.TopNode.Tag;
+						TreeNode rootNode = e.Node;
+						while(rootNode.Parent != null)
+							rootNode = rootNode.Parent;
+						Selection selection = (Selection)rootNode.Tag;
 						this.tableName = selection.Value5;
 						this.colName = selection.Value4;
 						int curLevel = BizCommon.GetCodeLevel(tableName, colName, depCode, ref isDep);
@@ -127,9 +130,9 @@ namespace Cyroto.Client.PersonNotidiograph
 				}
 					
 			}
-			catch
+			catch(Exception ex)
 			{
-				
+				MessageBox.Show(ex.Message);
 			}
 		
 		}

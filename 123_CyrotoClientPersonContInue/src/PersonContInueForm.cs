@@ -192,7 +192,10 @@ namespace Cyroto.Client.PersonContInue
                     if (null != depCode && depCode.Length > 0)
                     {
                         //获得顶级节点的Selection对象
-                        Selection topNode = (Selection)e.Node.TreeView.TopNode.Tag;
+                        TreeNode rootNode = e.Node;
+                        while (rootNode.Parent != null)
+                            rootNode = rootNode.Parent;
+                        Selection topNode = (Selection)rootNode.Tag;
                         tableName = topNode.Value5;
                         colName = topNode.Value4;
                         //根据编码获得当级和下一级的编码长度

@@ -24,7 +24,7 @@ namespace Cyroto.Client.PsnBaseinfo
 		/// </summary>
 		private string depCode = "";
 		/// <summary>
-		/// Table and column names are taken from the Value5 and Value4 of the tree's TopNode tag,
+		/// Table and column names are taken from the Value5 and Value4 of the clicked node's root tag,
 		/// for the code-level lookups.
 		/// </summary>
 		private string tableName = "";
@@ -81,7 +81,10 @@ namespace Cyroto.Client.PsnBaseinfo
 					this.depCode = sSelection.Code;
 					if (this.depCode != null && this.depCode.Length > 0)
 					{
-						Selection rootData = (Selection)e.Node.TreeView.TopNode.Tag;
+						TreeNode rootNode = e.Node;
+						while(rootNode.Parent != null)
+							rootNode = rootNode.Parent;
+						Selection rootData = (Selection)rootNode.Tag;
 						this.tableName = rootData.Value5;
 						this.colName = rootData.Value4;
 						int selNodeLevel, selCodeLength, dbCodeLength;
