@@ -92,6 +92,7 @@ namespace Cyroto.Client.BizUIS.Forms
                         // Single quotes in the ID are doubled so they stay inside the SQL literal;
                         // for example, A'B becomes 'A''B'.
                         object caption = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", "SELECT     description  FROM SYS_LISTINPUT where id = '" + args[0].ToString().Replace("'", "''") + "'");
+                        if (caption != null)
                         {
                             // The looked-up description replaces the designer caption "列表数据".
                             this.Text = caption.ToString();
@@ -553,8 +554,8 @@ namespace Cyroto.Client.BizUIS.Forms
             Selection select = (Selection)treeView1.SelectedNode.Tag;
 
             // The comparison below needs a qualified column. With RelationCol "USERZT" and table
-            // "SYS_USER", RelateFullCol becomes "SYS_USER.USERZT". The splits further down still
-            // read RelationCol itself, so they need it in Sys.Col form.
+            // "SYS_USER", RelateFullCol becomes "SYS_USER.USERZT". The splits further down read
+            // RelateFullCol, so they always get it in Sys.Col form.
             string RelateFullCol = this.RelationCol;
 
             if (RelateFullCol.IndexOf(".") == -1)
@@ -573,8 +574,8 @@ namespace Cyroto.Client.BizUIS.Forms
                 {
                     // "SYS_USER.USERZT" splits into Sys "SYS_USER" and Tab "USERZT", and the
                     // code-column checks take these two parts.
-                    string Sys = this.RelationCol.Split('.')[0];
-                    string Tab = this.RelationCol.Split('.')[1];
+                    string Sys = RelateFullCol.Split('.')[0];
+                    string Tab = RelateFullCol.Split('.')[1];
                     // For a code column, the new row gets a generated code under the node's code.
                     // Otherwise the node's code is copied into the row unchanged.
                     if (BizCommon.ISCodeCol(Sys, Tab) == true)
@@ -592,7 +593,7 @@ namespace Cyroto.Client.BizUIS.Forms
                             // The column written is the part after the dot. The database update is
                             // keyed by the row's ID column, so the row needs that column filled by
                             // now.
-                            dr[this.RelationCol.Split('.')[1]] = nextcode;
+                            dr[RelateFullCol.Split('.')[1]] = nextcode;
                             //立刻设置值进数据库
                             gridControl.SaveCellUpdateBySql(this.RelationCol, nextcode, dr["ID"].ToString());
                         }
@@ -601,7 +602,7 @@ namespace Cyroto.Client.BizUIS.Forms
                     else
                     {
                         // Not a code column, so the node's own code becomes the row's value.
-                        dr[this.RelationCol.Split('.')[1]] = select.Value;
+                        dr[RelateFullCol.Split('.')[1]] = select.Value;
                     }
                 }
             }
@@ -609,7 +610,7 @@ namespace Cyroto.Client.BizUIS.Forms
             {
                 // When the node's Value1 does not match this column, the node's code is still
                 // written into the relation column.
-                dr[this.RelationCol.Split('.')[1]] = select.Value;
+                dr[RelateFullCol.Split('.')[1]] = select.Value;
             }
             // Saves the new row and then ends editing; in the code-column branch EndCellEdit has
             // already run once before this.
@@ -808,9 +809,9 @@ namespace Cyroto.Client.BizUIS.Forms
         }
 
         /// <summary>
-        /// Sets the bar to the position only when the phase equals the default ExportPhase value,
-        /// repaints, and then in the same call resets it to 0 and hides it. Maximum is 100, so a
-        /// position above 100 makes the Value assignment throw.
+        /// Shows the bar and sets it to the position only when the phase equals the default
+        /// ExportPhase value, then repaints. ExportTo resets it to 0 and hides it once the export
+        /// is done. Maximum is 100, so a position above 100 makes the Value assignment throw.
         /// </summary>
         protected void Export_Progerss(object sender, ProgressEventArgs e)
         {
@@ -821,14 +822,12 @@ namespace Cyroto.Client.BizUIS.Forms
                 ToolProgress.Value = e.Position;
                 this.Update();
             }
-            ToolProgress.Value = 0;
-            ToolProgress.Visible = false;
         }
 
         /// <summary>
         /// Shows a wait cursor while the link writes every row (ExportAll) using each cell's
-        /// display text instead of its raw value; progress events go to Export_Progerss. The cursor
-        /// is restored after ExportTo returns.
+        /// display text instead of its raw value; progress events go to Export_Progerss. The bar is
+        /// reset and hidden and the cursor restored after ExportTo returns.
         /// </summary>
         protected void ExportTo(IExportProvider provider, GridView view)
         {
@@ -840,6 +839,8 @@ namespace Cyroto.Client.BizUIS.Forms
             link.ExportCellsAsDisplayText = true;
             link.Progress += new ProgressEventHandler(Export_Progerss);
             link.ExportTo(true);
+            ToolProgress.Value = 0;
+            ToolProgress.Visible = false;
             Cursor.Current = stored;
         }
 

@@ -1613,6 +1613,8 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             //进度条
             link.Progress += new ProgressEventHandler(Export_Progerss);
             link.ExportTo(true);
+            ToolProgress.Value = 0;
+            ToolProgress.Visible = false;
 
             Cursor.Current = old;
         }
@@ -1629,8 +1631,6 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             ToolProgress.Value = e.Position;
             this.Update();
           }
-          ToolProgress.Value = 0;
-          ToolProgress.Visible = false;
         }
         /// <summary>
         /// 显示保存文件对话框
