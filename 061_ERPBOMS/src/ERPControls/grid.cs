@@ -223,21 +223,21 @@ namespace ERPBOMS.ERPControls
                 //对连接查询的列名进行处理
                 string ColFullName = gdtValue.Columns[icoIndex].Caption;
 
-                // A caption "Class_Code.Class_name" from a join gives TableName "Class_Code" and
-                // sColName "Class_name". The TableName field stays changed for later columns and
-                // for later saves.
+                // A caption "Class_Code.Class_name" from a join gives the table name "Class_Code"
+                // and sColName "Class_name" for this column only. The TableName field is kept.
+                string sTabName = TableName;
                 if (ColFullName.IndexOf(".") != -1)
                 {
                     //Class_Code.Class_name
                     string[] strs = Spliter.SplitString(ColFullName, ".");
-                    TableName = strs[0];//
+                    sTabName = strs[0];//
                     sColName = strs[1].Trim();
                 }
 
-                gcol.Caption = BizCommon.GetColDesc(TableName, sColName);
+                gcol.Caption = BizCommon.GetColDesc(sTabName, sColName);
                 // The display type is looked up by FieldName, while the caption uses the split
                 // column name.
-                string strDataDateType = BizCommon.GetColDispType(TableName, gcol.FieldName);
+                string strDataDateType = BizCommon.GetColDispType(sTabName, gcol.FieldName);
                 switch (strDataDateType)
                 {
                     // Date columns keep the grid's default editor.
@@ -256,7 +256,7 @@ namespace ERPBOMS.ERPControls
                     default:
                         GridEditor ge = new GridEditor();
                         // The editor key has the form "Table|Field", for example "GXCH|INVID".
-                        ge.TableNameAndColName = TableName + "|" + gcol.FieldName;
+                        ge.TableNameAndColName = sTabName + "|" + gcol.FieldName;
                         gcol.ColumnEdit = ge;
                         ge.SourceView = this.gridView;
                         break;
@@ -291,7 +291,7 @@ namespace ERPBOMS.ERPControls
                 {
                     //Class_Code.Class_name
                     string[] strs = Spliter.SplitString(ColFullName, ".");
-                    TableName = strs[0];//
+                    string sTabName = strs[0];//
                     sColName = strs[1].Trim();
                 }
                 // ID stays bound but is shown with width 0.
@@ -563,12 +563,13 @@ namespace ERPBOMS.ERPControls
                     this.SaveBigDataValue(values, 10240);
                     saveDataTable.AcceptChanges();
                     this.GridData.AcceptChanges();
+                    this.IsSaved = true;
                 }
                 catch
                 {
+                    MessageBox.Show("保存失败！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 this.gridView.ClearColumnErrors();
-                this.IsSaved = true;
             }
             else
             {
@@ -619,9 +620,10 @@ namespace ERPBOMS.ERPControls
                     return;
                 }
 
-                foreach (int i in seles)
+                Array.Sort(seles);
+                for (int k = seles.Length - 1; k >= 0; k--)
                 {
-                    this.gridView.DeleteRow(i);
+                    this.gridView.DeleteRow(seles[k]);
                 }
 
                 // Removed rows become Deleted rows in the table, which GetChanges sends to the
@@ -713,8 +715,8 @@ namespace ERPBOMS.ERPControls
                         {
                             ms.Dispose();
                         }
+                        pd.Close();
                     }
-                    pd.Close();
                 }
             }
         }
