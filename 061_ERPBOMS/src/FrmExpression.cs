@@ -163,20 +163,25 @@ namespace ERPBOMS
 
             //当前节点状态为空
             NodeState = "";
-            // The formula grid is filtered to the first category row at start. The same filter is
+            // The formula grid is filtered to the first category row at start, when there is one
+            // (an empty category table leaves it unfiltered). The same filter is
             // rebuilt on each category selection, so gridExp always shows only the current
             // category's formulas.
-            string str = " PAYTYPE = '" + gridSort.gridView.GetDataRow(SortCurrentRow)["ID"].ToString() + "' ";
+            DataRow sortRow = gridSort.gridView.GetDataRow(SortCurrentRow);
+            if (sortRow != null)
+            {
+                string str = " PAYTYPE = '" + sortRow["ID"].ToString() + "' ";
 
-            IS.VELVETO.WinUI.DataExpress.Grid.Columns.ColumnFilterInfo columnFilterInfo1 = new IS.VELVETO.WinUI.DataExpress.Grid.Columns.ColumnFilterInfo(str, gridSort.gridView.GetDataRow(SortCurrentRow)["SORTNAME"].ToString());
-            gridExp.gridView.Columns["PAYTYPE"].FilterInfo = columnFilterInfo1;
-            // Sorting on DISPORDER makes the visible row order match the stored order.
-            // SetFormulaOrder relies on that when it swaps with the row above or below.
-            gridExp.gridView.CanShowFilterButton(gridExp.gridView.Columns["PAYTYPE"]);
-            //显示排序
+                IS.VELVETO.WinUI.DataExpress.Grid.Columns.ColumnFilterInfo columnFilterInfo1 = new IS.VELVETO.WinUI.DataExpress.Grid.Columns.ColumnFilterInfo(str, sortRow["SORTNAME"].ToString());
+                gridExp.gridView.Columns["PAYTYPE"].FilterInfo = columnFilterInfo1;
+                // Sorting on DISPORDER makes the visible row order match the stored order.
+                // SetFormulaOrder relies on that when it swaps with the row above or below.
+                gridExp.gridView.CanShowFilterButton(gridExp.gridView.Columns["PAYTYPE"]);
+                //显示排序
 
-            IS.VELVETO.WinUI.DataExpress.ColumnSortOrder newSortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
-            gridExp.gridView.Columns["DISPORDER"].SortOrder = (IS.VELVETO.WinUI.DataExpress.ColumnSortOrder)newSortOrder;
+                IS.VELVETO.WinUI.DataExpress.ColumnSortOrder newSortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
+                gridExp.gridView.Columns["DISPORDER"].SortOrder = (IS.VELVETO.WinUI.DataExpress.ColumnSortOrder)newSortOrder;
+            }
 
         }
 
@@ -340,8 +345,8 @@ namespace ERPBOMS
         /// <param name="e"></param>
         private void tbnDelete_Click(object sender, EventArgs e)
         {
-            // Any exception in the delete sequence is swallowed. Steps already sent to the server
-            // stay applied.
+            // Any exception in the delete sequence is shown as a warning. Steps already sent to the
+            // server stay applied.
             try
             {
                 if (MessageBox.Show("删除后该类别的公式将全部清除！真的要删除该类别吗？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
@@ -488,8 +493,9 @@ namespace ERPBOMS
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                FrameManager.ShowWarning(ex.Message);
             }
         }
 
@@ -501,7 +507,7 @@ namespace ERPBOMS
         private void tbnExit_Click(object sender, EventArgs e)
         {
             //设置是否保存
-            if (gridSort.IsSaved)
+            if (gridSort.IsSaved && gridExp.IsSaved && (gridExp.GridData == null || gridExp.GridData.Tables[0].GetChanges() == null) && (dtDEP == null || dtDEP.GetChanges() == null) && (dtPSN == null || dtPSN.GetChanges() == null))
             {
                 this.Close();
             }
@@ -509,7 +515,7 @@ namespace ERPBOMS
             {
                 if (MessageBox.Show("数据已经变化，是否保存？", "提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    gridSort.SaveUpdate();
+                    tbnUpdate_Click(sender, e);
                 }
             }
 
