@@ -34,7 +34,9 @@ namespace ERPBOMS
             {
                 objColumn.CellType = new BizEditorCellType() { ColExpression = "BIZ_PSN_BASEINFO." + objColumn.DataField };
                 objColumn.Label = BizCommon.GetColDesc("BIZ_PSN_BASEINFO", objColumn.DataField);
-                SizeF objSize = this.CreateGraphics().MeasureString(objColumn.Label, this.Font);
+                SizeF objSize;
+                using (Graphics objGraphics = this.CreateGraphics())
+                { objSize = objGraphics.MeasureString(objColumn.Label, this.Font); }
                 objColumn.Width = objSize.Width * 2.0f;
             }
         }
@@ -66,7 +68,8 @@ namespace ERPBOMS
                 string strDataSet = objColumn.DataField.Split('.')[0];
                 string strDataField = objColumn.DataField.Split('.')[1];
                 objColumn.Label = BizCommon.GetColDesc(strDataSet, strDataField);
-                SizeF objSize = this.CreateGraphics().MeasureString(objColumn.Label, this.Font);
+                using (Graphics objGraphics = this.CreateGraphics())
+                { SizeF objSize = objGraphics.MeasureString(objColumn.Label, this.Font); }
             }
         }
 
@@ -81,6 +84,7 @@ namespace ERPBOMS
 
             DataTable objData = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataWithRowAuth", "biz_psn_baseinfo", selectColumns,
                 " (datalength(biz_psn_baseinfo.code) > 0 and biz_psn_baseinfo.code is not null ) and (" + objFrm.SqlstrQuery + ") ", "biz_psn_baseinfo.code", "") as DataTable;            //加载查询数据
+            objFrm.Dispose();
             //动态加载列
             if (objData == null)
             { return; }
@@ -101,7 +105,8 @@ namespace ERPBOMS
                 string strDataSet = objColumn.DataField.Split('.')[0];
                 string strDataField = objColumn.DataField.Split('.')[1];
                 objColumn.Label = BizCommon.GetColDesc(strDataSet, strDataField);
-                SizeF objSize = this.CreateGraphics().MeasureString(objColumn.Label, this.Font);
+                using (Graphics objGraphics = this.CreateGraphics())
+                { SizeF objSize = objGraphics.MeasureString(objColumn.Label, this.Font); }
             }
         }
 
@@ -125,13 +130,15 @@ namespace ERPBOMS
         private void toolbtnSet_Click(object sender, EventArgs e)
         {
             //设置打印页面信息
-            PrintInfoDialog objFrm = new PrintInfoDialog();
-            objFrm.sheet = this.fpGrid.ActiveSheet;
-            objFrm.PrintSet = this.fpGrid.ActiveSheet.PrintInfo;
-            objFrm.ShowDialog();
-            if (((Form)objFrm).DialogResult != DialogResult.OK)
-            { return; }
-            this.fpGrid.ActiveSheet.PrintInfo = (PrintInfo)objFrm.PrintSet;
+            using (PrintInfoDialog objFrm = new PrintInfoDialog())
+            {
+                objFrm.sheet = this.fpGrid.ActiveSheet;
+                objFrm.PrintSet = this.fpGrid.ActiveSheet.PrintInfo;
+                objFrm.ShowDialog();
+                if (((Form)objFrm).DialogResult != DialogResult.OK)
+                { return; }
+                this.fpGrid.ActiveSheet.PrintInfo = (PrintInfo)objFrm.PrintSet;
+            }
         }
 
         private void toolbtnFreeze_Click(object sender, EventArgs e)
