@@ -38,12 +38,14 @@ namespace ERPBOMS
 
             try
             {
-                FrmWork fw = new FrmWork();
-                fw .ShowDialog();
+                using (FrmWork fw = new FrmWork())
+                {
+                    fw.ShowDialog();
+                }
                 this.Close();
                 
             }
-            catch (Exception) { this.Close(); }
+            catch (Exception ex) { MessageBox.Show(ex.Message); this.Close(); }
         }
     }
 }
