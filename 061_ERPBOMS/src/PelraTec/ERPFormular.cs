@@ -286,7 +286,7 @@ namespace PelraTec
                             // that "Qty = ..." counts as an assignment and "Qty == ..." as a
                             // comparison. This relies on both passes numbering words the same way:
                             // spaces and tabs are skipped and every other TextWord is counted.
-                            if (WordHashTable.Count >= (ProWordPosition + 2))
+                            if (WordHashTable.Count > (ProWordPosition + 2))
                             {
                                 if (WordHashTable[ProWordPosition + 1] == "=")
                                 {
@@ -575,7 +575,7 @@ namespace PelraTec
 
                             //判断是否赋值操作
                             bool IsAssignment = false;
-                            if (WordHashTable.Count >= (ProWordPosition + 2))
+                            if (WordHashTable.Count > (ProWordPosition + 2))
                             {
                                 if (WordHashTable[ProWordPosition + 1] == "=")
                                 {
@@ -712,8 +712,10 @@ namespace PelraTec
         public virtual void Init(Dictionary<string, string> KeyDictionary, Dictionary<string, FieldType> FieldDictionary)
         {
             bool IsInit = true;
-            // Builds the tree from the NewFieldDictionary and KeyDictionary properties, so both
-            // must be set before this call. The arguments passed in are not stored.
+            // Stores the arguments in the NewFieldDictionary and KeyDictionary properties, then
+            // builds the tree from them.
+            this.KeyDictionary = KeyDictionary;
+            this.NewFieldDictionary = FieldDictionary;
             CreateWordsTree(IsInit);
         }
 
