@@ -18,8 +18,8 @@ namespace ERPBOMS
         #region Constructors
         public ReadOnlyRichTextBox()
         {
-            this.ReadOnly = true;
-            this.TabStop = false;
+            base.ReadOnly = true;
+            base.TabStop = false;
             this.SetStyle(ControlStyles.Selectable, false);
         }
         #endregion
