@@ -34,13 +34,13 @@ namespace ERPBOMS.frmCardsTableConten
             //参数
             object sbret;
             sbret = Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { dt });
-            if (sbret.ToString() == "1")
+            if (sbret != null && sbret.ToString() == "1")
             {
 
             }
             else
             {
-
+                throw new InvalidOperationException("Update failed.");
             }
         } 
 
