@@ -586,8 +586,8 @@ namespace ERPBOMS.frmCardsTableConten
             list.Add(HOMEPHONE);
             list.Add(EMAIL);
             list.Add(URGCONMAN);
-            list.Add(URGNUMBER);
             list.Add(URGNUMBERADD);
+            list.Add(URGNUMBER);
             list.Add(SCUS);
             list.Add(SCTS);
             return list;
@@ -597,14 +597,14 @@ namespace ERPBOMS.frmCardsTableConten
         #region 判断身份证是否为空
         public bool IsNullCardID(string CardID)
         {
-            string sql = "select * from  BIZ_PSN_BASEINFO PERSONID ='" + (CardID ?? "").Replace("'", "''") + "'";
+            string sql = "select * from  BIZ_PSN_BASEINFO where PERSONID ='" + (CardID ?? "").Replace("'", "''") + "'";
             //类库
             string strClsName = "Cyroto.BO.LoginBO.dll";
             //方法
             string strMethodName = "GetDataSet";
             //参数
             System.Data.DataSet ds = Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { sql }) as System.Data.DataSet;
-            if (ds == null)
+            if (ds == null || ds.Tables[0].Rows.Count == 0)
             {
                 return true;
             }
