@@ -213,8 +213,8 @@ namespace ERPBOMS
                     else
                     {
                         TreeNode selectTN = treeView1.SelectedNode;//背景树上的选中节点
-                        Cyroto.Client.Selection selectnode = selectTN.Tag as Cyroto.Client.Selection;
-                        if (selectnode.Code.IndexOf(code) < 0)
+                        Cyroto.Client.Selection selectnode = selectTN == null ? null : selectTN.Tag as Cyroto.Client.Selection;
+                        if (selectnode == null || !selectnode.Code.StartsWith(code, StringComparison.Ordinal))
                         {
                             if (code.Trim() != "")
                             {
