@@ -301,7 +301,7 @@ namespace ERPBOMS
             {
                 if (ds != null)
                 {
-                    cards = new frmCards((ds.Tables[0].Rows[IndexRow]["ID"]).ToString());
+                    cards = new frmCards((gridControl.Grid_View.GetDataRow(IndexRow)["ID"]).ToString());
                     cards.ShowDialog();
                     gridControl.Refresh();
                     ds3 = cards.RushData();
@@ -338,6 +338,7 @@ namespace ERPBOMS
             }
             catch (Exception z)
             {
+                Cyroto.Client.BizUI.FrameManager.ShowWarning(z.Message);
             }
         }
 
@@ -466,6 +467,7 @@ namespace ERPBOMS
                         }
                         catch (Exception z)
                         {
+                            Cyroto.Client.BizUI.FrameManager.ShowWarning(z.Message);
                         }
                         break;
 
@@ -506,7 +508,7 @@ namespace ERPBOMS
                         {
                             if (ds != null)
                             {
-                                SelectCase = ds.Tables[0].Rows[IndexRow]["CODE"].ToString();
+                                SelectCase = gridControl.Grid_View.GetDataRow(IndexRow)["CODE"].ToString();
                             }
                             else
                             {
@@ -543,7 +545,8 @@ namespace ERPBOMS
                         }
                         catch (Exception z)
                         {
-
+                            Cursor.Current = Cursors.Default;
+                            Cyroto.Client.BizUI.FrameManager.ShowWarning(z.Message);
                         }
                         break;
 
@@ -909,7 +912,11 @@ namespace ERPBOMS
             {
                 ob = e.Data.GetData(typeof(DataGridViewRow));
             }
-            if (hit.Node != null)
+            else
+            {
+                return;
+            }
+            if (hit.Node != null && SelectRows != null)
             {
                 Selection sel = (Selection)hit.Node.Tag;
                 this.GridTree.SelectedNode = hit.Node;
@@ -918,29 +925,48 @@ namespace ERPBOMS
                 if (dr == DialogResult.Yes)
                 {
                     DataTable table = gridControl.Grid_Control.DataSource as DataTable;
+                    //先取出选中的行，改部门后视图中的行号会变
+                    DataRow[] rows = new DataRow[SelectRows.Length];
+                    for (int i = 0; i < SelectRows.Length; i++)
+                    {
+                        rows[i] = gridControl.Grid_View.GetDataRow(SelectRows[i]);
+                    }
                     if (hit.Node.Text != "离职")
                     {
-                        for (int i = 0; i < SelectRows.Length; i++)
+                        for (int i = 0; i < rows.Length; i++)
                         {
-                            table.Rows[SelectRows[i]]["OFDEP"] = sel.Code;
+                            rows[i]["OFDEP"] = sel.Code;
                         }
                     }
                     else
                     {//如果编辑状态是正常状态，转入部门为离职时则进入修改状态
                         this.gridControl.NowEditState = (EditState)EditState.Modifing;
-                        for (int i = 0; i < SelectRows.Length; i++)
+                        for (int i = 0; i < rows.Length; i++)
                         {
-                            table.Rows[SelectRows[i]]["OFDEP"] = sel.Code;
-                            table.Rows[SelectRows[i]]["ISWAGE"] = 0;
+                            rows[i]["OFDEP"] = sel.Code;
+                            rows[i]["ISWAGE"] = 0;
                         }
                         this.gridControl.NowEditState = (EditState)EditState.Reading;
                     }
                     table.TableName = "BIZ_PSN_BASEINFO";
-                    ob = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { table });
-                    if (ob.ToString() == "1")
+                    try
+                    {
+                        ob = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { table });
+                    }
+                    catch (Exception ex)
+                    {
+                        ob = null;
+                        Cyroto.Client.BizUI.FrameManager.ShowWarning(ex.Message);
+                    }
+                    if (ob != null && ob.ToString() == "1")
                     {
                         table.AcceptChanges();
                         MessageBox.Show("转入\"" + hit.Node.Text + "\"部门成功！", "提示");
+                    }
+                    else
+                    {
+                        table.RejectChanges();
+                        MessageBox.Show("转入\"" + hit.Node.Text + "\"部门失败！", "提示");
                     }
 
                     gridControl.Refresh();
