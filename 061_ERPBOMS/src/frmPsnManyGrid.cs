@@ -211,11 +211,11 @@ namespace ERPBOMS
                         // Requires a node selected in the department tree, with a Selection in its
                         // Tag.
                         TreeNode t_Node = GridTree.SelectedNode;
-                        Cyroto.Client.Selection dept = t_Node.Tag as Cyroto.Client.Selection;
-                        // This is a substring test, not an equality test. With a rule code of 01,
-                        // department 0102 passes and 0201 also passes, because each contains "01".
-                        // Department 0302 is refused.
-                        if (dept.Code.IndexOf(Code) < 0)
+                        Cyroto.Client.Selection dept = t_Node == null ? null : t_Node.Tag as Cyroto.Client.Selection;
+                        // This is a prefix test, not an equality test. With a rule code of 01,
+                        // department 0102 passes, while 0201 and 0302 are refused. Without a
+                        // selected department the add is refused.
+                        if (dept == null || !dept.Code.StartsWith(Code, StringComparison.Ordinal))
                         {
                             // Setting Handled to true cancels the add. Only this branch blocks the
                             // new row.
