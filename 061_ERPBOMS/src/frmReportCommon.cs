@@ -52,8 +52,9 @@ namespace ERPBOMS
             string sn = "Cyroto.BO.LoginBO.dll";
             string md = "GetDataTable";
             DataTable ds = Cyroto.Services.Agent.CallService(sn, md, new object[] { "select colname,description from sys_columns where tablename = 'biz_psn_baseinfo'" }) as DataTable;
-            // Results build up on the shared field, so a second call appends a second copy of
-            // every caption.
+            // Results are built on the shared field, which is emptied first so a later call
+            // does not repeat captions.
+            arr.Clear();
             for (int i = 0; i < Cols.Count; i++)
             {
                 for (int k = 0; k < ds.Rows.Count; k++)
@@ -105,6 +106,7 @@ namespace ERPBOMS
             // Table names are compared by the server's SQL rules, so the upper-case spelling here
             // and the lower-case one above both depend on that collation.
             DataTable ds = Cyroto.Services.Agent.CallService(sn, md, new object[] { "select colname,description from sys_columns where tablename = 'BIZ_PSN_EDUCATION'" }) as DataTable;
+            arr.Clear();
             for (int i = 0; i < Cols.Count; i++)
             {
                 for (int k = 0; k < ds.Rows.Count; k++)
