@@ -111,8 +111,9 @@ namespace ERPBOMS{
                     {
                         this.frm.Size = new Size(640, 480);
                         this.frm.Text = "请选择表列";
-                        // The same frm is reused, so each click adds another tree on top of the
-                        // earlier ones.
+                        // The same frm is reused, so the tree from an earlier click is disposed
+                        // before a new one is added.
+                        while (frm.Controls.Count > 0) frm.Controls[0].Dispose();
                         TreeView tree = new TreeView();
                         BizTrees tr = new BizTrees();
                         tr.GetTableTypeTree(tree);
