@@ -475,7 +475,7 @@ namespace CardRunTime
 			if(pl_Mid.Controls.Count==0)return ob;
 			for(int int_i=0;int_i<pl_Mid.Controls.Count;int_i++)
 			{
-				if(pl_Mid.Controls[int_i].Name.Split('.')[1].Trim().ToUpper()==ColExpression.Trim().ToUpper())
+				if(pl_Mid.Controls[int_i].Name.IndexOf('.')!=-1 && pl_Mid.Controls[int_i].Name.Split('.')[1].Trim().ToUpper()==ColExpression.Trim().ToUpper())
 				{
 					BizEditor bz = pl_Mid.Controls[int_i] as BizEditor;
 					ob = bz.GetValue();
@@ -487,7 +487,9 @@ namespace CardRunTime
 		}
 		public virtual BizEditor GetItem(string ColExpression)
 		{
-			return pl_Mid.Controls[ColExpression] as BizEditor;
+			if(ColExpression==null || ColExpression.Length==0) return null;
+			Control[] found = cardControl.Controls.Find(ColExpression,true);
+			return found.Length>0 ? found[0] as BizEditor : null;
 		}
 		public virtual void SetItemValue(string ColExpression,object Value,string DispText)
 		{
@@ -507,6 +509,7 @@ namespace CardRunTime
 				string str_Condition = " " + sd.ConditonStr;
 				this.SelectValue(str_Condition);
 			}
+			sd.Dispose();
 		}
 		public virtual DataSet SelectAll()
 		{
@@ -726,7 +729,7 @@ namespace CardRunTime
 			WindowToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
                                                                                                         SaveLayoutMenuItem,
                                                                                                         RefurbishLayoutMenuItem,
-                                                                                                        TableMenuItem});
+                                                                                                        new ToolStripMenuItem(TableMenuItem.Text, null, new System.EventHandler(this.TableMenuItem_Click))});
 			WindowToolStripMenuItem.Name = "WindowToolStripMenuItem";
 			WindowToolStripMenuItem.Size = new System.Drawing.Size(41, 20);
 			WindowToolStripMenuItem.Text = "窗口";
