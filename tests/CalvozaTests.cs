@@ -5,7 +5,9 @@
  * name, the payroll formula editor turning field names into row expressions, the module's launcher
  * opening a screen by class name, and the interim measurement certificate working out list type,
  * contract section and list number from the node picked in one of its six list trees, and the
- * audited certificates shifted into the measure table of their list type.
+ * audited certificates shifted into the measure table of their list type. 清单管理 asks for a section
+ * before it files, 原始清单计量 totals a bill while one of its measures has no amount yet, and the list
+ * picker hands back the row it shows after a sort.
  */
 using System;
 using System.Collections.Generic;
@@ -140,6 +142,25 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void BillOfQuantitiesNodeAsksForASectionBeforeFiling()
+        {
+            UseLocalServer();
+            CALVOZA.JLITEMS screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Screen<CALVOZA.JLITEMS>("5e1f0a00-0000-4000-8000-000000000050");
+                TreeView items = (TreeView)LocalServer.Field(screen, "treeView1");
+                items.SelectedNode = items.Nodes[0];
+                // An item is chosen, no contract section yet.
+                Assert.Null(screen.TopTree.SelectedNode);
+                Click(screen, "添加");
+            });
+
+            Assert.Equal(new[] { "请选中特定的合同标段节点" }, messages);
+            screen.Close();
+        }
+
+        [Fact]
         public void MeasurementNodeTotalsTheMeasuresOfABill()
         {
             UseLocalServer();
@@ -169,6 +190,32 @@ namespace Cyroto.Tests
             Assert.Equal(2, rows.Rows.Count);
             Assert.Equal(new object[] { "01", "101", "0001" }, rows.Rows[0].ItemArray);
             Assert.Equal(200m, Convert.ToDecimal(Rows("select CHECKAMT from BIZ_MSP_LISTMNG where ID = 'B1'").Rows[0][0]));
+            screen.Close();
+        }
+
+        [Fact]
+        public void MeasurementTotalLeavesOutAMeasureWithNoAmountYet()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN) values ('S1', '01', '一标')",
+                "insert into BIZ_MSP_LISTMNG (ID, CODE, CTCTNUM, LISTPRJ, LISTDESC, AMOUNT, CHECKAMT) values ('B1', '0001', '01', '101', '挖土方', '500', '0')" } });
+            CALVOZA.M_QDHS screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Screen<CALVOZA.M_QDHS>("5e1f0a00-0000-4000-8000-000000000070");
+                screen.GridTree.SelectedNode = screen.GridTree.Nodes[0].Nodes[0];
+                screen.GridTree_NodeMouseDoubleClick(screen.GridTree, null);
+                screen.Grid_View_SelectionChanged(null, null);
+                Cyroto.Client.BizUIS.Controls.GridControl measures = (Cyroto.Client.BizUIS.Controls.GridControl)((TabControl)LocalServer.Field(screen, "tabControl1")).SelectedTab.Controls[0];
+                screen.NewSub();
+                screen.NewSub();
+                // The second measure has no amount yet when the first one's is typed.
+                measures.Grid_View.SetRowCellValue(0, "AMOUNT", "120.5");
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal(120.5m, Convert.ToDecimal(Rows("select CHECKAMT from BIZ_MSP_LISTMNG where ID = 'B1'").Rows[0][0]));
             screen.Close();
         }
 
@@ -331,6 +378,24 @@ namespace Cyroto.Tests
                 IS.VELVETO.WinUI.DataExpress.Grid.GridControl grid = (IS.VELVETO.WinUI.DataExpress.Grid.GridControl)typeof(CALVOZA.frmMiddleListing).GetField("gridControl1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(picker);
                 DataTable rows = (DataTable)grid.DataSource;
                 Assert.Equal(new object[] { "C1", "201-1", "201-1", "m" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3] });
+            }
+        }
+
+        [Fact]
+        public void ListPickerHandsBackTheRowShownAfterSorting()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new[] {
+                "insert into BIZ_MSP_CHGLIST (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM, UNIT) values ('L1', '0001', 'C1', '201-1', '201-1', 'm')",
+                "insert into BIZ_MSP_CHGLIST (ID, CODE, CTCTNUM, LISTPRJ, LISTNUM, UNIT) values ('L2', '0002', 'C1', '201-2', '201-2', 'm3')" } });
+            using (CALVOZA.frmMiddleListing picker = new CALVOZA.frmMiddleListing("C1", "BIZ_MSP_CHGLIST"))
+            {
+                picker.Show();
+                IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)LocalServer.Field(picker, "gridView1");
+                view.Columns["LISTNUM"].SortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Descending;
+                view.FocusedRowHandle = 0;
+                Call(picker, "gridView1_DoubleClick", view, EventArgs.Empty);
+                Assert.StartsWith("BIZ_MSP_CHGLIST,C1,201-2,201-2,m3,", picker.DataRow);
             }
         }
     }

@@ -3,12 +3,15 @@
  * SYS_SOLFORDERTYPE rows) docks DataInputRuntime, which lists the designed views; the deployment wizard
  * (SetupWizard) files a design dragged from its resource tree (SYS_NORM_SETUP) with the run-time flag of its view
  * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak, on its default database
- * type (SQL2005) too; 指标设计 files a field type dropped on an indicator set as a column under it; 149's
+ * type (SQL2005) too, and moves a folder with its design keeping the design's ID and the folder's order;
+ * 指标设计 files a field type dropped on an indicator set as a column under it; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
  * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
  * its line and its 增加单据记录 files a new order; 主从报表运行, its navigation tree chosen in 主从报表设计, fills the report
- * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template.
+ * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template. A command's add action
+ * and the auto number of the row it adds are filed; a condition row of the filter goes by its own delete button.
+ * A bill that 主从录入表设计 or 主从报表设计 refuses to open keeps its stored layout when 保存 follows.
  * Runs in the Server collection, on a copy of the template database in local-service mode.
  */
 using System;
@@ -198,6 +201,49 @@ namespace Cyroto.Tests
             Assert.Equal("mssqlserver2k5", DataSetCoder.GetProperty(config, 0, "name", "DataBaseType", "value"));
         }
 
+        private static void DropOn(SetupWizard Wizard, TreeView Nav, TreeNode Dragged, TreeNode Target)
+        {
+            Nav.ExpandAll();
+            Application.DoEvents();
+            Point at = Nav.PointToScreen(new Point(Target.Bounds.X + 5, Target.Bounds.Y + Target.Bounds.Height / 2));
+            Call(Wizard, "treeView_NavTree_DragDrop", Nav, new DragEventArgs(new DataObject("System.Windows.Forms.TreeNode", Dragged), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
+        [Fact]
+        public void TheWizardMovesAFolderWithItsDesignAndKeepsTheirPlaces()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            string view = StoreView("NrBill", "MAINSUBFM");
+            SetupWizard wizard = new SetupWizard();
+            wizard.Show();
+            try
+            {
+                Application.DoEvents();
+                TreeView nav = (TreeView)Field(wizard, "treeView_NavTree");
+                nav.SelectedNode = nav.Nodes[0];
+                Call(wizard, "AddInputType");
+                Call(wizard, "AddInputType");
+                TreeNode folder = nav.Nodes[0].Nodes[0];
+                DropOn(wizard, nav, FindNode(((TreeView)Field(wizard, "treeView_Resources")).Nodes, sel => sel.ID == view), folder);
+                // The folder onto itself, then into the second folder, then its design onto the moved folder.
+                DropOn(wizard, nav, folder, folder);
+                DropOn(wizard, nav, folder, nav.Nodes[0].Nodes[1]);
+                TreeNode moved = nav.Nodes[0].Nodes[0].Nodes[0];
+                DropOn(wizard, nav, moved.Nodes[0], moved);
+
+                DataSet solution = DataSetCoder.DeSerializeDataSetFromXml(wizard.Mark);
+                DataRow content = Assert.Single(solution.Tables[2].Select("ID = '" + view + "'"));
+                DataRow parent = Assert.Single(solution.Tables[1].Select("CODE = '" + content["OFFORLDER"] + "'"));
+                Assert.Equal(((Selection)moved.Tag).Code, parent["CODE"]);
+                Assert.Equal("1", parent["ORDERINDEX"]);
+            }
+            finally
+            {
+                wizard.Close();
+            }
+        }
+
         [Fact]
         public void AFieldTypeDroppedOnASetFilesTheDialogsColumnUnderIt()
         {
@@ -256,6 +302,18 @@ namespace Cyroto.Tests
             Assert.Equal("00010001", BizCommon.GetCodeColNextCode("BIZ_NRM_NR000001", "SYSTEM_DEFAULT_NORM_CODE", "0001", ref last));
         }
 
+        [Fact]
+        public void ARowAddedByACommandGetsTheNextAutoNumber()
+        {
+            UseLocalServer();
+            Table("BIZ_NRM_NRSERIAL", "COL_NRM_NO", "INT", "AUTONUM");
+            Agent.LoadCache();
+            Sql("insert into BIZ_NRM_NRSERIAL (ID, COL_NRM_NO) values ('a', 4)");
+            Sql("insert into BIZ_NRM_NRSERIAL (ID) values ('b')");
+            NormUtility.SetAutoNextValueWithoutIDRow("BIZ_NRM_NRSERIAL", "b");
+            Assert.Equal(5, Convert.ToInt32(Rows("select COL_NRM_NO from BIZ_NRM_NRSERIAL where ID = 'b'").Rows[0][0]));
+        }
+
         private const string Orders = "BIZ_NRM_NRORDERS", Lines = "BIZ_NRM_NRLINES";
 
         /// <summary>
@@ -270,6 +328,22 @@ namespace Cyroto.Tests
             // The relations of all tables, as the menu plug-in builds them at the program's start.
             AutoItems.AllRelationTree = new TreeView();
             NormUtility.CreateAllRelationTreeByRelation(AutoItems.AllRelationTree);
+        }
+
+        [Fact]
+        public void ALineReferringToTheEmptyAmountOfItsOrderIsLookedUpWithoutError()
+        {
+            UseLocalServer();
+            Table(Orders, "COL_NRM_AMOUNT", "DECIMAL", "DECIMAL");
+            Table(Lines, "COL_NRM_QTY", "DECIMAL", "DECIMAL");
+            Sql("insert into SYS_COLREFS (ID, TABLENAME, COLNAME, REFEDCOLEXP) values ('" + Guid.NewGuid() + "', '" + Lines + "', 'COL_NRM_QTY', '" + Orders + ".COL_NRM_AMOUNT')");
+            Sql("insert into " + Orders + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT) values ('o1', '0001', '')");
+            Agent.LoadCache();
+            DataRow order = Rows("select * from " + Orders).Rows[0];
+            string where = NormUtility.GetREFParentWhere(Lines, Orders, order);
+            DataTable lines = Rows("select ID from " + Lines + " where " + where);
+            Assert.NotNull(lines);
+            Assert.Empty(lines.Rows);
         }
 
         private static void Table(string Table, params string[] Columns)
@@ -435,6 +509,35 @@ namespace Cyroto.Tests
             runtime.FindForm().Close();
         }
 
+        [Fact]
+        public void AnAddActionOnARowWithoutAValueStoresTheAddedValue()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            Sql("insert into " + Orders + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT, COL_NRM_CUSTOMER) values ('o1', '0001', '', 'Acme')");
+            DataTable line = Rows("select * from " + Lines);
+            DataRow current = line.Rows.Add();
+            current["COL_NRM_QTY"] = 7;
+            DataSet target = DACClient.GetDataSet("select * from " + Orders + " where ID = 'o1'");
+            MethodInfo add = typeof(DataInputRuntime).GetMethod("ExcuteAdd", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(DataSet), typeof(DataRow), typeof(string), typeof(string), typeof(DataSet) }, null);
+            add.Invoke(new DataInputRuntime(), new object[] { target, current, "COL_NRM_QTY", "COL_NRM_AMOUNT", NormUtility.GetActionStruct() });
+            Assert.Equal(7m, Convert.ToDecimal(Rows("select COL_NRM_AMOUNT from " + Orders).Rows[0][0]));
+        }
+
+        [Fact]
+        public void TheDeleteButtonOfAConditionRowRemovesThatRow()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            using (FilterForm filter = new FilterForm())
+            {
+                NormCardItem customer = filter.Add(Orders, "COL_NRM_CUSTOMER");
+                NormCardItem amount = filter.Add(Orders, "COL_NRM_AMOUNT");
+                Call(amount, "Button_Click", amount.DelButton, EventArgs.Empty);
+                Assert.Same(customer, Assert.Single(((Control)Field(filter, "panel_Container")).Controls.Cast<Control>()));
+            }
+        }
+
         /// <summary>
         /// An order (Acme, 125) with its lines (Bolt 7, Nut 3) as 主从录入 files them.
         /// </summary>
@@ -465,6 +568,67 @@ namespace Cyroto.Tests
             ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@ADDBILL"); });
             Assert.Equal(2, Rows("select ID from " + Orders).Rows.Count);
             runtime.FindForm().Close();
+        }
+
+        [Fact]
+        public void AddingAReportOnTheTopNodeOfTheReportDesignerFilesNothing()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            NewDataRptDesigner designer = new NewDataRptDesigner();
+            Form form = new Form();
+            designer.Dock = DockStyle.Fill;
+            form.Controls.Add(designer);
+            form.Show();
+            Application.DoEvents();
+            designer.InputListTreeView.SelectedNode = FindNode(designer.InputListTreeView.Nodes, sel => sel.TypeFlag == "@TOPNODE");
+            Assert.NotNull(designer.InputListTreeView.SelectedNode);
+            int views = Rows("select ID from SYS_NORM_INPUTRUN").Rows.Count;
+            designer.Excute("@ADDRPTTABLE");
+            Assert.Equal(views, Rows("select ID from SYS_NORM_INPUTRUN").Rows.Count);
+            form.Close();
+        }
+
+        [Fact]
+        public void AddingAFormOnTheTopNodeOfTheInputAndBillDesignersFilesNothing()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            foreach (NewDataInputDesigner designer in new NewDataInputDesigner[] { new NewDataInputDesigner(), new NewBillDesigner() })
+            {
+                Form form = new Form();
+                form.Controls.Add(designer);
+                form.Show();
+                Application.DoEvents();
+                designer.InputListTreeView.SelectedNode = FindNode(designer.InputListTreeView.Nodes, sel => sel.TypeFlag == "@TOPNODE");
+                int views = Rows("select ID from SYS_NORM_INPUTRUN").Rows.Count;
+                designer.Excute(designer is NewBillDesigner ? "@ADDBILL" : "@ADDTABLE");
+                Assert.Equal(views, Rows("select ID from SYS_NORM_INPUTRUN").Rows.Count);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void SavingAfterTheMainSubOrReportDesignerRefusedABillKeepsTheBillsLayout()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            byte[] layout = System.Text.Encoding.UTF8.GetBytes("<bill/>");
+            foreach (NewDataInputDesigner designer in new NewDataInputDesigner[] { new NewDataInputDesigner(), new NewDataRptDesigner() })
+            {
+                string bill = StoreView("NrBill", "MAINSUBBILLFM");
+                DataUtility.SaveBinaryData("SYS_NORM_INPUTRUN", "ID", bill, "FILECONTENT", layout, 10240);
+                Form form = new Form();
+                form.Controls.Add(designer);
+                ReportTests.ClosingMessages(delegate
+                {
+                    form.Show();
+                    Assert.False((bool)Call(designer, "LoadInputView", bill));
+                    designer.Excute("@SAVE");
+                });
+                form.Close();
+                Assert.Equal(layout, DataUtility.GetBinaryData("SYS_NORM_INPUTRUN", "ID", bill, "FILECONTENT", 10240));
+            }
         }
 
         [Fact]

@@ -1,8 +1,8 @@
 /*
  * 133 Cyroto.Norm.ExcuteDataBase: the SQL Server connection strings its unpack step builds (catalog
  * or attached file, login or integrated security) and the null returns that end a detach quietly.
- * 042 Cyroto.Norm.UniversalNorm: the table list of the automatic backup and the context-variable links of the
- * data-entry designer.
+ * 042 Cyroto.Norm.UniversalNorm: the table list of the automatic backup, the context-variable links of the
+ * data-entry designer and the actions its command wizard writes back.
  */
 using System.Data;
 using Cyroto.Norm.ExcuteDataBase;
@@ -128,6 +128,23 @@ namespace Cyroto.Tests
                 Assert.False(form.Check(out message));
                 Assert.Contains("多个菜单", message);
             }
+        }
+
+        [Fact]
+        public void CommandWizard_FinishingOneCommandKeepsTheActionsOfTheOthers()
+        {
+            DataSet set = NormUtility.GetUIStruct();
+            set.Tables[1].Rows.Add("A", "CUSTOM", 0, "", "a");
+            set.Tables[1].Rows.Add("B", "CUSTOM", 0, "", "b");
+            set.Tables[2].Rows.Add("A", 0, "MESSAGEINFO", "x", 1, "", "a", "a1");
+            set.Tables[2].Rows.Add("B", 0, "MESSAGEINFO", "y", 1, "", "b", "b1");
+            using (CommandWizard wizard = new CommandWizard(set, new List<string>(), set.Tables[1].Rows[0]))
+            {
+                wizard.Show();
+                Call(wizard, "MyWizard_FinishButtonClick", wizard, EventArgs.Empty);
+            }
+            DataRow kept = Assert.Single(set.Tables[2].Select("COMMID = 'b'"));
+            Assert.Equal("b1", kept["ID"]);
         }
     }
 }

@@ -4,8 +4,9 @@
  * table and code column and lists a department's people; 025's buttons follow the node that Mono
  * selects before MouseDown; the card and flow designers close and open again with a design
  * surface (the flow designer with its toolbox, function tree, right-click menu and a saved flow
- * the start page reads); 116 opens, counts and pages its rows; 点名运行 docks beside 点名设计;
- * 097's 资料管理 and 125's 建设项目管理 open from the 工程项目 menu with their project trees.
+ * the start page reads, and a node whose title holds & read back from its XML); 116 opens, counts
+ * and pages its rows; 点名运行 docks beside 点名设计; 097's 资料管理 and 125's 建设项目管理 open from the
+ * 工程项目 menu with their project trees.
  */
 using System;
 using System.Collections.Generic;
@@ -199,6 +200,16 @@ namespace Cyroto.Tests
             Assert.Equal(1, Agent.CallService("Cyroto.BO.LoginBO.dll", "SaveFlow", "001500010001", flows));
             DataTable saved = BizCommon.GetFlows("001500010001").Tables[0];
             Assert.Equal(new object[] { "n1", "a1" }, saved.Rows.Cast<DataRow>().Select(r => r["ID"]).ToArray());
+        }
+
+        [Fact]
+        public void FlowNodeWithAnAmpersandInItsTitleComesBackFromItsXml()
+        {
+            Arrowhead.ucNode node = new Arrowhead.ucNode();
+            node.nodeTitle = "R&D";
+            Arrowhead.ucNode back = new Arrowhead.ucNode();
+            Assert.Empty(ReportTests.ClosingMessages(delegate { back.XmlDoc = node.XmlDoc; }));
+            Assert.Equal("R&D", back.nodeTitle);
         }
 
         [Fact]

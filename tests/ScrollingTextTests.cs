@@ -43,6 +43,32 @@ namespace Cyroto.Tests
             }
         }
 
+        [Fact]
+        public void LeftToRightCopiesAreDroppedAtTheRightEdge()
+        {
+            using (Form form = new Form())
+            {
+                ScrollingText ticker = new ScrollingText();
+                ticker.Dock = DockStyle.Top;
+                ticker.ScrollDirection = ScrollDirection.LeftToRight;
+                ticker.TextScrollSpeed = 60;
+                ticker.TextScrollRate = 10;
+                form.Controls.Add(ticker);
+                form.Show();
+                ticker.AddScrollText("通知 notice", "");
+                Assert.True(ticker.StartScrolling(true));
+                TextFrame frame = ((List<TextFrame>)typeof(ScrollingText)
+                    .GetField("TextFrames", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ticker))[0];
+
+                Stopwatch watch = Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < 3000)
+                    Application.DoEvents();
+
+                // Only the copies that fit in the area are kept.
+                Assert.True(frame.XOffSets.Count <= ticker.ClientRectangle.Width / frame.TextSize.Width + 2);
+            }
+        }
+
         private class HoverTicker : ScrollingText
         {
             public void Hover(System.Drawing.Point p) { OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0)); }

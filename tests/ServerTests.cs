@@ -288,6 +288,24 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
+        /// 061 公式设置：改过的公式（双击公式编辑，只写入网格的行）在 退出 时问是否保存
+        /// </summary>
+        [Fact]
+        public void PayFormulaEditedAsksToBeSavedOnExit()
+        {
+            UseLocalServer();
+            Cache.TableDictionary = (DataSet)Call("GetClientCacheData");
+            using (ERPBOMS.FrmExpression form = new ERPBOMS.FrmExpression())
+            {
+                form.Show();
+                ERPBOMS.ERPControls.grid formulas = (ERPBOMS.ERPControls.grid)LocalServer.Field(form, "gridExp");
+                formulas.gridView.GetDataRow(0)["FORMULA"] = "";
+                Assert.Equal(new[] { "数据已经变化，是否保存？" },
+                    ReportTests.ClosingMessages(delegate { LocalServer.Call(form, "tbnExit_Click", null, EventArgs.Empty); }));
+            }
+        }
+
+        /// <summary>
         /// 061 公式设置：有名字（SORTNAME）的类别下勾选的人员，保存后归入该类别
         /// </summary>
         [Fact]

@@ -174,6 +174,38 @@ namespace Cyroto.Tests
             }
         }
 
+        [Fact]
+        public void PersonnelCardOpensThePersonOfTheRowChosenInTheSortedList()
+        {
+            Staff();
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P2', '0102', '李四', '01')");
+            CallBiz("e4a40000-0000-4000-8000-000000000002");
+            ERPBOMS.frmPsnManyGrid grid = Shown<ERPBOMS.frmPsnManyGrid>();
+            Click(grid.MyToolStrip, "快速添加");
+            ERPBOMS.frmPsnManyCard card = Shown<ERPBOMS.frmPsnManyCard>();
+            try
+            {
+                card.GridTree.Nodes[0].ExpandAll();
+                DoubleClick(card.GridTree, Find(card.GridTree.Nodes, "工程部"));
+                card.gridControl.Grid_View.Columns["CODE"].SortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Descending;
+                card.gridControl.Grid_View.FocusedRowHandle = 1;
+                card.gridControl.Grid_View.FocusedRowHandle = 0;
+                string opened = null;
+                ReportTests.ClosingMessages(delegate { Call(card, "ExcuteCommand", "@OPEN"); }, delegate (Form f)
+                {
+                    if (!(f is ERPBOMS.frmCards) || opened != null) return;
+                    opened = ((DataTable)Field(f, "table")).Rows[0]["NAME"].ToString();
+                    f.Close();
+                });
+                Assert.Equal("李四", opened);
+            }
+            finally
+            {
+                card.Dispose();
+                grid.Dispose();
+            }
+        }
+
         /// <summary>
         /// 人员档案 → 快速添加 → 工资报表（角色 000），月份 2026/Month；Act 在报表打开后执行
         /// </summary>
