@@ -109,10 +109,12 @@ namespace Cyroto.Tests
             Assert.Equal(1, CrossFormular.GetCFormulars(doc, "S1").Count);
         }
 
-        [Fact]
-        public void SuperActionQueryTakesTheSheetValueItNames()
+        /// <summary>
+        /// The row the designer edits and keeps on the sheet (LayoutBase, super action item): its
+        /// query, first cell and one row, and a parameter per named cell, whose Index is @0, @1...
+        /// </summary>
+        private static DataRow SuperActionRow(string Sql, string BeginCell, params string[] Cells)
         {
-            // The row the designer edits and keeps on the sheet (LayoutBase, super action item).
             DataTable dtSuper = new DataTable("t");
             foreach (string c in new string[] { "sSql", "BeginCell", "RowCount", "EndCol", "GroupFieldName" })
                 dtSuper.Columns.Add(c);
@@ -121,12 +123,20 @@ namespace Cyroto.Tests
             para.Columns.Add("Index", typeof(int));
             para.Columns.Add("Type", typeof(int));
             para.Columns.Add("Value");
-            para.Rows.Add(0, 0, "B2");
+            for (int i = 0; i < Cells.Length; i++)
+                para.Rows.Add(i, 0, Cells[i]);
             DataRow row = dtSuper.NewRow();
-            row["sSql"] = "SELECT CODE FROM BIZ_CDS_PRJSORT WHERE CODE LIKE '@0%' &OtherCondition";
-            row["BeginCell"] = "A3";
+            row["sSql"] = Sql;
+            row["BeginCell"] = BeginCell;
             row["RowCount"] = "1";
             row["Para"] = Serialize.SerializeToBytes(para);
+            return row;
+        }
+
+        [Fact]
+        public void SuperActionQueryTakesTheSheetValueItNames()
+        {
+            DataRow row = SuperActionRow("SELECT CODE FROM BIZ_CDS_PRJSORT WHERE CODE LIKE '@0%' &OtherCondition", "A3", "B2");
             SheetView sheet = new SheetView();
             cellUtility.AddSheetTagItem(sheet, row, "@SuperAction");
             sheet.Cells[1, 1].Value = "01";
@@ -141,22 +151,8 @@ namespace Cyroto.Tests
         [Fact]
         public void ReportSuperActionPutsEachSheetValueInItsOwnPlaceholder()
         {
-            // The report screen (010 SuperActionRuntime) builds the same query; @0 and @1 are the parameters' Index.
-            DataTable dtSuper = new DataTable("t");
-            foreach (string c in new string[] { "sSql", "BeginCell", "RowCount", "EndCol", "GroupFieldName" })
-                dtSuper.Columns.Add(c);
-            dtSuper.Columns.Add("Para", typeof(byte[]));
-            DataTable para = new DataTable("p");
-            para.Columns.Add("Index", typeof(int));
-            para.Columns.Add("Type", typeof(int));
-            para.Columns.Add("Value");
-            para.Rows.Add(0, 0, "B2");
-            para.Rows.Add(1, 0, "B3");
-            DataRow row = dtSuper.NewRow();
-            row["sSql"] = "SELECT CODE FROM BIZ_CDS_PRJSORT WHERE PRJSORT = '@0' AND SCST = '@1'";
-            row["BeginCell"] = "A5";
-            row["RowCount"] = "1";
-            row["Para"] = Serialize.SerializeToBytes(para);
+            // The report screen (010 SuperActionRuntime) builds the same query.
+            DataRow row = SuperActionRow("SELECT CODE FROM BIZ_CDS_PRJSORT WHERE PRJSORT = '@0' AND SCST = '@1'", "A5", "B2", "B3");
             SheetView sheet = new SheetView();
             sheet.Cells[1, 1].Value = "路基";
             sheet.Cells[2, 1].Value = "S01";

@@ -286,8 +286,9 @@ namespace Cyroto.Norm.UniversalNorm
                 
                 // The dynamic tree is counted only when it raised this event and its Tag is the
                 // very sheet being refreshed.
+                if (e.Node.TreeView == this.DynamicTree && DynamicTree.SelectedNode != null)
                 {
-                    if (e.Node.TreeView == this.DynamicTree && DynamicTree.SelectedNode != null && DynamicTree.Tag is SheetView)
+                    if (DynamicTree.Tag is SheetView)
                     {
                         SheetView sv = DynamicTree.Tag as SheetView;
                         if (sv == sheet)
@@ -299,23 +300,23 @@ namespace Cyroto.Norm.UniversalNorm
                             tag++;
                         }
                     }
-                
-                    // The prompt asks whether to keep showing it: No turns it off for later
-                    // selections, Cancel abandons this refresh, and Yes continues.
-                    if (!string.IsNullOrEmpty(tip))
-                    {
-                        string g = "些";
-                        if (tag == 1)
-                            g = "个";
-                        tip = tip + "，所以本次操作将在这"+g+"节点下筛选数据。下次节点切换时还显示这个提示吗？";
-                        result = MessageBoxs.ShowYesNoCancelAskMessage(tip);
-                        if (result == DialogResult.No)
-                            NormUtility.TreeAfterSelectMessage = false;
-                        if (result == DialogResult.Cancel)
-                            return;
-                    }
-                        
                 }
+                
+                // The prompt asks whether to keep showing it: No turns it off for later
+                // selections, Cancel abandons this refresh, and Yes continues.
+                if (!string.IsNullOrEmpty(tip))
+                {
+                    string g = "些";
+                    if (tag == 1)
+                        g = "个";
+                    tip = tip + "，所以本次操作将在这"+g+"节点下筛选数据。下次节点切换时还显示这个提示吗？";
+                    result = MessageBoxs.ShowYesNoCancelAskMessage(tip);
+                    if (result == DialogResult.No)
+                        NormUtility.TreeAfterSelectMessage = false;
+                    if (result == DialogResult.Cancel)
+                        return;
+                }
+                    
             }
             // Unlike an active-sheet change, which passes no tree and false for the second and
             // last flags, a tree selection passes the tree and true for both.

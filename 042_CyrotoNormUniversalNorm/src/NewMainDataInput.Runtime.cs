@@ -854,8 +854,8 @@ namespace Cyroto.Norm.UniversalNorm
                     string disptype = BizCommon.GetColDispType(TABLE, COL);
                     // Binary display types are written by SaveBinaryData instead of the DataSet
                     // update, with null or DBNull written as an empty array. A -1 result marks the
-                    // save as failed and moves on to the next cell. No after-save event is sent on this
-                    // path.
+                    // save as failed and moves on to the next cell. No after-save event is sent on
+                    // this path.
                     if (disptype == "IMAGEUSER" || disptype == "BIGBINARY" || disptype=="PICTURE")
                     {
                         if (convertvalue is Byte[])

@@ -364,15 +364,12 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         internal static void ClearAndDisposeCards(Control c)
         {
-            List<Control> removed = new List<Control>();
-            foreach (Control ctl in c.Controls)
-                removed.Add(ctl);
-            c.Controls.Clear();
-            foreach (Control ctl in removed)
+            for (int k = c.Controls.Count - 1; k >= 0; k--)
             {
-                if (ctl is NormCardItem)
-                    ctl.Dispose();
+                if (c.Controls[k] is NormCardItem)
+                    c.Controls[k].Dispose();
             }
+            c.Controls.Clear();
         }
 
         #endregion

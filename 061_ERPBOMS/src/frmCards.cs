@@ -4,8 +4,8 @@
  * person's code in NAME. Made with an ID it edits that person; made without, it edits a new row with
  * a new ID. OK writes the row back through LoginBO Update, then the sub-tables' rows (a new one
  * takes the person's code; one left empty, as Mono's grid leaves one on entering its new row, is
- * dropped; a sub-table whose save fails shows 保存失败 and keeps the card open), and marks the card dirty
- * (IsInsert for a new row, IsUpdata for an edit);
+ * dropped; a sub-table whose save fails shows 保存失败 and keeps the card open), and marks the card
+ * dirty (IsInsert for a new row, IsUpdata for an edit);
  * RushData reads the row again for the caller's grid.
  */
 using System;

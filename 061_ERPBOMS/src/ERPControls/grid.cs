@@ -291,7 +291,6 @@ namespace ERPBOMS.ERPControls
                 {
                     //Class_Code.Class_name
                     string[] strs = Spliter.SplitString(ColFullName, ".");
-                    string sTabName = strs[0];//
                     sColName = strs[1].Trim();
                 }
                 // ID stays bound but is shown with width 0.
