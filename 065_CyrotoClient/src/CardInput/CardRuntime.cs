@@ -124,7 +124,7 @@ namespace Cyroto.Client.CardInput
             }
 
 
-            for (int i = 0; i < control.Controls.Count; i++)
+            for (int i = 0; i < control.Controls.Count && !h.ContainsKey(Key); i++)
             {
                 GetCardItem(Key, control.Controls[i], ref h);
             }
