@@ -448,17 +448,23 @@ namespace Cyroto.Client.CardInputDesigner {
                             break;
 
                         case "@EditorCompute":
-                            this.Selected_CardItem.EditorFormular = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
+                            string computeFormula = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
                                 this.Selected_CardItem.BindColumns.IndexOf(".")));
+                            if (computeFormula != null)
+                                this.Selected_CardItem.EditorFormular = computeFormula;
                             break;
 
                         case "@EditorLinked":
-                            this.Selected_CardItem.RelationFormular = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
+                            string linkedFormula = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
                                 this.Selected_CardItem.BindColumns.IndexOf(".")));
+                            if (linkedFormula != null)
+                                this.Selected_CardItem.RelationFormular = linkedFormula;
                             break;
                         case "@EditorVerify":
-                            this.Selected_CardItem.EditorVerifyFormular = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
+                            string verifyFormula = GetFormula(this.Selected_CardItem.BindColumns.Substring(0,
                                 this.Selected_CardItem.BindColumns.IndexOf(".")));
+                            if (verifyFormula != null)
+                                this.Selected_CardItem.EditorVerifyFormular = verifyFormula;
                             break;
 
                         case "@BeforeModify":
@@ -508,6 +514,7 @@ namespace Cyroto.Client.CardInputDesigner {
                 if (e.Button == MouseButtons.Right) {
                     this.CurSelBar = (ToolStripButton)sender;
                     ContextMenuStrip ctx = new ContextMenuStrip();
+                    ctx.Closed += delegate { this.BeginInvoke(new MethodInvoker(ctx.Dispose)); };
                     ToolStripItem AddSelfItem = ctx.Items.Add("添加工具栏按钮");
                     AddSelfItem.Click += new EventHandler(AddSelf_Tool_Click);
                     ToolStripItem EditSelfItem = ctx.Items.Add("修改工具栏按钮");
@@ -584,6 +591,7 @@ namespace Cyroto.Client.CardInputDesigner {
                 if (e.Button == MouseButtons.Right) {
                     this.CurSelMnu = (ToolStripMenuItem)sender;
                     ContextMenuStrip ctx = new ContextMenuStrip();
+                    ctx.Closed += delegate { this.BeginInvoke(new MethodInvoker(ctx.Dispose)); };
                     ToolStripItem AddSelfItem = ctx.Items.Add("添加同级菜单");
                     AddSelfItem.Click += new EventHandler(AddSelf_Click);
                     ToolStripItem AddSubItem = ctx.Items.Add("添加下级菜单");
@@ -677,7 +685,8 @@ namespace Cyroto.Client.CardInputDesigner {
                 Foumular.MainTableName = tblName;
                 Foumular.OnlyOpenedTable = false;
                 Foumular.TableCanView = TableCanViewEnum.TreeView;
-                Foumular.ShowDialog();
+                if (Foumular.ShowDialog() != DialogResult.OK)
+                    return null;
 
                 return Foumular.ReturnValue.ToString();
             }
@@ -692,13 +701,11 @@ namespace Cyroto.Client.CardInputDesigner {
                 string SelfID = "";
                 if (Item.OwnerItem == null) {
                     SelfID = Item.Owner.Items.IndexOf(Item).ToString();
-                    if (SelfID.Length < 2)
-                        SelfID = ParentID + "0" + SelfID;
+                    SelfID = ParentID + SelfID.PadLeft(2, '0');
                 }
                 else {
                     SelfID = ((ToolStripMenuItem)Item.OwnerItem).DropDownItems.IndexOf(Item).ToString();
-                    if (SelfID.Length < 2)
-                        SelfID = ParentID + "0" + SelfID;
+                    SelfID = ParentID + SelfID.PadLeft(2, '0');
                 }
   
 
@@ -713,8 +720,17 @@ namespace Cyroto.Client.CardInputDesigner {
                 }
                 tbl.Rows.Add(NewRow);
 
-                foreach (ToolStripMenuItem i in Item.DropDownItems) {
-                    SerialMenuItem(tbl, i, SelfID);
+                foreach (ToolStripItem i in Item.DropDownItems) {
+                    if (i is ToolStripMenuItem) {
+                        SerialMenuItem(tbl, (ToolStripMenuItem)i, SelfID);
+                    }
+                    else if (i is ToolStripSeparator) {
+                        DataRow SepRow = tbl.NewRow();
+                        SepRow["SelfID"] = SelfID + Item.DropDownItems.IndexOf(i).ToString().PadLeft(2, '0');
+                        SepRow["ParentID"] = SelfID;
+                        SepRow["Caption"] = "-";
+                        tbl.Rows.Add(SepRow);
+                    }
                 }
             }
             catch (Exception ex) {
@@ -790,7 +806,7 @@ namespace Cyroto.Client.CardInputDesigner {
 
                 foreach (ToolStripButton Item in ctl_Host.ToolStrip_Main.Items) {
                     DataRow NewRow = tblTool.NewRow();
-                    NewRow["Caption"] = Item.Name;
+                    NewRow["Caption"] = Item.Text;
                     NewRow["Image"] = Convert.ToBase64String(Serialize.SerializeToBytes(Item.Image));
                     Invokes tag = (Invokes)Item.Tag;
                     NewRow["Tag"] = Convert.ToBase64String(Serialize.SerializeToBytes(tag));
@@ -839,7 +855,7 @@ namespace Cyroto.Client.CardInputDesigner {
         public virtual void ClearControl() {
             try {
                 ctl_Host.ClearControl();
-                ctl_Host.Menu_Main.Items.Clear();
+                ctl_Host.MenuStrip_Main.Items.Clear();
                 ctl_Host.ToolStrip_Main.Items.Clear();
             }
             catch (Exception e) {
@@ -927,6 +943,8 @@ namespace Cyroto.Client.CardInputDesigner {
             foreach (Control ctl in ctl_Host.ContainerForm.Controls) {
                 if (ctl is CardItem) {
                     CardItem NewItem = (CardItem)ctl;
+                    if (string.IsNullOrEmpty(NewItem.BindColumns) || NewItem.BindColumns.IndexOf(".") < 0)
+                        continue;
                     string TableName = NewItem.BindColumns.Substring(0, NewItem.BindColumns.IndexOf("."));
                     if (!TableNames.Contains(TableName)) {
                         TableNames.Add(TableName);
@@ -974,7 +992,7 @@ namespace Cyroto.Client.CardInputDesigner {
                 MasterTable.Rows.Add(Temp1);
                 for (int i = 0; i < pis.Length; i++) {
                     if (!pis[i].CanWrite
-                        || !pis[i].GetType().IsSerializable) {
+                        || !pis[i].PropertyType.IsSerializable) {
                         continue;
                     }
 
@@ -1065,11 +1083,12 @@ namespace Cyroto.Client.CardInputDesigner {
                     object obj = propertys[i].GetValue(c, null);
                     if (obj != null) {
                         Bitmap ThisImage = (Bitmap)obj;
-                        Bitmap RePhoto = new Bitmap(ThisImage.Width, ThisImage.Height);
-                        Graphics rectGr = Graphics.FromImage(RePhoto);
-                        rectGr.DrawImage(ThisImage, 0, 0, ThisImage.Width, ThisImage.Height);
-                        byte[] ImageBytes = Images.SaveImage(RePhoto, System.Drawing.Imaging.ImageFormat.Jpeg);
-                        PValue = Convert.ToBase64String(ImageBytes);
+                        using (Bitmap RePhoto = new Bitmap(ThisImage.Width, ThisImage.Height))
+                        using (Graphics rectGr = Graphics.FromImage(RePhoto)) {
+                            rectGr.DrawImage(ThisImage, 0, 0, ThisImage.Width, ThisImage.Height);
+                            byte[] ImageBytes = Images.SaveImage(RePhoto, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            PValue = Convert.ToBase64String(ImageBytes);
+                        }
                         hasValue = true;
                     }
                 }
