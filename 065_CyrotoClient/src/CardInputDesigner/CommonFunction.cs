@@ -35,6 +35,7 @@ namespace Cyroto.Client.CardInputDesigner
                 sSql = @"Begin Tran 
 Begin try 
 " + sSql + @" 
+Commit Tran 
 End try 
 Begin catch 
 RollBack 
