@@ -90,7 +90,7 @@ namespace SafeManager.SafeMeeting
         {
             // Adding is allowed only under a node whose tag is a Selection flagged "@SAFEMNG". Any
             // other node returns without showing a dialog.
-            Cyroto.Client.Selection temp = base.ClickedNode.Tag as Cyroto.Client.Selection;
+            Cyroto.Client.Selection temp = base.ClickedNode == null ? null : base.ClickedNode.Tag as Cyroto.Client.Selection;
             if (temp != null)
             {
                 if (temp.TypeFlag != "@SAFEMNG")

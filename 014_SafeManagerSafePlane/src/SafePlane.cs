@@ -81,7 +81,7 @@ namespace SafeManager.SafePlane
         {
             // Adding is allowed only under a category node. Any other node type, or a node without
             // a Selection tag, returns without opening the dialog.
-            Cyroto.Client.Selection sel = ClickedNode.Tag as Cyroto.Client.Selection;
+            Cyroto.Client.Selection sel = ClickedNode == null ? null : ClickedNode.Tag as Cyroto.Client.Selection;
 
             if (sel != null)
             {

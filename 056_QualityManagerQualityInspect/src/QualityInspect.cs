@@ -58,7 +58,7 @@ namespace QualityManager.QualityInspect
         {
             // Adding is allowed only when the last double-clicked node is a section node.
             // Otherwise the method returns without opening a dialog.
-            Cyroto.Client.Selection tagSelection = this.ClickedNode.Tag as Cyroto.Client.Selection;
+            Cyroto.Client.Selection tagSelection = this.ClickedNode == null ? null : this.ClickedNode.Tag as Cyroto.Client.Selection;
             if (tagSelection == null)
                 return;
             if (tagSelection.TypeFlag != "@SUBSCTTREE")

@@ -69,7 +69,7 @@ namespace QualityManager.QualityPublish
         /// </summary>
         public override void ShowAdd()
         {
-            Selection selection = this.ClickedNode.Tag as Selection;
+            Selection selection = this.ClickedNode == null ? null : this.ClickedNode.Tag as Selection;
 
             if (null == selection) return;
             if (selection.TypeFlag != "@SUBSCTTREE") return;

@@ -92,7 +92,7 @@ namespace SafeManager.SafeWarning
         public override void ShowAdd()
         {
             // Adding does nothing unless the last clicked node is a section.
-            Selection selection = this.ClickedNode.Tag as Selection;
+            Selection selection = this.ClickedNode == null ? null : this.ClickedNode.Tag as Selection;
             if (selection != null && selection.TypeFlag == "@SUBSCTTREE")
             {
                 DlgSaveBasic dlg = new DlgSaveBasic();

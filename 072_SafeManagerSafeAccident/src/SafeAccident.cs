@@ -87,7 +87,7 @@ namespace SafeManager.SafeAccident
         {
             // ClickedNode must already be set by a double-click, and adding only proceeds when
             // that node is a section.
-            Cyroto.Client.Selection selection = base.ClickedNode.Tag as Cyroto.Client.Selection;
+            Cyroto.Client.Selection selection = base.ClickedNode == null ? null : base.ClickedNode.Tag as Cyroto.Client.Selection;
             if (selection != null && selection.TypeFlag == "@SUBSCTTREE")
             {
                 DlgSaveBasic dlg = new DlgSaveBasic();

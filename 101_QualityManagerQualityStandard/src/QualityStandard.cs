@@ -105,7 +105,7 @@ namespace QualityManager.QualityStandard
 
         public override void ShowAdd()
         {
-            Selection selection = this.ClickedNode.Tag as Selection;
+            Selection selection = this.ClickedNode == null ? null : this.ClickedNode.Tag as Selection;
 
             if (selection == null) return;
             // Records can only be added under a unit node; section nodes and nodes without a

@@ -97,7 +97,7 @@ namespace SafeManager.SafeCode
         {
             // This relies on ClickedNode having been set, normally by the double-click handler; a
             // new entry is allowed only under a node with the flag.
-            Cyroto.Client.Selection sel = this.ClickedNode.Tag as Cyroto.Client.Selection;
+            Cyroto.Client.Selection sel = this.ClickedNode == null ? null : this.ClickedNode.Tag as Cyroto.Client.Selection;
             if (sel != null)
             {
                 if (sel.TypeFlag == "@SAFEMNG")

@@ -98,7 +98,7 @@ namespace QualityManager.QualityAssess
 
         public override void ShowAdd()
         {
-            Selection tag = base.ClickedNode.Tag as Selection;
+            Selection tag = base.ClickedNode == null ? null : base.ClickedNode.Tag as Selection;
             // Adding only works from a project-unit node. Other nodes, or a node without a
             // Selection tag, make this call do nothing.
             if ((tag != null) && (tag.TypeFlag == "@PRJUNIT"))

@@ -83,7 +83,7 @@ namespace SafeManager.SafeDuty
         {
             // ClickedNode must already be set by a double-click, and adding only proceeds under an
             // @SAFEMNG category node.
-            Selection selectioninfo = this.ClickedNode.Tag as Selection;
+            Selection selectioninfo = this.ClickedNode == null ? null : this.ClickedNode.Tag as Selection;
             if (selectioninfo == null || selectioninfo.TypeFlag != "@SAFEMNG")
             {
                 return;
