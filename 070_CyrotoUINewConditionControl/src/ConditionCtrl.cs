@@ -481,6 +481,7 @@ namespace Cyroto.UI.NewConditionControl
                                 // tell whether to wrap the value for LIKE.
                                 FormDic.Tag = InsertedString;
                                 FormDic.ShowDialog();
+                                FormDic.Dispose();
                             }
                             else if (SqlizationCols.Length > 0)
                             {
@@ -565,19 +566,22 @@ namespace Cyroto.UI.NewConditionControl
 
                                     Cyroto.Client.BizCommon.SetWinFormPosition(frmQuery, AbsPosition, false);
                                     frmQuery.ShowDialog();
+                                    DialogResult queryResult = frmQuery.DialogResult;
+                                    object queryReturn = frmQuery.ReturnValue;
+                                    frmQuery.Dispose();
                                     // Cancelling, a ReturnValue that is not a DataRow array, or an
                                     // empty selection all end without inserting anything.
-                                    if (frmQuery.DialogResult != DialogResult.OK)
+                                    if (queryResult != DialogResult.OK)
                                     {
                                         return;
                                     }
 
-                                    if (!(frmQuery.ReturnValue is DataRow[]))
+                                    if (!(queryReturn is DataRow[]))
                                     {
                                         return;
                                     }
 
-                                    DataRow[] rows = frmQuery.ReturnValue as DataRow[];
+                                    DataRow[] rows = queryReturn as DataRow[];
                                     if (rows.Length == 0)
                                     {
                                         return;
