@@ -77,13 +77,14 @@ namespace Cyroto.UI.NewConditionControl
 		{
 			this.MethdTreeFcused = false;
 			this.InitializeComponent();
-			// If AddCodeEditor throws, the exception is dropped and the control is still created,
-			// but without an editor.
+			// If AddCodeEditor throws, the exception is passed on to the caller and the control
+			// is not created.
 			try {
 				this.AddCodeEditor();
 				this.Load += new EventHandler(this.ConditionDockCtrl_Load);
 			}
 			catch {
+				throw;
 			}
 		}
 		private void ConditionDockCtrl_Load(object sender, EventArgs e)
