@@ -99,7 +99,7 @@ namespace Cyroto.Client.InnerTreeList
             int j;
             for (j = 0; j < ShowColumns.Length; j++)
             {
-                string STR = ShowColumns[j];
+                string STR = ShowColumns[j].ToUpper();
                 if (stack.Contains(STR)) continue;
                 // Shown columns are pushed in upper case, while hidden columns are pushed as
                 // given.
@@ -109,7 +109,7 @@ namespace Cyroto.Client.InnerTreeList
             for (j = 0; j < HidenColumns.Length; j++)
             {
                 string STR = HidenColumns[j];
-                if (stack.Contains(STR)) continue;
+                if (stack.Contains(STR) || stack.Contains(STR.ToUpper())) continue;
                 stack.Push(STR);
             }
             // ID is always selected, even when neither array names it.
@@ -134,11 +134,11 @@ namespace Cyroto.Client.InnerTreeList
             // value.
             if (Where != "")
             {
-                str = "select " + SQL + " where " + Where;
+                str = "select " + SQL + " from " + TableName + " where " + Where;
             }
             else
             {
-                str = "select " + SQL;
+                str = "select " + SQL + " from " + TableName;
             }
 
             return str; 
