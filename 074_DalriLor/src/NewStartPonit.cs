@@ -380,7 +380,8 @@ namespace DalriLor
 			// Both panels share this handler; each gets a light gray border inset by one pixel.
 			// The hidden pictureBox1 image is drawn 8 pixels from the bottom-right corner of
 			// PN_Right, using PN_Right's size even when painting PN_Left.
-			e.Graphics.DrawRectangle(new Pen(Color.LightGray),1,1,p.Width-2,p.Height-2);
+			using (Pen border = new Pen(Color.LightGray))
+				e.Graphics.DrawRectangle(border,1,1,p.Width-2,p.Height-2);
             e.Graphics.DrawImage(this.pictureBox1.Image, this.PN_Right.Width - this.pictureBox1.Width - 8, this.PN_Right.Height - this.pictureBox1.Height - 8, this.pictureBox1.Width, this.pictureBox1.Height);
 		}
 
@@ -527,9 +528,21 @@ namespace DalriLor
 		{
 			try
 			{
-				PN_Right.Controls.Clear();
+				ClearFlowControls(PN_Right);
 			}
             catch { }
+		}
+
+		private void ClearFlowControls(Control container)
+		{
+			Control[] old = new Control[container.Controls.Count];
+			container.Controls.CopyTo(old, 0);
+			container.Controls.Clear();
+			foreach (Control c in old)
+			{
+				if (c != this.pictureBox1)
+					c.Dispose();
+			}
 		}
 
 		private void item_LinkClicked(object sender, NavBarLinkEventArgs e)
@@ -546,7 +559,7 @@ namespace DalriLor
             {
                 // The previous flow is removed first, so each call shows only the controls for
                 // NodeCode.
-                FlowContainer.Controls.Clear();
+                ClearFlowControls(FlowContainer);
                 DataSet ds = BizCommon.GetFlows(NodeCode);
                 for (int r = 0; r < ds.Tables[0].Rows.Count; r++)
                 {
@@ -567,12 +580,14 @@ namespace DalriLor
                         ct.Cursor = Cursors.Hand;
                         ct.XmlDoc = ds.Tables[0].Rows[r]["XMLDOC"].ToString();
                         ct.nodeBizID = ds.Tables[0].Rows[r]["BIZID"].ToString();
-                        // The cast requires a byte array, so a node row with a null PICTURE
-                        // throws. The catch then reports the error and keeps only the controls
-                        // added so far.
-                        byte[] phts = (byte[])ds.Tables[0].Rows[r]["PICTURE"];
-                        Image ima = Cyroto.Common.Encoder.Images.GetImage(phts);
-                        ct.ncImage = ima;
+                        // A node row with a null PICTURE arrives as DBNull, so the node is
+                        // left without an image.
+                        byte[] phts = ds.Tables[0].Rows[r]["PICTURE"] as byte[];
+                        if (phts != null)
+                        {
+                            Image ima = Cyroto.Common.Encoder.Images.GetImage(phts);
+                            ct.ncImage = ima;
+                        }
                         // Nodes without a business ID keep the default cursor and get no click
                         // handler, so clicking them does nothing.
                         if (ct.nodeBizID == "")
@@ -630,7 +645,7 @@ namespace DalriLor
                     {
                         XmlDoc[i] = ds0.Tables[0].Rows[i]["XMLDOC"].ToString();
                         TYPES[i] = typeof(Arrowhead.ucNode);
-                        byte[] phts = (byte[])ds0.Tables[0].Rows[i]["PICTURE"];
+                        byte[] phts = ds0.Tables[0].Rows[i]["PICTURE"] as byte[];
                         Image ima = Cyroto.Common.Encoder.Images.GetImage(phts);
                         imas[i] = ima;
                     }
@@ -644,8 +659,8 @@ namespace DalriLor
             }
             catch (Exception)
             {
-                // On any failure, including a node with a null PICTURE, all three outputs become
-                // empty arrays instead of partly filled ones.
+                // On any failure all three outputs become empty arrays instead of partly filled
+                // ones.
                 XmlDoc = new string[0];
                 imas = new Image[0];
                 return new System.Type[0];
