@@ -193,6 +193,7 @@ namespace Cyroto.Client.DOC.DistanceTree
       }
       else
       {
+        if (e.Node.Parent == null) return;
         Selection parentNodeSel = e.Node.Parent.Tag as Selection;
         usersitetype = parentNodeSel.Value3;
       }
@@ -415,12 +416,18 @@ namespace Cyroto.Client.DOC.DistanceTree
       if (_AutoRefresh) return;
       if (Tree.SelectedNode == null) { return; }
       _AutoRefresh = true;
-      // The synthetic event carries the current mouse buttons and position, but the handler reads
-      // only its Node.
-      this.tree_NodeMouseClick(Tree, new TreeNodeMouseClickEventArgs(Tree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
-      // Resetting the flag restores lazy loading, so ordinary clicks again skip nodes that are
-      // already loaded.
-      _AutoRefresh = false;
+      try
+      {
+        // The synthetic event carries the current mouse buttons and position, but the handler reads
+        // only its Node.
+        this.tree_NodeMouseClick(Tree, new TreeNodeMouseClickEventArgs(Tree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
+      }
+      finally
+      {
+        // Resetting the flag restores lazy loading, so ordinary clicks again skip nodes that are
+        // already loaded.
+        _AutoRefresh = false;
+      }
     }
     #endregion
   }
