@@ -87,6 +87,7 @@ namespace NorriVia
             }
             catch (Exception ex)
             {
+                Log.LogException(this.GetType(), "执行消息\"" + (Data == null ? "" : Data.MethodName) + "\"发生异常", ex);
                 return new CompositeType();
             }
         }
