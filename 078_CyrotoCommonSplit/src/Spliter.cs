@@ -74,14 +74,15 @@ namespace Cyroto.Common.Split
         public static string[] SplitString(string UnSplitString, string FirstSplitUnit, string LastSplitUnit)
         {
             ArrayList al = new ArrayList();
-            // Each pass takes the first opening and first closing marker of what remains; for
-            // "[a][b]" with "[" and "]" it yields "a", then "b", then stops when either marker is
-            // missing.
-            for (int i = 0; i < UnSplitString.Length; i++)
+            // Each pass takes the first opening marker of what remains and the first closing marker
+            // after it; for "[a][b]" with "[" and "]" it yields "a", then "b", then stops when either
+            // marker is missing.
+            int length = UnSplitString.Length;
+            for (int i = 0; i < length; i++)
             {
                 int x = UnSplitString.IndexOf(FirstSplitUnit);
                 int xlength = UnSplitString.IndexOf(FirstSplitUnit)+ FirstSplitUnit.Length;
-                int xx = UnSplitString.IndexOf(LastSplitUnit);
+                int xx = x == -1 ? -1 : UnSplitString.IndexOf(LastSplitUnit, xlength);
                 if (x != -1 && xx != -1)
                 {
                     String tmp = UnSplitString.Substring(xlength, xx-xlength);
@@ -102,11 +103,12 @@ namespace Cyroto.Common.Split
             string UnSplitTmpString = UnSplitString.ToLower();
             string FirstSplitTmpUnit =FirstSplitUnit.ToLower();
             string LastSplitTmpUnit=LastSplitUnit.ToLower();
-            for (int i = 0; i < UnSplitTmpString.Length; i++)
+            int length = UnSplitTmpString.Length;
+            for (int i = 0; i < length; i++)
             {
                 int x = UnSplitTmpString.IndexOf(FirstSplitTmpUnit);
                 int xlength = UnSplitTmpString.IndexOf(FirstSplitTmpUnit) + FirstSplitTmpUnit.Length;
-                int xx = UnSplitTmpString.IndexOf(LastSplitTmpUnit);
+                int xx = x == -1 ? -1 : UnSplitTmpString.IndexOf(LastSplitTmpUnit, xlength);
                 if (x != -1 && xx != -1)
                 {
                     // Indices found in the lowercased copy are applied to the original, so the
