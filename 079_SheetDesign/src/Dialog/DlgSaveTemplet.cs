@@ -25,6 +25,7 @@ namespace SheetDesign.Dialog
 		/// </summary>
 		public DlgSaveTemplet()
 		{
+			InitializeComponent();
 		}
 		#region Windows Form Designer generated code
 
