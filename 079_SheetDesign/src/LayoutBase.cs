@@ -523,9 +523,8 @@ namespace SheetDesign {
         }
 
         /// <summary>
-        /// Removes every tag item of each selected cell, not just the special ones, so data zone,
-        /// formula, sign and other marks on those cells go too, then resets the selection's cell
-        /// type to the default.
+        /// Removes the special time and drop-down tag items of each selected cell, leaving other
+        /// marks in place, then resets the selection's cell type to the default.
         /// </summary>
         public virtual void DeleteSpecialCell() {
             // SelectionRange gives the top-left row and column plus counts; for a 2x2 selection at
@@ -533,7 +532,8 @@ namespace SheetDesign {
             for (int i = 0; i < this.Cell.SelectionRange.RowCount; i++) {
                 for (int j = 0; j < this.Cell.SelectionRange.ColumnCount; j++) {
 
-                    cellUtility.RemoveSheetTagItems(this.Cell.CellActiveSheet, this.Cell.SelectionRange.Row + i, this.Cell.SelectionRange.Column + j);
+                    cellUtility.RemoveSheetTagItem(this.Cell.CellActiveSheet, this.Cell.SelectionRange.Row + i, this.Cell.SelectionRange.Column + j, "@SPECIALTIMECELL");
+                    cellUtility.RemoveSheetTagItem(this.Cell.CellActiveSheet, this.Cell.SelectionRange.Row + i, this.Cell.SelectionRange.Column + j, "@SPECIALDOWNLISTCELL");
                 }
             }
             this.Cell.SelectionCells.CellType = null;
@@ -560,9 +560,11 @@ namespace SheetDesign {
             }
             dialog.ShowDialog();
             if (dialog.DialogResult != DialogResult.OK) {
+                dialog.Dispose();
                 return;
             }
             string[] valuelist = dialog.Values;
+            dialog.Dispose();
             string tagvalue = "";
             // Joins the items with CRLF after each one; the trailing separator is removed below.
             for (int i = 0; i < valuelist.Length; i++) {
@@ -628,6 +630,7 @@ namespace SheetDesign {
             dialog.ShowDialog();
 
             if (dialog.DialogResult != DialogResult.OK) {
+                dialog.Dispose();
                 return;
             }
 
@@ -644,6 +647,7 @@ namespace SheetDesign {
             // FormatString, so a sheet rebuilt by SetSpecialCells gets an identical type.
             timeCellType.FormatString = dialog.Value;
             this.Cell.SelectionCells.CellType = timeCellType;
+            dialog.Dispose();
 
         }
 
@@ -886,26 +890,26 @@ namespace SheetDesign {
 
         /// <summary>
         /// Takes the data in the clipboard's first listed format; when the clipboard reports an
-        /// image, that data is read as a byte array and decoded into a Bitmap, otherwise the raw
+        /// image, the clipboard image is copied into a Bitmap, otherwise the raw
         /// object becomes the active cell's value.
         /// </summary>
         public virtual void ToolBarPasteMethod() {
             IDataObject iData = Clipboard.GetDataObject();
             string[] Formats = iData.GetFormats();
+            if (Formats.Length == 0) return;
 
             object data = iData.GetData(Formats[0]);
 
             if (Clipboard.ContainsImage()) {
-                byte[] bt = data as byte[];
-                // The memory stream is released in the finally block whether or not the Bitmap
-                // constructor throws.
-                Stream stream = new MemoryStream(bt);
+                System.Drawing.Image clip = Clipboard.GetImage();
+                // The clipboard image is released in the finally block whether or not the Bitmap
+                // constructor throws; the Bitmap keeps its own copy of the pixels.
                 Bitmap img;
                 try {
-                    img = new Bitmap(stream);
+                    img = new Bitmap(clip);
                 } finally {
-                    if (stream != null)
-                        stream.Dispose();
+                    if (clip != null)
+                        clip.Dispose();
                 }
                 this.Cell.CellActiveSheet.ActiveCell.Value = img;
             } else {
@@ -939,6 +943,7 @@ namespace SheetDesign {
         public virtual void ToolBarCutMethod() {
             object oData = this.Cell.CellActiveSheet.ActiveCell.Value;
             this.Cell.CellActiveSheet.ActiveCell.Value = null;
+            if (oData == null) return;
             Clipboard.SetDataObject(oData);
         }
 
@@ -1007,9 +1012,8 @@ namespace SheetDesign {
                 cellUtility.RemoveSheetTagItems(this.Cell.CellActiveSheet, x, y);
             clipboardData.Add("Tag", ss);
 
-            // The value is cleared on the active cell, which is the same cell as (x, y) only when
-            // the active cell is the selection's top-left corner.
-            this.Cell.CellActiveSheet.ActiveCell.Value = null;
+            // The value is cleared on the same top-left cell (x, y) it was taken from.
+            this.Cell.CellActiveSheet.Cells[x, y].Value = null;
         }
 
         private void btnSave_Click(object sender, EventArgs e) {
@@ -1224,6 +1228,7 @@ namespace SheetDesign {
                 if (frmSA.DialogResult == DialogResult.OK) {
                     cellUtility.AddSheetTagItem(this.Cell.CellActiveSheet, Rw, "@SuperAction");
                 }
+                frmSA.Dispose();
             } catch (Exception ee) {
                 MessageBox.Show(ee.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -1296,6 +1301,7 @@ namespace SheetDesign {
                 // was rejected.
                 _isSave = false;
             }
+            dlg.Dispose();
         }
 
         private void AddDataZoneMenuItem_Click(object sender, EventArgs e) {
@@ -1435,7 +1441,7 @@ namespace SheetDesign {
             DlgAddExpression dlg = new DlgAddExpression();
             // Only Cancel aborts; any other result continues, and an empty DictXmL changes no
             // cells but still marks the sheet unsaved.
-            if (dlg.ShowDialog() == DialogResult.Cancel) return;
+            if (dlg.ShowDialog() == DialogResult.Cancel) { dlg.Dispose(); return; }
             if (!string.IsNullOrEmpty(dlg.DictXmL)) {
                 int x, y, xCount, yCount;
                 this.Cell.GetSelection(out x, out y, out xCount, out yCount);
@@ -1450,6 +1456,7 @@ namespace SheetDesign {
                     }
                 }
             }
+            dlg.Dispose();
             _isSave = false;
         }
 
@@ -1549,7 +1556,7 @@ namespace SheetDesign {
         /// <summary>
         /// _isSave is cleared by every marking edit and cell change and is never set back to true
         /// in this class; _isSheetChanged is set by Cell_Change and cleared by a successful
-        /// SaveSheet or a switch without pending changes.
+        /// SaveSheet, a declined save prompt or a switch without pending changes.
         /// </summary>
         protected bool _isSave = true;
         protected bool _isSheetChanged = false;
@@ -1560,15 +1567,16 @@ namespace SheetDesign {
         public virtual void Cell_ActiveSheetChanging(object sender, ActiveSheetChangingEventArgs e) {
             if (_isSheetChanged) {
                 // Answering Yes cancels the switch, so the user stays on the current sheet, which
-                // is saved under the "@SheetID" stored at cell (0,0); SaveSheet's result is not
-                // checked.
+                // is saved under the "@SheetID" stored at cell (0,0); the changed flag is cleared
+                // only when SaveSheet succeeds.
                 if (MessageBox.Show("该表单已经变化，保存吗？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                     e.Cancel = true;
                     string active = cellUtility.GetSheetTagItemContent(this.Cell.CellActiveSheet, 0, 0, "@SheetID");
-                    this.SaveSheet(active);
-                    this._isSheetChanged = false;
+                    if (this.SaveSheet(active) == 1)
+                        this._isSheetChanged = false;
                     this.Cell.Cell.Visible = true;
                 } else {
+                    this._isSheetChanged = false;
                 }
             } else {
                 this.Cell.Cell.Visible = true;

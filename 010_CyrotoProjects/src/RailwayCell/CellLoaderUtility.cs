@@ -2931,8 +2931,8 @@ namespace Cyroto.Projects.RailwayCell
         }
 
         /// <summary>
-        /// Removes every tag over the selection and resets all those cells to the default type,
-        /// undoing any special cell kind at once.
+        /// Removes the time, drop-down and chart tags over the selection, leaving other marks, and
+        /// resets all those cells to the default type, undoing any special cell kind at once.
         /// </summary>
         public static void DeleteSpecialCell(SheetView Sheet)
         {
@@ -2941,7 +2941,9 @@ namespace Cyroto.Projects.RailwayCell
             {
                 for (int j = 0; j < r.ColumnCount; j++)
                 {
-                    cellUtility.RemoveSheetTagItems(Sheet, r.Row + i, r.Column + j);
+                    cellUtility.RemoveSheetTagItem(Sheet, r.Row + i, r.Column + j, "@SPECIALTIMECELL");
+                    cellUtility.RemoveSheetTagItem(Sheet, r.Row + i, r.Column + j, "@SPECIALDOWNLISTCELL");
+                    cellUtility.RemoveSheetTagItem(Sheet, r.Row + i, r.Column + j, "@CHARTWIZARD");
                 }
             }
             Cell cc = SelectionCells(Sheet);
