@@ -387,12 +387,23 @@ namespace Cyroto.Client.DOC.TemplateDownload
             {
                 return;
             }
+            Selection selected = Tree.SelectedNode.Tag as Selection;
+            if (selected != null && selected.TypeFlag == "@TOPNODE")
+            {
+                return;
+            }
             _AutoRefresh = true;
-            // The mouse values only fill the constructor; the handler reads just e.Node.
-            this.tree_NodeMouseClick(Tree, new TreeNodeMouseClickEventArgs(Tree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
-            // Lowering the flag restores lazy loading, so ordinary clicks on loaded nodes again do
-            // nothing.
-            _AutoRefresh = false;
+            try
+            {
+                // The mouse values only fill the constructor; the handler reads just e.Node.
+                this.tree_NodeMouseClick(Tree, new TreeNodeMouseClickEventArgs(Tree.SelectedNode, Control.MouseButtons, 1, Control.MousePosition.X, Control.MousePosition.Y));
+            }
+            finally
+            {
+                // Lowering the flag restores lazy loading, so ordinary clicks on loaded nodes again do
+                // nothing.
+                _AutoRefresh = false;
+            }
         }
     }
 }
