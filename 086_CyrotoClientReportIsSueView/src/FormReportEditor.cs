@@ -72,7 +72,7 @@ namespace Cyroto.Client.ReportIsSueView
             DataTable dt;
             dt = (DataTable)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { sql });
 
-            if (dt == null)
+            if (dt == null || dt.Rows.Count == 0)
                 return;
 
             // The as cast leaves CellData null when the first column does not hold a byte array.
