@@ -403,8 +403,9 @@ namespace Cyroto.Client.ReportIsSueView
                 bTrees.setNodeRpt(selNode, bTrees._UserName);
                 this.ShowPath();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 
         }
@@ -499,6 +500,7 @@ namespace Cyroto.Client.ReportIsSueView
                 {
                     MessageBox.Show("删除数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     ForCyc = 2;
+                    return;
                 }
 
                 // Only Selections whose Tag is a TreeNode, which are categories, have a tree node
@@ -802,8 +804,10 @@ namespace Cyroto.Client.ReportIsSueView
         {
             // The editor loads the document by ID in its constructor, and ShowDialog blocks this
             // window until the editor closes.
-            FormReportEditor dlg = new FormReportEditor(in_ID);
-            dlg.ShowDialog();
+            using (FormReportEditor dlg = new FormReportEditor(in_ID))
+            {
+                dlg.ShowDialog();
+            }
         }
 
         private void dlg_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)

@@ -674,12 +674,13 @@ namespace Cyroto.Client.Report
                     cmdText += "\r\n Commit";
                 }
                 // On a result other than 1, ForCyc becomes 2, which makes mnuItemDelete_Click
-                // return; otherwise it keeps the caller's value.
+                // return, and the tree keeps the node; otherwise ForCyc keeps the caller's value.
                 object res = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { cmdText });
                 if ((int)res != 1)
                 {
                     MessageBox.Show("删除数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     ForCyc = 2;
+                    return;
                 }
                 // Folder Selections point back at their TreeNode, so deleting a folder also drops
                 // it from the tree; report Selections carry no node.
@@ -1135,8 +1136,7 @@ namespace Cyroto.Client.Report
 
         protected virtual void tvMain_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            // Errors anywhere below are swallowed with no message, leaving the tree and list as
-            // far as they got.
+            // An error anywhere below is shown, leaving the tree and list as far as they got.
             try
             {
                 //自己拼制数据
@@ -1237,8 +1237,9 @@ namespace Cyroto.Client.Report
 
                 ShowPath();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
         private void tbtnUp_Click(object sender, EventArgs e)
