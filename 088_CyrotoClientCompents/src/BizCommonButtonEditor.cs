@@ -287,10 +287,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 					// button on text and unlisted types.
 					this._colDispType=(ColTypesEnum)Enum.Parse(typeof(ColTypesEnum),c,true);
 					string refv=BizCommon.GetColRefExpression(this._tableName,this._colName);
-					if(refv!=null && refv.Length>0)
-					{
-						this._needButton=true;
-					}
+					this._needButton=(refv!=null && refv.Length>0);
 
 					// Runs on every assignment to TableNameAndColName, so each assignment clears
 					// and recreates the buttons and may overwrite the current value, unless the
@@ -420,6 +417,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 						// leaves the current value unchanged.
 						this.SetValue(displayText,f.Result);
 					}
+					f.Dispose();
 				}
 			}
 			#endregion //end 布尔值
@@ -431,7 +429,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 				// 上传按钮
 				if( buttonInfo.Button==base.Properties.Buttons[0])
 				{
-					of.Filter="Jpeg图像文件(*.jpeg)|*.jpeg|Gif图像文件(*.gif)|*.gif";
+					of.Filter="Jpeg图像文件(*.jpg;*.jpeg)|*.jpg;*.jpeg|Gif图像文件(*.gif)|*.gif";
 					of.FileOk-=new System.ComponentModel.CancelEventHandler(of_FileOk);
 					// Removing the handler before adding it keeps exactly one FileOk handler on
 					// the reused dialog, so repeated clicks do not run of_FileOk several times for
@@ -501,6 +499,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 				{
 					this.SetValue(f.dateEdit1.Text,f.dateEdit1.EditValue);
 				}
+				f.Dispose();
 			}
 			#endregion //end 时间
 			#region 引用
@@ -539,6 +538,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 									string backValue=XmlCoder.GetFistNodeInnerText(f.rXML,"CODE");
 									this.SetValue(dispText,backValue);
 								}
+								f.Dispose();
 							}
 						}
 					}
@@ -555,6 +555,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 					{
 						this.SetValue(f.refDisp,f.refCol);
 					}
+					f.Dispose();
 				}
 			}
 			#endregion //endd 引用
@@ -584,6 +585,10 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 				// The chosen file is re-encoded with ImageFormat.Jpeg whichever filter was picked, and
 				// preview and clear are enabled only when this produced at least one byte.
 				byte[] piture=Images.SaveImage(img,System.Drawing.Imaging.ImageFormat.Jpeg);
+				if(img!=null)
+				{
+					img.Dispose();
+				}
 				SetValue("图片",piture);
 				if(piture!=null && piture.Length>0)
 				{
