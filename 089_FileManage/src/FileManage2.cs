@@ -69,8 +69,8 @@ namespace FileManage
                         //获取并保存当前选中的行
                         int currentRowHandle = gridView1.FocusedRowHandle;
 
-                        //如果行为-1，没有选中的记录取消操作
-                        if (currentRowHandle == -1)
+                        //如果行为负值，没有选中的记录取消操作
+                        if (currentRowHandle < 0)
                         {
                             System.Windows.Forms.MessageBox.Show("请选中特定的文件发布", "提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                         }
@@ -99,6 +99,7 @@ namespace FileManage
                          
                             //展示发布窗体
                             publish.ShowDialog();
+                            publish.Dispose();
                         }
                     }
 
