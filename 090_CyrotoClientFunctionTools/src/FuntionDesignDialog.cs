@@ -225,6 +225,12 @@ namespace Cyroto.Client.FunctionTools
 					// what UpdateData sends, so the row must stay inside that table.
 					this.UpdateRow = row;
                     this.UpdateTable = dt;
+                    DataSet sysds = Agent.CallService(dllname, "GetDataSet", "select * from " + sysFunTable + " where CELLMTHDID = @p0", new object[] { this.UpdateID }) as DataSet;
+                    if (sysds != null && sysds.Tables[0].Rows.Count > 0)
+                    {
+                        this.UpdateSysteFunTable = sysds.Tables[0];
+                        this.UpdateSystemFunRow = sysds.Tables[0].Rows[0];
+                    }
 					textBox4.Text = row["assemblydll"].ToString();
 					textBox5.Text = row["classname"].ToString();
 					// The SQL box is enabled on both paths. It is only ever switched on here,
@@ -564,8 +570,8 @@ namespace Cyroto.Client.FunctionTools
 					valuestr = row[0].ToString();
 				}
 				ParamXml.Append("<PTYPE>" + valuestr + "</PTYPE>");
-				ParamXml.Append("<PDESC>" + row[1] + "</PDESC>");
-				ParamXml.Append("<PHELP>" + row[2] + "</PHELP>");
+				ParamXml.Append("<PDESC>" + System.Security.SecurityElement.Escape(row[1].ToString()) + "</PDESC>");
+				ParamXml.Append("<PHELP>" + System.Security.SecurityElement.Escape(row[2].ToString()) + "</PHELP>");
 				// PBUTTON and PTABLE carry the check editor's "1"/"0" or whatever text was loaded;
 				// cell text is inserted as is.
 				ParamXml.Append("<PBUTTON>" + row[3] + "</PBUTTON>");
@@ -590,14 +596,18 @@ namespace Cyroto.Client.FunctionTools
 			for (int i = 0; i < count; i++)
 			{
 				// The cell's string form is matched against Description; a MethodParameterObj's
-				// ToString yields its description. A match gives the PARATYPE code; otherwise the
-				// type after '@' is left empty.
+				// ToString yields its description. A match gives the PARATYPE code; a cell already
+				// holding a known PARATYPE code keeps it; otherwise the type after '@' is left empty.
 				string paramType =((object) this.gridView1.GetRowCellValue(i, this.gridView1.Columns[0])).ToString();
 				DataRow[] rows = ParaTypeTable.Select("Description ='" + paramType + "'");
 				string paramValue="";
 				if (rows != null && rows.Length > 0)
 				{
 					paramValue = rows[0]["PARATYPE"].ToString();
+				}
+				else if (ParaTypeTable.Select("PARATYPE ='" + paramType + "'").Length > 0)
+				{
+					paramValue = paramType;
 				}
 				sb.Append("@" + paramValue);              ////参数类型
 
@@ -685,6 +695,7 @@ namespace Cyroto.Client.FunctionTools
                 }
                 // The table's description is passed along with the insert.
                 string desc = BizCommon.GetTableDesc(funTable);
+                bool linkPending = false;
                 try
                 {
                     dtfuntion.Rows.Add(currentrow);
@@ -696,6 +707,7 @@ namespace Cyroto.Client.FunctionTools
                     if (effect == 1)
                     {
                         dtfuntion.AcceptChanges();
+                        linkPending = this.IsSystemFun;
                         if (this.IsSystemFun)
                         {
                             DataTable dtsysfun = null;
@@ -719,6 +731,7 @@ namespace Cyroto.Client.FunctionTools
                                 string callname3 = "InsertData";
                                 string dllname3 = "Cyroto.BO.SystemToolsBO.dll";
                                 int effect1 = Convert.ToInt32(Agent.CallService(dllname3, callname3, dtsysfun, desc1));
+                                linkPending = false;
                                 if (effect1 == 1)
                                 {
 
@@ -734,13 +747,14 @@ namespace Cyroto.Client.FunctionTools
                                 else
                                 {
                                     // If the linked insert does not affect exactly one row, the
-                                    // function row just inserted is deleted again. No message is
+                                    // function row just inserted is deleted again. A warning is
                                     // shown and the dialog stays open.
                                     string rowid = currentrow["ID"].ToString();
                                     string sql = "delete from " + funTable + " where ID ='" + rowid + "'";
                                     string callname4 = "ExcuteCommand";
                                     string dllname4 = "Cyroto.BO.BOBase.dll";
                                     Agent.CallService(dllname4, callname4, sql);
+                                    FrameManager.ShowWarning("添加失败!");
                                     
                                 }
                             }
@@ -762,6 +776,11 @@ namespace Cyroto.Client.FunctionTools
                 }
                 catch (Exception ex)
                 {
+                    if (linkPending)
+                    {
+                        currentrow.Delete();
+                        Agent.CallService("Cyroto.BO.SystemToolsBO.dll", "UpdateData", dtfuntion, desc);
+                    }
                     FrameManager.ShowWarning("异常:" + ex.Message);
                     return;
                 }
