@@ -148,7 +148,7 @@ namespace advertising
 
                 if (FREEINFO.ToLower().StartsWith("http://"))
                 {
-                    this.webBrowser_Free.Navigate(OURHELPPAGE);
+                    this.webBrowser_Free.Navigate(FREEINFO);
                 }
                 if (OURAD.ToLower().StartsWith("http://"))
                 {
