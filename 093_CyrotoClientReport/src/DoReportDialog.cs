@@ -76,7 +76,9 @@ namespace Cyroto.Client.Report
             {
                 // If construction fails, dlg keeps its earlier value, so a failed first load
                 // leaves it null.
-                dlg = new frmReportEdit( ViewID ,3);
+                frmReportEdit next = new frmReportEdit( ViewID ,3);
+                if (dlg != null) dlg.Dispose();
+                dlg = next;
             }
             catch (Exception err)
             {
