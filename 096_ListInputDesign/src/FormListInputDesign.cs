@@ -528,6 +528,7 @@ namespace ListInputDesign
 		{
 			// The insert path needs all three: the business tree tab, bln_New set by New, and at
 			// least one grid column.
+			bool bln_Insert = this.bln_New;
 			if ( tabControl.SelectedIndex == 1) // 当前在业务树
 			{
 				//确认新建操作
@@ -556,9 +557,9 @@ namespace ListInputDesign
 				}
 			}
 
-			// Runs whenever bln_New is false, whichever tab is selected. Because AddUpdate clears
-			// bln_New on success, this branch can also run in the same call right after an insert.
-			if (this.bln_New == false)  // 当前选中的是修改操作
+			// Runs whenever bln_New was false at the start of the call, whichever tab is selected,
+			// so it does not run in the same call right after an insert.
+			if (bln_Insert == false)  // 当前选中的是修改操作
 			{
 				TreeNode tn = TreeList.SelectedNode ;
 				if ( tn != null )
@@ -844,7 +845,7 @@ namespace ListInputDesign
 			Men_Display.DropDownItems.AddRange (
 				new System.Windows.Forms.ToolStripItem[] { 
 															 Men_Display_Card,
-															 Men_Display_Card,
+															 Men_Display_Grid,
 															 Men_Display_Table } );
 
 			Men_Display.Name = "DisplayToolStripMenuItem";
@@ -873,8 +874,7 @@ namespace ListInputDesign
 			Men_Window.DropDownItems.AddRange (
 				new System.Windows.Forms.ToolStripItem[] { 
 															 Men_Window_Save,
-															 Men_Window_Save,
-															 Men_Display_Table } );
+															 Men_Window_Refurbish } );
 
 			Men_Window.Name = "WindowToolStripMenuItem";
 			Men_Window.Size = new System.Drawing.Size(41,20);
@@ -1032,6 +1032,10 @@ namespace ListInputDesign
 		private void New()
 		{
 			TableColumeName = string.Empty;
+			if ( this.ds == null )
+			{
+				ds = new DataSet( ) ;
+			}
 			ds.Tables.Clear();
 			this.ds.AcceptChanges();
 
