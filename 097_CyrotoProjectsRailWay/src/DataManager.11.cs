@@ -926,15 +926,15 @@ namespace Cyroto.Projects.RailWay
         //删除模板按钮事件
         protected virtual void DelMode(TreeView tv)
         {
-            // Any exception thrown by inv.DelMode is caught and discarded, so no message is shown
-            // from here.
+            // Any exception thrown by inv.DelMode is caught and its message is shown as a
+            // warning.
             try
             {
                 inv.DelMode(tv);
             }
-            catch
+            catch (Exception ex)
             {
-
+                ClassBases.MessageBoxs.ShowWarningMessage(ex.Message);
             }
         }
 
@@ -962,6 +962,8 @@ namespace Cyroto.Projects.RailWay
         {
             // Works on MainListTree's selected node and proceeds only for a "@TEMPLET" node. It
             // loads every record whose scpt equals that node's ID, with quotes doubled.
+            if (MainListTree.SelectedNode == null)
+                return;
             Selection currentSelection = (Selection)MainListTree.SelectedNode.Tag;
             if (currentSelection.TypeFlag != "@TEMPLET")
                 return;
