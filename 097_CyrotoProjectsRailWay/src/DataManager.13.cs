@@ -105,8 +105,9 @@ namespace Cyroto.Projects.RailWay
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBoxs.ShowWarningMessage(ex.ToString());
             }
         }
         #endregion
@@ -131,26 +132,26 @@ namespace Cyroto.Projects.RailWay
                 string str_Taxis = selection.Value3;				//序号
                 while (true)
                 {
-                    FormSonProjectType frm1 = new FormSonProjectType();
+                    using (FormSonProjectType frm1 = new FormSonProjectType())
+                    {
                     frm1.txb_Code.Text = str_Code;
                     frm1.txb_Prjsort.Text = str_PrjsortName;
                     frm1.txb_Taxis.Text = str_Taxis;
                     int Taxis1 = 0;
-                    // The check reads the stored name, not the typed one, and runs before the
-                    // dialog opens, so it only stops nodes whose name is already blank.
-                    if (str_PrjsortName.Trim() == string.Empty)
-                    {
-                        MessageBoxs.ShowWarningMessage("名称不能为空！");
-                        return;
-                    }
                     frm1.txb_Code.ReadOnly = true;
                     if (frm1.ShowDialog() != DialogResult.OK)
                     {
                         return;
                     }
-                    // A typed name equal to the stored one after trimming saves nothing, even when
-                    // only the order number changed.
-                    if (str_PrjsortName.Trim() == frm1.txb_Prjsort.Text.Trim()) return;
+                    // The check reads the typed name after the dialog closes.
+                    if (frm1.txb_Prjsort.Text.Trim() == string.Empty)
+                    {
+                        MessageBoxs.ShowWarningMessage("名称不能为空！");
+                        return;
+                    }
+                    // A typed name and order number equal to the stored ones after trimming save
+                    // nothing.
+                    if (str_PrjsortName.Trim() == frm1.txb_Prjsort.Text.Trim() && (str_Taxis ?? "").Trim() == frm1.txb_Taxis.Text.Trim()) return;
 
                     // A blank order number becomes one more than the largest DISPORDER in
                     // BIZ_CDS_PRJSORT; for example, a maximum of 7 gives 8.
@@ -208,6 +209,7 @@ namespace Cyroto.Projects.RailWay
                         break;
                     }
                     MessageBoxs.ShowWarningMessage("该名称已经存在，请您重新更改！");
+                    }
 
 
                 }
