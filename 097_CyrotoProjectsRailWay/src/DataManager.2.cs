@@ -89,7 +89,7 @@ namespace Cyroto.Projects.RailWay
                     #endregion
                     #region 条件不为空分析此处有问题
                     //加上条件不为空
-                    strConditon = strConditon + "AND" + strNoTimeWhere;
+                    strConditon = string.IsNullOrWhiteSpace(strConditon) ? strNoTimeWhere : strConditon + " AND " + strNoTimeWhere;
                     #endregion
 
                     strConditon = strConditon + " AND prjmode <> '6c569398-1ae4-4b95-a534-c9a8e5f41144'and PrjMode <> '64b3b18b-b7c9-489e-b376-8fc0dfc444de'"
@@ -886,6 +886,7 @@ namespace Cyroto.Projects.RailWay
             }
             catch
             {
+                throw;
             }
             #endregion
         }

@@ -96,11 +96,11 @@ namespace Cyroto.Projects.RailWay
                         if (string.IsNullOrEmpty(noTimeWhere))
                         {
                             noTimeWhere = " OFPRJITEM = '" + EscapeSqlText(pCode) + "' AND OFDEP = '" + EscapeSqlText(dCode) + "' AND CTNUM = '" + EscapeSqlText(occCode) + "' AND PRJSORT like  '" + EscapeSqlText(nextSort) + "%'";
-                            conditon = conditon + " AND OFPRJITEM = '" + EscapeSqlText(pCode) + "' AND OFDEP = '" + EscapeSqlText(dCode) + "' AND CTNUM = '" + EscapeSqlText(occCode) + "' AND PRJSORT like '" + EscapeSqlText(nextSort) + "%'";
+                            conditon = (string.IsNullOrWhiteSpace(conditon) ? "" : conditon + " AND ") + "OFPRJITEM = '" + EscapeSqlText(pCode) + "' AND OFDEP = '" + EscapeSqlText(dCode) + "' AND CTNUM = '" + EscapeSqlText(occCode) + "' AND PRJSORT like '" + EscapeSqlText(nextSort) + "%'";
                         }
                         whereSql = whereSql + noTimeWhere + " AND prjmode <> '72d8b1c3-950b-43bf-9a69-02e44d84e21e' and prjmode <> '64b3b18b-b7c9-489e-b376-8fc0dfc444de' and  prjmode <> '6c569398-1ae4-4b95-a534-c9a8e5f41144' and  prjmode <> '3ce24a14-d9ab-4535-94db-3869ff89313e' and  prjmode <> 'ff97e4d6-02f1-4a89-b7c6-698651f0cf9a' and  prjmode <> '5098b439-ee3b-4ef3-a452-0e039f458353' and  prjmode <> '5bcfea34-48d6-45b7-ba75-d54313ad66f8' and  prjmode <> '28e7f274-0d3d-439c-ba8a-4d33bbc46486' AND (OTHER IS NULL OR OTHER <> '1')";
                         string strModel = strNoDFT + " where " + whereSql + theEndTime;
-                        strNoDFT = strNoDFT + " where " + whereSql + "and" + conditon;
+                        strNoDFT = strNoDFT + " where " + whereSql + (string.IsNullOrWhiteSpace(conditon) ? "" : " and " + conditon);
                         DataSet dsNoDFT = DACClient.GetDataSet(strNoDFT);
                         DataSet dsModel = DACClient.GetDataSet(strModel);
                         progressBar.Value = 10;
