@@ -393,9 +393,9 @@ namespace Cyroto.Projects.RailWay
 
                                         string b1 = sheetView.Cells[j, k - 1].Text.Trim();//本次数据
                                         string b2 = sheetView.Cells[j, k - 3].Text.Trim();//总数数据
-                                        // The zero shortcut applies only when both the merged
-                                        // total and this report's total read exactly "0".
-                                        if (b2 == "0" && Chengzhangshu == "0")
+                                        // The zero shortcut applies when the merged total reads
+                                        // exactly "0".
+                                        if (b2 == "0")
                                         {
                                             sheetView.Cells[j, k].Text = "0";
                                         }
@@ -404,13 +404,12 @@ namespace Cyroto.Projects.RailWay
                                             try
                                             {
                                                 float a = 0;
-                                                // b1 and b2 are the sheet's merged values, with this
-                                                // report's Old and Chengzhangshu added on top.
-                                                // Example: sheet column 7 = 30, report column 7 =
-                                                // 10, sheet column 5 = 120 and report column 5 = 20
-                                                // give (30 + 10) / (120 + 20) × 100 = 28.57, stored
+                                                // b1 and b2 are the sheet's merged values, which
+                                                // already include this report's values.
+                                                // Example: sheet column 7 = 40 and sheet column 5 =
+                                                // 140 give 40 / 140 × 100 = 28.57, stored
                                                 // as 28, or as 29 on the last report.
-                                                a = (float.Parse(b1) + float.Parse(Old)) / (float.Parse(b2) + float.Parse(Chengzhangshu)) * 100;//完成比率计算
+                                                a = float.Parse(b1) / float.Parse(b2) * 100;//完成比率计算
                                                 double aa = a;
                                                 if (i == Count - 1)
                                                     aa = System.Math.Round(aa);
