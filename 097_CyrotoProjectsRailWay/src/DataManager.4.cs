@@ -169,19 +169,19 @@ namespace Cyroto.Projects.RailWay
                             string outaDD3 = inTableOut.Rows[i]["CTNUM"].ToString();
                             string outaDD6 = inTableOut.Rows[i]["OFPRJITEM"].ToString();
                             string outaDD7 = inTableOut.Rows[i]["OFDEP"].ToString();
-                            if (!cellstr.Contains(prjModel))
+                            if (!cellstr.Contains("'" + EscapeSqlText(prjModel) + "',"))
                             {
                                 cellstr += "'" + EscapeSqlText(prjModel) + "',";
                             }
-                            if (!cellstrt.Contains(outaDD3))
+                            if (!cellstrt.Contains("'" + EscapeSqlText(outaDD3) + "',"))
                             {
                                 cellstrt += "'" + EscapeSqlText(outaDD3) + "',";
                             }
-                            if (!cellstre.Contains(outaDD6))
+                            if (!cellstre.Contains("'" + EscapeSqlText(outaDD6) + "',"))
                             {
                                 cellstre += "'" + EscapeSqlText(outaDD6) + "',";
                             }
-                            if (!cellstrst.Contains(outaDD7))
+                            if (!cellstrst.Contains("'" + EscapeSqlText(outaDD7) + "',"))
                             {
                                 cellstrst += "'" + EscapeSqlText(outaDD7) + "',";
                             }
@@ -200,19 +200,19 @@ namespace Cyroto.Projects.RailWay
                             string outaDD3 = outTableOut.Rows[i]["CTNUM"].ToString();
                             string outaDD6 = outTableOut.Rows[i]["OFPRJITEM"].ToString();
                             string outaDD7 = outTableOut.Rows[i]["OFDEP"].ToString();
-                            if (!mdSQL.Contains(prjModel))
+                            if (!mdSQL.Contains("'" + EscapeSqlText(prjModel) + "',"))
                             {
                                 mdSQL += "'" + EscapeSqlText(prjModel) + "',";
                             }
-                            if (!mdSQLt.Contains(outaDD3))
+                            if (!mdSQLt.Contains("'" + EscapeSqlText(outaDD3) + "',"))
                             {
                                 mdSQLt += "'" + EscapeSqlText(outaDD3) + "',";
                             }
-                            if (!mdSQLe.Contains(outaDD6))
+                            if (!mdSQLe.Contains("'" + EscapeSqlText(outaDD6) + "',"))
                             {
                                 mdSQLe += "'" + EscapeSqlText(outaDD6) + "',";
                             }
-                            if (!mdSQLst.Contains(outaDD7))
+                            if (!mdSQLst.Contains("'" + EscapeSqlText(outaDD7) + "',"))
                             {
                                 mdSQLst += "'" + EscapeSqlText(outaDD7) + "',";
                             }
@@ -222,23 +222,23 @@ namespace Cyroto.Projects.RailWay
                         mdSQLe = mdSQLe.Trim().TrimEnd(",".ToCharArray());
                         mdSQLst = mdSQLst.Trim().TrimEnd(",".ToCharArray());
                         progressBar.Value = 60;
-                        string ms = "select ID,MODE from BIZ_CDR_PRJMODE where id in (" + cellstr + ")";
+                        string ms = "select ID,MODE from BIZ_CDR_PRJMODE where id in (" + (cellstr == "" ? "NULL" : cellstr) + ")";
                         DataSet msds = DACClient.GetDataSet(ms);
 
-                        string mscott = "select ID,CODE,CTCTENGN from BIZ_MSP_SUBSCT where CODE in (" + cellstrt + ")";
+                        string mscott = "select ID,CODE,CTCTENGN from BIZ_MSP_SUBSCT where CODE in (" + (cellstrt == "" ? "NULL" : cellstrt) + ")";
                         DataSet mssct = DACClient.GetDataSet(mscott);
-                        string principal = "select ID,CODE,PRJNAME from BIZ_CDR_PRJITEM where CODE in (" + cellstre + ")";
+                        string principal = "select ID,CODE,PRJNAME from BIZ_CDR_PRJITEM where CODE in (" + (cellstre == "" ? "NULL" : cellstre) + ")";
                         DataSet principalds = DACClient.GetDataSet(principal);
-                        string deppt = "select ID,CODE,DEPNAME from BIZ_CDR_ORGINFO where CODE in (" + cellstrst + ")";
+                        string deppt = "select ID,CODE,DEPNAME from BIZ_CDR_ORGINFO where CODE in (" + (cellstrst == "" ? "NULL" : cellstrst) + ")";
                         DataSet dep = DACClient.GetDataSet(deppt);
 
-                        string msno = "select ID,MODE from BIZ_CDR_PRJMODE where id in (" + mdSQL + ")";
+                        string msno = "select ID,MODE from BIZ_CDR_PRJMODE where id in (" + (mdSQL == "" ? "NULL" : mdSQL) + ")";
                         DataSet msdsno = DACClient.GetDataSet(msno);
-                        string mscottno = "select ID,CODE,CTCTENGN from BIZ_MSP_SUBSCT where CODE in (" + mdSQLt + ")";
+                        string mscottno = "select ID,CODE,CTCTENGN from BIZ_MSP_SUBSCT where CODE in (" + (mdSQLt == "" ? "NULL" : mdSQLt) + ")";
                         DataSet mssctno = DACClient.GetDataSet(mscottno);
-                        string principalno = "select ID,CODE,PRJNAME from BIZ_CDR_PRJITEM where CODE in (" + mdSQLe + ")";
+                        string principalno = "select ID,CODE,PRJNAME from BIZ_CDR_PRJITEM where CODE in (" + (mdSQLe == "" ? "NULL" : mdSQLe) + ")";
                         DataSet principalsno = DACClient.GetDataSet(principalno);
-                        string deppno = "select ID,CODE,DEPNAME from BIZ_CDR_ORGINFO where CODE in (" + mdSQLst + ")";
+                        string deppno = "select ID,CODE,DEPNAME from BIZ_CDR_ORGINFO where CODE in (" + (mdSQLst == "" ? "NULL" : mdSQLst) + ")";
                         DataSet depno = DACClient.GetDataSet(deppno);
 
                         DataTable inTable = dsNoDFT.Tables[0];
@@ -873,17 +873,18 @@ namespace Cyroto.Projects.RailWay
                         parentForm.Close();
                         GC.Collect();
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         parentForm.Close();
                         GC.Collect();
+                        MessageBox.Show(ex.Message);
                     }
                     #endregion
                 }
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion
