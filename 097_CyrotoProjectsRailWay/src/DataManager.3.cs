@@ -247,6 +247,7 @@ namespace Cyroto.Projects.RailWay
                 // cells are merged. With zero rows the loop is skipped, and the success message
                 // still appears.
                 toolStripProgressBar1.Maximum = Count * 2;
+                toolStripProgressBar1.Value = 0;
                 // Reports are merged in the order the query returns them; that order decides which
                 // report gets the final rounding and how the weighted prices accumulate.
                 for (int i = 0; i < Count; i++)//从数据字典表中取出的每一个数据模板
@@ -324,22 +325,22 @@ namespace Cyroto.Projects.RailWay
                                                 // 100×50) / 120 = 51.67.
                                                 a = (float.Parse(Old) * float.Parse(content) + (float.Parse(hetongshuliangNow) - float.Parse(Old)) * float.Parse(content1)) / float.Parse(hetongshuliangNow);
                                                 double aa = a;
-                                                // Intermediate results are truncated by the int
-                                                // cast, so 51.67 becomes 51; only the last report's
-                                                // result is rounded first, giving 52. Math.Round
-                                                // uses banker's rounding, so 37.5 gives 38 and 36.5
-                                                // gives 36.
+                                                // Intermediate results keep their fractions, so
+                                                // 51.67 stays 51.67; only the last report's result
+                                                // is rounded and cast to an integer, giving 52.
+                                                // Math.Round uses banker's rounding, so 37.5 gives
+                                                // 38 and 36.5 gives 36.
                                                 if (i == Count - 1)
                                                     aa = System.Math.Round(aa);
                                                 int aaa = (int)(aa);//只有本次的最后一个结果需要四舍五入  
-                                                sheetView.Cells[j, k].Text = aaa.ToString();
+                                                sheetView.Cells[j, k].Text = i == Count - 1 ? aaa.ToString() : aa.ToString();
                                             }
                                             catch
                                             {
                                                 // A blank or non-numeric operand makes float.Parse
-                                                // throw, and the cell becomes "0" instead of
-                                                // stopping the merge.
-                                                sheetView.Cells[j, k].Text = "0";
+                                                // throw, and the cell keeps the price merged so far
+                                                // instead of stopping the merge.
+                                                sheetView.Cells[j, k].Text = content1;
                                             }
                                           
 

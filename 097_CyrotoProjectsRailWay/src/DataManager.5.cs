@@ -156,6 +156,7 @@ namespace Cyroto.Projects.RailWay
                     pgbar.Value = 0;
                 }
                 pgbar.Maximum = rowCount * 2;
+                pgbar.Value = 0;
                 CellControl cct = new CellControl();
 
                 for (int i = 0; i < rowCount; i++)
@@ -212,11 +213,11 @@ namespace Cyroto.Projects.RailWay
                                                     ddd = Math.Round(ddd);
                                                 }
                                                 int eee = (int)ddd;
-                                                sv.Cells[j, k].Text = eee.ToString();
+                                                sv.Cells[j, k].Text = i == rowCount - 1 ? eee.ToString() : ddd.ToString();
                                             }
                                             catch
                                             {
-                                                sv.Cells[j, k].Text = "0";
+                                                sv.Cells[j, k].Text = ss1;
                                             }
                                         }
                                     }
@@ -259,12 +260,12 @@ namespace Cyroto.Projects.RailWay
                                             string ss31 = sv.Cells[j, k - 1].Text.Trim();//合格数量
 
                                             string ss32 = sv.Cells[j, k - 3].Text.Trim();//合格数量
-                                            if (ss32 == "0" && ss3 == "0") sv.Cells[j, k].Text = "0";
+                                            if (ss32 == "0") sv.Cells[j, k].Text = "0";
                                             else
                                             {
                                                 try
                                                 {
-                                                    float a = (float.Parse(ss31) + (float.Parse(ss2))) / (float.Parse(ss32) + (float.Parse(ss3))) * 100;
+                                                    float a = (float.Parse(ss31)) / (float.Parse(ss32)) * 100;
                                                     double ddd = a;
                                                     if (i == rowCount - 1)//在最后一行进行四舍五入
                                                     {
