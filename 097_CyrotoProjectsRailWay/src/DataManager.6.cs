@@ -645,6 +645,7 @@ namespace Cyroto.Projects.RailWay
 
             SetToolItemEnable("@UpdateRightMode", false);
             SetToolItemEnable("@DownloadMode", false);
+            TemplateTree.ContextMenuStrip.Enabled = true;
 
 
             //==================END================================

@@ -212,6 +212,7 @@ namespace Cyroto.Projects.RailWay
             SheetTree.ContextMenuStrip.Items["@SheetReNameMode"].Enabled = false;
             SheetTree.ContextMenuStrip.Items["@SheetDelMode"].Enabled = false;
             this.SetToolItemEnable("@TranslateSheetMode", false);
+            SheetTree.ContextMenuStrip.Enabled = true;
             this.SetToolItemEnable("@SheetTransform", false); 
             this.SetToolItemEnable("@SheetTranMode", false); 
             // For example, a @PUBLICSHEET node enables form maintenance, copy, rename, delete,
