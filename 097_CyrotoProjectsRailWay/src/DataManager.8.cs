@@ -37,8 +37,8 @@ namespace Cyroto.Projects.RailWay
         /// Adds appearance and sheet-cell columns to MainData's first table, fills them for every
         /// record, then binds the table to gridControl1 and sets up gridView1. MainData must have
         /// at least one row. Any exception, including an empty table failing at Rows[0], ends in
-        /// the outer catch, which only resets the progress bar and leaves the grid as it was at
-        /// that point.
+        /// the outer catch, which resets the progress bar, shows a warning and leaves the grid as
+        /// it was at that point.
         /// </summary>
         private void LoadOutData(DataSet MainData)
         {
@@ -110,8 +110,10 @@ namespace Cyroto.Projects.RailWay
                             Object m = Cyroto.Client.DACClient.ExcuteScalar(msql);
                             if (m != null)
                             {
-                                ConverOutData das = new Dialog.ConverOutData();
-                                das.ShowDialog();
+                                using (ConverOutData das = new Dialog.ConverOutData())
+                                {
+                                    das.ShowDialog();
+                                }
                                 return;
                             }
                         }
@@ -293,7 +295,7 @@ namespace Cyroto.Projects.RailWay
                         {
                             continue;
                         }
-                        DataRow[] dr = catdt.Tables[0].Select("DATAID = '" + datano + "' AND COLNAME = '" + datacolname + "'");
+                        DataRow[] dr = catdt == null ? new DataRow[0] : catdt.Tables[0].Select("DATAID = '" + datano + "' AND COLNAME = '" + datacolname + "'");
                         for (int k = 0; k < dr.Length; k++)
                         {
                             object cdt = dr[k]["COLVALUE"];
@@ -350,7 +352,7 @@ namespace Cyroto.Projects.RailWay
                         // Sheet-cell values match on cell position, record, sheet and column name.
                         // For X=3 and Y=5 the filter begins "CELLROW=3 AND CELLCOLUMN=5". Only the
                         // first matching row is used.
-                        DataRow[] dr = catdt.Tables[0].Select("CELLROW=" + x1 + " AND CELLCOLUMN=" + y1 + " AND DATAID = '" + datano + "' AND OFSHEET = '" + shid + "' AND COLNAME = '" + datacolname + "'");
+                        DataRow[] dr = catdt == null ? new DataRow[0] : catdt.Tables[0].Select("CELLROW=" + x1 + " AND CELLCOLUMN=" + y1 + " AND DATAID = '" + datano + "' AND OFSHEET = '" + shid + "' AND COLNAME = '" + datacolname + "'");
                         if (dr.Length > 0)
                         {
                             object cdt = dr[0]["COLVALUE"];
@@ -521,11 +523,12 @@ namespace Cyroto.Projects.RailWay
                 gridView1.CustomDrawRowIndicator -= new RowIndicatorCustomDrawEventHandler(gridView1_CustomDrawRowIndicator);
                 gridView1.CustomDrawRowIndicator += new RowIndicatorCustomDrawEventHandler(gridView1_CustomDrawRowIndicator);
             }
-            catch
+            catch (Exception ex)
             {
-                // Any failure in the steps above is swallowed here. Only the progress bar is
-                // reset, and no message is shown.
+                // Any failure in the steps above ends here. The progress bar is reset and the
+                // error message is shown.
                 SubBar.Value = 0;
+                MessageBoxs.ShowWarningMessage(ex.Message);
             }
         }
 
@@ -790,12 +793,12 @@ namespace Cyroto.Projects.RailWay
 
                     // Every appearance row stored for the record is considered, and each is
                     // written to the column named by its own COLNAME if that column exists.
-                    DataRow[] dr = catdt.Tables[0].Select("DATAID = '" + datano + "'");
+                    DataRow[] dr = catdt == null ? new DataRow[0] : catdt.Tables[0].Select("DATAID = '" + datano + "'");
                     for (int k = 0; k < dr.Length; k++)
                     {
                         string colname = dr[k]["COLNAME"].ToString();
 
-                        string PjatData = dt[k]["PrjStatus"].ToString();
+                        string PjatData = FindPrjStatus(dt, colname);
                         if (PjatData == "")
                         { PjatData = "False"; }
                         bool pjstatus = Boolean.Parse(PjatData);
@@ -889,7 +892,7 @@ namespace Cyroto.Projects.RailWay
                         int y1 = int.Parse(dts1[j]["Y"].ToString());
                         string shid = dts1[j]["SHEETID"].ToString();
 
-                        DataRow[] drs = catdt.Tables[0].Select("CELLROW=" + x1 + " AND CELLCOLUMN=" + y1 + " AND DATAID = '" + datano + "' AND OFSHEET = '" + shid + "'");
+                        DataRow[] drs = catdt == null ? new DataRow[0] : catdt.Tables[0].Select("CELLROW=" + x1 + " AND CELLCOLUMN=" + y1 + " AND DATAID = '" + datano + "' AND OFSHEET = '" + shid + "'");
 
                         for (int dx = 0; dx < drs.Length; dx++)
                         {
@@ -1009,6 +1012,18 @@ namespace Cyroto.Projects.RailWay
                 }
             }
             return true;
+        }
+
+        private static string FindPrjStatus(DataRow[] defs, string colname)
+        {
+            foreach (DataRow def in defs)
+            {
+                if (def["COLLONGEXP"].ToString() == colname)
+                {
+                    return def["PrjStatus"].ToString();
+                }
+            }
+            return "";
         }
     }
 }
