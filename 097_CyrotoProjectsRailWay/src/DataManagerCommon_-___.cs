@@ -324,10 +324,15 @@ namespace Cyroto.Projects.RailWay
                 ProBar.Value = 90;
                 // Each width is the caption's measured width in 宋体 10pt plus 16 pixels of padding.
                 // A caption that measures 60 gives a column 76 wide.
-                for (int i = 0; i < dt.Columns.Count; i++)
+                for (int i = 0; i < dtExportSort.Columns.Count; i++)
                 {
-                    string strCaption = dt.Columns[i].Caption;
-                    float strWidth = ComputeOneWidth(strCaption, ctl.Cell.CreateGraphics(), new System.Drawing.Font("宋体", 10.0000F));//计算后相应设置
+                    string strCaption = dtExportSort.Columns[i].Caption;
+                    float strWidth;
+                    using (Graphics g = ctl.Cell.CreateGraphics())
+                    using (System.Drawing.Font f = new System.Drawing.Font("宋体", 10.0000F))
+                    {
+                        strWidth = ComputeOneWidth(strCaption, g, f);//计算后相应设置
+                    }
                     strWidth = strWidth + 16;
                     ctl.Cell.CellActiveSheet.Columns[i].Width = strWidth;
                 }
@@ -378,10 +383,12 @@ namespace Cyroto.Projects.RailWay
                         }
                     }
             }
-            catch
-            {}
+            catch (Exception eEx)
+            {
+                MessageBoxs.ShowWarningMessage(eEx.Message);
+            }
 
-            // Runs after the try block whether the export succeeded or an exception was swallowed.
+            // Runs after the try block whether the export succeeded or an exception was reported.
             ProBar.Value = 0;
         }
         #region 判断工程模块是否显示 true 普通用户 false 工程质量管理人员
@@ -394,7 +401,7 @@ namespace Cyroto.Projects.RailWay
         {
             try
             {
-                string sql = "SELECT  id   FROM   BIZ_CDR_PRJDATA where id = '" + (PrjdataId ?? "").Replace("'", "''") + "'and (  prjmode = '3ce24a14-d9ab-4535-94db-3869ff89313e' or prjmode = '64b3b18b-b7c9-489e-b376-8fc0dfc444de'  or prjmode = '72d8b1c3-950b-43bf-9a69-02e44d84e21e'  or prjmode = 'ff97e4d6-02f1-4a89-b7c6-698651f0cf9a'  or prjmode = '5098b439-ee3b-4ef3-a452-0e039f458353'  or prjmode = '28e7f274-0d3d-439c-ba8a-4d33bbc46486'  or prjmode = '5bcfea34-48d6-45b7-ba75-d54313ad66f8'  or prjmode = '6c569398-1ae4-4b95-a534-c9a8e5f41144' ";
+                string sql = "SELECT  id   FROM   BIZ_CDR_PRJDATA where id = '" + (PrjdataId ?? "").Replace("'", "''") + "'and (  prjmode = '3ce24a14-d9ab-4535-94db-3869ff89313e' or prjmode = '64b3b18b-b7c9-489e-b376-8fc0dfc444de'  or prjmode = '72d8b1c3-950b-43bf-9a69-02e44d84e21e'  or prjmode = 'ff97e4d6-02f1-4a89-b7c6-698651f0cf9a'  or prjmode = '5098b439-ee3b-4ef3-a452-0e039f458353'  or prjmode = '28e7f274-0d3d-439c-ba8a-4d33bbc46486'  or prjmode = '5bcfea34-48d6-45b7-ba75-d54313ad66f8'  or prjmode = '6c569398-1ae4-4b95-a534-c9a8e5f41144' )";
                 DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
                 if (dt == null) return false;
                 if (dt.Rows.Count == 0)
@@ -663,8 +670,9 @@ namespace Cyroto.Projects.RailWay
 
                 }
             }
-            catch
+            catch (Exception eEx)
             {
+                MessageBoxs.ShowWarningMessage(eEx.Message);
             }
         }
 
@@ -733,6 +741,11 @@ namespace Cyroto.Projects.RailWay
         }
         private void Search()
         {
+            if (MainListTree.InvokeRequired)
+            {
+                MainListTree.Invoke(new MethodInvoker(Search));
+                return;
+            }
             UpdateTreeView(MainListTree);
         }
         private void SelectNodes(TreeView Tree)
