@@ -123,11 +123,11 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             {
                 if (strflag == "UpLoad")
                 {
-                    this.label_Tip.Text = "    增量上传的含义是：以前上传的数据不上传，只上传上次上传以后新增或者修改的数据。";
+                    this.label_Tip.Text = "    重新的含义是：无论以前是否有过类似操作，都重新再做一遍，比如上传，即时该数据已经上传过，也重新上传";
                 }
                 else
                 {
-                    this.label_Tip.Text = "    增量下载的含义是：以前下载的数据不下载，只下载上次下载以后新增或者修改的数据。";
+                    this.label_Tip.Text = "    重新的含义是：无论以前是否有过类似操作，都重新再做一遍，比如下载，即时该数据已经下载过，也重新下载";
                 }
             }
         }
