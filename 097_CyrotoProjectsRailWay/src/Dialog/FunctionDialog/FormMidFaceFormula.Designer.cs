@@ -338,7 +338,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             // buttonAdd
             // 
             this.buttonAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonAdd.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.buttonAdd.DialogResult = System.Windows.Forms.DialogResult.None;
             this.buttonAdd.Location = new System.Drawing.Point(41, 422);
             this.buttonAdd.Name = "buttonAdd";
             this.buttonAdd.Size = new System.Drawing.Size(55, 23);
@@ -350,7 +350,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             // buttonCancle
             // 
             this.buttonCancle.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonCancle.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.buttonCancle.DialogResult = System.Windows.Forms.DialogResult.None;
             this.buttonCancle.Location = new System.Drawing.Point(103, 422);
             this.buttonCancle.Name = "buttonCancle";
             this.buttonCancle.Size = new System.Drawing.Size(55, 23);
