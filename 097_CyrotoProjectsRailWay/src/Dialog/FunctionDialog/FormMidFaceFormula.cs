@@ -306,7 +306,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             //获取所有模板
             #region 获取所有模板
              
-            for (int a = 0; a < DataTablePublicFmlId.Rows.Count; a++)
+            for (int a = 0; DataTablePublicFmlId != null && a < DataTablePublicFmlId.Rows.Count; a++)
             {
                 // One query per template row, so N templates mean N service calls during load; the
                 // ID is escaped by SqlValue before it is quoted.
@@ -396,8 +396,8 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             // The edit boxes are cleared and the first tab is shown before anything else; changing
             // SelectedIndex fires tabControlMode_SelectedIndexChanged, which may ask to save
             // pending edits when the usage tab was not already showing.
-            ClearMath();
             tabControlMode.SelectedIndex = 0;
+            ClearMath();
             // Only function nodes go on; the root returns here with the edit boxes already
             // cleared.
             Selection s = (Selection)treeViewFormula.SelectedNode.Tag;
@@ -486,7 +486,8 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                          // A formula counts only if its trimmed Content is strictly longer than
                          // the method name and begins with it, compared case-sensitively; with
                          // name AVG, "AVG(B2:B5)" (10 characters) matches, "AVG" alone does not,
-                         // and "AVGA(B1)" also matches because only the prefix is compared.
+                         // and "AVGA(B1)" does not, because the name must not be followed by a
+                         // letter, digit or '_'.
                          int k1 = Content.Trim().Length;
                          int k2 = s.TypeFlag.Length;
                          string s3 = s.TypeFlag;
@@ -494,7 +495,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                          if (k2 < k1)
                          {
                              if (s3 ==
-                                 Content.Trim().Substring(0, k2))
+                                 Content.Trim().Substring(0, k2) && !char.IsLetterOrDigit(Content.Trim()[k2]) && Content.Trim()[k2] != '_')
                              {
                                  // One more query per matching formula; formulas whose sheet ID
                                  // has no BIZ_CDR_PRJSHEET row are dropped from the tree.
@@ -1528,6 +1529,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
         {
             // Nothing is written unless the user confirms a file name; the text is built first,
             // then any existing file is removed and recreated.
+            if (tn == null) return;
             SaveFileDialog diag = new SaveFileDialog();
             diag.Filter = "rtf Files(*.rtf)|*.rtf";
             diag.RestoreDirectory = true;
@@ -1625,7 +1627,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                         }
                         else
                         {
-                            LiftTreeDic[s.ID] = item;
+                            LiftTreeDic[s.Value] = item;
                         }
                     }
 
@@ -1637,7 +1639,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                         }
                         else
                         {
-                            ModuleTreeDic[s.ID] = item;
+                            ModuleTreeDic[s.Value] = item;
                         }
                     }
 
@@ -1649,7 +1651,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                         }
                         else
                         {
-                            SheetTreeDic[s.ID] = item;
+                            SheetTreeDic[s.Value] = item;
                         }
                     }
                 }
