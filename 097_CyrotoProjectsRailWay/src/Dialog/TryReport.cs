@@ -32,6 +32,7 @@ namespace Cyroto.Projects.RailWay.Dialog
         DateTime FirstEndTime;
         DateTime SecondStartTime;
         DateTime SecondEndTime;
+        Font boldFont;
 
         protected override void Dispose(bool disposing)
         {
@@ -40,6 +41,18 @@ namespace Cyroto.Projects.RailWay.Dialog
                 this.components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing && boldFont != null)
+            {
+                boldFont.Dispose();
+            }
+        }
+
+        // 报表标题用的粗体字，各次统计共用一个：RichTextBox 留用设给它的字体，窗口释放时才释放
+        private Font BoldFont()
+        {
+            if (boldFont == null)
+                boldFont = new Font(this.richTextBox_Report.Font.Name, this.richTextBox_Report.Font.Size, FontStyle.Bold);
+            return boldFont;
         }
 
         private void InitializeComponent()
@@ -338,7 +351,7 @@ namespace Cyroto.Projects.RailWay.Dialog
                         this.richTextBox_Report.AppendText(MODENAME);
                         this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length - MODENAME.Length;
                         this.richTextBox_Report.SelectionLength = MODENAME.Length;
-                        this.richTextBox_Report.SelectionFont = new Font(this.richTextBox_Report.Font.Name, this.richTextBox_Report.Font.Size, FontStyle.Bold);
+                        this.richTextBox_Report.SelectionFont = BoldFont();
                         this.richTextBox_Report.SelectionColor = Color.DarkBlue;
                         this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length;
                         this.richTextBox_Report.SelectionLength = 0;
@@ -358,7 +371,7 @@ namespace Cyroto.Projects.RailWay.Dialog
                     this.richTextBox_Report.AppendText(Info);
                     this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length - Info.Length;
                     this.richTextBox_Report.SelectionLength = Info.Length;
-                    this.richTextBox_Report.SelectionFont = new Font(this.richTextBox_Report.Font.Name, this.richTextBox_Report.Font.Size, FontStyle.Bold);
+                    this.richTextBox_Report.SelectionFont = BoldFont();
                     this.richTextBox_Report.SelectionColor = Color.Red;
 
                     this.richTextBox_Report.AppendText("\r\n------------------------------------------------------------\r\n\r\n");
@@ -507,7 +520,7 @@ namespace Cyroto.Projects.RailWay.Dialog
                         this.richTextBox_Report.AppendText(MODENAME);
                         this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length - MODENAME.Length;
                         this.richTextBox_Report.SelectionLength = MODENAME.Length;
-                        this.richTextBox_Report.SelectionFont = new Font(this.richTextBox_Report.Font.Name, this.richTextBox_Report.Font.Size, FontStyle.Bold);
+                        this.richTextBox_Report.SelectionFont = BoldFont();
                         this.richTextBox_Report.SelectionColor = Color.DarkBlue;
                         this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length;
                         this.richTextBox_Report.SelectionLength = 0;
@@ -526,7 +539,7 @@ namespace Cyroto.Projects.RailWay.Dialog
                     this.richTextBox_Report.AppendText(Info);
                     this.richTextBox_Report.SelectionStart = this.richTextBox_Report.Text.Length - Info.Length;
                     this.richTextBox_Report.SelectionLength = Info.Length;
-                    this.richTextBox_Report.SelectionFont = new Font(this.richTextBox_Report.Font.Name, this.richTextBox_Report.Font.Size, FontStyle.Bold);
+                    this.richTextBox_Report.SelectionFont = BoldFont();
                     this.richTextBox_Report.SelectionColor = Color.Red;
 
                     this.richTextBox_Report.AppendText("\r\n------------------------------------------------------------\r\n\r\n");
