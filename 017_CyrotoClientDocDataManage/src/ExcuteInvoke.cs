@@ -319,6 +319,10 @@ namespace Cyroto.Client.Doc.DataManage
                     {
                         CopyText = pDialog.textBox.Text;
                     }
+                    else
+                    {
+                        return;
+                    }
                 }
                 object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "NewPastePrjSortNode", new Object[] { CopyCode, NewCode, CopyText, CTCode });
             }
@@ -933,7 +937,7 @@ namespace Cyroto.Client.Doc.DataManage
         private void TreeView_DragEnters(object sender,
             System.Windows.Forms.DragEventArgs e)
         {
-            e.Effect = DragDropEffects.Move;
+            e.Effect = (e.AllowedEffect & DragDropEffects.Move) != 0 ? DragDropEffects.Move : DragDropEffects.Copy;
         }
 
         private void TreeView_DragDrops(object sender,
@@ -988,7 +992,7 @@ namespace Cyroto.Client.Doc.DataManage
                 return;
             }
             Selection TargetSelect = (Selection)DestinationNodeTag;
-            if (TargetSelect.TypeFlag != "@PRJSORT")
+            if (TargetSelect.TypeFlag != "@PRJSORT" || DestinationNode == NewNode)
             {
                 return;
             }

@@ -406,6 +406,10 @@ namespace Cyroto.Projects.RailWay
                     {
                         NewName = nd.Value.ToString();
                     }
+                    else
+                    {
+                        return;
+                    }
                 }
 
                 //分两种情况，一个是节点只有内存里复制，还有一种节点已经保存到数据库中
@@ -861,7 +865,7 @@ namespace Cyroto.Projects.RailWay
 
         public virtual void TreeView_DragEnter(object sender, DragEventArgs e)
         {
-            e.Effect = DragDropEffects.Move;
+            e.Effect = (e.AllowedEffect & DragDropEffects.Move) != 0 ? DragDropEffects.Move : DragDropEffects.Copy;
         }
 
         public virtual void TreeView_ItemDrag(object sender, ItemDragEventArgs e)
@@ -930,6 +934,7 @@ namespace Cyroto.Projects.RailWay
             if (obj == null) return;
             Selection s = (Selection)obj;
             if (s.TypeFlag != "@PRJSORT") return;
+            if (DestinationNode == NewNode) return;
 
             int index = 0;
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
@@ -990,6 +995,7 @@ namespace Cyroto.Projects.RailWay
             if (obj == null) return;
             Selection s = (Selection)obj;
             if (s.TypeFlag != "@TEMPLET") return;
+            if (DestinationNode == NewNode) return;
 
             int index = 0;
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
@@ -1618,7 +1624,7 @@ namespace Cyroto.Projects.RailWay
                 MessageBoxs.ShowWarningMessage("不能把公共模板转换为私有模板，您可以“复制”-->“粘贴”来拷贝一个模板");
                 return;
             }
-            else if (int.Parse(scdf) == 2)
+            else if (scdf != "" && int.Parse(scdf) == 2)
             {
                 dataNum = 1;
             }

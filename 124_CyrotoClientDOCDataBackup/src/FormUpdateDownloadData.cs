@@ -1694,7 +1694,7 @@ namespace Cyroto.Client.DOC.DataBackup
             string str = "SELECT id,SCDF,SCAP,SCCT FROM  BIZ_CDR_PRJMODE WHERE ID = '" + SqlText(str_ID) + "'";
             DataTable dt = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { str }) as DataTable;
 
-            if (dt.Rows.Count == 0)
+            if (dt.Rows.Count == 0 || dt.Rows[0]["SCDF"].ToString() == "")
                 return;
             int iResul = 0;
             // SCDF switches between 1 and 2. For example, a template with SCDF 1 becomes 2, and
@@ -1754,7 +1754,7 @@ namespace Cyroto.Client.DOC.DataBackup
             string str = "SELECT id,SCDF,SCAP,SCCT FROM   BIZ_CDR_PRJSHEET WHERE ID = '" + SqlText(str_ID) + "'";
             DataTable dt = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { str }) as DataTable;
 
-            if (dt.Rows.Count == 0)
+            if (dt.Rows.Count == 0 || dt.Rows[0]["SCDF"].ToString() == "")
                 return;
             int iResul = 0;
             // SCDF switches between 1 and 2 in the same way; any other value leaves the sheet
