@@ -102,7 +102,7 @@ namespace Cyroto.Projects.RailWay
             // it sets.
             ZhuangHaoFenXi(txtZhuangHao.Text);
             //公路等级
-            string sROADRANK = this.txtROADRANK.SelectedValue.ToString();
+            string sROADRANK = this.txtROADRANK.SelectedValue == null ? "0" : this.txtROADRANK.SelectedValue.ToString();
             // "0" is the placeholder code that DataBind inserts, so it means nothing was chosen.
             if (sROADRANK == "0")
             {
@@ -111,6 +111,11 @@ namespace Cyroto.Projects.RailWay
             }
             //体检编码
             string sCode = Cyroto.Client.BizCommon.GetCodeColNextCode("BIZ_CDR_PRJITEM", "CODE", "", ref blret);
+            if (sCode == "")
+            {
+                Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("新建工程失败!");
+                return;
+            }
 
             // If the next code is, say, "0005", PRJNUM becomes "A-0005".
             string strprojno = "A-" + sCode;
