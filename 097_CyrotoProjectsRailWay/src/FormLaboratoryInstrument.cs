@@ -150,9 +150,10 @@ namespace Cyroto.Projects.RailWay
             frm_TreeDialog.TypeFlag = "@PRJ";
             frm_TreeDialog.TypeFlagDesc = "工程";
             frm_TreeDialog.ShowDialog();
-            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) return;
+            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) { frm_TreeDialog.Dispose(); return; }
 
             Selection sel = frm_TreeDialog.ReturnSelection;
+            frm_TreeDialog.Dispose();
             btnEditor_Prj.SetValue(sel.Text, sel.Value);
         }
 
@@ -166,9 +167,10 @@ namespace Cyroto.Projects.RailWay
             frm_TreeDialog.TypeFlag = "@DEP";
             frm_TreeDialog.TypeFlagDesc = "单位";
             frm_TreeDialog.ShowDialog();
-            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) return;
+            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) { frm_TreeDialog.Dispose(); return; }
 
             Selection sel = frm_TreeDialog.ReturnSelection;
+            frm_TreeDialog.Dispose();
             btnEditor_Dep.SetValue(sel.Text, sel.Value);
         }
 
@@ -182,9 +184,10 @@ namespace Cyroto.Projects.RailWay
             frm_TreeDialog.TypeFlag = "@PCT";
             frm_TreeDialog.TypeFlagDesc = "合同";
             frm_TreeDialog.ShowDialog();
-            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) return;
+            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) { frm_TreeDialog.Dispose(); return; }
 
             Selection sel = frm_TreeDialog.ReturnSelection;
+            frm_TreeDialog.Dispose();
             btnEditor_Subsct.SetValue(sel.Text, sel.Value);
         }
 
@@ -198,9 +201,10 @@ namespace Cyroto.Projects.RailWay
             frm_TreeDialog.TypeFlag = "@PRJSORT";
             frm_TreeDialog.TypeFlagDesc = "工程划分";
             frm_TreeDialog.ShowDialog();
-            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) return;
+            if (frm_TreeDialog.DialogResult != System.Windows.Forms.DialogResult.OK) { frm_TreeDialog.Dispose(); return; }
 
             Selection sel = frm_TreeDialog.ReturnSelection;
+            frm_TreeDialog.Dispose();
             btnEditor_Sort.SetValue(sel.Text, sel.Value);
         }
 
