@@ -202,6 +202,8 @@ namespace Cyroto.Projects.RailWay
                         // The new text goes onto the tree's currently selected node, not onto tn
                         // itself.
                         MainListTree.SelectedNode.Text = frm1.txb_Prjsort.Text;
+                        selection.Text = frm1.txb_Prjsort.Text;
+                        selection.Value3 = Taxis1.ToString();
                         return;
                     }
                     if (ibt != 2)

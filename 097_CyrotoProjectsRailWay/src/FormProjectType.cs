@@ -235,7 +235,7 @@ namespace Cyroto.Projects.RailWay
         {
             string retCode = string.Empty;
             //查询所有
-            string sql = " SELECT ID, CODE,SCDL  FROM  BIZ_CDS_PRJSORT WHERE  (CODE LIKE '0%' OR  CODE LIKE '1%') AND   ({ fn LENGTH(CODE) } = 2) ORDER BY CODE";
+            string sql = " SELECT ID, CODE,SCDL  FROM  BIZ_CDS_PRJSORT WHERE  (CODE LIKE '0%' OR  CODE LIKE '1%' OR CODE = '20') AND   ({ fn LENGTH(CODE) } = 2) ORDER BY CODE";
             DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { sql }) as DataTable;
             if (dt == null) return "";
             else
@@ -248,7 +248,7 @@ namespace Cyroto.Projects.RailWay
                 {
                     int rows = dt.Rows.Count;
                     int intLastCode = Convert.ToInt32(dt.Rows[rows - 1]["CODE"].ToString()) + 1;
-                    if (rows > 20)
+                    if (rows >= 20)
                     {
                         MessageBoxs.ShowWarningMessage("系统用户已经加满");
                     }
@@ -386,6 +386,8 @@ namespace Cyroto.Projects.RailWay
                 if (count == 1)
                 {
                     MainTree.SelectedNode.Text = fp.txb_Prjsort.Text.ToUpper();
+                    rary.Text = fp.txb_Prjsort.Text.ToUpper();
+                    rary.Value3 = dispOrder.ToString();
                 }
                 else
                 {
@@ -432,7 +434,9 @@ namespace Cyroto.Projects.RailWay
                     }
                     if (MainTree.SelectedNode.Parent != null)
                     {
+                        TreeNode delNode = MainTree.SelectedNode;
                         MainTree.SelectedNode = MainTree.SelectedNode.Parent;
+                        delNode.Remove();
                     }
                 }
                 else
@@ -440,8 +444,9 @@ namespace Cyroto.Projects.RailWay
                     return;
                 }
             }
-            catch (Exception)
+            catch (Exception e1)
             {
+                MessageBoxs.ShowWarningMessage(e1.ToString());
             }
         }
 
