@@ -101,8 +101,9 @@ namespace Cyroto.Projects.RailWay
                 dlg.TypeFlag = TypeFlag;
                 dlg.TypeFlagDesc = TypeFlagDesc;
                 if (dlg.ShowDialog() != DialogResult.OK)
-                    return;
+                { dlg.Dispose(); return; }
                 Cyroto.Client.Selection sel = dlg.ReturnSelection;
+                dlg.Dispose();
                 Editor.SetValue(sel.Text, sel.Value);
             };
             AddRow(Caption, Editor, Top);

@@ -131,7 +131,6 @@ namespace Cyroto.Projects.RailWay
 
             //年龄
 
-            this.tb_Age.Text = "";
             if (this.tb_Age.Text != null && this.tb_Age.Text.ToString().Trim() != "")
             {
                 if (this.strOutviewdata == "")
@@ -212,8 +211,9 @@ namespace Cyroto.Projects.RailWay
             dlg.TypeFlagDesc = "工程";
             dlg.ShowDialog();
             if (dlg.DialogResult != DialogResult.OK)
-            { return; };
+            { dlg.Dispose(); return; };
             Client.Selection selButton = dlg.ReturnSelection;
+            dlg.Dispose();
             this.btnEditor_Prj.SetValue(selButton.Text, selButton.Value);
         }
         /// <summary>
@@ -232,8 +232,9 @@ namespace Cyroto.Projects.RailWay
             dlg.TypeFlagDesc = "单位";
             dlg.ShowDialog();
             if (dlg.DialogResult != DialogResult.OK)
-            { return; };
+            { dlg.Dispose(); return; };
             Client.Selection selButton = dlg.ReturnSelection;
+            dlg.Dispose();
             this.btnEditor_Dep.SetValue(selButton.Text, selButton.Value);
         }
 
@@ -253,8 +254,9 @@ namespace Cyroto.Projects.RailWay
             dlg.TypeFlagDesc = "合同";
             dlg.ShowDialog();
             if (dlg.DialogResult != DialogResult.OK)
-            { return; };
+            { dlg.Dispose(); return; };
             Client.Selection selButton = dlg.ReturnSelection;
+            dlg.Dispose();
             this.btnEditor_Subsct.SetValue(selButton.Text, selButton.Value);
         }
         /// <summary>
@@ -273,8 +275,9 @@ namespace Cyroto.Projects.RailWay
             dlg.TypeFlagDesc = "工程划分";
             dlg.ShowDialog();
             if (dlg.DialogResult != DialogResult.OK)
-            { return; };
+            { dlg.Dispose(); return; };
             Client.Selection selButton = dlg.ReturnSelection;
+            dlg.Dispose();
             this.btnEditor_Sort.SetValue(selButton.Text, selButton.Value);
         }
         #endregion
