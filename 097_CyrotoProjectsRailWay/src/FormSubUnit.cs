@@ -153,7 +153,7 @@ namespace Cyroto.Projects.RailWay
                 Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("请选择单位类型");
                 return;
             }
-            if (cbUnit.SelectedValue.ToString() == "0")
+            if (cbUnit.SelectedValue == null || cbUnit.SelectedValue.ToString() == "0")
             {
                 Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("请先选择上级单位");
                 return;
