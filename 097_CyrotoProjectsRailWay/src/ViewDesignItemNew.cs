@@ -32,6 +32,7 @@ namespace Cyroto.Projects.RailWay
 			
 			if (dr != DialogResult.OK)
 			{
+				dlg.Dispose();
 				return;
 			}
 			
@@ -39,6 +40,7 @@ namespace Cyroto.Projects.RailWay
             // For example, row 3 and column 5 on sheet S give "3,5,S", the same row,column,sheet
             // form the loader in ViewDesignerNew writes.
             CellXY.Text=((dlg.Cell.CellActiveSheet.ActiveRowIndex).ToString()+","+(dlg.Cell.CellActiveSheet.ActiveColumnIndex).ToString()+","+SheetID);
+            dlg.Dispose();
         }
 
         public ViewDesignItemNew()
