@@ -73,8 +73,8 @@ namespace Cyroto.Client
                             }
                             else
                             {
-                                // If the cell text cannot be converted, the empty catch leaves
-                                // parCal[i] at 0, and it is used as a real zero.
+                                // If the cell text cannot be converted, the catch below
+                                // returns DBNull instead of using a value.
                                 parCal[i] = Convert.ToDouble(
                                       calcReference.GetValue(
                                       calcReference.Row, calcReference.Column).ToString().Trim());
@@ -82,7 +82,7 @@ namespace Cyroto.Client
                         }
                         catch 
                         {
-
+                            return DBNull.Value;
                         }
                     }
 
