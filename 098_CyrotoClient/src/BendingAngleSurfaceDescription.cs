@@ -62,10 +62,9 @@ namespace Cyroto.Client
             try
             {
                 string StandardNumber = string.Empty;
-                // The cast sits outside the inner try. A first argument that is not a
-                // CalcReference therefore throws here, and the outer catch returns DBNull before
-                // any value is read.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                // The reference is taken without throwing. A first argument that is not a
+                // CalcReference leaves cr null and is read as a direct value below.
+                FarPoint.CalcEngine.CalcReference cr = args[0] as FarPoint.CalcEngine.CalcReference;
                 //如果存在标准号
                 try
                 {
@@ -90,9 +89,9 @@ namespace Cyroto.Client
                 }
                 //如果存在直径
                 string Diameter = string.Empty;
-                // Reuses cr for the second argument. As with the first, the cast is outside the
-                // inner try, so a non-reference argument ends in the outer catch with DBNull.
-                cr = (FarPoint.CalcEngine.CalcReference)args[1];
+                // Reuses cr for the second argument. As with the first, a non-reference argument
+                // leaves cr null and is read as a direct value.
+                cr = args[1] as FarPoint.CalcEngine.CalcReference;
                 try
                 {
                     if (args[1].ToString().Trim() == string.Empty) return DBNull.Value;
