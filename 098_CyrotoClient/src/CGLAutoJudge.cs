@@ -63,11 +63,10 @@ namespace Cyroto.Client
 
                 #endregion
 				//如果所有检测的指标结果都为空,则返回均符合要求
-				if(StrArgs[1]== string.Empty && StrArgs[3] == string.Empty && StrArgs[7] == string.Empty && StrArgs[13] == string.Empty && StrArgs[14]== string.Empty && StrArgs[15] == string.Empty && StrArgs[17] == string.Empty && StrArgs[18]== string.Empty && StrArgs[19] == string.Empty && StrArgs[22] == string.Empty)					
+				if(StrArgs[1]== string.Empty && StrArgs[3] == string.Empty && StrArgs[7] == string.Empty && StrArgs[9] == string.Empty && StrArgs[13] == string.Empty && StrArgs[14]== string.Empty && StrArgs[15] == string.Empty && StrArgs[17] == string.Empty && StrArgs[18]== string.Empty && StrArgs[19] == string.Empty && StrArgs[22] == string.Empty && StrArgs[24] == string.Empty && StrArgs[26] == string.Empty)					
 				{
-					// This early pass needs cells 1, 3, 7, 13, 14, 15, 17, 18, 19 and 22 all
-					// empty. Cells 9, 24 and 26 are not part of that test, so values in them alone
-					// do not stop this return.
+					// This early pass needs cells 1, 3, 7, 9, 13, 14, 15, 17, 18, 19, 22, 24 and
+					// 26 all empty; a value in any of them stops this return.
 					return "该批粗骨料所检项目均符合" + StrArgs[25].Trim() +"要求.";
 				}
 				// A value in any of cells 14, 15 or 19 ends the formula with an empty string
@@ -246,8 +245,8 @@ namespace Cyroto.Client
 						}
 					}
 				}
-                // Cell 24 is not part of the early all-empty pass, so a value here alone still
-                // leads to the all-pass return.
+                // Cell 24 is part of the early all-empty pass, so a value here alone is still
+                // judged below.
                 if (StrArgs[24] != string.Empty)
                 {
                     try
