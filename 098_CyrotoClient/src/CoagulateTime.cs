@@ -1,8 +1,8 @@
 /*
  * Maps a cement type to the fixed text "6.5" for P.Ⅰ and P.Ⅱ and "10" for anything else, with
  * DBNull for a blank input. Evaluate casts its one argument to CalcReference first, then uses the
- * argument's own text. It falls back to reading the referenced cell only when that text cannot be
- * obtained.
+ * referenced cell's trimmed text. It falls back to the null-checking cell read only when that text
+ * cannot be obtained.
  */
 using System;
 
@@ -50,12 +50,11 @@ namespace Cyroto.Client
 
                 try
                 {
-                    // The text kept here is not trimmed, so leading or trailing spaces make it
-                    // miss the P.Ⅰ and P.Ⅱ test below and yield "10".
-                    if (args[0].ToString().Trim() == string.Empty)
+                    // The referenced cell's text is kept trimmed; a blank or "/" cell gives DBNull.
+                    if (arg0.GetValue(arg0.Row, arg0.Column).ToString().Trim() == string.Empty || arg0.GetValue(arg0.Row, arg0.Column).ToString().Trim() == "/")
                         return DBNull.Value;
                     else
-                        txt = args[0].ToString();
+                        txt = arg0.GetValue(arg0.Row, arg0.Column).ToString().Trim();
                 }
                 catch
                 {
