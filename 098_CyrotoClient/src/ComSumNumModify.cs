@@ -51,8 +51,7 @@ namespace Cyroto.Client
                 catch
                 {
                     // An empty or "/" cell returns DBNull. Any other failure on this path, such as
-                    // a failed cast or non-numeric text, is swallowed and leaves result1 at 0, so
-                    // rounding goes ahead with 0.
+                    // a failed cast or non-numeric text, also returns DBNull.
                     try
                     {
                         CalcReference calcRef = ((FarPoint.CalcEngine.CalcReference)args[0]);
@@ -62,6 +61,7 @@ namespace Cyroto.Client
                     }
                     catch
                     {
+                        return System.DBNull.Value;
                     }
 
                 }
