@@ -99,8 +99,8 @@ namespace Cyroto.Client
                     }
                 }
                 // Mode 1 returns only the named component of the span, so the same 2 days 5 hours
-                // 30 minutes gives 2 for D, 5 for H and 30 for M. A negative component gets the
-                // same one-day amount added as in mode 0.
+                // 30 minutes gives 2 for D, 5 for H and 30 for M. A negative component gets 24
+                // added for H and 60 added for M and S.
                 if (bitWeek == 1)//处理天数超过30天
                 {
                     if (bitType == "D") result = ts.Days;
@@ -117,7 +117,7 @@ namespace Cyroto.Client
                         result = ts.Minutes;
                         if (result < 0)
                         {
-                            result = result + 24 * 60;
+                            result = result + 60;
                         }
                     }
                     if (bitType == "S")
@@ -125,7 +125,7 @@ namespace Cyroto.Client
                         result = ts.Seconds;
                         if (result < 0)
                         {
-                            result = result + 24 * 60 * 60;
+                            result = result + 60;
                         }
                     }
                 }
