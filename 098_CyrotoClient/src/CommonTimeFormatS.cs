@@ -2,8 +2,9 @@
  * Computes the time between two cells, taking the second minus the first, and reports it in the
  * unit named by the third argument: "D", "H", "M" or "S", in any case. The fourth argument chooses
  * between the whole span in that unit (0, using the Total properties) and only that unit's
- * component of the span (1, using Days, Hours, Minutes or Seconds). A negative hour, minute or
- * second result has one day's worth of that unit added once. A result of exactly zero comes back
+ * component of the span (1, using Days, Hours, Minutes or Seconds). A negative hour result, or a
+ * negative total minute or second result, has one day's worth of that unit added once; a negative
+ * minute or second component has 60 added. A result of exactly zero comes back
  * as DBNull, and so does an unknown unit or mode.
  */
 using System;
@@ -100,8 +101,8 @@ namespace Cyroto.Client
                 }
 
                 // Component mode takes only that unit's part of the span: for a 26-hour span,
-                // ts1.Hours is 2, not 26. The same offsets for negative values as above are
-                // applied to these component values.
+                // ts1.Hours is 2, not 26. A negative hour component has 24 added, and a negative
+                // minute or second component has 60 added.
                 isKong = !(zdysql == 1);
                 if (!isKong)
                 {
@@ -118,12 +119,12 @@ namespace Cyroto.Client
                     isKong = !(DHMS == "M");
                     if (!isKong)
                     {
-                        dIs = ts1.Minutes; if (dIs < 0) { dIs = dIs + 1440; }
+                        dIs = ts1.Minutes; if (dIs < 0) { dIs = dIs + 60; }
                     }
                     isKong = !(DHMS == "S");
                     if (!isKong)
                     {
-                        dIs = ts1.Seconds; if (dIs < 0) { dIs = dIs + 24 * 60 * 60; }
+                        dIs = ts1.Seconds; if (dIs < 0) { dIs = dIs + 60; }
                     }
                 }
 
