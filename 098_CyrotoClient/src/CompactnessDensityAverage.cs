@@ -73,6 +73,7 @@ namespace Cyroto.Client
                     {
                         try
                         {
+                            d[i] = -9999;
                             // The referenced cell counts as missing when it is null, DBNull, blank
                             // or "/". Otherwise its trimmed text is parsed as a double.
                             r = ((FarPoint.CalcEngine.CalcReference)args[i]);
@@ -84,8 +85,7 @@ namespace Cyroto.Client
                             else
                             {
                                 // If the cast or this parse throws, the empty catch leaves d[i] at
-                                // the array default of 0, so that input is used as zero, not as
-                                // missing.
+                                // the -9999 sentinel, so that input counts as missing.
                                 d[i] = Convert.ToDouble(r.GetValue(r.Row, r.Column).ToString().Trim());
                             }
                         }
@@ -278,7 +278,7 @@ namespace Cyroto.Client
                                 d[i] = Convert.ToDouble(r.GetValue(r.Row, r.Column).ToString().Trim());
                             }
                         }
-                        catch { }
+                        catch { return System.DBNull.Value; }
                     }
                 }
               
@@ -321,6 +321,10 @@ namespace Cyroto.Client
                 else
                 {
                     // Otherwise the two values are multiplied; for example, 50 and 48 give 2400.
+                    if (d[1] == -9999)
+                    {
+                        return System.DBNull.Value;
+                    }
                     dResult = d[0] * d[1];
                 }
 
@@ -430,7 +434,7 @@ namespace Cyroto.Client
                                 d[i] = Convert.ToDouble(r.GetValue(r.Row, r.Column).ToString().Trim());
                             }
                         }
-                        catch { }
+                        catch { return System.DBNull.Value; }
                     }
                 }
                 string strResult = string.Empty;
@@ -454,6 +458,10 @@ namespace Cyroto.Client
                 {
                      // When d[1] is present it takes priority over d[2], and the result is
                      // formatted with -2 digits; for example, 40 and 35 give -12.5.
+                     if (d[0] == -9999)
+                     {
+                         return System.DBNull.Value;
+                     }
                      dResult = (d[1] - d[0]) / d[0] * 100;
                      strResult = Modifysor.ModifyNum(dResult, -2, Modifysor.PrecisionMultiple.ten);
                 }
@@ -545,7 +553,7 @@ namespace Cyroto.Client
                                 d[i] = Convert.ToDouble(r.GetValue(r.Row, r.Column).ToString().Trim());
                             }
                         }
-                        catch { }
+                        catch { return System.DBNull.Value; }
                     }
                 }
                 string strResult = string.Empty;
@@ -644,7 +652,7 @@ namespace Cyroto.Client
                                 d[i] = Convert.ToDouble(r.GetValue(r.Row, r.Column).ToString().Trim());
                             }
                         }
-                        catch { }
+                        catch { return System.DBNull.Value; }
                     }
                 }
                 string strResult = string.Empty;
