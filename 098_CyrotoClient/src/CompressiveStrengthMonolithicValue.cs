@@ -108,7 +108,7 @@ namespace Cyroto.Client
                     }
                     catch 
                     {
-
+                        return DBNull.Value;
                     }
                 }
 
