@@ -90,15 +90,14 @@ namespace Cyroto.Client
                         {
                             return DBNull.Value;
                         }
-                        // If this conversion fails, the empty catch leaves numberi at 0, so the
-                        // function returns "0" rather than DBNull.
+                        // If this conversion fails, the catch below returns DBNull.
                         numberi = Convert.ToDouble(
                               calcReference.GetValue(
                               calcReference.Row, calcReference.Column).ToString().Trim());
                     }
                     catch 
                     {
-
+                        return DBNull.Value;
                     }
                 }
 
