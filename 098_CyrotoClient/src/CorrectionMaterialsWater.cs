@@ -40,9 +40,9 @@ namespace Cyroto.Client
         {
             try
             {
-                // The cast requires args[0] to be a CalcReference. Any other kind of argument
-                // throws here, and the outer catch returns DBNull.
-                CalcReference calcReference = (CalcReference)args[0];
+                // args[0] may be a CalcReference or a plain value; for a plain value this is null
+                // and the direct conversion below is used.
+                CalcReference calcReference = args[0] as CalcReference;
 
                 double numberii = 0;
 
@@ -82,7 +82,7 @@ namespace Cyroto.Client
                     }
                     catch
                     {
-
+                        return DBNull.Value;
                     }
                 }
                 double numberi = 0;
@@ -123,7 +123,7 @@ namespace Cyroto.Client
                     }
                     catch 
                     {
-
+                        return DBNull.Value;
                     }
                 }
 
@@ -171,7 +171,7 @@ namespace Cyroto.Client
         //处理错误指针
         public override bool AcceptsError(int i)
         {
-            // Error arguments reach Evaluate and end in DBNull or 0 through the catch blocks.
+            // Error arguments reach Evaluate and end in DBNull through the catch blocks.
             return true;
         }
 
