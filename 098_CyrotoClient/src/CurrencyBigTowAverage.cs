@@ -74,15 +74,14 @@ namespace Cyroto.Client
                             {
                                 return DBNull.Value;
                             }
-                            // If the cell text cannot be converted, the empty catch leaves that
-                            // slot at 0, and the 0 takes part in the average.
+                            // If the cell text cannot be converted, the catch returns DBNull.
                             parCal[i] = Convert.ToDouble(
                                   calcReference.GetValue(
                                   calcReference.Row, calcReference.Column).ToString().Trim());
                         }
                         catch
                         {
-
+                            return DBNull.Value;
                         }
                     }
 
@@ -226,7 +225,7 @@ namespace Cyroto.Client
         //处理错误指针
         public override bool AcceptsError(int i)
         {
-            // Error arguments reach Evaluate, where failed conversions end in DBNull or 0.
+            // Error arguments reach Evaluate, where failed conversions end in DBNull or empty text.
             return true;
         }
 
