@@ -51,7 +51,7 @@ namespace Cyroto.Client
 				double[] d = new double[4];
 				double dResult = 0;
 				// A blank reading in any of the four positions returns DBNull at once. A reading
-				// that fails both conversions stays 0.
+				// that fails both conversions returns DBNull.
 				for(int i = 0 ; i < 4 ; i ++)
 				{
 					try
@@ -75,7 +75,10 @@ namespace Cyroto.Client
 								return System.DBNull.Value;
 							d[i] = Convert.ToDouble(cellA.GetValue(cellA.Row , cellA.Column).ToString().Trim());
 						}
-						catch{}
+						catch
+						{
+							return System.DBNull.Value;
+						}
 					}
 				}
 
