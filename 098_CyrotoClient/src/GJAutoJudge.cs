@@ -43,8 +43,8 @@ namespace Cyroto.Client
 
         /// <summary>
         /// Returns a verdict string, or DBNull.Value when an argument is not a cell reference or
-        /// something throws outside the per-standard blocks. The standard blocks never return on
-        /// their own; they only feed value31 and inum2, which the summary at the end turns into the
+        /// something throws. The standard blocks return only DBNull.Value, when a reading cannot be
+        /// parsed; otherwise they only feed value31 and inum2, which the summary at the end turns into the
         /// sentence.
         /// </summary>
         public override object Evaluate(object[] args)
@@ -189,6 +189,7 @@ namespace Cyroto.Client
                             }
                             catch
                             {
+                                return System.DBNull.Value;
                             }
                             #endregion
 
@@ -277,6 +278,7 @@ namespace Cyroto.Client
                             }
                             catch
                             {
+                                return System.DBNull.Value;
                             }
                             #endregion
 
@@ -296,10 +298,10 @@ namespace Cyroto.Client
                                         // empty companion is skipped.
                                         if (value[i].Trim() != string.Empty && value[i + 24].Trim() != string.Empty)
                                         {
-                                            // A companion below 16 uses the 235 limit and 16 or
-                                            // above uses 225, so a reading of 230 fails with
-                                            // companion 10 but passes with companion 16.
-                                            if (Convert.ToDouble(value[i + 24].Trim()) < 16)
+                                            // A companion of 16 or below uses the 235 limit and
+                                            // above 16 uses 225, so a reading of 230 fails with
+                                            // companion 16 but passes with companion 20.
+                                            if (Convert.ToDouble(value[i + 24].Trim()) <= 16)
                                             {
                                                 if (Convert.ToDouble(value[i]) <= 235)
                                                 {
@@ -349,10 +351,10 @@ namespace Cyroto.Client
                                         // sample 1 share slot 25.
                                         if (value[i].Trim() != string.Empty && value[i + 12].Trim() != string.Empty)
                                         {
-                                            // The cut here is 16 or below versus above 16, unlike
-                                            // the strict below-16 test for yield, so a companion
-                                            // of exactly 16 selects the 26 limit here but the 225
-                                            // limit for yield; an elongation of 26 then fails,
+                                            // The cut here is 16 or below versus above 16, as in
+                                            // the yield test, so a companion of exactly 16
+                                            // selects the 26 limit here and the 235 limit for
+                                            // yield; an elongation of 26 then fails,
                                             // while with companion 20 it would pass against the 25
                                             // limit.
                                             if (Convert.ToDouble(value[i + 12].Trim()) <= 16)
@@ -420,6 +422,7 @@ namespace Cyroto.Client
                             }
                             catch
                             {
+                                return System.DBNull.Value;
                             }
                             #endregion
 
@@ -508,6 +511,7 @@ namespace Cyroto.Client
                             }
                             catch
                             {
+                                return System.DBNull.Value;
                             }
             #endregion
            
@@ -535,8 +539,7 @@ namespace Cyroto.Client
                             else
                             {
                                 // No label means every checked group passed; this also covers an
-                                // unrecognised standard name and a block that threw before
-                                // flagging anything.
+                                // unrecognised standard name.
                                 return "该批钢筋所检项目均符合" + value[0].Trim() + "要求.";
                             }
                             #endregion
