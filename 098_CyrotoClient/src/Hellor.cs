@@ -53,8 +53,7 @@ namespace Cyroto.Client
             {
                 CalcReference arg1 = (CalcReference)args[0];
                 // Failures inside this block, such as a service error or a value that is not a
-                // decimal, are swallowed, and whatever resultnum holds at that point is returned,
-                // possibly a partial total.
+                // decimal, return -1, as no rows do, instead of a total.
                 try
                 {
                     Name1 = Name1 + (arg1.GetValue(arg1.Row, arg1.Column)).ToString();
@@ -89,6 +88,7 @@ namespace Cyroto.Client
                 }
                 catch
                 {
+                    return -1;
                 }
             }
             catch (Exception ex)
