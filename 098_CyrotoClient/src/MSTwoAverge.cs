@@ -41,7 +41,7 @@ namespace Cyroto.Client
 
                 try
                 {
-                    time1 = DateTime.Parse(args[0].ToString());
+                    time1 = DateTime.Parse(AsMinuteSecond(args[0].ToString()));
                 }
                 catch
                 {
@@ -49,7 +49,7 @@ namespace Cyroto.Client
                     {
                         refArgs = (FarPoint.CalcEngine.CalcReference)args[0];
 
-                        time1 = FarPoint.CalcEngine.CalcConvert.ToDateTime(((refArgs.GetValue(refArgs.Row, refArgs.Column))).ToString());
+                        time1 = FarPoint.CalcEngine.CalcConvert.ToDateTime(AsMinuteSecond(((refArgs.GetValue(refArgs.Row, refArgs.Column))).ToString()));
                     }
                     catch
                     {
@@ -60,7 +60,7 @@ namespace Cyroto.Client
                 DateTime time2 = DateTime.Today;
                 try
                 {
-                    time2 = DateTime.Parse(args[1].ToString());
+                    time2 = DateTime.Parse(AsMinuteSecond(args[1].ToString()));
                 }
                 catch
                 {
@@ -68,7 +68,7 @@ namespace Cyroto.Client
                     {
                         refArgs = (FarPoint.CalcEngine.CalcReference)args[1];
 
-                        time2 = FarPoint.CalcEngine.CalcConvert.ToDateTime(((refArgs.GetValue(refArgs.Row, refArgs.Column))).ToString());
+                        time2 = FarPoint.CalcEngine.CalcConvert.ToDateTime(AsMinuteSecond(((refArgs.GetValue(refArgs.Row, refArgs.Column))).ToString()));
                     }
                     catch
                     {
@@ -124,6 +124,12 @@ namespace Cyroto.Client
                 return System.DBNull.Value;
             }
 
+        }
+
+        // A reading with only minute:second gets a zero hour field so it is not read as hour:minute.
+        private static string AsMinuteSecond(string s)
+        {
+            return s.Split(':').Length == 2 ? "0:" + s : s;
         }
 
         public override bool AcceptsReference(int i)
