@@ -78,7 +78,7 @@ namespace Cyroto.Client
                     }
                     catch 
                     {
-
+                        return DBNull.Value;
                     }
                 }
 
