@@ -75,15 +75,15 @@ namespace Cyroto.Client
                     {
                         // A blank direct value stores -1 instead of returning DBNull. A throwing
                         // conversion falls through to the cell read.
-                        if (args[i].ToString().Trim() == string.Empty) num[i] = -1;
+                        if (args[i] is FarPoint.CalcEngine.CalcMissingArgument || args[i].ToString().Trim() == string.Empty) num[i] = -1;
                         else num[i] = FarPoint.CalcEngine.CalcConvert.ToDouble(args[i]);
                     }
                     catch
                     {
                         try
                         {
-                            // A failed cast or parse is swallowed and leaves that slot at 0. A 0
-                            // in num[0] with no third value makes the division infinite or NaN.
+                            // A failed cast or parse is swallowed and marks that slot -1, the
+                            // same as a blank value.
                             cr = (FarPoint.CalcEngine.CalcReference)args[i];
                             if (cr.GetValue(cr.Row, cr.Column) == null || cr.GetValue(cr.Row, cr.Column) == DBNull.Value || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == string.Empty) || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == "/"))
                             {
@@ -96,6 +96,7 @@ namespace Cyroto.Client
                         }
                         catch
                         {
+                            num[i] = -1;
                         }
                     }
                 }
