@@ -45,10 +45,11 @@ namespace Cyroto.Client
                                 if (arg1.GetValue(arg1.Row, arg1.Column) == null || arg1.GetValue(arg1.Row, arg1.Column) == DBNull.Value || (arg1.GetValue(arg1.Row, arg1.Column)).ToString().Trim() == "") { return DBNull.Value; }
                                 else A3 = double.Parse(arg1.GetValue(arg1.Row, arg1.Column).ToString());
 
-                                // The fraction is parsed from the fourth argument's own ToString
-                                // form rather than read through CalcReference.GetValue; text that
-                                // does not parse throws and ends in DBNull.Value.
-                                double dblValue= double.Parse(args[3].ToString());
+                                // The fraction is read from the fourth argument's cell when it is
+                                // a reference; text that does not parse throws and ends in
+                                // DBNull.Value.
+                                object tol = args[3] is CalcReference ? ((CalcReference)args[3]).GetValue(((CalcReference)args[3]).Row, ((CalcReference)args[3]).Column) : args[3];
+                                double dblValue= double.Parse(tol.ToString());
                                 double[] dblArr = new double[3];
                                 dblArr[0] = A1;
                                 dblArr[1] = A2;
