@@ -74,8 +74,7 @@ namespace Cyroto.Client
                     try
                     {
                         // The cast and the read have their own try. A non-reference argument or
-                        // unparsable cell text is swallowed, leaving diameter at 0, which later
-                        // gives "10d".
+                        // unparsable cell text returns DBNull.
                         cr = (FarPoint.CalcEngine.CalcReference)args[0];
                         if (cr.GetValue(cr.Row, cr.Column) == null || cr.GetValue(cr.Row, cr.Column) == DBNull.Value || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == string.Empty) || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == "/"))
                         {
@@ -88,10 +87,10 @@ namespace Cyroto.Client
                     }
                     catch
                     {
+                        return DBNull.Value;
                     }
                 }
-                // The comparison is strict: exactly 10 gives "10d", 10.5 gives "5d", and the 0
-                // left by a failed read also gives "10d".
+                // The comparison is strict: exactly 10 gives "10d" and 10.5 gives "5d".
                 if (diameter > 10)
                 {
                     return "5d";
