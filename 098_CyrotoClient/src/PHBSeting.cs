@@ -59,9 +59,9 @@ namespace Cyroto.Client
                 // in from another formula passes straight through as "/".
                 bool isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return "/"; }
-                // Unlike the other two inputs, the report name is taken untrimmed, so any
-                // surrounding spaces become part of the value compared in the query.
-                ljReportName = ((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()) ;
+                // The report name is trimmed of surrounding spaces, but inner spaces are kept,
+                // unlike the other two inputs.
+                ljReportName = ((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim() ;
 
                 isKong = !(ljReportName == string.Empty);
                 if (!isKong) return "/";
