@@ -53,7 +53,7 @@ namespace Cyroto.Client
                     {
                         // Direct conversion comes first. If CalcConvert throws, the catch reads
                         // the argument as a cell reference.
-                        if (args[i].ToString().Trim() == string.Empty)
+                        if (args[i] == null || args[i] is CalcMissingArgument || args[i].ToString().Trim() == string.Empty)
                             parCal[i] =-9999;
                         else
                             parCal[i] = CalcConvert.ToDouble(args[i]);
@@ -77,8 +77,8 @@ namespace Cyroto.Client
                             }
                             else
                             {
-                                // An unconvertible cell leaves the slot at 0 through the empty
-                                // catch, which counts as a real zero rather than a blank.
+                                // An unconvertible cell gives DBNull through the catch
+                                // below.
                                 parCal[i] = Convert.ToDouble(
                                       calcReference.GetValue(
                                       calcReference.Row, calcReference.Column).ToString().Trim());
@@ -86,7 +86,7 @@ namespace Cyroto.Client
                         }
                         catch
                         {
-
+                            return DBNull.Value;
                         }
                     }
 
