@@ -60,9 +60,9 @@ namespace Cyroto.Client
             try
             {
                 string StandardNumber = string.Empty;
-                // The cast comes before the inner try, so a first argument that is not a
-                // CalcReference goes straight to the outer catch and DBNull.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                // A first argument that is not a CalcReference leaves cr null; it is read
+                // only by the cell fallback below.
+                FarPoint.CalcEngine.CalcReference cr = args[0] as FarPoint.CalcEngine.CalcReference;
                 //如果存在标准号
                 try
                 {
@@ -108,13 +108,13 @@ namespace Cyroto.Client
                         }
                         else
                         {
-                            // An unparsable diameter stays 0. For both diameter-dependent
-                            // standards, 0 lands in the smaller-multiple branch.
+                            // An unparsable diameter gives DBNull, as a blank one does.
                             diameter = Convert.ToDouble((cr.GetValue(cr.Row, cr.Column)).ToString().Trim());
                         }
                     }
                     catch
                     {
+                        return DBNull.Value;
                     } 
                 }
                 if (StandardNumber == "GB/T701-1997")
