@@ -60,9 +60,8 @@ namespace Cyroto.Client
             try
             {
                 string StandardNumber = string.Empty;
-                // The cast sits outside the inner try. A first argument that is not a
-                // CalcReference therefore sends control to the outer catch and DBNull.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                // A first argument that is not a CalcReference leaves cr null and is read directly below.
+                FarPoint.CalcEngine.CalcReference cr = args[0] as FarPoint.CalcEngine.CalcReference;
                 //如果存在标准号
                 try
                 {
@@ -110,13 +109,14 @@ namespace Cyroto.Client
                         }
                         else
                         {
-                            // An unparsable diameter stays 0, which for GB700-1998 falls in the
-                            // 16-or-under branch.
+                            // An unparsable diameter gives DBNull for GB700-1998, the only code that
+                            // uses it.
                             diameter = Convert.ToDouble((cr.GetValue(cr.Row, cr.Column)).ToString().Trim());
                         }
                     }
                     catch
                     {
+                        if (StandardNumber == "GB700-1998") return DBNull.Value;
                     }   
                 }
                 //得到常量
