@@ -72,6 +72,8 @@ namespace Cyroto.Client
 								{
 										dblResult = (xArr[1] + xArr[2] + xArr[3] + xArr[4]) / 4;
 								}
+								if (dblA > dblX * 0.2 && dblB <= dblX * 0.2) dblResult = (xArr[1] + xArr[2] + xArr[3] + xArr[4] + xArr[5]) / 5;
+								if (dblA <= dblX * 0.2 && dblB > dblX * 0.2) dblResult = (xArr[0] + xArr[1] + xArr[2] + xArr[3] + xArr[4]) / 5;
 								return dblResult;
 						}
 						catch (Exception ex)
