@@ -80,12 +80,18 @@ namespace Cyroto.Client
                 d3 = double.Parse(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()));
 
                 double bfb = 0;
+                object bfbArg = args[3];
+                if (bfbArg is CalcReference)
+                {
+                    calcRef = (CalcReference)bfbArg;
+                    bfbArg = calcRef.GetValue(calcRef.Row, calcRef.Column);
+                }
                 // bfb, wz and xs must all be non-blank. wz and xs go through int.Parse on the
                 // argument's text, so a value whose text reads "1.0" throws and gives DBNull.
-                isKong = !(args[3].ToString().Trim() != string.Empty);
+                isKong = !(bfbArg.ToString().Trim() != string.Empty);
                 if (!isKong)
                 {
-                    bfb = double.Parse(args[3].ToString());
+                    bfb = double.Parse(bfbArg.ToString());
                 }
                 else
                 {
