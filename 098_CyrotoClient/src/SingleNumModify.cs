@@ -47,8 +47,7 @@ namespace Cyroto.Client
                     try 
                     {
                         // A blank or "/" cell returns DBNull. Any exception on this path,
-                        // including a failed cast or unparseable text, is swallowed and leaves
-                        // Num1 at 0, so 0 is what gets rounded.
+                        // including a failed cast or unparseable text, also returns DBNull.
                         CalcReference calcReference = (CalcReference)args[0];
 
                         if (calcReference.GetValue(calcReference.Row, calcReference.Column) == null
@@ -63,6 +62,7 @@ namespace Cyroto.Client
                     }
                     catch
                     {
+                        return System.DBNull.Value;
                     }
                 }               
                 //取修约格式，精度
