@@ -63,9 +63,9 @@ namespace Cyroto.Client
             {
                 //公称截面积
                 double nominalarea = 0;
-                // The cast happens before the inner try, so a first argument that is not a
-                // CalcReference ends in the outer catch with DBNull.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                // A first argument that is not a CalcReference leaves cr null and is read
+                // directly in the inner try.
+                FarPoint.CalcEngine.CalcReference cr = args[0] as FarPoint.CalcEngine.CalcReference;
                 try
                 {
                     if (args[0].ToString().Trim() == string.Empty) return DBNull.Value;
@@ -86,9 +86,9 @@ namespace Cyroto.Client
                 }
                 //张收强度
                 double elongerstrength = 0;
-                // Reuses cr for the second argument, with the same cast-first rule and the same
+                // Reuses cr for the second argument, with the same rule and the same
                 // DBNull on failure.
-                cr = (FarPoint.CalcEngine.CalcReference)args[1];
+                cr = args[1] as FarPoint.CalcEngine.CalcReference;
                 try
                 {
                     if (args[1].ToString().Trim() == string.Empty) return DBNull.Value;
@@ -167,8 +167,8 @@ namespace Cyroto.Client
         /// <returns>总是返回 true</returns>
         public override bool AcceptsReference(int i)
         {
-            // True for every index so references can be passed in, which the unconditional
-            // CalcReference casts in Evaluate need.
+            // True for every index so references can be passed in, which the
+            // CalcReference reads in Evaluate use.
             return true;
         }
 
