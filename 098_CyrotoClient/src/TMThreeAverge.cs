@@ -190,7 +190,7 @@ namespace Cyroto.Client
                 // cell receives 0 rather than DBNull.
                 if (V1 > TMValue * 0.2 && V2 > TMValue * 0.2)
                 {
-                    System.Windows.Forms.MessageBox.Show("错误提示", "数据无效！", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("数据无效！", "错误提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
                 return TGK;
