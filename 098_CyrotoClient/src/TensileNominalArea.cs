@@ -50,8 +50,7 @@ namespace Cyroto.Client
 				try
 				{
 					// If the direct conversion throws, the cell is read through the reference. If
-					// that read fails too, the empty catch leaves the diameter at 0, and the code
-					// below still returns the rounded area of 0.
+					// that read fails too, the formula returns DBNull.
 					if (args[0].ToString().Trim() == string.Empty) return System.DBNull.Value;
 					dblNominal = CalcConvert.ToDouble(args[0]);
 				}
@@ -71,6 +70,7 @@ namespace Cyroto.Client
 					}
 					catch
 					{
+						return System.DBNull.Value;
 					}
 				}					
 				//******************************************************		
@@ -173,6 +173,7 @@ namespace Cyroto.Client
 					}
 					catch
 					{
+						return System.DBNull.Value;
 					}
 				}					
 				//******************************************************
@@ -249,9 +250,9 @@ namespace Cyroto.Client
 		{
 			try
 			{                
-				// args[0] is cast to CalcReference before anything else, so a first argument that
-				// is not a reference throws here and the outer catch returns DBNull.
-				CalcReference r= (CalcReference)args[0];
+				// args[0] is taken as a CalcReference before anything else; a first argument that
+				// is not a reference leaves r null and is read only by the direct conversion.
+				CalcReference r= args[0] as CalcReference;
 				Double dblNominal = 0.0;//没有修约处理的公称横截面积
 				try
 				{
@@ -270,7 +271,7 @@ namespace Cyroto.Client
 					}
 				}
 				double dblForceToYield = 0;
-				r = (CalcReference)args[1];
+				r = args[1] as CalcReference;
 				try
 				{
 					if (args[1].ToString().Trim() == string.Empty) return System.DBNull.Value;
@@ -395,9 +396,9 @@ namespace Cyroto.Client
 		{
 			try
 			{
-				// The same up-front cast as in TensileYieldPoint applies, so only a reference
-				// first argument gets past this line.
-				CalcReference r= (CalcReference)args[0];
+				// The same up-front reference read as in TensileYieldPoint applies, so a first
+				// argument that is not a reference is read only by the direct conversion.
+				CalcReference r= args[0] as CalcReference;
 				Double dblNominal = 0.0;//保存公称横截面积
 				try
 				{
@@ -416,7 +417,7 @@ namespace Cyroto.Client
 					}
 				}
 				double dblStandardForce = 0;
-				r = (CalcReference)args[1];
+				r = args[1] as CalcReference;
 				try
 				{
 					if (args[1].ToString().Trim() == string.Empty) return System.DBNull.Value;
@@ -540,7 +541,7 @@ namespace Cyroto.Client
 		{
 			try
 			{
-				CalcReference r= (CalcReference)args[0];
+				CalcReference r= args[0] as CalcReference;
 				// dblExtension only chooses between the two branches below, split at 12, and both
 				// branches compute the same elongation. It still has to convert, or the formula
 				// returns DBNull.
@@ -561,7 +562,7 @@ namespace Cyroto.Client
 					}
 				}
 				double dblOriginal = 0;//原始标距
-				r = (CalcReference)args[1];
+				r = args[1] as CalcReference;
 				try
 				{
                     if (args[1].ToString().Trim() == string.Empty) return System.DBNull.Value;
@@ -580,7 +581,7 @@ namespace Cyroto.Client
 					}
 				}
 				double dblAfterFracture = 0;//断后标距
-				r = (CalcReference)args[2];
+				r = args[2] as CalcReference;
 				try
 				{
 					if (args[2].ToString().Trim() == string.Empty) return System.DBNull.Value;
@@ -714,9 +715,9 @@ namespace Cyroto.Client
 		{
 			try
 			{
-                // As in TensileYieldPoint, the first argument is cast to CalcReference up front,
-                // so a plain value here ends in the outer catch with DBNull.
-                CalcReference r = (CalcReference)args[0];
+                // As in TensileYieldPoint, the first argument is taken as a CalcReference up front,
+                // so a plain value leaves r null and is read only by the direct conversion.
+                CalcReference r = args[0] as CalcReference;
 				Double dblDiameter = 0.0;//钢筋直径
 				try
 				{
@@ -735,7 +736,7 @@ namespace Cyroto.Client
 					}
 				}
 				string strStandard = string.Empty;//钢筋类别
-				r = (CalcReference)args[1];
+				r = args[1] as CalcReference;
 				try
 				{
 					if (args[1].ToString().Trim() == string.Empty) return System.DBNull.Value;
