@@ -63,9 +63,7 @@ namespace Cyroto.Client
             try
             {
                 double diameter = 0;   //直径
-                // The cast comes before the inner try, so a first argument that is not a
-                // CalcReference throws here and the outer catch returns DBNull.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                FarPoint.CalcEngine.CalcReference cr = null;
                 //如果存在直径
                 try
                 {
@@ -76,8 +74,10 @@ namespace Cyroto.Client
                 {
                     try
                     {
-                        // Inside its own try, an unparsable cell leaves diameter at 0 instead of
-                        // failing. For GB700-1998 that selects the under-16 branch.
+                        // Inside its own try, an unparsable cell leaves diameter as NaN instead of
+                        // failing. For GB700-1998 that returns DBNull.
+                        diameter = double.NaN;
+                        cr = (FarPoint.CalcEngine.CalcReference)args[0];
                         if (cr.GetValue(cr.Row, cr.Column) == null || cr.GetValue(cr.Row, cr.Column) == DBNull.Value || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == string.Empty) || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == "/"))
                         {
                             return DBNull.Value;
@@ -130,6 +130,7 @@ namespace Cyroto.Client
                 {
                     // The boundary is strict: a diameter of 15.9 gives "≮235", and exactly 16
                     // gives "≮225".
+                    if (double.IsNaN(diameter)) return DBNull.Value;
                     if (diameter < 16)
                     {
                         return "≮235";
