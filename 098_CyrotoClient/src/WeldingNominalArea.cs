@@ -70,8 +70,8 @@ namespace Cyroto.Client
                 {
                     try
                     {
-                        // The cast and read have their own try. A failed cast or parse leaves d at
-                        // 0, and the resulting area of 0 is still rounded and returned.
+                        // The cast and read have their own try. A failed cast or parse returns
+                        // DBNull.
                         cr = (FarPoint.CalcEngine.CalcReference)args[0];
                         if (cr.GetValue(cr.Row, cr.Column) == null || cr.GetValue(cr.Row, cr.Column) == DBNull.Value || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == string.Empty) || ((cr.GetValue(cr.Row, cr.Column)).ToString().Trim() == "/"))
                         {
@@ -84,6 +84,7 @@ namespace Cyroto.Client
                     }
                     catch
                     {
+                        return DBNull.Value;
                     }
                 }
                 // π is written to seven decimals. For example, d = 12 gives 144 × 3.1415926 / 4 ≈
