@@ -64,9 +64,9 @@ namespace Cyroto.Client
             {
                 //公称截面积
                 double nominalarea = 0;
-                // The cast runs before any conversion. A first argument that is not a
-                // CalcReference therefore throws here, and the outer catch returns DBNull.
-                FarPoint.CalcEngine.CalcReference cr = (FarPoint.CalcEngine.CalcReference)args[0];
+                // The reference is taken with as, so a first argument that is not a
+                // CalcReference is still converted directly below.
+                FarPoint.CalcEngine.CalcReference cr = args[0] as FarPoint.CalcEngine.CalcReference;
                 try
                 {
                     if (args[0].ToString().Trim() == string.Empty) return DBNull.Value;
@@ -88,9 +88,8 @@ namespace Cyroto.Client
                 }
                 //抗拉强度
                 double Tensilestrength = 0;
-                // The same cast-first pattern applies to the Tensilestrength argument, with the
-                // same DBNull outcome on failure.
-                cr = (FarPoint.CalcEngine.CalcReference)args[1];
+                // The same pattern applies to the Tensilestrength argument.
+                cr = args[1] as FarPoint.CalcEngine.CalcReference;
                 try
                 {
                     if (args[1].ToString().Trim() == string.Empty) return DBNull.Value;
@@ -176,7 +175,7 @@ namespace Cyroto.Client
         public override bool AcceptsReference(int i)
         {
             // True for every index so the first two arguments can arrive as CalcReference, which
-            // the casts in Evaluate require.
+            // the cell reads in Evaluate use.
             return true;
         }
 
