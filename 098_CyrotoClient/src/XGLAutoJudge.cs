@@ -165,10 +165,12 @@ namespace Cyroto.Client
 							if (strResult == string.Empty)
 							{
 								strResult = strResult + "坚固性";
+								iNoConformRange = iNoConformRange + 1;
 							}
 							else
 							{
 								strResult = strResult + "、坚固性";
+								iNoConformRange = iNoConformRange + 1;
 							}
 						}
 					}
