@@ -149,6 +149,8 @@ namespace IS.VELVETO.Common
                 byte[] PreBytes = SerializeStream.ToArray();
                 ReText = System.Text.UTF8Encoding.UTF8.GetString(PreBytes);
                 //去除关键字
+                ReText = ReText.Replace("&lt;", "&#60;");
+                ReText = ReText.Replace("&gt;", "&#62;");
                 ReText = ReText.Replace("<", "&lt;");
                 // Every < and > becomes &lt; or &gt;, so the returned string has no angle
                 // brackets. The setter reverses exactly these two replacements.
