@@ -432,7 +432,7 @@ namespace IS.VELVETO.Common
 
             Stack ValueStack = new Stack();
             int TableClassOffSet = -1;
-            while ((TableClassOffSet = Expression.ToUpper().Trim().IndexOf(@"@TBL_CODE_")) != -1)
+            while ((TableClassOffSet = Expression.ToUpper().IndexOf(@"@TBL_CODE_")) != -1)
             {
                 Expression = Expression.Substring(TableClassOffSet, Expression.Length - TableClassOffSet);
                 Expression = Expression.Trim();
@@ -451,9 +451,12 @@ namespace IS.VELVETO.Common
                     tmp = Expression;
                 }
 
-                Expression = Expression.Replace(tmp, "");
+                Expression = Expression.Remove(0, tmp.Length);
 
-                ValueStack.Push(tmp);
+                if (!ValueStack.Contains(tmp))
+                {
+                    ValueStack.Push(tmp);
+                }
             }
             string[] Values = new string[ValueStack.Count];
             for (int i = Values.Length - 1; i >= 0; i--)
@@ -648,8 +651,8 @@ namespace IS.VELVETO.Common
         {
             string ColTbls = GetSeleTblsFromExpression(ColExpression);
             string UserConTbls = GetSeleTblsFromExpression(UserCondition);
-            string OrderConTbls = GetSeleTblsFromExpression(OrderExpression);
-            string GroupConTbls = GetSeleTblsFromExpression(GroupExpression);
+            string OrderConTbls = GetSeleTblsFromExpression(OrderExpression ?? "");
+            string GroupConTbls = GetSeleTblsFromExpression(GroupExpression ?? "");
 
             string TableNames = TblsCombine(ColTbls, UserConTbls);
             TableNames = TblsCombine(TableNames, OrderConTbls);
@@ -678,13 +681,13 @@ namespace IS.VELVETO.Common
                 Command = Command + " where " + Condition;
             }
 
-            if (OrderExpression != "" && OrderExpression != null)
-            {
-                Command = Command + " ORDER BY " + OrderExpression;
-            }
             if (GroupExpression != "" && GroupExpression != null)
             {
                 Command = Command + " GROUP BY " + GroupExpression;
+            }
+            if (OrderExpression != "" && OrderExpression != null)
+            {
+                Command = Command + " ORDER BY " + OrderExpression;
             }
             Command = Command.Replace("\r\n", "");
 
@@ -787,7 +790,7 @@ namespace IS.VELVETO.Common
                 {
                     if (i % 2 == 0)
                     {
-                        tmpstr = tmpstr.Replace(@"@TBL_CODE_", "");
+                        tmpstr = tmpstr.Replace(@"@TBL_CODE_", string.IsNullOrEmpty(BizSetCode) ? "" : "BIZ_" + BizSetCode + "_");
                         tmpstr = tmpstr.Replace(@"@COL_NAME_", "");
                         tmpstr = tmpstr.Replace(@"@MTD_BIZM_", "");
 
@@ -802,7 +805,7 @@ namespace IS.VELVETO.Common
                 {
                     if (i % 2 == 0)
                     {
-                        tmpstr = tmpstr.Replace(@"@TBL_CODE_", "");
+                        tmpstr = tmpstr.Replace(@"@TBL_CODE_", string.IsNullOrEmpty(BizSetCode) ? "" : "BIZ_" + BizSetCode + "_");
                         tmpstr = tmpstr.Replace(@"@COL_NAME_", "");
                         tmpstr = tmpstr.Replace(@"@MTD_BIZM_", "");
 
@@ -853,7 +856,7 @@ namespace IS.VELVETO.Common
             ParseHelpers Helpers = new ParseHelpers();
             string Flag = "@MTD_SYSM_";
             int Offset = -1;
-            int SpecLength = -1;
+            int SpecLength = 0;
 
             while (FullExpression.StartsWith(" "))
             {
@@ -1070,7 +1073,7 @@ namespace IS.VELVETO.Common
             int firstPos = ColExpression.IndexOf("@TBL_CODE_");
             if (firstPos != -1)
             {
-                ColExpression = ColExpression.Substring(firstPos + "@TBL_CODE_".Length, ColExpression.Length - "@TBL_CODE_".Length);
+                ColExpression = ColExpression.Substring(firstPos + "@TBL_CODE_".Length, ColExpression.Length - firstPos - "@TBL_CODE_".Length);
             }
 
             int SecondPos = ColExpression.IndexOf("_");
@@ -1650,7 +1653,7 @@ namespace IS.VELVETO.Common
                         HaveRightBracket = false;
                     }
 
-                    if (HaveLeftBracket)
+                    if (HaveLeftBracket && c != "[")
                     {
                         TmpStr.Push(c);
                     }
