@@ -162,7 +162,7 @@ namespace QualityManager.QualityStandard
             while (selection.TypeFlag == "@PRJUNIT")
             {
                 node = node.Parent;
-                selection = node.Parent.Tag as Selection;
+                selection = node.Tag as Selection;
             }
 
             return node.Tag as Selection;

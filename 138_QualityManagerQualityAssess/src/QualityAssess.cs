@@ -146,10 +146,9 @@ namespace QualityManager.QualityAssess
 
         private Selection GetOFPRJUNIT(TreeNode node)
         {
-            // Each pass moves node up one level and then reads the tag of that node's parent. The
-            // loop stops once that parent's tag is not @PRJUNIT and returns the tag of the node it
-            // reached.
-            for (Selection tag = node.Tag as Selection; tag.TypeFlag == "@PRJUNIT"; tag = node.Parent.Tag as Selection)
+            // Each pass moves node up one level and then reads that node's tag. The loop stops
+            // once that tag is not @PRJUNIT and returns the tag of the node it reached.
+            for (Selection tag = node.Tag as Selection; tag.TypeFlag == "@PRJUNIT"; tag = node.Tag as Selection)
             {
                 node = node.Parent;
             }
