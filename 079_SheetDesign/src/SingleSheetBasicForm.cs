@@ -360,11 +360,11 @@ namespace SheetDesign
                 string service = "Cyroto.BO.LoginBO.dll";
                 string method = "GetDataTable";
                 object[] parms = new object[]{sql};
-                // The service runs the SQL and returns a DataTable; a null result leaves the
-                // current sheet, ID and save flag untouched.
+                // The service runs the SQL and returns a DataTable; a null or empty result leaves
+                // the current sheet, ID and save flag untouched.
                 DataTable dt = (DataTable)Agent.CallService(service,method,parms);
 	
-				if(dt==null) return;
+				if(dt==null || dt.Rows.Count==0) return;
 
 				// EXPRESSION holds the serialized sheet bytes, and assigning them to CellData
 				// replaces the whole content of the cell control.

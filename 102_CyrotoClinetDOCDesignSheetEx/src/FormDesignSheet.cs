@@ -174,7 +174,8 @@ namespace Cyroto.Clinet.DOC.DesignSheetEx
         }
 
         /// <summary>
-        /// Reads the SYS_ACTIONAUTH rows whose AUTHOR is the login user name and uses only the
+        /// Reads the SYS_ACTIONAUTH user rows whose AUTHOR is the login user name and role rows
+        /// whose AUTHOR is the login role code, user rows first, and uses only the
         /// first row's ACTIONTYPEFLAG, which is a list split on '|'. Each item is trimmed and
         /// compared without regard to case. For example, with 'save|Open' and Tager ' OPEN', the
         /// second item matches and the method returns true. A null table, no rows or an empty flag
@@ -183,9 +184,10 @@ namespace Cyroto.Clinet.DOC.DesignSheetEx
         public virtual bool HaveActionAuth(string Tager)
         {
             string currentUser = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserName.ToString();
-            string roleName = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserRoleType.ToString();
-            string strSql = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where (AUTHTYPEFLAG = '@USER' or AUTHTYPEFLAG = '@ROLE')and AUTHOR = '" + SqlText(currentUser) + "'";
-            DataTable DT = (DataTable)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataTable", strSql);
+            string roleName = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserRoleCode;
+            string strSql = " SELECT  ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG ,SCTS FROM SYS_ACTIONAUTH  where (AUTHTYPEFLAG = '@USER' and AUTHOR = '" + SqlText(currentUser) + "') or (AUTHTYPEFLAG = '@ROLE' and AUTHOR = @p0) order by AUTHTYPEFLAG desc";
+            DataSet DS = (DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", strSql, new object[] { roleName });
+            DataTable DT = DS == null ? null : DS.Tables[0];
             if (DT == null) return false;
             if (DT.Rows.Count == 0) return false;
             if (DT.Rows[0]["ACTIONTYPEFLAG"].ToString().Trim() == "")
@@ -311,7 +313,7 @@ namespace Cyroto.Clinet.DOC.DesignSheetEx
          sql = "select EXPRESSION from BIZ_CDR_PRJSHEET where ID='" + SqlText(selection.ID) + "'";
 
          DataTable dtTemp = (DataTable)Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql);
-         if (dtTemp == null) return;
+         if (dtTemp == null || dtTemp.Rows.Count == 0) return;
             this.Cell.CellData = dtTemp.Rows[0][0] as byte[];
             this.CureentID = selection.ID;
             _isSave = true;
