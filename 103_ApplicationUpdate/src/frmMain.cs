@@ -145,6 +145,7 @@ namespace ApplicationUpdate
                     for (int i = procs.Length - 1; i >= 0; i--)
                     {
                         procs[i].Kill();
+                        procs[i].WaitForExit();
                     }
                 }
             }
@@ -192,6 +193,7 @@ namespace ApplicationUpdate
             catch
             {
                 this.Close();
+                return;
             }
 
             StatusLabel.Text = "正在检查新版本...";
@@ -312,8 +314,10 @@ namespace ApplicationUpdate
                     string fi = dt.Rows[i]["FILENAME"].ToString();
 
                     string fv = dt.Rows[i]["VERSION"].ToString();
-                    DateTime wt = DateTime.Parse(dt.Rows[i]["LASTWRITEDATE"].ToString());
-                    long fl = long.Parse(dt.Rows[i]["LENGTH"].ToString());
+                    DateTime wt;
+                    long fl;
+                    if (!DateTime.TryParse(dt.Rows[i]["LASTWRITEDATE"].ToString(), out wt)
+                        || !long.TryParse(dt.Rows[i]["LENGTH"].ToString(), out fl)) continue;//无法解析时保留该文件，按需更新处理
                     string fileName =
                         ClientLoginInfo.LocalStartPath.TrimEnd('\\') + "\\" + fi;
                     if (!File.Exists(fileName)) continue;//本地文件已经没有了，这里不处理
@@ -433,6 +437,7 @@ namespace ApplicationUpdate
                 ServerPath = ds.Tables[0].Rows[0]["VALUE"].ToString();
                 FileTable = ds.Tables[1];
                 progressBar1.Maximum = FileTable.Rows.Count;
+                bool hasError = false;
                 for (int i = 0; i < FileTable.Rows.Count; i++)
                 {
                     try
@@ -525,6 +530,7 @@ namespace ApplicationUpdate
                         }
                         catch
                         {
+                            hasError = true;
                         }
                         #endregion
                         #endregion
@@ -544,6 +550,7 @@ namespace ApplicationUpdate
                     {
                     }
                 }
+                //已下载文件的原文件已删除，有文件出错也写标记，下次启动才把已下载的移入
                 FileIO.WriteFile("DOWNLOAD FINISHED", "utf-8", updateFinPath);
                 System.Data.DataTable AssblyTable = ds.Tables[2];
                 for (int i = 0; i < AssblyTable.Rows.Count; i++)
@@ -564,7 +571,7 @@ namespace ApplicationUpdate
 
                     }
                 }
-                StatusLabel.Text = "下载完成";
+                StatusLabel.Text = hasError ? "部分文件更新失败" : "下载完成";
                 StatusLabel.Refresh();
             }
             catch
@@ -594,6 +601,7 @@ namespace ApplicationUpdate
             string strUrl = WebSiteUrl.Split('\r', '\n')[0];
             if (strUrl.StartsWith("http://"))
             {
+                System.Net.HttpWebResponse respone = null;
                 try
                 {
                     System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(strUrl);
@@ -616,7 +624,7 @@ namespace ApplicationUpdate
                     requestStream.Close();
 
                     //接收请求响应数据，是一个HTTP协议的响应流
-                    System.Net.HttpWebResponse respone = (System.Net.HttpWebResponse)request.GetResponse();
+                    respone = (System.Net.HttpWebResponse)request.GetResponse();
                     System.IO.Stream responseStream = respone.GetResponseStream();
 
 
@@ -648,7 +656,8 @@ namespace ApplicationUpdate
                 }
                 catch
                 {
-                    return new byte[0];
+                    if (respone != null) respone.Close();
+                    return null;
                 }
             }
             return TempData;
@@ -713,7 +722,7 @@ namespace ApplicationUpdate
             catch (Exception)
             {
                 //局部，应用程序服务器端读取
-                return new byte[0];
+                return null;
             }
         }
 
