@@ -93,8 +93,9 @@ namespace Cyroto.Client.TableDictionary
                     FrameManager.ShowInformation("更新失败！");
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                FrameManager.ShowInformation("更新失败！" + ex.Message);
  
             }
         }
