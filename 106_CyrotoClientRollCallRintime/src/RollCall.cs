@@ -232,6 +232,10 @@ namespace Cyroto.Client.RollCallRintime
             }
 
             Marker.AcceptChanges();
+            if (Marker.Rows.Count == 0)
+            {
+                return;
+            }
             string ReadDataSql = "select ";
             for (int i = 0; i < Marker.Rows.Count; i++)
             {
@@ -242,7 +246,7 @@ namespace Cyroto.Client.RollCallRintime
             DataTable BTable = (DataTable)Services.Agent.CallService(
                                 "Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { ReadDataSql });
 
-            if (BTable.Rows.Count > 0)
+            if (BTable != null && BTable.Rows.Count > 0)
             {
                 for (int i2 = 0; i2 < Marker.Rows.Count; i2++)
                 {
@@ -292,6 +296,10 @@ namespace Cyroto.Client.RollCallRintime
                 }
             }
             Marker.AcceptChanges();
+            if (Marker.Rows.Count == 0)
+            {
+                return;
+            }
             string ReadDataSql = "select top 10 ";
             for (int i = 0; i < Marker.Rows.Count; i++)
             {
@@ -301,7 +309,7 @@ namespace Cyroto.Client.RollCallRintime
             ReadDataSql += " FROM " + _Table + " where CODE = '" + (Code ?? "").Replace("'", "''") + "' ORDER BY STARTTIME";
             DataTable CTable = (DataTable)Services.Agent.CallService(
                                 "Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { ReadDataSql });
-            for (int j = 0; j < CTable.Rows.Count; j++)
+            for (int j = 0; CTable != null && j < CTable.Rows.Count; j++)
             {
                 for (int i2 = 0; i2 < Marker.Rows.Count; i2++)
                 {
