@@ -30,7 +30,7 @@ namespace Cyroto.Client.TreeDesigner
         Cyroto.Client.BizUIS.BizUIS biz = new Cyroto.Client.BizUIS.BizUIS();
         /// <summary>
         /// Holds the node under the cursor when the left menu last opened or the tree was last
-        /// double-clicked; tab-level actions also read it to know which tree type's tabs to reload.
+        /// double-clicked.
         /// </summary>
         TreeNode SelectedNode;////LeftTreeConMenu 选中节点
         /// <summary>
@@ -287,10 +287,20 @@ namespace Cyroto.Client.TreeDesigner
             // place the result inside a quoted literal.
             return value == null ? "" : value.ToString().Replace("'", "''");
         }
+        private void DisposeLater(Control old)
+        {
+            ContextMenuStrip oldMenu = old.ContextMenuStrip;
+            this.BeginInvoke(new MethodInvoker(delegate
+            {
+                old.Dispose();
+                if (oldMenu != null) oldMenu.Dispose();
+            }));
+        }
         private void InitTabControl(string TreeTypeValue)
         {
             //清空TABCONTROL 的TABPAGE
             tabControl1.Controls.Clear();
+            tabControl1.Tag = TreeTypeValue;
             // Each tree of the given type becomes one tab, sorted by description; Text shows
             // DESCRIPTION and Tag holds TREENAME, which every later item query and command uses as
             // the tree name.
@@ -331,22 +341,32 @@ namespace Cyroto.Client.TreeDesigner
                     // Tab commands take the tree name from the selected tab's Tag, set in
                     // InitTabControl.
                     TabPage TabPage_ReNameTreeName = tabControl1.SelectedTab;
+                    if (TabPage_ReNameTreeName == null)
+                        break;
                     string TreeName1 = TabPage_ReNameTreeName.Tag.ToString();
                     ReNameTree(TreeName1);
                     break;
                 case "@DeleteTreeName":
                     TabPage TabPage_DeleteTreeName = tabControl1.SelectedTab;
+                    if (TabPage_DeleteTreeName == null)
+                        break;
                     string TreeName = TabPage_DeleteTreeName.Tag.ToString();
                     DeleteTree(TreeName);
                     break;
                 case "@NewTreeType":
                     // Left-menu commands receive the node recorded when that menu opened.
+                    if (SelectedNode == null)
+                        break;
                     NewTreeType(SelectedNode);
                     break;
                 case "@NewTree":
+                    if (SelectedNode == null)
+                        break;
                     CreateNewTree();
                     break;
                 case "@DeleteTreeType":
+                    if (SelectedNode == null)
+                        break;
                     DeleteAllTree(SelectedNode);
                     break;
                 case "@InsertTreeItem":
@@ -632,10 +652,10 @@ namespace Cyroto.Client.TreeDesigner
                 // how the screen is refreshed.
                 this.treeView1.SelectedNode = SelectedNode.Parent;
                 //后刷新这下面的TreeTypeTab
-                selec = treeView1.SelectedNode.Tag as Selection;
+                selec = treeView1.SelectedNode == null ? null : treeView1.SelectedNode.Tag as Selection;
                 // A tree-type parent reloads its own tabs; otherwise the left tree is reloaded and
                 // the tabs are cleared, because the type they belonged to is gone.
-                if (selec.TypeFlag == "@TREETYPE")
+                if (selec != null && selec.TypeFlag == "@TREETYPE")
                 {//将树展示的内容显示在Tab里
                     InitTabControl(selec.Value);
                     SetTopTabControlContextMenu();
@@ -651,7 +671,7 @@ namespace Cyroto.Client.TreeDesigner
         }
         /// <summary>
         /// Removes the tree row and its item rows together in one ExcuteCommands call, then reloads
-        /// the tabs of the type held in SelectedNode; any failure shows a generic message.
+        /// the tabs of the type whose tabs are shown; any failure shows a generic message.
         /// </summary>
         private void DeleteTree(string TreeName)
         {
@@ -666,12 +686,12 @@ namespace Cyroto.Client.TreeDesigner
                     string sql2 = "delete from sys_treeitems  where treename='" + SqlText(TreeName) + "'";
                     string[] alSql = new string[] { sql1, sql2 };
                     Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { alSql });
-                    // SelectedNode is the left-tree node recorded last, which is the tree type
-                    // whose tabs were loaded by a double-click.
-                    Selection sele = SelectedNode.Tag as Selection;
-                    if (sele.TypeFlag == "@TREETYPE")
+                    // The tab control's Tag holds the tree type whose tabs are shown, set by
+                    // InitTabControl.
+                    string treeType = tabControl1.Tag as string;
+                    if (treeType != null)
                     {//将树展示的内容显示在Tab里
-                        InitTabControl(sele.Value);
+                        InitTabControl(treeType);
                         SetTopTabControlContextMenu();
                     }
                 }
@@ -691,10 +711,10 @@ namespace Cyroto.Client.TreeDesigner
             rtf.ShowDialog();
             if (rtf.DialogResult == DialogResult.OK)
             {
-                Selection sele = SelectedNode.Tag as Selection;
-                if (sele.TypeFlag == "@TREETYPE")
+                string treeType = tabControl1.Tag as string;
+                if (treeType != null)
                 {//将树展示的内容显示在Tab里
-                    InitTabControl(sele.Value);
+                    InitTabControl(treeType);
                     SetTopTabControlContextMenu();
                 }
             }
@@ -737,6 +757,8 @@ namespace Cyroto.Client.TreeDesigner
         {
             // Builds a new grid and view each time and replaces the gridControl1 and gridView1
             // fields, so events and later menu actions always refer to the grid built last.
+            foreach (Control old in tbpage.Controls)
+                DisposeLater(old);
             tbpage.Controls.Clear();
 
             this.gridView1 = new IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView();
