@@ -598,6 +598,7 @@ namespace Cyroto.Client.TreeDesigner
                       string colName = (tf.ReturnNode.Tag as Selection).Value;
                       bizCommonButtonEditor1.Text = tableName + "." + colName;
                   }               
+                  tf.Dispose();
               }
             }
             catch (Exception)
@@ -624,6 +625,7 @@ namespace Cyroto.Client.TreeDesigner
                         string colName = (tf.ReturnNode.Tag as Selection).Value;
                         bizCommonButtonEditor2.Text = tableName + "." + colName;
                     }
+                    tf.Dispose();
                 }
             }
             catch (Exception)
@@ -660,6 +662,7 @@ namespace Cyroto.Client.TreeDesigner
                     {
                         bizCommonButtonEditor3.Text = wizardForm.TableAndColName;
                     }
+                    wizardForm.Dispose();
                 }
             }
             catch(Exception)
@@ -690,6 +693,7 @@ namespace Cyroto.Client.TreeDesigner
                         string colName = (tf.ReturnNode.Tag as Selection).Value;
                         bizCommonButtonEditor4.Text = tableName + "." + colName;
                     }
+                    tf.Dispose();
                 }
             }
             catch (Exception)
@@ -747,6 +751,7 @@ namespace Cyroto.Client.TreeDesigner
                         string colName = (tf.ReturnNode.Tag as Selection).Value;
                         txtOrderCol.Text = tableName + "." + colName;
                     }
+                    tf.Dispose();
                 }
             }
             catch (Exception)
