@@ -45,6 +45,7 @@ namespace Cyroto.Client.DOC.ProjectType
             {
                 do
                 {
+                    FormSonProjectType bz = null;
                     try
                     {
                         ArrayList arrList = new ArrayList();
@@ -60,7 +61,7 @@ namespace Cyroto.Client.DOC.ProjectType
                         bool boole = false;
                         int sysType;
                         if (iRole != 0) sysType = 0; else sysType = 1;
-                        FormSonProjectType bz = new FormSonProjectType();
+                        bz = new FormSonProjectType();
                         if (currentselect.TypeFlag == "@USERSITE")
                         {
                             string isNewID = BizCommon.GetCodeColNextCode(table, field, "", ref boole);
@@ -112,6 +113,8 @@ namespace Cyroto.Client.DOC.ProjectType
                         string section = BizCommon.GetLocalSite();
                         if (bz.ShowDialog() == DialogResult.OK)
                         {
+                            int editedOrder;
+                            if (int.TryParse(bz.txb_Taxis.Text.Trim(), out editedOrder)) taxisxx = editedOrder;
                             //添加 
                             object obj = Agent.CallService("Cyroto.BO.LoginBO.dll",
                                                             "AddRowPrjSort", ID,
@@ -140,7 +143,7 @@ namespace Cyroto.Client.DOC.ProjectType
                                 select.Code = bz.txb_Code.Text;
                                 select.Text = bz.txb_Prjsort.Text.ToUpper();
                                 select.Value2 = sysType.ToString();
-                                select.Value3 = bz.txb_Taxis.Text;
+                                select.Value3 = taxisxx.ToString();
                                 node.Tag = select;
                                 if (sysType == 1)
                                 {
@@ -171,6 +174,10 @@ namespace Cyroto.Client.DOC.ProjectType
                     catch (Exception ex)
                     {
                         FrameManager.ShowWarning(ex.ToString());
+                    }
+                    finally
+                    {
+                        if (bz != null) bz.Dispose();
                     }
                     break;
                 } while (true);
@@ -227,7 +234,7 @@ namespace Cyroto.Client.DOC.ProjectType
         private string GetCode()
         {
             string strCode = string.Empty;
-            string strSQLSel = @" SELECT ID, CODE,SCDL  FROM  BIZ_CDS_PRJSORT WHERE  (CODE LIKE '0%' OR  CODE LIKE '1%') AND   ({ fn LENGTH(CODE) } = 2) ORDER BY CODE";
+            string strSQLSel = @" SELECT ID, CODE,SCDL  FROM  BIZ_CDS_PRJSORT WHERE  (CODE LIKE '0%' OR  CODE LIKE '1%' OR CODE = '20') AND   ({ fn LENGTH(CODE) } = 2) ORDER BY CODE";
             DataTable dataTable = Agent.CallService("Cyroto.BO.LoginBO.dll",
                                         "GetDataTable", strSQLSel) as DataTable;
             if (dataTable == null)
@@ -240,7 +247,7 @@ namespace Cyroto.Client.DOC.ProjectType
             {
                 int n = dataTable.Rows.Count;                
                 int iii = Convert.ToInt32(dataTable.Rows[n - 1]["CODE"].ToString()) + 1;
-                if (n > 20)
+                if (n >= 20)
                 {
                     FrameManager.ShowWarning("系统用户已经加满");                   
                 }
@@ -344,6 +351,7 @@ namespace Cyroto.Client.DOC.ProjectType
         {
             if (fm.HaveActionAuth("@UpdPrj"))
             {
+                FormSonProjectType fps = null;
                 try
                 {
                     Selection select = (Selection)MainTree.SelectedNode.Tag;
@@ -352,7 +360,7 @@ namespace Cyroto.Client.DOC.ProjectType
                     string prjSortCode = select.Code;
                     string prjName = select.Text;
                     string prjSortOrder = select.Value3;
-                    FormSonProjectType fps = new FormSonProjectType();
+                    fps = new FormSonProjectType();
                     fps.txb_Code.Text = prjSortCode;
                     fps.txb_Prjsort.Text = prjName;
                     fps.txb_Taxis.Text = prjSortOrder;
@@ -387,6 +395,8 @@ namespace Cyroto.Client.DOC.ProjectType
                     if (iii == 1)
                     {
                         MainTree.SelectedNode.Text = fps.txb_Prjsort.Text.ToUpper();
+                        select.Text = fps.txb_Prjsort.Text.ToUpper();
+                        select.Value3 = ii.ToString();
                     }
                     else
                     {
@@ -396,6 +406,10 @@ namespace Cyroto.Client.DOC.ProjectType
                 catch (Exception ex)
                 {
                     FrameManager.ShowWarning(ex.ToString());
+                }
+                finally
+                {
+                    if (fps != null) fps.Dispose();
                 }
             }
             else
@@ -457,18 +471,21 @@ namespace Cyroto.Client.DOC.ProjectType
                                               "ExcuteCommand", "delete from BIZ_CDR_CTITEM where prjsort ='" + EscapeSql(str3) + "'");
                         }
                         #endregion
+                        TreeNode deletedNode = MainTree.SelectedNode;
                         if (MainTree.SelectedNode.Parent != null)
                         {
                             MainTree.SelectedNode = MainTree.SelectedNode.Parent;
                         }
+                        deletedNode.Remove();
                     }
                     else
                     {
                         return;
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    FrameManager.ShowWarning(ex.ToString());
                 }
             }
             else
