@@ -16,8 +16,10 @@ namespace ManyGridRunTimes
 
         protected override void OnLoad(EventArgs e)
         {
-            SelectDialog dialog = new SelectDialog();
-            dialog.ShowDialog();
+            using (SelectDialog dialog = new SelectDialog())
+            {
+                dialog.ShowDialog();
+            }
             base.OnLoad(e);
         }
     }
