@@ -193,6 +193,7 @@ namespace Cyroto.Client.TableRelation
 
                 string StrTable = null;
                 string DstTable = null;
+                List<KeyValuePair<string, string>> Pairs = new List<KeyValuePair<string, string>>();
 
                 // Delete scope defaults to the first two TableNodes in node order; these are only
                 // kept when no RelationArow exists.
@@ -246,16 +247,20 @@ namespace Cyroto.Client.TableRelation
                                     + SqlText(link.DstTable) + "." + SqlText(link.DstField) + "') \r\n";
                                 break;
                         }
-                        // Each link overwrites the scope, so after the loop these hold the tables
-                        // of the last link in Items.
-                        StrTable = link.OrgTable;
-                        DstTable = link.DstTable;
+                        // Each distinct table pair is kept once, so every linked pair gets a delete.
+                        KeyValuePair<string, string> pair = new KeyValuePair<string, string>(link.OrgTable, link.DstTable);
+                        if (!Pairs.Contains(pair)) Pairs.Add(pair);
                     }
                 }
 
                 // Prepended so the delete runs before the inserts, e.g. for ZhuZi from Orders to
                 // Customers: delete the '01' rows with FirstTbl Orders and SecondTbl Customers,
                 // then insert each link.
+                if (Pairs.Count == 0) Pairs.Add(new KeyValuePair<string, string>(StrTable, DstTable));
+                foreach (KeyValuePair<string, string> pair in Pairs)
+                {
+                StrTable = pair.Key;
+                DstTable = pair.Value;
                 switch (RelationType)
                 {
                     case LinkType.KuoZhan:
@@ -278,6 +283,7 @@ namespace Cyroto.Client.TableRelation
                             + SqlText(StrTable) + "' and RefedColExp like '"
                             + SqlText(DstTable) + ".%' \r\n" + SQLStr;
                         break;
+                }
                 }
 
                 return SQL.ExecSql(SQLStr + " \r\n");
