@@ -87,6 +87,7 @@ namespace Cyroto.Client.TableRelation
             }
             catch (Exception Exc)
             {
+                CanAddNode = false;
                 MessageEx.WaringMsg(Exc.Message);
                 return false;
             }
@@ -152,6 +153,7 @@ namespace Cyroto.Client.TableRelation
             }
             catch (Exception Exc)
             {
+                NewLink = true;
                 MessageEx.WaringMsg(Exc.Message);
                 return false;
             }
@@ -236,6 +238,7 @@ namespace Cyroto.Client.TableRelation
                     Cyroto.Client.Target.ConsultForm form = new Cyroto.Client.Target.ConsultForm();
                     form.ShowDialog();
                     link.RelationStr = form.CODE;
+                    form.Dispose();
                     if (String.IsNullOrEmpty(link.RelationStr))
                     {
                         return;
