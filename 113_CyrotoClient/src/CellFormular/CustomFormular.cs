@@ -209,7 +209,7 @@ namespace Cyroto.Client.CellFormular
                 }
             }
 
-            for (int i = 0; i < sqlparam.Length; i++)
+            for (int i = sqlparam.Length - 1; i >= 0; i--)
             {
                 sql = sql.Replace("@" + i.ToString(), sqlparam[i].ToString());
             }
@@ -251,6 +251,7 @@ namespace Cyroto.Client.CellFormular
         public override object Evaluate(object[] args)
         {
             //没有选择的话就直接返回空白
+            ret = string.Empty;
             try
             {
 
