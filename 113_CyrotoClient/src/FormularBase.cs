@@ -58,7 +58,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return res.ToString();
+                return "";
             }
             if (res == null) return "";
             DataTable dt = ((DataSet)res).Tables[0];
