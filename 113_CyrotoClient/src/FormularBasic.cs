@@ -271,7 +271,7 @@ namespace Cyroto.Client
                 }
                 catch
                 {
-
+                    return -1;
                 }
             }
             catch (Exception)
@@ -378,7 +378,7 @@ namespace Cyroto.Client
                 }
                 catch
                 {
-
+                    return "";
                 }
             }
             catch (Exception)
