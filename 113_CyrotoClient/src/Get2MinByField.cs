@@ -61,7 +61,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return "";
             }
 
             if (obj == null)
