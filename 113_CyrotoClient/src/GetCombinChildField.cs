@@ -43,7 +43,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return "";
             }
             if (obj == null)
             {
