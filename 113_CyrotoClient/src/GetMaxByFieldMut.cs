@@ -53,7 +53,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return Convert.ToString(obj);
             }
             DataTable dt = new DataTable();
             if (obj == null)
