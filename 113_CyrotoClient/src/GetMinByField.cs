@@ -52,7 +52,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return Convert.ToString(obj);
             }
 
             if (obj == null)
