@@ -53,7 +53,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return "";
             }
             DataTable dt = new DataTable();
             if (obj == null)
