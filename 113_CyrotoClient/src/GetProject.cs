@@ -58,7 +58,7 @@ namespace Cyroto.Client
             }
             catch
             {
-                return obj.ToString();
+                return Convert.ToString(obj);
             }
 
             if (obj == null)
@@ -71,11 +71,13 @@ namespace Cyroto.Client
             if (dt.Rows.Count == 1)
                 return Convert.ToString(dt.Rows[0][0]);
 
-            frmSelect frm = new frmSelect(dt);
-            frm.ShowDialog();
-            if (frm.DialogResult == DialogResult.OK)
+            using (frmSelect frm = new frmSelect(dt))
             {
-                return frm.Result;
+                frm.ShowDialog();
+                if (frm.DialogResult == DialogResult.OK)
+                {
+                    return frm.Result;
+                }
             }
             return "";
 
