@@ -82,7 +82,7 @@ namespace Cyroto.Client
                             break;
                     }
                 }
-                string userLogin = Convert.ToString(args[11]);
+                string userLogin = args.Length > 11 ? Convert.ToString(args[11]) : "";
                 if (!string.IsNullOrEmpty(userLogin) && userLogin != "FarPoint.CalcEngine.CalcMissingArgument")
                 {
                     string userLoginName = "";
@@ -101,9 +101,9 @@ namespace Cyroto.Client
                 {
                     obj1 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    return obj1.ToString();
+                    return ex.Message;
                 }
 
                 if (obj1 == null)

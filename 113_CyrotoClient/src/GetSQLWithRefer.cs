@@ -82,7 +82,7 @@ namespace Cyroto.Client
                             break;
                     }
                 }
-                string userLogin = Convert.ToString(args[11]);
+                string userLogin = args.Length > 11 ? Convert.ToString(args[11]) : "";
                 if (!string.IsNullOrEmpty(userLogin) && userLogin != "FarPoint.CalcEngine.CalcMissingArgument")
                 {
                     string userLoginName = "";
