@@ -101,9 +101,9 @@ namespace Cyroto.Client
                 {
                     obj1 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    return obj1.ToString();
+                    return ex.Message;
                 }
 
                 if (obj1 == null)
