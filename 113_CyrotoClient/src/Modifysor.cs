@@ -67,7 +67,7 @@ namespace Cyroto.Client
                }
 
                //分离整数和小数
-               string NumStr = InputNum.ToString();
+               string NumStr = ((decimal)InputNum).ToString();
                int PointPos = NumStr.IndexOf(".");
 
                string Integer = "";//整数部分
@@ -88,7 +88,7 @@ namespace Cyroto.Client
                //保留的数
                if (IntPrecisionLen >= 0)
                {
-                   int ZeroAddLen = IntPrecisionLen - Integer.Length;
+                   int ZeroAddLen = IntPrecisionLen + 1 - Integer.Length;
                    for (int i = 0; i < ZeroAddLen; i++)
                    {
                        Integer = "0" + Integer;
@@ -146,7 +146,7 @@ namespace Cyroto.Client
 
                    }
 
-                   Decision += tmpZero;
+                   Decision = (Decision.TrimStart('0') + tmpZero).PadLeft(1, '0');
 
                    #region 修改精度
 
@@ -289,7 +289,7 @@ namespace Cyroto.Client
 
                double InputNum = OriginalNum;
                //分离整数和小数
-               string NumStr = InputNum.ToString();
+               string NumStr = ((decimal)InputNum).ToString();
                int PointPos = NumStr.IndexOf(".");
 
                string Integer = "";//整数部分
@@ -416,7 +416,7 @@ namespace Cyroto.Client
                        }
                        Decision = PrecisionNum.ToString();
                        Decision = PrecisionNum.ToString();
-                       for (int i = 0; i <  OldPrecisionLen -Decision.Length; i++)
+                       for (int i = PrecisionNum.ToString().Length; i < OldPrecisionLen; i++)
                        {
                            
 
@@ -456,7 +456,7 @@ namespace Cyroto.Client
        /// <returns></returns>
        private static int FromVaildToPrecision(double OriginalValue,int VialidLen,out string ModifyOgn)
        {
-           string OriginalValueStr = OriginalValue.ToString();
+           string OriginalValueStr = ((decimal)OriginalValue).ToString();
            ModifyOgn = OriginalValueStr;
            int sPoint = OriginalValueStr.IndexOf(".");
            if (sPoint == -1)
@@ -596,8 +596,8 @@ namespace Cyroto.Client
            {
                int PrecisionLen = 0;
                string ModifyOgn;
-               PrecisionLen = FromVaildToPrecision(OriginalValue, VialidLen, out ModifyOgn);
-               double ogn = double.Parse(ModifyOgn);
+               PrecisionLen = FromVaildToPrecision(System.Math.Abs(OriginalValue), VialidLen, out ModifyOgn);
+               double ogn = OriginalValue < 0 ? -double.Parse(ModifyOgn) : double.Parse(ModifyOgn);
                return ModifyNum(ogn, PrecisionLen, PreMul);
            }
            catch
