@@ -48,7 +48,7 @@ namespace Cyroto.Client
                 }
             }
 
-            for (int i = 0; i < sqlparams.Length; i++)
+            for (int i = sqlparams.Length - 1; i >= 0; i--)
             {
                 xmlSQL = xmlSQL.Replace("@" + i.ToString(), sqlparams[i].ToString().Replace("'", "''"));
             }
@@ -93,7 +93,7 @@ namespace Cyroto.Client
             object[] parmlist = Spliter.SplitString(strParams, ",");
             //替换参数
 
-            for (int i = 0; i < parmlist.Length; i++)
+            for (int i = parmlist.Length - 1; i >= 0; i--)
             {
                 sql = sql.Replace("@" + i.ToString(), parmlist[i].ToString().Replace("'", "''"));
             }
@@ -238,7 +238,7 @@ namespace Cyroto.Client
                     sqlparams[i - 5] = DBNull.Value;
                 }
             }
-            for (int i = 0; i < sqlparams.Length; i++)
+            for (int i = sqlparams.Length - 1; i >= 0; i--)
             {
                 sql = sql.Replace("@" + i.ToString(), sqlparams[i].ToString().Replace("'", "''"));
             }
