@@ -40,8 +40,8 @@ namespace Cyroto.Client
 
             for (int i = 1; i < args.Length; i++)
             {
-                CalcReference ca = (CalcReference)args[i];
-                sqlparams[i-1] = ca.GetValue(ca.Row, ca.Column);
+                CalcReference ca = args[i] as CalcReference;
+                sqlparams[i-1] = ca != null ? ca.GetValue(ca.Row, ca.Column) : args[i];
                 if (sqlparams[i-1] == null)
                 {
                     sqlparams[i-1] = DBNull.Value;
@@ -157,8 +157,8 @@ namespace Cyroto.Client
 
             for (int i = 5; i < args.Length; i++)
             {
-                CalcReference ca = (CalcReference)args[i];
-                sqlparams[i-5] = ca.GetValue(ca.Row, ca.Column);
+                CalcReference ca = args[i] as CalcReference;
+                sqlparams[i-5] = ca != null ? ca.GetValue(ca.Row, ca.Column) : args[i];
                 if (sqlparams[i-5] == null)
                 {
                     sqlparams[i-5] = DBNull.Value;
@@ -231,8 +231,8 @@ namespace Cyroto.Client
 
             for (int i = 5; i < args.Length; i++)
             {
-                CalcReference ca = (CalcReference)args[i];
-                sqlparams[i - 5] = ca.GetValue(ca.Row, ca.Column);
+                CalcReference ca = args[i] as CalcReference;
+                sqlparams[i - 5] = ca != null ? ca.GetValue(ca.Row, ca.Column) : args[i];
                 if (sqlparams[i - 5] == null)
                 {
                     sqlparams[i - 5] = DBNull.Value;

@@ -33,8 +33,8 @@ namespace Cyroto.Client
 
             for (int i = 1; i < args.Length; i++)
             {
-                CalcReference currentref = (CalcReference)args[i];
-                objParams[i-1] = currentref.GetValue(currentref.Row, currentref.Column);
+                CalcReference currentref = args[i] as CalcReference;
+                objParams[i-1] = currentref != null ? currentref.GetValue(currentref.Row, currentref.Column) : args[i];
 
                 if (objParams[i-1] == null)
                 {

@@ -201,8 +201,8 @@ namespace Cyroto.Client.CellFormular
 
             for (int i = 3; i < args.Length; i++)
             {
-                CalcReference ca = (CalcReference)args[i];
-                sqlparam[i-3] = ca.GetValue(ca.Row, ca.Column);
+                CalcReference ca = args[i] as CalcReference;
+                sqlparam[i-3] = ca != null ? ca.GetValue(ca.Row, ca.Column) : args[i];
                 if (sqlparam[i-3] == null)
                 {
                     sqlparam[i-3] = DBNull.Value;
