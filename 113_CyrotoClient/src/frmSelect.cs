@@ -48,7 +48,7 @@ namespace Cyroto.Client
                 listView1.Items.Add(Convert.ToString(Tbl.Rows[i][0]));
             }
 
-            if(listView1.Items.Count > 1)
+            if(listView1.Items.Count > 0)
                 listView1.Items[0].Selected = true;
         }
     }
