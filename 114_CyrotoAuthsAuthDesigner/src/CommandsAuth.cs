@@ -457,8 +457,8 @@ namespace Cyroto.Auths.AuthDesigner
                 {
                     R_NewAuthNodes[key].ForeColor = Color.Black;
                 }
-                //节点对勾的状态与标志标记反一下
-                R_NewAuthNodes[key].Checked = !this.R_NewAuthNodesFlag[key];
+                //已有权限的节点对勾的状态与标志标记反一下，新加的节点与标志相同
+                R_NewAuthNodes[key].Checked = this.R_CurrentAuthNodesFlag.ContainsKey(key) ? !this.R_NewAuthNodesFlag[key] : this.R_NewAuthNodesFlag[key];
             }
         }
         /// <summary>
@@ -476,8 +476,8 @@ namespace Cyroto.Auths.AuthDesigner
                 {
                     D_NewAuthNodes[key].ForeColor = Color.Black;
                 }
-                //节点对勾的状态与标志标记反一下
-                D_NewAuthNodes[key].Checked = !this.D_NewAuthNodesFlag[key];
+                //已有权限的节点对勾的状态与标志标记反一下，新加的节点与标志相同
+                D_NewAuthNodes[key].Checked = this.D_CurrentAuthNodesFlag.ContainsKey(key) ? !this.D_NewAuthNodesFlag[key] : this.D_NewAuthNodesFlag[key];
             }
         }
 
@@ -543,10 +543,10 @@ namespace Cyroto.Auths.AuthDesigner
                         nodes = GetAuthTreeNode(sActionTypeFlag);
 
                         sKey = string.Empty;
-                        // Only UITYPE 2 goes to the runtime maps. Types 1 and 3, and any other
-                        // value, are treated as design time. A UITYPE that is not numeric makes
-                        // int.Parse throw.
-                        if (int.Parse(sUIType) == 2)
+                        // UITYPE 2 and 3 go to the runtime maps. Every value other than 2,
+                        // including 3, goes to the design-time maps. A UITYPE that is not numeric
+                        // makes int.Parse throw.
+                        if (int.Parse(sUIType) == 2 || int.Parse(sUIType) == 3)
                         {
                             //运行时（设计时的权限不处理）
                             for (int k = 0; k < nodes.Length; k++)
@@ -563,7 +563,7 @@ namespace Cyroto.Auths.AuthDesigner
                                 }
                             }
                         }
-                        else
+                        if (int.Parse(sUIType) != 2)
                         {
                             //设计时
                             for (int k = 0; k < nodes.Length; k++)
