@@ -185,6 +185,10 @@ public partial class DataManageBasic:ListMainForm,IDataManage
                 PRJDataID = gridView1.GetDataRow(index)["ID"].ToString();
                 
             }
+            else
+            {
+                return;
+            }
         }
         catch
         { return ; }
