@@ -160,9 +160,11 @@ namespace DataManager
             }
             tableName = tableName.Trim();
             tableName = tableName.TrimEnd(",".ToCharArray());
+            int trueColOffset = 0;
             if (tableName.IndexOf("BIZ_CDR_PRJDATA.DATANAME") == -1)
             {
                 tableName = "BIZ_CDR_PRJDATA.DATANAME," + tableName;
+                trueColOffset = 1;
             }
             tableName = "select " + tableName;
             tableName = tableName + " from BIZ_CDR_PRJDATA where PRJMODE = '" + EscapeSqlValue(HereModeID) + "' ORDER BY DATANAME ";
@@ -323,7 +325,7 @@ namespace DataManager
             for (int i = 0; i < trueColRows.Length; i++)
             {
                 string col = trueColRows[i]["COLDESC"].ToString();
-                prjDataSet.Tables[0].Columns[i].Caption = col;
+                prjDataSet.Tables[0].Columns[i + trueColOffset].Caption = col;
             }
             //将多选编辑行替换掉。
 

@@ -1945,9 +1945,11 @@ namespace WelnoZo
                 }
                 strcol = strcol.Trim();
                 strcol = strcol.TrimEnd(",".ToCharArray());
+                int trueColOffset = 0;
                 if (strcol.IndexOf("BIZ_CDR_PRJDATA.DATANAME") == -1)
                 {
                     strcol = "BIZ_CDR_PRJDATA.DATANAME," + strcol;
+                    trueColOffset = 1;
                 }
                 strcol = "select " + strcol;
                 strcol += " from BIZ_CDR_PRJDATA where " + strWhere;
@@ -2112,7 +2114,7 @@ namespace WelnoZo
                 for (int i = 0; i < isCellRows.Length; i++)
                 {
                     string colDesc = isCellRows[i]["COLDESC"].ToString();
-                    tempDs.Tables[0].Columns[i].Caption = colDesc;
+                    tempDs.Tables[0].Columns[i + trueColOffset].Caption = colDesc;
                 }
                 this.gridControl1.DataSource = null;
                 this.gridView1.Columns.Clear();
