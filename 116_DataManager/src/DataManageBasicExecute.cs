@@ -111,6 +111,10 @@ namespace DataManager
                             {
                                 newName = aBizBasicInfoDialog.textBox.Text;
                             }
+                            else
+                            {
+                                return;
+                            }
                         }
                         object result=Agent.CallService("Cyroto.BO.LoginBO.dll", "PastePrjSortNode", new object[] { ID, newCode, newName });
                     }
@@ -417,8 +421,10 @@ namespace DataManager
                     Cyroto.Common.ContextCache.Cache.CustomCache[aform.Cell.GUID + "_TREENODE"] = ClickedNode;
                 }
             }
-            catch (Exception)
-            {}
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
         public override void LoadUI()
         {
@@ -499,6 +505,7 @@ namespace DataManager
                 try
                 {
                     
+                    PRJDataID = "";
                     index = gridView1.FocusedRowHandle; //取得焦点的索引行
 
                     if (index > -1)
@@ -561,7 +568,7 @@ namespace DataManager
             int rowNum, colNum;
             for (rowNum = 0; rowNum < gridView1.RowCount; rowNum++)
             {
-                for (colNum = 0; colNum < aTable.Columns.Count; colNum++)
+                for (colNum = 0; colNum < this.gridView1.Columns.Count; colNum++)
                 {
                     string sText = this.gridView1.GetRowCellDisplayText(rowNum, this.gridView1.Columns[colNum]);
                     sheet.Rows[4 + rowNum].Height = 24;

@@ -684,6 +684,8 @@ namespace DataManager
 		/// <param name="sheet">Sheet</param>
 		public override void SetStyleBeforeCompute(FarPoint.Win.Spread.SheetView sheet)
 		{
+			// A new sheet has no output yet (dt_Value is set by the first 输出).
+			if (dt_Value == null) return;
 			for (int i = 0; i < dt_Value.Rows.Count; i++)
 			{
 				for (int j = 0; j < dt_Value.Columns.Count; j++)
