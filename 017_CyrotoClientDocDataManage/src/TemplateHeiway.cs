@@ -147,9 +147,10 @@ namespace Cyroto.Client.Doc.DataManage
                     if (resultFlag == false)
                     {
                         int res = Convert.ToInt16(callWrap.CallService("Cyroto.BO.SystemToolsBO.dll", "DeleteData", new object[] { "delete from BIZ_CDR_PRJDATA where ID = '" + cureentID + "'", "" }));
+                        cureentID = null;
                     }
                 }
-                _isSave = true;
+                _isSave = !string.IsNullOrEmpty(cureentID);
             }
             
         }
@@ -296,9 +297,10 @@ namespace Cyroto.Client.Doc.DataManage
                         {
                             FrameManager.ShowWarning("第一次保存出错！");
                         }
+                        cureentID = null;
                     }
                 }
-                _isSave = true; 
+                _isSave = !string.IsNullOrEmpty(cureentID);
             }
             
         }
@@ -663,9 +665,16 @@ namespace Cyroto.Client.Doc.DataManage
 
             this.TempletID = this.GetTempletID();
             this.DtSign = this.GetSignData(cureentID);
+            if (this.DtSign == null)
+            {
+                this.Close();
+                return;
+            }
      
             this.Show();
             this.LoadTemplet(this.TempletID);
+            if (string.IsNullOrEmpty(this.TempletID))
+                return;
             
             for (int j = 0; j < this.DtSheetNames.Rows.Count; j++)
             {

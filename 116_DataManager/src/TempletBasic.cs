@@ -303,8 +303,15 @@ namespace DataManager
             cureentID = DataID;
             TempletID = GetTempletID();
             DtSign = GetSignData(cureentID);
+            if (DtSign == null)
+            {
+                this.Close();
+                return;
+            }
             this.Show();
             LoadTemplet(TempletID);
+            if (string.IsNullOrEmpty(TempletID))
+                return;
             // Stored values are only loaded onto the first sheet here. Other sheets are filled
             // when their tab is clicked or activated.
             if (!string.IsNullOrEmpty(cureentID))
@@ -316,7 +323,7 @@ namespace DataManager
 
         public virtual void OpenDateToSheet(SheetView sheet, string SheetID)
         {
-            SetStyleBeforeOpen(Cell.Cell.Sheets[0]);
+            SetStyleBeforeOpen(sheet);
             string sql = "select CELLROW,CELLCOLUMN,CONTENT,BINARYFILE,CELLTYPE from BIZ_SYS_SHEETCELL where OFDATA='" + SqlValue(cureentID) +
                 "' and OFMODE ='" + SqlValue(templetID) + "' and OFSHEET='" + SqlValue(SheetID) + "'";
             DataTable dt = (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { sql });
@@ -362,8 +369,8 @@ namespace DataManager
         }
 
         /// <summary>
-        /// On any failure the error is shown and null is returned. Callers then treat the record as
-        /// having no signatures.
+        /// On any failure the error is shown and null is returned. OpenData then closes the form
+        /// rather than treating the record as having no signatures.
         /// </summary>
         public virtual DataTable GetSignData(string DataID)
         {
@@ -767,11 +774,11 @@ namespace DataManager
                         //保存单据不成功，删除主表
                         int Count = Convert.ToInt16(callWrap.CallService("Cyroto.BO.SystemToolsBO.dll",
                             "DeleteData", new object[] { "delete from BIZ_CDR_PRJDATA where ID = '" + SqlValue(cureentID) + "'", "" }));
+                        cureentID = null;
                     }
                 }
-                // The form is marked saved once the dialog returns OK, whatever the cell save
-                // returned.
-                _isSave = true;
+                // The form is marked saved only when the record and its cells were saved.
+                _isSave = !string.IsNullOrEmpty(cureentID);
             }
         }
         /// <summary>
@@ -1100,6 +1107,12 @@ namespace DataManager
             DataTable dtcoment = (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable",
                         new object[] { sqlcoment });
 
+            if (dtcoment == null || dtcoment.Rows.Count == 0)
+            {
+                prjSortName = "";
+                prjSortCode = "";
+                return;
+            }
             prjSortName = dtcoment.Rows[0]["prjsort"].ToString();
             prjSortCode = dtcoment.Rows[0]["code"].ToString();
         }
@@ -1108,6 +1121,7 @@ namespace DataManager
         /// </summary>
         public override void FileSaveAsMethod()
         {
+            string originalID = cureentID;
             if (!string.IsNullOrEmpty(cureentID))
             {
                 GetPrjSort(cureentID, out  _PrjSortName, out _PrjSortCode);
@@ -1116,7 +1130,10 @@ namespace DataManager
             // The flag is cleared first so Save does not return early.
             _isSave = false;
             ToolBarSaveMethod();
-            _isSave = true;
+            if (string.IsNullOrEmpty(cureentID))
+                cureentID = originalID;
+            else
+                _isSave = true;
         }
         public override void SetAttributeCell()
         {
@@ -1176,13 +1193,15 @@ namespace DataManager
         /// <param name="e"></param>
         public virtual void TempletBasic_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing without changes does not prompt. Yes saves and lets the close go ahead, No
-            // closes without saving, and Cancel keeps the form open.
+            // Closing without changes does not prompt. Yes saves and lets the close go ahead once
+            // the save succeeds, No closes without saving, and Cancel keeps the form open.
             if (_isSave) return;
             DialogResult result = MessageBox.Show("是否保存对当前文档的修改？", this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Information);
             if (result == DialogResult.Yes)
             {
                 ToolBarSaveMethod();
+                if (!_isSave)
+                    e.Cancel = true;
                 return;
             }
             if (result == DialogResult.Cancel)
@@ -1347,6 +1366,7 @@ namespace DataManager
                     newRow["OGNDATAID"] = ActiveDataID;
                     newRow["NEWVIEW"] = Cell.CellData;
                     sheetDataView.Rows.Add(newRow);
+                    callWrap.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { sheetDataView });
                 }
             }
             catch (Exception ex)
