@@ -64,7 +64,14 @@ namespace DataManager
                         int ItemIndexY = Items.Controls[CurrentItemName].Location.Y;
 
                         //删除自身
-                        Items.Controls.Remove(Items.Controls[CurrentItemName]);
+                        Control removed = Items.Controls[CurrentItemName];
+                        Items.Controls.Remove(removed);
+                        ViewDesignItem removedItem = removed as ViewDesignItem;
+                        if (removedItem != null)
+                        {
+                            removedItem.ItemActived -= new ViewDesignItem.ItemActivedHandler(item_ItemActived);
+                        }
+                        removed.Dispose();
 
                         //删除之后要全体往上走
                         for (int i = 0; i < Items.Controls.Count; i++)

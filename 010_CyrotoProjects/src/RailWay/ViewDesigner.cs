@@ -98,7 +98,9 @@ namespace Cyroto.Projects.RailWay
                     {
                         // The removed item's top edge; only items lying below it are moved up.
                         int lastBottom = Items.Controls[CurrentItemName].Location.Y;
-                        Items.Controls.Remove(Items.Controls[CurrentItemName]);
+                        Control removed = Items.Controls[CurrentItemName];
+                        Items.Controls.Remove(removed);
+                        removed.Dispose();
 
                         for (int i = 0; i < Items.Controls.Count; i++)
                         {
