@@ -51,15 +51,16 @@ namespace Cyroto.Client.FlowDesigner
         {
             InitializeComponent();
             // This tab event is wired by hand beside the SelectionChanged handler in
-            // InitializeComponent; it only warns while no flow node has been chosen yet.
-            TAB_Tools.TabIndexChanged += new EventHandler(TAB_Tools_TabIndexChanged);
+            // InitializeComponent; it only warns on a switch to the tools page while no flow node
+            // has been chosen yet.
+            TAB_Tools.SelectionChanged += new EventHandler(TAB_Tools_TabIndexChanged);
         }
 
         #endregion
 
         private void TAB_Tools_TabIndexChanged(object sender, EventArgs e)
         {
-           if (this.MainFlowCode == "")
+           if (this.MainFlowCode == "" && TAB_Tools.SelectedTab == Tool)
             {
                 FrameManager.ShowInformation("请首先选中特定的主功能树节点，然后再设计流程。");
             }
@@ -268,8 +269,9 @@ namespace Cyroto.Client.FlowDesigner
                 //加载布局
                 this.RefreshDockWindow();
             }
-            catch
+            catch (Exception ex)
             {
+                FrameManager.ShowWarning(ex.Message);
             }
         }
 
