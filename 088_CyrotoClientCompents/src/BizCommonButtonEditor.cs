@@ -160,11 +160,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 		}
 
 		/// <summary>
-		/// Passes when the text contains 15 or 18 consecutive digits anywhere in it.
+		/// The whole text must be 15 digits, or 17 digits and a digit or X.
 		/// </summary>
 		private bool IsCard(string strIn)
 		{
-			return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"\d{15}|\d{18}",
+			return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"^(\d{15}|\d{17}[\dX])$",
 				System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		}
 

@@ -40,8 +40,7 @@ namespace Cyroto.Client.TreeListEdit
 		/// </summary>
 		private ColTypesEnum _colDispType = ColTypesEnum.文本;
 		/// <summary>
-		/// Set by setColType when the column has a reference expression; nothing resets it to
-		/// false, so it holds across later reassignments.
+		/// Set by setColType to whether the column has a reference expression.
 		/// </summary>
 		private bool _needButton = false;
 		private string _tableName = "";//列所在表名      
@@ -122,14 +121,13 @@ namespace Cyroto.Client.TreeListEdit
 
         }
         /// <summary>
-        /// The pattern is unanchored, so it is true whenever the text holds a run of at least 15
-        /// digits; "abc123456789012345" passes.
+        /// The whole text must be 15 digits, or 17 digits and a digit or X; "abc123456789012345" fails.
         /// </summary>
         private bool IsCard(string strIn)
         {
             //Return true if strIn is identity card type
             return System.Text.RegularExpressions.Regex.IsMatch(strIn,
-                @"\d{15}|\d{18}",
+                @"^(\d{15}|\d{17}[\dX])$",
                 RegexOptions.IgnoreCase);
         }
         /// <summary>
@@ -256,10 +254,7 @@ namespace Cyroto.Client.TreeListEdit
                     // Enum.Parse throw ArgumentException out of the property setter.
                     _colDispType = (ColTypesEnum)Enum.Parse(typeof(ColTypesEnum), _s1, true);
 					string _s2 = BizCommon.GetColRefExpression(_tableName,_colName);
-					if(_s2!=null && _s2.Length>0)
-					{
-						_needButton = true;
-					}
+					_needButton = (_s2!=null && _s2.Length>0);
 					// Buttons are rebuilt only when a display type was found.
 					this.SetEditorButtons(_colDispType);
 				}
@@ -358,6 +353,7 @@ namespace Cyroto.Client.TreeListEdit
 
 						this.SetValue(_d,_bs.Result);
 					}
+					_bs.Dispose();
 
 				}
 			}
@@ -365,8 +361,9 @@ namespace Cyroto.Client.TreeListEdit
             {
                 if (buttonInfo.Button == this.Properties.Buttons[0])
                 {
-                    of.Filter = "Jpeg图像文件(*.jpeg)|*.jpeg|Gif图像文件(*.gif)|*.gif";
+                    of.Filter = "Jpeg图像文件(*.jpg;*.jpeg)|*.jpg;*.jpeg|Gif图像文件(*.gif)|*.gif";
                    
+                    of.FileOk -= new System.ComponentModel.CancelEventHandler(of_FileOk);
                     of.FileOk += new System.ComponentModel.CancelEventHandler(of_FileOk);
                     of.ShowDialog();
                     
@@ -376,7 +373,7 @@ namespace Cyroto.Client.TreeListEdit
                     // The view button toggles. The first click opens the viewer on the current
                     // value, which is null if the value is not a byte array, and the next click
                     // closes it.
-                    if (pb == null)
+                    if (pb == null || pb.IsDisposed)
                     {
                         this.Properties.AllowFocused = true;
                         pb = new PicBroswer(MouseLocaltion);
@@ -409,6 +406,7 @@ namespace Cyroto.Client.TreeListEdit
 					// the value.
 					this.SetValue(f.dateEdit1.Text,f.dateEdit1.EditValue);
 				}
+				f.Dispose();
 			}
 			else
 			{
@@ -448,6 +446,7 @@ namespace Cyroto.Client.TreeListEdit
 										this.SetValue(_disp,_code);
 
 									}
+									_d.Dispose();
 								}
 
 							}
@@ -464,6 +463,7 @@ namespace Cyroto.Client.TreeListEdit
 						// refDisp is shown and refCol is stored.
 						this.SetValue(f.refDisp,f.refCol);
 					}
+					f.Dispose();
 				}
 			}
         }
@@ -476,6 +476,7 @@ namespace Cyroto.Client.TreeListEdit
                 // "图片".
                 System.Drawing.Image pic = Cyroto.Common.Encoder.Images.GetImage(of.FileName);
                 byte[] re = Cyroto.Common.Encoder.Images.SaveImage(pic, System.Drawing.Imaging.ImageFormat.Jpeg);
+                if (pic != null) pic.Dispose();
                 this.SetValue("图片", re);
                 // View and delete are enabled only for a non-empty byte array.
                 if (re != null && re.Length > 0)
