@@ -298,16 +298,17 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 }
 			}
 
-            // Removal goes by object, not by index, and the selected count is re-read after each
-            // removal because removing an item also drops it from SelectedIndices.
-            for (int i = 0; i < count;++i )
+            // Removal goes by object, last first, from the indices selected before any removal,
+            // because removing an item changes SelectedIndices (under Mono it may clear them).
+            int[] selected = new int[count];
+            this.listBoxControl1.SelectedIndices.CopyTo(selected, 0);
+            for (int i = count - 1; i >= 0; --i)
             {
-                int index = this.listBoxControl1.SelectedIndices[i];
+                int index = selected[i];
                 ColObj obj = this.listBoxControl1.Items[index] as ColObj;
                 if (obj != null)
                 {
                     this.listBoxControl1.Items.Remove(obj);
-                    count = this.listBoxControl1.SelectedIndices.Count;
                 }
 			}
 		}
@@ -328,14 +329,15 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 }
             }
 
-			for(int i = 0; i < count; ++i)
+            int[] selected = new int[count];
+            this.listBoxControl2.SelectedIndices.CopyTo(selected, 0);
+			for(int i = count - 1; i >= 0; --i)
 			{
-                int index = this.listBoxControl2.SelectedIndices[i];
+                int index = selected[i];
                 ColObj obj = this.listBoxControl2.Items[index] as ColObj;
                 if (obj != null)
                 {
                     this.listBoxControl2.Items.Remove(obj);
-                    count = this.listBoxControl1.SelectedIndices.Count;
                 }
 			}
 		}
