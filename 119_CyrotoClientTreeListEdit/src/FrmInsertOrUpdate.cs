@@ -322,15 +322,18 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 		protected override void OnLoad(EventArgs e)
 		{
 			// LoadUI must run before BindGrid, because binding finds editors by name. Any
-			// exception from either call is caught and dropped, so the form still opens with
-			// whatever controls were added before the failure.
+			// exception from either call is reported and the form is closed.
 			try
 			{
 				base.OnLoad (e);
 				LoadUI();
 				BindGrid();
 			}
-			catch{}
+			catch(System.Exception exc)
+			{
+				MessageBox.Show("异常:"+exc.Message);
+				this.Close();
+			}
 		}
 		/// <summary>
 		/// 显示数据表的所有列
@@ -696,7 +699,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 		{
 			EditorValueChangedArg args=new EditorValueChangedArg();
 			DateEdit dateEdit=sender as DateEdit;
-			args.EditorType=typeof(BizCommonButtonEditor);
+			args.EditorType=typeof(DateEdit);
 			// The column name is the editor's name with the "ed_" prefix removed, matching the
 			// names given by the layout methods.
 			args.ColumnName=dateEdit.Name.Replace("ed_","");
@@ -831,12 +834,17 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 						else
 						{
 							MessageBox.Show("添加失败!");
+							this.table.Rows.Remove(row);
 						}
 					}
 				}
 				catch(System.Exception exc)
 				{
 					MessageBox.Show("异常:"+exc.Message);
+					if(row.RowState==System.Data.DataRowState.Added)
+					{
+						this.table.Rows.Remove(row);
+					}
 				}
 
 
@@ -844,6 +852,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 			else
 			{
 				//更新
+				if(this.updateTable.Rows.Count==0)
+				{
+					MessageBox.Show("更新失败!");
+					return;
+				}
 				System.Data.DataRow row=this.updateTable.Rows[0];
                 foreach (System.Data.DataColumn column in this.updateTable.Columns)
 				{
