@@ -123,6 +123,8 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                         if (ss.Guid == FocusedSelectorGuid)
                         {
                             panel1.Controls.Remove(item);
+                            ss.OnFocus -= new EventHandler(s_OnFocus);
+                            item.Dispose();
                             ReLayout();
                             return;
                         }
@@ -202,7 +204,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 case "任意匹配":
                     _where = _where + "like '%" + sqlText + "%'"; break;
                 case "空":
-                    _where = _where + "=''"; break;
+                    _where = _where.Substring(0, _where.Length - s.Column.Length - 2) + " (" + s.Column + " is null or " + s.Column + "='')"; break;
                 case "非空":
                     _where = _where + "!=''"; break;
                 default: break;
