@@ -106,9 +106,8 @@ namespace FileManage
         public void RunThread()
         {//创建Notify对象窗体
             System.Threading.Thread thread = new System.Threading.Thread(
-               new System.Threading.ThreadStart(MakeNotify));
+               new System.Threading.ThreadStart(delegate { this.BeginInvoke(new MethodInvoker(DealNotify)); }));
             thread.Start();
-            PopNotify();
         }
 
         public void DealNotify()
@@ -118,8 +117,8 @@ namespace FileManage
         }
 
         /// <summary>
-        /// MakeNotify runs on a worker thread and PopNotify runs in the completion handler, so the
-        /// popups are shown after every query has finished.
+        /// The worker thread has MakeNotify run on the form's thread and PopNotify runs in the
+        /// completion handler, so the popups are shown after every query has finished.
         /// </summary>
         protected void RunBackGroundWorker()
         {
@@ -140,7 +139,7 @@ namespace FileManage
 
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            MakeNotify();
+            this.Invoke(new MethodInvoker(MakeNotify));
         }
 
         /// <summary>

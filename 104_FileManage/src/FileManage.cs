@@ -166,9 +166,8 @@ namespace FileManage
         }
         public void RunThread ()
         {
-            Thread tMakeNotify = new Thread(new ThreadStart(MakeNotify));
+            Thread tMakeNotify = new Thread(new ThreadStart(delegate { this.BeginInvoke(new MethodInvoker(DealNotify)); }));
             tMakeNotify.Start();
-            PopNotify();
         }
 
         public void DealNotify ()
@@ -198,7 +197,7 @@ namespace FileManage
 
         private void OnDoWorkEventHandler(Object sender, DoWorkEventArgs e)
         {
-            MakeNotify();
+            this.Invoke(new MethodInvoker(MakeNotify));
         }
 
 
@@ -206,6 +205,14 @@ namespace FileManage
 
         public void MakeNotify()
         {
+            NotifyBottom = 0;
+            for (int i = 0; i < this.Notifys.Length; i++)
+            {
+                if (null != this.Notifys[i] && !this.Notifys[i].IsDisposed)
+                    this.Notifys[i].Close();
+                this.Notifys[i] = null;
+            }
+
             //文件编制
             if (this.bAlertFile)
             {
@@ -471,6 +478,7 @@ namespace FileManage
             {
                 if (null != me && !me.IsDisposed)
                 {
+                    me.ContentClick -= notify_ContentClick;
                     me.ContentClick += notify_ContentClick;
                     me.Show(500, 10000, 500);
                 }
@@ -751,9 +759,14 @@ namespace FileManage
                 dlg.IsRunDialog = true;
                 // STATENOW is reset to "待审核" before the dialog opens, so a re-drafted file goes
                 // through review again. Only the columns in defCols can be edited.
+                object oldState = currentRow["STATENOW"];
                 currentRow["STATENOW"] = "待审核";
                 if (dlg.ShowDialogEx(currentRow, defCols) == DialogResult.OK)
                 {
+                }
+                else
+                {
+                    currentRow["STATENOW"] = oldState;
                 }
 
             }
