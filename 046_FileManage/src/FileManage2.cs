@@ -1136,10 +1136,10 @@ namespace FileManage
                                  }
                              }
                              int rows = (int)Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { dtUpdate });
-                             // Success means every row with pending changes was updated. If
-                             // fewer rows were updated, the save reports failure and none of the
-                             // local changes are accepted.
-                             if (rows == dtUpdate.Rows.Count)
+                             // The service answers 1 when every row with pending changes was
+                             // updated. Otherwise the save reports failure and none of the local
+                             // changes are accepted.
+                             if (rows > 0)
                              {
                                  // Accepting changes only on success means a failed save leaves
                                  // the row marked modified, so the next save attempt sends it

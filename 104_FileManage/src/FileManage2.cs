@@ -370,7 +370,7 @@ namespace FileManage
 				    }
                 );
 
-                if (rows == dt.Rows.Count)
+                if (rows > 0)
                 {
                     dtTemp.AcceptChanges();
                     return true;
@@ -577,9 +577,11 @@ namespace FileManage
         {
             if (rowIndexs == null)
                 return;
-            foreach (int id in rowIndexs)
+            int[] sortedIndexs = (int[])rowIndexs.Clone();
+            Array.Sort(sortedIndexs);
+            for (int i = sortedIndexs.Length - 1; i >= 0; i--)
             {
-                this.gridControl1.Grid_View.DeleteRow(id);
+                this.gridControl1.Grid_View.DeleteRow(sortedIndexs[i]);
             }
             SaveUpdate();
         }
@@ -624,7 +626,8 @@ namespace FileManage
                 }
                 foreach (TreeListEdit.RowProValue dtp in bigDataValues)
                 {
-                    dtableTemp.Columns.Remove(dtp.ColumnName);
+                    if (dtableTemp.Columns.Contains(dtp.ColumnName))
+                        dtableTemp.Columns.Remove(dtp.ColumnName);
                 }
 
                 string TableDesc = Cyroto.Client.BizCommon.GetTableDesc("BIZ_PRJ_FILES");
@@ -657,6 +660,8 @@ namespace FileManage
                     dlg.progressBar.Maximum = (int)count;
                     dlg.progressBar.Step = (int)block;
                     dlg.Show();
+                    try
+                    {
                     int pos = 0;
                     using (MemoryStream ms = new MemoryStream(temp))
                     {
@@ -701,7 +706,11 @@ namespace FileManage
 
                         }
                     }
-                    dlg.Close();
+                    }
+                    finally
+                    {
+                        dlg.Close();
+                    }
                 }
             }
         }
