@@ -354,7 +354,7 @@ namespace DataManager
 				while (tag == "SuperValue")
 				{
 					sheet.Rows[i].Remove();
-					tag = Convert.ToString(sheet.Rows[i].Tag);
+					tag = i < sheet.Rows.Count ? Convert.ToString(sheet.Rows[i].Tag) : "";
 				}
 			}
 			//如果为空也要换置空值
@@ -441,7 +441,7 @@ namespace DataManager
 						Position = Convert.ToString(dra[i]["Value"]);
 						break;
 					case 3://Enter输入类型
-						Position = "@" + sIndex;
+						Position = "{" + i.ToString() + "}";
 						DataRow newDr3 = dtPosition.NewRow();
 						newDr3["Position"] = Position;
 						newDr3["Show"] = Convert.ToString(dra[i]["Value"]);						newDr3["SavePosition"] = Convert.ToString(dra[i]["SavePosition"]);
@@ -650,7 +650,7 @@ namespace DataManager
 						TaggerXml += "<TAGERITEM>";
 						TaggerXml += "<TAGER>" + key + "</TAGER>";
 						TaggerXml += "<COLEXP>" + ColTag + "</COLEXP>";
-						TaggerXml += "<VALUE>" + values[i] + "</VALUE>";
+						TaggerXml += "<VALUE>" + System.Security.SecurityElement.Escape(value) + "</VALUE>";
 						TaggerXml += "<SYM>" + Symbol + "</SYM>";
 						TaggerXml += "</TAGERITEM>";
 					}
@@ -700,7 +700,7 @@ namespace DataManager
 		/// <param name="sheet">Sheet</param>
 		public override void SetStyleBeforeOpen(FarPoint.Win.Spread.SheetView sheet)
 		{
-			MessageBox.Show("1-->" + ActiveSheetID + "\r\n2-->" + ActiveDataID + "\r\n3-->" + TempletID);
+			base.SetStyleBeforeOpen(sheet);
 		}
 		public virtual void TempletSuperAction_AfterSave(Cyroto.Client.BizUI.CellControl Cell, FarPoint.Win.Spread.SheetView Sheet, Cyroto.Client.BizUIS.ReportArgs args)
 		{

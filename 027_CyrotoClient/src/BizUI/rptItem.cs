@@ -2176,7 +2176,7 @@ namespace Cyroto.Client.BizUI
                                 Value = Convert.ToString(paraRows[i]["Value"]);
                                 break;
                             case 3:
-                                Value = "@" + i.ToString();
+                                Value = "{" + i.ToString() + "}";
                                 DataRow drnew = paraFrm.NewRow();
                                 drnew["Position"] = Value;
                                 drnew["Show"] = Convert.ToString(paraRows[i]["Value"]);
@@ -2185,7 +2185,7 @@ namespace Cyroto.Client.BizUI
                                 paraFrm.Rows.Add(drnew);
                                 break;
                         }
-                        sSql= sSql.Replace("@" + i.ToString(), Value);
+                        sSql= sSql.Replace("@" + Convert.ToString(paraRows[i]["Index"]), Value);
                     }
                     if (paraFrm.Rows.Count > 0)
                     {
@@ -2367,7 +2367,7 @@ namespace Cyroto.Client.BizUI
                                 Value = Convert.ToString(paraRows[i]["Value"]);
                                 break;
                             case 3:
-                                Value = "@" + i.ToString();
+                                Value = "{" + i.ToString() + "}";
                                 DataRow drnew = paraFrm.NewRow();
                                 drnew["Position"] = Value;
                                 drnew["Show"] = Convert.ToString(paraRows[i]["Value"]);
@@ -2376,7 +2376,7 @@ namespace Cyroto.Client.BizUI
                                 paraFrm.Rows.Add(drnew);
                                 break;
                         }
-                        sSql = sSql.Replace("@" + i.ToString(), Value);
+                        sSql = sSql.Replace("@" + Convert.ToString(paraRows[i]["Index"]), Value);
                     }
                     if (paraFrm.Rows.Count > 0)
                     {

@@ -502,7 +502,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                 while (s == "SuperValue")
                 {
                     sheet.Rows[i].Remove();
-                    s = Convert.ToString(sheet.Rows[i].Tag);
+                    s = i < sheet.Rows.Count ? Convert.ToString(sheet.Rows[i].Tag) : "";
                 }
             }
             if (dt == null)
@@ -585,7 +585,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                         s = Convert.ToString(rows[i]["Value"]);
                         break;
                     case 3://手工输入值,无类型
-                        s = "@" + sIndex;
+                        s = "{" + i.ToString() + "}";
                         System.Data.DataRow _row = dtTemp_2.NewRow();
                         _row["Position"] = s;
                         _row["Show"] = Convert.ToString(rows[i]["Value"]);
@@ -815,7 +815,7 @@ namespace Cyroto.Projects.CellUtility.Controls
                         TaggerXml += "<TAGERITEM>";
                         TaggerXml += "<TAGER>" + TreeTagger + "</TAGER>";
                         TaggerXml += "<COLEXP>" + TableTagger + "</COLEXP>";
-                        TaggerXml += "<VALUE>" + values[i] + "</VALUE>";
+                        TaggerXml += "<VALUE>" + System.Security.SecurityElement.Escape(ColumnValue) + "</VALUE>";
                         TaggerXml += "<SYM>" + symbol + "</SYM>";
                         TaggerXml += "</TAGERITEM>";
                     }
