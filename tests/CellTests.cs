@@ -92,6 +92,22 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void CutCellOfASelectionDraggedUpwardTakesAndClearsItsTopCell()
+        {
+            LayoutBase designer = new LayoutBase();
+            designer.Cell = new CellControl();
+            SheetView sheet = designer.Cell.CellActiveSheet;
+            sheet.Cells[0, 0].Value = "上";
+            sheet.Cells[1, 0].Value = "下";
+            // 自下而上拖出的选择：活动单元格在下
+            sheet.SetActiveCell(1, 0);
+            typeof(FpSpread).GetMethod("Extend", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(designer.Cell.Cell, new object[] { sheet, 0, 0 });
+            designer.ToolBarCutCellMehtod();
+            Assert.Null(sheet.Cells[0, 0].Value);
+            Assert.Equal("下", sheet.Cells[1, 0].Value);
+        }
+
+        [Fact]
         public void CrossFormulasAreKeptPerSheetAndCell()
         {
             XmlDocument doc = new XmlDocument();

@@ -102,6 +102,23 @@ namespace Cyroto.Tests
             }
         }
 
+        /// <summary>
+        /// 工程类别 (110)：with the system codes 01 to 20 all taken, no further one is given
+        /// </summary>
+        [Fact]
+        public void ProjectTypeGivesNoSystemCodeOnceAllAreTaken()
+        {
+            UseLocalServer();
+            for (int i = 1; i <= 20; i++)
+                Sql("INSERT INTO BIZ_CDS_PRJSORT (ID, CODE) VALUES ('c" + i + "', '" + i.ToString("00") + "')");
+            using (Cyroto.Client.DOC.ProjectType.FormProjectType form = new Cyroto.Client.DOC.ProjectType.FormProjectType())
+            {
+                object code = null;
+                Assert.Equal(new[] { "系统用户已经加满" }, ReportTests.ClosingMessages(delegate { code = Call(form, "GetCode"); }));
+                Assert.Equal("", code);
+            }
+        }
+
         [Fact]
         public void TreeItemSignIsKeptInCapitals()
         {

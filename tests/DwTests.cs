@@ -63,6 +63,18 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SaveRightOfFunctionAccreditForTheRoleLetsTheDesignSheetSave()
+        {
+            Start();
+            ClientLoginInfos.ClientLoginInfo.UserName = "admin";
+            ClientLoginInfos.ClientLoginInfo.UserRoleCode = "01";
+            // 功能授权为角色 01 保存的保存权限行
+            Sql("insert into SYS_ACTIONAUTH (ID, UIID, AUTHTYPEFLAG, AUTHOR, ACTIONTYPEFLAG) values ('r1', '1347CB9E-315B-4390-B0CB-29F1F1712897', '@ROLE', '01', '@SaveSM')");
+            FormDesignSheet sheet = (FormDesignSheet)FormatterServices.GetUninitializedObject(typeof(FormDesignSheet));
+            Assert.True(sheet.HaveActionAuth("@SaveSM"));
+        }
+
+        [Fact]
         public void TreeRightsSavedWithNothingTickedAreTakenAway()
         {
             Start();

@@ -155,6 +155,25 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void GetSQLRunsWithAQueryAndOneReference()
+        {
+            UseLocalServer();
+            SheetView sheet = SheetWith(new GetSQL());
+            sheet.Cells[0, 0].Value = "admin";
+            sheet.Cells[0, 1].Formula = "GetSQL(\"select TRUENAME from SYS_USERS where USERNAME=@A\",A1)";
+            Assert.Equal("系统管理员", sheet.Cells[0, 1].Value);
+        }
+
+        [Fact]
+        public void StoreComputeTakesALiteralParameter()
+        {
+            UseLocalServer();
+            SheetView sheet = SheetWith(new SpuerTSQL());
+            sheet.Cells[0, 0].Formula = "STORECOMPUTE(\"select TRUENAME from SYS_USERS where USERNAME=@p0\",\"admin\")";
+            Assert.Equal("系统管理员", sheet.Cells[0, 0].Value);
+        }
+
+        [Fact]
         public void ComputerJoinsTheTablesItFindsByTheirRelation()
         {
             UseLocalServer();
@@ -204,6 +223,8 @@ namespace Cyroto.Tests
         [InlineData(2.26, -1, Modifysor.PrecisionMultiple.M05, "2.5")]  // 0.5 单位
         [InlineData(2.24, -1, Modifysor.PrecisionMultiple.M05, "2.0")]
         [InlineData(2.38, -1, Modifysor.PrecisionMultiple.M02, "2.4")]  // 0.2 单位
+        [InlineData(7, 1, Modifysor.PrecisionMultiple.M1, "10")]        // 整数位数不多于精度
+        [InlineData(0.00003, -5, Modifysor.PrecisionMultiple.M1, "0.00003")] // 指数形式的小数
         public void ModifyNumRoundsHalfToEvenInMultiples(double num, int len, Modifysor.PrecisionMultiple mul, string expected)
         {
             Assert.Equal(expected, Modifysor.ModifyNum(num, len, mul));
@@ -236,6 +257,69 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void MSTwoAvergeReadsMinuteSecondReadings()
+        {
+            SheetView sheet = SheetWith(new MSTwoAverge());
+            sheet.Cells[0, 0].Value = "2:30"; sheet.Cells[0, 1].Value = "3:15";
+            sheet.Cells[1, 0].Formula = "MSTwoAverge(A1,B1)";
+            Assert.Equal("2分52秒", sheet.Cells[1, 0].Value);
+        }
+
+        [Fact]
+        public void TimeFormatsWrapANegativeMinuteComponentWithinTheHour()
+        {
+            SheetView sheet = SheetWith(new CommonTimeFormat(), new CommonTimeFormatS());
+            sheet.Cells[0, 0].Value = "10:30"; sheet.Cells[0, 1].Value = "9:00";
+            sheet.Cells[1, 0].Formula = "CommonTimeFormat(A1,B1,\"M\",1)";
+            sheet.Cells[1, 1].Formula = "CommonTimeFormatS(A1,B1,\"M\",1)";
+            Assert.Equal(30.0, Convert.ToDouble(sheet.Cells[1, 0].Value), 10);
+            Assert.Equal(30.0, Convert.ToDouble(sheet.Cells[1, 1].Value), 10);
+        }
+
+        [Fact]
+        public void CorrectionMaterialsWaterTakesPlainNumbers()
+        {
+            SheetView sheet = SheetWith(new CorrectionMaterialsWater());
+            sheet.Cells[0, 0].Formula = "CorrectionMaterialsWater(5,3)";
+            Assert.Equal(-8.0, Convert.ToDouble(sheet.Cells[0, 0].Value), 10);
+        }
+
+        [Fact]
+        public void ActualMaterialsWaterGivesNoResultForTextInACell()
+        {
+            SheetView sheet = SheetWith(new ActualMaterialsWater());
+            sheet.Cells[0, 0].Value = 180; sheet.Cells[0, 1].Value = "五"; sheet.Cells[0, 2].Value = 200;
+            sheet.Cells[1, 0].Formula = "ActualMaterialsWater(A1,B1,C1)";
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+        }
+
+        /// <summary>A sheet whose column A holds the given values, one a row, and a formula of the
+        /// given name on all of them in B1.</summary>
+        private static object JudgeColumn(FunctionInfo f, int count, params object[] indexAndValue)
+        {
+            SheetView sheet = SheetWith(f);
+            string[] refs = new string[count];
+            for (int i = 0; i < count; i++) refs[i] = "A" + (i + 1);
+            for (int i = 0; i < indexAndValue.Length; i += 2) sheet.Cells[(int)indexAndValue[i], 0].Value = indexAndValue[i + 1];
+            sheet.Cells[0, 1].Formula = f.Name + "(" + string.Join(",", refs) + ")";
+            return sheet.Cells[0, 1].Value;
+        }
+
+        [Fact]
+        public void CGLAutoJudgeJudgesAClayLumpResultFilledAlone()
+        {
+            // 泥块含量 1.2 over its limit 0.5 (cells 8 and 9), no other item filled
+            Assert.Equal("该批粗骨料所检项目泥块含量不符合GB/T14685要求。", JudgeColumn(new CGLAutoJudge(), 27, 8, 0.5, 9, 1.2, 25, "GB/T14685"));
+        }
+
+        [Fact]
+        public void GJAutoJudgeTakesThe235YieldLimitForADiameterOf16()
+        {
+            // GB700-1998: 屈服点 230 with a companion (diameter) of exactly 16
+            Assert.Equal("该批钢筋所检项目屈服点不符合GB700-1998要求。", JudgeColumn(new GJAutoJudge(), 31, 0, "GB700-1998", 1, 230, 25, 16));
+        }
+
+        [Fact]
         public void SNThreeAvergeDiscardsTheReadingFurthestFromTheMean()
         {
             SheetView sheet = SheetWith(new SNThreeAverge());
@@ -246,6 +330,50 @@ namespace Cyroto.Tests
             Assert.Equal(41.0, Convert.ToDouble(sheet.Cells[1, 0].Value), 10);
             sheet.Cells[0, 1].Value = "";
             Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+        }
+
+        [Fact]
+        public void SJSixAvergeDropsTheOneReadingOutsideTheLimit()
+        {
+            SheetView sheet = SheetWith(new SJSixAverge());
+            double[] v = { 10, 10, 10, 10, 10, 15 };
+            for (int i = 0; i < 6; i++) sheet.Cells[0, i].Value = v[i];
+            sheet.Cells[1, 0].Formula = "SJSixAverge(A1,B1,C1,D1,E1,F1)";
+            // mean 10.83, limit 2.17: only 15 is off, so the five tens are averaged
+            Assert.Equal(10.0, Convert.ToDouble(sheet.Cells[1, 0].Value), 10);
+        }
+
+        [Fact]
+        public void ParticleAccumulationWithoutANumberToAddIsBlank()
+        {
+            SheetView sheet = SheetWith(new ParticleAnalysisAccumulatedValue());
+            sheet.Cells[0, 0].Value = 12.3;
+            sheet.Cells[0, 1].Value = "abc";
+            sheet.Cells[1, 0].Formula = "ParticleAnalysisAccumulatedValue(A1,,-1,1)";
+            sheet.Cells[1, 1].Formula = "ParticleAnalysisAccumulatedValue(A1,B1,-1,1)";
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 1].Value);
+        }
+
+        [Fact]
+        public void SteelBarSizesOfADiameterThatIsNotANumberAreBlank()
+        {
+            SheetView sheet = SheetWith(new TensileNominalArea(), new TensileDistance());
+            sheet.Cells[0, 0].Value = "abc";
+            sheet.Cells[1, 0].Formula = "TensileNominalArea(A1)";
+            sheet.Cells[1, 1].Formula = "TensileDistance(A1)";
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 1].Value);
+        }
+
+        [Fact]
+        public void SteelBarFormulasTakePlainValues()
+        {
+            SheetView sheet = SheetWith(new TensileElongation(), new HeartDiameterBend());
+            sheet.Cells[0, 0].Formula = "TensileElongation(10,50,62,0,1)";
+            sheet.Cells[0, 1].Formula = "HeartDiameterBend(20,\"光圆\")";
+            Assert.Equal("24", sheet.Cells[0, 0].Value);
+            Assert.Equal("20", sheet.Cells[0, 1].Value);
         }
     }
 }

@@ -47,6 +47,14 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SafetyWarningAddsNothingBeforeANodeIsChosen()
+        {
+            TreeGridMainForm form = (TreeGridMainForm)Activator.CreateInstance(Type.GetType("SafeManager.SafeWarning.SafeWarning, SafeManager.SafeWarning", true));
+            form.ShowAdd();
+            form.Dispose();
+        }
+
+        [Fact]
         public void WorkListManageHasItsAddButton()
         {
             ListMainForm form = (ListMainForm)Activator.CreateInstance(Type.GetType("WorkListManage.WorkListManage, WorkListManage", true));

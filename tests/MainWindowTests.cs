@@ -247,6 +247,24 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
+        /// 升级信息：文件服务器的地址，一个文件 upd\new.txt 及其长度，没有自动运行项
+        /// </summary>
+        private static DataSet UpdateInfo(string server, int length)
+        {
+            DataSet info = new DataSet("UPDATE");
+            info.Tables.Add("SERVER").Columns.Add("VALUE");
+            info.Tables[0].Rows.Add(server);
+            DataTable list = info.Tables.Add("FILES");
+            foreach (string c in new[] { "ID", "FILENAME", "VERSION", "LENGTH", "SOLUTION", "CREATEDATE", "LASTWRITEDATE", "LASTACCESSDATE" })
+                list.Columns.Add(c);
+            string now = DateTime.Now.ToString();
+            list.Rows.Add("f1", "upd\\new.txt", "1.0.0.0", length.ToString(), "", now, now, now);
+            info.Tables.Add("AUTORUN").Columns.Add("DLLNAME");
+            info.Tables[2].Columns.Add("CLASSNAME");
+            return info;
+        }
+
+        /// <summary>
         /// 升级程序的下载：按升级信息从文件服务器（此处本机一个端口上的文件夹）分块取文件，写到程序目录的 DllCache
         /// </summary>
         [Fact]
@@ -259,16 +277,7 @@ namespace Cyroto.Tests
             byte[] content = Encoding.UTF8.GetBytes(new string('x', 12000) + "end");
             File.WriteAllBytes(Path.Combine(Path.Combine(folder, "upd"), "new.txt"), content);
 
-            DataSet info = new DataSet("UPDATE");
-            info.Tables.Add("SERVER").Columns.Add("VALUE");
-            info.Tables[0].Rows.Add(folder);
-            DataTable list = info.Tables.Add("FILES");
-            foreach (string c in new[] { "ID", "FILENAME", "VERSION", "LENGTH", "SOLUTION", "CREATEDATE", "LASTWRITEDATE", "LASTACCESSDATE" })
-                list.Columns.Add(c);
-            string now = DateTime.Now.ToString();
-            list.Rows.Add("f1", "upd\\new.txt", "1.0.0.0", content.Length.ToString(), "", now, now, now);
-            info.Tables.Add("AUTORUN").Columns.Add("DLLNAME");
-            info.Tables[2].Columns.Add("CLASSNAME");
+            DataSet info = UpdateInfo(folder, content.Length);
 
             HttpListener listener = new HttpListener();
             string url = "http://localhost:" + (20000 + new Random().Next(20000)) + "/";
@@ -317,6 +326,38 @@ namespace Cyroto.Tests
             {
                 listener.Close();
                 Directory.Delete(folder, true);
+                Directory.Delete(app, true);
+            }
+        }
+
+        /// <summary>
+        /// 文件服务器取不到文件时，已装的文件留在原处
+        /// </summary>
+        [Fact]
+        public void UpdaterKeepsTheInstalledFileWhenTheDownloadFails()
+        {
+            string app = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string installed = Path.Combine(Path.Combine(app, "upd"), "new.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(installed));
+            File.WriteAllText(installed, "old");
+            DataSet info = UpdateInfo(app, 100);
+            try
+            {
+                ClientLoginInfos.ClientLoginInfo.LocalStartPath = app;
+                // 没有服务在听的端口：每一块都取不到
+                using (ApplicationUpdate.frmMain update = new ApplicationUpdate.frmMain(true, "", "http://localhost:1/\r\n"))
+                {
+                    Control files = update.Controls["panel_Files"];
+                    files.Tag = info;
+                    ApplicationUpdate.FileItem item = new ApplicationUpdate.FileItem();
+                    item.Name = "f1";
+                    files.Controls.Add(item);
+                    typeof(ApplicationUpdate.frmMain).GetMethod("DownLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(update, null);
+                }
+                Assert.Equal("old", File.ReadAllText(installed));
+            }
+            finally
+            {
                 Directory.Delete(app, true);
             }
         }

@@ -38,6 +38,26 @@ namespace Cyroto.Tests
             Assert.Equal("01", ds.Tables[0].Rows[0]["RELATIONTYPE"].ToString());
         }
 
+        /// <summary>
+        /// 表关系图：saved twice, links to two tables leave one row each
+        /// </summary>
+        [Fact]
+        public void RelationPictureSavedAgainKeepsOneRowALink()
+        {
+            UseLocalServer();
+            using (RelationPicture picture = new RelationPicture())
+            {
+                picture.RelationType = LinkType.ZhuZi;
+                foreach (string table in new[] { "BIZ_CDR_ORGINFO", "BIZ_CDR_CTDEP", "BIZ_DEP_BASEINFO" })
+                    picture.AddTable(table);
+                picture.AddLink("BIZ_CDR_CTDEP", "ID", "BIZ_CDR_ORGINFO", "ID", "");
+                picture.AddLink("BIZ_DEP_BASEINFO", "ID", "BIZ_CDR_ORGINFO", "ID", "");
+                Assert.True(picture.Save());
+                Assert.True(picture.Save());
+            }
+            Assert.Equal(2, Rows("select * from SYS_TBLRELAION").Rows.Count);
+        }
+
         [Fact]
         public void DepartmentPickerNestsCodesAndHandsThePickToTheCard()
         {

@@ -1,10 +1,11 @@
 /*
- * The ZLGL tree (资源列表) and the screens on it, on a copy of the template database in local-service
- * mode: 097's 资料管理 (opened from the 工程项目 menu) adds a unit, a contract section and a project
- * division under the node chosen, each showing under it at once; a template dropped on a division is
- * its template instance, whose data list opens (paged by SQLite's count); a division dragged onto its sibling
- * takes its place, in the tree and in the stored order; 017's 资源管理 (its start-page node) shows the same
- * tree once and opens a template instance in TemplateHeiway.
+ * The ZLGL tree (资源列表) and the screens on it, on a copy of the template database in local-service mode:
+ * 097's 资料管理 (opened from the 工程项目 menu) files a new project under the next code, adds a unit, a contract
+ * section and a project division under the node chosen, each showing under it at once; a template dropped
+ * on a division is its template instance, whose data list opens (paged by SQLite's count); a division
+ * dragged onto its sibling takes its place, in the tree and in the stored order, and dropped on itself
+ * stays; renamed, it keeps its name when the name is cleared and stores an order changed alone; 017's 资源管理
+ * (its start-page node) shows the same tree once and opens a template instance in TemplateHeiway.
  */
 using System;
 using System.Collections.Generic;
@@ -145,6 +146,61 @@ namespace Cyroto.Tests
             ReportTests.ClosingMessages(delegate { Call(tree, "OnDragDrop", e); });
             Assert.Equal(new[] { "桥涵", "路基" }, section.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
             Assert.Equal("1 0", string.Join(" ", Rows("select DISPORDER from BIZ_CDS_PRJSORT where ID in ('s1', 's2') order by ID").Rows.Cast<DataRow>().Select(x => x[0].ToString())));
+            // dropped on itself it stays where it is
+            e = new DragEventArgs(new DataObject(section.Nodes[0]), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move);
+            ReportTests.ClosingMessages(delegate { Call(tree, "OnDragDrop", e); });
+            Assert.Equal(new[] { "桥涵", "路基" }, section.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void NewProjectIsFiledUnderTheNextCode()
+        {
+            UseLocalServer();
+            Sql("insert into SYS_DICTIONARY (ID, CANANYLEVEL, CODE, CODECLASS, DESCRIPTION, LENGTH, QUICKINPUT) values ('g1', 0, '01', '00000095', '高速公路', '2', '01')");
+            ControlBase screen = OpenFromMenu("资料管理");
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            tree.SelectedNode = tree.Nodes[0];
+            List<string> messages = ReportTests.ClosingMessages(delegate { Call(screen, "ShowProJect"); }, f =>
+            {
+                Cyroto.Projects.RailWay.FormCreatProJect create = f as Cyroto.Projects.RailWay.FormCreatProJect;
+                if (create == null || create.Tag != null) return;
+                create.Tag = 1;
+                ((Control)Field(create, "txtPRJNAME")).Text = "京沪线";
+                ((Control)Field(create, "txtZhuangHao")).Text = "K0+000 ~ K6+999";
+                ((ComboBox)Field(create, "txtROADRANK")).SelectedIndex = 1;
+                ((Control)Field(create, "txtMILEAGE")).Text = "6";
+                ((Control)Field(create, "txtPLANINVEST")).Text = "100";
+                create.BeginInvoke((MethodInvoker)delegate
+                {
+                    Call(create, "btnSubmit_Click", null, EventArgs.Empty);
+                    if (create.DialogResult == DialogResult.None) create.Close();
+                });
+            });
+            Assert.Equal(new[] { "新建工程成功" }, messages);
+            Assert.Equal("0001 A-0001 01", string.Join(" ", Rows("select CODE, PRJNUM, ROADRANK from BIZ_CDR_PRJITEM where PRJNAME = '京沪线'").Rows[0].ItemArray));
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void DivisionRenamedKeepsItsNameWhenClearedAndStoresAnOrderChangedAlone()
+        {
+            UseLocalServer();
+            Project();
+            ControlBase screen = OpenFromMenu("资料管理");
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            tree.SelectedNode = Only(Only(Only(Only(tree.Nodes[0], "@PRJ"), "@DEP"), "@PCT"), "@PRJSORT");
+            Func<string, string, List<string>> rename = (name, order) => ReportTests.ClosingMessages(delegate { Call(screen, "ExcuteLeftMainTree", "@ReName"); }, f =>
+            {
+                Cyroto.Projects.RailWay.FormSonProjectType son = f as Cyroto.Projects.RailWay.FormSonProjectType;
+                if (son == null) return;
+                son.txb_Prjsort.Text = name;
+                son.txb_Taxis.Text = order;
+                son.DialogResult = DialogResult.OK;
+            });
+            Assert.Equal(new[] { "名称不能为空！" }, rename("", "1"));
+            Assert.Empty(rename("路基", "5"));
+            Assert.Equal("路基 5", string.Join(" ", Rows("select PRJSORT, DISPORDER from BIZ_CDS_PRJSORT where ID = 's1'").Rows[0].ItemArray));
             screen.FindForm().Close();
         }
 

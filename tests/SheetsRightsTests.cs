@@ -171,26 +171,36 @@ namespace Cyroto.Tests
             }
         }
 
+        private const string OrgChart = "a41d7c30-0000-4000-8000-00000000002d";
+
+        /// <summary>
+        /// 指令授权 shown on the given form, role R1 chosen and the screen 组织结构图 ticked
+        /// </summary>
+        private static CommandsAuth OrgChartTickedForR1(Form f)
+        {
+            CommandsAuth auth = new CommandsAuth();
+            f.Controls.Add(auth);
+            f.Show();
+            TreeView roles = (TreeView)Field(auth, "AUTHOBJ");
+            roles.SelectedNode = roles.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+            auth.BizID = OrgChart;
+            auth.TreeDesciption = "组织结构图";
+            auth.LoadTree();
+            TreeView screens = (TreeView)Field(auth, "BizTree");
+            screens.Nodes[0].Checked = true;
+            Call(auth, "BizTree_NodeMouseClick", screens, new TreeNodeMouseClickEventArgs(screens.Nodes[0], MouseButtons.Left, 1, 0, 0));
+            return auth;
+        }
+
         [Fact]
         public void CommandsAuthFilesTheTickedScreenForTheRoleItsUserHolds()
         {
             UseLocalServer();
             ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
             RoleR1WithUserU1();
-            const string OrgChart = "a41d7c30-0000-4000-8000-00000000002d";
             using (Form f = new Form())
             {
-                CommandsAuth auth = new CommandsAuth();
-                f.Controls.Add(auth);
-                f.Show();
-                TreeView roles = (TreeView)Field(auth, "AUTHOBJ");
-                roles.SelectedNode = roles.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
-                auth.BizID = OrgChart;
-                auth.TreeDesciption = "组织结构图";
-                auth.LoadTree();
-                TreeView screens = (TreeView)Field(auth, "BizTree");
-                screens.Nodes[0].Checked = true;
-                Call(auth, "BizTree_NodeMouseClick", screens, new TreeNodeMouseClickEventArgs(screens.Nodes[0], MouseButtons.Left, 1, 0, 0));
+                CommandsAuth auth = OrgChartTickedForR1(f);
                 Assert.Equal(new[] { "对 '资料员' 的授权成功！" }, ReportTests.ClosingMessages(delegate
                 {
                     auth.InvokeMessage(new CyrotoMessage() { TypeFlag = "@SAVE" });
@@ -247,6 +257,26 @@ namespace Cyroto.Tests
             {
                 typeof(Agent).GetMethod("SetUserContext", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "admin", "" });
             }
+        }
+
+        /// <summary>
+        /// 指令授权：a node ticked anew keeps its tick when the mode is switched away and back, and is saved
+        /// </summary>
+        [Fact]
+        public void CommandsAuthKeepsANewTickAcrossAModeSwitch()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            RoleR1WithUserU1();
+            using (Form f = new Form())
+            {
+                CommandsAuth auth = OrgChartTickedForR1(f);
+                ComboBox mode = (ComboBox)Field(auth, "cBoxMode");
+                mode.SelectedIndex = 1;
+                mode.SelectedIndex = 0;
+                ReportTests.ClosingMessages(delegate { auth.InvokeMessage(new CyrotoMessage() { TypeFlag = "@SAVE" }); });
+            }
+            Assert.Equal(1, Rows("select * from SYS_ACTIONAUTH where AUTHTYPEFLAG = '@ROLE' and AUTHOR = 'R1' and UIID = '" + OrgChart + "'").Rows.Count);
         }
 
         [Fact]

@@ -22,6 +22,12 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SplitStringKeepsEveryShortMarkedPiece()
+        {
+            Assert.Equal(new[] { "a", "b", "c", "d" }, Spliter.SplitString("[a][b][c][d]", "[", "]"));
+        }
+
+        [Fact]
         public void IgnoreCapsVariantsMatchAnyCaseAndKeepThePiecesCasing()
         {
             Assert.Equal(new[] { "Ab", "Cd", "EF" }, Spliter.SplitStringIgnoreCaps("AbAndCdand EF".Replace(" ", ""), "AND"));
