@@ -265,6 +265,22 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
+        /// 升级窗口从给定的文件服务器下载升级信息里的文件 f1：比较后列出的下载项（VesionControl 所建），再下载
+        /// </summary>
+        private static void DownLoad(string servers, DataSet info)
+        {
+            using (ApplicationUpdate.frmMain update = new ApplicationUpdate.frmMain(true, "", servers))
+            {
+                Control files = update.Controls["panel_Files"];
+                files.Tag = info;
+                ApplicationUpdate.FileItem item = new ApplicationUpdate.FileItem();
+                item.Name = "f1";
+                files.Controls.Add(item);
+                typeof(ApplicationUpdate.frmMain).GetMethod("DownLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(update, null);
+            }
+        }
+
+        /// <summary>
         /// 升级程序的下载：按升级信息从文件服务器（此处本机一个端口上的文件夹）分块取文件，写到程序目录的 DllCache
         /// </summary>
         [Fact]
@@ -309,16 +325,7 @@ namespace Cyroto.Tests
             try
             {
                 ClientLoginInfos.ClientLoginInfo.LocalStartPath = app;
-                using (ApplicationUpdate.frmMain update = new ApplicationUpdate.frmMain(true, "", url + "\r\n"))
-                {
-                    // 比较后列出的下载项（VesionControl 所建），再下载
-                    Control files = update.Controls["panel_Files"];
-                    files.Tag = info;
-                    ApplicationUpdate.FileItem item = new ApplicationUpdate.FileItem();
-                    item.Name = "f1";
-                    files.Controls.Add(item);
-                    typeof(ApplicationUpdate.frmMain).GetMethod("DownLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(update, null);
-                }
+                DownLoad(url + "\r\n", info);
                 Assert.Equal(content, File.ReadAllBytes(Path.Combine(Path.Combine(Path.Combine(app, "DllCache"), "upd"), "new.txt")));
                 Assert.True(File.Exists(Path.Combine(Path.Combine(app, "DllCache"), "update_finished.txt")));
             }
@@ -345,15 +352,7 @@ namespace Cyroto.Tests
             {
                 ClientLoginInfos.ClientLoginInfo.LocalStartPath = app;
                 // 没有服务在听的端口：每一块都取不到
-                using (ApplicationUpdate.frmMain update = new ApplicationUpdate.frmMain(true, "", "http://localhost:1/\r\n"))
-                {
-                    Control files = update.Controls["panel_Files"];
-                    files.Tag = info;
-                    ApplicationUpdate.FileItem item = new ApplicationUpdate.FileItem();
-                    item.Name = "f1";
-                    files.Controls.Add(item);
-                    typeof(ApplicationUpdate.frmMain).GetMethod("DownLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(update, null);
-                }
+                DownLoad("http://localhost:1/\r\n", info);
                 Assert.Equal("old", File.ReadAllText(installed));
             }
             finally

@@ -48,7 +48,8 @@ namespace Cyroto.Client
                                 // The fraction is read from the fourth argument's cell when it is
                                 // a reference; text that does not parse throws and ends in
                                 // DBNull.Value.
-                                object tol = args[3] is CalcReference ? ((CalcReference)args[3]).GetValue(((CalcReference)args[3]).Row, ((CalcReference)args[3]).Column) : args[3];
+                                arg1 = args[3] as CalcReference;
+                                object tol = arg1 != null ? arg1.GetValue(arg1.Row, arg1.Column) : args[3];
                                 double dblValue= double.Parse(tol.ToString());
                                 double[] dblArr = new double[3];
                                 dblArr[0] = A1;

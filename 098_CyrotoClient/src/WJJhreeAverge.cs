@@ -44,7 +44,8 @@ namespace Cyroto.Client
 								if (arg1.GetValue(arg1.Row, arg1.Column) == null || arg1.GetValue(arg1.Row, arg1.Column) == DBNull.Value || (arg1.GetValue(arg1.Row, arg1.Column)).ToString().Trim() == "") { return DBNull.Value; }
 								else A3 = double.Parse(arg1.GetValue(arg1.Row, arg1.Column).ToString());
 								
-								object tol = args[3] is CalcReference ? ((CalcReference)args[3]).GetValue(((CalcReference)args[3]).Row, ((CalcReference)args[3]).Column) : args[3];
+								arg1 = args[3] as CalcReference;
+								object tol = arg1 != null ? arg1.GetValue(arg1.Row, arg1.Column) : args[3];
 								double dblValue= double.Parse(tol.ToString());
 								double[] dblArr = new double[3];
 								dblArr[0] = A1;
