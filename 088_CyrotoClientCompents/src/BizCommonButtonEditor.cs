@@ -169,13 +169,13 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 		}
 
 		/// <summary>
-		/// Passes when the text contains a digit from 1 to 9 followed by five digits and no further
-		/// digit, so 100080 passes while 012345 alone fails.
+		/// The whole text must be a digit from 1 to 9 followed by five digits, so 100080 passes while
+		/// 012345 and 1000801 fail.
 		/// </summary>
 		private bool IsCode(string strIn)
 		{
 			// 邮政编码
-			return System.Text.RegularExpressions.Regex.IsMatch(strIn,@"[1-9]\d{5}(?!\d)",
+			return System.Text.RegularExpressions.Regex.IsMatch(strIn,@"^[1-9]\d{5}$",
 				System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		}
 		#endregion //end 数据验证

@@ -131,14 +131,14 @@ namespace Cyroto.Client.TreeListEdit
                 RegexOptions.IgnoreCase);
         }
         /// <summary>
-        /// Looks for six digits whose first is 1 to 9 and that are not followed by another digit.
-        /// The pattern is unanchored, so "100080" and "x100080" pass while "012345" fails.
+        /// The whole text must be six digits whose first is 1 to 9, so "100080" passes while
+        /// "x100080" and "012345" fail.
         /// </summary>
         private bool IsCode(string strIn)
         {
             //Return true if strIn is vaild code
             return System.Text.RegularExpressions.Regex.IsMatch(strIn,
-                @"[1-9]\d{5}(?!\d)",
+                @"^[1-9]\d{5}$",
                 RegexOptions.IgnoreCase);
         }
 		public BizCommonButtonEditor(System.ComponentModel.IContainer container)

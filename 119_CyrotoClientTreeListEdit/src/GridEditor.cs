@@ -4,8 +4,8 @@
  * string, reads the kind and the reference expression, and rebuilds the button list; the click
  * handler later relies on the button positions built there. A click then generates a next code,
  * picks, views or clears a picture, opens a date dialog, or opens a dictionary or reference
- * browser, each writing both EditValue and DisplayText back to the editor. Every value change is
- * checked against ValidateType, and a mismatch only shows a message.
+ * browser, each writing both EditValue and DisplayText back to the editor. Every value is checked
+ * against ValidateType when the editor validates, and a mismatch only shows a message.
  */
 using System;
 using System.ComponentModel;
@@ -62,7 +62,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         Point MouseLocaltion = new Point(0, 0);
 
         /// <summary>
-        /// Chooses the single format check that runs on each value change; a value with no branch
+        /// Chooses the single format check that runs on validation; a value with no branch
         /// in GridEditor_EditValueChanged means no check.
         /// </summary>
         private ValidateTypeEnum _validateType;
@@ -110,6 +110,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 {
                     _colDispType = (ColTypesEnum)Enum.Parse(typeof(ColTypesEnum), colDispType, true);
                     string strRef = BizCommon.GetColRefExpression(_tableName, _colName);
+                    _needButton = false;
                     if (strRef != null && strRef.Length > 0)
                     {
                         _needButton = true;
@@ -233,7 +234,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         public GridEditor()
         {
             ButtonClick += new ButtonPressedEventHandler(GridEditor_ButtonClick);//如果是按钮编辑器
-            EditValueChanged += new EventHandler(GridEditor_EditValueChanged);
+            Validating += new CancelEventHandler(GridEditor_EditValueChanged);
         }
 
         bool IsValidEmail(string strIn)
@@ -260,19 +261,19 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         }
         bool IsCard(string strIn)//身份证
         {
-            return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"\d{15}|\d{18}", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"^(\d{15}|\d{17}[\dX])$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         }
         /// <summary>
-        /// Matches a non-zero digit followed by five more digits that are not followed by a further
-        /// digit, so "100080" passes.
+        /// The whole text must be a non-zero digit followed by five more digits, so "100080" passes
+        /// and "1000801" fails.
         /// </summary>
         bool IsCode(string strIn)//邮政编码
         {
-            return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"[1-9]\d{5}(?!\d)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return System.Text.RegularExpressions.Regex.IsMatch(strIn, @"^[1-9]\d{5}$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
         }
         /// <summary>
-        /// Runs on every edit; a failed check only shows a message and leaves the entered text as
+        /// Runs when the editor validates; a failed check only shows a message and leaves the entered text as
         /// the value.
         /// </summary>
         void GridEditor_EditValueChanged(object sender, EventArgs e)
@@ -373,8 +374,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                     // The chosen file is re-encoded as JPEG and the bytes become the cell value;
                     // the display text is a fixed label rather than the file name.
                     byte[] bytPath = Images.SaveImage(image, ImageFormat.Jpeg);
+                    image.Dispose();
                     be.EditValue = bytPath;
                     be.DisplayText = "图片";
+                    Buttons[1].Enabled = true;
+                    Buttons[2].Enabled = true;
 
                 }
                 else if (e.Button == be.Properties.Buttons[1])//查看图片
@@ -387,6 +391,8 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                         pb.Buffer = be.Getvalue() as byte[];
                         if (pb.Buffer != null)
                             pb.Show();
+                        else
+                            pb = null;
                     }
                     else
                     {
@@ -417,6 +423,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 {
                     be.SetValue(fde.dateEdit1.Text, fde.dateEdit1.EditValue);
                 }
+                fde.Dispose();
             }
             else
             {
@@ -452,6 +459,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                                     be.EditValue = col;
                                     be.DisplayText = disp;
                                 }
+                                pc.Dispose();
                             }
                         }
                     }
@@ -468,6 +476,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                         be.EditValue = rfb.refCol;
                         be.DisplayText = rfb.refDisp;
                     }
+                    rfb.Dispose();
                 }
             }
         }

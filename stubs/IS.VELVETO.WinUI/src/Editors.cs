@@ -90,6 +90,11 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors
             if (EditValueChanged != null) EditValueChanged(this, e);
             properties.RaiseEditValueChanged(this);
         }
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            base.OnValidating(e);
+            properties.RaiseValidating(this, e);
+        }
 
         public new virtual bool Focused { get { return ContainsFocus; } }
         public string SelectedText { get { return box.SelectedText; } set { box.SelectedText = value; } }

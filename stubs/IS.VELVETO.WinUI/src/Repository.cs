@@ -39,6 +39,9 @@ namespace IS.VELVETO.WinUI.DataExpress.Editors.Repository
         /// <summary>Raised when the value of an editor using these settings changes; sender is the editor.</summary>
         public event EventHandler EditValueChanged;
         internal void RaiseEditValueChanged(object editor) { if (EditValueChanged != null) EditValueChanged(editor, EventArgs.Empty); }
+        /// <summary>Raised when an editor using these settings validates; sender is the editor.</summary>
+        public event CancelEventHandler Validating;
+        internal void RaiseValidating(object editor, CancelEventArgs e) { if (Validating != null) Validating(editor, e); }
         protected void OnChanged() { if (Changed != null) Changed(this, EventArgs.Empty); }
         public RepositoryItem() { AutoHeight = true; AllowFocused = true; Style = new ViewStyle("ControlStyle"); }
     }
