@@ -58,9 +58,14 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 return;
             }
             string tableName = dt.TableName;
+            if (!this.ExportCellsAsDisplayText)
+            {
+                base.LoadRowData(level, row, handle);
+                return;
+            }
             for (int i = 0; i < this.View.VisibleColumns.Count; i++)
             {
-                // With ExportCellsAsDisplayText off, no cell of the row is written or styled.
+                // With ExportCellsAsDisplayText off, the base export writes the row instead.
                 if (this.ExportCellsAsDisplayText)
                 {
                     GridColumn column = View.GetVisibleColumn(i);
