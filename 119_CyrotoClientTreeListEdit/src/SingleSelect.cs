@@ -115,6 +115,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                     buttonEdit1.SetValue(selector.ColumnDes, selector.ColumnName);
                     bizCommonButtonEditor1.TableNameAndColName = _tableName + "|" + selector.ColumnName;
                 }
+                selector.Dispose();
             }
         }
 
