@@ -224,6 +224,7 @@ namespace Cyroto.Client.TblRelaion
 
 			if(myQueryForm.DialogResult!=DialogResult.OK)
 			{
+				myQueryForm.Dispose();
 				return;
 			}
 
@@ -235,6 +236,7 @@ namespace Cyroto.Client.TblRelaion
 			{
 				dRow[Ref]=myQueryForm.Str;
 			}
+			myQueryForm.Dispose();
 		}
 
 		/// <summary>
@@ -335,13 +337,13 @@ namespace Cyroto.Client.TblRelaion
 					Selection selection2=(Selection)treeView1.SelectedNode.Parent.Tag;
 					string ns=selection2.Text;
 
-					// For a field node the column must be 0, 1, 3 or 5. The field name goes into
+					// For a field node the column must be 1, 3 or 5. The field name goes into
 					// it and the parent node's table name into the column to its left; for
 					// example, with column 3 focused, column 3 gets the field and column 2 the
 					// table.
 					int rowHandle=gridView1.FocusedRowHandle;
 					int curcol=gridView1.FocusedColumn.AbsoluteIndex;
-					if(curcol!=0 && curcol!=1 && curcol!=3 && curcol!=5)
+					if(curcol!=1 && curcol!=3 && curcol!=5)
 					{
 						FrameManager.ShowInformation("列选择错误,不能进行修改！");
 						return;
