@@ -57,17 +57,18 @@ namespace Cyroto.Client.DefaultDictionary
 
         private void t_ButtonClick(object sender, IS.VELVETO.WinUI.DataExpress.Editors.Controls.ButtonPressedEventArgs e)  
         {
-            QueryForm queryForm = new QueryForm();
-
-            if (queryForm.ShowDialog() == DialogResult.OK)
+            using (QueryForm queryForm = new QueryForm())
             {
-                int rowIndex = this.gridView1.FocusedRowHandle;
-                DataRow myRow = this.gridView1.GetDataRow(rowIndex);
-                // The focused row changes only when the dialog returns OK with a non-empty string;
-                // otherwise DFTVALUE keeps its old value.
-                if (queryForm.Str != "")
+                if (queryForm.ShowDialog() == DialogResult.OK)
                 {
-                    myRow["DFTVALUE"] = queryForm.Str;
+                    int rowIndex = this.gridView1.FocusedRowHandle;
+                    DataRow myRow = this.gridView1.GetDataRow(rowIndex);
+                    // The focused row changes only when the dialog returns OK with a non-empty string;
+                    // otherwise DFTVALUE keeps its old value.
+                    if (queryForm.Str != "")
+                    {
+                        myRow["DFTVALUE"] = queryForm.Str;
+                    }
                 }
             }
         }
