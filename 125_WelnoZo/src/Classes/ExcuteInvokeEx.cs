@@ -439,7 +439,8 @@ namespace WelnoZo.Classes
                 //删除真实的模版信息
 
                 DelTrueTemlate(sel.ID);
-                Tree.SelectedNode.Remove();
+                if (bln_Sign)
+                    Tree.SelectedNode.Remove();
             }
             catch (System.Exception ex)
             {
@@ -454,6 +455,7 @@ namespace WelnoZo.Classes
         /// </summary>
         public override void DelTrueTemlate(string TemplateID)
         {
+            bln_Sign = false;
             try
             {
                 string sTemplateID = TemplateID;
@@ -482,7 +484,7 @@ namespace WelnoZo.Classes
                 // ExcuteCommands call.
                 string[] varrSql = new string[] { sSql,"delete from BIZ_CDR_PRJMODE where ID='" + SqlText(TemplateID) + "'" };
 
-                Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { varrSql });
+                bln_Sign = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { varrSql }) != null;
             }
             catch (System.Exception ex)
             {
