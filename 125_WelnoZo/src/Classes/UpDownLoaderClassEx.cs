@@ -441,14 +441,14 @@ namespace WelnoZo.Classes
                         + SpID + "' ))" //包括专业工程以下
                         + " or PrjSort ='" + SpID + "' \r\n";
                         break;
-                    // Unit nodes match by prefix: the unit row's Code, and PrjSort itself, must
-                    // start with UtID, rather than being compared for equality.
+                    // Unit nodes match by equality: the unit row's ID, and PrjSort itself, must
+                    // equal UtID.
                     case "@UNIT":
-                        Tab.Condition = "PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '"
-                        + UtID + "%' )))" //包括分部以下
-                        + " or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '"
-                        + UtID + "%' ))" //包括单位工程以下
-                        + " or PrjSort like '" + UtID + "%' \r\n";
+                        Tab.Condition = "PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where ID='"
+                        + UtID + "' )))" //包括分部以下
+                        + " or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where ID='"
+                        + UtID + "' ))" //包括单位工程以下
+                        + " or PrjSort ='" + UtID + "' \r\n";
                         break;
                     // A dept node takes its own items plus rows pointing straight at the dept.
                     case "@DEPT":
@@ -503,7 +503,7 @@ namespace WelnoZo.Classes
                     Tab.Condition = "ID='" + Selection_Strs + "' ";
                 }
                 Tab.LongDataColumns = lars1;
-                Tables.Add("BIZ_RWY_PROJECT_USEDREPORT", Tab);
+                Tables["BIZ_RWY_PROJECT_USEDREPORT"] = Tab;
                 
             }
             catch (Exception err) { MessageEx.WaringMsg(err.Message); }
