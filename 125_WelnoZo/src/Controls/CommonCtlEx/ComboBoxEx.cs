@@ -367,6 +367,7 @@ namespace WelnoZo.Controls.CommonCtlEx
                 {
                     ValueEx = f.Result;
                 }
+                f.Dispose();
                 
 
             }
