@@ -117,8 +117,11 @@ namespace WelnoZo.Controls
                 this.Text = this.RTextBox.Text;
                 // The box is detached from the parent's controls, and the field is cleared so the
                 // next click builds a new editor.
+                RichTextBox box = RTextBox;
                 RTextBox.Parent.Controls.Remove(RTextBox);
                 RTextBox = null;
+                box.Leave -= new EventHandler(TextBox_Leave);
+                box.Dispose();
             }
             catch (Exception ex)
             {
