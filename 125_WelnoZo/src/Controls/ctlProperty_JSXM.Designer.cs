@@ -177,7 +177,7 @@ namespace WelnoZo.Controls
             this.textBox8.Size = new System.Drawing.Size(117, 21);
             this.textBox8.TabIndex = 6;
             this.textBox8.TabStop = false;
-            this.textBox8.Text = "讫桩号";
+            this.textBox8.Text = "起桩号";
             // 
             // txtTotalMoney
             // 
