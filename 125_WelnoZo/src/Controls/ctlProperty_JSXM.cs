@@ -211,15 +211,14 @@ namespace WelnoZo.Controls
 
                     s1 = tbe.Text.Substring(j + 1);
                     // An empty or non-numeric metre part throws here, after CodePre has already
-                    // been set. The exception is reported as a warning.
+                    // been set. The exception goes to the caller, which shows it and files nothing.
                     CodeExt = Convert.ToDouble(s1);
 
                 }  
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                MessageEx.WaringMsg(ex.Message);
-                return;
+                throw;
             }
         }
 
