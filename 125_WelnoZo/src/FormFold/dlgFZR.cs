@@ -56,8 +56,7 @@ namespace WelnoZo.FormFold
             catch (Exception er)
             { 
                 MessageEx.WaringMsg(er.Message);
-                // Returning "" rather than null keeps the caller's Replace from throwing, so the
-                // insert goes ahead with an empty ParentCode.
+                // Returning "" rather than null lets the caller test the result and skip the insert.
                 return "";
             }
         }
@@ -88,12 +87,14 @@ namespace WelnoZo.FormFold
                     case OperatorType.Add:
                         {
                             string id = Guid.NewGuid().ToString();
-                            // GetParentID runs while this string is built, so its warning, if any,
-                            // appears before the insert is sent.
+                            // GetParentID runs before this string is built, so its warning, if any,
+                            // appears before the insert is sent, and an empty result stops the save.
+                            string parentId = GetParentID(this.tvMain.SelectedNode);
+                            if (string.IsNullOrEmpty(parentId)) return false;
                             string sql = "Insert into " + tblName
                                 + " (ID,Code,ParentCode,Description) Values ('"
                                 + id + "','" + this.Code.Replace("'", "''")
-                                + "','" + GetParentID(this.tvMain.SelectedNode).Replace("'", "''")
+                                + "','" + parentId.Replace("'", "''")
                                 + "','" + this.PrjName.Replace("'", "''") + "') ";
                             if (!SQL.ExecSql(sql, SQL.ExecType.Add, tblName, "ID='" + id + "' ")) return false;
 
