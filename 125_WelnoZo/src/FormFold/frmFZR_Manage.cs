@@ -105,6 +105,7 @@ namespace WelnoZo.FormFold
                 dlgFZR frm = new dlgFZR(tvMain,ltvMain,smyCode);
                 frm.Code = s1;
                 frm.ShowDialog();
+                frm.Dispose();
                 #endregion
             }
             catch (System.Exception exc)

@@ -152,6 +152,7 @@ namespace WelnoZo.FormFold
                 dlgFZR_JL dlg = new dlgFZR_JL(this.tvMain, this.ltvMain, prefixcode);
                 dlg.Code = nextCode;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {

@@ -75,6 +75,7 @@ namespace WelnoZo.FormFold
                 dlgFZR_KC dialog = new dlgFZR_KC(tvMain, ltvMain,code);
                 dialog.Code = sCode;
                 dialog.ShowDialog();
+                dialog.Dispose();
             }
             catch (Exception ex)
             {

@@ -74,6 +74,7 @@ namespace WelnoZo.FormFold
                 dlgFZR_SG dlg = new dlgFZR_SG(this.tvMain, this.ltvMain, sTopCode);
                 dlg.Code = sCode;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
