@@ -51,7 +51,10 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
 
         protected override void SetLayout()
@@ -65,8 +68,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                frmFZR_Manage ff = new frmFZR_Manage();
-                ff.ShowDialog();
+                using (frmFZR_Manage ff = new frmFZR_Manage())
+                    ff.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)

@@ -40,15 +40,18 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
 
         protected override void btnModify_Click(object sender, EventArgs e)
         {
             try
             {
-                frmFZR_Manage_JL ff = new frmFZR_Manage_JL();
-                ff.ShowDialog();
+                using (frmFZR_Manage_JL ff = new frmFZR_Manage_JL())
+                    ff.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)

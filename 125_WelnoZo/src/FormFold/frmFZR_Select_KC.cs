@@ -46,14 +46,17 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
         protected override void btnModify_Click(object sender, EventArgs e)
         {
             try
             {
-                frmFZR_Manage_KC ff = new frmFZR_Manage_KC();
-                ff.ShowDialog();
+                using (frmFZR_Manage_KC ff = new frmFZR_Manage_KC())
+                    ff.ShowDialog();
                 // Rebuilding both views shows edits made in the maintenance form and clears the
                 // earlier selection.
                 this.LoadTree();
