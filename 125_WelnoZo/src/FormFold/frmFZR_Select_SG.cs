@@ -47,15 +47,20 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
 
         protected override void btnModify_Click(object sender, EventArgs e)
         {
             try
             {
-                frmFZR_Manage_SG ff = new frmFZR_Manage_SG();
-                ff.ShowDialog();
+                using (frmFZR_Manage_SG ff = new frmFZR_Manage_SG())
+                {
+                    ff.ShowDialog();
+                }
                 // The reload clears both views, so the earlier selection is lost.
                 this.LoadTree();
             }
