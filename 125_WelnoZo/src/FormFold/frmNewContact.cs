@@ -456,7 +456,7 @@ namespace WelnoZo.FormFold
                     return false;
                 // Image index 2 and the @CONTANCT flag mark the new node as a section, so opening
                 // the dialog again on it seeds the code lookup above.
-                TreeNode changeNode = ParentNode.Nodes.Add(txtName.Text);
+                TreeNode changeNode = ParentNode != null ? ParentNode.Nodes.Add(txtName.Text) : new TreeNode(txtName.Text);
                 changeNode.ImageIndex = 2;
                 Selection sNew = new Selection();
                 sNew.ID = guid;
