@@ -134,7 +134,7 @@ namespace WelnoZo.FormFold
                     // The new node mirrors the inserted row. Its Selection carries the new ID,
                     // CODE, description and a TypeFlag of @UNIT, @DEPT or @ITEM, and its
                     // ImageIndex is 4, 5 or 6 by level.
-                    node1 = PNode.Nodes.Add(sl.Description);
+                    node1 = PNode != null ? PNode.Nodes.Add(sl.Description) : new TreeNode(sl.Description);
                     node1.ImageIndex = Img;
                     Selection selection = new Selection();
                     selection.ID = ID;
@@ -398,7 +398,7 @@ namespace WelnoZo.FormFold
                 System.Windows.Forms.TreeNode node1 = PNode;
                 if (sl.Code.Length != 8)
                 {
-                    node1 = PNode.Nodes.Add(sl.Description);
+                    node1 = PNode != null ? PNode.Nodes.Add(sl.Description) : new TreeNode(sl.Description);
                     node1.ImageIndex = Img;
                     Selection selection = new Selection();
                     selection.ID = ID;
@@ -566,7 +566,7 @@ namespace WelnoZo.FormFold
                 System.Windows.Forms.TreeNode node1 = PNode;
                 if (sl.Code.Length != 8 && sl.Code.Length != 12 && sl.Code.Length != 16)
                 {
-                    node1 = PNode.Nodes.Add(sl.Description);
+                    node1 = PNode != null ? PNode.Nodes.Add(sl.Description) : new TreeNode(sl.Description);
                     node1.ImageIndex = Img;
                     Selection selection = new Selection();
                     selection.ID = ID;

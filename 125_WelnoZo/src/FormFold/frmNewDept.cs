@@ -103,7 +103,7 @@ namespace WelnoZo.FormFold
                 TreeNode newNode = PNode;
                 if (Item.Code.Length != 8 && Item.Code.Length != 12 )
                 {
-                    newNode = PNode.Nodes.Add(Item.Description);
+                    newNode = PNode != null ? PNode.Nodes.Add(Item.Description) : new TreeNode(Item.Description);
                     newNode.ImageIndex = TypeFlagCD;
                     Selection newSel = new Selection();
                     newSel.ID = NewID;

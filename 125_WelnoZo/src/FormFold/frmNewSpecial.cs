@@ -203,7 +203,7 @@ namespace WelnoZo.FormFold
                     return false;
                 // The tree node is added only after the insert succeeds, tagged with the new ID
                 // and generated code rather than the template's.
-                System.Windows.Forms.TreeNode nd = PNode.Nodes.Add(sel.Description);
+                System.Windows.Forms.TreeNode nd = PNode != null ? PNode.Nodes.Add(sel.Description) : new System.Windows.Forms.TreeNode(sel.Description);
                 nd.ImageIndex = iIM;
                 Cyroto.Client.Selection st1 = new Cyroto.Client.Selection();
                 st1.ID = ID;
