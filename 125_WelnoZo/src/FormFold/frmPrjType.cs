@@ -84,7 +84,7 @@ namespace WelnoZo.FormFold
         }
 
         /// <summary>
-        /// Exceptions here are swallowed without a message, so a failed load leaves the tree empty
+        /// Exceptions here are shown as a warning; a failed load leaves the tree empty
         /// and, because the handler is attached after loading, AfterSelect unsubscribed.
         /// </summary>
         protected virtual void LoadTree()
@@ -104,8 +104,9 @@ namespace WelnoZo.FormFold
                 this.ltvMain.SmallImageList = this.tvMain.ImageList;
                 this.ltvMain.StateImageList = this.tvMain.ImageList;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageEx.WaringMsg(ex.Message);
             }
 
         }
@@ -439,6 +440,8 @@ namespace WelnoZo.FormFold
                 // text.
                 if (!SQL.ExecSql(sql, SQL.ExecType.Modify, tblName, "ID='" + SqlText(sel.ID) + "' "))
                     e.CancelEdit = true;
+                else
+                    sel.Description = e.Label;
             }
             catch (Exception ex)
             {
@@ -470,6 +473,8 @@ namespace WelnoZo.FormFold
                     e.CancelEdit = true;
                     return;
                 }
+
+                sel.Description = e.Label;
 
                 // After the write, the tree child with the same ID gets the new text so both views
                 // agree.
