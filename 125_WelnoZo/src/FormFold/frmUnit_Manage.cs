@@ -110,6 +110,7 @@ namespace WelnoZo.FormFold
                 dlgUnit frm = new dlgUnit(tvMain, ltvMain, sel.Code);
                 frm.Code = s1;
                 frm.ShowDialog();
+                frm.Dispose();
                 #endregion
             }
             catch (System.Exception exc)
@@ -137,24 +138,26 @@ namespace WelnoZo.FormFold
                     if (tvMain.SelectedNode == null)
                         return;
                     sel = (Cyroto.Client.Selection)tvMain.SelectedNode.Tag;
-                    frm = new dlgUnit(tvMain,ltvMain);
-                    frm.Code = sel.Code;
-                    frm.PrjName = sel.Description;
-                    frm.ShowDialog();
-                    if (frm.DialogResult == DialogResult.OK)
+                    using (frm = new dlgUnit(tvMain,ltvMain))
                     {
-                        // The row is matched by ID, so the code and description can both change
-                        // without losing the key.
-                        string sSql = "Update " + tblName + " Set Code='" + SqlText(frm.Code) + "',Description='" + SqlText(frm.PrjName) + "' where ID='" + sel.ID + "' ";
-                        
-                        // The tag and text are refreshed only after the update succeeds, so a
-                        // failed write leaves the screen showing the stored values.
-                        if (SQL.ExecSql(sSql, SQL.ExecType.Modify, tblName, "ID='" + sel.ID + "' "))
+                        frm.Code = sel.Code;
+                        frm.PrjName = sel.Description;
+                        frm.ShowDialog();
+                        if (frm.DialogResult == DialogResult.OK)
                         {
-                            sel.Code = frm.Code;
-                            sel.Description = frm.PrjName;
-                            tvMain.SelectedNode.Tag = sel;
-                            tvMain.SelectedNode.Text = frm.PrjName;
+                            // The row is matched by ID, so the code and description can both change
+                            // without losing the key.
+                            string sSql = "Update " + tblName + " Set Code='" + SqlText(frm.Code) + "',Description='" + SqlText(frm.PrjName) + "' where ID='" + sel.ID + "' ";
+                        
+                            // The tag and text are refreshed only after the update succeeds, so a
+                            // failed write leaves the screen showing the stored values.
+                            if (SQL.ExecSql(sSql, SQL.ExecType.Modify, tblName, "ID='" + sel.ID + "' "))
+                            {
+                                sel.Code = frm.Code;
+                                sel.Description = frm.PrjName;
+                                tvMain.SelectedNode.Tag = sel;
+                                tvMain.SelectedNode.Text = frm.PrjName;
+                            }
                         }
                     }
                 }
@@ -164,32 +167,34 @@ namespace WelnoZo.FormFold
                         return;
                     // Only the first selected item is edited, even when several are selected.
                     sel = (Cyroto.Client.Selection)ltvMain.SelectedItems[0].Tag;
-                    frm = new dlgUnit(tvMain, ltvMain);
-                    frm.Code = sel.Code;
-                    frm.PrjName = sel.Description;
-                    frm.ShowDialog();
-                    if (frm.DialogResult == DialogResult.OK)
+                    using (frm = new dlgUnit(tvMain, ltvMain))
                     {
-                        string sSql = "Update " + tblName + " Set Code='" + SqlText(frm.Code) + "',Description='" + SqlText(frm.PrjName) + "' where ID='" + sel.ID + "' ";
-                        if (SQL.ExecSql(sSql, SQL.ExecType.Modify, tblName, "ID='" + sel.ID + "' "))
+                        frm.Code = sel.Code;
+                        frm.PrjName = sel.Description;
+                        frm.ShowDialog();
+                        if (frm.DialogResult == DialogResult.OK)
                         {
-                            sel.Code = frm.Code;
-                            sel.Description = frm.PrjName;
-
-                            ltvMain.SelectedItems[0].Tag = sel;
-                            ltvMain.SelectedItems[0].Text = frm.PrjName;
-                            ltvMain.SelectedItems[0].SubItems[1].Text = frm.Code;
-                            if (tvMain.SelectedNode == null)
-                                return;
-                            // Children of the selected tree node whose code equals the saved code
-                            // get the new description, which keeps the tree in step with the list.
-                            foreach (System.Windows.Forms.TreeNode nd in tvMain.SelectedNode.Nodes)
+                            string sSql = "Update " + tblName + " Set Code='" + SqlText(frm.Code) + "',Description='" + SqlText(frm.PrjName) + "' where ID='" + sel.ID + "' ";
+                            if (SQL.ExecSql(sSql, SQL.ExecType.Modify, tblName, "ID='" + sel.ID + "' "))
                             {
-                                Cyroto.Client.Selection st = (Cyroto.Client.Selection)nd.Tag;
-                                if (st.Code == frm.Code)
+                                sel.Code = frm.Code;
+                                sel.Description = frm.PrjName;
+
+                                ltvMain.SelectedItems[0].Tag = sel;
+                                ltvMain.SelectedItems[0].Text = frm.PrjName;
+                                ltvMain.SelectedItems[0].SubItems[1].Text = frm.Code;
+                                if (tvMain.SelectedNode == null)
+                                    return;
+                                // Children of the selected tree node whose code equals the saved code
+                                // get the new description, which keeps the tree in step with the list.
+                                foreach (System.Windows.Forms.TreeNode nd in tvMain.SelectedNode.Nodes)
                                 {
-                                    st.Description = frm.PrjName;
-                                    nd.Text = frm.PrjName;
+                                    Cyroto.Client.Selection st = (Cyroto.Client.Selection)nd.Tag;
+                                    if (st.Code == frm.Code)
+                                    {
+                                        st.Description = frm.PrjName;
+                                        nd.Text = frm.PrjName;
+                                    }
                                 }
                             }
                         }
@@ -265,6 +270,8 @@ namespace WelnoZo.FormFold
                     // The list item is removed first; the matching child of the selected tree node
                     // is then found by ID, not code, and removed as well.
                     ltvMain.SelectedItems[0].Remove();
+                    if (tvMain.SelectedNode == null)
+                        return;
                     //在树上删除
                     System.Windows.Forms.TreeNode tn = null;
                     foreach (System.Windows.Forms.TreeNode nd in tvMain.SelectedNode.Nodes)

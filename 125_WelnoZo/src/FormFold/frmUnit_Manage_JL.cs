@@ -54,6 +54,7 @@ namespace WelnoZo.FormFold
                 dlgUnit_JL dlg = new dlgUnit_JL(this.tvMain, this.ltvMain, pSEL.Code);
                 dlg.Code = sCode;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -75,29 +76,31 @@ namespace WelnoZo.FormFold
                     return;
 
                 Selection pSEL = (Selection)(node != null ? node.Tag : item.Tag);
-                dlgUnit_JL dlg = new dlgUnit_JL(this.tvMain, this.ltvMain);
-                dlg.Code = pSEL.Code;
-                dlg.PrjName = pSEL.Description;
-                if (dlg.ShowDialog() != DialogResult.OK)
-                    return;
-                string sSQL = "Update " + this.tblName + " Set Code='" + SQL.Quote(dlg.Code) + "',Description='" + SQL.Quote(dlg.PrjName) + "' where ID='" + SQL.Quote(pSEL.ID) + "' ";
-                if (!SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + SQL.Quote(pSEL.ID) + "' "))
-                    return;
-                pSEL.Code = dlg.Code;
-                pSEL.Description = dlg.PrjName;
-                if (node != null)
+                using (dlgUnit_JL dlg = new dlgUnit_JL(this.tvMain, this.ltvMain))
                 {
-                    node.Text = dlg.PrjName;
-                    return;
-                }
-                item.Text = dlg.PrjName;
-                item.SubItems[1].Text = dlg.Code;
-                // 列表项对应的树节点与它共用同一个Selection
-                if (this.tvMain.SelectedNode == null) return;
-                foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
-                {
-                    if (tn.Tag == pSEL)
-                        tn.Text = dlg.PrjName;
+                    dlg.Code = pSEL.Code;
+                    dlg.PrjName = pSEL.Description;
+                    if (dlg.ShowDialog() != DialogResult.OK)
+                        return;
+                    string sSQL = "Update " + this.tblName + " Set Code='" + SQL.Quote(dlg.Code) + "',Description='" + SQL.Quote(dlg.PrjName) + "' where ID='" + SQL.Quote(pSEL.ID) + "' ";
+                    if (!SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + SQL.Quote(pSEL.ID) + "' "))
+                        return;
+                    pSEL.Code = dlg.Code;
+                    pSEL.Description = dlg.PrjName;
+                    if (node != null)
+                    {
+                        node.Text = dlg.PrjName;
+                        return;
+                    }
+                    item.Text = dlg.PrjName;
+                    item.SubItems[1].Text = dlg.Code;
+                    // 列表项对应的树节点与它共用同一个Selection
+                    if (this.tvMain.SelectedNode == null) return;
+                    foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
+                    {
+                        if (tn.Tag == pSEL)
+                            tn.Text = dlg.PrjName;
+                    }
                 }
             }
             catch (Exception ex)

@@ -73,6 +73,7 @@ namespace WelnoZo.FormFold
                 dlgUnit_SG dlg = new dlgUnit_SG(this.tvMain, this.ltvMain, pSEL.Code);
                 dlg.Code = sCode;
                 dlg.ShowDialog();
+                dlg.Dispose();
             }
             catch (Exception ex)
             {
@@ -112,22 +113,24 @@ namespace WelnoZo.FormFold
                     if (this.tvMain.SelectedNode == null)
                         return;
                     pSEL = (Selection)this.tvMain.SelectedNode.Tag;
-                    dlgUnit_SG dlg = new dlgUnit_SG(this.tvMain, this.ltvMain);
-                    dlg.Code = pSEL.Code;
-                    dlg.PrjName = pSEL.Description;
-                    dlg.ShowDialog();
-                    if (dlg.DialogResult == DialogResult.OK)
+                    using (dlgUnit_SG dlg = new dlgUnit_SG(this.tvMain, this.ltvMain))
                     {
-                        // The row is found by ID, so a changed code still updates the same row.
-                        string sSQL = "Update " + this.tblName + " Set Code='" + SqlText(dlg.Code) + "',Description='" + SqlText(dlg.PrjName) + "' where ID='" + pSEL.ID + "' ";
-                        // The Selection and the node text change only when ExecSql returns true,
-                        // so a failed update leaves the display as it was.
-                        if (SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + pSEL.ID + "' "))
+                        dlg.Code = pSEL.Code;
+                        dlg.PrjName = pSEL.Description;
+                        dlg.ShowDialog();
+                        if (dlg.DialogResult == DialogResult.OK)
                         {
-                            pSEL.Code = dlg.Code;
-                            pSEL.Description = dlg.PrjName;
-                            this.tvMain.SelectedNode.Tag = pSEL;
-                            this.tvMain.SelectedNode.Text = dlg.PrjName;
+                            // The row is found by ID, so a changed code still updates the same row.
+                            string sSQL = "Update " + this.tblName + " Set Code='" + SqlText(dlg.Code) + "',Description='" + SqlText(dlg.PrjName) + "' where ID='" + pSEL.ID + "' ";
+                            // The Selection and the node text change only when ExecSql returns true,
+                            // so a failed update leaves the display as it was.
+                            if (SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + pSEL.ID + "' "))
+                            {
+                                pSEL.Code = dlg.Code;
+                                pSEL.Description = dlg.PrjName;
+                                this.tvMain.SelectedNode.Tag = pSEL;
+                                this.tvMain.SelectedNode.Text = dlg.PrjName;
+                            }
                         }
                     }
                 }
@@ -136,31 +139,33 @@ namespace WelnoZo.FormFold
                     if (this.ltvMain.SelectedItems.Count < 1)
                         return;
                     pSEL = (Selection)this.ltvMain.SelectedItems[0].Tag;
-                    dlgUnit_SG dlg = new dlgUnit_SG(this.tvMain, this.ltvMain);
-                    dlg.Code = pSEL.Code;
-                    dlg.PrjName = pSEL.Description;
-                    dlg.ShowDialog();
-                    if (dlg.DialogResult == DialogResult.OK)
+                    using (dlgUnit_SG dlg = new dlgUnit_SG(this.tvMain, this.ltvMain))
                     {
-                        string sSQL = "Update " + this.tblName + " Set Code='" + SqlText(dlg.Code) + "',Description='" + SqlText(dlg.PrjName) + "' where ID='" + pSEL.ID + "' ";
-                        if (SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + pSEL.ID + "' "))
+                        dlg.Code = pSEL.Code;
+                        dlg.PrjName = pSEL.Description;
+                        dlg.ShowDialog();
+                        if (dlg.DialogResult == DialogResult.OK)
                         {
-                            pSEL.Code = dlg.Code;
-                            pSEL.Description = dlg.PrjName;
-                            this.ltvMain.SelectedItems[0].Tag = pSEL;
-                            this.ltvMain.SelectedItems[0].Text = dlg.PrjName;
-                            this.ltvMain.SelectedItems[0].SubItems[1].Text = dlg.Code;
-                            if (this.tvMain.SelectedNode == null)
-                                return;
-                            // Children of the selected tree node whose Code equals the new code
-                            // take the new name, so tree labels follow an edit made in the list.
-                            foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
+                            string sSQL = "Update " + this.tblName + " Set Code='" + SqlText(dlg.Code) + "',Description='" + SqlText(dlg.PrjName) + "' where ID='" + pSEL.ID + "' ";
+                            if (SQL.ExecSql(sSQL, SQL.ExecType.Modify, this.tblName, "ID='" + pSEL.ID + "' "))
                             {
-                                Selection sel = (Selection)tn.Tag;
-                                if (sel.Code == dlg.Code)
+                                pSEL.Code = dlg.Code;
+                                pSEL.Description = dlg.PrjName;
+                                this.ltvMain.SelectedItems[0].Tag = pSEL;
+                                this.ltvMain.SelectedItems[0].Text = dlg.PrjName;
+                                this.ltvMain.SelectedItems[0].SubItems[1].Text = dlg.Code;
+                                if (this.tvMain.SelectedNode == null)
+                                    return;
+                                // Children of the selected tree node whose Code equals the new code
+                                // take the new name, so tree labels follow an edit made in the list.
+                                foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
                                 {
-                                    sel.Description = dlg.PrjName;
-                                    tn.Text = dlg.PrjName;
+                                    Selection sel = (Selection)tn.Tag;
+                                    if (sel.Code == dlg.Code)
+                                    {
+                                        sel.Description = dlg.PrjName;
+                                        tn.Text = dlg.PrjName;
+                                    }
                                 }
                             }
                         }
