@@ -66,9 +66,11 @@ namespace WelnoZo.FormFold
 
                 // The dialog is handed the tree, the list and the parent code; this method writes
                 // nothing to the database itself.
-                dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain, Node.Code);
-                d.Code = code;
-                d.ShowDialog();
+                using (dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain, Node.Code))
+                {
+                    d.Code = code;
+                    d.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
@@ -84,23 +86,25 @@ namespace WelnoZo.FormFold
                 {
                     if (tvMain.SelectedNode == null) return;
                     Node = (Selection)tvMain.SelectedNode.Tag;
-                    dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain);
-                    d.Code = Node.Code;
-                    d.PrjName = Node.Description;
-                    d.ShowDialog();
-
-                    // Modify makes ExecSql set SCCT to 2 and step SCAP by 0.0001 on the row
-                    // matched by ID.
-                    if (d.DialogResult == DialogResult.OK)
+                    using (dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain))
                     {
-                        String strSql = "Update " + tblName + " Set Code='" + SQL.Quote(d.Code) + "',Description='" + SQL.Quote(d.PrjName) + "' where ID='" + SQL.Quote(Node.ID) + "' ";
+                        d.Code = Node.Code;
+                        d.PrjName = Node.Description;
+                        d.ShowDialog();
 
-                        if (SQL.ExecSql(strSql, SQL.ExecType.Modify, tblName, "ID='" + SQL.Quote(Node.ID) + "' "))
+                        // Modify makes ExecSql set SCCT to 2 and step SCAP by 0.0001 on the row
+                        // matched by ID.
+                        if (d.DialogResult == DialogResult.OK)
                         {
-                            Node.Code = d.Code;
-                            Node.Description = d.PrjName;
-                            tvMain.SelectedNode.Tag = Node;
-                            tvMain.SelectedNode.Text = d.PrjName;
+                            String strSql = "Update " + tblName + " Set Code='" + SQL.Quote(d.Code) + "',Description='" + SQL.Quote(d.PrjName) + "' where ID='" + SQL.Quote(Node.ID) + "' ";
+
+                            if (SQL.ExecSql(strSql, SQL.ExecType.Modify, tblName, "ID='" + SQL.Quote(Node.ID) + "' "))
+                            {
+                                Node.Code = d.Code;
+                                Node.Description = d.PrjName;
+                                tvMain.SelectedNode.Tag = Node;
+                                tvMain.SelectedNode.Text = d.PrjName;
+                            }
                         }
                     }
 
@@ -109,35 +113,37 @@ namespace WelnoZo.FormFold
                 {
                     if (ltvMain.SelectedItems.Count < 1) return;
                     Node = (Selection)ltvMain.SelectedItems[0].Tag;
-                    dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain);
-                    d.Code = Node.Code;
-                    d.PrjName = Node.Description;
-                    d.ShowDialog();
-
-                    if (d.DialogResult == DialogResult.OK)
+                    using (dlgUnit_KC d = new dlgUnit_KC(this.tvMain, this.ltvMain))
                     {
-                        String strSql = "Update " + tblName + " Set Code='" + SQL.Quote(d.Code) + "',Description='" + SQL.Quote(d.PrjName) + "' where ID='" + SQL.Quote(Node.ID) + "' ";
+                        d.Code = Node.Code;
+                        d.PrjName = Node.Description;
+                        d.ShowDialog();
 
-                        if (SQL.ExecSql(strSql, SQL.ExecType.Modify, tblName, "ID='" + SQL.Quote(Node.ID) + "' "))
+                        if (d.DialogResult == DialogResult.OK)
                         {
-                            Node.Code = d.Code;
-                            Node.Description = d.PrjName;
-                            ltvMain.SelectedItems[0].Tag = Node;
-                            ltvMain.SelectedItems[0].Text = d.PrjName;
-                            // SubItems[1] is the code column because SetLayout removed the middle
-                            // column.
-                            ltvMain.SelectedItems[0].SubItems[1].Text = d.Code;
+                            String strSql = "Update " + tblName + " Set Code='" + SQL.Quote(d.Code) + "',Description='" + SQL.Quote(d.PrjName) + "' where ID='" + SQL.Quote(Node.ID) + "' ";
 
-                            if (tvMain.SelectedNode == null) return;
-                            // Tree children of the selected node whose Code equals the saved code
-                            // get the new name, so the tree shows the same text as the list.
-                            foreach (TreeNode nd in tvMain.SelectedNode.Nodes)
+                            if (SQL.ExecSql(strSql, SQL.ExecType.Modify, tblName, "ID='" + SQL.Quote(Node.ID) + "' "))
                             {
-                                Selection chNode = (Selection)nd.Tag;
-                                if (chNode.Code == d.Code)
+                                Node.Code = d.Code;
+                                Node.Description = d.PrjName;
+                                ltvMain.SelectedItems[0].Tag = Node;
+                                ltvMain.SelectedItems[0].Text = d.PrjName;
+                                // SubItems[1] is the code column because SetLayout removed the middle
+                                // column.
+                                ltvMain.SelectedItems[0].SubItems[1].Text = d.Code;
+
+                                if (tvMain.SelectedNode == null) return;
+                                // Tree children of the selected node whose Code equals the saved code
+                                // get the new name, so the tree shows the same text as the list.
+                                foreach (TreeNode nd in tvMain.SelectedNode.Nodes)
                                 {
-                                    chNode.Description = d.PrjName;
-                                    nd.Text = d.PrjName;
+                                    Selection chNode = (Selection)nd.Tag;
+                                    if (chNode.Code == d.Code)
+                                    {
+                                        chNode.Description = d.PrjName;
+                                        nd.Text = d.PrjName;
+                                    }
                                 }
                             }
                         }
@@ -201,6 +207,7 @@ namespace WelnoZo.FormFold
 
                     ltvMain.SelectedItems[0].Remove();
 
+                    if (tvMain.SelectedNode == null) return;
                     TreeNode TvNode = null;
 
                     // The same record may also appear as a child of the selected tree node; it is
