@@ -232,6 +232,8 @@ namespace WelnoZo.FormFold
                     // same ID is found and removed, so both views drop the record; the loop stops
                     // at the first match.
                     this.ltvMain.SelectedItems[0].Remove();
+                    if (this.tvMain.SelectedNode == null)
+                        return;
                     TreeNode del = null;
                     foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
                     {
