@@ -75,8 +75,9 @@ namespace WelnoZo.FormFold
                 if (tvMain.Nodes.Count > 0)
                     tvMain.SelectedNode = tvMain.Nodes[0];
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageEx.WaringMsg(ex.Message);
             }
         }
 
@@ -191,8 +192,10 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                FormFold.frmUnit_Manage dlg = new frmUnit_Manage();
-                dlg.ShowDialog();
+                using (FormFold.frmUnit_Manage dlg = new frmUnit_Manage())
+                {
+                    dlg.ShowDialog();
+                }
                 // The tree is rebuilt after the modal dialog closes, so the list shows entries
                 // changed during maintenance.
                 LoadTree();

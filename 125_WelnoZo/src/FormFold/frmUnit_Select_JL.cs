@@ -39,7 +39,10 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
 
         protected override void SetLayout()
@@ -53,8 +56,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                frmUnit_Manage_JL ff = new frmUnit_Manage_JL();
-                ff.ShowDialog();
+                using (frmUnit_Manage_JL ff = new frmUnit_Manage_JL())
+                    ff.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)
