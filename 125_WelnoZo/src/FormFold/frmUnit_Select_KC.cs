@@ -63,8 +63,9 @@ namespace WelnoZo.FormFold
                 if (tvMain.Nodes.Count > 0 )
                     tvMain.SelectedNode = tvMain.Nodes[0];
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageEx.WaringMsg(ex.Message);
             }
         }
         /// <summary>
@@ -121,8 +122,10 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                FormFold.frmUnit_Manage_KC dlg = new frmUnit_Manage_KC();
-                dlg.ShowDialog();
+                using (FormFold.frmUnit_Manage_KC dlg = new frmUnit_Manage_KC())
+                {
+                    dlg.ShowDialog();
+                }
                 // The reload picks up units changed in the dialog, and selection returns to the
                 // first root.
                 LoadTree();
