@@ -53,7 +53,10 @@ namespace WelnoZo.FormFold
                 if (this.tvMain.Nodes.Count > 0)
                     this.tvMain.SelectedNode = this.tvMain.Nodes[0];
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                MessageEx.WaringMsg(ex.Message);
+            }
         }
 
         protected override void SetLayout()
@@ -103,8 +106,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                frmUnit_Manage_SG ff = new frmUnit_Manage_SG();
-                ff.ShowDialog();
+                using (frmUnit_Manage_SG ff = new frmUnit_Manage_SG())
+                    ff.ShowDialog();
                 // The reload clears both views, so the earlier selection is lost.
                 this.LoadTree();
             }
