@@ -20,7 +20,7 @@ namespace WelnoZo
 
         public static void InfoMsg(string msg)
         {
-            MessageBox.Show(msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            MessageBox.Show(msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 }
