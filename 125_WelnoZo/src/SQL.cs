@@ -60,6 +60,11 @@ End catch";
                 //增加或者修改数据要变更版本号
                 sSql = "Select * from " + TableName + " where " + Condition;
                 DataSet tDs = GetDataSet(sSql);
+                if (tDs == null && eType != ExecType.Delete)
+                {
+                    MessageEx.WaringMsg("版本维护错误!");
+                    return false;
+                }
 
                 // Cleared so that no version update runs when no row is found or the type is
                 // Delete.
