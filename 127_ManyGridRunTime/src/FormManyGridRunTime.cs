@@ -573,7 +573,7 @@ namespace ManyGridRunTime
 
 		/// <summary>
 		/// Looks up the view row by ID and copies its columns into the properties from the first
-		/// returned row. A null result returns early and leaves every property at its previous
+		/// returned row. A null or empty result returns early and leaves every property at its previous
 		/// value.
 		/// </summary>
 		public virtual void LoadView(string ViewID)
@@ -581,7 +581,7 @@ namespace ManyGridRunTime
 			// EscapeSql doubles single quotes, so the ID stays inside the string literal.
 			string sql = "SELECT  *  FROM  SYS_GRIDGRIDVIEW WHERE ID = '"+EscapeSql(ViewID)+"'";
 			DataTable _dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","GetDataTable",new object[]{sql}) as DataTable;;
-			if (_dt == null)
+			if (_dt == null || _dt.Rows.Count == 0)
 				return;
 
 			InputTager = _dt.Rows[0]["INPUTTAGER"].ToString();
@@ -630,6 +630,7 @@ namespace ManyGridRunTime
 				string Condition = " "+ _sldlg.ConditonStr;
 				gridControl.SetValues(SelectMainValue(Condition));
 			}
+			_sldlg.Dispose();
 		}
 
 		public DataSet SelectMainValue(string Condition)
@@ -853,7 +854,8 @@ namespace ManyGridRunTime
 				ViewID = args[0].ToString();
 				string sql = "select description from SYS_GRIDGRIDVIEW where id = '" + EscapeSql(args[0].ToString()) + "'";
 				object description = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{sql});
-				this.Text = description.ToString();
+				if (description != null)
+					this.Text = description.ToString();
 			}
 			this.Show();
 		}
@@ -865,7 +867,8 @@ namespace ManyGridRunTime
 		{
 			string sql = "select description from SYS_GRIDGRIDVIEW where id = '" + EscapeSql(ViewID) + "'";
 			object description = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{sql});
-			this.Text = description.ToString();
+			if (description != null)
+				this.Text = description.ToString();
 		}
 		#region 回车键响应
 		/// <summary>
@@ -925,6 +928,8 @@ namespace ManyGridRunTime
 					System.Data.DataTable table = gc.Grid_Control.DataSource as System.Data.DataTable;
 					string tableName = gc.TableName;
 					string rel= GetRelValue(tableName);
+					if (rel == string.Empty)
+						return;
 					string cols = tableName +"."+ rel.Split(':')[1].Trim();
 					string parValue = rel.Split(':')[0].Trim();
 					// For table ITEMS and rel "A01:ORDERCODE", the condition is " ITEMS.ORDERCODE
@@ -988,6 +993,8 @@ namespace ManyGridRunTime
 					System.Data.DataTable table = gc.Grid_Control.DataSource as System.Data.DataTable;
 					string tableName = gc.TableName;
 					string rel= GetRelValue(tableName);
+					if (rel == string.Empty)
+						return;
 					string cols = tableName +"."+ rel.Split(':')[1].Trim();
 					string parValue = rel.Split(':')[0].Trim();
 					string conditionStr;
@@ -1163,7 +1170,7 @@ namespace ManyGridRunTime
 			TableMenuItem.Text = "单据显示";
 			TableMenuItem.Click +=new EventHandler(TableMenuItem_Click);
 			DisplayToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-																										  CardMenuItem,CardMenuItem,
+																										  CardMenuItem,GridMenuItem,
 																										  TableMenuItem});
 			DisplayToolStripMenuItem.Name ="DisplayToolStripMenuItem";
 			DisplayToolStripMenuItem.Size = new System.Drawing.Size(41, 20);
