@@ -169,6 +169,10 @@ namespace FennoNex
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.Cancel)
+            {
+                return;
+            }
             try
             {
                 this.NotCheclClosing = true;
@@ -718,7 +722,9 @@ namespace FennoNex
                         }
                     }
                     catch
-                    { }
+                    {
+                        MessageBox.Show("请检查你的网络配置情况,确保可以正常上网\r\n若配置正常,请与软件发布商联系", "测试网络");
+                    }
                 }
             }
             if (_tag == "@BUY")
@@ -865,7 +871,9 @@ namespace FennoNex
 
                 }
                 catch
-                { }
+                {
+                    MessageBox.Show("请检查你的网络配置情况,确保可以正常上网\r\n若配置正常,请与软件发布商联系", "测试网络");
+                }
             }
         }
         /// <summary>
@@ -1001,6 +1009,14 @@ namespace FennoNex
             dockManager.SaveAsXml(_Path);
             if (MessageBox.Show("确定要退出系统?", "退出", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
+                FormClosingEventArgs fe = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                MainForm_FormClosing(this, fe);
+                if (fe.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                this.FormClosing -= new FormClosingEventHandler(MainForm_FormClosing);
                 AppExitForm f = new AppExitForm();
                 f.ShowDialog();
                 System.Diagnostics.Process[] procs = System.Diagnostics.Process.GetProcesses();
@@ -1942,7 +1958,7 @@ namespace FennoNex
                     for (int j = 0; j < cw.Contents.Count; j++)
                     {
                         BaseDocument doc1 = cw.Contents[j] as BaseDocument;
-                        if (doc1 != null && string.Compare(doc1.Description, Key) == 0)
+                        if (doc1 != null && string.Compare(doc1.Key, Key) == 0)
                         {
                             bool b = doc1.HideOnClose;
                             doc1.HideOnClose = false;
