@@ -2522,12 +2522,13 @@ namespace Cyroto.Norm.UniversalNorm
                 string ShortCutName = DataSetCoder.GetProperty(dataset, 0, "NAME", "SHORTCUTNAME", "VALUE").ToString();
                 this.textBox_ShorCutName.Text = ShortCutName;
                 ShortCutName = DataSetCoder.GetProperty(dataset, 0, "NAME", "ICON", "VALUE").ToString();
-                // The Base64 icon is decoded and written to a temporary file, because
-                // ExtractAssociatedIcon takes a file path.
+                // The Base64 icon is decoded and written to a temporary file, because the Icon
+                // constructor takes a file path; an empty value (no icon) keeps the file's
+                // associated icon.
                 byte[] b = Convert.FromBase64String(ShortCutName);
                 string c = Path.GetTempFileName();
                 FileIO.WriteFile(b, c);
-                this.AssIcon = Icon.ExtractAssociatedIcon(c);
+                this.AssIcon = b.Length > 0 ? new Icon(c) : Icon.ExtractAssociatedIcon(c);
                 File.Delete(c);
                 pictureBox_ICO.Invalidate();
                 #endregion

@@ -232,11 +232,21 @@ namespace Cyroto.Norm.ExcuteDataBase
                 // are written.
                 byte[] IconBytes = Convert.FromBase64String(ICONBASE64);
                 // GetTempFileName creates a uniquely named empty file in the user's temp folder.
-                // WriteFile puts the decoded bytes into it so ExtractAssociatedIcon has a path to
-                // read.
+                // WriteFile puts the decoded bytes into it so the Icon constructor has a path to
+                // read. The file is removed once the icon has been loaded.
                 string TempFile =System.IO.Path.GetTempFileName();
-                FileIO.WriteFile(IconBytes, TempFile);
-                Icon AppICon = Icon.ExtractAssociatedIcon(TempFile);
+                Icon AppICon;
+                try
+                {
+                    FileIO.WriteFile(IconBytes, TempFile);
+                    // An empty ICON value (no icon chosen in the wizard) has no icon to load, so
+                    // the temp file's associated icon is taken, as before.
+                    AppICon = IconBytes.Length > 0 ? new Icon(TempFile) : Icon.ExtractAssociatedIcon(TempFile);
+                }
+                finally
+                {
+                    System.IO.File.Delete(TempFile);
+                }
                 // The same Icon object becomes both the GCZL application icon and the default
                 // icon.
                 ClientConfig.SetAppIcon("GCZL", AppICon);
