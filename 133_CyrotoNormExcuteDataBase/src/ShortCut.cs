@@ -1,7 +1,7 @@
 /*
  * Writes the embedded ShortCutAss.SHORTCUT bytes to a GUID-named .exe in the temp folder and runs
  * it hidden with the target, a GUID name, the target's folder and the icon. It then copies the
- * temp .lnk to CreateToForlder as ShortCutName. Fixed 500 ms sleeps are the only waits.
+ * temp .lnk to CreateToForlder as ShortCutName. It waits for the helper process to exit before checking.
  */
 using System;
 using System.IO;
@@ -60,8 +60,12 @@ namespace Cyroto.Norm.ExcuteDataBase
                 processStar.WindowStyle = ProcessWindowStyle.Hidden;
                 //启动进程
                 Process p = Process.Start(processStar);
-                // The process is not waited on; if no .lnk exists after half a second, the failure
+                // The process is waited on; if no .lnk exists after it exits, the failure
                 // message is shown.
+                if (p != null)
+                {
+                    p.WaitForExit();
+                }
                 Thread.Sleep(500);
                 //判断快捷方式文件是否存在
                 if (File.Exists(tmpFile1))
@@ -80,9 +84,9 @@ namespace Cyroto.Norm.ExcuteDataBase
                 else
                 {
                     MessageBox.Show("创建图标失败！");
+                    return false;
                 }
-                // True is returned whether or not the shortcut was copied; only an exception
-                // yields false.
+                // True is returned only when the shortcut was copied.
                 return true;
             }
             catch
