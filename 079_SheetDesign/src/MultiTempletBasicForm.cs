@@ -1635,7 +1635,8 @@ namespace SheetDesign
 
         /// <summary>
         /// Returns None without asking when nothing is unsaved. Otherwise it returns the user's
-        /// Yes, No or Cancel, and on Yes it runs ToolBarSaveMethod before returning.
+        /// Yes, No or Cancel, and on Yes it runs ToolBarSaveMethod before returning; a failed or
+        /// cancelled save returns Cancel.
         /// </summary>
         protected DialogResult AlterSave()
         {
@@ -1646,6 +1647,7 @@ namespace SheetDesign
                 if (flage == DialogResult.Yes)
                 {
                     ToolBarSaveMethod();
+                    if (!_isSave) return DialogResult.Cancel;
                 }
                 return flage;
             }

@@ -345,8 +345,8 @@ namespace SheetDesign
 			
 			//判断是否要保存以前的数据
 			DialogResult dlgRsult = this.AlterSave();
-			// AlterSave returns Cancel only when the user cancels the prompt. Yes (after saving),
-			// No, and None (nothing unsaved) all go on to load the chosen sheet.
+			// AlterSave returns Cancel when the user cancels the prompt or the save. Yes (after
+			// saving), No, and None (nothing unsaved) all go on to load the chosen sheet.
 			if(dlgRsult == DialogResult.Cancel)
 			{
 			}
@@ -984,7 +984,7 @@ namespace SheetDesign
 		protected DialogResult AlterSave()
 		{
 			// Returns None when nothing is unsaved, otherwise the user's answer. On Yes the save
-			// runs first and Yes is returned whatever its outcome; callers stop only on Cancel.
+			// runs first; a failed or cancelled save returns Cancel, so callers keep the sheet.
 			if( !_isSave)
 			{
 				DialogResult dlg = MessageBox.Show("是否保存对当前文档的更改？", this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -992,6 +992,7 @@ namespace SheetDesign
 				if(dlg == DialogResult.Yes)
 				{
 					ToolBarSaveMethod();
+					if(!_isSave) return DialogResult.Cancel;
 				}
 
 				return dlg;

@@ -96,6 +96,7 @@ namespace DataCollect
             // coordinates. A cell with no note has no index 1 here.
             string opr = Cell.Cell.ActiveSheet.ActiveCell.Note;
             int x, y;
+            if (string.IsNullOrEmpty(opr)) return;
             string[] msgStr = opr.Split('(', ')');
             string m_opr = msgStr[0];
             string[] idxs = msgStr[1].Split(':');
@@ -134,9 +135,9 @@ namespace DataCollect
             frmselect.selectChange += new SelectedDataEventHandler(frmselect_selectChange);
             frmselect.ShowDialog();
             }
-            // The source form expression is read once and cached. It is not reset by New or by
-            // opening another design, so it stays from the first form read.
-            if (sheetExpression == null) GetSheetExpression();
+            // The source form expression is read again each time, so it always matches the
+            // form currently chosen.
+            sheetExpression = null; GetSheetExpression();
             FrmSheet frmSheet = new FrmSheet(sheetExpression);
             frmSheet.SelectCell += new SelectCellEventHandler(frmSheet_SelectCell);
             frmSheet.ShowDialog();
@@ -292,6 +293,7 @@ namespace DataCollect
                 // All selection state is cleared so the next design needs a new form picked from
                 // the right tree.
                 base.Cell.New();//清空
+                xmlDoc = null;
                 cureentID = null;
                 TmpID = null;
                 SheetID = null;
@@ -329,8 +331,8 @@ namespace DataCollect
             {
                 string strSql = "select sheetID,TmpID,DATAIDS,EXPRESSION from BIZ_CDR_DATARPT where ID='" + Escape(node.Code) + "'";
                 DataTable OneRecord = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql }) as DataTable;
-                // An empty result is not checked here, so Rows[0] expects the record to exist.
-                if (OneRecord == null)
+                // An empty result means the record no longer exists, so nothing is loaded.
+                if (OneRecord == null || OneRecord.Rows.Count == 0)
                     return;
 
                 // Loading CellData restores the sheet Tag, which is then read as the calculation
@@ -340,8 +342,8 @@ namespace DataCollect
                 TmpID = OneRecord.Rows[0]["TmpID"].ToString();
                 SelectData = OneRecord.Rows[0]["DATAIDS"].ToString();
                 string xml = Cell.Cell.ActiveSheet.Tag as string;
-                // When the Tag is empty, xmlDoc keeps the previous design's document; CheckXmlDoc
-                // only rebuilds it when it is empty.
+                // When the Tag is empty, xmlDoc is cleared so CheckXmlDoc builds a fresh one.
+                xmlDoc = null;
                 if (!string.IsNullOrEmpty(xml))
                 {
                     xmlDoc = new XmlDocument();
@@ -402,8 +404,10 @@ namespace DataCollect
             if (dt2 == null || dt2.Rows.Count == 0)
             { return; }
 
-            // Children are added on every selection, without checking for existing ones, so
-            // selecting the same node again adds them again.
+            // Children are added only on the first selection; later selections keep the existing
+            // ones.
+            if (base.ClickNode.Nodes.Count > 0)
+                return;
             foreach (DataRow row in dt2.Rows)
             {
                 Selection childnode = new Selection();
@@ -480,9 +484,9 @@ namespace DataCollect
                 DialogResult result = MessageBox.Show("是否保存对当前文档的更改？", this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                     // A failed or cancelled save still returns Yes, so the caller goes on and the
-                     // unsaved changes are lost.
+                     // A failed or cancelled save returns Cancel, so the caller keeps the design.
                      ToolBarSaveMethod();
+                     if (!_isSave) return DialogResult.Cancel;
                 }
                 return result;
             }
