@@ -257,16 +257,17 @@ namespace MireRia
             XmlNodeList nodes = xmldoc.GetElementsByTagName("ENDRECEIVER");
             if (nodes != null && nodes.Count > 0)
             {
+                XmlDocument receiverdoc = new XmlDocument();
                 try
                 {
-                    xmldoc.LoadXml(ReceiverXML);
+                    receiverdoc.LoadXml(ReceiverXML);
                 }
                 catch (XmlException xe)
                 {
                     throw new XmlException("BizChatForm.AppendReceiverXML加载MessageXml参数时出错！", xe);
                 }
-                XmlNode newreciever = xmldoc.DocumentElement;
-                rootm.InsertAfter(nodes[0], newreciever);
+                XmlNode newreciever = xmldoc.ImportNode(receiverdoc.DocumentElement, true);
+                nodes[0].ParentNode.InsertAfter(newreciever, nodes[0]);
             }
             return rootm.OuterXml;
         }
@@ -466,7 +467,7 @@ namespace MireRia
             {
                 string[] identity = Spliter.SplitString(Indentity, "_");
                 string xml1 = GetAuthActor(identity[0], identity[1]);
-                AppendReceiverXML(message, xml1);
+                message = AppendReceiverXML(message, xml1);
                 string[] receiver = Spliter.SplitString(ReceiverString, "_");
                 string xml2 = GetAuthActor(receiver[0], receiver[1]);
                 SendMessage(xml2, message);
@@ -487,7 +488,7 @@ namespace MireRia
             {
                 string[] identity = Spliter.SplitString(Indentity, "_");
                 string xml1 = GetAuthActor(identity[0], identity[1]);
-                AppendReceiverXML(message, xml1);
+                message = AppendReceiverXML(message, xml1);
                 string[] receiver = Spliter.SplitString(ReceiverString, "_");
                 string xml2 = GetAuthActor(receiver[0], receiver[1]);
                 SendMessage(xml2, message);
@@ -543,11 +544,12 @@ namespace MireRia
             {
                 switch (s.TypeFlag)
                 {
+                    case "@TOPNODE":
                     case "@DEP":
                     case "@POSITION":
                     case "@ROLE":
                     case "@USER":
-                        SearchFlagOfNode(node, s.TypeFlag);
+                        SearchFlagOfNode(node, "@USER");
                         break;
                 }
             }
@@ -731,7 +733,7 @@ namespace MireRia
                             }
                         }
                         //处理信息附件
-                        if (contents[i].Attachments.Length > 0)
+                        if (contents[i].Attachments != null && contents[i].Attachments.Length > 0)
                         {
                             for (int j = 0; j < contents[i].Attachments.Length; j++)
                             {
@@ -748,6 +750,8 @@ namespace MireRia
                                         string[] pics = picfilename.Split(':');
                                         string fileNameImag = GetAvilableFileName(FacePath, pics[0]);
                                         img.Save(fileNameImag);
+                                        img.Dispose();
+                                        ms.Dispose();
                                         if (int.Parse(pics[1]) >= 0)
                                             message = message.Replace(contents[i].Attachments[j].FileName, fileNameImag);
                                         break;
@@ -957,12 +961,16 @@ namespace MireRia
                     Indentity = Spliter.SplitString(dlg.cBoxJobs.SelectedItem.ToString(), "(", ")")[0];
                     dlg.Close();
                 }
+                else
+                {
+                    return;
+                }
                 SendTextBox.Focus();
                 Application.DoEvents();
                 InstanceContext site = new InstanceContext(this);
                 proxy = new ChatProxy(site, new NetTcpBindinger(), new EndpointAddress("net.tcp://localhost:22222/chatservice"));
-                IAsyncResult iar = proxy.BeginJoin(Indentity, new AsyncCallback(OnEndJoin), null);
                 pwDlg = new PleaseWaitDialog();
+                pwDlg.Shown += delegate { IAsyncResult iar = proxy.BeginJoin(Indentity, new AsyncCallback(OnEndJoin), null); };
                 pwDlg.ShowDialog();
             }
             else if (e.ClickedItem.Equals(menuLogout))
