@@ -161,8 +161,11 @@ namespace Cyroto.Client.PsnBaseinfo
 					MessageBoxButtons.YesNo, MessageBoxIcon.Warning,MessageBoxDefaultButton.Button2);
 				if ( result == DialogResult.Yes )
 				{
-					object[] parms2 = new object[1]{pcode};
-					object retVal2  = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","DeleAllPSNName",parms2);
+					foreach (DataRow row in rowData)
+					{
+						object[] parms2 = new object[1]{row["CODE"].ToString()};
+						object retVal2  = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","DeleAllPSNName",parms2);
+					}
 				}
 			}
 			//更新下总数，可以实时刷新状态栏中的统计项目
