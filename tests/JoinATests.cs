@@ -2,12 +2,14 @@
  * The list screens that derive from the tree list window (119) on the local service over a copy of
  * the template database: the table relation (121) and staff (129) screens add their own toolbar
  * buttons, and the formula (047) and default value (122) dictionaries are built on their tables, with
- * the cached dictionary tables empty.
+ * the cached dictionary tables empty; the lists' cell editor (119's GridEditor) checks a cell when it
+ * is left.
  */
 using System;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
+using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Common.ContextCache;
 using Cyroto.Services;
 using Xunit;
@@ -77,6 +79,49 @@ namespace Cyroto.Tests
             Assert.Equal("SYS_COLDFT", form.TableName);
             Assert.Equal("默认值字典", form.Text);
             form.Dispose();
+        }
+
+        /// <summary>
+        /// 邮政编码 typed a key at a time into a grid cell (1234567, a digit too many), then the next row
+        /// chosen
+        /// </summary>
+        [Fact]
+        public void GridEditorChecksAPostcodeOnceWhenItsCellIsLeft()
+        {
+            DataTable table = new DataTable("T");
+            table.Columns.Add("CODE");
+            table.Rows.Add("");
+            table.Rows.Add("");
+            Form form = new Form();
+            IS.VELVETO.WinUI.DataExpress.Grid.GridControl grid = new IS.VELVETO.WinUI.DataExpress.Grid.GridControl();
+            grid.Dock = DockStyle.Fill;
+            form.Controls.Add(grid);
+            grid.DataSource = table;
+            GridEditor editor = new GridEditor();
+            editor.ValidateType = ValidateTypeEnum.邮政编码;
+            ((IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)grid.MainView).Columns["CODE"].ColumnEdit = editor;
+            try
+            {
+                form.Show();
+                DataGridView cells = (DataGridView)Field(grid, "Grid");
+                cells.Focus();
+                cells.CurrentCell = cells.Rows[0].Cells["CODE"];
+                cells.BeginEdit(true);
+                Application.DoEvents();
+                string[] messages = ReportTests.ClosingMessages(delegate
+                {
+                    foreach (char key in "1234567")
+                        ((IS.VELVETO.WinUI.DataExpress.Editors.TextEdit)cells.EditingControl).SelectedText = key.ToString();
+                    cells.CurrentCell = cells.Rows[1].Cells["CODE"];
+                    Application.DoEvents();
+                }).ToArray();
+
+                Assert.Equal(new[] { "邮政编码格式不正确!" }, messages);
+            }
+            finally
+            {
+                form.Dispose();
+            }
         }
     }
 }

@@ -2,7 +2,8 @@
  * The run-time main window that the start opens (361 on 131) and the programs started beside it:
  * the module lists show the start page's modules and draw a chosen module's flow on the start page;
  * the layout items of 窗口 save and restore the panes of the activated screen; 消息客户端 opens the
- * chat window; the About box, the advertising window and the updater work from the shipped settings;
+ * chat window; closing the main window asks about a screen's unsaved data before the exit dialog;
+ * the About box, the advertising window and the updater work from the shipped settings;
  * 061's department list and 薪资基础数据 open on the shipped database.
  */
 using System;
@@ -192,6 +193,68 @@ namespace Cyroto.Tests
                 Assert.Equal("panGrid", cell.Parent.Name);
                 Assert.NotEmpty(((Cyroto.Client.BizUI.UIBase.DockBase)screen).MyMenuStrip.Items);
                 screen.Dispose();
+            });
+        }
+
+        /// <summary>
+        /// 运行动作，其间弹出的消息框按文字作答（返回其文字），别的模态窗口记下类名后关掉
+        /// </summary>
+        internal static List<string> Answering(Func<string, DialogResult> Answer, MethodInvoker action)
+        {
+            List<string> shown = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                List<Form> forms = new List<Form>();
+                foreach (Form f in Application.OpenForms)
+                    if (f.Visible && f.Modal) forms.Add(f);
+                foreach (Form f in forms)
+                {
+                    System.Reflection.FieldInfo text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    shown.Add(text == null ? f.GetType().Name : (string)text.GetValue(f));
+                    if (text == null)
+                        f.Close();
+                    else
+                        f.DialogResult = Answer((string)text.GetValue(f));
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+                Application.DoEvents();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return shown;
+        }
+
+        /// <summary>
+        /// 关闭主窗口：确认退出后在未保存数据的提示上取消，主窗口留着，退出对话框不出现，提示只问一次
+        /// </summary>
+        [Fact]
+        public void ExitCancelledAtUnsavedDataKeepsTheWindowWithoutTheExitDialog()
+        {
+            WithMainWindow(delegate(Client.RunTimeUI.MainForm main)
+            {
+                // 指标平台菜单打开的录入表设计，有未保存的修改
+                ControlStandard screen = (ControlStandard)Agent.OpenRuntime("a41d7c30-0000-4000-8000-000000000022", false);
+                screen.Show();
+                Application.DoEvents();
+                System.Reflection.FieldInfo dirty = typeof(Cyroto.Norm.UniversalNorm.InputDesigner).GetField("Dirty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                dirty.SetValue(screen, true);
+                List<string> shown = Answering(delegate(string text)
+                {
+                    return text.StartsWith("确定要退出系统") ? DialogResult.Yes : DialogResult.Cancel;
+                }, main.Close);
+                dirty.SetValue(screen, false);
+                Assert.Equal(2, shown.Count);
+                Assert.StartsWith("确定要退出系统", shown[0]);
+                Assert.StartsWith("数据已经变化", shown[1]);
+                Assert.True(main.Visible);
             });
         }
 

@@ -3,7 +3,8 @@
  * SYS_SOLFORDERTYPE rows) docks DataInputRuntime, which lists the designed views; the deployment wizard
  * (SetupWizard) files a design dragged from its resource tree (SYS_NORM_SETUP) with the run-time flag of its view
  * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak, on its default database
- * type (SQL2005) too, and moves a folder with its design keeping the design's ID and the folder's order;
+ * type (SQL2005) too, moves a folder with its design keeping the design's ID and the folder's order, and reads
+ * back the icon its settings hold;
  * 指标设计 files a field type dropped on an indicator set as a column under it; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
@@ -199,6 +200,27 @@ namespace Cyroto.Tests
             Assert.True(new DnsFile().UnPackage(Path.Combine(dir, "Nr.bak"), unpacked) > 0);
             DataSet config = DataSetCoder.DecryAndDecompreeDataSetFromFile(Path.Combine(Path.Combine(Path.Combine(unpacked, "system"), "MainConfig"), "MainConfig.cfg"));
             Assert.Equal("mssqlserver2k5", DataSetCoder.GetProperty(config, 0, "name", "DataBaseType", "value"));
+        }
+
+        [Fact]
+        public void TheWizardReadsBackTheIconItsSettingsHold()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            SetupWizard wizard = new SetupWizard();
+            wizard.Show();
+            try
+            {
+                Application.DoEvents();
+                FieldInfo icon = typeof(SetupWizard).GetField("AssIcon", BindingFlags.NonPublic | BindingFlags.Instance);
+                icon.SetValue(wizard, Icon.FromHandle(new Bitmap(16, 16).GetHicon()));
+                wizard.Mark = wizard.Mark;
+                Assert.Equal(16, ((Icon)icon.GetValue(wizard)).Width);
+            }
+            finally
+            {
+                wizard.Close();
+            }
         }
 
         private static void DropOn(SetupWizard Wizard, TreeView Nav, TreeNode Dragged, TreeNode Target)

@@ -196,6 +196,70 @@ namespace Cyroto.Tests
             }
         }
 
+        [Fact]
+        public void LogOnCancelledStaysOffAndAWhisperReachesATickedDepartment()
+        {
+            ClientLoginInfos.ClientLoginInfo.LocalStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            Assert.True(Agent.LoginProcess("GCZL", "admin", "", false, Cyroto.ClientConfig.SetHttpUrl("GCZL")));
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            // 部门、岗位、其下的角色与两个用户
+            DACClient.ExcuteCommand("insert into BIZ_DEP_BASEINFO (ID, CODE, NAME) values ('r4d2', 'R5', '质检部')");
+            DACClient.ExcuteCommand("insert into BIZ_DEP_POSITION (ID, POSTCODE, NAME, TODEP) values ('r4p2', 'R501', '质检员', 'R5')");
+            DACClient.ExcuteCommand("insert into SYS_ROLES (ID, ROLECODE, ROLENAME, OFPOST) values ('r4r2', 'R5R', '质检', 'R501')");
+            DACClient.ExcuteCommand("insert into SYS_USERS (ID, USERNAME, TRUENAME, USERROLE) values ('r4u1', 'R5A', 'R5A', 'R5R')");
+            DACClient.ExcuteCommand("insert into SYS_USERS (ID, USERNAME, TRUENAME, USERROLE) values ('r4u2', 'R5B', 'R5B', 'R5R')");
+            MireRia.BizChatForm formA = new MireRia.BizChatForm();
+            MireRia.BizChatForm formB = new MireRia.BizChatForm();
+            MethodInfo clicked = typeof(MireRia.ChatControl).GetMethod("ChatMenus_ItemClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+            MireRia.ChatControl a = null, b = null;
+            try
+            {
+                formA.Show();
+                formB.Show();
+                Application.DoEvents();
+                a = (MireRia.ChatControl)Field(formA, "chatControl");
+                b = (MireRia.ChatControl)Field(formB, "chatControl");
+
+                // 登录对话框中按“取消”：不连接
+                ToolStripItem logon = (ToolStripItem)Field(b, "menuLogon");
+                ReportTests.ClosingMessages(delegate
+                {
+                    clicked.Invoke(b, new object[] { null, new ToolStripItemClickedEventArgs(logon) });
+                }, delegate(Form form)
+                {
+                    if (form is MireRia.NickDialog) form.DialogResult = DialogResult.Cancel;
+                    else form.Close();
+                });
+                Assert.Null(Field(b, "proxy"));
+                Assert.True(logon.Enabled);
+
+                // B 勾选部门私聊（唯一的部门：单击时根节点随之勾上），部门中的 A 收到
+                Join(a, "@USER_R5A");
+                Join(b, "@USER_R5B");
+                TreeNode dep = ((TreeView)Field(b, "AUTHOBJ")).Nodes[0].Nodes[0];
+                dep.Checked = dep.Parent.Checked = true;
+                ReportTests.ClosingMessages(delegate { Say(b, "to the department"); });
+                TextBox shownA = Box((Control)Field(a, "ContentViewTextBox"));
+                Pump(delegate { return Shows(shownA, "to the department"); });
+                Assert.True(Shows(shownA, "to the department"), shownA.Text);
+            }
+            finally
+            {
+                foreach (MireRia.ChatControl chat in new MireRia.ChatControl[] { b, a })
+                    if (chat != null && Field(chat, "proxy") != null)
+                        ReportTests.ClosingMessages(delegate
+                        {
+                            clicked.Invoke(chat, new object[] { null, new ToolStripItemClickedEventArgs((ToolStripItem)Field(chat, "menuLogout")) });
+                        });
+                formB.Close();
+                formA.Close();
+                DACClient.ExcuteCommand("delete from SYS_USERS where ID in ('r4u1', 'r4u2')");
+                DACClient.ExcuteCommand("delete from SYS_ROLES where ID = 'r4r2'");
+                DACClient.ExcuteCommand("delete from BIZ_DEP_POSITION where ID = 'r4p2'");
+                DACClient.ExcuteCommand("delete from BIZ_DEP_BASEINFO where ID = 'r4d2'");
+            }
+        }
+
         /// <summary>
         /// 打开工程数据清单（系统设计菜单的 SYS_SOLCONTENT 项），发出菜单命令，返回传输窗口列出的结果
         /// </summary>

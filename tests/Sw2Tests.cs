@@ -3,7 +3,10 @@
  * through the screen the start page opens, on a copy of the template database in local-service mode.
  */
 using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using SheetDesign;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUIS.Dialogs;
 using Xunit;
@@ -70,6 +73,71 @@ namespace Cyroto.Tests
                     dialog.btnOk_Click(null, EventArgs.Empty);
                 }));
                 Assert.Equal("月汇总", Rows("select NAME from BIZ_CDR_DATARPT").Rows[0]["NAME"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Runs action while each message box it shows is answered with Button and each save dialog is cancelled.
+        /// </summary>
+        private static void Answering(string Button, MethodInvoker action)
+        {
+            Timer answer = new Timer();
+            answer.Interval = 200;
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == (f is DlgSaveBasic ? "取消(&C)" : Button)).ToList()) b.PerformClick();
+            };
+            answer.Start();
+            try { action(); }
+            finally { answer.Stop(); }
+        }
+
+        [Fact]
+        public void DataCollectKeepsADesignWhoseSaveIsCancelledAndStartsANewOneWithoutItsCalculations()
+        {
+            UseLocalServer();
+            LayoutBase screen = (LayoutBase)CallBiz("55C3C4D4-BBBC-4812-BC24-4ECE797001FA");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                // 删除统计 on a cell with no calculation does nothing
+                Call(screen, "RemoveComputeMenuItem_Click", null, EventArgs.Empty);
+                Type args = screen.GetType().Assembly.GetType("DataCollect.SelectCellEventArgs");
+                Call(screen, "frmSheet_SelectCell", null, Activator.CreateInstance(args, "SUM", 1, 1));
+                Answering("Yes", delegate { Call(screen, "ToolBarNewMethod"); });
+                Assert.Equal("SUM(1:1)", screen.Cell.Cell.ActiveSheet.ActiveCell.Note);
+                Answering("No", delegate { Call(screen, "ToolBarNewMethod"); });
+                Call(screen, "frmSheet_SelectCell", null, Activator.CreateInstance(args, "MAX", 2, 2));
+                Assert.Equal(1, Regex.Matches((string)screen.Cell.Cell.ActiveSheet.Tag, "<Comput>").Count);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DataCollectListsAModesFormsOnceWhenTheModeIsSelectedAgain()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_CDR_PRJSHEET (ID, CODE, MODE) values ('DS1', '0001', '月报表')");
+            Sql("insert into BIZ_CDR_PRJMODE (ID, CODE, MODE, SHEETID) values ('DM1', '0001', '月报模板', 'DS1')");
+            LayoutBase screen = (LayoutBase)CallBiz("55C3C4D4-BBBC-4812-BC24-4ECE797001FA");
+            try
+            {
+                screen.Show();
+                Application.DoEvents();
+                TreeNode mode = Find(screen.TreeViewRight.Nodes, "月报模板");
+                // 用户点选两次（代码选中会重载节点）
+                for (int i = 0; i < 2; i++)
+                    Call(screen, "TreeViewRight_AfterSelect", screen.TreeViewRight, new TreeViewEventArgs(mode, TreeViewAction.ByMouse));
+                Assert.Equal(1, mode.Nodes.Count);
             }
             finally
             {

@@ -2,10 +2,12 @@
  * The railway project manager (125, WelnoZo): the property panels of the project tree show the
  * record of the node they are given (the project panel writes the chainage as K…+… with the range
  * and the length), a unit picker finds a combo item by code, and a person dialog files the new
- * person under the nearest unit above the selected node. Run on a copy of the template database,
+ * person under the nearest unit above the selected node; the unit maintenance screen deletes a listed unit
+ * without an error while no tree node is selected. Run on a copy of the template database,
  * with the columns the panels read added to the railway tables.
  */
 using System;
+using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Cyroto.Client;
@@ -143,6 +145,46 @@ namespace Cyroto.Tests
                 Assert.Equal("U1", dlg.ParentOf(person));
                 Assert.Equal("U1", dlg.ParentOf(unit));
             }
+        }
+
+        /// <summary>
+        /// The 建设单位 maintenance screen with its views and its delete in reach.
+        /// </summary>
+        private class UnitScreen : frmUnit_Manage
+        {
+            public TreeView Tree { get { return tvMain; } }
+            public ListView List { get { return ltvMain; } }
+            public void Delete() { tbtnDelete_Click(tbtnDelete, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void UnitDeletedFromTheListWithNoTreeNodeSelectedLeavesNoError()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_RWY_JIANSHE (ID, CODE, DESCRIPTION) VALUES ('J1', '0001', '铁路局')");
+            Sql("INSERT INTO BIZ_RWY_JIANSHE (ID, CODE, DESCRIPTION) VALUES ('J2', '00010001', '工程处')");
+            Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            using (UnitScreen screen = new UnitScreen())
+            {
+                screen.Show();
+                Application.DoEvents();
+                TreeNode bureau = Node("J1", "", "铁路局");
+                TreeNode office = Node("J2", "", "工程处");
+                ((Selection)bureau.Tag).Code = "0001";
+                ((Selection)office.Tag).Code = "00010001";
+                bureau.Nodes.Add(office);
+                screen.Tree.Nodes[0].Nodes.Add(bureau);
+                screen.Tree.SelectedNode = bureau;
+                screen.Tree.SelectedNode = null;
+                screen.List.Focus();
+                screen.List.Items[0].Selected = true;
+                Application.DoEvents();
+
+                Assert.Equal(new[] { "确认要删除吗？" }, MainWindowTests.Answering(delegate { return DialogResult.OK; }, screen.Delete));
+                Assert.Empty(screen.List.Items);
+            }
+            Assert.Equal("J1", Rows("select ID from BIZ_RWY_JIANSHE").Rows[0][0]);
+            Assert.Equal(1, Rows("select ID from BIZ_RWY_JIANSHE").Rows.Count);
         }
     }
 }

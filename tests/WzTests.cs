@@ -2,7 +2,8 @@
  * 125's 建设项目管理 on a copy of the template database in local-service mode: 新建建设项目 files the
  * breakdown picked for its class (the specialties and the units under them); a template filed on a
  * node of the project tree is listed in 报表模板 when the node is clicked; 新建资料 on it files the
- * sheet's data.
+ * sheet's data; a responsible person is filed only under a unit; a project type renamed in 工程划分维护
+ * keeps the new name that its edit dialog shows.
  */
 using System;
 using System.Linq;
@@ -46,6 +47,60 @@ namespace Cyroto.Tests
             node.EnsureVisible();
             System.Drawing.Rectangle r = node.Bounds;
             Call(tree, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, r.X + 2, r.Y + r.Height / 2, 0));
+        }
+
+        private static TreeNode Node(string id, string code, string typeFlag, string text)
+        {
+            Selection sel = new Selection();
+            sel.ID = id;
+            sel.Code = code;
+            sel.TypeFlag = typeFlag;
+            sel.Description = text;
+            TreeNode node = new TreeNode(text);
+            node.Tag = sel;
+            return node;
+        }
+
+        [Fact]
+        public void PersonIsFiledOnlyUnderAUnit()
+        {
+            UseLocalServer();
+            TreeView tv = new TreeView();
+            TreeNode top = Node("", "", "@TOPNODE", "建设单位负责人");
+            TreeNode unit = Node("U1", "0001", "@UNIT", "UnitOne");
+            top.Nodes.Add(unit);
+            tv.Nodes.Add(top);
+
+            // 增加 on the top node: no unit above it, so nothing is filed.
+            tv.SelectedNode = top;
+            Form dlg = new WelnoZo.FormFold.dlgFZR(tv, new ListView(), "");
+            Set(dlg, "txtCode", "0001");
+            Set(dlg, "txtName", "Orphan");
+            ReportTests.ClosingMessages(delegate { Call(dlg, "btnOK_Click", dlg, EventArgs.Empty); });
+            Assert.Empty(Column("select CODE from BIZ_RWY_JIANSHE_FZR"));
+
+            tv.SelectedNode = unit;
+            dlg = new WelnoZo.FormFold.dlgFZR(tv, new ListView(), "0001");
+            Set(dlg, "txtCode", "00010001");
+            Set(dlg, "txtName", "Zhang");
+            ReportTests.ClosingMessages(delegate { Call(dlg, "btnOK_Click", dlg, EventArgs.Empty); });
+            Assert.Equal(new[] { "U1" }, Column("select PARENTCODE from BIZ_RWY_JIANSHE_FZR"));
+        }
+
+        [Fact]
+        public void RenamedProjectTypeIsWhatItsEditDialogShows()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_RWY_PROJECTTYPE (ID, CODE, DESCRIPTION) VALUES ('T1', '0001', 'RailA')");
+            Form f = new WelnoZo.FormFold.frmPrjType();
+            f.Show();
+            TreeView tv = (TreeView)Field(f, "tvMain");
+            TreeNode node = Find(tv.Nodes, "RailA");
+
+            Call(f, "tvMain_AfterLabelEdit", tv, new NodeLabelEditEventArgs(node, "RailAA"));
+            Assert.Equal(new[] { "RailAA" }, Column("select DESCRIPTION from BIZ_RWY_PROJECTTYPE"));
+            Assert.Equal("RailAA", ((Selection)node.Tag).Description);
+            f.Close();
         }
 
         [Fact]
