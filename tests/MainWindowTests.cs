@@ -197,42 +197,6 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
-        /// 运行动作，其间弹出的消息框按文字作答（返回其文字），别的模态窗口记下类名后关掉
-        /// </summary>
-        internal static List<string> Answering(Func<string, DialogResult> Answer, MethodInvoker action)
-        {
-            List<string> shown = new List<string>();
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                List<Form> forms = new List<Form>();
-                foreach (Form f in Application.OpenForms)
-                    if (f.Visible && f.Modal) forms.Add(f);
-                foreach (Form f in forms)
-                {
-                    System.Reflection.FieldInfo text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                    shown.Add(text == null ? f.GetType().Name : (string)text.GetValue(f));
-                    if (text == null)
-                        f.Close();
-                    else
-                        f.DialogResult = Answer((string)text.GetValue(f));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-                Application.DoEvents();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-            return shown;
-        }
-
-        /// <summary>
         /// 关闭主窗口：确认退出后在未保存数据的提示上取消，主窗口留着，退出对话框不出现，提示只问一次
         /// </summary>
         [Fact]
@@ -246,11 +210,21 @@ namespace Cyroto.Tests
                 Application.DoEvents();
                 System.Reflection.FieldInfo dirty = typeof(Cyroto.Norm.UniversalNorm.InputDesigner).GetField("Dirty", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 dirty.SetValue(screen, true);
-                List<string> shown = Answering(delegate(string text)
+                List<string> others = new List<string>();
+                List<string> shown = ReportTests.ClosingMessages(main.Close, delegate(Form f)
+                {
+                    // 别的模态窗口（退出对话框）记下类名后关掉
+                    if (f.Modal)
+                    {
+                        others.Add(f.GetType().Name);
+                        f.Close();
+                    }
+                }, delegate(string text)
                 {
                     return text.StartsWith("确定要退出系统") ? DialogResult.Yes : DialogResult.Cancel;
-                }, main.Close);
+                });
                 dirty.SetValue(screen, false);
+                Assert.Empty(others);
                 Assert.Equal(2, shown.Count);
                 Assert.StartsWith("确定要退出系统", shown[0]);
                 Assert.StartsWith("数据已经变化", shown[1]);

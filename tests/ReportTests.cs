@@ -52,9 +52,10 @@ namespace Cyroto.Tests
 
         /// <summary>
         /// Runs the action while a timer closes every message box it shows; returns their texts.
-        /// Answer, when given, is handed every other form shown meanwhile.
+        /// Answer, when given, is handed every other form shown meanwhile; Reply, when given, answers
+        /// each message box by its text instead of closing it.
         /// </summary>
-        internal static List<string> ClosingMessages(MethodInvoker action, Action<Form> Answer = null)
+        internal static List<string> ClosingMessages(MethodInvoker action, Action<Form> Answer = null, Func<string, DialogResult> Reply = null)
         {
             List<string> shown = new List<string>();
             Timer timer = new Timer();
@@ -73,7 +74,10 @@ namespace Cyroto.Tests
                     // Mono's message box keeps its text in a field of its own form.
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     shown.Add(text == null ? form.Text : (string)text.GetValue(form));
-                    form.Close();
+                    if (Reply != null)
+                        form.DialogResult = Reply(shown[shown.Count - 1]);
+                    else
+                        form.Close();
                 }
             };
             timer.Start();

@@ -148,7 +148,7 @@ namespace Cyroto.Tests
             ((IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1")).SelectAll();
 
             // 删除 on both rows, answering Yes to both questions.
-            List<string> shown = MainWindowTests.Answering(delegate { return DialogResult.Yes; }, screen.DeleteData);
+            List<string> shown = ReportTests.ClosingMessages(screen.DeleteData, null, delegate { return DialogResult.Yes; });
             Assert.Equal(2, shown.Count);
             Assert.Empty(Rows("select CODE from BIZ_PSN_BASEINFO").Rows);
             Assert.Empty(Rows("select NAME from BIZ_PSN_EDUCATION").Rows);

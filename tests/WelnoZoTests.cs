@@ -180,7 +180,7 @@ namespace Cyroto.Tests
                 screen.List.Items[0].Selected = true;
                 Application.DoEvents();
 
-                Assert.Equal(new[] { "确认要删除吗？" }, MainWindowTests.Answering(delegate { return DialogResult.OK; }, screen.Delete));
+                Assert.Equal(new[] { "确认要删除吗？" }, ReportTests.ClosingMessages(screen.Delete, null, delegate { return DialogResult.OK; }));
                 Assert.Empty(screen.List.Items);
             }
             Assert.Equal("J1", Rows("select ID from BIZ_RWY_JIANSHE").Rows[0][0]);

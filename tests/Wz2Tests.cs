@@ -110,8 +110,8 @@ namespace Cyroto.Tests
             tree.SelectedNode = tree.Nodes[0];
             // 删除模板: yes to deleting it, no when told that its data go too
             int asked = 0;
-            MainWindowTests.Answering(delegate { return asked++ == 0 ? DialogResult.Yes : DialogResult.No; },
-                delegate { new ExcuteInvokeEx(new TreeView(), new TreeView()).DelMode(tree); });
+            ReportTests.ClosingMessages(delegate { new ExcuteInvokeEx(new TreeView(), new TreeView()).DelMode(tree); },
+                null, delegate { return asked++ == 0 ? DialogResult.Yes : DialogResult.No; });
             Assert.Equal(1, tree.Nodes.Count);
             Assert.Equal(1, Rows("select ID from BIZ_CDR_PRJMODE where ID = 'M1'").Rows.Count);
         }

@@ -193,33 +193,26 @@ namespace WelnoZo.Controls
         /// </summary>
         private void GetCode(TextBoxEx tbe, ref double CodePre, ref double CodeExt)
         {
-            try
+            if (string.IsNullOrEmpty(tbe.Text)) return;
+            int i = tbe.Text.IndexOf("K");
+            if (i != 0)
             {
-                if (string.IsNullOrEmpty(tbe.Text)) return;
-                int i = tbe.Text.IndexOf("K");
-                if (i != 0)
-                {
-                    return;
+                return;
 
-                }
-                int j = tbe.Text.IndexOf("+");
-                if (j > -1)
-                {
-                    string s1 = tbe.Text.Substring(i + 1, j - i-1);
-                    if (string.IsNullOrEmpty(s1)) s1 = "0";
-                    CodePre = Convert.ToDouble(s1);
-
-                    s1 = tbe.Text.Substring(j + 1);
-                    // An empty or non-numeric metre part throws here, after CodePre has already
-                    // been set. The exception goes to the caller, which shows it and files nothing.
-                    CodeExt = Convert.ToDouble(s1);
-
-                }  
             }
-            catch (Exception)
+            int j = tbe.Text.IndexOf("+");
+            if (j > -1)
             {
-                throw;
-            }
+                string s1 = tbe.Text.Substring(i + 1, j - i-1);
+                if (string.IsNullOrEmpty(s1)) s1 = "0";
+                CodePre = Convert.ToDouble(s1);
+
+                s1 = tbe.Text.Substring(j + 1);
+                // An empty or non-numeric metre part throws here, after CodePre has already
+                // been set. The exception goes to the caller, which shows it and files nothing.
+                CodeExt = Convert.ToDouble(s1);
+
+            }  
         }
 
         /// <summary>
