@@ -13,7 +13,7 @@ using Xunit;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class AuTests
+    public class TipOfTheDayTests
     {
         [Fact]
         public void TipsProgramShowsTheTipsInTurnAndTurnsItsStartSwitchOn()

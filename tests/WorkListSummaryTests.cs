@@ -10,7 +10,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class AgTests
+    public class WorkListSummaryTests
     {
         [Fact]
         public void GatherListsTheWorkItemsFiledForTheProjects()

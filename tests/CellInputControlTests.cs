@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Cyroto.Tests
 {
-    public class Cards2Tests
+    public class CellInputControlTests
     {
         [Fact]
         public void CellInputControlPutsColumnsOnTheCellsItsSheetTags()

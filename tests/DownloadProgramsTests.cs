@@ -20,11 +20,11 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class DlTests : IClassFixture<MessageHost>
+    public class DownloadProgramsTests : IClassFixture<MessageHost>
     {
         private readonly MessageHost Host;
 
-        public DlTests(MessageHost host)
+        public DownloadProgramsTests(MessageHost host)
         {
             Host = host;
         }

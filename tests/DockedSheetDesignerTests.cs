@@ -16,7 +16,7 @@ using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
-    public class CwTests
+    public class DockedSheetDesignerTests
     {
         private static TreeNode Find(TreeNodeCollection nodes, string flag)
         {

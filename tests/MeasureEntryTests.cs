@@ -14,7 +14,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class CvTests
+    public class MeasureEntryTests
     {
         // a click on the grid as the user gives it
         private static void ClickGrid(Cyroto.Client.BizUIS.Controls.GridControl grid)
