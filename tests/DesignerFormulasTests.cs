@@ -17,7 +17,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class FxTests
+    public class DesignerFormulasTests
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Cyroto.Tests
 {
-    public class JoinBTests
+    public class ListWindowsTests
     {
         [Fact]
         public void TreeGridMainFormAddsOpenFileButton()

@@ -19,7 +19,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class PmTests
+    public class PermissionGrantsTests
     {
         private const string TreeDesigner = "a41d7c30-0000-4000-8000-00000000002a";
         private const string OrgChart = "a41d7c30-0000-4000-8000-00000000002d";

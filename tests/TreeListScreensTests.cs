@@ -19,7 +19,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class JoinATests
+    public class TreeListScreensTests
     {
         /// <summary>
         /// 缓存中放入空的字典表（两个字典窗体按序号取审核规则表）

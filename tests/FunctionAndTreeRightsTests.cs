@@ -19,7 +19,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class DwTests
+    public class FunctionAndTreeRightsTests
     {
         private static TreeNode Node(TreeNodeCollection Nodes, string TypeFlag, string Value)
         {

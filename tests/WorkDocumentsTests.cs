@@ -21,7 +21,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class FmTests
+    public class WorkDocumentsTests
     {
         private const string WorkManage = "87B5F373-F354-4c86-ABF8-8069EF5667FB";
 
