@@ -19,7 +19,7 @@ using Cyroto.Services;
 using WelnoZo.Classes;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
-using static Cyroto.Tests.R5Tests;
+using static Cyroto.Tests.ProjectWorkbenchTests;
 
 namespace Cyroto.Tests
 {

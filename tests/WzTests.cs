@@ -13,7 +13,7 @@ using Cyroto.Client;
 using Cyroto.Common.ContextCache;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
-using static Cyroto.Tests.R5Tests;
+using static Cyroto.Tests.ProjectWorkbenchTests;
 
 namespace Cyroto.Tests
 {

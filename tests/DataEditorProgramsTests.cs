@@ -26,7 +26,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class RdeTests
+    public class DataEditorProgramsTests
     {
         /// <summary>
         /// 表单 rh1 with a data zone at C2, its template rm1 and the instance rmu1 under project 0001

@@ -22,7 +22,7 @@ using GridControl = IS.VELVETO.WinUI.DataExpress.Grid.GridControl;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class R3Tests
+    public class ScreensAddAndSaveTests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 

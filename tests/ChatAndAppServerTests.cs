@@ -50,11 +50,11 @@ namespace Cyroto.Tests
     }
 
     [Collection("Server")]
-    public class R4Tests : IClassFixture<MessageHost>, IClassFixture<ChatHost>
+    public class ChatAndAppServerTests : IClassFixture<MessageHost>, IClassFixture<ChatHost>
     {
         private readonly MessageHost Server;
 
-        public R4Tests(MessageHost server, ChatHost chat)
+        public ChatAndAppServerTests(MessageHost server, ChatHost chat)
         {
             Server = server;
         }

@@ -17,7 +17,7 @@ using Xunit;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class RpTests
+    public class ReportCopiesTests
     {
         /// <summary>
         /// The seeded report 部门人数, its workbook in longdata/.

@@ -18,7 +18,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class R5Tests
+    public class ProjectWorkbenchTests
     {
         internal static ControlBase OpenFromMenu(string content)
         {

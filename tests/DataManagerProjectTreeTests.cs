@@ -24,7 +24,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class R1Tests
+    public class DataManagerProjectTreeTests
     {
         private static TreeNode Only(TreeNode parent, string typeFlag)
         {

@@ -18,11 +18,11 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class RwTests : IClassFixture<MessageHost>
+    public class DataManagerTemplatesTests : IClassFixture<MessageHost>
     {
         private readonly MessageHost Host;
 
-        public RwTests(MessageHost host)
+        public DataManagerTemplatesTests(MessageHost host)
         {
             Host = host;
         }
