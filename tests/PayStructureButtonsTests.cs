@@ -10,7 +10,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class Sw1Tests
+    public class PayStructureButtonsTests
     {
         [Fact]
         public void PayStructPayOutButtonFilesTheApprovedRows()

@@ -16,7 +16,7 @@ using AppContext = Cyroto.Common.ContextCache.AppContext;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class TwiceTests
+    public class ScreenLoadTests
     {
         private static void UseLocalServer()
         {

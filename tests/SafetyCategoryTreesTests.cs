@@ -20,7 +20,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class T1Tests
+    public class SafetyCategoryTreesTests
     {
         private static void Sql(string sql)
         {

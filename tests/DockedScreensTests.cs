@@ -18,7 +18,7 @@ using static Cyroto.Tests.LocalServer;
 
 namespace Cyroto.Tests
 {
-    public class T3Tests
+    public class DockedScreensTests
     {
         private const string LayoutKey = "63B5B22C-2063-4079-A238-913B5AA35BF1";
 

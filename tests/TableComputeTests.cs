@@ -15,7 +15,7 @@ using Xunit;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class TcTests
+    public class TableComputeTests
     {
         [Fact]
         public void TableComputeSavesTheComputedReport()

@@ -15,7 +15,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class Sw2Tests
+    public class WorkListAndDataCollectTests
     {
         private static Form Picker()
         {

@@ -20,7 +20,7 @@ using GridControl = IS.VELVETO.WinUI.DataExpress.Grid.GridControl;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class T2Tests
+    public class PersonnelPayAndContractsTests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
