@@ -139,7 +139,7 @@ namespace Cyroto.Tests
             Assert.Equal(new[] { "路基", "桥涵" }, section.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 
             // the tree's ItemDrag hands its own node to DoDragDrop, which wraps it as here
-            Point p = Wz2Tests.Center(section.Nodes[0]);
+            Point p = ConstructionProjectTreeTests.Center(section.Nodes[0]);
             DragEventArgs e = new DragEventArgs(new DataObject(section.Nodes[1]), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move);
             // the tree's second drop handler then takes the moved node for one of another tree and says only templates
             // go under a division (first-commit handlers, run in the order they are hooked)

@@ -24,11 +24,11 @@ using static Cyroto.Tests.ProjectWorkbenchTests;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class Wz2Tests : IClassFixture<MessageHost>
+    public class ConstructionProjectTreeTests : IClassFixture<MessageHost>
     {
         private readonly MessageHost Host;
 
-        public Wz2Tests(MessageHost host)
+        public ConstructionProjectTreeTests(MessageHost host)
         {
             Host = host;
         }

@@ -14,7 +14,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class V5Tests
+    public class SupervisionRelationsTests
     {
         private static Button Find(Form Dialog, string Text)
         {

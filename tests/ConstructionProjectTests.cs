@@ -18,7 +18,7 @@ using static Cyroto.Tests.ProjectWorkbenchTests;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class WzTests
+    public class ConstructionProjectTests
     {
         private static string[] Column(string sql)
         {

@@ -13,7 +13,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class V3Tests
+    public class UnitsContinueAddingTests
     {
         private static void Press(Form Dialog, string Text)
         {

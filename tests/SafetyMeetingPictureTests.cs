@@ -19,7 +19,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class V2Tests
+    public class SafetyMeetingPictureTests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic;
 

@@ -12,7 +12,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class V4Tests
+    public class ReportEditorCloseTests
     {
         private class Editor : frmReportEdit
         {
