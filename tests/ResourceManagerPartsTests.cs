@@ -19,7 +19,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class DocTests
+    public class ResourceManagerPartsTests
     {
         private static TreeNode Child(TreeNode parent, string typeFlag)
         {

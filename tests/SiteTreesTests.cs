@@ -20,7 +20,7 @@ using static Cyroto.Tests.LocalServer;
 namespace Cyroto.Tests
 {
     [Collection("Server")]
-    public class DocsTests
+    public class SiteTreesTests
     {
         [Fact]
         public void DistanceTreeTopNodeListsItsSites()

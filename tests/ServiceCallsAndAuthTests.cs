@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Cyroto.Tests
 {
-    public class CoreTests
+    public class ServiceCallsAndAuthTests
     {
         private static void UseLocalStartFolder()
         {
