@@ -1,5 +1,5 @@
 /*
- * The card / cell data-entry parts as far as they join: 044 CellInputClass maps a FarPoint sheet to
+ * The card / cell data-entry parts: 044 CellInputClass maps a FarPoint sheet to
  * DB columns through its @TBLCOL tags, inserts the sheet's row (New) and writes it back (Update) on
  * a copy of the template database in local-service mode.
  */

@@ -1,5 +1,5 @@
 /*
- * The card / cell parts brought to compile: the cell card (350, used by 073's frmTreeCell) loads its
+ * The cell card (350, used by 073's frmTreeCell) loads its
  * view's designed sheet, places the columns on the cells the sheet tags and reads the values back as one row.
  */
 using System.ComponentModel;

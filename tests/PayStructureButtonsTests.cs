@@ -1,5 +1,5 @@
 /*
- * sw1's sweep of the 人事管理, 安全管理 and 质量管理 screens, as the start page opens them: 薪资管理's 发放
+ * 薪资管理 (067), as the start page opens it: its 发放
  * button pays out the approved pay rows into BIZ_PSN_PAYOUT and flags them as recorded, and its 计算
  * button computes each pay row's wages and tax.
  */

@@ -1,5 +1,5 @@
 /*
- * The document-management parts as far as they build: the remote maintenance tree of 075 (its two
+ * The document-management parts: the remote maintenance tree of 075 (its two
  * top nodes and the sites they list from the cached site table), the local site tree of 083 read
  * from SYS_USERSITE, and the remote sign-in dialog that 083, 095 and 124 show. The database test runs
  * in the Server collection, on a copy of the template database in local-service mode.

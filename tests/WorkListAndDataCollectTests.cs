@@ -1,5 +1,5 @@
 /*
- * sw2's sweep of 项目管理, 档案管理, 系统管理 and the main window's menus: each test runs a mended job
+ * The work-list picker of 清单管理 (120) and the data collect screen (135): each test runs a job
  * through the screen the start page opens, on a copy of the template database in local-service mode.
  */
 using System;
