@@ -33,7 +33,7 @@ namespace Cyroto.Client.TableRelation
             this.tfMain.AutoScroll = true;
             this.tfMain.AutoScrollMinSize = new System.Drawing.Size(665, 336);
             this.tfMain.BackColor = System.Drawing.Color.White;
-            this.tfMain.DefLinkProp.Line = new Lassalle.Flow.Line((Lassalle.Flow.LineStyle)3, false, false, false);
+            this.tfMain.DefLinkProp.Line = new Lassalle.Flow.Line(Lassalle.Flow.LineStyle.HV, false, false, false);
             this.tfMain.DefNodeProp.Alignment = (Lassalle.Flow.Alignment)6;
             this.tfMain.DefNodeProp.Dock = System.Windows.Forms.DockStyle.Top;
             this.tfMain.DefNodeProp.DrawWidth = 2;
@@ -42,7 +42,7 @@ namespace Cyroto.Client.TableRelation
             this.tfMain.DefNodeProp.InLinkable = false;
             this.tfMain.DefNodeProp.LabelEdit = false;
             this.tfMain.DefNodeProp.OutLinkable = false;
-            this.tfMain.DefNodeProp.Shape = new Lassalle.Flow.Shape((Lassalle.Flow.ShapeStyle)31, (Lassalle.Flow.ShapeOrientation)0);
+            this.tfMain.DefNodeProp.Shape = new Lassalle.Flow.Shape(Lassalle.Flow.ShapeStyle.Rectangle, Lassalle.Flow.ShapeOrientation.so_0);
             this.tfMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tfMain.Location = new System.Drawing.Point(3, 21);
             this.tfMain.Name = "tfMain";

@@ -179,7 +179,7 @@ namespace Cyroto.Client.TableRelation
                 PageUnit = GraphicsUnit.Pixel;
 
                 // 默认的 Node 属性
-                this.DefNodeProp.Shape.Style = (ShapeStyle)31;
+                this.DefNodeProp.Shape.Style = ShapeStyle.Rectangle;
                 this.DefNodeProp.FillColor = Color.LightYellow;
                 this.DefNodeProp.Dock = System.Windows.Forms.DockStyle.Top;
                 this.DefNodeProp.InLinkable = false;
@@ -190,7 +190,7 @@ namespace Cyroto.Client.TableRelation
                 this.DefNodeProp.HighlightChildren = false;
 
                 // 默认的 Link 属性
-                this.DefLinkProp.Line.Style = (LineStyle)3;
+                this.DefLinkProp.Line.Style = LineStyle.HV;
             }
             catch (Exception Exc)
             {
