@@ -16,8 +16,7 @@ namespace Exceptions
         { 
             string fileName = "Cyroto.BO.LoginBO.dll";
             string methodName = "GetMessage";
-            string paramstr = Agent.CallService(fileName, methodName, new object[] { TypeCode }).ToString();
-            return paramstr;
+            return Agent.CallService(fileName, methodName, new object[] { TypeCode }).ToString();
         }
         /// <summary>
         /// 异常转存数据库
