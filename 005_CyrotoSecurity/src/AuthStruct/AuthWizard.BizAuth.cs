@@ -557,8 +557,7 @@ namespace Cyroto.Security.AuthStruct
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select Name,Code from sys_solforldr order by OrderIndex");
-                DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql.ToString()}) as DataTable;
-                return dt;
+                return Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql.ToString()}) as DataTable;
             }
             catch (Exception)
             {
@@ -582,8 +581,7 @@ namespace Cyroto.Security.AuthStruct
                 strSql.Append((Code ?? "").Replace("'", "''"));
                 strSql.Append("' ");
                 strSql.Append(WhereCondition);
-                DataTable dt = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql.ToString() }) as DataTable;
-                return dt;
+                return Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql.ToString() }) as DataTable;
             }
             catch (Exception)
             {
