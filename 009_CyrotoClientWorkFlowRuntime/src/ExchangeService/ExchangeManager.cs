@@ -18,8 +18,7 @@ namespace Cyroto.Client.WorkFlowRuntime.ExchangeService
             {
                 throw new Exception("引擎没有实例化");
             }
-            ExternalDataExchangeService exchangemanager = engine.GetService<ExternalDataExchangeService>();
-            return exchangemanager;
+            return engine.GetService<ExternalDataExchangeService>();
         }
 
         public bool IsExchangeServiceInEngine()

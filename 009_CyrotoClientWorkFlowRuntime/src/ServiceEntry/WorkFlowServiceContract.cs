@@ -254,8 +254,7 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
 
         public bool IsExistInstance(string guid)
         {
-            bool isinstance = GetInstanceList().Contains(guid);
-            return isinstance;
+            return GetInstanceList().Contains(guid);
         }
 
         public ArrayList GetInstanceList()
@@ -276,8 +275,7 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
             if (IsExistInstance(guid))
             {
                 Guid id = new Guid(guid);
-                WorkflowInstance instance = WFEngine.GetWorkflow(id);
-                return instance;
+                return WFEngine.GetWorkflow(id);
             }
             else
             {

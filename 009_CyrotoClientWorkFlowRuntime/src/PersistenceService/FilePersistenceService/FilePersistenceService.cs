@@ -26,16 +26,14 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.FilePersistenceServic
         {
             ArrayList logs = new ArrayList();
             logs.Add("实例:" + scopeId.ToString());
-            Activity act = FileOperate.Load(scopeId, outerActivity) as Activity;
-            return act;
+            return FileOperate.Load(scopeId, outerActivity) as Activity;
         }
 
         protected override Activity LoadWorkflowInstanceState(Guid instanceId)
         {
             ArrayList logs = new ArrayList();
             logs.Add("实例:" + instanceId.ToString());
-            Activity act = FileOperate.Load(instanceId, null) as Activity;
-            return act;
+            return FileOperate.Load(instanceId, null) as Activity;
         }
 
         protected override void SaveWorkflowInstanceState(Activity rootActivity, bool unlock)

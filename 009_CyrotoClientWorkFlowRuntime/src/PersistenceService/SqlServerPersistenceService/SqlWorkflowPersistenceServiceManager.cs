@@ -24,8 +24,7 @@ namespace Cyroto.Client.WorkFlowRuntime.PersistenceService.SqlServerPersistenceS
             {
                 throw new Exception("引擎没有实例化");
             }
-            SqlWorkflowPersistenceService sql = engine.GetService<SqlWorkflowPersistenceService>();
-            return sql;
+            return engine.GetService<SqlWorkflowPersistenceService>();
         }
 
         public bool IsPersistenceServiceInEngine() 
