@@ -891,8 +891,7 @@ namespace Cyroto.Projects.RailWay
                 d.WriteXml(ms, XmlWriteMode.IgnoreSchema);
                 byte[] data = ms.ToArray();
                 ms.Close();
-                string s = System.Text.Encoding.UTF8.GetString(data);
-                return s;
+                return System.Text.Encoding.UTF8.GetString(data);
             }
             catch
             {

@@ -129,8 +129,7 @@ namespace Cyroto.Projects.RailWay
             {
                 try
                 {
-                    string ID = cellUtility.GetSheetTagItem(Cell.CellActiveSheet, 0, 0, "@SheetID").Content;
-                    return ID;
+                    return cellUtility.GetSheetTagItem(Cell.CellActiveSheet, 0, 0, "@SheetID").Content;
                 }
                 catch
                 {

@@ -196,8 +196,7 @@ namespace Cyroto.Projects.RailwayCell
             // The range comes from GetSelection's normalized values, so it never carries -1; a
             // whole-column selection comes back as rows 0 to RowCount-1.
             GetSelection(Sheet, out st, out sc, out r, out c);
-            CellRange ce = new CellRange(st, sc, r, c);
-            return ce;
+            return new CellRange(st, sc, r, c);
         }
         /// <summary>
         /// Prefers the active cell and only falls back to the top-left cell of the normalized
@@ -209,8 +208,7 @@ namespace Cyroto.Projects.RailwayCell
             if (c != null) { return c; }
             int st, sc, r, _c;
             GetSelection(Sheet, out st, out sc, out r, out _c);
-            Cell ce = Sheet.Cells[st, sc];
-            return ce;
+            return Sheet.Cells[st, sc];
 
         }
         /// <summary>
@@ -224,8 +222,7 @@ namespace Cyroto.Projects.RailwayCell
             GetSelection(Sheet, out st, out sc, out r, out c);
             // The four indices are inclusive corners: start (2,1) with 3 rows and 2 columns gives
             // Cells[2,1,4,2], so a type or value set on the result reaches the whole block.
-            Cell ce = Sheet.Cells[st, sc, st + r - 1, sc + c - 1];
-            return ce;
+            return Sheet.Cells[st, sc, st + r - 1, sc + c - 1];
         }
 
         /// <summary>
@@ -1143,8 +1140,7 @@ namespace Cyroto.Projects.RailwayCell
             // Selects the CrossFormular elements under the root whose SheetID child equals the
             // given ID, e.g. /CrossFormulars/CrossFormular[SheetID='abc']; no match gives an empty
             // list.
-            XmlNodeList nodes = doc.SelectNodes("/CrossFormulars/CrossFormular[SheetID='" + sheetID + "']");
-            return nodes;
+            return doc.SelectNodes("/CrossFormulars/CrossFormular[SheetID='" + sheetID + "']");
         }
 
         /// <summary>
