@@ -101,8 +101,7 @@ namespace Cyroto.Client.Doc.DataManage
                 // MyLoadedCell still being null before New or AddTemplet has run.
                 try
                 {
-                    string id = cellUtility.GetSheetTagItemContent(MyLoadedCell.CellActiveSheet, 0, 0, "@SheetID");
-                    return id;
+                    return cellUtility.GetSheetTagItemContent(MyLoadedCell.CellActiveSheet, 0, 0, "@SheetID");
                 }
                 catch
                 {
@@ -226,8 +225,7 @@ namespace Cyroto.Client.Doc.DataManage
         {
             // Reads the EXPRESSION column of the BIZ_CDR_PRJSHEET row whose ID matches; callers
             // assign the returned bytes to a control's CellData.
-            byte[] bytesData = Cyroto.Client.BizUIS.Classes.DataUtility.GetBinaryData("BIZ_CDR_PRJSHEET", "ID", SheetID, "EXPRESSION", 1024 * 10);
-            return bytesData;
+            return Cyroto.Client.BizUIS.Classes.DataUtility.GetBinaryData("BIZ_CDR_PRJSHEET", "ID", SheetID, "EXPRESSION", 1024 * 10);
         }
 
         public string ProjectCode
