@@ -549,8 +549,7 @@ namespace Cyroto
                 // Returns null when the default icon file is absent or cannot be loaded.
                 if (File.Exists(LocDefaultIco))
                 {
-                    Icon icon = new Icon(LocDefaultIco);
-                    return icon;
+                    return new Icon(LocDefaultIco);
                 }
                 else
                 {
@@ -619,8 +618,7 @@ namespace Cyroto
                 // GetModules reads.
                 string ModFilePath = ClientLoginInfo.LocalStartPath+"\\cfg\\Modules\\" + AppKey + "\\Modules.xml";
                 string ModDataStr=FileIO.ReadFileToString(ModFilePath, "utf-8");
-                DataSet ModDataSet=DataSetCoder.DeSerializeDataSetFromXml(ModDataStr);
-                return ModDataSet;
+                return DataSetCoder.DeSerializeDataSetFromXml(ModDataStr);
             }
             catch
             {
@@ -677,8 +675,7 @@ namespace Cyroto
                 string UserFilePath = LocUserDir+"\\users.xml";
                 string ModDataStr=FileIO.ReadFileToString(UserFilePath, "utf-8");
                 // Login names are stored as a serialized DataSet in users.xml.
-                DataSet ModDataSet=DataSetCoder.DeSerializeDataSetFromXml(ModDataStr);
-                return ModDataSet;
+                return DataSetCoder.DeSerializeDataSetFromXml(ModDataStr);
             }
             catch
             {
@@ -737,8 +734,7 @@ namespace Cyroto
                 }
                 string ReadLines = FileIO.ReadFileToString(ReadFile, "utf-8");
                 // Each CRLF-separated line of Auto.ini is one step, returned in file order.
-                string[] LineS = Spliter.SplitString(ReadLines, "\r\n");
-                return LineS;
+                return Spliter.SplitString(ReadLines, "\r\n");
             }
             catch
             {
