@@ -67,8 +67,7 @@ namespace Cyroto.Projects.Clients
 
         private bool CheckOK()
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         private void button_Cancel_Click(object sender, EventArgs e)

@@ -548,8 +548,7 @@ namespace Cyroto.Projects.Clients
             }
             // SUM over a table with no rows returns DBNull.Value, which callers see as a non-null
             // object.
-            object obj = tab.Compute("SUM(N)", "");
-            return obj;
+            return tab.Compute("SUM(N)", "");
         }
         #endregion 
 
