@@ -703,8 +703,7 @@ namespace ERPAssets
         {
             if (str != "")
             {
-                decimal result = decimal.Parse(str);
-                return result;
+                return decimal.Parse(str);
             }
             return 0.0M;
         }
