@@ -375,8 +375,7 @@ namespace Cyroto.Projects.BO
                 }
                 // Update writes both the changed rows and the newly added rows of PlanCheckSet in
                 // one call. The method itself opens no Transaction.
-                int iReturn = this.Update(PlanCheckSet);
-                return iReturn;
+                return this.Update(PlanCheckSet);
             }
             catch (Exception ex)
             {
@@ -429,8 +428,7 @@ namespace Cyroto.Projects.BO
                 }
                 // Only the added rows are pending, so Update inserts exactly as many rows as
                 // InputDetailSet has.
-                int iReturn = this.Update(PlanCheckSet);
-                return iReturn;
+                return this.Update(PlanCheckSet);
             }
             catch (Exception ex)
             {
