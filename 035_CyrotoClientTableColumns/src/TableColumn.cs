@@ -58,8 +58,7 @@ namespace Cyroto.Client.TableColumns
             {
                 //处理异常，增加对象引用错误的Debug信息
                 MessageEx.WaringMsg(ee.Message);
-                ToolStripButton FormsShowButton = new ToolStripButton("Error");
-                return FormsShowButton;
+                return new ToolStripButton("Error");
             }
         }
 
