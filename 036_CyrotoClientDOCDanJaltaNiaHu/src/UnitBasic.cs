@@ -171,8 +171,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                 {
                     // A DataSet with no tables throws here, and the catch turns that into null,
                     // the same result as a reply that is not a DataSet.
-                    DataTable dt = ds.Tables[0];
-                    return dt;
+                    return ds.Tables[0];
                 }
                 else
                 {
@@ -215,8 +214,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                 DataSet ds = obj as DataSet;
                 if (ds != null)
                 {
-                    DataTable dt = ds.Tables[0];
-                    return dt;
+                    return ds.Tables[0];
                 }
                 else
                 {
