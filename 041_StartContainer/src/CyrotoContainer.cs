@@ -761,8 +761,7 @@ namespace StartContainer
 			{
 				o = a.CreateInstance(hostType.FullName);
 			}
-			object re = toInvoke.Invoke(o, Args);
-			return re;
+			return toInvoke.Invoke(o, Args);
 		}
 		
 	}
