@@ -577,8 +577,7 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                 }
             }
-            string xml = NormUtility.Serialize(set);
-            return xml;
+            return NormUtility.Serialize(set);
         }
         /// <summary>
         /// Rebuilds target tables and links from XML written by Serialize. It collects the distinct

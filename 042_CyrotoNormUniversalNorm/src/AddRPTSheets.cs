@@ -245,8 +245,7 @@ namespace Cyroto.Norm.UniversalNorm
         private bool HaveInListView(string id)
         {
             // Relies on every added item having Name set to its id.
-            bool flag = this.listView_Sheets.Items.ContainsKey(id);
-            return flag;
+            return this.listView_Sheets.Items.ContainsKey(id);
         }
 
      

@@ -165,8 +165,7 @@ namespace Cyroto.Norm.UniversalNorm
         }
         private bool HaveInListView(string id)
         {
-            bool bReturn = this.listView_Sheets.Items.ContainsKey(id);
-            return bReturn;
+            return this.listView_Sheets.Items.ContainsKey(id);
         }
         /// <summary>
         /// Appends checked nodes that are not yet listed, matched by ID, so pressing the button

@@ -304,8 +304,7 @@ namespace Cyroto.Norm.UniversalNorm
             string fromtableDesc1 = RefDlg.buttonEdit_Ref.Text;
             RefDlg.Dispose();
             FromTableDesc = fromtableDesc1;
-            string result = GetSheetRefXml(fromTableName1, fromtableDesc1,links);
-            return result;
+            return GetSheetRefXml(fromTableName1, fromtableDesc1,links);
         }
         /// <summary>
         /// Builds a REF_SHEET expression with XmlDocument, so InnerText escapes special characters.

@@ -193,8 +193,7 @@ namespace Cyroto.Norm.UniversalNorm
 
             // Each returned row must carry code, name, ofsolution and typefalg columns, which
             // LoadModuleItems reads by name.
-            DataTable tabResult = Client.DACClient.GetDataTable(sql.ToString());
-            return tabResult;
+            return Client.DACClient.GetDataTable(sql.ToString());
         }
 
         /// <summary>

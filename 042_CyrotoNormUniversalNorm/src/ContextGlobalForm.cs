@@ -382,8 +382,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             // AcceptChanges marks the added rows as unchanged before the DataSet is serialized.
             mStruct.AcceptChanges();
-            String returnValue = DataSetCoder.Serialize(mStruct);
-            return returnValue;
+            return DataSetCoder.Serialize(mStruct);
         }
 
         /// <summary>

@@ -2510,8 +2510,7 @@ namespace Cyroto.Norm.UniversalNorm
             get
             {
                 SetCurrentCell();
-                string TableName = NormUtility.GetTableName(this.CurrentCell.ActiveSheet);
-                return TableName;
+                return NormUtility.GetTableName(this.CurrentCell.ActiveSheet);
             }
             set
             {

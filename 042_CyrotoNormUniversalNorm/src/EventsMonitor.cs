@@ -1458,8 +1458,7 @@ namespace Cyroto.Norm.UniversalNorm
 
         private bool ConditonExist(System.Windows.Forms.TreeNode Node)
         {
-            bool b = false;
-            return b;
+            return false;
         }
 
         #region XML设计

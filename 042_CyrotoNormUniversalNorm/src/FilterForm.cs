@@ -199,8 +199,7 @@ namespace Cyroto.Norm.UniversalNorm
         public bool Check(out string ErrMessage)
         {
             ErrMessage = "";
-            bool result = true;
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -592,8 +591,7 @@ namespace Cyroto.Norm.UniversalNorm
                     NormCardItem nitem = item as NormCardItem;
                     Parms.Add(nitem);
                 }
-                string v = NormUtility.GetSQL(Parms, true);
-                return v;
+                return NormUtility.GetSQL(Parms, true);
             }
             set
             {
@@ -693,8 +691,7 @@ namespace Cyroto.Norm.UniversalNorm
                     child["ANDOR"] = "AND";
                     ds.Tables[1].Rows.Add(child);
                 }
-                string value = NormUtility.Serialize(ds);
-                return value;
+                return NormUtility.Serialize(ds);
             }
             set
             {

@@ -176,8 +176,7 @@ namespace Cyroto.Norm.UniversalNorm
 				{
 					return null;
 				}
-				DataTable tb = this.dataGridView_Sheets.DataSource as DataTable;
-				return tb;
+				return this.dataGridView_Sheets.DataSource as DataTable;
 			}
 		}
 

@@ -2612,8 +2612,7 @@ namespace Cyroto.Norm.UniversalNorm
             // holding exactly the sheet's fields.
             string sql = "delete from SYS_NORM_COLUMNS where TABLENAME = '" + SqlText(TableName) + "'";
             IClient.ExcuteCommand(sql);
-            int RST = IClient.UpdateRows100(dataSet2);
-            return RST;
+            return IClient.UpdateRows100(dataSet2);
         }
 
         /// <summary>

@@ -2629,8 +2629,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 if (this.MainTableContainer.Controls[0] is CellControl)
                 {
-                    CellControl CellControl = this.MainTableContainer.Controls[0] as CellControl;
-                    return CellControl;
+                    return this.MainTableContainer.Controls[0] as CellControl;
                 }
             }
             else
@@ -2652,8 +2651,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 if (this.SubTableContainer.Controls[0] is CellControl)
                 {
-                    CellControl CellControl = this.SubTableContainer.Controls[0] as CellControl;
-                    return CellControl;
+                    return this.SubTableContainer.Controls[0] as CellControl;
                 }
             }
             else

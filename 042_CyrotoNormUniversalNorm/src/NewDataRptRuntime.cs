@@ -2896,8 +2896,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             string sql = "select " + items + " from " + TableName + " where " + where;
             sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-            return SetData;
+            return DACClient.GetDataSet(sql);
         }
 
         private System.Data.DataSet OutGetREFTblData(string ParentTbl, string TableName, string id, bool TopOne)
@@ -2939,8 +2938,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 string sql = "select " + items + " from " + TableName + " where " + where;
                 sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-                System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-                return SetData;
+                return DACClient.GetDataSet(sql);
             }
             else
             {
@@ -2982,8 +2980,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             string sql = "select " + items + " from " + TableName + " where " + where;
             sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-            return SetData;
+            return DACClient.GetDataSet(sql);
         }
 
         private static string EscapeSqlValue(string value)
@@ -3005,8 +3002,7 @@ namespace Cyroto.Norm.UniversalNorm
             // table without a select list throws KeyNotFoundException.
             string items = _TableSelectItems[TableName];
             string sql = "select " + items + " from " + TableName + " where " + where;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-            return SetData;
+            return DACClient.GetDataSet(sql);
         }
 
         private System.Data.DataSet GetMainSubData(string ParentTbl, string ParentID, string TableName, bool TopOne)
@@ -3044,8 +3040,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
             }
             string sql2 = "select " + items + " from " + TableName + " where " + where;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql2);
-            return SetData;
+            return DACClient.GetDataSet(sql2);
         }
 
         private System.Data.DataSet GetSameTblData(string TableName, string id, bool TopOne)
@@ -3072,8 +3067,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             string sql = "select " + items + " from " + TableName + " where " + where;
             sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-            return SetData;
+            return DACClient.GetDataSet(sql);
         }
 
         private System.Data.DataSet GetREFTblData(string ParentTbl, string TableName, string id, bool TopOne)
@@ -3113,8 +3107,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 string sql = "select " + items + " from " + TableName + " where " + where;
                 sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-                System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-                return SetData;
+                return DACClient.GetDataSet(sql);
             }
             else
             {
@@ -3155,8 +3148,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             string sql = "select " + items + " from " + TableName + " where " + where;
             sql += " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + limit;
-            System.Data.DataSet SetData = DACClient.GetDataSet(sql);
-            return SetData;
+            return DACClient.GetDataSet(sql);
         }
 
         #endregion

@@ -61,8 +61,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 // Each read calls GetCommandSet again, which makes new Guid IDs, so two reads give
                 // rows with different ID and COMMID values for the same tree.
-                DataSet CommandSet = GetCommandSet();
-                return CommandSet;
+                return GetCommandSet();
             }
             set
             {

@@ -70,16 +70,14 @@ namespace Cyroto.Norm.UniversalNorm
                 bool ISAllSubTable = NormUtility.ISParentTbl(ChildTable, ParentTable);
                 if (ISAllSubTable)
                 {
-                    string where1 = GetAllSubWhere(sheet, ChildTable, ParentTable, KeyValue, selection.Value);
-                    return where1;
+                    return GetAllSubWhere(sheet, ChildTable, ParentTable, KeyValue, selection.Value);
                 }
                 // A node of the sheet's own table selects that node and its descendants by
                 // norm-code prefix. For example, Value "01" gives LIKE '01%', which matches 01,
                 // 0101 and 0102. Single quotes are doubled, so O'K is sent as O''K.
                 if (ChildTable == ParentTable)//树扩展
                 {
-                    string where1 = ChildTable + ".ID IN (select ID from " + ChildTable + " where SYSTEM_DEFAULT_NORM_CODE LIKE '" + (selection.Value ?? "").Replace("'", "''") + "%')";
-                    return where1;
+                    return ChildTable + ".ID IN (select ID from " + ChildTable + " where SYSTEM_DEFAULT_NORM_CODE LIKE '" + (selection.Value ?? "").Replace("'", "''") + "%')";
                 }
 
                 // The relation configured in AllRelationTree for this item code wins whenever
@@ -113,8 +111,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // GetDicWhereByCode combines them with the sheet's REFS.
                 string Caption = selection.Code;
                 string Code = selection.Flag;
-                string where = NormUtility.GetDicWhereByCode(sheet, flag.REFS, Code, Caption);
-                return where;
+                return NormUtility.GetDicWhereByCode(sheet, flag.REFS, Code, Caption);
             }
             // A table node that matches no sub-table, same-table, configured or reference relation
             // gives no filter.

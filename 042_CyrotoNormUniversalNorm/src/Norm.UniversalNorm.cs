@@ -439,8 +439,7 @@ namespace Cyroto.Norm.UniversalNorm
         {
             // The parent link: the child's SCPT column holds the ID of its parent row. For ("B",
             // "A") the result is "B.SCPT = A.ID".
-            string returnWhere = TableName + ".SCPT = " + ParentTableName + ".ID";
-            return returnWhere;
+            return TableName + ".SCPT = " + ParentTableName + ".ID";
         }
         /// <summary>
         /// 获取两表之间的相对应关系.
@@ -494,8 +493,7 @@ namespace Cyroto.Norm.UniversalNorm
         {
             // The ID is written as a quoted literal. For ("B", "x'1") the result is "B.SCPT =
             // 'x''1'".
-            string returnWhere = TableName + ".SCPT = '" + EscapeSqlValue(ParentID) + "'";
-            return returnWhere;
+            return TableName + ".SCPT = '" + EscapeSqlValue(ParentID) + "'";
         }
         /// <summary>
         /// 规范: 获取某一个表的数据只限于对应他父节点下的数据
@@ -1117,8 +1115,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 return null;
             }
-            DataRow Dr = Dtb.Rows[0];
-            return Dr;
+            return Dtb.Rows[0];
         }
 
         /// <summary>
@@ -1164,8 +1161,7 @@ namespace Cyroto.Norm.UniversalNorm
             colsStr = colsStr.TrimEnd(",".ToCharArray());
             // "1<>1" is never true, so the query returns the columns and their types but no rows.
             string sql = "select " + colsStr + " FROM " + TableName + " where 1<>1 ";
-            DataSet ds = Cyroto.Client.DACClient.GetDataSet(sql);
-            return ds;
+            return Cyroto.Client.DACClient.GetDataSet(sql);
         }
 
         /// <summary>

@@ -425,8 +425,7 @@ namespace Cyroto.Norm.UniversalNorm
             // keep their current values.
             DataSetCoder.SetProperty(ref ds, 0, "NAME", "HAVEHEADER", "VALUE", HAVEHEADER);
             DataSetCoder.SetProperty(ref ds, 0, "NAME", "HAVEDATAZONE", "VALUE", HAVEDATAZONE);
-            string Serialize = NormUtility.Serialize(ds);
-            return Serialize;
+            return NormUtility.Serialize(ds);
         }
 
         /// <summary>

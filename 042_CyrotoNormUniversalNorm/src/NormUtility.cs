@@ -604,8 +604,7 @@ namespace Cyroto.Norm.UniversalNorm
                 d.WriteXml(s, XmlWriteMode.IgnoreSchema);
                 byte[] b = s.ToArray();
                 s.Close();
-                string strXml = Encoding.UTF8.GetString(b);
-                return strXml;
+                return Encoding.UTF8.GetString(b);
             }
             catch
             {
@@ -766,8 +765,7 @@ namespace Cyroto.Norm.UniversalNorm
             _ds.AcceptChanges();
             // A serialization failure comes back as an empty string, the same value returned for a
             // null container.
-            string strUI = NormUtility.Serialize(_ds);
-            return strUI;
+            return NormUtility.Serialize(_ds);
         }
         #endregion
     }

@@ -977,8 +977,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // Read from the active sheet on every access, so the result follows each edit;
                 // nothing is cached.
                 SheetView sheet = this.InputControl.Cell.CellActiveSheet;
-                TagerStruct[] saves= NormUtility.GetRPTSaveStructs(sheet);
-                return saves;
+                return NormUtility.GetRPTSaveStructs(sheet);
             }
         }
 

@@ -191,8 +191,7 @@ namespace Cyroto.Norm.UniversalNorm
         public bool Check(out string ErrMessage)
         {
             ErrMessage = "";
-            bool ExitFlag = true;
-            return ExitFlag;
+            return true;
         }
 
 

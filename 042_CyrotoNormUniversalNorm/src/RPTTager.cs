@@ -160,8 +160,7 @@ namespace Cyroto.Norm.UniversalNorm
 			DataSetCoder.SetProperty(ref ds, 0, "NAME", "X", "VALUE", X.ToString());
 			DataSetCoder.SetProperty(ref ds, 0, "NAME", "Y", "VALUE", Y.ToString());
 		
-			string Serialize = NormUtility.Serialize(ds);			
-			return Serialize;		
+			return NormUtility.Serialize(ds);
 		}
 		/// <summary>
 		/// 反序列化

@@ -1975,8 +1975,7 @@ namespace Cyroto.Norm.UniversalNorm
             string Sql = "select " + SelectItems + " from " + TableName + " where " + Where;
             Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-            DataSet DataSet = DACClient.GetDataSet(Sql);
-            return DataSet;
+            return DACClient.GetDataSet(Sql);
         }
 
         /// <summary>
@@ -2033,8 +2032,7 @@ namespace Cyroto.Norm.UniversalNorm
                 string Sql = "select " + SelectItems + " from " + TableName + " where " + ParentWhere;
                 Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-                DataSet DataSet = DACClient.GetDataSet(Sql);
-                return DataSet;
+                return DACClient.GetDataSet(Sql);
             }
 
             return null;
@@ -2087,8 +2085,7 @@ namespace Cyroto.Norm.UniversalNorm
             string Sql = "select " + SelectItems + " from " + TableName + " where " + Where;
             Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-            DataSet DataSet = DACClient.GetDataSet(Sql);
-            return DataSet;
+            return DACClient.GetDataSet(Sql);
         }
 
         private DataSet GetDataSet(string TableName, string where)
@@ -2176,8 +2173,7 @@ namespace Cyroto.Norm.UniversalNorm
             string Sql = "select " + SelectItems + " from " + TableName + " where " + Where;
             Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-            DataSet DataSet = DACClient.GetDataSet(Sql);
-            return DataSet;
+            return DACClient.GetDataSet(Sql);
         }
 
         /// <summary>
@@ -2235,8 +2231,7 @@ namespace Cyroto.Norm.UniversalNorm
                 string Sql = "select " + SelectItems + " from " + TableName + " where " + ParentWhere;
                 Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-                DataSet DataSet = DACClient.GetDataSet(Sql);
-                return DataSet;
+                return DACClient.GetDataSet(Sql);
             }
 
             return null;
@@ -2289,8 +2284,7 @@ namespace Cyroto.Norm.UniversalNorm
             string Sql = "select " + SelectItems + " from " + TableName + " where " + Where;
             Sql = Sql + " ORDER BY SYSTEM_DEFAULT_NORM_CODE" + TopItems;
 
-            DataSet DataSet = DACClient.GetDataSet(Sql);
-            return DataSet;
+            return DACClient.GetDataSet(Sql);
         }
 
 

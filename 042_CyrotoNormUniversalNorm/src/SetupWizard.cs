@@ -2496,8 +2496,7 @@ namespace Cyroto.Norm.UniversalNorm
                 // Marks all rows unchanged before serialising the DataSet with DataSetCoder.
                 Configdata.AcceptChanges();
 
-                string Mark = DataSetCoder.SerializeDataSetToXml(Configdata);
-                return Mark;
+                return DataSetCoder.SerializeDataSetToXml(Configdata);
             }
             set
             {

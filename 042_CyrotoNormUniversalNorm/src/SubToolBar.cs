@@ -385,8 +385,7 @@ namespace Cyroto.Norm.UniversalNorm
                     NormCardItem item = c as NormCardItem; 
                     items.Add(item);
                 }
-                string sql = NormUtility.GetSQL(items, true);
-                return sql;
+                return NormUtility.GetSQL(items, true);
             }
 
         }

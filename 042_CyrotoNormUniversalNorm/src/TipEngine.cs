@@ -155,8 +155,7 @@ namespace Cyroto.Norm.UniversalNorm
         /// </summary>
         internal TipEvent Peek()
         {
-            TipEvent nextEvent = EventQueue.Peek();
-            return nextEvent;
+            return EventQueue.Peek();
         }
 
         /// <summary>

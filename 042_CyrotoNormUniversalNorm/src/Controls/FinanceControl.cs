@@ -297,8 +297,7 @@ namespace Cyroto.Norm.UniversalNorm.Controls
         {
             // Uses Font, not myFont; its height sets the label strip in All mode and the caret's
             // vertical offset.
-            SizeF size = g.MeasureString(str, this.Font);
-            return size;
+            return g.MeasureString(str, this.Font);
         }
 
         /// <summary>
