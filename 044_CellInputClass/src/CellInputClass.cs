@@ -95,8 +95,7 @@ namespace CellInputClass
         /// <returns></returns>
         public TagerStruct[] GetDesignCols()
         {
-            TagerStruct[] tag = SheetTager.GetTagers("@TBLCOL");
-            return tag;
+            return SheetTager.GetTagers("@TBLCOL");
         }
          /// <summary>
         /// 获取所有公式的标签字段信息
@@ -104,8 +103,7 @@ namespace CellInputClass
         /// <returns></returns>
         public TagerStruct[] GetDesignFmls()
         {
-            TagerStruct[] tag = SheetTager.GetTagers("@Formular");
-            return tag;
+            return SheetTager.GetTagers("@Formular");
         }
         /// <summary>
         /// 新增数据
