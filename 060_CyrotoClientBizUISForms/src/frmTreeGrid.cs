@@ -1153,8 +1153,7 @@ namespace Cyroto.Client.BizUIS.Forms
         /// </summary>
         public virtual DataRow New()
         {
-            DataRow Tmprow = this.gridControl.New();
-            return Tmprow;
+            return this.gridControl.New();
         }
 
         public virtual void SaveCellUpdate(GridColumn Column, Object Value)
