@@ -20,8 +20,7 @@ namespace ERPBOMS.frmCardsTableConten
             //方法
             string strMethodName = "GetDataSet";
             //参数
-            System.Data.DataSet ds = Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { sqlGetCDB }) as System.Data.DataSet;
-            return ds;
+            return Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { sqlGetCDB }) as System.Data.DataSet;
         } 
         #endregion
         private void UpDataTable(DataTable dt)

@@ -420,8 +420,7 @@ namespace ERPBOMS.frmCardsTableConten
             //方法
             string strMethodName = "GetDataSet";
             //参数
-            System.Data.DataSet ds = Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { sql }) as System.Data.DataSet;
-            return ds;
+            return Cyroto.Services.Agent.CallService(strClsName, strMethodName, new object[] { sql }) as System.Data.DataSet;
         }
         #endregion
 
