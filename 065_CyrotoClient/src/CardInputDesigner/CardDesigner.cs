@@ -1013,8 +1013,7 @@ namespace Cyroto.Client.CardInputDesigner {
             }
 
             ds.AcceptChanges();
-            string Res = DataSetCoder.SerializeDataSetToXml(ds);
-            return Res;
+            return DataSetCoder.SerializeDataSetToXml(ds);
         }
 
         public virtual string SerializeMenuTool() {
@@ -1109,8 +1108,7 @@ namespace Cyroto.Client.CardInputDesigner {
 
             ds.AcceptChanges();
             //设置FlowXml
-            string Res = DataSetCoder.SerializeDataSetToXml(ds);
-            return Res;
+            return DataSetCoder.SerializeDataSetToXml(ds);
         }
 
         public static void SetFlowXml(Control c,string Exp) {
