@@ -135,8 +135,7 @@ namespace NorriVia
             {
                 try
                 {
-                    string HostStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd("\\".ToCharArray());
-                    return HostStartPath;
+                    return AppDomain.CurrentDomain.BaseDirectory.TrimEnd("\\".ToCharArray());
                 }
                 catch (Exception ex)
                 {
@@ -226,8 +225,7 @@ namespace NorriVia
             string AppRoot = ConfigurationManager.AppSettings["AppRoot"];
 
             DataService ds = new DataService(DataAdapterType, DataBaseType, bool.Parse(ISIntegrated), DataSource, Instance, DBUserName, DBPassword, bool.Parse(ISAttach), AppRoot);
-            System.Data.DataSet tmpset = ds.GetDataSet(tables);
-            return tmpset;
+            return ds.GetDataSet(tables);
         }
         private void SetUserContext(string UserName, string Password)
         {
