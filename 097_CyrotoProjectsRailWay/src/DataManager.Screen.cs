@@ -441,8 +441,7 @@ namespace Cyroto.Projects.RailWay
         {
             str = str.Replace(" ", "A");
             SizeF v = g.MeasureString(str, f);
-            float nWidth = v.Width;
-            return nWidth;
+            return v.Width;
 
         }
         /// <summary>

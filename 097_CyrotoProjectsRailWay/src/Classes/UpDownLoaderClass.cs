@@ -3070,8 +3070,7 @@ namespace Cyroto.Projects.RailWay.Classes
             }
 
             int daydiff = (-1) * weeknow + 1;
-            System.DateTime FirstDay = Date.AddDays(daydiff);
-            return FirstDay;
+            return Date.AddDays(daydiff);
 
         }
 
@@ -3092,8 +3091,7 @@ namespace Cyroto.Projects.RailWay.Classes
             }
 
             int daydiff = 7 - weeknow;
-            System.DateTime LastDay = Date.AddDays(daydiff);
-            return LastDay;
+            return Date.AddDays(daydiff);
         }
 
         /// <summary>
