@@ -1115,14 +1115,12 @@ namespace IS.VELVETO.Common
         /// <returns>获取系统顺序的语句</returns>
         public static string GetSysOrder(string TableClassCode)
         {
-            string SysOrder = "@TBL_CODE_" + TableClassCode + "_0000000.@COL_NAME_C0000002";
-            return SysOrder;
+            return "@TBL_CODE_" + TableClassCode + "_0000000.@COL_NAME_C0000002";
         }
 
         public static string GetSysIDColExpression(string TableClassCode)
         {
-            string SysIDColExpression = "@TBL_CODE_" + TableClassCode + "_0000000.@COL_NAME_C0000001";
-            return SysIDColExpression;
+            return "@TBL_CODE_" + TableClassCode + "_0000000.@COL_NAME_C0000001";
         }
 
         /// <summary>
