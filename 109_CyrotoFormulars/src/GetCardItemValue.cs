@@ -47,8 +47,7 @@ namespace Cyroto.Formulars
             if (obj is CardRuntime)
             {
                 CardRuntime curRuntime = obj as CardRuntime;
-                object value = curRuntime.GetItemValue(itemid);
-                return value;
+                return curRuntime.GetItemValue(itemid);
             }
             else return DBNull.Value;
 
