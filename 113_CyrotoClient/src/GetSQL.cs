@@ -113,8 +113,7 @@ namespace Cyroto.Client
                 DataTable dt = obj1 as DataTable;
                 if (dt.Rows.Count < 1)
                     return "";
-                string sResult = Convert.ToString(dt.Rows[0][0]);
-                return sResult;
+                return Convert.ToString(dt.Rows[0][0]);
             }
             catch (Exception ex)
             {

@@ -438,8 +438,7 @@ namespace Cyroto.Client
                #endregion
 
 
-               string RetVal = Decision;
-               return RetVal;
+               return Decision;
            }
            catch
            {
@@ -476,8 +475,7 @@ namespace Cyroto.Client
                }
                else
                {
-                   int Len = OriginalValueStr.Length - VialidLen;
-                   return Len;
+                   return OriginalValueStr.Length - VialidLen;
                }
            }
            else
@@ -569,8 +567,7 @@ namespace Cyroto.Client
 
                if (RealValue.IndexOf(".") == -1)
                {
-                   int Len = sPoint2 - RealValue.Length;
-                   return Len;
+                   return sPoint2 - RealValue.Length;
                }
                else
                {
