@@ -377,8 +377,7 @@ namespace DataManager
             try
             {
                 string sql = "select OFSHEET,SIGNCLAS,SIGNATORY,CELLROW,CELLCOLUMN from BIZ_CDR_DATASIGN where OFDATA ='" + SqlValue(DataID) + "'";
-                DataTable dt = (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { sql });
-                return dt;
+                return (DataTable)callWrap.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { sql });
             }
             catch (Exception ex)
             {
