@@ -155,8 +155,7 @@ namespace WelnoZo
                 DataSet ds = SQL.GetDataSet(strSql);
                 if (ds == null || ds.Tables.Count < 1 || ds.Tables[0].Rows.Count < 1)
                     return "";
-                string tlcb = Convert.ToString(ds.Tables[0].Rows[0]["TLJB"]);
-                return tlcb;
+                return Convert.ToString(ds.Tables[0].Rows[0]["TLJB"]);
             }
             catch(Exception error)
             {
@@ -764,8 +763,7 @@ namespace WelnoZo
                     DataSet ds = SQL.GetDataSet(strSql);
                     if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
-                        string RH = Convert.ToString(ds.Tables[0].Rows[0]["ReportHeader"]);
-                        return RH;
+                        return Convert.ToString(ds.Tables[0].Rows[0]["ReportHeader"]);
                     }
                 }
                 return "";

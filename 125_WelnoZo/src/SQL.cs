@@ -128,8 +128,7 @@ End catch";
             try
             {
                 Object RetObj = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", sSql);
-                DataSet ds = RetObj as DataSet;
-                return ds;
+                return RetObj as DataSet;
             }
             catch (Exception ex)
             {
