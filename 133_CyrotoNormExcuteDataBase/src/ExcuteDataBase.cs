@@ -580,8 +580,7 @@ namespace Cyroto.Norm.ExcuteDataBase
         {
             try
             {
-                IDbConnection conn = new SqlConnection(ConnectionString);
-                return conn;
+                return new SqlConnection(ConnectionString);
             }
             catch (Exception e)
             {
@@ -596,8 +595,7 @@ namespace Cyroto.Norm.ExcuteDataBase
         {
             try
             {
-                IDbCommand cmd = new SqlCommand(CommandText, (SqlConnection)Connection);
-                return cmd;
+                return new SqlCommand(CommandText, (SqlConnection)Connection);
             }
             catch (Exception e)
             {
