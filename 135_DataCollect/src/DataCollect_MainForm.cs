@@ -468,8 +468,7 @@ namespace DataCollect
 
             }
             string strSql1 = strSb1.ToString();
-            DataTable dt2 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql1 }) as DataTable;
-            return dt2;
+            return Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql1 }) as DataTable;
         }
         /// <summary>
         /// 保存对话框
