@@ -46,7 +46,7 @@ namespace Cyroto.Client.PersonInterview {
             displayColumns.Add("RECNUM");
             DisplayColumns = displayColumns;
 
-            ((ColumnView)this.gridView1).Columns[0].Options = (ColumnOptions)160;
+            this.gridView1.Columns[0].Options = (ColumnOptions)160;
         }
     }
 }
