@@ -179,8 +179,7 @@ namespace ERPBOMS
                 gridExp.gridView.CanShowFilterButton(gridExp.gridView.Columns["PAYTYPE"]);
                 //显示排序
 
-                IS.VELVETO.WinUI.DataExpress.ColumnSortOrder newSortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
-                gridExp.gridView.Columns["DISPORDER"].SortOrder = (IS.VELVETO.WinUI.DataExpress.ColumnSortOrder)newSortOrder;
+                gridExp.gridView.Columns["DISPORDER"].SortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
             }
 
         }
@@ -213,8 +212,7 @@ namespace ERPBOMS
                 gridExp.gridView.Columns["PAYTYPE"].FilterInfo = columnFilterInfo1;
                 gridExp.gridView.CanShowFilterButton(gridExp.gridView.Columns["PAYTYPE"]);
 
-                IS.VELVETO.WinUI.DataExpress.ColumnSortOrder newSortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
-                gridExp.gridView.Columns["DISPORDER"].SortOrder = (IS.VELVETO.WinUI.DataExpress.ColumnSortOrder)newSortOrder;
+                gridExp.gridView.Columns["DISPORDER"].SortOrder = IS.VELVETO.WinUI.DataExpress.ColumnSortOrder.Ascending;
             }
         }
 
