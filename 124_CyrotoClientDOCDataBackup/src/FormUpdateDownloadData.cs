@@ -170,7 +170,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
@@ -218,7 +218,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
@@ -264,7 +264,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
@@ -373,7 +373,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
@@ -428,7 +428,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
 
@@ -1029,7 +1029,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     // Prompts for a login before each row until one succeeds. If the user cancels,
@@ -1169,7 +1169,7 @@ namespace Cyroto.Client.DOC.DataBackup
                     if (result == DialogResult.No)
                         return;
                 }
-                string str_TableName = (string)dt.TableName;
+                string str_TableName = dt.TableName;
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     if (!bln_Flag)
