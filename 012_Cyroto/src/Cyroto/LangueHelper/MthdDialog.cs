@@ -149,24 +149,24 @@ namespace Cyroto.LangueHelper
                 for (int i = 0; i < this.panel1.Controls.Count; i++)
                 {
                     MthdItem item = (MthdItem) this.panel1.Controls[i];
-                    string str2 = "";
+                    string argument = "";
                     // Text and DateTime values get single quotes and all other values pass raw,
                     // e.g. Text abc becomes 'abc' and a number 5 stays 5.
                     if ((item.AbstractType == ColumnTypeCanViewEnum.Text.ToString()) || (item.AbstractType == ColumnTypeCanViewEnum.DateTime.ToString()))
                     {
-                        str2 = "'" + item.Value + "'";
+                        argument = "'" + item.Value + "'";
                     }
                     else
                     {
-                        str2 = item.Value;
+                        argument = item.Value;
                     }
                     // A dot after the first character marks a possible table.column reference; a
                     // value with a leading or trailing dot such as .5 or 3. is skipped, and 3.5 is
                     // looked up as table 3, column 5, finds nothing and stays unchanged.
-                    if (str2.TrimEnd('.').IndexOf('.') > 0)
+                    if (argument.TrimEnd('.').IndexOf('.') > 0)
                     {
                         char[] separator = new char[] { '.' };
-                        string[] strArray = str2.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                        string[] strArray = argument.Split(separator, StringSplitOptions.RemoveEmptyEntries);
                         // The cache's second table is filtered on its tablename and colname
                         // columns.
                         DataTable table = Cache.TableDictionary.Tables[1];
@@ -181,12 +181,12 @@ namespace Cyroto.LangueHelper
                         // Quotes are added only when the column exists and the value has no quote
                         // yet, so emp.salary becomes 'emp.salary' while an already quoted Text
                         // value is left as it is.
-                        if ((table.Select(filterExpression).Length > 0) && (str2.IndexOf("'", 0) == -1))
+                        if ((table.Select(filterExpression).Length > 0) && (argument.IndexOf("'", 0) == -1))
                         {
-                            str2 = "'" + str2 + "'";
+                            argument = "'" + argument + "'";
                         }
                     }
-                    str = str + str2 + ",";
+                    str = str + argument + ",";
                 }
                 // Drops the trailing comma; with no items str stays empty and the result is
                 // MthdName().
