@@ -223,7 +223,7 @@ namespace ManyGridDesign
         #region cmb_SonGridCol_SelectedIndexChanged
         /// <summary>
         /// Finds the child-column entry whose text part equals the selected item's string form,
-        /// then sets SelectedValue to that entry's value part. If nothing matches, s2 stays empty.
+        /// then sets SelectedValue to that entry's value part. If nothing matches, columnValue stays empty.
         /// </summary>
         private void cmb_SonGridCol_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -233,17 +233,17 @@ namespace ManyGridDesign
             if (cmb.SelectedItem == null) { }
             else
             {
-                string s1 = cmb.SelectedItem.ToString();
-                string s2 = string.Empty;
+                string selectedText = cmb.SelectedItem.ToString();
+                string columnValue = string.Empty;
                 for (int i = 0; i < alSonTableCol.Count; i++)
                 {
-                    if (s1.Trim().ToUpper() == alSonTableCol[i].ToString().Split(':')[1].Trim().ToUpper())
+                    if (selectedText.Trim().ToUpper() == alSonTableCol[i].ToString().Split(':')[1].Trim().ToUpper())
                     {
-                        s2 = alSonTableCol[i].ToString().Split(':')[0].Trim().ToUpper();
+                        columnValue = alSonTableCol[i].ToString().Split(':')[0].Trim().ToUpper();
                         break;
                     }
                 }
-                rc.cmb_SonGridCol.SelectedValue = s2;
+                rc.cmb_SonGridCol.SelectedValue = columnValue;
             }
         }
         #endregion
