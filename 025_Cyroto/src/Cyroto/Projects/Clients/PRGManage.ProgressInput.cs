@@ -119,20 +119,20 @@ namespace Cyroto.Projects.Clients
 
                 for (int i = dataset.Tables[0].Rows.Count - 1; i >= 0; i--)
                 {
-                    string ss = dataset.Tables[0].Rows[i]["CODE"].ToString();
+                    string partCode = dataset.Tables[0].Rows[i]["CODE"].ToString();
                     string valstr = dataset.Tables[0].Rows[i]["ORIGINALNUM"].ToString();
 
                     DataRow[] rows;
 
                     #region 只加载最后节点
 
-                    rows = dataset.Tables[0].Select("CODE LIKE '" + ss + "%'");
+                    rows = dataset.Tables[0].Select("CODE LIKE '" + partCode + "%'");
                     if (rows.Length > 1)
                     {
                         continue;
                     }
 
-                    rows = prgdataset.Tables[0].Select("OFSUBCT = '" + ss + "'");
+                    rows = prgdataset.Tables[0].Select("OFSUBCT = '" + partCode + "'");
                     if (rows.Length == 0)
                     {
 
@@ -143,9 +143,9 @@ namespace Cyroto.Projects.Clients
                     #endregion
 
                     #region add   
-                    if (!InputDetailCodes.Contains(ss))
+                    if (!InputDetailCodes.Contains(partCode))
                     {
-                        InputDetailCodes.Add(ss);
+                        InputDetailCodes.Add(partCode);
                     }
 
 
@@ -154,7 +154,7 @@ namespace Cyroto.Projects.Clients
 
                     #region 添加上期末数量到第一个
 
-                    DataRow[] arr = prgupperset.Tables[0].Select("OFSUBCT = '" + ss + "'");
+                    DataRow[] arr = prgupperset.Tables[0].Select("OFSUBCT = '" + partCode + "'");
                     object upper = 0;
                     if (arr.Length > 0)
                     {
@@ -167,7 +167,7 @@ namespace Cyroto.Projects.Clients
 
                     #region 计算完成总数
 
-                    DataRow[] arrtotal = prgtotalset.Tables[0].Select("OFSUBCT = '" + ss + "'");
+                    DataRow[] arrtotal = prgtotalset.Tables[0].Select("OFSUBCT = '" + partCode + "'");
                     object total = 0;
                     if (arrtotal.Length > 0)
                     {
@@ -212,7 +212,7 @@ namespace Cyroto.Projects.Clients
 
                 for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
                 {
-                    string ss = dataset.Tables[0].Rows[i]["CODE"].ToString();
+                    string partCode = dataset.Tables[0].Rows[i]["CODE"].ToString();
                     object[] arr = dataset.Tables[0].Rows[i].ItemArray;
 
                     Grid_PRGInput.AddItem(arr);
@@ -220,7 +220,7 @@ namespace Cyroto.Projects.Clients
                     C1.Win.C1FlexGrid.Row row = Grid_PRGInput.Rows[i + 1];
                     row.IsNode = true;
 
-                    if (!InputDetailCodes.Contains(ss))
+                    if (!InputDetailCodes.Contains(partCode))
                     {
                         row.AllowEditing = false;
                     }
@@ -229,7 +229,7 @@ namespace Cyroto.Projects.Clients
                         row[10] = DateTime.Today.ToShortDateString(); //加载日期
                     }
 
-                    row.Node.Level = BizCommon.GetCodeLevel("BIZ_PRG_PARTLIST", "CODE", ss, ref len);
+                    row.Node.Level = BizCommon.GetCodeLevel("BIZ_PRG_PARTLIST", "CODE", partCode, ref len);
                 }
 
 
