@@ -145,7 +145,7 @@ namespace FileExaming
             {
                 // The where clause already requires Leave > 0, so the zero-to-"1" fallback only
                 // applies if that filter changes.
-                string ss = (int.Parse(row["Leave"].ToString()) == 0) ? "1" : row["Leave"].ToString() ;
+                string leave = (int.Parse(row["Leave"].ToString()) == 0) ? "1" : row["Leave"].ToString() ;
 
                 DataTable r = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select PRJNAME from BIZ_PRJ_REGISTER where code = '" + row["OFPROJECT"].ToString().Replace("'", "''") + "'")
                 as DataTable;
@@ -154,7 +154,7 @@ namespace FileExaming
                 ListViewItem item = new ListViewItem(prjname);
                 item.SubItems.AddRange(new string[]{ row["LISTNUM"].ToString (),row["LISTNAME"].ToString (),row["FIRSTDATE"].ToString (),
                 row["PERIOD"].ToString () ,row["AHEADOF"].ToString (),row["LISTAMOUNT"].ToString (),row["ALLFINISH"].ToString(),
-                    ss});
+                    leave});
                 // The tag carries MNGCODE, OFPROJECT and FILESCORE, which btnAudit_Click reads
                 // back through GetMNGCODE and GetFileCore.
                 TagWrapper tag = new TagWrapper(row["MNGCODE"].ToString(), row["OFPROJECT"].ToString(), row["FILESCORE"].ToString(), null, null);
