@@ -112,10 +112,10 @@ namespace StartContainer
 				this.StatusLabel.Text="正在检查程序信息";
 				this.StatusLabel.Refresh();
 
-                string s1 = "Cyroto.BO.LoginBO.dll";
-                string s2 = "MEC11CC7_BECC_4902_BB69_859519EB6B01";
+                string assemblyName = "Cyroto.BO.LoginBO.dll";
+                string methodName = "MEC11CC7_BECC_4902_BB69_859519EB6B01";
                 object[] o2 = new object[0];
-				System.Data.DataTable dt =(System.Data.DataTable)Cyroto.Services.Agent.CallRemoteService(s1, s2, o2);
+				System.Data.DataTable dt =(System.Data.DataTable)Cyroto.Services.Agent.CallRemoteService(assemblyName, methodName, o2);
 
 				dataGridView1.AutoGenerateColumns =true;
 				dataGridView1.DataSource =dt;
@@ -262,7 +262,7 @@ namespace StartContainer
 						}
 						long length=long.Parse(out1[i]["S_LENGTH"].ToString());
 						long count=0;
-						int tt=0;
+						int percent=0;
 						this.progressBar2.Maximum=100;
 						long n2=length/100;
 						try
@@ -283,12 +283,12 @@ namespace StartContainer
 									Cyroto.Common.Encoder.FileIO.AppendFile(b, filename );
 								}
 								count+=b.Length;
-								tt=(int)(count/n2);
-								if(tt>100)
+								percent=(int)(count/n2);
+								if(percent>100)
 								{
-									tt=100;
+									percent=100;
 								}
-								this.progressBar2.Value=tt;
+								this.progressBar2.Value=percent;
 								this.progressBar2.Refresh();
 							}
 						}
