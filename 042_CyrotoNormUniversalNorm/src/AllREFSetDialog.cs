@@ -175,12 +175,12 @@ namespace Cyroto.Norm.UniversalNorm
                 string FromTableDesc;
                 // SetColREF returns "" on cancel or when there is no content row, and either empty
                 // value leaves the current setting untouched.
-                string aa = SetColREF(out FromTableDesc);
-                if (string.IsNullOrEmpty(aa) || string.IsNullOrEmpty(FromTableDesc))
+                string refXml = SetColREF(out FromTableDesc);
+                if (string.IsNullOrEmpty(refXml) || string.IsNullOrEmpty(FromTableDesc))
                     return;
                 bet_Consult.Text = FromTableDesc;
-                bet_Consult.Tag = aa;
-                ResetButtonBackColor(aa, Color.Red);
+                bet_Consult.Tag = refXml;
+                ResetButtonBackColor(refXml, Color.Red);
             }
             else if (e.Button.Caption.Trim() == "全局变量参照")
             {

@@ -2044,14 +2044,14 @@ namespace Cyroto.Norm.UniversalNorm
                 // are swallowed and leave the description blank.
                 if (View == ViewType.CELL)
                 {
-                    int zz = colNum - 1;
-                    string zzdesc = "";
-                    while (string.IsNullOrEmpty(zzdesc) && zz >= 0)
+                    int leftCol = colNum - 1;
+                    string leftText = "";
+                    while (string.IsNullOrEmpty(leftText) && leftCol >= 0)
                     {
-                        zzdesc = InputControl.Cell.CellActiveSheet.Cells[rowNum, zz].Text;
-                        zz--;
+                        leftText = InputControl.Cell.CellActiveSheet.Cells[rowNum, leftCol].Text;
+                        leftCol--;
                     }
-                    columnDialog.columnControl1.textBox_DESCRIPTION.Text = zzdesc;
+                    columnDialog.columnControl1.textBox_DESCRIPTION.Text = leftText;
                 }
             }
             catch

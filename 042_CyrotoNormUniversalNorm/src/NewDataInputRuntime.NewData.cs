@@ -221,8 +221,8 @@ namespace Cyroto.Norm.UniversalNorm
                         if (ShowSelectUpperAgain)
                         {
                             string desc = BizCommon.GetTableDesc(ParentTableName);
-                            string aaa = BizCommon.GetTableDesc(TableName);
-                            DialogResult dr = MessageBoxs.ShowYesNoAskMessage("现在弹出【"+desc+"】的数据供您选择，然后在您选择的数据之下添加【" + aaa + "】数据。下次还提示吗？");
+                            string tableDesc = BizCommon.GetTableDesc(TableName);
+                            DialogResult dr = MessageBoxs.ShowYesNoAskMessage("现在弹出【"+desc+"】的数据供您选择，然后在您选择的数据之下添加【" + tableDesc + "】数据。下次还提示吗？");
                             if (dr == DialogResult.Yes)
                             {
                                 ShowSelectUpperAgain = true;

@@ -222,16 +222,16 @@ namespace Cyroto.Norm.UniversalNorm
                             // GetRelationWhere can be reused. GetRelationWhere reads only e.Node,
                             // so the mouse position does not affect the result.
                             TreeNodeMouseClickEventArgs e1 = new TreeNodeMouseClickEventArgs(NavigateTree.SelectedNode, MouseButtons.Left, 2, MousePosition.X, MousePosition.Y);
-                            string temp1 = GetRelationWhere(sheet, e1);
+                            string nodeWhere = GetRelationWhere(sheet, e1);
                             if (relationWhere == "")
                             {
-                                relationWhere = temp1;
+                                relationWhere = nodeWhere;
                             }
                             else
                             {
-                                if (!string.IsNullOrEmpty(temp1))
+                                if (!string.IsNullOrEmpty(nodeWhere))
                                 {
-                                    relationWhere = "(" + relationWhere + ") AND (" + temp1 + ")";
+                                    relationWhere = "(" + relationWhere + ") AND (" + nodeWhere + ")";
                                 }
                             }
                         }
@@ -259,16 +259,16 @@ namespace Cyroto.Norm.UniversalNorm
                                 if (sheet == vw)
                                 {
                                     TreeNodeMouseClickEventArgs e1 = new TreeNodeMouseClickEventArgs(DynamicTree.SelectedNode, MouseButtons.Left, 2, MousePosition.X, MousePosition.Y);
-                                    string temp1 = GetRelationWhere(sheet, e1);
+                                    string nodeWhere = GetRelationWhere(sheet, e1);
                                     if (relationWhere == "")
                                     {
-                                        relationWhere = temp1;
+                                        relationWhere = nodeWhere;
                                     }
                                     else
                                     {
-                                        if (!string.IsNullOrEmpty(temp1))
+                                        if (!string.IsNullOrEmpty(nodeWhere))
                                         {
-                                            relationWhere = "(" + relationWhere + ") AND (" + temp1 + ")";
+                                            relationWhere = "(" + relationWhere + ") AND (" + nodeWhere + ")";
                                         }
                                     }
                                 }
@@ -498,16 +498,16 @@ namespace Cyroto.Norm.UniversalNorm
                         if (this.NavigateTree.SelectedNode != null)
                         {
                             TreeNodeMouseClickEventArgs e1 = new TreeNodeMouseClickEventArgs(NavigateTree.SelectedNode, MouseButtons.Left, 2, MousePosition.X, MousePosition.Y);
-                            string temp1 = GetRelationWhere(sheet, e1);
+                            string nodeWhere = GetRelationWhere(sheet, e1);
                             if (relationWhere == "")
                             {
-                                relationWhere = temp1;
+                                relationWhere = nodeWhere;
                             }
                             else
                             {
-                                if (!string.IsNullOrEmpty(temp1))
+                                if (!string.IsNullOrEmpty(nodeWhere))
                                 {
-                                    relationWhere = "(" + relationWhere + ") AND (" + temp1 + ")";
+                                    relationWhere = "(" + relationWhere + ") AND (" + nodeWhere + ")";
                                 }
                             }
                         }
@@ -521,16 +521,16 @@ namespace Cyroto.Norm.UniversalNorm
                         if (sheet == vw)
                         {
                             TreeNodeMouseClickEventArgs e1 = new TreeNodeMouseClickEventArgs(DynamicTree.SelectedNode, MouseButtons.Left, 2, MousePosition.X, MousePosition.Y);
-                            string temp1 = GetRelationWhere(sheet, e1);
+                            string nodeWhere = GetRelationWhere(sheet, e1);
                             if (relationWhere == "")
                             {
-                                relationWhere = temp1;
+                                relationWhere = nodeWhere;
                             }
                             else
                             {
-                                if (!string.IsNullOrEmpty(temp1))
+                                if (!string.IsNullOrEmpty(nodeWhere))
                                 {
-                                    relationWhere = "(" + relationWhere + ") AND (" + temp1 + ")";
+                                    relationWhere = "(" + relationWhere + ") AND (" + nodeWhere + ")";
                                 }
                             }
                         }

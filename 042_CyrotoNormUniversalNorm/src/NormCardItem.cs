@@ -1412,13 +1412,13 @@ namespace Cyroto.Norm.UniversalNorm
                     if (bs.DialogResult == DialogResult.OK)
                     {
                         string temp = "否";
-                        int temp1 = 0;
+                        int storedValue = 0;
                         if (bs.Result == true)
                         {
                             temp = "是";
-                            temp1 = 1;
+                            storedValue = 1;
                         }
-                        this.SetValue(temp, temp1);
+                        this.SetValue(temp, storedValue);
                     }
 
                 }

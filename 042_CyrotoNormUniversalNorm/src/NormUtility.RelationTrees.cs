@@ -551,29 +551,29 @@ namespace Cyroto.Norm.UniversalNorm
                 return;
             }
             string[] tbls = Tbls.ToArray();
-            string temp2 = "";
+            string relationFilter = "";
             for (int i = 0; i < tbls.Length; i++)
             {
                 // Builds an OR list over SECONDTBL, then strips the trailing OR; for A and B it
                 // ends as (SECONDTBL = 'A' OR SECONDTBL = 'B'). The closing quote before OR keeps
                 // TrimEnd from reaching into a name.
-                temp2 = temp2 + " SECONDTBL = '" + tbls[i] + "' OR ";
+                relationFilter = relationFilter + " SECONDTBL = '" + tbls[i] + "' OR ";
             }
-            temp2 = temp2.Trim().TrimEnd("OR".ToCharArray()).Trim();
-            temp2 = "(" + temp2 + ")";
+            relationFilter = relationFilter.Trim().TrimEnd("OR".ToCharArray()).Trim();
+            relationFilter = "(" + relationFilter + ")";
 
-            string temp1 = "";
+            string firstTblFilter = "";
             for (int i = 0; i < tbls.Length; i++)
             {
-                temp1 = temp1 + " FIRSTTBL = '" + tbls[i] + "' OR ";
+                firstTblFilter = firstTblFilter + " FIRSTTBL = '" + tbls[i] + "' OR ";
             }
-            temp1 = temp1.Trim().TrimEnd("OR".ToCharArray()).Trim();
-            temp1 = "(" + temp1 + ")";
+            firstTblFilter = firstTblFilter.Trim().TrimEnd("OR".ToCharArray()).Trim();
+            firstTblFilter = "(" + firstTblFilter + ")";
 
             // Joined with the FIRSTTBL list, the filter keeps only relation rows whose parent and
             // child are both in the set. These rows are the only edges the tree will follow.
-            temp2 = temp2 + " AND " + temp1;
-            DataRow[] rows = ContextCache.Cache.TableDictionary.Tables[11].Select(temp2);
+            relationFilter = relationFilter + " AND " + firstTblFilter;
+            DataRow[] rows = ContextCache.Cache.TableDictionary.Tables[11].Select(relationFilter);
             // With no internal edge, every table becomes a flat root labelled with its
             // description, or its name when the dictionary has none, and Name holds the table
             // name.
@@ -791,18 +791,18 @@ namespace Cyroto.Norm.UniversalNorm
                 return;
             }
             string[] tbls = Tbls.ToArray();
-            string temp2 = "";
+            string tableFilter = "";
             for (int i = 0; i < tbls.Length; i++)
             {
-                temp2 = temp2 + " TABLENAME = '" + tbls[i] + "' OR ";
+                tableFilter = tableFilter + " TABLENAME = '" + tbls[i] + "' OR ";
             }
-            temp2 = temp2.Trim().TrimEnd("OR".ToCharArray()).Trim();
-            temp2 = "(" + temp2 + ")";
+            tableFilter = tableFilter.Trim().TrimEnd("OR".ToCharArray()).Trim();
+            tableFilter = "(" + tableFilter + ")";
 
           
             // Selects every reference row owned by a table in the set, e.g. (TABLENAME = 'A' OR
             // TABLENAME = 'B'), including references that point outside the set.
-            DataRow[] rows = ContextCache.Cache.TableDictionary.Tables[3].Select(temp2);
+            DataRow[] rows = ContextCache.Cache.TableDictionary.Tables[3].Select(tableFilter);
             if (rows.Length == 0)
             {
                 // With no reference rows at all, every table is shown as a flat root.

@@ -2134,9 +2134,9 @@ namespace Cyroto.Norm.UniversalNorm
                 }
             }
 
-            string sss = "select " + SelectItems + " from " + TableName + " where " + REFWHERE + "";
+            string selectSql = "select " + SelectItems + " from " + TableName + " where " + REFWHERE + "";
 
-            DataSet DataSet = DACClient.GetDataSet(sss);
+            DataSet DataSet = DACClient.GetDataSet(selectSql);
 
             return DataSet;
         }

@@ -248,8 +248,8 @@ namespace Cyroto.Norm.UniversalNorm
                 DataRow[] drs = dt.Select("", "QUICKINPUT ASC");
                 for (int j = 0; j < drs.Length; j++)
                 {
-                    string str1 = drs[j]["description"].ToString();
-                    TreeNode node1 = new TreeNode(str1, 1, 1);
+                    string description = drs[j]["description"].ToString();
+                    TreeNode node1 = new TreeNode(description, 1, 1);
                     node.Nodes.Add(node1);
                     Selection sel = new Selection();
                     // An empty Code marks a category node, so a click on it loads the class's
@@ -309,8 +309,8 @@ namespace Cyroto.Norm.UniversalNorm
                     DataRow[] drs = dt.Select("CODECLASS = '" + sel.Flag + "' AND PARENTCODE IS NULL AND CODE IS NOT NULL", "QUICKINPUT ASC");
                     for (int j = 0; j < drs.Length; j++)
                     {
-                        string ss = drs[j]["description"].ToString();
-                        TreeNode node1 = new TreeNode(ss, 2, 2);
+                        string description = drs[j]["description"].ToString();
+                        TreeNode node1 = new TreeNode(description, 2, 2);
                         node.Nodes.Add(node1);
                         Cyroto.Client.Selection sel1 = new Cyroto.Client.Selection();
                         sel1.Code = drs[j]["CODE"].ToString();
@@ -334,8 +334,8 @@ namespace Cyroto.Norm.UniversalNorm
                     DataRow[] drs = dt.Select("CODECLASS = '" + sel.Flag + "' AND PARENTCODE = '" + sel.Code + "'", "QUICKINPUT ASC");
                     for (int j = 0; j < drs.Length; j++)
                     {
-                        string ss = drs[j]["description"].ToString();
-                        TreeNode node1 = new TreeNode(ss, 2, 2);
+                        string description = drs[j]["description"].ToString();
+                        TreeNode node1 = new TreeNode(description, 2, 2);
                         node.Nodes.Add(node1);
                         Cyroto.Client.Selection sel1 = new Cyroto.Client.Selection();
                         sel1.Code = drs[j]["CODE"].ToString();
