@@ -57,13 +57,13 @@ namespace Arrowhead
             StringFormat aFormat = new StringFormat();
             aFormat.Alignment = StringAlignment.Center;
             //高度防止溢出出界的定义
-            float test = (float)Math.Ceiling(Data.Length / Math.Floor(this.Width / aSize <= 1 ? 1 : this.Width / aSize)) * aHeight;
+            float textHeight = (float)Math.Ceiling(Data.Length / Math.Floor(this.Width / aSize <= 1 ? 1 : this.Width / aSize)) * aHeight;
             float x = left;
             // Text block is anchored to the bottom so longer titles grow upward into the icon
             // area.
-            float y = this.Height - test;
+            float y = this.Height - textHeight;
             float wid = width < aSize ? aSize : width;
-            RectangleF rect = new RectangleF(x, y, wid, test);
+            RectangleF rect = new RectangleF(x, y, wid, textHeight);
             e.Graphics.DrawString(Data, Form, BColor, rect, aFormat);
             Form.Dispose(); BColor.Dispose(); aFormat.Dispose();
 
