@@ -159,14 +159,14 @@ namespace CALVOZA
 				return null;
 			}
     
-			bool ss= CheckCTSelected();
-			if(ss==false)
+			bool selected= CheckCTSelected();
+			if(selected==false)
 			{
 				return null;
 			}
 
-			ss=CheckUnitSelected();
-			if(ss==false)
+			selected=CheckUnitSelected();
+			if(selected==false)
 			{
 				return null;
 			}
