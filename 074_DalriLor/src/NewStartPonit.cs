@@ -209,8 +209,8 @@ namespace DalriLor
 				// cut off, so ".../app/Assembly/DalriLor.dll" gives ".../app"; if the marker is
 				// absent, the full CodeBase is returned unchanged.
 				string sPath = this.GetType().Assembly.CodeBase;
-				string s2 = "/Assembly/DalriLor.dll";
-				int p = sPath.LastIndexOf(s2);
+				string dllSuffix = "/Assembly/DalriLor.dll";
+				int p = sPath.LastIndexOf(dllSuffix);
 				if (p != -1)
 					sPath = sPath.Substring(0, p);
 
