@@ -225,16 +225,16 @@ namespace ListInputDesign
 					{
 						if ( Convert.ToInt32 ( this.aly[i].ToString () ) > Convert.ToInt32( this.aly[j].ToString() ) )
 						{
-							string ss =  this.aly[j].ToString() ;
+							string top =  this.aly[j].ToString() ;
 							this.aly[j] = this.aly[i] ;
-							this.aly[i] = ss ;
-							string ff = this.al[j].ToString() ;
+							this.aly[i] = top ;
+							string tag = this.al[j].ToString() ;
 							this.al[j] = this.al[i] ;
-							this.al[i] = ff ;
+							this.al[i] = tag ;
 
-							string tt = this.alw[j].ToString() ;
+							string width = this.alw[j].ToString() ;
 							this.alw[j] = this.alw[i] ;
-							this.alw[i] = tt ;
+							this.alw[i] = width ;
 						}
 					}
 				}
