@@ -250,8 +250,8 @@ namespace Cyroto.Projects.RailWay
                                             {
                                                 ss2 = sourceRows2[0]["CONTENT"].ToString();
                                             }
-                                            int aa = k - 3;//完交工数量
-                                            DataRow[] sourceRows3 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + aa + "' AND CELLTYPE = '@DataZone'");
+                                            int completedCol = k - 3;//完交工数量
+                                            DataRow[] sourceRows3 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + completedCol + "' AND CELLTYPE = '@DataZone'");
                                             string ss3 = string.Empty;
                                             if (sourceRows3.Length > 0)
                                             {

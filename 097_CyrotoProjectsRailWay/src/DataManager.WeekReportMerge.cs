@@ -324,16 +324,16 @@ namespace Cyroto.Projects.RailWay
                                                 // 20 at 60, merged quantity 120 gives (20×60 +
                                                 // 100×50) / 120 = 51.67.
                                                 a = (float.Parse(Old) * float.Parse(content) + (float.Parse(hetongshuliangNow) - float.Parse(Old)) * float.Parse(content1)) / float.Parse(hetongshuliangNow);
-                                                double aa = a;
+                                                double price = a;
                                                 // Intermediate results keep their fractions, so
                                                 // 51.67 stays 51.67; only the last report's result
                                                 // is rounded and cast to an integer, giving 52.
                                                 // Math.Round uses banker's rounding, so 37.5 gives
                                                 // 38 and 36.5 gives 36.
                                                 if (i == Count - 1)
-                                                    aa = System.Math.Round(aa);
-                                                int aaa = (int)(aa);//只有本次的最后一个结果需要四舍五入  
-                                                sheetView.Cells[j, k].Text = i == Count - 1 ? aaa.ToString() : aa.ToString();
+                                                    price = System.Math.Round(price);
+                                                int wholePrice = (int)(price);//只有本次的最后一个结果需要四舍五入  
+                                                sheetView.Cells[j, k].Text = i == Count - 1 ? wholePrice.ToString() : price.ToString();
                                             }
                                             catch
                                             {
@@ -392,11 +392,11 @@ namespace Cyroto.Projects.RailWay
                                             Chengzhangshu = foundRows[0]["CONTENT"].ToString();
                                         }
 
-                                        string b1 = sheetView.Cells[j, k - 1].Text.Trim();//本次数据
-                                        string b2 = sheetView.Cells[j, k - 3].Text.Trim();//总数数据
+                                        string done = sheetView.Cells[j, k - 1].Text.Trim();//本次数据
+                                        string total = sheetView.Cells[j, k - 3].Text.Trim();//总数数据
                                         // The zero shortcut applies when the merged total reads
                                         // exactly "0".
-                                        if (b2 == "0")
+                                        if (total == "0")
                                         {
                                             sheetView.Cells[j, k].Text = "0";
                                         }
@@ -405,17 +405,17 @@ namespace Cyroto.Projects.RailWay
                                             try
                                             {
                                                 float a = 0;
-                                                // b1 and b2 are the sheet's merged values, which
+                                                // done and total are the sheet's merged values, which
                                                 // already include this report's values.
                                                 // Example: sheet column 7 = 40 and sheet column 5 =
                                                 // 140 give 40 / 140 × 100 = 28.57, stored
                                                 // as 28, or as 29 on the last report.
-                                                a = float.Parse(b1) / float.Parse(b2) * 100;//完成比率计算
-                                                double aa = a;
+                                                a = float.Parse(done) / float.Parse(total) * 100;//完成比率计算
+                                                double percent = a;
                                                 if (i == Count - 1)
-                                                    aa = System.Math.Round(aa);
-                                                int aaa = (int)(aa);//只有本次的最后一个结果需要四舍五入  
-                                                sheetView.Cells[j, k].Text = aaa.ToString();
+                                                    percent = System.Math.Round(percent);
+                                                int wholePercent = (int)(percent);//只有本次的最后一个结果需要四舍五入  
+                                                sheetView.Cells[j, k].Text = wholePercent.ToString();
                                             }
                                             catch
                                             {
@@ -452,9 +452,9 @@ namespace Cyroto.Projects.RailWay
                                     if (content1 != "")
                                     {
 
-                                        string b = sheetView.Cells[j, k - 2].Text.Trim();//本次数据
-                                        string bb = sheetView.Cells[j, k - 6].Text.Trim();//总数数据
-                                        if (bb == "0")
+                                        string done = sheetView.Cells[j, k - 2].Text.Trim();//本次数据
+                                        string total = sheetView.Cells[j, k - 6].Text.Trim();//总数数据
+                                        if (total == "0")
                                         {
                                             sheetView.Cells[j, k].Text = "0";
                                         }
@@ -462,16 +462,16 @@ namespace Cyroto.Projects.RailWay
                                         {
                                             try
                                             {
-                                                float aa = 0;
+                                                float ratio = 0;
                                                 // Example: column 9 = 45 and column 5 = 120 give
                                                 // 37.5, stored as 37 before the last report and as
                                                 // 38 on it.
-                                                aa = float.Parse(b) / (float.Parse(bb)) * 100;//完成比率计算
-                                                double aaa = aa;
+                                                ratio = float.Parse(done) / (float.Parse(total)) * 100;//完成比率计算
+                                                double percent = ratio;
                                                 if (i == Count - 1)
-                                                    aaa = System.Math.Round(aaa);
-                                                int aaaa = (int)(aaa);//只有本次的最后一个结果需要四舍五入  
-                                                sheetView.Cells[j, k].Text = aaaa.ToString();
+                                                    percent = System.Math.Round(percent);
+                                                int wholePercent = (int)(percent);//只有本次的最后一个结果需要四舍五入  
+                                                sheetView.Cells[j, k].Text = wholePercent.ToString();
                                             }
                                             catch
                                             {

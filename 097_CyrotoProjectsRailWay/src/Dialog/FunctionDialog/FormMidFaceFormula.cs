@@ -324,7 +324,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                 }
                 else
                 {
-                    string s1 = dt.Rows[0]["MODE"].ToString().Trim();
+                    string modeName = dt.Rows[0]["MODE"].ToString().Trim();
                     string stringXML = dt.Rows[0]["CROSHSFML"].ToString();
 
                     XmlNodeList nodeList = XmlCoder.GetNodeList(stringXML, "CrossFormular");
@@ -332,10 +332,10 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                     // Template node with the dll icon whose Value is the template ID; its sheets
                     // and formulas are loaded only when it is selected, by
                     // treeViewModeSheetFml_AfterSelect.
-                    TreeNode tn1 = new TreeNode(s1, 3, 3);
+                    TreeNode tn1 = new TreeNode(modeName, 3, 3);
                     Selection s2 = new Selection();
                     s2.TypeFlag = "@MODE";
-                    s2.Description = s1;
+                    s2.Description = modeName;
 
                     s2.Value = dt.Rows[0]["ID"].ToString().Trim();
 
@@ -452,17 +452,17 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                  }
                  else
                  {
-                     string s1 = dt.Rows[0]["MODE"].ToString().Trim();
+                     string modeName = dt.Rows[0]["MODE"].ToString().Trim();
                      string stringXML = dt.Rows[0]["CROSHSFML"].ToString();
 
                      XmlNodeList nodeList = XmlCoder.GetNodeList(stringXML, "CrossFormular");
 
                      // Value4 carries the function's DESCRIPTION down to every sheet and formula
                      // node, and the formula double-click later shows it in the name box.
-                     TreeNode tn1 = new TreeNode(s1, 4, 4);
+                     TreeNode tn1 = new TreeNode(modeName, 4, 4);
                      Selection s2 = new Selection();
                      s2.TypeFlag = "@MODE";
-                     s2.Description = s1;
+                     s2.Description = modeName;
 
                      s2.Value = dt.Rows[0]["ID"].ToString().Trim();
                      s2.Value4 = s.Description;
@@ -1258,7 +1258,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                 if (dt == null) return;
                 if (dt.Rows.Count == 0) return;
 
-                string s1 = dt.Rows[0]["MODE"].ToString().Trim();
+                string modeName = dt.Rows[0]["MODE"].ToString().Trim();
                 string stringXML = dt.Rows[0]["CROSHSFML"].ToString();
 
                 // Content, stringX and stringY below are locals, so building this tree does not
