@@ -77,15 +77,15 @@ namespace Cyroto.Client
                 }
 
                 //定义
-                string str1 = time1.ToString();
+                string time1Text = time1.ToString();
                 // The split relies on the current culture's default DateTime string. With a
                 // pattern ending in hours:minutes:seconds, the two fields taken are the minute and
                 // second of the parsed time. A trailing AM/PM makes Int32.Parse throw, which the
                 // catch turns into DBNull.
-                string str2 = time2.ToString();
+                string time2Text = time2.ToString();
 
-                string[] strArr1 = str1.Split(':');
-                string[] strArr2 = str2.Split(':');
+                string[] strArr1 = time1Text.Split(':');
+                string[] strArr2 = time2Text.Split(':');
 
                 int MinutesAver = 0;
                 int SecondAver = 0;
