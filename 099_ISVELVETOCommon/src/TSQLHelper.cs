@@ -174,23 +174,23 @@ namespace IS.VELVETO.Common
             string tmp = SelectCommandText.ToUpper().Trim();
 
             int index = tmp.IndexOf(" FROM ");
-            string tmp1 = tmp;
+            string selectPart = tmp;
             if (index != -1)
             {
-                tmp1 = tmp.Substring(0, index);
+                selectPart = tmp.Substring(0, index);
             }
             //去掉select
-            int index2 = tmp1.IndexOf("SELECT ");
-            string tmp2 = tmp1;
+            int index2 = selectPart.IndexOf("SELECT ");
+            string colList = selectPart;
             if (index2 != -1)
             {
-                tmp2 = tmp1.Substring(index2 + 7, tmp1.Length - index2 - 7);
+                colList = selectPart.Substring(index2 + 7, selectPart.Length - index2 - 7);
             }
 
-            tmp2 = tmp2.Trim();
+            colList = colList.Trim();
 
             //获取所有列字符信息
-            string[] strArr = GetColWords(tmp2);
+            string[] strArr = GetColWords(colList);
 
             //去掉 AS 后面的部分
             for (int i = 0; i < strArr.Length; i++)
@@ -360,15 +360,15 @@ namespace IS.VELVETO.Common
 
             //去掉 WHERE 之后的 SQL
             int index1 = tmp.IndexOf(" where ");
-            string tmp1 = tmp;
+            string tableNames = tmp;
             if (index1 != -1)
             {
-                tmp1 = tmp.Substring(0, index1);
+                tableNames = tmp.Substring(0, index1);
             }
 
-            tmp1 = tmp1.Trim();
+            tableNames = tableNames.Trim();
 
-            return tmp1;
+            return tableNames;
         }
 
         #endregion
@@ -742,9 +742,9 @@ namespace IS.VELVETO.Common
         /// <returns>表名</returns>
         public static string GetFullTableNameFromColExpression(string ColExpression, string BizSetCode)
         {
-            string str1 = GetFullColWithoutSysMthd(ColExpression, BizSetCode);
+            string fullCol = GetFullColWithoutSysMthd(ColExpression, BizSetCode);
 
-            string[] arr1 = Cyroto.Common.Split.Spliter.SplitString(str1, ".");
+            string[] arr1 = Cyroto.Common.Split.Spliter.SplitString(fullCol, ".");
 
             return arr1[0];
         }
