@@ -452,9 +452,9 @@ namespace Cyroto.Client.DOC.ProjectType
                             string strID = ds.Tables[0].Rows[i]["ID"].ToString();
                             //删除工程类别
 
-                            string str1 = "delete from BIZ_CDS_PRJSORT where ID='" + EscapeSql(strID) + "'";
+                            string deleteSql = "delete from BIZ_CDS_PRJSORT where ID='" + EscapeSql(strID) + "'";
                             Agent.CallService("Cyroto.BO.LoginBO.dll",
-                                              "ExcuteCommand", str1);
+                                              "ExcuteCommand", deleteSql);
                             //查找该工程类别中包含的模板
                             string modeID;                            
                             string str3 = ds.Tables[0].Rows[i]["ID"].ToString();
