@@ -231,7 +231,7 @@ namespace Cyroto.Client
             object result = null;
 
 
-            string s1 = "";
+            string personName = "";
             decimal result3 = 0;
 
             try
@@ -240,9 +240,9 @@ namespace Cyroto.Client
                 CalcReference cr = (CalcReference)args[0];
                 try
                 {
-                    s1 += cr.GetValue(cr.Row, cr.Column).ToString();
+                    personName += cr.GetValue(cr.Row, cr.Column).ToString();
                     //这里封装了一个客户端调用服务器端的SQL BO。这个BO方法，返回Datatable类型的数据结果集
-                    string query = "select BIZ_OTH_QUALIFICATION.QUALPRICE from BIZ_PSN_SPVSQUALINFO,BIZ_OTH_QUALIFICATION where BIZ_PSN_SPVSQUALINFO.NAME = '" + s1.Replace("'", "''") + "' and BIZ_OTH_QUALIFICATION.QUALCODE = BIZ_PSN_SPVSQUALINFO.QUALNAME Order by BIZ_PSN_SPVSQUALINFO.RECNUM DESC";
+                    string query = "select BIZ_OTH_QUALIFICATION.QUALPRICE from BIZ_PSN_SPVSQUALINFO,BIZ_OTH_QUALIFICATION where BIZ_PSN_SPVSQUALINFO.NAME = '" + personName.Replace("'", "''") + "' and BIZ_OTH_QUALIFICATION.QUALCODE = BIZ_PSN_SPVSQUALINFO.QUALNAME Order by BIZ_PSN_SPVSQUALINFO.RECNUM DESC";
 
                     result = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", query);
 
@@ -338,7 +338,7 @@ namespace Cyroto.Client
             object result = null;
 
 
-            string s1 = "";
+            string personName = "";
             decimal result3 = 0;
 
             try
@@ -347,9 +347,9 @@ namespace Cyroto.Client
                 CalcReference cr = (CalcReference)args[0];
                 try
                 {
-                    s1 += cr.GetValue(cr.Row, cr.Column).ToString();
+                    personName += cr.GetValue(cr.Row, cr.Column).ToString();
                     //这里封装了一个客户端调用服务器端的SQL BO。这个BO方法，返回Datatable类型的数据结果集
-                    string query = "select BIZ_OTH_QUALIFICATION.QUALPRICE from BIZ_PSN_SPVSQUALINFO,BIZ_OTH_QUALIFICATION where BIZ_PSN_SPVSQUALINFO.NAME = '" + s1.Replace("'", "''") + "' and BIZ_OTH_QUALIFICATION.QUALCODE = BIZ_PSN_SPVSQUALINFO.QUALNAME Order by BIZ_OTH_QUALIFICATION.QUALPRICE DESC";
+                    string query = "select BIZ_OTH_QUALIFICATION.QUALPRICE from BIZ_PSN_SPVSQUALINFO,BIZ_OTH_QUALIFICATION where BIZ_PSN_SPVSQUALINFO.NAME = '" + personName.Replace("'", "''") + "' and BIZ_OTH_QUALIFICATION.QUALCODE = BIZ_PSN_SPVSQUALINFO.QUALNAME Order by BIZ_OTH_QUALIFICATION.QUALPRICE DESC";
 
                     result = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", query);
 
