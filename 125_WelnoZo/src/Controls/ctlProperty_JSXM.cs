@@ -155,27 +155,27 @@ namespace WelnoZo.Controls
 
                 // Metres are left-padded to three characters. For stored "12", CodeExt1 is 0,
                 // which becomes "000", shown as K12+000.
-                string s1 = CodeExt1.ToString();
-                while (s1.Length < 3)
+                string metres = CodeExt1.ToString();
+                while (metres.Length < 3)
                 {
-                    s1 = "0" + s1;
+                    metres = "0" + metres;
                 }
 
 
                 // Setting this text raises txtBegin_Show_TextChanged, which writes the value back
                 // to txtBegin and calls UpdateValue. The total length is complete only after
                 // txtEnd_Show is also set below.
-                this.txtBegin_Show.Text = "K" + CodePre1.ToString() + "+" + s1;
+                this.txtBegin_Show.Text = "K" + CodePre1.ToString() + "+" + metres;
 
 
-                 s1 = CodeExt2.ToString();
-                while (s1.Length < 3)
+                 metres = CodeExt2.ToString();
+                while (metres.Length < 3)
                 {
-                    s1 = "0" + s1;
+                    metres = "0" + metres;
                 }
 
 
-                this.txtEnd_Show.Text = "K" + CodePre2.ToString() + "+" + s1;
+                this.txtEnd_Show.Text = "K" + CodePre2.ToString() + "+" + metres;
 
 
             }
@@ -203,14 +203,14 @@ namespace WelnoZo.Controls
             int j = tbe.Text.IndexOf("+");
             if (j > -1)
             {
-                string s1 = tbe.Text.Substring(i + 1, j - i-1);
-                if (string.IsNullOrEmpty(s1)) s1 = "0";
-                CodePre = Convert.ToDouble(s1);
+                string part = tbe.Text.Substring(i + 1, j - i-1);
+                if (string.IsNullOrEmpty(part)) part = "0";
+                CodePre = Convert.ToDouble(part);
 
-                s1 = tbe.Text.Substring(j + 1);
+                part = tbe.Text.Substring(j + 1);
                 // An empty or non-numeric metre part throws here, after CodePre has already
                 // been set. The exception goes to the caller, which shows it and files nothing.
-                CodeExt = Convert.ToDouble(s1);
+                CodeExt = Convert.ToDouble(part);
 
             }  
         }
@@ -251,13 +251,13 @@ namespace WelnoZo.Controls
                 }
 
 
-                string s1 = CodeExt1.ToString();
-                while (s1.Length < 3)
-                    s1 = "0" + s1;
-                string s2 = CodeExt2.ToString();
-                while (s2.Length < 3)
-                    s2 = "0" + s2;
-                this.txtBeginToEnd.Text = "K" + CodePre1.ToString() + "+" + s1 + "～K" + CodePre2.ToString() + "+" + s2;
+                string beginMetres = CodeExt1.ToString();
+                while (beginMetres.Length < 3)
+                    beginMetres = "0" + beginMetres;
+                string endMetres = CodeExt2.ToString();
+                while (endMetres.Length < 3)
+                    endMetres = "0" + endMetres;
+                this.txtBeginToEnd.Text = "K" + CodePre1.ToString() + "+" + beginMetres + "～K" + CodePre2.ToString() + "+" + endMetres;
                 // For K10+200 to K12+500, the total is 12.5 - 10.2, rounded to three decimals,
                 // giving 2.3. The result is negative if the end chainage is before the start.
                 this.txtTotalWay.Text = Convert.ToString(Math.Round( CodePre2 + CodeExt2 / 1000 - (CodePre1 + CodeExt1 / 1000),3));

@@ -99,11 +99,11 @@ namespace WelnoZo.FormFold
                 if (sel.TypeFlag != "@MAN")
                     smyCode = "";
                 bool bErr = false;
-                string s1 = Cyroto.Client.BizCommon.GetCodeColNextCode(tblName, "CODE", smyCode,ref bErr);
+                string nextCode = Cyroto.Client.BizCommon.GetCodeColNextCode(tblName, "CODE", smyCode,ref bErr);
                 // A true bErr ends the add before the dialog opens.
                 if (bErr) return;
                 dlgFZR frm = new dlgFZR(tvMain,ltvMain,smyCode);
-                frm.Code = s1;
+                frm.Code = nextCode;
                 frm.ShowDialog();
                 frm.Dispose();
                 #endregion

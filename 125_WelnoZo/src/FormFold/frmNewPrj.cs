@@ -700,7 +700,7 @@ namespace WelnoZo.FormFold
                     return;
                 try
                 {
-                    float aa = Convert.ToSingle(txt.Text);
+                    float number = Convert.ToSingle(txt.Text);
                 }
                 catch
                 {

@@ -103,12 +103,12 @@ namespace WelnoZo.FormFold
                 bool bErr=false;
                 // The selected node's code is the prefix for the next CODE in the table; a true
                 // bErr abandons the add before any dialog opens.
-                string s1 = Cyroto.Client.BizCommon.GetCodeColNextCode(tblName, "CODE", sel.Code, ref bErr);
+                string nextCode = Cyroto.Client.BizCommon.GetCodeColNextCode(tblName, "CODE", sel.Code, ref bErr);
                 if (bErr) return;
                 // dlgUnit receives both views and the parent code; this handler itself writes
                 // nothing to the database.
                 dlgUnit frm = new dlgUnit(tvMain, ltvMain, sel.Code);
-                frm.Code = s1;
+                frm.Code = nextCode;
                 frm.ShowDialog();
                 frm.Dispose();
                 #endregion
