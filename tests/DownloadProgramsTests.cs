@@ -132,6 +132,8 @@ namespace Cyroto.Tests
             {
                 Sql("delete from SYS_ROLES where ID = 'dlr1'");
                 Sql("delete from BIZ_CDR_CTDEP where ID like 'dlc%'");
+                // the server keeps the class's rows from one case to the next: the structure download counts them
+                Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "delete from BIZ_CDR_CTDEP where ID like 'dlc%'" });
                 UseLocalServer();
             }
         }
