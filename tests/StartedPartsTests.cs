@@ -1,5 +1,5 @@
 /*
- * Parts that nothing started, run as the program reaches them now: 061's personnel screens from their
+ * Parts run as the program starts them: 061's personnel screens from their
  * start-page rows (人员列表 adds a person under the department chosen; 人员档案's 快速添加 opens the card
  * screen, whose personnel card shows the person's sub-tables and files a new row under his code, whose 工资报表
  * shows a month's pay and opens its 报表设计, where 增加 and 修改 make pay columns, and whose 人员登记表 shows the
