@@ -287,12 +287,12 @@ namespace Cyroto.Client.Cache
                 // Same order as Values, so Keys[i] is the key of Values[i] for one unchanged
                 // collection.
                 ArrayList arr = new ArrayList(hs.Keys);
-                string[] ss = new string[arr.Count];
+                string[] keys = new string[arr.Count];
                 for (int i = 0; i < arr.Count; i++)
                 {
-                    ss[i] = arr[i].ToString();
+                    keys[i] = arr[i].ToString();
                 }
-                return ss;
+                return keys;
             }
         }
     }
@@ -466,12 +466,12 @@ namespace Cyroto.Client.Cache
             {
                 // Keys[i] pairs with Values[i] while the collection is unchanged.
                 ArrayList arr = new ArrayList(hs.Keys);
-                string[] ss = new string[arr.Count];
+                string[] keys = new string[arr.Count];
                 for (int i = 0; i < arr.Count; i++)
                 {
-                    ss[i] = arr[i].ToString();
+                    keys[i] = arr[i].ToString();
                 }
-                return ss;
+                return keys;
             }
         }
     }
