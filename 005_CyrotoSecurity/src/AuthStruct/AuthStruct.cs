@@ -816,10 +816,10 @@ namespace Cyroto.Security.AuthStruct
                     while (sTypeFlag.ToLower() != "@dep")
                     {
                         tn = tn.Parent;
-                        Selection s1;
-                        s1 = tn.Tag as Selection;
-                        sTypeFlag = s1.TypeFlag;
-                        sSaveCode = s1.Code;
+                        Selection ancestorSelection;
+                        ancestorSelection = tn.Tag as Selection;
+                        sTypeFlag = ancestorSelection.TypeFlag;
+                        sSaveCode = ancestorSelection.Code;
                     }
                     // The role type is looked up in the database with that department code, just
                     // as IsLeader is looked up for positions.

@@ -68,13 +68,13 @@ namespace Cyroto.Security.AuthStruct
         {
             try
             {
-                DataSet dd;
+                DataSet dataSet;
                 object o;
                 o = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { sSql });
                 // The result is null both when the call throws and when the service returns
                 // something other than a DataSet.
-                dd = o as DataSet;
-                return dd;
+                dataSet = o as DataSet;
+                return dataSet;
             }
             catch (Exception ex)
             {
