@@ -816,8 +816,8 @@ namespace Cyroto.Projects.RailWay
             }
             // Update receives the edited DataSet; any result other than "1" shows a warning, and
             // the tree keeps its new order either way.
-            object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);
-            if (obj1.ToString() != "1")
+            object updateResult = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);
+            if (updateResult.ToString() != "1")
             {
                 MessageBoxs.ShowWarningMessage("保存不成功！");
             }
@@ -894,10 +894,10 @@ namespace Cyroto.Projects.RailWay
                     if (!string.IsNullOrEmpty(PrjSortCode)) Rows[0]["PRJSORT"] = PrjSortCode;
                 }
             }
-            object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);
+            object updateResult = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);
             // The tree was changed before saving, so a failed save leaves the display out of step
             // with the stored order until the group is reloaded.
-            if (obj1.ToString() != "1")
+            if (updateResult.ToString() != "1")
             {
                 MessageBoxs.ShowWarningMessage("保存不成功！");
             }

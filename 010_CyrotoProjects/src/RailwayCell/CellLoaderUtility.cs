@@ -2769,10 +2769,10 @@ namespace Cyroto.Projects.RailwayCell
 
              f.BindData();
              // The active cell's current format, when tagged, is preselected in the dialog.
-             string vv = cellUtility.GetSheetTagItemContent(Sheet, Sheet.ActiveRowIndex, Sheet.ActiveColumnIndex, "@SPECIALTIMECELL");
-             if (vv != "")
+             string currentFormat = cellUtility.GetSheetTagItemContent(Sheet, Sheet.ActiveRowIndex, Sheet.ActiveColumnIndex, "@SPECIALTIMECELL");
+             if (currentFormat != "")
              {
-                 f.Value = vv;
+                 f.Value = currentFormat;
              }
             f.ShowDialog();
             if (f.DialogResult != System.Windows.Forms.DialogResult.OK)
@@ -2792,8 +2792,8 @@ namespace Cyroto.Projects.RailwayCell
             SpecialTimeCellType tp = new SpecialTimeCellType();
             tp.FormatString = f.Value;
 
-            Cell cc = SelectionCells(Sheet);
-            cc.CellType = tp;
+            Cell selectedCells = SelectionCells(Sheet);
+            selectedCells.CellType = tp;
 
         }
         /// <summary>
@@ -2806,10 +2806,10 @@ namespace Cyroto.Projects.RailwayCell
             string Marker = "@SPECIALDOWNLISTCELL";
 
             DownListDialog f = new DownListDialog();
-            string vv = cellUtility.GetSheetTagItemContent(Sheet, Sheet.ActiveRowIndex, Sheet.ActiveColumnIndex, Marker);
-            if (vv != "")
+            string existingItems = cellUtility.GetSheetTagItemContent(Sheet, Sheet.ActiveRowIndex, Sheet.ActiveColumnIndex, Marker);
+            if (existingItems != "")
             {
-                string[] list = Spliter.SplitString(vv, "\r\n");
+                string[] list = Spliter.SplitString(existingItems, "\r\n");
                 f.Values = list;
                 if (Sheet.ActiveCell.Text != null)
                 {
@@ -2843,8 +2843,8 @@ namespace Cyroto.Projects.RailwayCell
             SpecialComboBoxCellType tp = new SpecialComboBoxCellType();
             tp.Items = values;
 
-            Cell cc = SelectionCells(Sheet);
-            cc.CellType = tp;
+            Cell selectedCells = SelectionCells(Sheet);
+            selectedCells.CellType = tp;
 
         }
         /// <summary>
@@ -2942,8 +2942,8 @@ namespace Cyroto.Projects.RailwayCell
                     cellUtility.RemoveSheetTagItem(Sheet, r.Row + i, r.Column + j, "@CHARTWIZARD");
                 }
             }
-            Cell cc = SelectionCells(Sheet);
-            cc.CellType = null; ;
+            Cell selectedCells = SelectionCells(Sheet);
+            selectedCells.CellType = null; ;
         }
 
         /// <summary>

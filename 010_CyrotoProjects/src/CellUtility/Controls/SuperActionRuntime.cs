@@ -273,13 +273,13 @@ namespace Cyroto.Projects.CellUtility.Controls
             this.CheckCondition = CheckCondition;
             this.FlagStatistic = FlagStatistic;
             string MainTreeNodeString = ProjectCode;
-            object o = DACClient.ExcuteScalar("select prjname from BIZ_CDR_PRJITEM where code = '" + SqlQuote(ProjectCode) + "'");
-            if (o != null)
-            { MainTreeNodeString = o.ToString(); }
+            object projectName = DACClient.ExcuteScalar("select prjname from BIZ_CDR_PRJITEM where code = '" + SqlQuote(ProjectCode) + "'");
+            if (projectName != null)
+            { MainTreeNodeString = projectName.ToString(); }
             string MainTreeNodeString2 = CTCode;
-            object o2 = DACClient.ExcuteScalar("select CTCTENGN from BIZ_MSP_SUBSCT where code = '" + SqlQuote(CTCode) + "'");
-            if (o2 != null)
-            { MainTreeNodeString2 = o2.ToString(); }
+            object ctName = DACClient.ExcuteScalar("select CTCTENGN from BIZ_MSP_SUBSCT where code = '" + SqlQuote(CTCode) + "'");
+            if (ctName != null)
+            { MainTreeNodeString2 = ctName.ToString(); }
             if (!Cache.CustomCache.ContainsKey("ZLGLMAINTREENODE_STRING"))
             {
                 Cache.CustomCache.Add("ZLGLMAINTREENODE_STRING", (MainTreeNodeString + MainTreeNodeString2));
