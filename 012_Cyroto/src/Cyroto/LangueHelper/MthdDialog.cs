@@ -173,11 +173,11 @@ namespace Cyroto.LangueHelper
                         // A quote that an earlier step may have added is stripped from the front
                         // of the table part and the end of the column part, so 'emp.salary' is
                         // looked up as EMP and SALARY.
-                        string str3 = strArray[0].StartsWith("'") ? strArray[0].Substring(1).ToUpper().Trim() : strArray[0].ToUpper().Trim();
-                        string str4 = strArray[1].EndsWith("'") ? strArray[1].Substring(0, strArray[1].Length - 1).ToUpper().Trim() : strArray[1].ToUpper().Trim();
+                        string tableName = strArray[0].StartsWith("'") ? strArray[0].Substring(1).ToUpper().Trim() : strArray[0].ToUpper().Trim();
+                        string columnName = strArray[1].EndsWith("'") ? strArray[1].Substring(0, strArray[1].Length - 1).ToUpper().Trim() : strArray[1].ToUpper().Trim();
                         // Doubling each single quote keeps the names valid as literals in the
                         // DataTable.Select expression.
-                        string filterExpression = "tablename ='" + str3.Replace("'", "''") + "' AND colname ='" + str4.Replace("'", "''") + "'";
+                        string filterExpression = "tablename ='" + tableName.Replace("'", "''") + "' AND colname ='" + columnName.Replace("'", "''") + "'";
                         // Quotes are added only when the column exists and the value has no quote
                         // yet, so emp.salary becomes 'emp.salary' while an already quoted Text
                         // value is left as it is.
