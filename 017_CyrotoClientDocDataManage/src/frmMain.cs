@@ -1139,13 +1139,13 @@ namespace Cyroto.Client.Doc.DataManage
                     TreeNode selectNode = RightTree.SelectedNode;
                     if (selectNode == null)
                         return;
-					Selection ss=selectNode.Tag as Selection;
-					if(ss==null)
+					Selection selection=selectNode.Tag as Selection;
+					if(selection==null)
 					return;
-					if(ss.TypeFlag=="@TEMPLET")
+					if(selection.TypeFlag=="@TEMPLET")
 					{
-						S=ss.Value;
-						string sReportID=ss.ID;
+						S=selection.Value;
+						string sReportID=selection.ID;
 						inv.OpenTemplate(sReportID);
 
 					}
