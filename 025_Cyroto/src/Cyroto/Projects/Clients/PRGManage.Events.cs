@@ -96,20 +96,20 @@ namespace Cyroto.Projects.Clients
             {
                 UpperString[i] = UpperNodes[i].Text;
             }
-            string[] ss=Spliter.SplitString(Node.FullPath, "\\");
+            string[] segments=Spliter.SplitString(Node.FullPath, "\\");
             string path = "";
             // Example: if the split gives ["Project", "Section", "A", "B"] and an upper node is
             // titled "Section", path becomes "B\" and then "A\B\", and the walk stops at
             // "Section".
-            for (int i = ss.Length - 1; i >= 0; i--)
+            for (int i = segments.Length - 1; i >= 0; i--)
             {
-                if (HaveString(UpperString, ss[i]))
+                if (HaveString(UpperString, segments[i]))
                 {
                     break;
                 }
                 else
                 {
-                    path = ss[i] + "\\" + path;
+                    path = segments[i] + "\\" + path;
                 }
             }
             // Removes the trailing backslash left by the prepend step, so the example yields

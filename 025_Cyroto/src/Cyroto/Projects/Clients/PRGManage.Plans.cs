@@ -506,11 +506,11 @@ namespace Cyroto.Projects.Clients
             row["SCCT"] = 2;
             // If SCAP is empty or not a number, parsing fails and the value stays 1. Either way
             // SCAP goes up by 0.0001, e.g. 2.5 becomes 2.5001, and an empty value becomes 1.0001.
-            string tmp = row["SCAP"].ToString();
+            string scapText = row["SCAP"].ToString();
             double dou = 1;
             try
             {
-                dou = double.Parse(tmp);
+                dou = double.Parse(scapText);
             }
             catch
             {

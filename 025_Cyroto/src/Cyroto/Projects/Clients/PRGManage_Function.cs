@@ -410,8 +410,8 @@ namespace Cyroto.Projects.Clients
                         // The decimal column converts the ".##" string on assignment, e.g.
                         // 1234.567 is stored as 1234.57. A zero sum formats as an empty string,
                         // the assignment throws, and the column stays null.
-                        object tmp = decimal.Parse(obj.ToString()).ToString(".##");
-                        dr["THISWEEK"] = tmp;
+                        object formattedSum = decimal.Parse(obj.ToString()).ToString(".##");
+                        dr["THISWEEK"] = formattedSum;
                     }
                 }
                 catch
@@ -421,8 +421,8 @@ namespace Cyroto.Projects.Clients
                     object obj = Compute(prgSet, "TOTALNUM", "PRICE");
                     if (obj != null)
                     {
-                        object tmp = decimal.Parse(obj.ToString()).ToString(".##");
-                        dr["TOTALNUM"] = tmp;
+                        object formattedSum = decimal.Parse(obj.ToString()).ToString(".##");
+                        dr["TOTALNUM"] = formattedSum;
                     }
                 }
                 catch
@@ -432,8 +432,8 @@ namespace Cyroto.Projects.Clients
                     object obj = Compute(prgSet, "NEXTWEEK", "PRICE");
                     if (obj != null)
                     {
-                        object tmp = decimal.Parse(obj.ToString()).ToString(".##");
-                        dr["NEXTWEEK"] = tmp;
+                        object formattedSum = decimal.Parse(obj.ToString()).ToString(".##");
+                        dr["NEXTWEEK"] = formattedSum;
                     }
                 }
                 catch
@@ -445,8 +445,8 @@ namespace Cyroto.Projects.Clients
                     object obj = Compute(prgSet, "ORIGINALNUM", "PRICE");
                     if (obj != null)
                     {
-                        object tmp = decimal.Parse(obj.ToString()).ToString(".##");
-                        dr["CHANGEDPRC"] = tmp;
+                        object formattedSum = decimal.Parse(obj.ToString()).ToString(".##");
+                        dr["CHANGEDPRC"] = formattedSum;
                     }
                 }
                 catch
@@ -535,10 +535,10 @@ namespace Cyroto.Projects.Clients
                     {
                         c2 = decimal.Parse(C2);
                     }
-                    decimal tmp = c1 * c2;
+                    decimal product = c1 * c2;
                     // A zero product formats as an empty string, which the decimal column rejects,
                     // so zero rows are dropped without changing the sum.
-                    string str = tmp.ToString(".##");
+                    string str = product.ToString(".##");
                     DataRow dr = tab.NewRow();
                     dr[0] = str;
                     tab.Rows.Add(dr);
