@@ -1430,23 +1430,23 @@ namespace Cyroto.Client.Report
                 dtRemark.Columns.Add("TABLETAGER", typeof(System.String));
                 dtRemark.Columns.Add("SYMBOL", typeof(System.String));
 
-                // Each entry needs at least TypeFlag:column; an entry without a colon makes ss1[1]
+                // Each entry needs at least TypeFlag:column; an entry without a colon makes entryParts[1]
                 // throw. For example, "@DEP:BIZ_PSN_BASEINFO.OFDEP;@MAN:BIZ_PSN_BASEINFO.Code:="
                 // gives two rows, the first with the default operator like.
-                string[] ss = Cyroto.Common.Split.Spliter.SplitString(TreeTagers, ";");
+                string[] entries = Cyroto.Common.Split.Spliter.SplitString(TreeTagers, ";");
 
-                for (int i = 0; i < ss.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
                     DataRow dr = dtRemark.NewRow();
-                    string[] ss1 = Cyroto.Common.Split.Spliter.SplitString(ss[i], ":");
-                    dr["TREETAGER"] = ss1[0];
-                    dr["TABLETAGER"] = ss1[1];
+                    string[] entryParts = Cyroto.Common.Split.Spliter.SplitString(entries[i], ":");
+                    dr["TREETAGER"] = entryParts[0];
+                    dr["TABLETAGER"] = entryParts[1];
 
                     // A third part sets the comparison operator, for example "=". Without one, the
                     // operator is like, and the value is then matched as a prefix.
-                    if (ss1.Length >= 3)
+                    if (entryParts.Length >= 3)
                     {
-                        dr["SYMBOL"] = ss1[2];
+                        dr["SYMBOL"] = entryParts[2];
                     }
                     else
                     {
@@ -1522,18 +1522,18 @@ namespace Cyroto.Client.Report
                 dtRemark.Columns.Add("TABLETAGER", typeof(System.String));
                 dtRemark.Columns.Add("SYMBOL", typeof(System.String));
 
-                string[] ss = Cyroto.Common.Split.Spliter.SplitString(TreeTagers, ";");
+                string[] entries = Cyroto.Common.Split.Spliter.SplitString(TreeTagers, ";");
 
-                for (int i = 0; i < ss.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
                     DataRow dr = dtRemark.NewRow();
-                    string[] ss1 = Cyroto.Common.Split.Spliter.SplitString(ss[i], ":");
-                    dr["TREETAGER"] = ss1[0];
-                    dr["TABLETAGER"] = ss1[1];
+                    string[] entryParts = Cyroto.Common.Split.Spliter.SplitString(entries[i], ":");
+                    dr["TREETAGER"] = entryParts[0];
+                    dr["TABLETAGER"] = entryParts[1];
 
-                    if (ss1.Length >= 3)
+                    if (entryParts.Length >= 3)
                     {
-                        dr["SYMBOL"] = ss1[2];
+                        dr["SYMBOL"] = entryParts[2];
                     }
                     else
                     {
@@ -1676,7 +1676,7 @@ namespace Cyroto.Client.Report
             // Both the SQL and the tagger XML are built before the branch, but they are used only
             // when TreeTagers is set.
             string SQL = GetRunTimeSQL(e.Node, TreeTagers, out TgStr);
-            string hhhh = "";
+            string runTimeCondition = "";
 
             // The generic path stores the built SQL under the GUID and the XML under GUID_TAGGER
             // before recalculating, so the sheet is filled with the node's mapped condition.
@@ -1684,7 +1684,7 @@ namespace Cyroto.Client.Report
             {
                 Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 
-                this.shtTag.SetRunTimeCondition(hhhh);
+                this.shtTag.SetRunTimeCondition(runTimeCondition);
                 Cyroto.Common.ContextCache.Cache.CustomCache[ctlCell.GUID] = SQL;
                 Cyroto.Common.ContextCache.Cache.CustomCache[ctlCell.GUID+"_TAGGER"] = TgStr;
                 ctlCell.CellActiveSheet.RecalculateAll();
