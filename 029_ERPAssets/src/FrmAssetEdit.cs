@@ -782,12 +782,12 @@ namespace ERPAssets
                     new AutoComputation().ShowDialog();
                     string text = this.fpSpread1.Sheets[0].Cells[3, 9].Text;
                     string useDate = this.fpSpread1.Sheets[0].Cells[5, 5].Text;
-                    string str3 = this.fpSpread4.ActiveSheet.Cells[e.Row, 0].Text;
+                    string rowDate = this.fpSpread4.ActiveSheet.Cells[e.Row, 0].Text;
                     if (useDate == "")
                     {
                         MessageBox.Show("请您填写主表正确日期", "提示");
                     }
-                    else if (str3 == "")
+                    else if (rowDate == "")
                     {
                         MessageBox.Show("请您填写正确日期", "提示");
                     }
@@ -797,7 +797,7 @@ namespace ERPAssets
                         // only when it is true.
                         if (IsComputation)
                         {
-                            this.fpSpread4.ActiveSheet.ActiveCell.Text = this.ComputationAmortizes(useDate, str3, Convert.ToDouble(text));
+                            this.fpSpread4.ActiveSheet.ActiveCell.Text = this.ComputationAmortizes(useDate, rowDate, Convert.ToDouble(text));
                         }
                         if (this.dt_Changs != null)
                         {
