@@ -214,16 +214,16 @@ namespace Cyroto.Client.TableColumns
 
                 if (CopyNode.Count < 1) return false;
 
-                Selection ss = (Selection)tvMain.SelectedNode.Tag;
-                Selection ps = (Selection)CopyNode[0].Tag;
-                switch (ss.TypeFlag)
+                Selection targetSelection = (Selection)tvMain.SelectedNode.Tag;
+                Selection copiedSelection = (Selection)CopyNode[0].Tag;
+                switch (targetSelection.TypeFlag)
                 {
                     case "@TOPNODE":
                         return false;
                     case "@TABLETYPE":
-                        return ps.TypeFlag == "@TABLE";
+                        return copiedSelection.TypeFlag == "@TABLE";
                     case "@TABLE":
-                        return ps.TypeFlag == "@COLUMNS";
+                        return copiedSelection.TypeFlag == "@COLUMNS";
                     case "@COLUMNS":
                         return false;
                     default:
@@ -497,28 +497,28 @@ namespace Cyroto.Client.TableColumns
 
                 if (CopyNode.Count < 1) return;
 
-                Selection ss = (Selection)tvMain.SelectedNode.Tag;
-                Selection ps = (Selection)CopyNode[0].Tag;
+                Selection targetSelection = (Selection)tvMain.SelectedNode.Tag;
+                Selection copiedSelection = (Selection)CopyNode[0].Tag;
                 string OrgTableName;
                 string DistTypeCode;
-                switch (ss.TypeFlag)
+                switch (targetSelection.TypeFlag)
                 {
                     case "@TOPNODE":
                         break;
                     case "@TABLETYPE":
-                        if (ps.TypeFlag == "@TABLE")
+                        if (copiedSelection.TypeFlag == "@TABLE")
                         {
-                            OrgTableName = ps.Value;
-                            DistTypeCode = ss.Code;
+                            OrgTableName = copiedSelection.Value;
+                            DistTypeCode = targetSelection.Code;
                             CopyTable(OrgTableName, DistTypeCode);
                         }
                         break;
                     case "@TABLE":
-                        if (ps.TypeFlag == "@COLUMNS")
+                        if (copiedSelection.TypeFlag == "@COLUMNS")
                         {
                             string OrgTableName1 = ((Selection)CopyNode[0].Parent.Tag).Value;
-                            string OrgFieldName = ps.Code;
-                            string DistTableName = ss.Value;
+                            string OrgFieldName = copiedSelection.Code;
+                            string DistTableName = targetSelection.Value;
                             CopyField(OrgTableName1, OrgFieldName, DistTableName);
                         }
                         break;
@@ -601,16 +601,16 @@ namespace Cyroto.Client.TableColumns
         {
             try
             {
-                Selection ss = (Selection)e.Node.Tag;
-                ss.TreeNode = e.Node;
+                Selection newSelection = (Selection)e.Node.Tag;
+                newSelection.TreeNode = e.Node;
 
                 // With no current selection, as on the first selection at load or in RefreshNode,
-                // ps stays null and the editor for the new node is built and loaded below.
-                Selection ps = tvMain.SelectedNode == null ? null : (Selection)tvMain.SelectedNode.Tag;
-                if (ps != null) ps.TreeNode = tvMain.SelectedNode;
+                // oldSelection stays null and the editor for the new node is built and loaded below.
+                Selection oldSelection = tvMain.SelectedNode == null ? null : (Selection)tvMain.SelectedNode.Tag;
+                if (oldSelection != null) oldSelection.TreeNode = tvMain.SelectedNode;
                 bool enable = true;
                 CyrotoMessage msg;
-                switch (ps == null ? null : ps.TypeFlag)
+                switch (oldSelection == null ? null : oldSelection.TypeFlag)
                 {
                     case "@TOPNODE":
                         break;
@@ -682,7 +682,7 @@ namespace Cyroto.Client.TableColumns
                         // editing, enable is also cleared and its mode is left as is.
                         if (ctl_Field != null && ctl_Field.OptType != OperatorType.Show)
                         {
-                            if (ss.TypeFlag == ps.TypeFlag && ss.TreeNode.Parent == ps.TreeNode.Parent)
+                            if (newSelection.TypeFlag == oldSelection.TypeFlag && newSelection.TreeNode.Parent == oldSelection.TreeNode.Parent)
                             {
                                 enable = false;
                             }
@@ -705,13 +705,13 @@ namespace Cyroto.Client.TableColumns
 
                 // Only a change of node type rebuilds the editor; moving between nodes of the same
                 // type reuses the one already shown.
-                if (ps == null || (ss.TypeFlag != ps.TypeFlag))
+                if (oldSelection == null || (newSelection.TypeFlag != oldSelection.TypeFlag))
                 {
                     ClearPages();
                     ctl_TableType = null;
                     ctl_Table = null;
                     ctl_Field = null;
-                    switch (ss.TypeFlag)
+                    switch (newSelection.TypeFlag)
                     {
                         case "@TOPNODE":
                             break;
@@ -726,7 +726,7 @@ namespace Cyroto.Client.TableColumns
                             break;
                     }
                 }
-                switch (ss.TypeFlag)
+                switch (newSelection.TypeFlag)
                 {
                     case "@TOPNODE":
                         break;
@@ -734,17 +734,17 @@ namespace Cyroto.Client.TableColumns
                         // If the matching editor does not exist yet, the panel is cleared and the
                         // editor is built here, before ShowOne loads the node.
                         if (ctl_TableType == null) { ClearPages(); ChangeControl(0); }
-                        ctl_TableType.ShowOne(ss);
+                        ctl_TableType.ShowOne(newSelection);
                         ctl_TableType.OptType = OperatorType.Show;
                         break;
                     case "@TABLE":
                         if (ctl_Table == null) { ClearPages(); ChangeControl(1); }
-                        ctl_Table.ShowOne(ss);
+                        ctl_Table.ShowOne(newSelection);
                         ctl_Table.OptType = OperatorType.Show;
                         break;
                     case "@COLUMNS":
                         if (ctl_Field == null) { ClearPages(); ChangeControl(2); }
-                        ctl_Field.ShowOne(ss);
+                        ctl_Field.ShowOne(newSelection);
                         // A cleared enable keeps the item editor in its current mode instead of
                         // forcing Show.
                         if (enable) ctl_Field.OptType = OperatorType.Show;
@@ -775,13 +775,13 @@ namespace Cyroto.Client.TableColumns
                     return;
                 }
 
-                Selection ss = (Selection)tvMain.SelectedNode.Tag;
+                Selection selection = (Selection)tvMain.SelectedNode.Tag;
                 tItemCopy.Visible = true;
                 tItemPaste.Visible = true;
                 toolStripSeparator1.Visible = true;
                 tItemAdd.Visible = true;
                 tItemNewTable.Visible = false;
-                switch (ss.TypeFlag)
+                switch (selection.TypeFlag)
                 {
                     case "@TOPNODE":
                         e.Cancel = true;
@@ -963,15 +963,15 @@ namespace Cyroto.Client.TableColumns
                     // root or an item, nothing opens. A null selection throws, and the error is
                     // logged.
                     case "@NEW":
-                        Selection ss = (Selection)tvMain.SelectedNode.Tag;
-                        ss.TreeNode = tvMain.SelectedNode;
-                        switch (ss.TypeFlag)
+                        Selection selection = (Selection)tvMain.SelectedNode.Tag;
+                        selection.TreeNode = tvMain.SelectedNode;
+                        switch (selection.TypeFlag)
                         {
                             case "@TOPNODE":
                                 break;
                             case "@TABLETYPE":
                                 ChangeControl(1);
-                                ctl_Table.Add(ss.Code, ss.Text);
+                                ctl_Table.Add(selection.Code, selection.Text);
                                 break;
                             case "@TABLE":
                                 ChangeControl(2);
@@ -983,7 +983,7 @@ namespace Cyroto.Client.TableColumns
                                 }
                                 else
                                 {
-                                    ctl_Field.Add(ss);
+                                    ctl_Field.Add(selection);
                                 }
                                 break;
                             case "@COLUMNS":
@@ -994,15 +994,15 @@ namespace Cyroto.Client.TableColumns
                     // Same as @NEW for a set. On a category, it opens the category editor in add
                     // mode under that category's code.
                     case "@NEWTABLE":
-                        ss = (Selection)tvMain.SelectedNode.Tag;
-                        ss.TreeNode = tvMain.SelectedNode;
-                        switch (ss.TypeFlag)
+                        selection = (Selection)tvMain.SelectedNode.Tag;
+                        selection.TreeNode = tvMain.SelectedNode;
+                        switch (selection.TypeFlag)
                         {
                             case "@TOPNODE":
                                 break;
                             case "@TABLETYPE":
                                 ChangeControl(0);
-                                ctl_TableType.Add(ss.Code);
+                                ctl_TableType.Add(selection.Code);
                                 break;
                             case "@TABLE":
                                 ChangeControl(2);
@@ -1014,7 +1014,7 @@ namespace Cyroto.Client.TableColumns
                                 }
                                 else
                                 {
-                                    ctl_Field.Add(ss);
+                                    ctl_Field.Add(selection);
                                 }
                                 break;
                             case "@COLUMNS":
@@ -1026,8 +1026,8 @@ namespace Cyroto.Client.TableColumns
                     // BeforeSelect later treats as possibly unsaved work.
                     case "@MODIFY":
                         if (tvMain.SelectedNode == null) return null;
-                        ss = (Selection)tvMain.SelectedNode.Tag;
-                        switch (ss.TypeFlag)
+                        selection = (Selection)tvMain.SelectedNode.Tag;
+                        switch (selection.TypeFlag)
                         {
                             case "@TOPNODE":
                                 break;
@@ -1046,10 +1046,10 @@ namespace Cyroto.Client.TableColumns
                     // Every delete asks first; answering No returns before OType changes.
                     case "@DELETE":
                         if (tvMain.SelectedNode == null) return null;
-                        ss = (Selection)tvMain.SelectedNode.Tag;
+                        selection = (Selection)tvMain.SelectedNode.Tag;
                         string sql;
                         DataSet ds;
-                        switch (ss.TypeFlag)
+                        switch (selection.TypeFlag)
                         {
                             case "@TOPNODE":
                                 break;
@@ -1059,7 +1059,7 @@ namespace Cyroto.Client.TableColumns
                                     // Child categories are found by code prefix. For code 01, a
                                     // row with code 0101 blocks the delete, while 01 itself is
                                     // excluded by the inequality.
-                                    sql = "Select * from SYS_TBLTYPEDIC where Code like '" + SqlText(ss.Code) + "%'  and Code<>'" + SqlText(ss.Code) + "' ";
+                                    sql = "Select * from SYS_TBLTYPEDIC where Code like '" + SqlText(selection.Code) + "%'  and Code<>'" + SqlText(selection.Code) + "' ";
                                     ds = SQL.GetDataSet(sql);
                                     if (ds != null && ds.Tables.Count >= 1 && ds.Tables[0].Rows.Count >= 1)
                                     {
@@ -1069,7 +1069,7 @@ namespace Cyroto.Client.TableColumns
 
                                     // The prefix match here also counts sets filed under child
                                     // categories.
-                                    sql = "Select * from SYS_TBLTYPE where TblType like '" + SqlText(ss.Code) + "%' ";
+                                    sql = "Select * from SYS_TBLTYPE where TblType like '" + SqlText(selection.Code) + "%' ";
                                     ds = SQL.GetDataSet(sql);
                                     if (ds != null && ds.Tables.Count >= 1 && ds.Tables[0].Rows.Count >= 1)
                                     {
@@ -1078,7 +1078,7 @@ namespace Cyroto.Client.TableColumns
                                     }
 
                                     // The tree node is removed only when ExecSql reports success.
-                                    sql = "Delete from SYS_TBLTYPEDIC where Code='" + SqlText(ss.Code) + "'";
+                                    sql = "Delete from SYS_TBLTYPEDIC where Code='" + SqlText(selection.Code) + "'";
                                     if (SQL.ExecSql(sql))
                                     {
                                         tvMain.SelectedNode.Remove();
@@ -1092,7 +1092,7 @@ namespace Cyroto.Client.TableColumns
                                     // Deletes the set's rows from every catalogue table that
                                     // CopyTable writes, plus SYS_PUBLICBIZ, then drops the
                                     // physical table, all in one script.
-                                    string tableName = SqlText(ss.Value);
+                                    string tableName = SqlText(selection.Value);
                                     sql = "Delete from SYS_TABLES where TableName='" + tableName + "' "
                                       + "\r\nDelete from SYS_TBLTYPE where TblName='" + tableName + "' "
                                       + "\r\nDelete from SYS_PUBLICBIZ where TblName='" + tableName + "' "
@@ -1102,7 +1102,7 @@ namespace Cyroto.Client.TableColumns
                                       + "\r\nDelete from SYS_VERIFY where TblName='" + tableName + "' "
                                       + "\r\nDelete from SYS_TBLFML where TblName='" + tableName + "' "
                                       + "\r\nDelete from SYS_TBLRELAION where FirstTbl='" + tableName + "' or SecondTbl='" + tableName + "' \r\n;"
-                                      + "\r\nDrop Table [dbo]." + SqlName(ss.Value) + " \r\n";
+                                      + "\r\nDrop Table [dbo]." + SqlName(selection.Value) + " \r\n";
                                     if (SQL.ExecSql(sql))
                                     {
                                         tvMain.SelectedNode.Remove();
