@@ -28,13 +28,13 @@ namespace Cyroto.Norm.UniversalNorm
                 {
                     MethodName = "AddIn";
                 }
-                object obj2 = Cyroto.Services.Agent.GetCellMthdInstance(DLL, Class);
-                if (!(obj2 is AddInBase))
+                object addIn = Cyroto.Services.Agent.GetCellMthdInstance(DLL, Class);
+                if (!(addIn is AddInBase))
                 {
                     return false;
                 }
-                Type type = obj2.GetType();
-                return (bool) type.GetMethod(MethodName, new Type[] { typeof(object), typeof(AddInArgs) }).Invoke(obj2, new object[] { sender, e });
+                Type type = addIn.GetType();
+                return (bool) type.GetMethod(MethodName, new Type[] { typeof(object), typeof(AddInArgs) }).Invoke(addIn, new object[] { sender, e });
             }
             catch
             {

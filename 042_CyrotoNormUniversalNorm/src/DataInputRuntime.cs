@@ -282,7 +282,7 @@ namespace Cyroto.Norm.UniversalNorm
 
         private void ExcuteOneAction(string select, DataSet d, DataRow cuRow)
         {
-            DataSet dd = DACClient.GetDataSet(select);
+            DataSet targetSet = DACClient.GetDataSet(select);
 
             DataRow[] rows = d.Tables[0].Select("SUBTYPE <> '@RELATION'");
             foreach (DataRow r in rows)
@@ -295,27 +295,27 @@ namespace Cyroto.Norm.UniversalNorm
 
                 if (SUBTYPE == "ADD")
                 {
-                    ExcuteAdd(dd, cuRow, FROMCOL, TOCOL, d);
+                    ExcuteAdd(targetSet, cuRow, FROMCOL, TOCOL, d);
                 }
                 if (SUBTYPE == "SUBTRACT")
                 {
-                    ExcuteSubtract(dd, cuRow, FROMCOL, TOCOL, d);
+                    ExcuteSubtract(targetSet, cuRow, FROMCOL, TOCOL, d);
                 }
                 if (SUBTYPE == "DELETE")
                 {
-                    ExcuteDel(dd);
+                    ExcuteDel(targetSet);
                 }
                 if (SUBTYPE == "COPY")
                 {
-                    ExcuteCopy(dd, cuRow, FROMCOL, TOCOL, d);
+                    ExcuteCopy(targetSet, cuRow, FROMCOL, TOCOL, d);
                 }
                 if (SUBTYPE == "SAVEHISTORY")
                 {
-                    if (dd == null) return;
-                    if (dd.Tables[0].Rows.Count == 0) return;
+                    if (targetSet == null) return;
+                    if (targetSet.Tables[0].Rows.Count == 0) return;
 
                     this.SaveHistory(false, HISACTIONTYPE.CMMAND
-                       , TOTBL, dd.Tables[0].Rows[0]["ID"].ToString());
+                       , TOTBL, targetSet.Tables[0].Rows[0]["ID"].ToString());
 
 
                 }
@@ -335,33 +335,33 @@ namespace Cyroto.Norm.UniversalNorm
             if (cuRow == null) return;
 
 
-            DataSet dd = DACClient.GetDataSet(select);
-            dd.Tables[0].Clear();
-            dd.AcceptChanges();
+            DataSet targetSet = DACClient.GetDataSet(select);
+            targetSet.Tables[0].Clear();
+            targetSet.AcceptChanges();
 
             DataRow[] rows = d.Tables[0].Select("");
-            if (dd.Tables[0].Rows.Count == 0)
+            if (targetSet.Tables[0].Rows.Count == 0)
             {
                 // 不存在，则创建
                 // 1.创建行， 
                 // 2.设置行内容
                 // 3.行加入集合
 
-                DataRow r1 = dd.Tables[0].NewRow();
+                DataRow r1 = targetSet.Tables[0].NewRow();
                 r1["ID"] = System.Guid.NewGuid().ToString();
-                dd.Tables[0].Rows.Add(r1);
+                targetSet.Tables[0].Rows.Add(r1);
 
                 // 取得系统编码
                 bool rightCode = false;
                 string Code = BizCommon.GetCodeColNextCode(
-                    dd.Tables[0].TableName.ToUpper(),
+                    targetSet.Tables[0].TableName.ToUpper(),
                     "SYSTEM_DEFAULT_NORM_CODE",
                     "", ref rightCode);
 
                 r1["SYSTEM_DEFAULT_NORM_CODE"] = Code;
             }
 
-            DataRow curRow = dd.Tables[0].Rows[0];
+            DataRow curRow = targetSet.Tables[0].Rows[0];
 
             foreach (DataRow r in rows)
             {
@@ -382,10 +382,10 @@ namespace Cyroto.Norm.UniversalNorm
 
             }
 
-            DataSet dd1 = dd.GetChanges();
-            if (dd1 == null) return;
+            DataSet changes = targetSet.GetChanges();
+            if (changes == null) return;
 
-            DACClient.UpdateRows100(dd1);
+            DACClient.UpdateRows100(changes);
 
         }
 
@@ -420,10 +420,10 @@ namespace Cyroto.Norm.UniversalNorm
 
 
 
-                DataSet dd1 = dd.GetChanges();
-                if (dd1 == null) return;
+                DataSet changes = dd.GetChanges();
+                if (changes == null) return;
 
-                if (DACClient.UpdateRows100(dd1) != -1)
+                if (DACClient.UpdateRows100(changes) != -1)
                 {
                     dd.AcceptChanges();
                 }
@@ -534,10 +534,10 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                 }
 
-                DataSet dd1 = dd.GetChanges();
-                if (dd1 == null) return;
+                DataSet changes = dd.GetChanges();
+                if (changes == null) return;
 
-                if (DACClient.UpdateRows100(dd1) != -1)
+                if (DACClient.UpdateRows100(changes) != -1)
                 {
                     dd.AcceptChanges();
                 }
@@ -592,10 +592,10 @@ namespace Cyroto.Norm.UniversalNorm
                     }
                 }
 
-                DataSet dd1 = dd.GetChanges();
-                if (dd1 == null) return;
+                DataSet changes = dd.GetChanges();
+                if (changes == null) return;
 
-                if (DACClient.UpdateRows100(dd1) != -1)
+                if (DACClient.UpdateRows100(changes) != -1)
                 {
                     dd.AcceptChanges();
                 }
@@ -1312,8 +1312,8 @@ namespace Cyroto.Norm.UniversalNorm
         {
 
 
-            DataTable dd = Navigater.DataSource as DataTable;
-            if (dd == null) return true;
+            DataTable table = Navigater.DataSource as DataTable;
+            if (table == null) return true;
 
             int newPosition = Position;
             int index = -1;
@@ -1327,7 +1327,7 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (Button.ButtonType == NavigatorButtonType.LastPosition)
             {
-                index = dd.Rows.Count - 1;
+                index = table.Rows.Count - 1;
             }
             if (Button.ButtonType == NavigatorButtonType.FirstPosition)
             {
@@ -1338,7 +1338,7 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 NameDialog nameDialog = new NameDialog();
                 nameDialog.HereValueType = NameDialog.ValueType.Int;
-                nameDialog.MaxValue = dd.Rows.Count;
+                nameDialog.MaxValue = table.Rows.Count;
                 nameDialog.MinValue = 1;
                 nameDialog.Description = "转到第X行，最大" + nameDialog.MaxValue.ToString() + ",最小1：";
                 nameDialog.ShowDialog();
@@ -1429,10 +1429,10 @@ namespace Cyroto.Norm.UniversalNorm
             if (string.IsNullOrEmpty(ParentID))
             {
                 // 按导航树取得上级数据
-                string tmp = NormUtility.GetParentTblFromTree(TableName, this.cyrotoTreeView_DesignertimeTree);
-                if (!string.IsNullOrEmpty(tmp))
+                string treeParentTable = NormUtility.GetParentTblFromTree(TableName, this.cyrotoTreeView_DesignertimeTree);
+                if (!string.IsNullOrEmpty(treeParentTable))
                 {
-                    string desc = NormUtility.GetTblDescription(tmp);
+                    string desc = NormUtility.GetTblDescription(treeParentTable);
 
 
                     if (cyrotoTreeView_DesignertimeTree.SelectedNode == null)
@@ -1441,7 +1441,7 @@ namespace Cyroto.Norm.UniversalNorm
                         return;
                     }
                     Selection cu = cyrotoTreeView_DesignertimeTree.SelectedNode.Tag as Selection;
-                    if (cu.TypeFlag != "@" + tmp)
+                    if (cu.TypeFlag != "@" + treeParentTable)
                     {
                         MessageBoxs.ShowWarningMessage("请在导航树上选中【" + desc + "】类型的节点，然后添加该表单数据。");
                         return;
@@ -1540,14 +1540,14 @@ namespace Cyroto.Norm.UniversalNorm
                     + ParentTbl + " where id = '"
                     + EscapeSqlText(ParentID) + "'";
 
-                DataTable dd = DACClient.GetDataTable(select);
-                if (dd.Rows.Count == 0)
+                DataTable parentRows = DACClient.GetDataTable(select);
+                if (parentRows.Rows.Count == 0)
                 {
                     MessageBoxs.ShowWarningMessage("您选择的主表数据不存在，请刷新后重新操作。");
                     return;
                 }
 
-                ParentRow = dd.Rows[0];
+                ParentRow = parentRows.Rows[0];
 
             }
 

@@ -499,15 +499,15 @@ namespace Cyroto.Norm.UniversalNorm
 				DataRow dr = dataTable.Rows[i];
 				string TABLENAME = dr["TABLENAME"].ToString().Trim().ToUpper();
 				string sqlCheck = "select DESCRIPTION from SYS_NORM_TABLES where tablename = '" + TABLENAME.Replace("'", "''") + "'";
-				object obj = Cyroto.Client.DACClient.ExcuteScalar(sqlCheck);
-				if (obj != null)
+				object tableDescription = Cyroto.Client.DACClient.ExcuteScalar(sqlCheck);
+				if (tableDescription != null)
 				{
 					result = true;
 					this.dataGridView_Sheets.Rows[i].DefaultCellStyle.BackColor = System.Drawing.Color.Red;
 				}
 				string sqlCheck2 = "select DESCRIPTION from SYS_NORM_INPUT where tablename = '" + TABLENAME.Replace("'", "''") + "'";
-				object obj2 = Cyroto.Client.DACClient.ExcuteScalar(sqlCheck2);
-				if (obj2 != null)
+				object inputDescription = Cyroto.Client.DACClient.ExcuteScalar(sqlCheck2);
+				if (inputDescription != null)
 				{
 					result = true;
 					this.dataGridView_Sheets.Rows[i].DefaultCellStyle.BackColor = System.Drawing.Color.Red;

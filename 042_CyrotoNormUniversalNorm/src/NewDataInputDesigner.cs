@@ -3069,8 +3069,8 @@ namespace Cyroto.Norm.UniversalNorm
                         {
                             if (!dic.ContainsKey(r["VALUE"].ToString()))
                             {
-                                string[] vv = new string[] { r["DESCRIPTION"].ToString(), r["IMAGECONTENT"].ToString() };
-                                dic.Add(r["VALUE"].ToString(), vv);
+                                string[] descriptionAndImage = new string[] { r["DESCRIPTION"].ToString(), r["IMAGECONTENT"].ToString() };
+                                dic.Add(r["VALUE"].ToString(), descriptionAndImage);
                             }
                         }
 
@@ -3080,16 +3080,16 @@ namespace Cyroto.Norm.UniversalNorm
                             {
                                 if (item.Tag.ToString() == "@ADD" || item.Tag.ToString() == "@ADDSUB" || item.Tag.ToString() == "@DEL")
                                 {
-                                    string[] vv;
+                                    string[] descriptionAndImage;
                                     // Every bound tab needs SUB rows for all three tags:
-                                    // TryGetValue leaves vv null for a tag with no row.
-                                    dic.TryGetValue(item.Tag.ToString(), out vv);
-                                    string ima = vv[1];
+                                    // TryGetValue leaves descriptionAndImage null for a tag with no row.
+                                    dic.TryGetValue(item.Tag.ToString(), out descriptionAndImage);
+                                    string ima = descriptionAndImage[1];
                                     byte[] data = Convert.FromBase64String(ima);
                                     Image im = Common.Encoder.Images.GetImage(data, Color.Black, new Size(32, 32));
                                     ToolStripButton btn = item as ToolStripButton;
-                                    btn.Text = vv[0];
-                                    btn.ToolTipText = vv[0];
+                                    btn.Text = descriptionAndImage[0];
+                                    btn.ToolTipText = descriptionAndImage[0];
                                     btn.Image = im;
 
                                 }

@@ -317,26 +317,26 @@ namespace Cyroto.Norm.UniversalNorm
                 {
                     return false;
                 }
-                DataSet dd = DACClient.GetDataSet(select);
+                DataSet targetSet = DACClient.GetDataSet(select);
                 // Clearing the fetched rows and accepting the change keeps only the schema.
                 // Rows.Count is therefore zero below, and the new-row branch always runs.
-                dd.Tables[0].Clear();
-                dd.AcceptChanges();
+                targetSet.Tables[0].Clear();
+                targetSet.AcceptChanges();
                 DataRow[] Relations = d.Tables[0].Select("");
                 bool IsAdd = false;
-                if (dd.Tables[0].Rows.Count == 0)
+                if (targetSet.Tables[0].Rows.Count == 0)
                 {
                     IsAdd = true;
-                    DataRow iRow = dd.Tables[0].NewRow();
+                    DataRow iRow = targetSet.Tables[0].NewRow();
                     iRow["ID"] = System.Guid.NewGuid().ToString();
-                    dd.Tables[0].Rows.Add(iRow);
+                    targetSet.Tables[0].Rows.Add(iRow);
                     // The new row gets a fresh GUID ID and the next SYSTEM_DEFAULT_NORM_CODE for
                     // its upper-cased table name before the parent lookup. If that lookup fails,
                     // the method returns before anything is saved.
                     bool isLastLevel = false;
-                    string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(dd.Tables[0].TableName.ToUpper(), "SYSTEM_DEFAULT_NORM_CODE", "", ref isLastLevel);
+                    string Code = Cyroto.Client.BizCommon.GetCodeColNextCode(targetSet.Tables[0].TableName.ToUpper(), "SYSTEM_DEFAULT_NORM_CODE", "", ref isLastLevel);
                     iRow["SYSTEM_DEFAULT_NORM_CODE"] = Code;
-                    string SubTableName = dd.Tables[0].TableName.ToUpper();
+                    string SubTableName = targetSet.Tables[0].TableName.ToUpper();
                     string SubTableDesc = SubTableName;
                     // The dictionary description, when found, only makes the warning readable. The
                     // upper-case table name is the fallback.
@@ -360,7 +360,7 @@ namespace Cyroto.Norm.UniversalNorm
                     iRow["SCPT"] = SCPT;
                 }
                 //更新第一行数据  
-                DataRow r = dd.Tables[0].Rows[0];
+                DataRow r = targetSet.Tables[0].Rows[0];
                 // Every mapping, @RELATION ones included, copies the source column into the target
                 // column. The new row is therefore both linked to and filled from the current
                 // record. A missing column or an incompatible value is skipped silently.
@@ -381,14 +381,14 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 // GetChanges carries only added or modified rows. Null means nothing changed,
                 // which counts as failure.
-                DataSet cdd = dd.GetChanges();
-                if (cdd == null)
+                DataSet changes = targetSet.GetChanges();
+                if (changes == null)
                 {
                     return false;
                 }
                 // A result of -1 from UpdateRows100 is treated as a failed save. Any other value
                 // counts as success.
-                int result = Cyroto.Client.DACClient.UpdateRows100(cdd);
+                int result = Cyroto.Client.DACClient.UpdateRows100(changes);
                 if (result != -1)
                 {
                     // Auto-number and global column values are applied only after the new row is
@@ -397,14 +397,14 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                         try
                         {
-                            NormUtility.SetAutoNextValueWithoutIDRow(dd.Tables[0].TableName.ToUpper(), dd.Tables[0].Rows[0]["id"].ToString());
+                            NormUtility.SetAutoNextValueWithoutIDRow(targetSet.Tables[0].TableName.ToUpper(), targetSet.Tables[0].Rows[0]["id"].ToString());
                         }
                         catch
                         {
                         }
                         try
                         {
-                            NormUtility.SetGlobleColValue(dd.Tables[0].TableName.ToUpper(), dd.Tables[0].Rows[0]["id"].ToString());
+                            NormUtility.SetGlobleColValue(targetSet.Tables[0].TableName.ToUpper(), targetSet.Tables[0].Rows[0]["id"].ToString());
                         }
                         catch
                         {
@@ -491,10 +491,10 @@ namespace Cyroto.Norm.UniversalNorm
                             }
                             // The chosen item's Value is the parent table name, which the record
                             // picker below opens.
-                            Cyroto.Client.Selection ssss = cbs.comboBox_Items.SelectedItem as Cyroto.Client.Selection;
+                            Cyroto.Client.Selection parentTableItem = cbs.comboBox_Items.SelectedItem as Cyroto.Client.Selection;
                             //2 记录到最近选择，下次不再弹出选择框
 
-                            UpperTableName = ssss.Value;
+                            UpperTableName = parentTableItem.Value;
                             // The choice is stored under the child table name, so later inserts
                             // into the same table skip the table selection.
                             if (CustomUpperTables.ContainsKey(SubTableName))
@@ -555,10 +555,10 @@ namespace Cyroto.Norm.UniversalNorm
 
         private bool ExcuteModiAction(SheetView sheet, string select, DataSet d, DataRow cuRow)
         {
-            DataSet dd = DACClient.GetDataSet(select);
+            DataSet targetSet = DACClient.GetDataSet(select);
             
             DataRow[] Relations = d.Tables[0].Select("SUBTYPE <> '@RELATION'");
-            // Because dd is shared, a row inserted by the first mapping when no target existed
+            // Because targetSet is shared, a row inserted by the first mapping when no target existed
             // becomes row 0 for later mappings, which then update it. The first failing mapping
             // stops the rest, while mappings already saved stay saved.
             foreach (DataRow r in Relations)
@@ -572,7 +572,7 @@ namespace Cyroto.Norm.UniversalNorm
                 //增加
                 if (SubType == "ADD")
                 {
-                    bool res = ExcuteAdd(dd, cuRow, FromCol, ToCol, d);
+                    bool res = ExcuteAdd(targetSet, cuRow, FromCol, ToCol, d);
                     if (!res)
                     {
                         return res;
@@ -582,7 +582,7 @@ namespace Cyroto.Norm.UniversalNorm
                 //累减
                 if (SubType == "SUBTRACT")
                 {
-                    bool res = ExcuteSubtract(dd, cuRow, FromCol, ToCol, d);
+                    bool res = ExcuteSubtract(targetSet, cuRow, FromCol, ToCol, d);
                     if (!res)
                     {
                         return res;
@@ -592,13 +592,13 @@ namespace Cyroto.Norm.UniversalNorm
                 //复写
                 if (SubType == "COPY")
                 {
-                    bool res = ExcuteCopy(dd, cuRow, FromCol, ToCol, d);
+                    bool res = ExcuteCopy(targetSet, cuRow, FromCol, ToCol, d);
                     if (!res)
                     {
                         return res;
                     }
                 }
-                dd.AcceptChanges();
+                targetSet.AcceptChanges();
             }
             return true;
         }
@@ -611,8 +611,8 @@ namespace Cyroto.Norm.UniversalNorm
         {
             try
             {
-                DataSet dd = DACClient.GetDataSet(select);
-                bool result = ExcuteDel(dd);
+                DataSet targetSet = DACClient.GetDataSet(select);
+                bool result = ExcuteDel(targetSet);
                 return result;
             }
             catch

@@ -745,15 +745,15 @@ namespace Cyroto.Norm.UniversalNorm
                     // A key reads TABLE#COL#DataID#X#Y, with X and Y the cell's row and column in
                     // the sheet. For example, "ORDERS#QTY#a1#3#5" updates QTY of record a1 and
                     // reports cell [3,5] to add-ins. Keys with fewer than five parts are skipped.
-                    string[] ss = Spliter.SplitString(cell, "#");
-                    if (ss.Length < 5) continue;
-                    string TABLE = ss[0];
-                    string COL = ss[1];
-                    string DataID = ss[2];
+                    string[] keyParts = Spliter.SplitString(cell, "#");
+                    if (keyParts.Length < 5) continue;
+                    string TABLE = keyParts[0];
+                    string COL = keyParts[1];
+                    string DataID = keyParts[2];
                     // A non-numeric X or Y throws, and the outer catch returns -1 without saving
                     // the remaining cells.
-                    int X = int.Parse(ss[3]);
-                    int Y = int.Parse(ss[4]);
+                    int X = int.Parse(keyParts[3]);
+                    int Y = int.Parse(keyParts[4]);
                     object value = flag.DataChanges[cell];
                     if (value == null) value = DBNull.Value;
                     // Only ID and the changed column are read, so the returned row can be edited

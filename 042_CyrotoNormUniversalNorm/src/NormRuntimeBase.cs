@@ -284,8 +284,8 @@ namespace Cyroto.Norm.UniversalNorm
                         {
                             foreach (TreeNode chtn in nodeList)
                             {
-                                Selection s1 = chtn.Tag as Selection;
-                                if (s1.TypeFlag == au.ActorTypeFlag && s1.Value == au.AuthActor)
+                                Selection childSelection = chtn.Tag as Selection;
+                                if (childSelection.TypeFlag == au.ActorTypeFlag && childSelection.Value == au.AuthActor)
                                 {
                                     toNode = chtn;
                                     break;

@@ -376,12 +376,12 @@ namespace Cyroto.Norm.UniversalNorm {
                 SheetView sheet = Container.SubToolBarControl.Items[i].Tag as SheetView;
                 string sheetid = GetTableName(sheet);
                 for (int j = 0; j < stb.ActiveConditionContainer.Controls.Count; j++) {
-                    Control c2 = stb.ActiveConditionContainer.Controls[j];
+                    Control conditionControl = stb.ActiveConditionContainer.Controls[j];
                     // Each NormCardItem in the active condition container becomes one condition
                     // row carrying its BindColumns, and other controls there are ignored. ISMAIN
                     // false marks these as sub-sheet rows.
-                    if (c2 is NormCardItem) {
-                        NormCardItem nci = c2 as NormCardItem;
+                    if (conditionControl is NormCardItem) {
+                        NormCardItem nci = conditionControl as NormCardItem;
                         DataRow constraintRow = d1.Tables[0].NewRow();
                         string table = "";
                         if (sheet != null) {
@@ -480,9 +480,9 @@ namespace Cyroto.Norm.UniversalNorm {
             if (Container.MainSheetToolBar.ActiveConditionContainer.Controls.Count > 0) {
                 DataSet SerD = GetQuickUIStruct();
                 for (int i = 0; i < Container.MainSheetToolBar.ActiveConditionContainer.Controls.Count; i++) {
-                    Control c2 = Container.MainSheetToolBar.ActiveConditionContainer.Controls[i];
-                    if (c2 is NormCardItem) {
-                        NormCardItem nci = c2 as NormCardItem;
+                    Control conditionControl = Container.MainSheetToolBar.ActiveConditionContainer.Controls[i];
+                    if (conditionControl is NormCardItem) {
+                        NormCardItem nci = conditionControl as NormCardItem;
                         DataRow constraintRow = SerD.Tables[0].NewRow();
                         string table = "";
                         if (sheet != null) {
@@ -684,9 +684,9 @@ namespace Cyroto.Norm.UniversalNorm {
                 if (!COLEP.Contains(".")) {
                     continue;
                 }
-                string[] ss = Spliter.SplitString(COLEP, ".");
-                string TABLENAME = ss[0];
-                string COLNAME = ss[1];
+                string[] colepParts = Spliter.SplitString(COLEP, ".");
+                string TABLENAME = colepParts[0];
+                string COLNAME = colepParts[1];
                 Container.AddDetailCol(TABLENAME, COLNAME);
 
             }
@@ -749,18 +749,18 @@ namespace Cyroto.Norm.UniversalNorm {
             // SheetSetTager with only TreeName set; SheetID is not set here. An empty UITREENAME
             // leaves both the association and GlobleRelationXML unchanged.
             if (!string.IsNullOrEmpty(UITREENAME)) {
-                SheetSet ss = new SheetSet();
+                SheetSet sheetSet = new SheetSet();
                 string[] _TREEPROXY = Spliter.SplitString(UITREENAME, ";");
 
-                ss.Sheets = new SheetSetTager[_TREEPROXY.Length];
+                sheetSet.Sheets = new SheetSetTager[_TREEPROXY.Length];
                 for (int i = 0; i < _TREEPROXY.Length; i++) {
-                    ss.Sheets[i] = new SheetSetTager();
+                    sheetSet.Sheets[i] = new SheetSetTager();
                     string _PROXYNAME = _TREEPROXY[i];
 
-                    ss.Sheets[i].TreeName = _PROXYNAME;
+                    sheetSet.Sheets[i].TreeName = _PROXYNAME;
 
                 }
-                c.关联表单 = ss;
+                c.关联表单 = sheetSet;
                 Container.NavigateTree.GlobleRelationXML = GLOBALVAR;
             }
         }

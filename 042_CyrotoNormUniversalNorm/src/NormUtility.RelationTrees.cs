@@ -608,27 +608,27 @@ namespace Cyroto.Norm.UniversalNorm
                         firsttbls.Add(FIRSTTBL);
                     }
                 }
-                string temp4 = "";
+                string parentOutsideFilter = "";
                 for (int i = 0; i < tbls.Length; i++)
                 {
                     // This filter, e.g. (FIRSTTBL <> 'A' AND FIRSTTBL <> 'B') AND (SECONDTBL = 'A'
                     // OR SECONDTBL = 'B'), finds edges where a table of the set has a parent
                     // outside it.
-                    temp4 = temp4 + " FIRSTTBL <> '" + tbls[i] + "' AND ";
+                    parentOutsideFilter = parentOutsideFilter + " FIRSTTBL <> '" + tbls[i] + "' AND ";
                 }
-                temp4 = temp4.Trim().TrimEnd("AND".ToCharArray()).Trim();
-                temp4 = "(" + temp4 + ")";
+                parentOutsideFilter = parentOutsideFilter.Trim().TrimEnd("AND".ToCharArray()).Trim();
+                parentOutsideFilter = "(" + parentOutsideFilter + ")";
 
-                string temp5 = "";
+                string edgeFilter = "";
                 for (int i = 0; i < tbls.Length; i++)
                 {
-                    temp5 = temp5 + " SECONDTBL = '" + tbls[i] + "' OR ";
+                    edgeFilter = edgeFilter + " SECONDTBL = '" + tbls[i] + "' OR ";
                 }
-                temp5 = temp5.Trim().TrimEnd("OR".ToCharArray()).Trim();
-                temp5 = "(" + temp5 + ")";
+                edgeFilter = edgeFilter.Trim().TrimEnd("OR".ToCharArray()).Trim();
+                edgeFilter = "(" + edgeFilter + ")";
 
-                temp5 = temp4 + " AND " + temp5;
-                DataRow[] rows2 = ContextCache.Cache.TableDictionary.Tables[11].Select(temp5);
+                edgeFilter = parentOutsideFilter + " AND " + edgeFilter;
+                DataRow[] rows2 = ContextCache.Cache.TableDictionary.Tables[11].Select(edgeFilter);
 
 
                 // Roots are the given tables that are no one's child within the set. With Tbls =

@@ -321,16 +321,16 @@ namespace Cyroto.Norm.UniversalNorm
             // text after a round trip.
             DataSet ds = new DataSet("CONDITIONS");
 
-            DataTable t1 = new DataTable("CODE");
-            ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("CODE", typeof(string)));//编号条件
+            DataTable codeTable = new DataTable("CODE");
+            ds.Tables.Add(codeTable);
+            codeTable.Columns.Add(new DataColumn("CODE", typeof(string)));//编号条件
 
-            DataTable t2 = new DataTable("MARK");
-            ds.Tables.Add(t2);
-            t2.Columns.Add(new DataColumn("COLEXP", typeof(string)));//属性列
-            t2.Columns.Add(new DataColumn("COMPARE", typeof(string)));//比较符
-            t2.Columns.Add(new DataColumn("VALUE", typeof(string)));//值
-            t2.Columns.Add(new DataColumn("ANDOR", typeof(string)));//条件间的关系
+            DataTable markTable = new DataTable("MARK");
+            ds.Tables.Add(markTable);
+            markTable.Columns.Add(new DataColumn("COLEXP", typeof(string)));//属性列
+            markTable.Columns.Add(new DataColumn("COMPARE", typeof(string)));//比较符
+            markTable.Columns.Add(new DataColumn("VALUE", typeof(string)));//值
+            markTable.Columns.Add(new DataColumn("ANDOR", typeof(string)));//条件间的关系
 
             return ds;
         }
@@ -343,27 +343,27 @@ namespace Cyroto.Norm.UniversalNorm
             // therefore compares strings, and "10" sorts before "9".
             DataSet ds = new DataSet("SETUP");
 
-            DataTable t1 = new DataTable("SETUPINFO");
-            ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("NAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("VALUE", typeof(string)));
+            DataTable setupInfoTable = new DataTable("SETUPINFO");
+            ds.Tables.Add(setupInfoTable);
+            setupInfoTable.Columns.Add(new DataColumn("NAME", typeof(string)));
+            setupInfoTable.Columns.Add(new DataColumn("VALUE", typeof(string)));
 
-            DataTable t2 = new DataTable("FORLDER");
-            ds.Tables.Add(t2);
-            t2.Columns.Add(new DataColumn("ID", typeof(string)));
-            t2.Columns.Add(new DataColumn("CODE", typeof(string)));
-            t2.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
-            t2.Columns.Add(new DataColumn("ORDERINDEX", typeof(string)));
+            DataTable folderTable = new DataTable("FORLDER");
+            ds.Tables.Add(folderTable);
+            folderTable.Columns.Add(new DataColumn("ID", typeof(string)));
+            folderTable.Columns.Add(new DataColumn("CODE", typeof(string)));
+            folderTable.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
+            folderTable.Columns.Add(new DataColumn("ORDERINDEX", typeof(string)));
 
-            DataTable t3 = new DataTable("CONTENT");
-            ds.Tables.Add(t3);
-            t3.Columns.Add(new DataColumn("ID", typeof(string)));
-            t3.Columns.Add(new DataColumn("CODE", typeof(string)));
-            t3.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
-            t3.Columns.Add(new DataColumn("OFFORLDER", typeof(string)));
-            t3.Columns.Add(new DataColumn("TYPEFLAG", typeof(string)));
-            t3.Columns.Add(new DataColumn("SCDL", typeof(string)));
-            t3.Columns.Add(new DataColumn("ORDERINDEX", typeof(string)));
+            DataTable contentTable = new DataTable("CONTENT");
+            ds.Tables.Add(contentTable);
+            contentTable.Columns.Add(new DataColumn("ID", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("CODE", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("OFFORLDER", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("TYPEFLAG", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("SCDL", typeof(string)));
+            contentTable.Columns.Add(new DataColumn("ORDERINDEX", typeof(string)));
 
             return ds;
         }
@@ -377,45 +377,45 @@ namespace Cyroto.Norm.UniversalNorm
             // their XML text must parse as integers when loading.
             DataSet ds = new DataSet("UIS");
             //界面集
-            DataTable t1 = new DataTable("UI");
+            DataTable uiTable = new DataTable("UI");
             // UI must stay the first table, because SerializeUI writes its rows through Tables[0].
-            ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("ID", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDLL", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISIZE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFONT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITEXT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
-            t1.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
+            ds.Tables.Add(uiTable);
+            uiTable.Columns.Add(new DataColumn("ID", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIDLL", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UITYPE", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UISIZE", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIFONT", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UITEXT", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
+            uiTable.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
             //布置集
-            DataTable t2 = new DataTable("COMMANDS");
-            ds.Tables.Add(t2);
-            t2.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
-            t2.Columns.Add(new DataColumn("COMMTYPE", typeof(string)));
-            t2.Columns.Add(new DataColumn("COMMLEVEL", typeof(int)));
-            t2.Columns.Add(new DataColumn("DEMOS", typeof(string)));
-            t2.Columns.Add(new DataColumn("ID", typeof(string)));
+            DataTable commandsTable = new DataTable("COMMANDS");
+            ds.Tables.Add(commandsTable);
+            commandsTable.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("COMMTYPE", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("COMMLEVEL", typeof(int)));
+            commandsTable.Columns.Add(new DataColumn("DEMOS", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("ID", typeof(string)));
             //布置行为集
-            DataTable t3 = new DataTable("ACTIONS");
-            ds.Tables.Add(t3);
-            t3.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
-            t3.Columns.Add(new DataColumn("INDEX", typeof(int)));
-            t3.Columns.Add(new DataColumn("ACTIONTYPE", typeof(string)));
-            t3.Columns.Add(new DataColumn("EXPRESSION", typeof(string)));
-            t3.Columns.Add(new DataColumn("ROUND", typeof(int)));
-            t3.Columns.Add(new DataColumn("DEMOS", typeof(string)));
-            t3.Columns.Add(new DataColumn("COMMID", typeof(string)));
-            t3.Columns.Add(new DataColumn("ID", typeof(string)));
+            DataTable actionsTable = new DataTable("ACTIONS");
+            ds.Tables.Add(actionsTable);
+            actionsTable.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("INDEX", typeof(int)));
+            actionsTable.Columns.Add(new DataColumn("ACTIONTYPE", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("EXPRESSION", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("ROUND", typeof(int)));
+            actionsTable.Columns.Add(new DataColumn("DEMOS", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("COMMID", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("ID", typeof(string)));
 
             return ds;
         }
@@ -430,124 +430,124 @@ namespace Cyroto.Norm.UniversalNorm
             // columns stay null.
             DataSet ds = new DataSet("UIS");
             //主表单界面集
-            DataTable t1 = new DataTable("MAINSHEETS"); ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("ID", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDLL", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISIZE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFONT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITEXT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
-            t1.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
+            DataTable table = new DataTable("MAINSHEETS"); ds.Tables.Add(table);
+            table.Columns.Add(new DataColumn("ID", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDLL", typeof(string)));
+            table.Columns.Add(new DataColumn("UITYPE", typeof(string)));
+            table.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
+            table.Columns.Add(new DataColumn("UISIZE", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
+            table.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFONT", typeof(string)));
+            table.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
+            table.Columns.Add(new DataColumn("UITEXT", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
+            table.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
+            table.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
             //主表单布置集
-            DataTable t2 = new DataTable("COMMANDS"); ds.Tables.Add(t2);
-            t2.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
-            t2.Columns.Add(new DataColumn("COMMTYPE", typeof(string)));
-            t2.Columns.Add(new DataColumn("COMMLEVEL", typeof(int)));
-            t2.Columns.Add(new DataColumn("DEMOS", typeof(string)));
-            t2.Columns.Add(new DataColumn("ID", typeof(string)));
-            t2.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
-            t2.Columns.Add(new DataColumn("PRECON", typeof(string)));
-            t2.Columns.Add(new DataColumn("ENDCON", typeof(string)));
+            DataTable commandsTable = new DataTable("COMMANDS"); ds.Tables.Add(commandsTable);
+            commandsTable.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("COMMTYPE", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("COMMLEVEL", typeof(int)));
+            commandsTable.Columns.Add(new DataColumn("DEMOS", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("ID", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("PRECON", typeof(string)));
+            commandsTable.Columns.Add(new DataColumn("ENDCON", typeof(string)));
             //主表单布置行为集
-            DataTable t3 = new DataTable("ACTIONS"); ds.Tables.Add(t3);
-            t3.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
-            t3.Columns.Add(new DataColumn("INDEX", typeof(int)));
-            t3.Columns.Add(new DataColumn("ACTIONTYPE", typeof(string)));
-            t3.Columns.Add(new DataColumn("EXPRESSION", typeof(string)));
-            t3.Columns.Add(new DataColumn("ROUND", typeof(int)));
-            t3.Columns.Add(new DataColumn("DEMOS", typeof(string)));
-            t3.Columns.Add(new DataColumn("COMMID", typeof(string)));
-            t3.Columns.Add(new DataColumn("ID", typeof(string)));
+            DataTable actionsTable = new DataTable("ACTIONS"); ds.Tables.Add(actionsTable);
+            actionsTable.Columns.Add(new DataColumn("COMMNAME", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("INDEX", typeof(int)));
+            actionsTable.Columns.Add(new DataColumn("ACTIONTYPE", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("EXPRESSION", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("ROUND", typeof(int)));
+            actionsTable.Columns.Add(new DataColumn("DEMOS", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("COMMID", typeof(string)));
+            actionsTable.Columns.Add(new DataColumn("ID", typeof(string)));
 
             //从表单界面集
-            t1 = new DataTable("SUBSHEETS"); ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("ID", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDLL", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISIZE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFONT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITEXT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
-            t1.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
+            table = new DataTable("SUBSHEETS"); ds.Tables.Add(table);
+            table.Columns.Add(new DataColumn("ID", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDLL", typeof(string)));
+            table.Columns.Add(new DataColumn("UITYPE", typeof(string)));
+            table.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
+            table.Columns.Add(new DataColumn("UISIZE", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
+            table.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFONT", typeof(string)));
+            table.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
+            table.Columns.Add(new DataColumn("UITEXT", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
+            table.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
+            table.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
             //树导航界面组
-            t1 = new DataTable("NAVTREE"); ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("ID", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDLL", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISIZE", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFONT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITEXT", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
-            t1.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
-            t1.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
-            t1.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
-            t1.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
-            t1.Columns.Add(new DataColumn("GLOBALVAR", typeof(string)));
+            table = new DataTable("NAVTREE"); ds.Tables.Add(table);
+            table.Columns.Add(new DataColumn("ID", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDLL", typeof(string)));
+            table.Columns.Add(new DataColumn("UITYPE", typeof(string)));
+            table.Columns.Add(new DataColumn("UILOCATION", typeof(string)));
+            table.Columns.Add(new DataColumn("UISIZE", typeof(string)));
+            table.Columns.Add(new DataColumn("UIDOCK", typeof(string)));
+            table.Columns.Add(new DataColumn("UIANCHOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIBACKCOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFORECOLOR", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFONT", typeof(string)));
+            table.Columns.Add(new DataColumn("UISHEETS", typeof(string)));
+            table.Columns.Add(new DataColumn("UITEXT", typeof(string)));
+            table.Columns.Add(new DataColumn("UIFRONTINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("UIINDEX", typeof(string)));
+            table.Columns.Add(new DataColumn("CROSSFML", typeof(string)));
+            table.Columns.Add(new DataColumn("TEXTALIGN", typeof(string)));
+            table.Columns.Add(new DataColumn("UITREENAME", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKTIPS", typeof(string)));
+            table.Columns.Add(new DataColumn("QUICKCONS", typeof(string)));
+            table.Columns.Add(new DataColumn("GLOBALVAR", typeof(string)));
             //树导航界面项明细集
-            t1 = new DataTable("DETAILCOLS"); ds.Tables.Add(t1);
+            table = new DataTable("DETAILCOLS"); ds.Tables.Add(table);
             // DETAILCOLS and COMPUTECOLS share TABLENAME, COLEP and ISMAIN with QUICKCOLS. ISMAIN
             // is Boolean, so its XML text must read as true or false to load.
-            t1.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("COLEP", typeof(string)));
-            t1.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
+            table.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
+            table.Columns.Add(new DataColumn("COLEP", typeof(string)));
+            table.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
             //计算完备导航集
-            t1 = new DataTable("COMPUTECOLS"); ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("COMPUTETYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("COLEP", typeof(string)));
-            t1.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
+            table = new DataTable("COMPUTECOLS"); ds.Tables.Add(table);
+            table.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
+            table.Columns.Add(new DataColumn("COMPUTETYPE", typeof(string)));
+            table.Columns.Add(new DataColumn("COLEP", typeof(string)));
+            table.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
             //布局信息表结构
-            t1 = new DataTable("LayOutInfo"); ds.Tables.Add(t1);
+            table = new DataTable("LayOutInfo"); ds.Tables.Add(table);
             // Both sizes are int columns, unlike the comma-joined text used for UISIZE in the
             // sheet tables.
-            t1.Columns.Add(new DataColumn("MainTableContainerHeight", typeof(int)));
-            t1.Columns.Add(new DataColumn("LeftWidth", typeof(int)));
+            table.Columns.Add(new DataColumn("MainTableContainerHeight", typeof(int)));
+            table.Columns.Add(new DataColumn("LeftWidth", typeof(int)));
             //接口组
-            t1 = new DataTable("INTERFACES"); ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("ID", typeof(string)));
-            t1.Columns.Add(new DataColumn("INDEX", typeof(int)));
-            t1.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
-            t1.Columns.Add(new DataColumn("DLLNAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("CLASSNAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("METHODNAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("EVENTTYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("EVENT", typeof(string)));
-            t1.Columns.Add(new DataColumn("INVOKETIME", typeof(string)));
-            t1.Columns.Add(new DataColumn("TYPEFLAG", typeof(string)));
-            t1.Columns.Add(new DataColumn("CONTENTS", typeof(string)));
+            table = new DataTable("INTERFACES"); ds.Tables.Add(table);
+            table.Columns.Add(new DataColumn("ID", typeof(string)));
+            table.Columns.Add(new DataColumn("INDEX", typeof(int)));
+            table.Columns.Add(new DataColumn("DESCRIPTION", typeof(string)));
+            table.Columns.Add(new DataColumn("DLLNAME", typeof(string)));
+            table.Columns.Add(new DataColumn("CLASSNAME", typeof(string)));
+            table.Columns.Add(new DataColumn("METHODNAME", typeof(string)));
+            table.Columns.Add(new DataColumn("EVENTTYPE", typeof(string)));
+            table.Columns.Add(new DataColumn("EVENT", typeof(string)));
+            table.Columns.Add(new DataColumn("INVOKETIME", typeof(string)));
+            table.Columns.Add(new DataColumn("TYPEFLAG", typeof(string)));
+            table.Columns.Add(new DataColumn("CONTENTS", typeof(string)));
             // 界面扩展信息
-            t1 = new DataTable("TOTAL"); ds.Tables.Add(t1);
+            table = new DataTable("TOTAL"); ds.Tables.Add(table);
 
             return ds;
         }
@@ -558,12 +558,12 @@ namespace Cyroto.Norm.UniversalNorm
         {
             DataSet ds = new DataSet("QUICK");
 
-            DataTable t1 = new DataTable("QUICKCOLS");
-            ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
-            t1.Columns.Add(new DataColumn("SHEETID", typeof(string)));
-            t1.Columns.Add(new DataColumn("COLEP", typeof(string)));
-            t1.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
+            DataTable quickColsTable = new DataTable("QUICKCOLS");
+            ds.Tables.Add(quickColsTable);
+            quickColsTable.Columns.Add(new DataColumn("TABLENAME", typeof(string)));
+            quickColsTable.Columns.Add(new DataColumn("SHEETID", typeof(string)));
+            quickColsTable.Columns.Add(new DataColumn("COLEP", typeof(string)));
+            quickColsTable.Columns.Add(new DataColumn("ISMAIN", typeof(bool)));
 
             return ds;
         }
@@ -577,14 +577,14 @@ namespace Cyroto.Norm.UniversalNorm
             // UI layouts.
             DataSet ds = new DataSet("ACTIONS");
             //界面集
-            DataTable t1 = new DataTable("ACTION");
-            ds.Tables.Add(t1);
-            t1.Columns.Add(new DataColumn("FROMTBL", typeof(string)));
-            t1.Columns.Add(new DataColumn("TOTBL", typeof(string)));
-            t1.Columns.Add(new DataColumn("FROMCOL", typeof(string)));
-            t1.Columns.Add(new DataColumn("TOCOL", typeof(string)));
-            t1.Columns.Add(new DataColumn("MAINTYPE", typeof(string)));
-            t1.Columns.Add(new DataColumn("SUBTYPE", typeof(string)));
+            DataTable actionTable = new DataTable("ACTION");
+            ds.Tables.Add(actionTable);
+            actionTable.Columns.Add(new DataColumn("FROMTBL", typeof(string)));
+            actionTable.Columns.Add(new DataColumn("TOTBL", typeof(string)));
+            actionTable.Columns.Add(new DataColumn("FROMCOL", typeof(string)));
+            actionTable.Columns.Add(new DataColumn("TOCOL", typeof(string)));
+            actionTable.Columns.Add(new DataColumn("MAINTYPE", typeof(string)));
+            actionTable.Columns.Add(new DataColumn("SUBTYPE", typeof(string)));
             return ds;
         }
         #endregion

@@ -140,15 +140,15 @@ namespace Cyroto.Norm.UniversalNorm
             DataRow[] drs = dllEventcdt.Select("ISSYS=true", "INDEX");
             for (int i = 0; i < drs.Length; i++)
             {
-                string nn = drs[i]["NAME"].ToString();
-                string vv = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(nn, 4, 4);
+                string eventName = drs[i]["NAME"].ToString();
+                string eventValue = drs[i]["VALUE"].ToString();
+                TreeNode node111 = new TreeNode(eventName, 4, 4);
                 ss0 = new Cyroto.Client.Selection();
                 // Leaf keys map to grid columns: Flag to EVENTTYPE, Value to EVENT, Value1 to
                 // INVOKETIME.
                 ss0.TypeFlag = "@EVENT";
                 ss0.Flag = "@SYSEVENT";
-                ss0.Value = vv;
+                ss0.Value = eventValue;
                 ss0.Value1 = "@BEFORE";
                 node111.Tag = ss0;
                 node11.Nodes.Add(node111);
@@ -167,13 +167,13 @@ namespace Cyroto.Norm.UniversalNorm
             drs = dllEventcdt.Select("ISSYS=true", "INDEX");
             for (int i = 0; i < drs.Length; i++)
             {
-                string nn = drs[i]["NAME"].ToString();
-                string vv = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(nn, 4, 4);
+                string eventName = drs[i]["NAME"].ToString();
+                string eventValue = drs[i]["VALUE"].ToString();
+                TreeNode node111 = new TreeNode(eventName, 4, 4);
                 ss0 = new Cyroto.Client.Selection();
                 ss0.TypeFlag = "@EVENT";
                 ss0.Flag = "@SYSEVENT";
-                ss0.Value = vv;
+                ss0.Value = eventValue;
                 ss0.Value1= "@AFTER";
                 node111.Tag = ss0;
                 node11.Nodes.Add(node111);
@@ -198,13 +198,13 @@ namespace Cyroto.Norm.UniversalNorm
             drs = dllEventcdt.Select("ISSYS=false", "INDEX");
             for (int i = 0; i < drs.Length; i++)
             {
-                string nn = drs[i]["NAME"].ToString();
-                string vv = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(nn, 4, 4);
+                string eventName = drs[i]["NAME"].ToString();
+                string eventValue = drs[i]["VALUE"].ToString();
+                TreeNode node111 = new TreeNode(eventName, 4, 4);
                 ss0 = new Cyroto.Client.Selection();
                 ss0.TypeFlag = "@EVENT";
                 ss0.Flag = "@USEREVENT";
-                ss0.Value = vv;
+                ss0.Value = eventValue;
                 ss0.Value1 = "@BEFORE";
                 node111.Tag = ss0;
                 node11.Nodes.Add(node111);
@@ -221,13 +221,13 @@ namespace Cyroto.Norm.UniversalNorm
             drs = dllEventcdt.Select("ISSYS=false", "INDEX");
             for (int i = 0; i < drs.Length; i++)
             {
-                string nn = drs[i]["NAME"].ToString();
-                string vv = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(nn, 4, 4);
+                string eventName = drs[i]["NAME"].ToString();
+                string eventValue = drs[i]["VALUE"].ToString();
+                TreeNode node111 = new TreeNode(eventName, 4, 4);
                 ss0 = new Cyroto.Client.Selection();
                 ss0.TypeFlag = "@EVENT";
                 ss0.Flag = "@USEREVENT";
-                ss0.Value = vv;
+                ss0.Value = eventValue;
                 ss0.Value1 = "@AFTER";
                 node111.Tag = ss0;
                 node11.Nodes.Add(node111);
@@ -241,8 +241,8 @@ namespace Cyroto.Norm.UniversalNorm
         private void treeView_DLLType_AfterSelect(object sender, TreeViewEventArgs e)
         {
             TreeNode tn = e.Node;
-            Cyroto.Client.Selection ss = tn.Tag as Cyroto.Client.Selection;
-            if (ss.TypeFlag != "@EVENT")
+            Cyroto.Client.Selection selection = tn.Tag as Cyroto.Client.Selection;
+            if (selection.TypeFlag != "@EVENT")
             {
                 return;
             }
@@ -284,9 +284,9 @@ namespace Cyroto.Norm.UniversalNorm
                 GridView_Cell.Columns["ID"].Width = 0;
             }
 
-            string cmdgroup = ss.Flag;
-            string cmdconstraint = ss.Value;
-            string invoketime = ss.Value1;
+            string cmdgroup = selection.Flag;
+            string cmdconstraint = selection.Value;
+            string invoketime = selection.Value1;
 
             // The three column filters together narrow the grid to one leaf; for example, user
             // event X before gives EVENTTYPE = '@USEREVENT', EVENT = 'X' and INVOKETIME =
@@ -337,16 +337,16 @@ namespace Cyroto.Norm.UniversalNorm
             TreeNode tn = treeView_DLLType.SelectedNode;
             if (tn == null) { return; }
 
-            Cyroto.Client.Selection ss = tn.Tag as Cyroto.Client.Selection;
-            if (ss.TypeFlag != "@EVENT")
+            Cyroto.Client.Selection selection = tn.Tag as Cyroto.Client.Selection;
+            if (selection.TypeFlag != "@EVENT")
             {
                 Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("请在事件的节点下注册插件（选中事件节点）！");
                 return;
             }
 
-            string cmdgroup = ss.Flag;
-            string cmdconstraint = ss.Value;
-            string invoketime = ss.Value1;
+            string cmdgroup = selection.Flag;
+            string cmdconstraint = selection.Value;
+            string invoketime = selection.Value1;
 
             // Same three keys as the grid filter, so the maximum is taken only over rows of this
             // leaf.

@@ -1993,8 +1993,8 @@ namespace Cyroto.Norm.UniversalNorm
 			List<string> RPTTables = f.SelectedTables;
 			DataSet ds = Cyroto.Client.DACClient.GetDataSet(
 				"select ID,CODE,DESCRIPTION,TABLENAME,OFTYPE,DEMOS,VIEWTYPE FROM SYS_NORM_RPT WHERE 1<>1");
-			bool t1 = false; 
-			string newNCode = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPT","CODE","",ref t1);
+			bool isLastLevel = false; 
+			string newNCode = Cyroto.Client.BizCommon.GetCodeColNextCode("SYS_NORM_RPT","CODE","",ref isLastLevel);
 			DataRow dr = ds.Tables[0].NewRow();
 			string uid = System.Guid.NewGuid().ToString();
 			dr["ID"] = uid;

@@ -4121,11 +4121,11 @@ namespace Cyroto.Norm.UniversalNorm
                 int x = Tager.X;
                 int y = Tager.Y;
 
-                object vv = Sheet.Cells[x, y].Value;
+                object cellValue = Sheet.Cells[x, y].Value;
 
-                if (vv == null)
+                if (cellValue == null)
                 {
-                    vv = DBNull.Value;
+                    cellValue = DBNull.Value;
                 }
 
                 string Col = Tager.Content;
@@ -4143,7 +4143,7 @@ namespace Cyroto.Norm.UniversalNorm
                 try
                 {
 
-                    r[Name] = vv;
+                    r[Name] = cellValue;
                 }
                 catch
                 {
@@ -4186,11 +4186,11 @@ namespace Cyroto.Norm.UniversalNorm
 
                 x = x + NowAddRowCount;
 
-                object vv = Sheet.Cells[x, y].Value;
+                object cellValue = Sheet.Cells[x, y].Value;
 
-                if (vv == null)
+                if (cellValue == null)
                 {
-                    vv = DBNull.Value;
+                    cellValue = DBNull.Value;
                 }
 
                 string Col = Tager.Content;
@@ -4208,7 +4208,7 @@ namespace Cyroto.Norm.UniversalNorm
                 try
                 {
 
-                    r[Name] = vv;
+                    r[Name] = cellValue;
                 }
                 catch
                 {
@@ -4258,9 +4258,9 @@ namespace Cyroto.Norm.UniversalNorm
                 int x = ValueTaqger.X;
                 int y = ValueTaqger.Y;
 
-                object vv = Sheet.Cells[x, y].Value;
+                object cellValue = Sheet.Cells[x, y].Value;
 
-                if (vv == null)
+                if (cellValue == null)
                 {
                     continue;
                 }
@@ -4288,7 +4288,7 @@ namespace Cyroto.Norm.UniversalNorm
                     (strDispType == "SHORT") ||
                     (strDispType == "LONG"))
                 {
-                    Where = Where + Col + " = " + SqlNumber(vv) + " AND ";
+                    Where = Where + Col + " = " + SqlNumber(cellValue) + " AND ";
 
                 }
                 else if ((strDispType == "IMAGEUSER") ||
@@ -4299,7 +4299,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 else
                 {
-                    Where = Where + Col + " = '" + SqlValue(vv.ToString()) + "' AND ";
+                    Where = Where + Col + " = '" + SqlValue(cellValue.ToString()) + "' AND ";
                 }
             }
 
@@ -4331,9 +4331,9 @@ namespace Cyroto.Norm.UniversalNorm
 
                 x = x + NowAddRowCount;
 
-                object vv = Sheet.Cells[x, y].Value;
+                object cellValue = Sheet.Cells[x, y].Value;
 
-                if (vv == null)
+                if (cellValue == null)
                 {
                     continue;
                 }
@@ -4361,7 +4361,7 @@ namespace Cyroto.Norm.UniversalNorm
                     (strDispType == "SHORT") ||
                     (strDispType == "LONG"))
                 {
-                    Where = Where + Col + " = " + SqlNumber(vv) + " AND ";
+                    Where = Where + Col + " = " + SqlNumber(cellValue) + " AND ";
 
                 }
                 else if ((strDispType == "IMAGEUSER") ||
@@ -4372,7 +4372,7 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 else
                 {
-                    Where = Where + Col + " = '" + SqlValue(vv.ToString()) + "' AND ";
+                    Where = Where + Col + " = '" + SqlValue(cellValue.ToString()) + "' AND ";
                 }
             }
 

@@ -2258,12 +2258,12 @@ namespace Cyroto.Norm.UniversalNorm
             string[] assTypeFlags = AssTypeFlag.Split(charSeparator, StringSplitOptions.RemoveEmptyEntries);
             foreach (string tem in assTypeFlags)
             {
-                string t1 = tem.Substring(tem.IndexOf('=') + 1).ToUpper().Trim();
-                string t = tem.Substring(0, tem.IndexOf('=')).ToUpper().Trim();
-                t = string.IsNullOrEmpty(t) ? "EMPTY" : t;
-                if (!AssTypeList1.ContainsKey(t))
+                string flagValue = tem.Substring(tem.IndexOf('=') + 1).ToUpper().Trim();
+                string flagKey = tem.Substring(0, tem.IndexOf('=')).ToUpper().Trim();
+                flagKey = string.IsNullOrEmpty(flagKey) ? "EMPTY" : flagKey;
+                if (!AssTypeList1.ContainsKey(flagKey))
                 {
-                    AssTypeList1.Add(t, t1);
+                    AssTypeList1.Add(flagKey, flagValue);
                 }
             }
 
