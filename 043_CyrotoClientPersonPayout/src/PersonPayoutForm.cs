@@ -153,15 +153,15 @@ namespace Cyroto.Client.PersonPayout
 			try
 			{
 				//捕获单击的树节点以显示相关数据
-				Selection ss=(Selection)e.Node.Tag;
+				Selection selection=(Selection)e.Node.Tag;
 
-                if(ss!=null&&ss.TypeFlag=="@PSNNODE")
+                if(selection!=null&&selection.TypeFlag=="@PSNNODE")
                 {
-					depCode=ss.Code;
+					depCode=selection.Code;
 				
 				
 					string anCmd;
-					object anObj=Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{"select max(RECNUM) from "+TableName+" where "+empName+" = '"+EscapeSql(ss.Code)+"'"});
+					object anObj=Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteScalar",new object[]{"select max(RECNUM) from "+TableName+" where "+empName+" = '"+EscapeSql(selection.Code)+"'"});
 
 					int anTotal=0;
 
@@ -169,7 +169,7 @@ namespace Cyroto.Client.PersonPayout
 					{
 						anTotal=int.Parse(anObj.ToString())+1;
 					}
-                    anCmd="insert into "+TableName+" (ID,"+empName+", RECNUM) values('"+System.Guid.NewGuid()+"','"+EscapeSql(ss.Code)+"',"+anTotal.ToString()+")";
+                    anCmd="insert into "+TableName+" (ID,"+empName+", RECNUM) values('"+System.Guid.NewGuid()+"','"+EscapeSql(selection.Code)+"',"+anTotal.ToString()+")";
 				
 
 					object anResult=Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","ExcuteCommand",new object[]{anCmd});
