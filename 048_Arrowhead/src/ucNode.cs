@@ -71,15 +71,15 @@ namespace Arrowhead
             {
                 // A null ncImage throws here and switches to the default icon.
                 Image img = ncImage;
-                Size ss = ncImage.Size;
+                Size imageSize = ncImage.Size;
                 //按比例缩频--始
                 RectangleF layout = new RectangleF(0, 0, (float)this.Width, (float)this.Height - (float)rect.Height);
                 // Images larger than the area are clipped to its size and not scaled
                 // proportionally; smaller ones are centred at their natural size.
-                float realLeft = ss.Width > layout.Width ? 0 : (layout.Width - ss.Width) / 2;
-                float realTop = ss.Height > layout.Height ? 0 : (layout.Height - ss.Height) / 2;
-                float realWidth = ss.Width < layout.Width ? ss.Width : layout.Width;
-                float realHeight = ss.Height < layout.Height ? ss.Height : layout.Height;
+                float realLeft = imageSize.Width > layout.Width ? 0 : (layout.Width - imageSize.Width) / 2;
+                float realTop = imageSize.Height > layout.Height ? 0 : (layout.Height - imageSize.Height) / 2;
+                float realWidth = imageSize.Width < layout.Width ? imageSize.Width : layout.Width;
+                float realHeight = imageSize.Height < layout.Height ? imageSize.Height : layout.Height;
 
                 RectangleF real = new RectangleF(realLeft, realTop, realWidth, realHeight);
                 //按比例缩频--止
@@ -88,13 +88,13 @@ namespace Arrowhead
             catch (Exception ex)
             {
                 Image img = res.ico_1;
-                Size ss = img.Size;
+                Size imageSize = img.Size;
                 //按比例缩频--始
                 RectangleF layout = new RectangleF(0, 0, (float)this.Width, (float)this.Height - 20);
-                float realLeft = ss.Width > layout.Width ? 0 : (layout.Width - ss.Width) / 2;
-                float realTop = ss.Height > layout.Height ? 0 : (layout.Height - ss.Height) / 2;
-                float realWidth = ss.Width < layout.Width ? ss.Width : layout.Width;
-                float realHeight = ss.Height < layout.Height ? ss.Height : layout.Height;
+                float realLeft = imageSize.Width > layout.Width ? 0 : (layout.Width - imageSize.Width) / 2;
+                float realTop = imageSize.Height > layout.Height ? 0 : (layout.Height - imageSize.Height) / 2;
+                float realWidth = imageSize.Width < layout.Width ? imageSize.Width : layout.Width;
+                float realHeight = imageSize.Height < layout.Height ? imageSize.Height : layout.Height;
 
                 RectangleF real = new RectangleF(realLeft, realTop, realWidth, realHeight);
                 //按比例缩频--止
