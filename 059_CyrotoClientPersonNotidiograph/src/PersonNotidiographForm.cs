@@ -159,11 +159,11 @@ namespace Cyroto.Client.PersonNotidiograph
 			}
 			else
 			{
-				ArrayList ss=new ArrayList ();
+				ArrayList signedCodes=new ArrayList ();
 				for (int i=0;i<dt.Rows.Count;i++)
 				{
 					string  a=dt.Rows[i][0].ToString();
-					ss.Add(a);
+					signedCodes.Add(a);
 				}
 
 				string sqlA="";
@@ -171,13 +171,13 @@ namespace Cyroto.Client.PersonNotidiograph
 
 				// For names A and B this builds " code <> 'A' and code <> 'B' ", joining every
 				// term but the last with "and".
-				for (int j=0;j<ss.Count;j++)
+				for (int j=0;j<signedCodes.Count;j++)
 				{
-					sqlB=" code <>  '"+EscapeSql(ss[j].ToString())+"' ";
+					sqlB=" code <>  '"+EscapeSql(signedCodes[j].ToString())+"' ";
 
-					if (j!=ss.Count-1)
+					if (j!=signedCodes.Count-1)
 						sqlA=sqlA+sqlB+" and ";
-					if (j==ss.Count-1)
+					if (j==signedCodes.Count-1)
 						sqlA+=sqlB;
 				}
 				sql="select * from BIZ_PSN_BASEINFO where "+sqlA;
