@@ -774,7 +774,7 @@ namespace ERPBOMS
             base.Grid_View_SelectionChanged(sender, e);
             int UserRole = ClientLoginInfo.UserRoleType;
             Cyroto.Client.BizUIS.Controls.GridControl myDetail = (Cyroto.Client.BizUIS.Controls.GridControl)tabControl1.SelectedTab.Controls[0];
-            DataTable dd = myDetail.Grid_Control.DataSource as DataTable;
+            DataTable detailTable = myDetail.Grid_Control.DataSource as DataTable;
             if (UserRole == 3)
             {
                 for (int i = 0; i < myDetail.Grid_View.Columns.Count; i++)
