@@ -253,7 +253,7 @@ namespace Cyroto.Client.CardInputDesigner {
                         break;
 
                     case "@SAVE":
-                        string ee = Cur_ID;
+                        string currentId = Cur_ID;
                         if (!CheckCardItemRelation()) {
                             if (MessageEx.AskMsg("表之间没有关系，是否继续？") == DialogResult.Yes) {
 
@@ -272,7 +272,7 @@ namespace Cyroto.Client.CardInputDesigner {
 
                         byte[] bytes = Serialize.SerializeToBytes(tbl);
 
-                        DataUtility.SaveBinaryData("SYS_SOLCONTENT", "ID", ee,
+                        DataUtility.SaveBinaryData("SYS_SOLCONTENT", "ID", currentId,
                             "FCONTENT", bytes, 10240);
                         break;
 
