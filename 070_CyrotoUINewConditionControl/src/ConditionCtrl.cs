@@ -138,8 +138,8 @@ namespace Cyroto.UI.NewConditionControl
             for (int i = 0; i < tbls.Length; i++)
             {
                 //运算公式的来源表
-                string t1 = tbls[i];
-                if (string.IsNullOrEmpty(t1))
+                string tableName = tbls[i];
+                if (string.IsNullOrEmpty(tableName))
                 {
                     continue;
                 }
@@ -147,8 +147,8 @@ namespace Cyroto.UI.NewConditionControl
                 // Looks the table up by TABLENAME in dictionary table 0 only for its display text;
                 // when no row matches, the raw table name is shown instead.
                 System.Data.DataRow[] xTable = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[0].
-                    Select("TABLENAME = '" + t1 + "'");
-                string text = t1;
+                    Select("TABLENAME = '" + tableName + "'");
+                string text = tableName;
                 if (xTable.Length > 0)
                 {
                     text = xTable[0]["DESCRIPTION"].ToString();
@@ -159,7 +159,7 @@ namespace Cyroto.UI.NewConditionControl
                 tableselection.TypeFlag = "@TABLE";
                 // Value keeps the table code because a column double-click inserts the parent's
                 // Value, not its displayed text, in front of the column code.
-                tableselection.Value = t1;
+                tableselection.Value = tableName;
                 tableselection.Text = text;
                 tableselection.Description = tableselection.Text;
                 tableNode.Tag = tableselection;
@@ -167,7 +167,7 @@ namespace Cyroto.UI.NewConditionControl
 
                 // Columns come from dictionary table 1 and are sorted by DESCRIPTION, so child
                 // nodes appear in description order rather than column-code order.
-                System.Data.DataRow[] rows = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[1].Select("TABLENAME = '" + t1 + "'" + "", "DESCRIPTION");
+                System.Data.DataRow[] rows = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[1].Select("TABLENAME = '" + tableName + "'" + "", "DESCRIPTION");
                 for (int j = 0; j < rows.Length; j++)
                 {
                     string column = rows[j]["COLNAME"].ToString();
