@@ -28,8 +28,7 @@ namespace Cyroto.Common.Split
                 int x = UnSplitString.IndexOf(SplitUnit);
                 if (x == -1)
                     break;
-                String tmp = UnSplitString.Substring(0, x);
-                al.Add(tmp);
+                al.Add(UnSplitString.Substring(0, x));
                 UnSplitString = UnSplitString.Substring(x + SplitUnit.Length);
             }
             if(UnSplitString == SplitUnit)
@@ -56,8 +55,7 @@ namespace Cyroto.Common.Split
                 int x = UnSplitTmpString.IndexOf(SplitTmpUnit);
                 if (x == -1)
                     break;
-                String tmp = UnSplitString.Substring(0, x);
-                al.Add(tmp);
+                al.Add(UnSplitString.Substring(0, x));
                 string tmpflag=UnSplitTmpString;
                 UnSplitTmpString = UnSplitTmpString.Substring(x + SplitTmpUnit.Length);
                 UnSplitString = UnSplitString.Substring(tmpflag.IndexOf(SplitTmpUnit) + SplitTmpUnit.Length);
@@ -85,8 +83,7 @@ namespace Cyroto.Common.Split
                 int xx = x == -1 ? -1 : UnSplitString.IndexOf(LastSplitUnit, xlength);
                 if (x != -1 && xx != -1)
                 {
-                    String tmp = UnSplitString.Substring(xlength, xx-xlength);
-                    al.Add(tmp);
+                    al.Add(UnSplitString.Substring(xlength, xx-xlength));
                     UnSplitString = UnSplitString.Substring(xx+LastSplitUnit.Length);
                 }
                 else
@@ -113,8 +110,7 @@ namespace Cyroto.Common.Split
                 {
                     // Indices found in the lowercased copy are applied to the original, so the
                     // piece keeps its casing.
-                    String tmp = UnSplitString.Substring(xlength, xx - xlength);
-                    al.Add(tmp);
+                    al.Add(UnSplitString.Substring(xlength, xx - xlength));
                     UnSplitTmpString = UnSplitTmpString.Substring(xx + LastSplitTmpUnit.Length);
                     UnSplitString = UnSplitString.Substring(xx + LastSplitTmpUnit.Length);
                 }
