@@ -128,11 +128,11 @@ namespace Cyroto.Client.DOC.TemplateDownload
             tree.Nodes.Clear();
             //增加根节点
             TreeNode nodeTopNode = new TreeNode("铁路工程试验信息管理系统", 3, 3);
-            Selection s1 = new Selection();
+            Selection topSelection = new Selection();
             // Every node carries a Selection in its Tag, and TypeFlag is what the click handler
             // and the download form test to tell node kinds apart.
-            s1.TypeFlag = "@TOPNODE";
-            nodeTopNode.Tag = s1;
+            topSelection.TypeFlag = "@TOPNODE";
+            nodeTopNode.Tag = topSelection;
             tree.Nodes.Add(nodeTopNode);
 
             if (NodeClickedTimes == 0)
@@ -213,18 +213,18 @@ namespace Cyroto.Client.DOC.TemplateDownload
                 foreach (DataRow dr in dt_PrjSort.Rows)
                 {
                     TreeNode prjsortNode = new TreeNode(dr["PRJSORT"].ToString(), 2, 2);
-                    Selection s1 = new Selection();
-                    s1.TypeFlag = "@PRJSORT";
-                    s1.ID = dr["ID"].ToString();
-                    s1.Value1 = dr["SCST"].ToString();
-                    s1.Code = dr["CODE"].ToString();
-                    s1.Text = dr["PRJSORT"].ToString();
-                    s1.Value2 = dr["SCDL"].ToString();
-                    prjsortNode.Tag = s1;
+                    Selection sortSelection = new Selection();
+                    sortSelection.TypeFlag = "@PRJSORT";
+                    sortSelection.ID = dr["ID"].ToString();
+                    sortSelection.Value1 = dr["SCST"].ToString();
+                    sortSelection.Code = dr["CODE"].ToString();
+                    sortSelection.Text = dr["PRJSORT"].ToString();
+                    sortSelection.Value2 = dr["SCDL"].ToString();
+                    prjsortNode.Tag = sortSelection;
 
                     // An SCDL of "1" draws the node dark blue with image 0, selected image 1;
                     // other values keep image 2.
-                    if (s1.Value2 == "1")
+                    if (sortSelection.Value2 == "1")
                     {
                         prjsortNode.ForeColor = System.Drawing.Color.DarkBlue;
                         prjsortNode.ImageIndex = 0;
@@ -280,20 +280,20 @@ namespace Cyroto.Client.DOC.TemplateDownload
             foreach (DataRow dr in dt_PrjSort.Rows)
             {
                 TreeNode prjsortNode = new TreeNode(dr["PRJSORT"].ToString(), 2, 2);
-                Selection s1 = new Selection();
-                s1.TypeFlag = "@PRJSORT";
-                s1.ID = dr["ID"].ToString();
-                s1.Value1 = dr["SCST"].ToString();
-                s1.Code = dr["CODE"].ToString();
-                s1.Text = dr["PRJSORT"].ToString();
-                s1.Value2 = dr["SCDL"].ToString();
-                if (s1.Value2 == "1")
+                Selection sortSelection = new Selection();
+                sortSelection.TypeFlag = "@PRJSORT";
+                sortSelection.ID = dr["ID"].ToString();
+                sortSelection.Value1 = dr["SCST"].ToString();
+                sortSelection.Code = dr["CODE"].ToString();
+                sortSelection.Text = dr["PRJSORT"].ToString();
+                sortSelection.Value2 = dr["SCDL"].ToString();
+                if (sortSelection.Value2 == "1")
                 {
                     prjsortNode.ForeColor = System.Drawing.Color.DarkBlue;
                     prjsortNode.ImageIndex = 0;
                     prjsortNode.SelectedImageIndex = 1;
                 }
-                prjsortNode.Tag = s1;
+                prjsortNode.Tag = sortSelection;
                 clickNode.Nodes.Add(prjsortNode);
             }
         }
@@ -317,20 +317,20 @@ namespace Cyroto.Client.DOC.TemplateDownload
                 // The node shows the MODE column with image 6, while the Selection's Text holds
                 // the PRJSORT column, which the query fixed to the parent's code.
                 TreeNode SheetNode = new TreeNode(dr["MODE"].ToString(), 6, 6);
-                Selection s1 = new Selection();
-                s1.TypeFlag = "@SHEET";
-                s1.ID = dr["ID"].ToString();
-                s1.Value1 = dr["SCST"].ToString();
-                s1.Code = dr["CODE"].ToString();
-                s1.Text = dr["PRJSORT"].ToString();
-                s1.Value2 = dr["SCDL"].ToString();
-                if (s1.Value2 == "1")
+                Selection sheetSelection = new Selection();
+                sheetSelection.TypeFlag = "@SHEET";
+                sheetSelection.ID = dr["ID"].ToString();
+                sheetSelection.Value1 = dr["SCST"].ToString();
+                sheetSelection.Code = dr["CODE"].ToString();
+                sheetSelection.Text = dr["PRJSORT"].ToString();
+                sheetSelection.Value2 = dr["SCDL"].ToString();
+                if (sheetSelection.Value2 == "1")
                 {
                     SheetNode.ForeColor = System.Drawing.Color.DarkBlue;
                     SheetNode.ImageIndex = 0;
                     SheetNode.SelectedImageIndex = 1;
                 }
-                SheetNode.Tag = s1;
+                SheetNode.Tag = sheetSelection;
                 clickNode.Nodes.Add(SheetNode);
             }
         }
@@ -353,20 +353,20 @@ namespace Cyroto.Client.DOC.TemplateDownload
             foreach (DataRow dr in dt_Templet.Rows)
             {
                 TreeNode SheetNode = new TreeNode(dr["MODE"].ToString(), 6, 6);
-                Selection s1 = new Selection();
-                s1.TypeFlag = "@TEMPLET";
-                s1.ID = dr["ID"].ToString();
-                s1.Value1 = dr["SCST"].ToString();
-                s1.Code = dr["CODE"].ToString();
-                s1.Text = dr["PRJSORT"].ToString();
-                s1.Value2 = dr["SCDL"].ToString();
-                if (s1.Value2 == "1")
+                Selection templateSelection = new Selection();
+                templateSelection.TypeFlag = "@TEMPLET";
+                templateSelection.ID = dr["ID"].ToString();
+                templateSelection.Value1 = dr["SCST"].ToString();
+                templateSelection.Code = dr["CODE"].ToString();
+                templateSelection.Text = dr["PRJSORT"].ToString();
+                templateSelection.Value2 = dr["SCDL"].ToString();
+                if (templateSelection.Value2 == "1")
                 {
                     SheetNode.ForeColor = System.Drawing.Color.DarkBlue;
                     SheetNode.ImageIndex = 0;
                     SheetNode.SelectedImageIndex = 1;
                 }
-                SheetNode.Tag = s1;
+                SheetNode.Tag = templateSelection;
                 clickNode.Nodes.Add(SheetNode);
             }
         }
