@@ -423,13 +423,13 @@ namespace Cyroto.Client.ReportIsSueView
             // from the list reach the tree.
             for (int i = 0; i <= node.Nodes.Count - 1; i++)
             {
-                System.Windows.Forms.ListViewItem l1 = new System.Windows.Forms.ListViewItem(node.Nodes[i].Text, node.Nodes[i].ImageIndex);
-                this.ltvMain.Items.Add(l1);
-                Selection s1 = (Selection)node.Nodes[i].Tag;
-                s1.Tag = node.Nodes[i];
-                l1.Tag = s1;
-                l1.SubItems.Add(new ListViewItem.ListViewSubItem(l1, s1.Value1));
-                l1.SubItems.Add(new ListViewItem.ListViewSubItem(l1, s1.Value2));
+                System.Windows.Forms.ListViewItem childItem = new System.Windows.Forms.ListViewItem(node.Nodes[i].Text, node.Nodes[i].ImageIndex);
+                this.ltvMain.Items.Add(childItem);
+                Selection childSelection = (Selection)node.Nodes[i].Tag;
+                childSelection.Tag = node.Nodes[i];
+                childItem.Tag = childSelection;
+                childItem.SubItems.Add(new ListViewItem.ListViewSubItem(childItem, childSelection.Value1));
+                childItem.SubItems.Add(new ListViewItem.ListViewSubItem(childItem, childSelection.Value2));
             }
 
             // The node's documents are fetched fresh by DocType, using the same query as in
