@@ -51,7 +51,7 @@ namespace Cyroto.Client.Compents
 			// top checks run first, so a form larger than the area ends up flush against the right
 			// and bottom edges.
 			this.StartPosition = FormStartPosition.Manual;
-			Point pp = this.PointToScreen(new Point(0, 0));
+			Point screenOrigin = this.PointToScreen(new Point(0, 0));
 			Rectangle r = System.Windows.Forms.SystemInformation.WorkingArea;
 			if (p.X < r.Left)
 			{
