@@ -69,20 +69,20 @@ namespace Cyroto.Projects.RailWay
                         string prjname = "";
                         string CTCode = "";
                         string dcode = "";
-                        object obj2 = DACClient.ExcuteScalar("select prjname from BIZ_CDR_PRJITEM where code = '" + EscapeSqlText(pCode) + "'");
-                        if (obj2 != null)
+                        object scalar = DACClient.ExcuteScalar("select prjname from BIZ_CDR_PRJITEM where code = '" + EscapeSqlText(pCode) + "'");
+                        if (scalar != null)
                         {
-                            prjname = obj2.ToString();
+                            prjname = scalar.ToString();
                         }
-                        obj2 = DACClient.ExcuteScalar("select CTCTENGN from BIZ_MSP_SUBSCT where code = '" + EscapeSqlText(occCode) + "'");
-                        if (obj2 != null)
+                        scalar = DACClient.ExcuteScalar("select CTCTENGN from BIZ_MSP_SUBSCT where code = '" + EscapeSqlText(occCode) + "'");
+                        if (scalar != null)
                         {
-                            CTCode = obj2.ToString();
+                            CTCode = scalar.ToString();
                         }
-                        obj2 = DACClient.ExcuteScalar("select DEPNAME from BIZ_CDR_ORGINFO where code = '" + EscapeSqlText(dCode) + "'");
-                        if (obj2 != null)
+                        scalar = DACClient.ExcuteScalar("select DEPNAME from BIZ_CDR_ORGINFO where code = '" + EscapeSqlText(dCode) + "'");
+                        if (scalar != null)
                         {
-                            dcode = obj2.ToString();
+                            dcode = scalar.ToString();
                         }
                         string useInstanceID = ((Dictionary<string, Object>)e.ItemValues)["UseInstanceID"] as string;
                         string templeteID = ((Dictionary<string, Object>)e.ItemValues)["TemplateID"] as string;//模板数据项统计

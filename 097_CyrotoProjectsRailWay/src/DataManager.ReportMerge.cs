@@ -207,13 +207,13 @@ namespace Cyroto.Projects.RailWay
                                             try
                                             {
                                                 float a = (float.Parse(ss2) * (float.Parse(ss0)) + (float.Parse(ss21) - float.Parse(ss2)) * (float.Parse(ss1))) / (float.Parse(ss21));
-                                                double ddd = a;
+                                                double rate = a;
                                                 if (i == rowCount - 1)//在最后一行进行四舍五入
                                                 {
-                                                    ddd = Math.Round(ddd);
+                                                    rate = Math.Round(rate);
                                                 }
-                                                int eee = (int)ddd;
-                                                sv.Cells[j, k].Text = i == rowCount - 1 ? eee.ToString() : ddd.ToString();
+                                                int wholeRate = (int)rate;
+                                                sv.Cells[j, k].Text = i == rowCount - 1 ? wholeRate.ToString() : rate.ToString();
                                             }
                                             catch
                                             {
@@ -266,13 +266,13 @@ namespace Cyroto.Projects.RailWay
                                                 try
                                                 {
                                                     float a = (float.Parse(ss31)) / (float.Parse(ss32)) * 100;
-                                                    double ddd = a;
+                                                    double rate = a;
                                                     if (i == rowCount - 1)//在最后一行进行四舍五入
                                                     {
-                                                        ddd = Math.Round(ddd);
+                                                        rate = Math.Round(rate);
                                                     }
-                                                    int eee = (int)ddd;
-                                                    sv.Cells[j, k].Text = eee.ToString();
+                                                    int wholeRate = (int)rate;
+                                                    sv.Cells[j, k].Text = wholeRate.ToString();
                                                 }
                                                 catch
                                                 {
@@ -307,13 +307,13 @@ namespace Cyroto.Projects.RailWay
                                                 try
                                                 {
                                                     float a = (float.Parse(ss2)) / (float.Parse(ss3)) * 100;
-                                                    double ddd = a;
+                                                    double rate = a;
                                                     if (i == rowCount - 1)//在最后一行进行四舍五入
                                                     {
-                                                        ddd = Math.Round(ddd);
+                                                        rate = Math.Round(rate);
                                                     }
-                                                    int eee = (int)ddd;
-                                                    sv.Cells[j, k].Text = eee.ToString();
+                                                    int wholeRate = (int)rate;
+                                                    sv.Cells[j, k].Text = wholeRate.ToString();
                                                 }
                                                 catch
                                                 {

@@ -87,16 +87,16 @@ namespace Cyroto.Projects.RailWay
             // The same statement runs twice: once through CallRemoteService, reported as the
             // server side, and once through CallService, reported as the local side. Each result
             // is checked on its own.
-            object obj = Cyroto.Services.Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
-            object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
+            object serverResult = Cyroto.Services.Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
+            object localResult = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
             string str = string.Empty;
             // The message names every side that returned "1". If both succeed, both words are
             // joined. A null result from either call throws at ToString.
-            if (obj.ToString() == "1")
+            if (serverResult.ToString() == "1")
             {
                 str += "服务器";
             }
-            if (obj1.ToString() == "1")
+            if (localResult.ToString() == "1")
             {
                 str += "本地";
             }

@@ -805,17 +805,17 @@ namespace Cyroto.Projects.RailWay
                         {
                             if (Slec2.TypeFlag == "@PRJSORT")
                             {
-                                TreeNode tmp = ToNode;
+                                TreeNode nodeToSelect = ToNode;
                                 ToNode.TreeView.SelectedNode = null;
-                                ToNode.TreeView.SelectedNode = tmp;
+                                ToNode.TreeView.SelectedNode = nodeToSelect;
                               
                             }
                             if (Slec2.TypeFlag == "@TEMPLET")
                             {
-                                TreeNode tmp = ToNode.Parent;
+                                TreeNode nodeToSelect = ToNode.Parent;
 
                                 ToNode.TreeView.SelectedNode = null;
-                                ToNode.TreeView.SelectedNode = tmp;
+                                ToNode.TreeView.SelectedNode = nodeToSelect;
                             }
                         }
                     }
@@ -1420,9 +1420,9 @@ namespace Cyroto.Projects.RailWay
 
             //删除实例模板
             string sql1 = "select ID from BIZ_CDR_PRJMODEUSE where prjmode = '" + ModeID + "'";
-            object obj1 = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", new object[] { sql1 });
+            object useInstanceId = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteScalar", new object[] { sql1 });
 
-            if (obj1 != null)
+            if (useInstanceId != null)
             {
                 MessageBoxs.ShowWarningMessage("\"" + Tree.SelectedNode.Text + "\"正在使用中，不能删除！");
                 return;

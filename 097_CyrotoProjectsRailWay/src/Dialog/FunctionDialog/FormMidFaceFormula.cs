@@ -211,19 +211,19 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 TreeNode tn1 = new TreeNode(table.Rows[i]["DESCRIPTION"].ToString(), 6, 6);
-                Selection s1 = new Selection();
+                Selection functionSelection = new Selection();
                 // TypeFlag holds MTHDNAME instead of a marker flag; ListTreeViewDobleClick
                 // searches CROSHSFML for this text and compares it with the start of each
                 // formula's Content. Value is the method ID, Value1 the marker @HANSHU and Value2
                 // the help text.
-                s1.TypeFlag = table.Rows[i]["MTHDNAME"].ToString().Trim();
-                s1.Description = table.Rows[i]["DESCRIPTION"].ToString().Trim();
-                s1.Value = table.Rows[i]["ID"].ToString().Trim();
+                functionSelection.TypeFlag = table.Rows[i]["MTHDNAME"].ToString().Trim();
+                functionSelection.Description = table.Rows[i]["DESCRIPTION"].ToString().Trim();
+                functionSelection.Value = table.Rows[i]["ID"].ToString().Trim();
 
-                s1.Value1 = "@HANSHU";
-                s1.Value2 = table.Rows[i]["HELPINFO"].ToString().Trim();
+                functionSelection.Value1 = "@HANSHU";
+                functionSelection.Value2 = table.Rows[i]["HELPINFO"].ToString().Trim();
                 
-                tn1.Tag = s1;
+                tn1.Tag = functionSelection;
                 tn1.ForeColor = Color.DarkBlue; 
                 tn.Nodes.Add(tn1);
             }
@@ -333,13 +333,13 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                     // and formulas are loaded only when it is selected, by
                     // treeViewModeSheetFml_AfterSelect.
                     TreeNode tn1 = new TreeNode(modeName, 3, 3);
-                    Selection s2 = new Selection();
-                    s2.TypeFlag = "@MODE";
-                    s2.Description = modeName;
+                    Selection modeSelection = new Selection();
+                    modeSelection.TypeFlag = "@MODE";
+                    modeSelection.Description = modeName;
 
-                    s2.Value = dt.Rows[0]["ID"].ToString().Trim();
+                    modeSelection.Value = dt.Rows[0]["ID"].ToString().Trim();
 
-                    tn1.Tag = s2;
+                    tn1.Tag = modeSelection;
                     tn1.ForeColor = Color.DarkBlue;
                     tn.Nodes.Add(tn1);
                 }
@@ -424,11 +424,11 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             // The root is rebuilt on every double-click, so the usage tree always shows a single
             // function's usages.
             TreeNode tn = new TreeNode("使用公式列表", 5, 5);
-            Selection s0 = new Selection();
-            s0.TypeFlag = "@TOPNODE";
-            s0.Description = "模表公式列表";
-            s0.Value = "0";
-            tn.Tag = s0;
+            Selection rootSelection = new Selection();
+            rootSelection.TypeFlag = "@TOPNODE";
+            rootSelection.Description = "模表公式列表";
+            rootSelection.Value = "0";
+            tn.Tag = rootSelection;
             this.treeViewModeSheet.Nodes.Add(tn);
              
             //查询所有模板
@@ -460,14 +460,14 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                      // Value4 carries the function's DESCRIPTION down to every sheet and formula
                      // node, and the formula double-click later shows it in the name box.
                      TreeNode tn1 = new TreeNode(modeName, 4, 4);
-                     Selection s2 = new Selection();
-                     s2.TypeFlag = "@MODE";
-                     s2.Description = modeName;
+                     Selection modeSelection = new Selection();
+                     modeSelection.TypeFlag = "@MODE";
+                     modeSelection.Description = modeName;
 
-                     s2.Value = dt.Rows[0]["ID"].ToString().Trim();
-                     s2.Value4 = s.Description;
+                     modeSelection.Value = dt.Rows[0]["ID"].ToString().Trim();
+                     modeSelection.Value4 = s.Description;
 
-                     tn1.Tag = s2;
+                     tn1.Tag = modeSelection;
                      tn1.ForeColor = Color.DarkBlue;
                      //绑定表单
 
@@ -490,11 +490,11 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                          // letter, digit or '_'.
                          int k1 = Content.Trim().Length;
                          int k2 = s.TypeFlag.Length;
-                         string s3 = s.TypeFlag;
+                         string methodName = s.TypeFlag;
                          // k2 < k1 also keeps the Substring call inside the string's bounds.
                          if (k2 < k1)
                          {
-                             if (s3 ==
+                             if (methodName ==
                                  Content.Trim().Substring(0, k2) && !char.IsLetterOrDigit(Content.Trim()[k2]) && Content.Trim()[k2] != '_')
                              {
                                  // One more query per matching formula; formulas whose sheet ID
@@ -512,19 +512,19 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                  {
                                      for (int j = 0; j < tn1.Nodes.Count; j++)
                                      {
-                                         Selection s4 = (Selection)tn1.Nodes[j].Tag;
-                                         if (s4.Value == stringsheetId)
+                                         Selection sheetSelection = (Selection)tn1.Nodes[j].Tag;
+                                         if (sheetSelection.Value == stringsheetId)
                                          {
-                                             TreeNode tn12 = new TreeNode(s3 + "[" + stringX + "," + stringY + "]", 6, 6);
-                                             Selection s3s = new Selection();
-                                             s3s.TypeFlag = "@FML";
-                                             s3s.Description = s3;
-                                             s3s.Value = stringsheetId;
-                                             s3s.Value1 = dt.Rows[0]["ID"].ToString().Trim();
-                                             s3s.Value2 = stringX;
-                                             s3s.Value3 = stringY;
-                                             s3s.Value4 = s.Description;
-                                             tn12.Tag = s3s;
+                                             TreeNode tn12 = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
+                                             Selection formulaSelection = new Selection();
+                                             formulaSelection.TypeFlag = "@FML";
+                                             formulaSelection.Description = methodName;
+                                             formulaSelection.Value = stringsheetId;
+                                             formulaSelection.Value1 = dt.Rows[0]["ID"].ToString().Trim();
+                                             formulaSelection.Value2 = stringX;
+                                             formulaSelection.Value3 = stringY;
+                                             formulaSelection.Value4 = s.Description;
+                                             tn12.Tag = formulaSelection;
                                              tn1.Nodes[j].Nodes.Add(tn12);
                                              tn12.ForeColor = Color.DarkBlue;
                                              boolAddTn = false;
@@ -537,27 +537,27 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                  if (tn1.Nodes.Count == 0 || boolAddTn)
                                  {
                                      TreeNode tn2 = new TreeNode(stringSheetName, 1, 1);
-                                     Selection s5 = new Selection();
-                                     s5.TypeFlag = "@SHEET";
-                                     s5.Description = stringSheetName;
-                                     s5.Value = stringsheetId;
-                                     s5.Value1 = dt.Rows[0]["ID"].ToString().Trim();
-                                     s5.Value2 = stringX;
-                                     s5.Value3 = stringY;
-                                     s5.Value4 = s.Description;
-                                     tn2.Tag = s5;
+                                     Selection sheetSelection = new Selection();
+                                     sheetSelection.TypeFlag = "@SHEET";
+                                     sheetSelection.Description = stringSheetName;
+                                     sheetSelection.Value = stringsheetId;
+                                     sheetSelection.Value1 = dt.Rows[0]["ID"].ToString().Trim();
+                                     sheetSelection.Value2 = stringX;
+                                     sheetSelection.Value3 = stringY;
+                                     sheetSelection.Value4 = s.Description;
+                                     tn2.Tag = sheetSelection;
                                      tn2.ForeColor = Color.DarkBlue;
 
-                                     TreeNode tn3 = new TreeNode(s3 + "[" + stringX + "," + stringY + "]", 6, 6);
-                                     Selection s33 = new Selection();
-                                     s33.TypeFlag = "@FML";
-                                     s33.Description = s3;
-                                     s33.Value = stringsheetId;
-                                     s33.Value1 = dt.Rows[0]["ID"].ToString().Trim();
-                                     s33.Value2 = stringX;
-                                     s33.Value3 = stringY;
-                                     s33.Value4 = s.Description;
-                                     tn3.Tag = s33;
+                                     TreeNode tn3 = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
+                                     Selection formulaSelection = new Selection();
+                                     formulaSelection.TypeFlag = "@FML";
+                                     formulaSelection.Description = methodName;
+                                     formulaSelection.Value = stringsheetId;
+                                     formulaSelection.Value1 = dt.Rows[0]["ID"].ToString().Trim();
+                                     formulaSelection.Value2 = stringX;
+                                     formulaSelection.Value3 = stringY;
+                                     formulaSelection.Value4 = s.Description;
+                                     tn3.Tag = formulaSelection;
                                      tn2.Nodes.Add(tn3);
                                      tn3.ForeColor = Color.DarkBlue;
                                      tn1.Nodes.Add(tn2);
@@ -747,10 +747,10 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
         {
             // SelectedNode is dereferenced directly, so the menu expects a selected node; only the
             // root opens the search form.
-            Selection s6 = treeViewFormula.SelectedNode.Tag as Selection;
+            Selection selected = treeViewFormula.SelectedNode.Tag as Selection;
 
             TreeNode tn = null;
-            if (s6.TypeFlag.ToUpper().Trim() == "@TOPNODE")
+            if (selected.TypeFlag.ToUpper().Trim() == "@TOPNODE")
             {
                 tn = treeViewFormula.SelectedNode;
             }
@@ -772,9 +772,9 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
         private void ToolStripMenuItemAutoFind_Click(object sender, EventArgs e)
         {
             // Same pattern for the usage tree with ModuleTreeDic; the form keeps its own title.
-            Selection s6 = treeViewModeSheet.SelectedNode.Tag as Selection;
+            Selection selected = treeViewModeSheet.SelectedNode.Tag as Selection;
             TreeNode tn = null;
-            if (s6.TypeFlag.ToUpper().Trim() == "@TOPNODE")
+            if (selected.TypeFlag.ToUpper().Trim() == "@TOPNODE")
             {
                 tn = treeViewModeSheet.SelectedNode;
             }
@@ -1099,12 +1099,12 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
             // method stops before setting the marker or boolEditor.
             if (TNAddFml == null) return;
 
-            Selection s1 = (Selection)TNAddFml.Tag;
+            Selection addNodeSelection = (Selection)TNAddFml.Tag;
             // Sheet and formula nodes both keep the sheet ID in Value; the marker text written
             // into the name box is what selects FmlSave's add branch.
-            if (s1.TypeFlag == "@SHEET" || s1.TypeFlag == "@FML")
+            if (addNodeSelection.TypeFlag == "@SHEET" || addNodeSelection.TypeFlag == "@FML")
             {
-                NodeAddXml.ChildNodes[0].InnerText = s1.Value;
+                NodeAddXml.ChildNodes[0].InnerText = addNodeSelection.Value;
                 textBoxFmlName.Text = "名称不用填写";
             }
 
@@ -1289,19 +1289,19 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                     {
                         for (int j = 0; j < tn.Nodes.Count; j++)
                         {
-                            Selection s3 = (Selection)tn.Nodes[j].Tag;
-                            if (s3.Value == stringsheetId)
+                            Selection sheetSelection = (Selection)tn.Nodes[j].Tag;
+                            if (sheetSelection.Value == stringsheetId)
                             {
                                 TreeNode tn12 = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
-                                Selection s3s = new Selection();
-                                s3s.TypeFlag = "@FML";
-                                s3s.Description = stringContent;
-                                s3s.Value = stringsheetId;
-                                s3s.Value1 = stringKey;
-                                s3s.Value2 = stringX;
-                                s3s.Value3 = stringY;
-                                s3s.Value4 = Content;
-                                tn12.Tag = s3s;
+                                Selection formulaSelection = new Selection();
+                                formulaSelection.TypeFlag = "@FML";
+                                formulaSelection.Description = stringContent;
+                                formulaSelection.Value = stringsheetId;
+                                formulaSelection.Value1 = stringKey;
+                                formulaSelection.Value2 = stringX;
+                                formulaSelection.Value3 = stringY;
+                                formulaSelection.Value4 = Content;
+                                tn12.Tag = formulaSelection;
                                 tn.Nodes[j].Nodes.Add(tn12);
                                 tn12.ForeColor = Color.DarkBlue;
                                 boolAddTn = false;
@@ -1314,28 +1314,28 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                     if (tn.Nodes.Count == 0 || boolAddTn)
                     {
                         TreeNode tn2 = new TreeNode(stringSheetName, 1, 1);
-                        Selection s3 = new Selection();
-                        s3.TypeFlag = "@SHEET";
-                        s3.Description = stringSheetName;
-                        s3.Value = stringsheetId;
-                        s3.Value1 = stringKey;
-                        s3.Value2 = stringX;
-                        s3.Value3 = stringY;
+                        Selection sheetSelection = new Selection();
+                        sheetSelection.TypeFlag = "@SHEET";
+                        sheetSelection.Description = stringSheetName;
+                        sheetSelection.Value = stringsheetId;
+                        sheetSelection.Value1 = stringKey;
+                        sheetSelection.Value2 = stringX;
+                        sheetSelection.Value3 = stringY;
 
                         tn2.ForeColor = Color.DarkBlue;
 
-                        tn2.Tag = s3;
+                        tn2.Tag = sheetSelection;
 
                         TreeNode tn3 = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
-                        Selection s33 = new Selection();
-                        s33.TypeFlag = "@FML";
-                        s33.Description = stringContent;
-                        s33.Value = stringsheetId;
-                        s33.Value1 = stringKey;
-                        s33.Value2 = stringX;
-                        s33.Value3 = stringY;
-                        s33.Value4 = Content;
-                        tn3.Tag = s33;
+                        Selection formulaSelection = new Selection();
+                        formulaSelection.TypeFlag = "@FML";
+                        formulaSelection.Description = stringContent;
+                        formulaSelection.Value = stringsheetId;
+                        formulaSelection.Value1 = stringKey;
+                        formulaSelection.Value2 = stringX;
+                        formulaSelection.Value3 = stringY;
+                        formulaSelection.Value4 = Content;
+                        tn3.Tag = formulaSelection;
                         tn3.ForeColor = Color.DarkBlue;
                         tn2.Nodes.Add(tn3);
                         tn.Nodes.Add(tn2);
@@ -1374,9 +1374,9 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
         {
             // Only the root opens the template search; it searches SheetTreeDic, which holds nodes
             // registered by earlier clicks in this tree.
-            Selection s6 = treeViewModeSheetFml.SelectedNode.Tag as Selection;
+            Selection selected = treeViewModeSheetFml.SelectedNode.Tag as Selection;
             TreeNode tn = null;
-            if (s6.TypeFlag == "@TOPNODE")
+            if (selected.TypeFlag == "@TOPNODE")
             {
                 tn = treeViewModeSheetFml.SelectedNode;
             }
