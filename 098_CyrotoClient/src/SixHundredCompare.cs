@@ -29,7 +29,7 @@ namespace Cyroto.Client
 
         public override object Evaluate(object[] args)
         {
-            object obj2;
+            object result;
             try
             {
                 // Each bound defaults to today. The argument is first converted directly, then
@@ -94,18 +94,18 @@ namespace Cyroto.Client
                 }
                 if (num >= 600.0)
                 {
-                    obj2 = "到期";
+                    result = "到期";
                 }
                 else
                 {
-                    obj2 = "/";
+                    result = "/";
                 }
             }
             catch (Exception)
             {
-                obj2 = DBNull.Value;
+                result = DBNull.Value;
             }
-            return obj2;
+            return result;
         }
 
         public override int MaxArgs
