@@ -171,13 +171,13 @@ namespace IS.VELVETO.Common
             SelectCommandText = ReplaceTextValueWithBlank(SelectCommandText);
 
             //去掉From以后的部分
-            string tmp = SelectCommandText.ToUpper().Trim();
+            string upperSql = SelectCommandText.ToUpper().Trim();
 
-            int index = tmp.IndexOf(" FROM ");
-            string selectPart = tmp;
+            int index = upperSql.IndexOf(" FROM ");
+            string selectPart = upperSql;
             if (index != -1)
             {
-                selectPart = tmp.Substring(0, index);
+                selectPart = upperSql.Substring(0, index);
             }
             //去掉select
             int index2 = selectPart.IndexOf("SELECT ");
@@ -344,26 +344,26 @@ namespace IS.VELVETO.Common
         /// <returns>表名，FROM 和 WHERE 之间的字符串</returns>
         public static string GetTableNamesFromSeleCommandText(string SeleCommandText)
         {
-            string tmp = SeleCommandText.ToLower();
+            string lowerSql = SeleCommandText.ToLower();
 
             //去掉 FROM 之前的 SQL
-            int index = tmp.IndexOf(" from ");
+            int index = lowerSql.IndexOf(" from ");
             if (index != -1)
             {
-                tmp = tmp.Substring(index + 6, tmp.Length - index - 6);
+                lowerSql = lowerSql.Substring(index + 6, lowerSql.Length - index - 6);
             }
 
-            tmp = tmp.Trim();
+            lowerSql = lowerSql.Trim();
 
-            tmp = tmp.Replace(" order by ", " where ");
-            tmp = tmp.Replace(" group by ", " where ");
+            lowerSql = lowerSql.Replace(" order by ", " where ");
+            lowerSql = lowerSql.Replace(" group by ", " where ");
 
             //去掉 WHERE 之后的 SQL
-            int index1 = tmp.IndexOf(" where ");
-            string tableNames = tmp;
+            int index1 = lowerSql.IndexOf(" where ");
+            string tableNames = lowerSql;
             if (index1 != -1)
             {
-                tableNames = tmp.Substring(0, index1);
+                tableNames = lowerSql.Substring(0, index1);
             }
 
             tableNames = tableNames.Trim();
@@ -440,22 +440,22 @@ namespace IS.VELVETO.Common
 
                 int Offset = GetFirstOffset(Expression, symbol);
 
-                string tmp = "";
+                string tableToken = "";
 
                 if (Offset > 0)
                 {
-                    tmp = Expression.Substring(0, Offset);
+                    tableToken = Expression.Substring(0, Offset);
                 }
                 else
                 {
-                    tmp = Expression;
+                    tableToken = Expression;
                 }
 
-                Expression = Expression.Remove(0, tmp.Length);
+                Expression = Expression.Remove(0, tableToken.Length);
 
-                if (!ValueStack.Contains(tmp))
+                if (!ValueStack.Contains(tableToken))
                 {
-                    ValueStack.Push(tmp);
+                    ValueStack.Push(tableToken);
                 }
             }
             string[] Values = new string[ValueStack.Count];
@@ -1338,8 +1338,8 @@ namespace IS.VELVETO.Common
                     {
                         string ReplaceValue = SysMthdItemReplace(SysMthd, Args);
 
-                        string tmp = Expression.Substring(OffSet, Length);
-                        if (tmp == SysMthd)
+                        string textAtOffset = Expression.Substring(OffSet, Length);
+                        if (textAtOffset == SysMthd)
                         {
                             string StartString = Expression.Substring(0, OffSet);
                             string EndString = Expression.Substring(OffSet + Length, Expression.Length - OffSet - Length);
@@ -1491,22 +1491,22 @@ namespace IS.VELVETO.Common
             string[] Args = Cyroto.Common.Split.Spliter.SplitString(NewExpress, " ");
             for (int i = 0; i < Args.Length; i++)
             {
-                string tmp = Args[i];
-                tmp = tmp.Trim();
-                if (tmp != "")
+                string arg = Args[i];
+                arg = arg.Trim();
+                if (arg != "")
                 {
-                    tmp = tmp.ToUpper();
+                    arg = arg.ToUpper();
                 }
-                int RIndex = tmp.IndexOf("R");
-                int CIndex = tmp.IndexOf("C");
+                int RIndex = arg.IndexOf("R");
+                int CIndex = arg.IndexOf("C");
 
                 if (RIndex != 0 || CIndex == -1)
                 {
                     continue;
                 }
 
-                string tmpR = tmp.Substring(RIndex + 1, CIndex - RIndex - 1);
-                string tmpC = tmp.Substring(CIndex + 1, tmp.Length - CIndex - 1);
+                string tmpR = arg.Substring(RIndex + 1, CIndex - RIndex - 1);
+                string tmpC = arg.Substring(CIndex + 1, arg.Length - CIndex - 1);
 
                 if (tmpR == "" || tmpC == "")
                 {
