@@ -542,10 +542,10 @@ namespace Cyroto.Client.TreeDesigner
                         + " CHARGECODE = '" + SqlText(CHARGECODE) + "',DESCRIPTION = '" + SqlText(DESCRIPTION) + "',ONLYREFNAME = '" + ONLYREFNAME + "'"
                         + " ,NODECLASS = '" + SqlText(NODECLASS) + "' ,NODEDLL = '" + SqlText(NODEDLL) + "' where ID = '" + SqlText(SelectedID) + "'";
 
-                    object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { UpdateSql });
+                    object updateResult = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { UpdateSql });
                     // As with insert, only exactly one changed row shows success and rebuilds the
                     // grid.
-                    int j = int.Parse(obj1.ToString());
+                    int j = int.Parse(updateResult.ToString());
                     if (j == 1)
                     {
                         Cyroto.Client.BizUI.FrameManager.ShowInformation("修改成功");
@@ -886,8 +886,8 @@ namespace Cyroto.Client.TreeDesigner
                             + " CHARGECODE = '" + SqlText(CHARGECODE) + "',DESCRIPTION = '" + SqlText(DESCRIPTION) + "',ONLYREFNAME = '" + ONLYREFNAME + "'"
                             + " ,NODECLASS = '" + SqlText(NODECLASS) + "' ,NODEDLL = '" + SqlText(NODEDLL) + "' where ID = '" + SqlText(SelectedID) + "'";
 
-                        object obj1 = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { UpdateSql });
-                        int j = int.Parse(obj1.ToString());
+                        object updateResult = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { UpdateSql });
+                        int j = int.Parse(updateResult.ToString());
                         if (j == 1)
                         {
                             Cyroto.Client.BizUI.FrameManager.ShowInformation("修改成功");
