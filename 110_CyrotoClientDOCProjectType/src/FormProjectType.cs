@@ -457,9 +457,9 @@ namespace Cyroto.Client.DOC.ProjectType
                                               "ExcuteCommand", deleteSql);
                             //查找该工程类别中包含的模板
                             string modeID;                            
-                            string str3 = ds.Tables[0].Rows[i]["ID"].ToString();
+                            string sortId = ds.Tables[0].Rows[i]["ID"].ToString();
                             DataSet ds2 = (DataSet)Agent.CallService("Cyroto.BO.BOBase.dll",
-                                                        "GetDataSet", "select ID FROM BIZ_CDR_PRJMODE where prjsort = '" + EscapeSql(str3) + "'");
+                                                        "GetDataSet", "select ID FROM BIZ_CDR_PRJMODE where prjsort = '" + EscapeSql(sortId) + "'");
                             //删除模板
                             for (int ii = 0; ii < ds2.Tables[0].Rows.Count; ii++)
                             {
@@ -468,7 +468,7 @@ namespace Cyroto.Client.DOC.ProjectType
                                 DelTemlate(modeID);
                             }
                             Agent.CallService("Cyroto.BO.LoginBO.dll",
-                                              "ExcuteCommand", "delete from BIZ_CDR_CTITEM where prjsort ='" + EscapeSql(str3) + "'");
+                                              "ExcuteCommand", "delete from BIZ_CDR_CTITEM where prjsort ='" + EscapeSql(sortId) + "'");
                         }
                         #endregion
                         TreeNode deletedNode = MainTree.SelectedNode;
