@@ -148,22 +148,22 @@ namespace Cyroto.Client
             try
             {
 
-                object o1 = null;
+                object originalValue = null;
                 try
                 {
-                    o1 = CalcConvert.ToDouble(args[0]);
+                    originalValue = CalcConvert.ToDouble(args[0]);
 
                 }
                 catch
                 {
                     CalcReference cr = (CalcReference)args[0];
-                    o1 = cr.GetValue(cr.Row, cr.Column);
+                    originalValue = cr.GetValue(cr.Row, cr.Column);
                 }
 
 
-                if (o1 != null)
+                if (originalValue != null)
                 {
-                    OriginalNum = System.Convert.ToDouble(o1.ToString());
+                    OriginalNum = System.Convert.ToDouble(originalValue.ToString());
                 }
 
 

@@ -96,21 +96,21 @@ namespace Cyroto.Client
                     sSQL = sSQL + " and " + userLogin + " = '" + Convert.ToString(userLoginName).Replace("'", "''") + "' ";
                 }
 
-                object obj1 = null;
+                object queryResult = null;
                 try
                 {
-                    obj1 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
+                    queryResult = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
                 }
                 catch (Exception ex)
                 {
                     return ex.Message;
                 }
 
-                if (obj1 == null)
+                if (queryResult == null)
                 {
                     return "";
                 }
-                DataTable dt = obj1 as DataTable;
+                DataTable dt = queryResult as DataTable;
                 if (dt.Rows.Count < 1)
                     return "";
                 //第一个字段,必须为带enumTable.Field的格式

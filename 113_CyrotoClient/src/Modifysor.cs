@@ -101,8 +101,8 @@ namespace Cyroto.Client
                        tmpZero += "0";
                    }
 
-                   string tmp = Integer + Decimal;
-                   Waste = tmp.Substring(Decision.Length, tmp.Length - Decision.Length);
+                   string numberText = Integer + Decimal;
+                   Waste = numberText.Substring(Decision.Length, numberText.Length - Decision.Length);
                    Waste = Waste.Trim(".".ToCharArray());
                    if (Decision.Length > 0)
                    {
@@ -322,8 +322,8 @@ namespace Cyroto.Client
                        tmpZero += "0";
                    }
 
-                   string tmp = Integer + Decimal;
-                   Waste = tmp.Substring(Decision.Length,tmp.Length -Decision.Length);
+                   string numberText = Integer + Decimal;
+                   Waste = numberText.Substring(Decision.Length,numberText.Length -Decision.Length);
                    Waste = Waste.Trim(".".ToCharArray());
                    if (Decision.Length > 0)
                    {
