@@ -43,25 +43,25 @@ namespace Cyroto.Auths.AuthDesigner {
             this.BizTree.Nodes.Clear();
             TreeNode menuNode1 = new TreeNode("菜单1");
             menuNode1.Name = "1";
-            Cyroto.Client.Selection s1 = new Cyroto.Client.Selection();
+            Cyroto.Client.Selection menuSelection1 = new Cyroto.Client.Selection();
             // Each node's Tag carries its own Selection, marked "@" plus the node's Name.
-            s1.TypeFlag = "@1";
-            menuNode1.Tag = s1;
+            menuSelection1.TypeFlag = "@1";
+            menuNode1.Tag = menuSelection1;
             TreeNode menuNode2 = new TreeNode("菜单2");
             menuNode2.Name = "2";
-            Cyroto.Client.Selection s2 = new Cyroto.Client.Selection();
-            s2.TypeFlag = "@2";
-            menuNode2.Tag = s2;
+            Cyroto.Client.Selection menuSelection2 = new Cyroto.Client.Selection();
+            menuSelection2.TypeFlag = "@2";
+            menuNode2.Tag = menuSelection2;
             TreeNode menuNode3 = new TreeNode("菜单3");
             menuNode3.Name = "3";
-            Cyroto.Client.Selection s3 = new Cyroto.Client.Selection();
-            s3.TypeFlag = "@3";
-            menuNode3.Tag = s3;
+            Cyroto.Client.Selection menuSelection3 = new Cyroto.Client.Selection();
+            menuSelection3.TypeFlag = "@3";
+            menuNode3.Tag = menuSelection3;
             TreeNode menuNode4 = new TreeNode("菜单4");
             menuNode4.Name = "4";
-            Cyroto.Client.Selection s4 = new Cyroto.Client.Selection();
-            s4.TypeFlag = "@4";
-            menuNode4.Tag = s4;
+            Cyroto.Client.Selection menuSelection4 = new Cyroto.Client.Selection();
+            menuSelection4.TypeFlag = "@4";
+            menuNode4.Tag = menuSelection4;
 
             this.BizTree.Nodes.Add(menuNode1);
             menuNode1.Nodes.Add(menuNode2);
