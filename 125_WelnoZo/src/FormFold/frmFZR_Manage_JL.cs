@@ -219,10 +219,10 @@ namespace WelnoZo.FormFold
                             // after editing, and matching nodes get the new name.
                             foreach (TreeNode tn in this.tvMain.SelectedNode.Nodes)
                             {
-                                Selection s1 = (Selection)tn.Tag;
-                                if (s1.Code == dlg.Code)
+                                Selection childSelection = (Selection)tn.Tag;
+                                if (childSelection.Code == dlg.Code)
                                 {
-                                    s1.Description = dlg.PrjName;
+                                    childSelection.Description = dlg.PrjName;
                                     tn.Text = dlg.PrjName;
                                 }
                             }
