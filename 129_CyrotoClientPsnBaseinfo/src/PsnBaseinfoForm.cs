@@ -149,8 +149,8 @@ namespace Cyroto.Client.PsnBaseinfo
 			object[] parms1 = new object[1]{pcode};
 			object retVal1  = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll","DelePSNiFlag",parms1);
 			// Convert.ToBoolean gives false for a null reply, which leads to a plain delete.
-			bool yyyy =System.Convert.ToBoolean(retVal1);
-			if(!yyyy)
+			bool hasLinkedData =System.Convert.ToBoolean(retVal1);
+			if(!hasLinkedData)
 			{
 				base.DeleteGridRow(rowIndexs);
 			}
