@@ -274,8 +274,8 @@ namespace DataCollect
             dic.Add("TMPID", this.TmpID);
             dic.Add("EXPRESSION", base.Cell.CellData);
             DlgSaveBasic.NotDispColNameAndValue = dic;
-            bool ff = false;
-            if (DlgSaveBasic.ShowDialogEx(ref ff) == DialogResult.OK)
+            bool saved = false;
+            if (DlgSaveBasic.ShowDialogEx(ref saved) == DialogResult.OK)
             {
                 // Later saves go through OtherSave with this ID.
                 cureentID = DlgSaveBasic.SaveOrderByID;
