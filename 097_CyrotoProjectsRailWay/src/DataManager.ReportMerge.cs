@@ -461,8 +461,8 @@ namespace Cyroto.Projects.RailWay
                     string currentProjectMode = t.Rows[i]["PRJMODE"].ToString();
                     for (int j = i + 1; j < t.Rows.Count; j++)
                     {
-                        string temp = t.Rows[j]["PRJMODE"].ToString();
-                        if (currentProjectMode == temp)
+                        string otherProjectMode = t.Rows[j]["PRJMODE"].ToString();
+                        if (currentProjectMode == otherProjectMode)
                         {
                             t.Rows[j]["ISDEL"] = true;
                         }
@@ -477,15 +477,15 @@ namespace Cyroto.Projects.RailWay
         #region <定义默认情况下的where句条件>
         private string HereWhere(string strFlag, DataTable t, int i, string template0)
         {
-            string temp = string.Empty;
+            string whereClause = string.Empty;
             try
             {
-                temp = " PRJMODE = '" + template0 + "'";
-                return temp;
+                whereClause = " PRJMODE = '" + template0 + "'";
+                return whereClause;
             }
             catch
             {
-                return temp;
+                return whereClause;
             }
         }
         #endregion
@@ -623,7 +623,7 @@ namespace Cyroto.Projects.RailWay
         {
             try
             {
-                string temp = "0";
+                string percent = "0";
                 if (a.Trim() == "0" || a == "" || b == "")
                 {
                     return "0";
@@ -634,8 +634,8 @@ namespace Cyroto.Projects.RailWay
                 }
                 float rate = float.Parse(b) / float.Parse(a) * 100;
                 double rounded = Math.Round((double)rate);
-                temp = ((int)rounded).ToString();
-                return temp;
+                percent = ((int)rounded).ToString();
+                return percent;
             }
             catch
             {
