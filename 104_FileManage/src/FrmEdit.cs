@@ -101,10 +101,10 @@ namespace FileManage
                 int num = int.Parse(item.SubItems[8].Text);
 
                 string sql = "update BIZ_PRJ_WORKMANAG set ALLFINISH = ALLFINISH +1 where MNGCODE='" + GetMNGCODE(item).Replace("'", "''") + "'";
-                int temp = (int)Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
+                int changedRows = (int)Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", sql);
                 // The on-screen count is lowered only when the update touched a row. The item is
                 // removed once nothing remains due.
-                if (temp > 0)
+                if (changedRows > 0)
                 {
                     item.SubItems[8].Text = (--num).ToString();
                     if (num == 0)
