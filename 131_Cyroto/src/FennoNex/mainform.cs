@@ -2153,12 +2153,12 @@ namespace FennoNex
             ClientStatus.ResumeLayout(true);
 
             #region 切换消息
-            string temp = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.LocalStartPath + @"\NewsList.xml";
-            if (File.Exists(temp))
+            string newsListPath = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.LocalStartPath + @"\NewsList.xml";
+            if (File.Exists(newsListPath))
             {
                 try
                 {
-                    List<NewsInfo> newsList = NewsList.LoadFromXml(temp);
+                    List<NewsInfo> newsList = NewsList.LoadFromXml(newsListPath);
                     foreach (NewsInfo ni in newsList)
                     {
                         scrollingText.AddScrollText(ni.Caption, ni.NetworkAddress);
