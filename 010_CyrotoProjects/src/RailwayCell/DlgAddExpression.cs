@@ -70,10 +70,10 @@ namespace Cyroto.Projects.RailwayCell
             }
             if (e.Button == bet_Consult.Properties.Buttons[1])
             {
-                Cyroto.Client.Target.ConsultForm ss = new ConsultForm();
-                ss.ShowDialog();
-                dict = ss.CODE;
-                ss.Dispose();
+                Cyroto.Client.Target.ConsultForm consultForm = new ConsultForm();
+                consultForm.ShowDialog();
+                dict = consultForm.CODE;
+                consultForm.Dispose();
                 if (dict != "" && dict != null)
                 {
                     bet_Consult.Text = "已设计";
