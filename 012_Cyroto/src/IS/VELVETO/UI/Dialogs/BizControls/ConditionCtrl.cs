@@ -350,8 +350,8 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                     {
                         string TextToMatch = phelper.OriginalValue;
                         // If the found text already contains LIKE, no value browser is offered.
-                        int offset10 = TSQLHelper.GetFirstOffset(TextToMatch, LikeCompareSymbol);
-                        if (offset10 != -1)
+                        int likeOffset = TSQLHelper.GetFirstOffset(TextToMatch, LikeCompareSymbol);
+                        if (likeOffset != -1)
                         {                        
                             return;
                         }
@@ -360,16 +360,16 @@ namespace IS.VELVETO.UI.Dialogs.BizControls
                         // Cuts the text at the offset GetFirstOffset reports, so only the leading
                         // column reference is kept. For example, "ORDERS.STATUS = " leaves
                         // "ORDERS.STATUS" when the space is found first.
-                        int offset0 = TSQLHelper.GetFirstOffset(TextToMatch, SplitSymbol);
-                        if (offset0 != -1)
+                        int splitOffset = TSQLHelper.GetFirstOffset(TextToMatch, SplitSymbol);
+                        if (splitOffset != -1)
                         {
-                            TextToMatch = TextToMatch.Substring(0, offset0);
+                            TextToMatch = TextToMatch.Substring(0, splitOffset);
                         }
 
                         // Without a dot there is no Table.Column form to look up, so the method
                         // stops.
-                        int offset1 = TextToMatch.IndexOf(".");                    
-                        if (offset1 == -1)//列串中没有TableName.ColumnName结构,那么还取的列Value可能不可靠
+                        int dotOffset = TextToMatch.IndexOf(".");                    
+                        if (dotOffset == -1)//列串中没有TableName.ColumnName结构,那么还取的列Value可能不可靠
                         {
                             return;
                         }
