@@ -130,8 +130,8 @@ namespace SafeManager.SafePlane
             {
                 // After an OK save, the same node is passed to this screen's double-click
                 // handler as a simulated single left click, which lists the node's plans by OFTYPE.
-                TreeNodeMouseClickEventArgs ee = new TreeNodeMouseClickEventArgs(ClickedNode, MouseButtons.Left, 1, 0, 0);
-                this.treeView1_NodeMouseDoubleClick(this.treeView1, ee);
+                TreeNodeMouseClickEventArgs leftClick = new TreeNodeMouseClickEventArgs(ClickedNode, MouseButtons.Left, 1, 0, 0);
+                this.treeView1_NodeMouseDoubleClick(this.treeView1, leftClick);
             }
         }
         public override void UpdateData()
