@@ -1471,8 +1471,8 @@ namespace Cyroto.Client.Doc.DataManage
 			double _approNumber = 1;
 			try
 			{
-				Double dd=Double.Parse(Temp.Rows[0]["SCAP"].ToString());
-				_approNumber = dd + 0.0001;
+				Double storedApproNumber=Double.Parse(Temp.Rows[0]["SCAP"].ToString());
+				_approNumber = storedApproNumber + 0.0001;
 			}
 			catch{}
 			Temp.Rows[0]["SCAP"] = _approNumber;
