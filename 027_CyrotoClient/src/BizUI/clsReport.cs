@@ -770,17 +770,17 @@ namespace Cyroto.Client.BizUI
         {
             // An empty TagerStruct is returned on every failed path: no section found, another
             // type flag, no matching row, or an exception.
-            TagerStruct zz;
-            zz = new TagerStruct();
+            TagerStruct tager;
+            tager = new TagerStruct();
 
             try
             {
                 rptItem ritem;
                 ritem = GetCurrentItem(Y);
-                if (null == ritem) return zz;
+                if (null == ritem) return tager;
 
                 // Only the @TBLCOL and @PKEY tag types are looked up.
-                if (TypeFlag != "@TBLCOL" && TypeFlag != "@PKEY") return zz;
+                if (TypeFlag != "@TBLCOL" && TypeFlag != "@PKEY") return tager;
 
                 int tempRRow;
                 tempRRow = ritem.GetRRow(Y);
@@ -792,19 +792,19 @@ namespace Cyroto.Client.BizUI
                 rls = ritem.ColumnCollection.Select("CalType='" + TypeFlag + 
                     "' and RColIndex='" + X.ToString() + "' and RRowIndex='" + tempRRow.ToString() + "' ");
 
-                if (rls.Length < 1) return zz;
+                if (rls.Length < 1) return tager;
 
-                zz.X =X;
-                zz.Y =Y;
-                zz.TypeFlag =TypeFlag;
-                zz.Content =  rls[0]["ColName"].ToString() ;
+                tager.X =X;
+                tager.Y =Y;
+                tager.TypeFlag =TypeFlag;
+                tager.Content =  rls[0]["ColName"].ToString() ;
 
-                return zz;
+                return tager;
             }
             catch (Exception ae)
             {
                 MessageBox.Show(ae.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return zz;
+                return tager;
             }
 
         }
