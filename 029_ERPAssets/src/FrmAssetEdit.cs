@@ -558,8 +558,8 @@ namespace ERPAssets
                 DialogResult result = MessageBox.Show("是否删除此数据？", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    DialogResult result2 = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                    if (result2 == DialogResult.Yes)
+                    DialogResult confirmation = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                    if (confirmation == DialogResult.Yes)
                     {
                         AmortizesCalculation.DeleteData(ASSETSControl.ID);
                         this.fpSpread5.Sheets[0].Rows.Remove(0, this.fpSpread5.Sheets[0].NonEmptyRowCount);
@@ -579,8 +579,8 @@ namespace ERPAssets
                 DialogResult result = MessageBox.Show("是否删除此数据？", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    DialogResult result2 = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                    if (result2 == DialogResult.Yes)
+                    DialogResult confirmation = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                    if (confirmation == DialogResult.Yes)
                     {
                         ATTACHMENTControl.DeleteData(ASSETSControl.ID);
                         this.fpSpread2.Sheets[0].Rows.Remove(0, this.fpSpread2.Sheets[0].NonEmptyRowCount);
@@ -600,8 +600,8 @@ namespace ERPAssets
                 DialogResult result = MessageBox.Show("是否删除此数据？", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    DialogResult result2 = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                    if (result2 == DialogResult.Yes)
+                    DialogResult confirmation = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                    if (confirmation == DialogResult.Yes)
                     {
                         CHANGESControl.DeleteData(ASSETSControl.ID);
                         this.fpSpread4.Sheets[0].Rows.Remove(0, this.fpSpread4.Sheets[0].NonEmptyRowCount);
@@ -683,8 +683,8 @@ namespace ERPAssets
                 DialogResult result = MessageBox.Show("是否删除此数据？", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    DialogResult result2 = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                    if (result2 == DialogResult.Yes)
+                    DialogResult confirmation = MessageBox.Show("您确定要删除此数据吗？如果删除将无法恢复！", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                    if (confirmation == DialogResult.Yes)
                     {
                         MAINTAINControl.DeleteData(ASSETSControl.ID);
                         this.fpSpread3.Sheets[0].Rows.Remove(0, this.fpSpread3.Sheets[0].NonEmptyRowCount);
