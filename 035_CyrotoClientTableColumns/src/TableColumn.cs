@@ -544,9 +544,9 @@ namespace Cyroto.Client.TableColumns
             {
                 Panel pl = (Panel)sender;
 
-                int xx = (pl.Parent.Size.Width - pl.Size.Width) / 2;
-                int yy = (pl.Parent.Size.Height - pl.Size.Height) / 2;
-                pl.Location = new Point(xx, yy);
+                int left = (pl.Parent.Size.Width - pl.Size.Width) / 2;
+                int top = (pl.Parent.Size.Height - pl.Size.Height) / 2;
+                pl.Location = new Point(left, top);
             }
             catch (System.Exception ee)
             {
@@ -565,9 +565,9 @@ namespace Cyroto.Client.TableColumns
             {
                 Panel pl = (Panel)sender;
 
-                int xx = (pl.Parent.Size.Width - pl.Size.Width) / 2;
-                int yy = 0;
-                pl.Location = new Point(xx, yy);
+                int left = (pl.Parent.Size.Width - pl.Size.Width) / 2;
+                int top = 0;
+                pl.Location = new Point(left, top);
                 pl.Size = new Size(pl.Size.Width, pl.Parent.Size.Height);
             }
             catch (System.Exception ee)
