@@ -386,22 +386,22 @@ namespace Cyroto.Norm.UniversalNorm
         {
             get
             {
-                SheetSet ss = new SheetSet();
+                SheetSet sheetSet = new SheetSet();
                 if (this.listView_Sheets.Items.Count == 0)
                 {
-                    return ss;
+                    return sheetSet;
                 }
-                ss.Sheets = new SheetSetTager[this.listView_Sheets.Items.Count];
+                sheetSet.Sheets = new SheetSetTager[this.listView_Sheets.Items.Count];
                 for (int ii = 0; ii < this.listView_Sheets.Items.Count; ii++)
                 {
                     ListViewItem lvi = this.listView_Sheets.Items[ii];
                     string id = lvi.SubItems[1].Text;
                     string description = lvi.SubItems[0].Text;
-                    ss.Sheets[ii] = new SheetSetTager();
-                    ss.Sheets[ii].SheetID = id;
-                    ss.Sheets[ii].SheetDescription = description;
+                    sheetSet.Sheets[ii] = new SheetSetTager();
+                    sheetSet.Sheets[ii].SheetID = id;
+                    sheetSet.Sheets[ii].SheetDescription = description;
                 }
-                return ss;
+                return sheetSet;
             }
         }
     }

@@ -421,9 +421,9 @@ namespace Cyroto.Norm.UniversalNorm
 
         private void BackExitButton_Click(object sender, EventArgs e)
         {
-            UpDownLoaderClass rrr = new UpDownLoaderClass();
+            UpDownLoaderClass upDownLoader = new UpDownLoaderClass();
             // BackUp is called before the exit calls.
-            rrr.BackUp();
+            upDownLoader.BackUp();
             Application.ExitThread();
             Application.Exit();
         }

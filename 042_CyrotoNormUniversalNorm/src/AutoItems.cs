@@ -802,7 +802,7 @@ namespace Cyroto.Norm.UniversalNorm
                                                         continue;
                                                     }
                                                     string key = paralist[i].ToString();
-                                                    object result1 = dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
+                                                    dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
                                                 }
 
                                             }
@@ -835,7 +835,7 @@ namespace Cyroto.Norm.UniversalNorm
                                         continue;
                                     }
                                     string key = paralist[i].ToString();
-                                    object result1 = dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
+                                    dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
                                 }
 
                             }
@@ -897,7 +897,7 @@ namespace Cyroto.Norm.UniversalNorm
                                                         continue;
                                                     }
                                                     string key = paralist[i].ToString();
-                                                    object result1 = dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
+                                                    dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
                                                 }
 
                                             }
@@ -930,7 +930,7 @@ namespace Cyroto.Norm.UniversalNorm
                                         continue;
                                     }
                                     string key = paralist[i].ToString();
-                                    object result1 = dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
+                                    dockmethod.Invoke(ide, new object[] { key, LayoutDockType.MainDock });
                                 }
 
                             }

@@ -865,9 +865,9 @@ namespace Cyroto.Norm.UniversalNorm
 
                 if (ctl.Cell is MyCell)
                 {
-                    MyCell cc = ctl.Cell as MyCell;
-                    cc.KeyInputed -= new MyCell.KeyInput(myCell_KeyInputed);
-                    cc.KeyInputed += new MyCell.KeyInput(myCell_KeyInputed);
+                    MyCell myCell = ctl.Cell as MyCell;
+                    myCell.KeyInputed -= new MyCell.KeyInput(myCell_KeyInputed);
+                    myCell.KeyInputed += new MyCell.KeyInput(myCell_KeyInputed);
                 }
 
                 // 每个sheet设置合并类型，这对于表单作用目前为止只是加亮源表单

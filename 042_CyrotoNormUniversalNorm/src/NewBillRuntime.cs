@@ -167,7 +167,7 @@ namespace Cyroto.Norm.UniversalNorm
                     // stored command set back through the _CommandsSet field.
                     NormUtility.DeSerializeMainSubRPTUI(this, xmlStr, out this._CommandsSet);
 
-                    bool iii = this.SetLayoutInfo();
+                    this.SetLayoutInfo();
                 }
 
                 // In runtime mode each area is shown only if deserialization put a control into

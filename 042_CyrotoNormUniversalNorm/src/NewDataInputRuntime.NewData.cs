@@ -374,10 +374,10 @@ namespace Cyroto.Norm.UniversalNorm
                     // remaining columns silently.
                     string filterString = "TABLENAME = '" + TableName + "' and DISPTYPE='AUTONUM'";
                     DataRow[] drsSchema = Cyroto.Common.ContextCache.Cache.TableDictionary.Tables[1].Select(filterString);
-                    foreach (DataRow rr in drsSchema)
+                    foreach (DataRow autoNumColumn in drsSchema)
                     {
-                        FarPoint.Win.Spread.Cell bindIndex = NormUtility.GetCellByColName(sheet, sheet.ActiveRowIndex, rr["COLNAME"].ToString());
-                        bindIndex.Value=NormUtility.GetAutoNextValue(TableName, rr["COLNAME"].ToString());
+                        FarPoint.Win.Spread.Cell bindIndex = NormUtility.GetCellByColName(sheet, sheet.ActiveRowIndex, autoNumColumn["COLNAME"].ToString());
+                        bindIndex.Value=NormUtility.GetAutoNextValue(TableName, autoNumColumn["COLNAME"].ToString());
                     }
                 }
                 catch

@@ -364,13 +364,13 @@ namespace Cyroto.Norm.UniversalNorm
                 // Every mapping, @RELATION ones included, copies the source column into the target
                 // column. The new row is therefore both linked to and filled from the current
                 // record. A missing column or an incompatible value is skipped silently.
-                foreach (DataRow rr in Relations)
+                foreach (DataRow relation in Relations)
                 {
-                    string FromTable = rr["FROMTBL"].ToString();
-                    string ToTable = rr["TOTBL"].ToString();
-                    string FromCol = rr["FROMCOL"].ToString();
-                    string ToCol = rr["TOCOL"].ToString();
-                    string SubType = rr["SUBTYPE"].ToString();
+                    string FromTable = relation["FROMTBL"].ToString();
+                    string ToTable = relation["TOTBL"].ToString();
+                    string FromCol = relation["FROMCOL"].ToString();
+                    string ToCol = relation["TOCOL"].ToString();
+                    string SubType = relation["SUBTYPE"].ToString();
                     try
                     {
                         r[ToCol] = cuRow[FromCol];
@@ -687,13 +687,13 @@ namespace Cyroto.Norm.UniversalNorm
                 // relation columns or code unset.
                 DataRow[] Relations = RelationSet.Tables[0].Select("SUBTYPE = '@RELATION'");
                 string TargetTable = "";
-                foreach (DataRow rr in Relations)
+                foreach (DataRow relation in Relations)
                 {
-                    string _FromTable = rr["FROMTBL"].ToString();
-                    string _ToTable = rr["TOTBL"].ToString();
-                    string _FromCol = rr["FROMCOL"].ToString();
-                    string _ToCol = rr["TOCOL"].ToString();
-                    string _SubType = rr["SUBTYPE"].ToString();
+                    string _FromTable = relation["FROMTBL"].ToString();
+                    string _ToTable = relation["TOTBL"].ToString();
+                    string _FromCol = relation["FROMCOL"].ToString();
+                    string _ToCol = relation["TOCOL"].ToString();
+                    string _SubType = relation["SUBTYPE"].ToString();
                     r[_ToCol] = cuRow[_FromCol];
                     TargetTable = _ToTable;                    
                 }
@@ -798,14 +798,14 @@ namespace Cyroto.Norm.UniversalNorm
                     {
                     }
                 }
-                DataSet cdd = dd.GetChanges();
-                if (cdd == null)
+                DataSet changes = dd.GetChanges();
+                if (changes == null)
                 {
                     return false;
                 }
                 // Only the changed rows are sent. On an insert, the auto-number and global column
                 // updates follow and ignore their own errors.
-                int result = Cyroto.Client.DACClient.UpdateRows100(cdd);
+                int result = Cyroto.Client.DACClient.UpdateRows100(changes);
                 if (result != -1)
                 {
                     if(IsAdd)
@@ -942,14 +942,14 @@ namespace Cyroto.Norm.UniversalNorm
                         return false;
                     }
                 }
-                DataSet cdd = dd.GetChanges();
-                if (cdd == null)
+                DataSet changes = dd.GetChanges();
+                if (changes == null)
                 {
                     return false;
                 }
                 // The result is judged as in the copy routine: -1 fails, and anything else
                 // succeeds.
-                int result = Cyroto.Client.DACClient.UpdateRows100(cdd);
+                int result = Cyroto.Client.DACClient.UpdateRows100(changes);
                 if (result != -1)
                 {
                     if (IsAdd)
@@ -1074,12 +1074,12 @@ namespace Cyroto.Norm.UniversalNorm
                         return false;
                     }
                 }
-                DataSet cdd = dd.GetChanges();
-                if (cdd == null)
+                DataSet changes = dd.GetChanges();
+                if (changes == null)
                 {
                     return false;
                 }
-                int result = Cyroto.Client.DACClient.UpdateRows100(cdd);
+                int result = Cyroto.Client.DACClient.UpdateRows100(changes);
                 if (result != -1)
                 {
                     if (IsAdd)

@@ -785,12 +785,12 @@ namespace Cyroto.Norm.UniversalNorm
                     string desp2 = crs[j]["DESCRIPTION"].ToString();
 
                     Color _DrawColor = Color.Transparent;
-                    Node f1_2 = FlowControl.AddField(tbl1, desp2, false, true, _DrawColor);
-                    if (!nodes.Contains(f1_2))
-                        nodes.Add(f1_2);
+                    Node fieldNode = FlowControl.AddField(tbl1, desp2, false, true, _DrawColor);
+                    if (!nodes.Contains(fieldNode))
+                        nodes.Add(fieldNode);
                     // The Tag is the key GetFromNode compares against "tbl.col" when links are
                     // restored.
-                    f1_2.Tag = TableName + "." + column;
+                    fieldNode.Tag = TableName + "." + column;
                 }
 
                 if (!ret.ContainsKey(TableName))
@@ -842,10 +842,10 @@ namespace Cyroto.Norm.UniversalNorm
                 string desp2 = crs[k]["DESCRIPTION"].ToString();
 
                 Color _DrawColor = Color.Transparent;
-                Node f2_2 = FlowControl.AddField(tbl2, desp2, true, false, _DrawColor);
-                f2_2.Tag = tbl + "." + column;
-                if (!nodes.Contains(f2_2))
-                    nodes.Add(f2_2);
+                Node fieldNode = FlowControl.AddField(tbl2, desp2, true, false, _DrawColor);
+                fieldNode.Tag = tbl + "." + column;
+                if (!nodes.Contains(fieldNode))
+                    nodes.Add(fieldNode);
             }
 
             if (!totbls.ContainsKey(tbl))

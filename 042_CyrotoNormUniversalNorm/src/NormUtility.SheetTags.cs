@@ -975,13 +975,13 @@ namespace Cyroto.Norm.UniversalNorm
 
         public static bool IsOntToOne(SheetView sheet)
         {
-            bool is11 = false;
+            bool isOneToOne = false;
             TagerStruct tager = cellUtility.GetSheetTagItem(sheet, -1, -1, "@ONETOONE");
             if (!string.IsNullOrEmpty(tager.Content))
             {
-                is11 = bool.Parse(tager.Content);
+                isOneToOne = bool.Parse(tager.Content);
             }
-            return is11; 
+            return isOneToOne; 
         }
 
        

@@ -111,28 +111,28 @@ namespace Cyroto.Norm.UniversalNorm
 
             treeView_DLLType.Nodes.Clear();
             TreeNode node0 = new TreeNode("插件类型", 0, 0);
-            Cyroto.Client.Selection ss0 = new Cyroto.Client.Selection();
+            Cyroto.Client.Selection selection = new Cyroto.Client.Selection();
             // Every node gets a Selection tag, which AfterSelect and Add cast without a null
             // check.
-            ss0.TypeFlag = "@TOPNODE";
-            node0.Tag = ss0;
+            selection.TypeFlag = "@TOPNODE";
+            node0.Tag = selection;
             treeView_DLLType.Nodes.Add(node0);
 
             TreeNode node1 = new TreeNode("系统事件", 1, 1);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@SYSEVENT";
-            node1.Tag = ss0;
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@SYSEVENT";
+            node1.Tag = selection;
             node0.Nodes.Add(node1);
 
             // On a run-time node Flag holds the event group and Value the run time; leaves move
             // the run time to Value1 and put the event value in Value.
-            TreeNode node11 = new TreeNode("执行前", 2, 2);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@INVOKETIME";
-            ss0.Flag = "@SYSEVENT";
-            ss0.Value = "@BEFORE";
-            node11.Tag = ss0;
-            node1.Nodes.Add(node11);
+            TreeNode timeNode = new TreeNode("执行前", 2, 2);
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@INVOKETIME";
+            selection.Flag = "@SYSEVENT";
+            selection.Value = "@BEFORE";
+            timeNode.Tag = selection;
+            node1.Nodes.Add(timeNode);
 
             DataTable dllEventcdt = NormUtility.GetDllClass(this.CommandsTable);
             // Filter keeps only system events and the sort string orders them by INDEX ascending,
@@ -142,25 +142,25 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 string eventName = drs[i]["NAME"].ToString();
                 string eventValue = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(eventName, 4, 4);
-                ss0 = new Cyroto.Client.Selection();
+                TreeNode eventNode = new TreeNode(eventName, 4, 4);
+                selection = new Cyroto.Client.Selection();
                 // Leaf keys map to grid columns: Flag to EVENTTYPE, Value to EVENT, Value1 to
                 // INVOKETIME.
-                ss0.TypeFlag = "@EVENT";
-                ss0.Flag = "@SYSEVENT";
-                ss0.Value = eventValue;
-                ss0.Value1 = "@BEFORE";
-                node111.Tag = ss0;
-                node11.Nodes.Add(node111);
+                selection.TypeFlag = "@EVENT";
+                selection.Flag = "@SYSEVENT";
+                selection.Value = eventValue;
+                selection.Value1 = "@BEFORE";
+                eventNode.Tag = selection;
+                timeNode.Nodes.Add(eventNode);
             }
 
-            node11 = new TreeNode("执行后", 3, 3);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@INVOKETIME";
-            ss0.Flag = "@SYSEVENT";
-            ss0.Value = "@AFTER";
-            node11.Tag = ss0;
-            node1.Nodes.Add(node11);
+            timeNode = new TreeNode("执行后", 3, 3);
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@INVOKETIME";
+            selection.Flag = "@SYSEVENT";
+            selection.Value = "@AFTER";
+            timeNode.Tag = selection;
+            node1.Nodes.Add(timeNode);
 
             // The same system-event rows are listed again, so every event appears under both the
             // before and the after node.
@@ -169,30 +169,30 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 string eventName = drs[i]["NAME"].ToString();
                 string eventValue = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(eventName, 4, 4);
-                ss0 = new Cyroto.Client.Selection();
-                ss0.TypeFlag = "@EVENT";
-                ss0.Flag = "@SYSEVENT";
-                ss0.Value = eventValue;
-                ss0.Value1= "@AFTER";
-                node111.Tag = ss0;
-                node11.Nodes.Add(node111);
+                TreeNode eventNode = new TreeNode(eventName, 4, 4);
+                selection = new Cyroto.Client.Selection();
+                selection.TypeFlag = "@EVENT";
+                selection.Flag = "@SYSEVENT";
+                selection.Value = eventValue;
+                selection.Value1= "@AFTER";
+                eventNode.Tag = selection;
+                timeNode.Nodes.Add(eventNode);
             }
 
             // Same layout as the system branch, but filled from rows with ISSYS false.
             TreeNode node2 = new TreeNode("用户事件", 1, 1);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@USEREVENT";
-            node2.Tag = ss0;
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@USEREVENT";
+            node2.Tag = selection;
             node0.Nodes.Add(node2);
 
-            node11 = new TreeNode("执行前", 2, 2);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@INVOKETIME";
-            ss0.Flag = "@USEREVENT";
-            ss0.Value = "@BEFORE";
-            node11.Tag = ss0;
-            node2.Nodes.Add(node11);
+            timeNode = new TreeNode("执行前", 2, 2);
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@INVOKETIME";
+            selection.Flag = "@USEREVENT";
+            selection.Value = "@BEFORE";
+            timeNode.Tag = selection;
+            node2.Nodes.Add(timeNode);
 
             dllEventcdt = NormUtility.GetDllClass(this.CommandsTable);
             drs = dllEventcdt.Select("ISSYS=false", "INDEX");
@@ -200,37 +200,37 @@ namespace Cyroto.Norm.UniversalNorm
             {
                 string eventName = drs[i]["NAME"].ToString();
                 string eventValue = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(eventName, 4, 4);
-                ss0 = new Cyroto.Client.Selection();
-                ss0.TypeFlag = "@EVENT";
-                ss0.Flag = "@USEREVENT";
-                ss0.Value = eventValue;
-                ss0.Value1 = "@BEFORE";
-                node111.Tag = ss0;
-                node11.Nodes.Add(node111);
+                TreeNode eventNode = new TreeNode(eventName, 4, 4);
+                selection = new Cyroto.Client.Selection();
+                selection.TypeFlag = "@EVENT";
+                selection.Flag = "@USEREVENT";
+                selection.Value = eventValue;
+                selection.Value1 = "@BEFORE";
+                eventNode.Tag = selection;
+                timeNode.Nodes.Add(eventNode);
             }
 
-            node11 = new TreeNode("执行后", 3, 3);
-            ss0 = new Cyroto.Client.Selection();
-            ss0.TypeFlag = "@INVOKETIME";
-            ss0.Flag = "@USEREVENT";
-            ss0.Value = "@AFTER";
-            node11.Tag = ss0;
-            node2.Nodes.Add(node11);
+            timeNode = new TreeNode("执行后", 3, 3);
+            selection = new Cyroto.Client.Selection();
+            selection.TypeFlag = "@INVOKETIME";
+            selection.Flag = "@USEREVENT";
+            selection.Value = "@AFTER";
+            timeNode.Tag = selection;
+            node2.Nodes.Add(timeNode);
 
             drs = dllEventcdt.Select("ISSYS=false", "INDEX");
             for (int i = 0; i < drs.Length; i++)
             {
                 string eventName = drs[i]["NAME"].ToString();
                 string eventValue = drs[i]["VALUE"].ToString();
-                TreeNode node111 = new TreeNode(eventName, 4, 4);
-                ss0 = new Cyroto.Client.Selection();
-                ss0.TypeFlag = "@EVENT";
-                ss0.Flag = "@USEREVENT";
-                ss0.Value = eventValue;
-                ss0.Value1 = "@AFTER";
-                node111.Tag = ss0;
-                node11.Nodes.Add(node111);
+                TreeNode eventNode = new TreeNode(eventName, 4, 4);
+                selection = new Cyroto.Client.Selection();
+                selection.TypeFlag = "@EVENT";
+                selection.Flag = "@USEREVENT";
+                selection.Value = eventValue;
+                selection.Value1 = "@AFTER";
+                eventNode.Tag = selection;
+                timeNode.Nodes.Add(eventNode);
             }
         }
 
