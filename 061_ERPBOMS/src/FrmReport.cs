@@ -232,28 +232,28 @@ namespace ERPBOMS
 
                 //初始化系数规则查询
                 sRule = "";
-                DataTable dt11 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_formula" }) as DataTable;
-                if (dt11.Rows.Count > 0)
+                DataTable formulas = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_formula" }) as DataTable;
+                if (formulas.Rows.Count > 0)
                 {
-                    sRule = dt11.Rows[0]["FORMULA"].ToString();
+                    sRule = formulas.Rows[0]["FORMULA"].ToString();
                 }
                 else
                 {
-                    DataRow dr = dt11.NewRow();
+                    DataRow dr = formulas.NewRow();
                     dr["ID"] = Guid.NewGuid();
                     dr["FORMULA"] = sRule;
-                    dt11.Rows.Add(dr);
-                    object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { dt11 }); 
+                    formulas.Rows.Add(dr);
+                    object obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { formulas }); 
                 }
                 this.Cursor = Cursors.Default;
                 this.Text = "工资报表";
                 lbl_Date.Text = iYear.ToString() + "年" + iMonth.ToString() + "月";
                 this.dtPAYSort = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_paysort" }) as DataTable;
                 this.dtFLA = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_payformula " }) as DataTable;
-                DataTable dt111 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_paylock where year = " + iYear.ToString() + " and month = " + iMonth.ToString() }) as System.Data.DataTable;
-                if (dt111 != null)
+                DataTable payLocks = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_paylock where year = " + iYear.ToString() + " and month = " + iMonth.ToString() }) as System.Data.DataTable;
+                if (payLocks != null)
                 {
-                    if (dt111.Rows.Count > 0)
+                    if (payLocks.Rows.Count > 0)
                     {
                         this.tb_Save.Visible = false;
                         this.toolStripButton1.Visible = false;
@@ -991,10 +991,10 @@ namespace ERPBOMS
                 }
                 this.Cursor = Cursors.Default;
                 lbl_Date.Text = iYear.ToString() + "年" + iMonth.ToString() + "月";
-                DataTable dt111 = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_paylock where year = " + iYear.ToString() + " and month = " + iMonth.ToString() }) as System.Data.DataTable;
-                if (dt111 != null)
+                DataTable payLocks = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { "select * from biz_oth_paylock where year = " + iYear.ToString() + " and month = " + iMonth.ToString() }) as System.Data.DataTable;
+                if (payLocks != null)
                 {
-                    if (dt111.Rows.Count > 0)
+                    if (payLocks.Rows.Count > 0)
                     {
                         this.tb_Save.Visible = false;
                         this.toolStripButton1.Visible = false;
