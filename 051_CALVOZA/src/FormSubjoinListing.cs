@@ -227,14 +227,14 @@ namespace CALVOZA
 			this.gridControl.NowEditState  = EditState.NEW ;
 
 			this.gridControl.NowEditState  = EditState.EDIT;
-			bool oo = false;
+			bool isLastLevel = false;
 			for(int i=0;i<rss .Length ;i++)
 			{
 				if(rss[i]==null)
 					continue;
 				// Each new row gets the next CODE value, written both to the in-memory row and to
 				// the database by ID, while the grid is in edit state.
-				string s = BizCommon.GetCodeColNextCode("BIZ_MSP_SUBLIST","CODE","",ref oo);
+				string s = BizCommon.GetCodeColNextCode("BIZ_MSP_SUBLIST","CODE","",ref isLastLevel);
 				rss[i]["Code"]=s;
                 gridControl.SaveCellUpdateBySql("BIZ_MSP_SUBLIST.CODE", s, rss[i]["ID"].ToString());
 			}
