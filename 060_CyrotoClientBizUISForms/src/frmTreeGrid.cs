@@ -163,7 +163,7 @@ namespace Cyroto.Client.BizUIS.Forms
             menuFile_SelectAll.Size = new System.Drawing.Size(152, 22);
             menuFile_SelectAll.Text = "查询所有(&A)";
             menuFile_SelectAll.Click += new System.EventHandler(this.SelectAllMenuItem_Click);
-            // Hidden to match the hidden toolbar button show5; making either visible exposes
+            // Hidden to match the hidden toolbar button loadAllButton; making either visible exposes
             // loadall_Click, which loads every row with no condition.
             menuFile_SelectAll.Visible = false;
             // 
@@ -285,49 +285,49 @@ namespace Cyroto.Client.BizUIS.Forms
             ToolStripSeparator toolStripSeparator = new System.Windows.Forms.ToolStripSeparator();            
             // Buttons are added in display order: add, save, delete, a separator, load-all
             // (hidden), query, another separator and exit.
-            ToolStripButton show1 = new System.Windows.Forms.ToolStripButton(IcoResource.New);            
-            show1.ToolTipText = "添加";
-            show1.Text = "添加";
-            show1.Click += new System.EventHandler(this.add_Click);
-            this.MyToolStrip.Items.Add(show1);   
+            ToolStripButton addButton = new System.Windows.Forms.ToolStripButton(IcoResource.New);            
+            addButton.ToolTipText = "添加";
+            addButton.Text = "添加";
+            addButton.Click += new System.EventHandler(this.add_Click);
+            this.MyToolStrip.Items.Add(addButton);   
             
-            ToolStripButton show2 = new System.Windows.Forms.ToolStripButton(IcoResource.save);            
-            show2.ToolTipText = "保存";
-            show2.Text = "保存";
-            show2.Click += new System.EventHandler(this.update_Click);
-            this.MyToolStrip.Items.Add(show2);
+            ToolStripButton saveButton = new System.Windows.Forms.ToolStripButton(IcoResource.save);            
+            saveButton.ToolTipText = "保存";
+            saveButton.Text = "保存";
+            saveButton.Click += new System.EventHandler(this.update_Click);
+            this.MyToolStrip.Items.Add(saveButton);
             // Save starts disabled, so on a plain form the Edit menu's save item is the only way
             // the user reaches update_Click.
-            show2.Enabled = false;  
+            saveButton.Enabled = false;  
                      
-            ToolStripButton show3 = new System.Windows.Forms.ToolStripButton(IcoResource.del);          
-            show3.ToolTipText = "删除";
-            show3.Text = "删除";
-            show3.Click += new System.EventHandler(this.delete_Click);
-            this.MyToolStrip.Items.Add(show3);
+            ToolStripButton deleteButton = new System.Windows.Forms.ToolStripButton(IcoResource.del);          
+            deleteButton.ToolTipText = "删除";
+            deleteButton.Text = "删除";
+            deleteButton.Click += new System.EventHandler(this.delete_Click);
+            this.MyToolStrip.Items.Add(deleteButton);
 
             this.MyToolStrip.Items.Add(new ToolStripSeparator());
-            ToolStripButton show5 = new System.Windows.Forms.ToolStripButton(IcoResource.selectall);   
-            show5.ToolTipText = "查询所有";
-            show5.Text = "查询所有";
-            show5.Click += new System.EventHandler(this.loadall_Click);
-            this.MyToolStrip.Items.Add(show5);   
-            show5.Visible = false;
+            ToolStripButton loadAllButton = new System.Windows.Forms.ToolStripButton(IcoResource.selectall);   
+            loadAllButton.ToolTipText = "查询所有";
+            loadAllButton.Text = "查询所有";
+            loadAllButton.Click += new System.EventHandler(this.loadall_Click);
+            this.MyToolStrip.Items.Add(loadAllButton);   
+            loadAllButton.Visible = false;
 
-            ToolStripButton show4 = new System.Windows.Forms.ToolStripButton(IcoResource.select);            
-            show4.ToolTipText = "数据查询";
-            show4.Text = "数据查询";
-            show4.Click += new System.EventHandler(this.select_Click);
+            ToolStripButton queryButton = new System.Windows.Forms.ToolStripButton(IcoResource.select);            
+            queryButton.ToolTipText = "数据查询";
+            queryButton.Text = "数据查询";
+            queryButton.Click += new System.EventHandler(this.select_Click);
        
-            this.MyToolStrip.Items.Add(show4);
+            this.MyToolStrip.Items.Add(queryButton);
 
 
             this.MyToolStrip.Items.Add(new ToolStripSeparator());            
-            ToolStripButton show10 = new System.Windows.Forms.ToolStripButton(IcoResource.exit);
-            show10.ToolTipText = "退出";
-            show10.Text = "退出";
-            show10.Click += new System.EventHandler(this.exit_Click);
-            this.MyToolStrip.Items.Add(show10);        
+            ToolStripButton exitButton = new System.Windows.Forms.ToolStripButton(IcoResource.exit);
+            exitButton.ToolTipText = "退出";
+            exitButton.Text = "退出";
+            exitButton.Click += new System.EventHandler(this.exit_Click);
+            this.MyToolStrip.Items.Add(exitButton);        
 
             // Runs over every item added so far, separators included, so white pixels in the icon
             // resources draw as transparent; items added later by a subclass are not covered.
