@@ -610,8 +610,8 @@ namespace DalriLor
 
         private void ucCtrl_Click(object sender, EventArgs e)
         {
-            Arrowhead.ucNode dd = (Arrowhead.ucNode)sender;
-            object obj = Cyroto.Services.Agent.CallBiz(dd.nodeBizID);
+            Arrowhead.ucNode clickedNode = (Arrowhead.ucNode)sender;
+            object obj = Cyroto.Services.Agent.CallBiz(clickedNode.nodeBizID);
             IBizCharger bizCharge = obj as IBizCharger;
             Form f = obj as Form;
             // CallBiz's result counts as success when it is "1", an IBizCharger or a Form; any
