@@ -78,13 +78,13 @@ namespace Cyroto.Common.Split
             int length = UnSplitString.Length;
             for (int i = 0; i < length; i++)
             {
-                int x = UnSplitString.IndexOf(FirstSplitUnit);
-                int xlength = UnSplitString.IndexOf(FirstSplitUnit)+ FirstSplitUnit.Length;
-                int xx = x == -1 ? -1 : UnSplitString.IndexOf(LastSplitUnit, xlength);
-                if (x != -1 && xx != -1)
+                int openIndex = UnSplitString.IndexOf(FirstSplitUnit);
+                int contentStart = UnSplitString.IndexOf(FirstSplitUnit)+ FirstSplitUnit.Length;
+                int closeIndex = openIndex == -1 ? -1 : UnSplitString.IndexOf(LastSplitUnit, contentStart);
+                if (openIndex != -1 && closeIndex != -1)
                 {
-                    al.Add(UnSplitString.Substring(xlength, xx-xlength));
-                    UnSplitString = UnSplitString.Substring(xx+LastSplitUnit.Length);
+                    al.Add(UnSplitString.Substring(contentStart, closeIndex-contentStart));
+                    UnSplitString = UnSplitString.Substring(closeIndex+LastSplitUnit.Length);
                 }
                 else
                     break;
@@ -103,16 +103,16 @@ namespace Cyroto.Common.Split
             int length = UnSplitTmpString.Length;
             for (int i = 0; i < length; i++)
             {
-                int x = UnSplitTmpString.IndexOf(FirstSplitTmpUnit);
-                int xlength = UnSplitTmpString.IndexOf(FirstSplitTmpUnit) + FirstSplitTmpUnit.Length;
-                int xx = x == -1 ? -1 : UnSplitTmpString.IndexOf(LastSplitTmpUnit, xlength);
-                if (x != -1 && xx != -1)
+                int openIndex = UnSplitTmpString.IndexOf(FirstSplitTmpUnit);
+                int contentStart = UnSplitTmpString.IndexOf(FirstSplitTmpUnit) + FirstSplitTmpUnit.Length;
+                int closeIndex = openIndex == -1 ? -1 : UnSplitTmpString.IndexOf(LastSplitTmpUnit, contentStart);
+                if (openIndex != -1 && closeIndex != -1)
                 {
                     // Indices found in the lowercased copy are applied to the original, so the
                     // piece keeps its casing.
-                    al.Add(UnSplitString.Substring(xlength, xx - xlength));
-                    UnSplitTmpString = UnSplitTmpString.Substring(xx + LastSplitTmpUnit.Length);
-                    UnSplitString = UnSplitString.Substring(xx + LastSplitTmpUnit.Length);
+                    al.Add(UnSplitString.Substring(contentStart, closeIndex - contentStart));
+                    UnSplitTmpString = UnSplitTmpString.Substring(closeIndex + LastSplitTmpUnit.Length);
+                    UnSplitString = UnSplitString.Substring(closeIndex + LastSplitTmpUnit.Length);
                 }
                 else
                     break;
