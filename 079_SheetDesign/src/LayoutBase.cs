@@ -985,8 +985,8 @@ namespace SheetDesign {
             object value = this.Cell.CellActiveSheet.ActiveCell.Value;
             clipboardData.Add("value", value);
 
-            TagerStruct[] ss = cellUtility.GetSheeTagItems(this.Cell.CellActiveSheet, x, y);
-            clipboardData.Add("Tag", ss);
+            TagerStruct[] cellTags = cellUtility.GetSheeTagItems(this.Cell.CellActiveSheet, x, y);
+            clipboardData.Add("Tag", cellTags);
         }
 
         private void btnCutCell_Click(object sender, EventArgs e) {
@@ -1007,10 +1007,10 @@ namespace SheetDesign {
             object value = this.Cell.CellActiveSheet.Cells[x, y].Value;
             clipboardData.Add("value", value);
 
-            TagerStruct[] ss = cellUtility.GetSheeTagItems(this.Cell.CellActiveSheet, x, y);
-            if (ss.Length > 0)
+            TagerStruct[] cellTags = cellUtility.GetSheeTagItems(this.Cell.CellActiveSheet, x, y);
+            if (cellTags.Length > 0)
                 cellUtility.RemoveSheetTagItems(this.Cell.CellActiveSheet, x, y);
-            clipboardData.Add("Tag", ss);
+            clipboardData.Add("Tag", cellTags);
 
             // The value is cleared on the same top-left cell (x, y) it was taken from.
             this.Cell.CellActiveSheet.Cells[x, y].Value = null;
