@@ -329,13 +329,13 @@ namespace Cyroto.Client.ItemManager.Gather
 						frmInsert.InitColums = hashTile;
 						frmInsert.UpLevelCode = select.Code;
 						_addForm = frmInsert  ;
-						Cyroto.Client.BizUI.TreeListEdit.AddOrUpdateEventArgs ee = new Cyroto.Client.BizUI.TreeListEdit.AddOrUpdateEventArgs();
-						ee.Form = frmInsert ;
+						Cyroto.Client.BizUI.TreeListEdit.AddOrUpdateEventArgs addArgs = new Cyroto.Client.BizUI.TreeListEdit.AddOrUpdateEventArgs();
+						addArgs.Form = frmInsert ;
 						// Init hooks run before the modal dialog, and AddFormClosed runs once
 						// ShowDialog returns, whatever the dialog result.
-						InitAddForm(this,ee);
+						InitAddForm(this,addArgs);
 						frmInsert.ShowDialog();
-						AddFormClosed(frmInsert,ee);
+						AddFormClosed(frmInsert,addArgs);
 						return;
 					}
 					else
