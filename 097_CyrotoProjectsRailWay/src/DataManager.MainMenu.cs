@@ -911,99 +911,99 @@ namespace Cyroto.Projects.RailWay
                 // Each transfer case creates a fresh UpDownLoaderClass and hands it the selected
                 // node. No loader instance is kept between commands.
                 case "@DataUpdate":
-                    TreeNode oknode = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upfile = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upfile.ManyLiftUpTable(oknode);
+                    TreeNode dataUpNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass dataUpLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    dataUpLoader.ManyLiftUpTable(dataUpNode);
                     break;
                 case "@DataDownLoad":
-                    TreeNode downLoadt = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader.ManyLiftDownTable(downLoadt);
+                    TreeNode dataDownNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass dataDownLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    dataDownLoader.ManyLiftDownTable(dataDownNode);
                     break;
                 // Structure upload, export and download each use their own LiftStruct method on a
                 // new loader with the same selected node.
                 case "@StructureUpdate":
-                    TreeNode oknode1 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader1 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader1.LiftStructUpTable(oknode1);
+                    TreeNode structureUpNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass structureUpLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    structureUpLoader.LiftStructUpTable(structureUpNode);
                     break;
                 case "@StructureOut":
-                    TreeNode oknode11 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader11 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader11.LiftStructOut(oknode11);
+                    TreeNode structureOutNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass structureOutLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    structureOutLoader.LiftStructOut(structureOutNode);
                     break;
                 case "@StructureDownLoad":
-                    TreeNode oknode2 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader2 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader2.LiftStructDownTable(oknode2);
+                    TreeNode structureDownNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass structureDownLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    structureDownLoader.LiftStructDownTable(structureDownNode);
                     break;
                 // Data export writes the selected node's data to a file through the loader.
                 case "@DATAOUT":
-                    TreeNode oknode3 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader3 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader3.ExportDataToFile(oknode3);
+                    TreeNode dataOutNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass dataOutLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    dataOutLoader.ExportDataToFile(dataOutNode);
                     break;
                 case "@DATAINFROMFILE":
-                    TreeNode oknode4 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader4 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    TreeNode dataInNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass dataInLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
                     // The file import call takes no node argument.
-                    upDownLoader4.UpLoadFromFile();
+                    dataInLoader.UpLoadFromFile();
                     break;
                 case "@TJBG":
-                    TreeNode oknode5 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader5 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    TreeNode serverReportNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass serverReportLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
                     // @TJBG and @WEEKCOMPARE pass the selected node to the loader's server report
                     // and weekly comparison methods.
-                    upDownLoader5.GetServerDataReport(oknode5);
+                    serverReportLoader.GetServerDataReport(serverReportNode);
                     break;
                 case "@WEEKCOMPARE":
-                    TreeNode oknode6 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader6 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    upDownLoader6.CompareWeekReport(oknode6);
+                    TreeNode weekCompareNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass weekCompareLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    weekCompareLoader.CompareWeekReport(weekCompareNode);
                     break;
                 case "@MidMDown":
 
-                    TreeNode oknode7 = MainListTree.SelectedNode;
+                    TreeNode midMonthNode = MainListTree.SelectedNode;
 
-                    Classes.UpDownLoaderClass up = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    Classes.UpDownLoaderClass midMonthLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
                     // The six report-download cases call ReportDownData with one of two fixed GUID
                     // strings and a level label: 一级, 二级 or 三级. The M cases share one GUID, the W
                     // cases share the other, and the last argument is empty for all six.
-                    up.ReportDownData(oknode7, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "一级", "");
+                    midMonthLoader.ReportDownData(midMonthNode, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "一级", "");
                     break;
                 case "@GroupMDown":
 
-                    TreeNode oknode8 = MainListTree.SelectedNode;
+                    TreeNode groupMonthNode = MainListTree.SelectedNode;
 
-                    Classes.UpDownLoaderClass result66 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    result66.ReportDownData(oknode8, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "二级", "");
+                    Classes.UpDownLoaderClass groupMonthLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    groupMonthLoader.ReportDownData(groupMonthNode, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "二级", "");
                     break;
                 case "@AdmiMDown":
 
-                    TreeNode oknode9 = MainListTree.SelectedNode;
+                    TreeNode adminMonthNode = MainListTree.SelectedNode;
 
-                    Classes.UpDownLoaderClass result667 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    result667.ReportDownData(oknode9, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "三级", "");
+                    Classes.UpDownLoaderClass adminMonthLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    adminMonthLoader.ReportDownData(adminMonthNode, "72d8b1c3-950b-43bf-9a69-02e44d84e21e", "三级", "");
                     break;
                 case "@MidWDown":
 
-                    TreeNode oknode10 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass result666 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    TreeNode midWeekNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass midWeekLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
                     // The weekly variants mirror the monthly ones above, with only the GUID string
                     // changed.
-                    result666.ReportDownData(oknode10, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "一级", "");
+                    midWeekLoader.ReportDownData(midWeekNode, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "一级", "");
                     break;
                 case "@GroupWDown":
 
-                    TreeNode oknode13 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass result667w = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    result667w.ReportDownData(oknode13, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "二级", "");
+                    TreeNode groupWeekNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass groupWeekLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    groupWeekLoader.ReportDownData(groupWeekNode, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "二级", "");
                     break;
                 case "@AdmiWDown":
 
-                    TreeNode oknode12 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass result66c = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
-                    result66c.ReportDownData(oknode12, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "三级", "");
+                    TreeNode adminWeekNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass adminWeekLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    adminWeekLoader.ReportDownData(adminWeekNode, "64b3b18b-b7c9-489e-b376-8fc0dfc444de", "三级", "");
                     break;
 
                 case "@DeleteProject":
@@ -1212,19 +1212,19 @@ namespace Cyroto.Projects.RailWay
 
                 case "@PeopleDownload":
 
-                    TreeNode oknode17 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader17 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    TreeNode peopleNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass peopleLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
                     // @PeopleDownload uses a third fixed GUID string, an empty level label, and
                     // "1" as the last argument.
-                    upDownLoader17.ReportDownData(oknode17, "3ce24a14-d9ab-4535-94db-3869ff89313e", "", "1");
+                    peopleLoader.ReportDownData(peopleNode, "3ce24a14-d9ab-4535-94db-3869ff89313e", "", "1");
 
 
                     break;
 
                 case "@LaboratorysDownload":
 
-                    TreeNode oknode18 = MainListTree.SelectedNode;
-                    Classes.UpDownLoaderClass upDownLoader18 = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
+                    TreeNode laboratoryNode = MainListTree.SelectedNode;
+                    Classes.UpDownLoaderClass laboratoryLoader = new Cyroto.Projects.RailWay.Classes.UpDownLoaderClass();
 
                     // @LaboratorysDownload fills the slot that the other cases fill with a single
                     // GUID with a parenthesised condition ORing four OFMODE values. It passes "2"
@@ -1236,7 +1236,7 @@ namespace Cyroto.Projects.RailWay
                    " OFMODE  = '5bcfea34-48d6-45b7-ba75-d54313ad66f8'or " +
 
                    " OFMODE  = '28e7f274-0d3d-439c-ba8a-4d33bbc46486') ";
-                    upDownLoader18.ReportDownData(oknode18, CottronTest, "", "2");
+                    laboratoryLoader.ReportDownData(laboratoryNode, CottronTest, "", "2");
 
 
                     break;

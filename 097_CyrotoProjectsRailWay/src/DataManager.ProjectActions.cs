@@ -63,11 +63,11 @@ namespace Cyroto.Projects.RailWay
                                 MessageBoxDefaultButton.Button2);
                 if (result == DialogResult.Yes)
                 {
-                    DialogResult result2;
-                    result2 = System.Windows.Forms.MessageBox.Show("如果删除该节点，其所有下级、模板、数据将全部删除，十分危险，确定要删除吗？", "警告",
+                    DialogResult secondConfirm;
+                    secondConfirm = System.Windows.Forms.MessageBox.Show("如果删除该节点，其所有下级、模板、数据将全部删除，十分危险，确定要删除吗？", "警告",
                         MessageBoxButtons.YesNo, MessageBoxIcon.Warning,
                         MessageBoxDefaultButton.Button2);
-                    if (result2 == DialogResult.No)
+                    if (secondConfirm == DialogResult.No)
                     {
                         return;
 

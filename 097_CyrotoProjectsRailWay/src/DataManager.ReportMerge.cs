@@ -173,14 +173,14 @@ namespace Cyroto.Projects.RailWay
                     {
                         for (int k = 7; k < 26; k++)
                         {
-                            string ss0 = string.Empty;
-                            string ss1 = sv.Cells[j, k].Text.Trim();
+                            string sourceValue = string.Empty;
+                            string sheetValue = sv.Cells[j, k].Text.Trim();
                             //取得数据
                             DataRow[] sourceRows0 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + k + "' AND CELLTYPE = '@DataZone'");
                             //有数据则读取,为数量
                             if (sourceRows0.Length > 0)
                             {
-                                ss0 = sourceRows0[0]["CONTENT"].ToString();
+                                sourceValue = sourceRows0[0]["CONTENT"].ToString();
                             }
                             ////单独处理   完交工合同,支座安装合格率,完交工数量   
 
@@ -188,25 +188,25 @@ namespace Cyroto.Projects.RailWay
 
                             if (k == 8 || k == 12 || k == 17 || k == 21)//保证率,合格率
                             {
-                                if (ss0 != "")
+                                if (sourceValue != "")
                                 {
-                                    if (ss1 != "")
+                                    if (sheetValue != "")
                                     {
                                         int c = k - 1;
                                         DataRow[] sourceRows2 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + c + "' AND CELLTYPE = '@DataZone'");
-                                        string ss2 = string.Empty;
+                                        string sourceCount = string.Empty;
                                         if (sourceRows2.Length > 0)
                                         {
-                                            ss2 = sourceRows2[0]["CONTENT"].ToString();
+                                            sourceCount = sourceRows2[0]["CONTENT"].ToString();
                                         }
-                                        string ss21 = sv.Cells[j, k - 1].Text.Trim();
+                                        string sheetCount = sv.Cells[j, k - 1].Text.Trim();
 
-                                        if (ss21 == "0") sv.Cells[j, k].Text = "0";
+                                        if (sheetCount == "0") sv.Cells[j, k].Text = "0";
                                         else
                                         {
                                             try
                                             {
-                                                float a = (float.Parse(ss2) * (float.Parse(ss0)) + (float.Parse(ss21) - float.Parse(ss2)) * (float.Parse(ss1))) / (float.Parse(ss21));
+                                                float a = (float.Parse(sourceCount) * (float.Parse(sourceValue)) + (float.Parse(sheetCount) - float.Parse(sourceCount)) * (float.Parse(sheetValue))) / (float.Parse(sheetCount));
                                                 double rate = a;
                                                 if (i == rowCount - 1)//在最后一行进行四舍五入
                                                 {
@@ -217,13 +217,13 @@ namespace Cyroto.Projects.RailWay
                                             }
                                             catch
                                             {
-                                                sv.Cells[j, k].Text = ss1;
+                                                sv.Cells[j, k].Text = sheetValue;
                                             }
                                         }
                                     }
                                     else
                                     {
-                                        sv.Cells[j, k].Text = ss0;
+                                        sv.Cells[j, k].Text = sourceValue;
                                     }
                                 }
                                 else
@@ -239,33 +239,33 @@ namespace Cyroto.Projects.RailWay
                             {
                                 if (k == 10 || k == 19) //评定合格率
                                 {
-                                    if (ss0 != "")
+                                    if (sourceValue != "")
                                     {
-                                        if (ss1 != "")
+                                        if (sheetValue != "")
                                         {
                                             int c = k - 1;
                                             DataRow[] sourceRows2 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + c + "' AND CELLTYPE = '@DataZone'");
-                                            string ss2 = string.Empty;
+                                            string sourcePassed = string.Empty;
                                             if (sourceRows2.Length > 0)
                                             {
-                                                ss2 = sourceRows2[0]["CONTENT"].ToString();
+                                                sourcePassed = sourceRows2[0]["CONTENT"].ToString();
                                             }
                                             int completedCol = k - 3;//完交工数量
                                             DataRow[] sourceRows3 = sourceTable0.Select("CELLROW = '" + j + "' AND CELLCOLUMN = '" + completedCol + "' AND CELLTYPE = '@DataZone'");
-                                            string ss3 = string.Empty;
+                                            string sourceCompleted = string.Empty;
                                             if (sourceRows3.Length > 0)
                                             {
-                                                ss3 = sourceRows3[0]["CONTENT"].ToString();
+                                                sourceCompleted = sourceRows3[0]["CONTENT"].ToString();
                                             }
-                                            string ss31 = sv.Cells[j, k - 1].Text.Trim();//合格数量
+                                            string sheetPassed = sv.Cells[j, k - 1].Text.Trim();//合格数量
 
-                                            string ss32 = sv.Cells[j, k - 3].Text.Trim();//合格数量
-                                            if (ss32 == "0") sv.Cells[j, k].Text = "0";
+                                            string sheetCompleted = sv.Cells[j, k - 3].Text.Trim();//合格数量
+                                            if (sheetCompleted == "0") sv.Cells[j, k].Text = "0";
                                             else
                                             {
                                                 try
                                                 {
-                                                    float a = (float.Parse(ss31)) / (float.Parse(ss32)) * 100;
+                                                    float a = (float.Parse(sheetPassed)) / (float.Parse(sheetCompleted)) * 100;
                                                     double rate = a;
                                                     if (i == rowCount - 1)//在最后一行进行四舍五入
                                                     {
@@ -282,7 +282,7 @@ namespace Cyroto.Projects.RailWay
                                         }
                                         else
                                         {
-                                            sv.Cells[j, k].Text = ss0;
+                                            sv.Cells[j, k].Text = sourceValue;
                                         }
                                     }
                                     else
@@ -295,18 +295,18 @@ namespace Cyroto.Projects.RailWay
                                 }
                                 else if (k == 13 || k == 22)//支座安装合格率
                                 {
-                                    if (ss0 != "")
+                                    if (sourceValue != "")
                                     {
-                                        if (ss1 != "")
+                                        if (sheetValue != "")
                                         {
-                                            string ss2 = sv.Cells[j, k - 2].Text.Trim();//合格数量
-                                            string ss3 = sv.Cells[j, k - 6].Text.Trim();//完交工数量
-                                            if (ss3 == "0") sv.Cells[j, k].Text = "0";
+                                            string sheetPassed = sv.Cells[j, k - 2].Text.Trim();//合格数量
+                                            string sheetCompleted = sv.Cells[j, k - 6].Text.Trim();//完交工数量
+                                            if (sheetCompleted == "0") sv.Cells[j, k].Text = "0";
                                             else
                                             {
                                                 try
                                                 {
-                                                    float a = (float.Parse(ss2)) / (float.Parse(ss3)) * 100;
+                                                    float a = (float.Parse(sheetPassed)) / (float.Parse(sheetCompleted)) * 100;
                                                     double rate = a;
                                                     if (i == rowCount - 1)//在最后一行进行四舍五入
                                                     {
@@ -323,7 +323,7 @@ namespace Cyroto.Projects.RailWay
                                         }
                                         else
                                         {
-                                            sv.Cells[j, k].Text = ss0;
+                                            sv.Cells[j, k].Text = sourceValue;
                                         }
                                     }
                                     else
@@ -336,15 +336,15 @@ namespace Cyroto.Projects.RailWay
                                 }
                                 else////累加   完交工合同数量
                                 {
-                                    if (ss0 != "")
+                                    if (sourceValue != "")
                                     {
-                                        if (ss1 != "")
+                                        if (sheetValue != "")
                                         {
-                                            sv.Cells[j, k].Text = (double.Parse(ss0) + double.Parse(ss1)).ToString();
+                                            sv.Cells[j, k].Text = (double.Parse(sourceValue) + double.Parse(sheetValue)).ToString();
                                         }
                                         else
                                         {
-                                            sv.Cells[j, k].Text = ss0;
+                                            sv.Cells[j, k].Text = sourceValue;
                                         }
                                     }
                                     else

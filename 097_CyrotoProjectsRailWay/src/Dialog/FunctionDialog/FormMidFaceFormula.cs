@@ -515,7 +515,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                          Selection sheetSelection = (Selection)tn1.Nodes[j].Tag;
                                          if (sheetSelection.Value == stringsheetId)
                                          {
-                                             TreeNode tn12 = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
+                                             TreeNode formulaNode = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
                                              Selection formulaSelection = new Selection();
                                              formulaSelection.TypeFlag = "@FML";
                                              formulaSelection.Description = methodName;
@@ -524,9 +524,9 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                              formulaSelection.Value2 = stringX;
                                              formulaSelection.Value3 = stringY;
                                              formulaSelection.Value4 = s.Description;
-                                             tn12.Tag = formulaSelection;
-                                             tn1.Nodes[j].Nodes.Add(tn12);
-                                             tn12.ForeColor = Color.DarkBlue;
+                                             formulaNode.Tag = formulaSelection;
+                                             tn1.Nodes[j].Nodes.Add(formulaNode);
+                                             formulaNode.ForeColor = Color.DarkBlue;
                                              boolAddTn = false;
                                          }
                                      }
@@ -536,7 +536,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                  // found on that sheet.
                                  if (tn1.Nodes.Count == 0 || boolAddTn)
                                  {
-                                     TreeNode tn2 = new TreeNode(stringSheetName, 1, 1);
+                                     TreeNode sheetNode = new TreeNode(stringSheetName, 1, 1);
                                      Selection sheetSelection = new Selection();
                                      sheetSelection.TypeFlag = "@SHEET";
                                      sheetSelection.Description = stringSheetName;
@@ -545,10 +545,10 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                      sheetSelection.Value2 = stringX;
                                      sheetSelection.Value3 = stringY;
                                      sheetSelection.Value4 = s.Description;
-                                     tn2.Tag = sheetSelection;
-                                     tn2.ForeColor = Color.DarkBlue;
+                                     sheetNode.Tag = sheetSelection;
+                                     sheetNode.ForeColor = Color.DarkBlue;
 
-                                     TreeNode tn3 = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
+                                     TreeNode formulaNode = new TreeNode(methodName + "[" + stringX + "," + stringY + "]", 6, 6);
                                      Selection formulaSelection = new Selection();
                                      formulaSelection.TypeFlag = "@FML";
                                      formulaSelection.Description = methodName;
@@ -557,10 +557,10 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                      formulaSelection.Value2 = stringX;
                                      formulaSelection.Value3 = stringY;
                                      formulaSelection.Value4 = s.Description;
-                                     tn3.Tag = formulaSelection;
-                                     tn2.Nodes.Add(tn3);
-                                     tn3.ForeColor = Color.DarkBlue;
-                                     tn1.Nodes.Add(tn2);
+                                     formulaNode.Tag = formulaSelection;
+                                     sheetNode.Nodes.Add(formulaNode);
+                                     formulaNode.ForeColor = Color.DarkBlue;
+                                     tn1.Nodes.Add(sheetNode);
                                      count++;
                                  }
             
@@ -1292,7 +1292,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                             Selection sheetSelection = (Selection)tn.Nodes[j].Tag;
                             if (sheetSelection.Value == stringsheetId)
                             {
-                                TreeNode tn12 = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
+                                TreeNode formulaNode = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
                                 Selection formulaSelection = new Selection();
                                 formulaSelection.TypeFlag = "@FML";
                                 formulaSelection.Description = stringContent;
@@ -1301,9 +1301,9 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                                 formulaSelection.Value2 = stringX;
                                 formulaSelection.Value3 = stringY;
                                 formulaSelection.Value4 = Content;
-                                tn12.Tag = formulaSelection;
-                                tn.Nodes[j].Nodes.Add(tn12);
-                                tn12.ForeColor = Color.DarkBlue;
+                                formulaNode.Tag = formulaSelection;
+                                tn.Nodes[j].Nodes.Add(formulaNode);
+                                formulaNode.ForeColor = Color.DarkBlue;
                                 boolAddTn = false;
                             }
                         }
@@ -1313,7 +1313,7 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                     // first formula found on it.
                     if (tn.Nodes.Count == 0 || boolAddTn)
                     {
-                        TreeNode tn2 = new TreeNode(stringSheetName, 1, 1);
+                        TreeNode sheetNode = new TreeNode(stringSheetName, 1, 1);
                         Selection sheetSelection = new Selection();
                         sheetSelection.TypeFlag = "@SHEET";
                         sheetSelection.Description = stringSheetName;
@@ -1322,11 +1322,11 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                         sheetSelection.Value2 = stringX;
                         sheetSelection.Value3 = stringY;
 
-                        tn2.ForeColor = Color.DarkBlue;
+                        sheetNode.ForeColor = Color.DarkBlue;
 
-                        tn2.Tag = sheetSelection;
+                        sheetNode.Tag = sheetSelection;
 
-                        TreeNode tn3 = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
+                        TreeNode formulaNode = new TreeNode(stringContent + "[" + stringX + "," + stringY + "]", 6, 6);
                         Selection formulaSelection = new Selection();
                         formulaSelection.TypeFlag = "@FML";
                         formulaSelection.Description = stringContent;
@@ -1335,10 +1335,10 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
                         formulaSelection.Value2 = stringX;
                         formulaSelection.Value3 = stringY;
                         formulaSelection.Value4 = Content;
-                        tn3.Tag = formulaSelection;
-                        tn3.ForeColor = Color.DarkBlue;
-                        tn2.Nodes.Add(tn3);
-                        tn.Nodes.Add(tn2);
+                        formulaNode.Tag = formulaSelection;
+                        formulaNode.ForeColor = Color.DarkBlue;
+                        sheetNode.Nodes.Add(formulaNode);
+                        tn.Nodes.Add(sheetNode);
                         count++;
                     }
                 }

@@ -47,11 +47,11 @@ namespace Cyroto.Projects.RailWay.Dialog.FunctionDialog
         /// </summary>
         private void FormMidWinFormula_Load(object sender, EventArgs e)
         {
-            SheetTreeClass st = new SheetTreeClass();
-            st.GetSheetTree(this.treeViewSheet);
+            SheetTreeClass sheetTree = new SheetTreeClass();
+            sheetTree.GetSheetTree(this.treeViewSheet);
             SetSheetTreeContextMenu(this.treeViewSheet);
-            TemplateTreeClass tt = new TemplateTreeClass();
-            tt.GetRightTree(this.treeViewMode);
+            TemplateTreeClass templateTree = new TemplateTreeClass();
+            templateTree.GetRightTree(this.treeViewMode);
             SetModeTreeContextMenu(this.treeViewMode);
             LoadEvents(this.contextMenuStripMode);
         }
