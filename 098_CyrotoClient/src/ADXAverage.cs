@@ -42,20 +42,20 @@ namespace Cyroto.Client
         {
             try
             {
-                double result1 = 0;
+                double firstResult = 0;
                 CalcReference calcRef = ((FarPoint.CalcEngine.CalcReference)args[0]);
 
                 // Null, DBNull, whitespace or "/" in either cell returns DBNull; non-numeric text
                 // throws during parsing and also ends in DBNull.
                 bool isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return System.DBNull.Value; }
-                result1 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                firstResult = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
 
-                double result2 = 0;
+                double secondResult = 0;
                 calcRef = ((FarPoint.CalcEngine.CalcReference)args[1]);
                 isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return System.DBNull.Value; }
-                result2 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                secondResult = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
 
                 int jw = 0;
                 try
@@ -82,14 +82,14 @@ namespace Cyroto.Client
                 isKong = !(glyjz == 1);
                 if (!isKong)
                 {
-                    // The test uses the signed difference result2 minus result1, not its absolute
+                    // The test uses the signed difference secondResult minus firstResult, not its absolute
                     // value. For example, 10 and 13 give 3, which passes, with mean 11.5. The pair
                     // 10 and 15 gives 5 and returns "出错". The pair 15 and 10 gives -5, which is
                     // within 4, so it passes.
-                    isKong = !(result2 - result1 <= 4);
+                    isKong = !(secondResult - firstResult <= 4);
                     if (!isKong)
                     {
-                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
+                        strName = Modifysor.ModifyNum((secondResult + firstResult) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
                     }
                     else
                     {
@@ -103,10 +103,10 @@ namespace Cyroto.Client
                 isKong = !(glyjz == 2);
                 if (!isKong)
                 {
-                    isKong = !(result2 - result1 <= 4);
+                    isKong = !(secondResult - firstResult <= 4);
                     if (!isKong)
                     {
-                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
+                        strName = Modifysor.ModifyNum((secondResult + firstResult) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                     }
                     else
                     {
@@ -119,10 +119,10 @@ namespace Cyroto.Client
                 isKong = !(glyjz == 5);
                 if (!isKong)
                 {
-                    isKong = !(result2 - result1 <= 4);
+                    isKong = !(secondResult - firstResult <= 4);
                     if (!isKong)
                     {
-                        strName = Modifysor.ModifyNum((result2 + result1) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
+                        strName = Modifysor.ModifyNum((secondResult + firstResult) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                     }
                     else
                     {

@@ -40,18 +40,18 @@ namespace Cyroto.Client
         {
             try
             {
-                double result1 = 0;
+                double measuredResult = 0;
                 CalcReference calcRef = ((FarPoint.CalcEngine.CalcReference)args[0]);
 
                 bool isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return System.DBNull.Value; }
                 // Parsing uses the current culture; text that is not a number throws and the outer
                 // catch returns DBNull.
-                result1 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                measuredResult = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
 
                 string strName = string.Empty;
                 //测定结果＜5.5
-                isKong = !(result1 < 5.5);
+                isKong = !(measuredResult < 5.5);
                 // The bound is strict: exactly 5.5 returns "不合格", while 5.49 returns "合格".
                 if (!isKong)
                 {

@@ -37,7 +37,7 @@ namespace Cyroto.Client
         {
             try
             {
-                double result1 = 0;
+                double inputValue = 0;
 
                 try
                 {
@@ -46,7 +46,7 @@ namespace Cyroto.Client
                     // cell reference instead.
                     bool isKong = args[0].ToString().Trim() == string.Empty;
                     if (isKong) return System.DBNull.Value;
-                    result1 = FarPoint.CalcEngine.CalcConvert.ToDouble(args[0]);
+                    inputValue = FarPoint.CalcEngine.CalcConvert.ToDouble(args[0]);
                 }
                 catch
                 {
@@ -57,7 +57,7 @@ namespace Cyroto.Client
                         CalcReference calcRef = ((FarPoint.CalcEngine.CalcReference)args[0]);
                         bool isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                         if (isKong) { return System.DBNull.Value; }
-                        result1 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                        inputValue = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
                     }
                     catch
                     {
@@ -91,7 +91,7 @@ namespace Cyroto.Client
                 bool isKong2 = !(glyjz == 1);
                 if (!isKong2)
                 {
-                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_25);
+                    strName = Modifysor.ModifyNum(inputValue, jw, Modifysor.PrecisionMultiple.X0_25);
 
                     return strName;
                 }
@@ -99,14 +99,14 @@ namespace Cyroto.Client
                 isKong2 = !(glyjz == 2);
                 if (!isKong2)
                 {
-                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_5);
+                    strName = Modifysor.ModifyNum(inputValue, jw, Modifysor.PrecisionMultiple.X0_5);
 
                     return strName;
                 }
                 isKong2 = !(glyjz == 5);
                 if (!isKong2)
                 {
-                    strName = Modifysor.ModifyNum(result1, jw, Modifysor.PrecisionMultiple.X0_2);
+                    strName = Modifysor.ModifyNum(inputValue, jw, Modifysor.PrecisionMultiple.X0_2);
 
                     return strName;
                 }

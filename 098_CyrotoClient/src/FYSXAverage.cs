@@ -44,20 +44,20 @@ namespace Cyroto.Client
         {
             try
             {
-                double result1 = 0;
+                double firstResult = 0;
                 CalcReference calcRef = ((FarPoint.CalcEngine.CalcReference)args[0]);
 
                 // Empty means null, DBNull, whitespace or "/"; if either input is empty, DBNull is
                 // returned before any parsing is done.
                 bool isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return System.DBNull.Value; }
-                result1 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                firstResult = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
 
-                double result2 = 0;
+                double secondResult = 0;
                 calcRef = ((FarPoint.CalcEngine.CalcReference)args[1]);
                 isKong = calcRef.GetValue(calcRef.Row, calcRef.Column) == null || calcRef.GetValue(calcRef.Row, calcRef.Column) == System.DBNull.Value || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == string.Empty || calcRef.GetValue(calcRef.Row, calcRef.Column).ToString().Trim() == "/";
                 if (isKong) { return System.DBNull.Value; }
-                result2 = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
+                secondResult = System.Convert.ToDouble(((calcRef.GetValue(calcRef.Row, calcRef.Column)).ToString()).Trim());
 
                 int jw = 0;
                 try
@@ -89,17 +89,17 @@ namespace Cyroto.Client
                     // Both values must exceed 5 for the tighter tolerance to apply. For example,
                     // 4.8 and 5.6 fall to the else branch; they differ by 0.8, which is within 1,
                     // so their mean 5.2 is rounded.
-                    isKong = !(result1 > 5 && result2 > 5);
+                    isKong = !(firstResult > 5 && secondResult > 5);
                     if (!isKong)
                     {
                         // For example, 6.2 and 6.8 differ by 0.6, which is more than 0.5, so "出错"
                         // is returned. By contrast, 6.2 and 6.6 differ by 0.4, and their mean 6.4
                         // goes to ModifyNum.
-                        isKong = !(Math.Abs(result1 - result2) <= 0.5);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 0.5);
                         if (!isKong)
                         {
 
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
 
                         }
                         else
@@ -110,11 +110,11 @@ namespace Cyroto.Client
                     }
                     else
                     {
-                        isKong = !(Math.Abs(result1 - result2) <= 1);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 1);
                         if (!isKong)
                         {
 
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_25);
 
                         }
                         else
@@ -131,13 +131,13 @@ namespace Cyroto.Client
                 isKong = !(glyjz == 2);
                 if (!isKong)
                 {
-                    isKong = !(result1 > 5 && result2 > 5);
+                    isKong = !(firstResult > 5 && secondResult > 5);
                     if (!isKong)
                     {
-                        isKong = !(Math.Abs(result1 - result2) <= 0.5);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 0.5);
                         if (!isKong)
                         {
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                         }
                         else
                         {
@@ -147,10 +147,10 @@ namespace Cyroto.Client
                     }
                     else
                     {
-                        isKong = !(Math.Abs(result1 - result2) <= 1);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 1);
                         if (!isKong)
                         {
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_5);
                         }
                         else
                         {
@@ -164,14 +164,14 @@ namespace Cyroto.Client
                 isKong = !(glyjz == 5);
                 if (!isKong)
                 {
-                    isKong = !(result1 > 5 && result2 > 5);
+                    isKong = !(firstResult > 5 && secondResult > 5);
                     if (!isKong)
                     {
-                        isKong = !(Math.Abs(result1 - result2) <= 0.5);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 0.5);
                         if (!isKong)
                         {
 
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                         }
                         else
                         {
@@ -182,10 +182,10 @@ namespace Cyroto.Client
                     }
                     else
                     {
-                        isKong = !(Math.Abs(result1 - result2) <= 1);
+                        isKong = !(Math.Abs(firstResult - secondResult) <= 1);
                         if (!isKong)
                         {
-                            strName = Modifysor.ModifyNum((result1 + result2) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
+                            strName = Modifysor.ModifyNum((firstResult + secondResult) / 2, jw, Modifysor.PrecisionMultiple.X0_2);
                         }
                         else
                         {

@@ -44,7 +44,7 @@ namespace Cyroto.Client
         /// <summary>
         /// Returns a verdict string, or DBNull.Value when an argument is not a cell reference or
         /// something throws. The standard blocks return only DBNull.Value, when a reading cannot be
-        /// parsed; otherwise they only feed value31 and inum2, which the summary at the end turns into the
+        /// parsed; otherwise they only feed failedGroups and failedGroupCount, which the summary at the end turns into the
         /// sentence.
         /// </summary>
         public override object Evaluate(object[] args)
@@ -86,16 +86,16 @@ namespace Cyroto.Client
                     }
                 }
 
-                            // value31 collects failed group labels joined with 、 in the fixed
-                            // order yield, tensile, elongation, bend; inum2 counts them so the
+                            // failedGroups collects failed group labels joined with 、 in the fixed
+                            // order yield, tensile, elongation, bend; failedGroupCount counts them so the
                             // summary can choose between the single and the plural wording.
-                            string value31 = string.Empty;
+                            string failedGroups = string.Empty;
                             #region GB/T701-1997
-                            int inum2 = 0;
+                            int failedGroupCount = 0;
                             try
                             {
                                 // The standard is matched by exact trimmed text; a name matching
-                                // none of the four blocks leaves value31 empty, and the summary
+                                // none of the four blocks leaves failedGroups empty, and the summary
                                 // then returns the conforming sentence.
                                 if (value[0].Trim() == "GB/T701-1997")
                                 {
@@ -111,14 +111,14 @@ namespace Cyroto.Client
                                             // label is appended without a 、 separator.
                                             if (Convert.ToDouble(value[i]) <= 235)
                                             {
-                                                value31 += "屈服点";
-                                                inum2++;
+                                                failedGroups += "屈服点";
+                                                failedGroupCount++;
                                                 break;
                                             }
                                         }
                                     }
                                     // Tensile samples fail at 410 or below. From here on a label
-                                    // gets a leading 、 only when value31 already holds an earlier
+                                    // gets a leading 、 only when failedGroups already holds an earlier
                                     // label, giving for example 屈服点、抗拉强度.
                                     for (int i = 7; i < 13; i++)
                                     {
@@ -126,15 +126,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble( value[i]) <= 410 )
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "、抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -147,15 +147,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble( value[i]) <= 23)
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "伸长率";
-                                                    inum2 ++;
+                                                    failedGroups += "伸长率";
+                                                    failedGroupCount ++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、伸长率";
-                                                    inum2++;
+                                                    failedGroups += "、伸长率";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -170,15 +170,15 @@ namespace Cyroto.Client
                                         {
                                             if (value[i].Trim() != "合格")
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "、弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -207,8 +207,8 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 235)
                                             {
-                                                value31 += "屈服点";
-                                                inum2++;
+                                                failedGroups += "屈服点";
+                                                failedGroupCount++;
                                                 break;
                                             }
                                         }
@@ -219,15 +219,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 370)
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "、抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -239,15 +239,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 25)
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "伸长率";
-                                                    inum2++;
+                                                    failedGroups += "伸长率";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、伸长率";
-                                                    inum2++;
+                                                    failedGroups += "、伸长率";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -259,15 +259,15 @@ namespace Cyroto.Client
                                         {
                                             if (value[i].Trim() != "合格")
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "、弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -305,8 +305,8 @@ namespace Cyroto.Client
                                             {
                                                 if (Convert.ToDouble(value[i]) <= 235)
                                                 {
-                                                    value31 += "屈服点";
-                                                    inum2++;
+                                                    failedGroups += "屈服点";
+                                                    failedGroupCount++;
                                                     break;
                                                 }
                                             }
@@ -314,8 +314,8 @@ namespace Cyroto.Client
                                             {
                                                 if (Convert.ToDouble(value[i]) <= 225)
                                                 {
-                                                    value31 += "屈服点";
-                                                    inum2++;
+                                                    failedGroups += "屈服点";
+                                                    failedGroupCount++;
                                                     break;
                                                 }
                                             }
@@ -330,15 +330,15 @@ namespace Cyroto.Client
                                             // pass.
                                             if (Convert.ToDouble(value[i]) < 375 || Convert.ToDouble(value[i]) > 460)
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "、抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -361,15 +361,15 @@ namespace Cyroto.Client
                                             {
                                                 if (Convert.ToDouble(value[i]) <= 26)
                                                 {
-                                                    if (value31 == string.Empty)
+                                                    if (failedGroups == string.Empty)
                                                     {
-                                                        value31 += "伸长率";
-                                                        inum2++;
+                                                        failedGroups += "伸长率";
+                                                        failedGroupCount++;
                                                     }
                                                     else
                                                     {
-                                                        value31 += "、伸长率";
-                                                        inum2++;
+                                                        failedGroups += "、伸长率";
+                                                        failedGroupCount++;
                                                     }
                                                     break;
                                                 }
@@ -379,15 +379,15 @@ namespace Cyroto.Client
                                             {
                                                 if (Convert.ToDouble(value[i]) <= 25)
                                                 {
-                                                    if (value31 == string.Empty)
+                                                    if (failedGroups == string.Empty)
                                                     {
-                                                        value31 += "伸长率";
-                                                        inum2++;
+                                                        failedGroups += "伸长率";
+                                                        failedGroupCount++;
                                                     }
                                                     else
                                                     {
-                                                        value31 += "、伸长率";
-                                                        inum2++;
+                                                        failedGroups += "、伸长率";
+                                                        failedGroupCount++;
                                                     }
                                                     break;
                                                 }
@@ -403,15 +403,15 @@ namespace Cyroto.Client
                                         {
                                             if (value[i].Trim() != "合格")
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "、弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -440,8 +440,8 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 335)
                                             {
-                                                value31 += "屈服点";
-                                                inum2++;
+                                                failedGroups += "屈服点";
+                                                failedGroupCount++;
                                                 break;
                                             }
                                         }
@@ -452,15 +452,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 490 )
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、抗拉强度";
-                                                    inum2++;
+                                                    failedGroups += "、抗拉强度";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -472,15 +472,15 @@ namespace Cyroto.Client
                                         {
                                             if (Convert.ToDouble(value[i]) <= 16)
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "伸长率";
-                                                    inum2++;
+                                                    failedGroups += "伸长率";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、伸长率";
-                                                    inum2++;
+                                                    failedGroups += "、伸长率";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -492,15 +492,15 @@ namespace Cyroto.Client
                                         {
                                             if (value[i].Trim() != "合格")
                                             {
-                                                if (value31 == string.Empty)
+                                                if (failedGroups == string.Empty)
                                                 {
-                                                    value31 += "弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 else
                                                 {
-                                                    value31 += "、弯曲结果";
-                                                    inum2++;
+                                                    failedGroups += "、弯曲结果";
+                                                    failedGroupCount++;
                                                 }
                                                 break;
                                             }
@@ -519,21 +519,21 @@ namespace Cyroto.Client
             #region 结果汇总
                             // Only the labels and their count reach this point; the standard name
                             // is trimmed here, unlike in the early-exit sentence.
-                            if (value31 != string.Empty)
+                            if (failedGroups != string.Empty)
                             {
                                 // With two or more labels the sentence says 均不符合. For GB1499-1998,
-                                // readings of 330 in slot 1 and 15 in slot 13 give value31 屈服点、伸长率
-                                // and inum2 of 2, so the result is
+                                // readings of 330 in slot 1 and 15 in slot 13 give failedGroups 屈服点、伸长率
+                                // and failedGroupCount of 2, so the result is
                                 // 该批钢筋所检项目屈服点、伸长率均不符合GB1499-1998要求。
-                                if (inum2 > 1)
+                                if (failedGroupCount > 1)
                                 {
-                                    value31 = "该批钢筋所检项目" + value31 + "均不符合" + value[0].Trim() + "要求。";
-                                    return value31;
+                                    failedGroups = "该批钢筋所检项目" + failedGroups + "均不符合" + value[0].Trim() + "要求。";
+                                    return failedGroups;
                                 }
                                 else
                                 {
-                                    value31 = "该批钢筋所检项目" + value31 + "不符合" + value[0].Trim() + "要求。";
-                                    return value31;
+                                    failedGroups = "该批钢筋所检项目" + failedGroups + "不符合" + value[0].Trim() + "要求。";
+                                    return failedGroups;
                                 }
                             }
                             else

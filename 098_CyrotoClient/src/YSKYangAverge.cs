@@ -79,7 +79,7 @@ namespace Cyroto.Client
                 HOURNum[3] = d;
 
                 TongThreeAverge ttavg=new TongThreeAverge();
-                double[] result22 =ttavg.ThreeData(HOURNum);
+                double[] sortedReadings =ttavg.ThreeData(HOURNum);
               
                 // A negative mean makes the limit negative, so this test fails and the fallback
                 // runs.
