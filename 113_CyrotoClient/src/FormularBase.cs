@@ -103,11 +103,11 @@ namespace Cyroto.Client
 
              try
             {
-                CalcReference ref11 = (CalcReference)args[0];
-                object oo = ref11.GetValue(ref11.Row, ref11.Column);
-                if (oo != null)
+                CalcReference keyCell = (CalcReference)args[0];
+                object keyCellValue = keyCell.GetValue(keyCell.Row, keyCell.Column);
+                if (keyCellValue != null)
                 {
-                    Key_Value = oo.ToString();
+                    Key_Value = keyCellValue.ToString();
                 }
                 
                  KeyField= args[1].ToString();

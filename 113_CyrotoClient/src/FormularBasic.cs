@@ -232,7 +232,7 @@ namespace Cyroto.Client
 
 
             string personName = "";
-            decimal result3 = 0;
+            decimal allowance = 0;
 
             try
             {
@@ -255,11 +255,11 @@ namespace Cyroto.Client
                             {
                                 if (i == 0)
                                 {
-                                    result3 = decimal.Parse(dt.Rows[0][0].ToString());
+                                    allowance = decimal.Parse(dt.Rows[0][0].ToString());
                                 }
                                 else
                                 {
-                                    result3 = result3 + decimal.Parse(dt.Rows[i][0].ToString()) / 2;
+                                    allowance = allowance + decimal.Parse(dt.Rows[i][0].ToString()) / 2;
                                 }
 
                             }
@@ -278,7 +278,7 @@ namespace Cyroto.Client
             {
                 return -1;
             }
-            return result3;
+            return allowance;
         }
 
 
@@ -339,7 +339,7 @@ namespace Cyroto.Client
 
 
             string personName = "";
-            decimal result3 = 0;
+            decimal allowance = 0;
 
             try
             {
@@ -362,11 +362,11 @@ namespace Cyroto.Client
                             {
                                 if (i == 0)
                                 {
-                                    result3 = decimal.Parse(dt.Rows[0][0].ToString());
+                                    allowance = decimal.Parse(dt.Rows[0][0].ToString());
                                 }
                                 else
                                 {
-                                    result3 = result3 + decimal.Parse(dt.Rows[i][0].ToString()) / 2;
+                                    allowance = allowance + decimal.Parse(dt.Rows[i][0].ToString()) / 2;
                                 }
 
                             }
@@ -385,7 +385,7 @@ namespace Cyroto.Client
             {
                 return "";
             }
-            return result3;
+            return allowance;
         }
 
 
