@@ -65,10 +65,10 @@ namespace Cyroto.Client.DOC.ProjectType
                         if (currentselect.TypeFlag == "@USERSITE")
                         {
                             string isNewID = BizCommon.GetCodeColNextCode(table, field, "", ref boole);
-                            int iii = int.Parse(isNewID);
+                            int nextCode = int.Parse(isNewID);
                             if (iRole == 0)
                             {
-                                if (iii > 20)
+                                if (nextCode > 20)
                                 {
                                     if (GetCode() == string.Empty)
                                     {
@@ -80,7 +80,7 @@ namespace Cyroto.Client.DOC.ProjectType
                             }
                             else
                             {
-                                if (iii < 21)
+                                if (nextCode < 21)
                                 {
                                     bz.txb_Code.Text = "21";
                                 }
@@ -246,14 +246,14 @@ namespace Cyroto.Client.DOC.ProjectType
             else
             {
                 int n = dataTable.Rows.Count;                
-                int iii = Convert.ToInt32(dataTable.Rows[n - 1]["CODE"].ToString()) + 1;
+                int nextCode = Convert.ToInt32(dataTable.Rows[n - 1]["CODE"].ToString()) + 1;
                 if (n >= 20)
                 {
                     FrameManager.ShowWarning("系统用户已经加满");                   
                 }
                 else
                 {
-                    if (iii > 20)
+                    if (nextCode > 20)
                     {
                         int NewCode = 1;
                         for (int i = 0; i < n; i++)
@@ -266,7 +266,7 @@ namespace Cyroto.Client.DOC.ProjectType
                         }
                         strCode = NewCode.ToString().PadLeft(2, '0');
                     }
-                    else strCode = iii.ToString().PadLeft(2, '0');
+                    else strCode = nextCode.ToString().PadLeft(2, '0');
                 }
             }
             return strCode;
@@ -364,7 +364,7 @@ namespace Cyroto.Client.DOC.ProjectType
                     fps.txb_Code.Text = prjSortCode;
                     fps.txb_Prjsort.Text = prjName;
                     fps.txb_Taxis.Text = prjSortOrder;
-                    int ii = 0;
+                    int displayOrder = 0;
                     fps.txb_Code.ReadOnly = true;
                     if (fps.ShowDialog() != DialogResult.OK)
                     {
@@ -379,24 +379,24 @@ namespace Cyroto.Client.DOC.ProjectType
                             return;
                         if (dt.Rows.Count == 0)
                         {
-                            ii = 0;
+                            displayOrder = 0;
                         }
                         else
                         {
-                            ii = int.Parse(dt.Rows[0][0].ToString().Trim()) + 1;
+                            displayOrder = int.Parse(dt.Rows[0][0].ToString().Trim()) + 1;
                         }
                     }
-                    else ii = int.Parse(fps.txb_Taxis.Text.Trim());
+                    else displayOrder = int.Parse(fps.txb_Taxis.Text.Trim());
 
                     object obj = Agent.CallService("Cyroto.BO.LoginBO.dll",
                                                             "UpdateRowPrjSort", id,
-                                                          fps.txb_Prjsort.Text, ii);
-                    int iii = int.Parse(obj.ToString());
-                    if (iii == 1)
+                                                          fps.txb_Prjsort.Text, displayOrder);
+                    int updateResult = int.Parse(obj.ToString());
+                    if (updateResult == 1)
                     {
                         MainTree.SelectedNode.Text = fps.txb_Prjsort.Text.ToUpper();
                         select.Text = fps.txb_Prjsort.Text.ToUpper();
-                        select.Value3 = ii.ToString();
+                        select.Value3 = displayOrder.ToString();
                     }
                     else
                     {
