@@ -79,19 +79,19 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 MessageBox.Show("最多添加8个查询条件！");
                 return;
             }
-            SingleSelect ss = new SingleSelect(_tableName);
-            ss.Location = new Point(10, (ss.Height + 6) * i + 15);
-            ss.Guid = System.Guid.NewGuid().ToString();
-            ss.OnFocus += new EventHandler(s_OnFocus);
-            this.panel1.Controls.Add(ss);
+            SingleSelect selector = new SingleSelect(_tableName);
+            selector.Location = new Point(10, (selector.Height + 6) * i + 15);
+            selector.Guid = System.Guid.NewGuid().ToString();
+            selector.OnFocus += new EventHandler(s_OnFocus);
+            this.panel1.Controls.Add(selector);
         }
 
         private void s_OnFocus(object sender, EventArgs e)
         {
-            SingleSelect ss = sender as SingleSelect;
-            if (ss != null)
+            SingleSelect selector = sender as SingleSelect;
+            if (selector != null)
             {
-                FocusedSelectorGuid = ss.Guid;
+                FocusedSelectorGuid = selector.Guid;
             }
         }
 
@@ -112,18 +112,18 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 
         private void toolStripButton2_Click(object sender, EventArgs e)
         {
-            SingleSelect ss;
+            SingleSelect selector;
             foreach (Control item in panel1.Controls)
             {
                 if (item.GetType() == typeof(SingleSelect))
                 {
-                    ss = item as SingleSelect;
-                    if (ss != null)
+                    selector = item as SingleSelect;
+                    if (selector != null)
                     {
-                        if (ss.Guid == FocusedSelectorGuid)
+                        if (selector.Guid == FocusedSelectorGuid)
                         {
                             panel1.Controls.Remove(item);
-                            ss.OnFocus -= new EventHandler(s_OnFocus);
+                            selector.OnFocus -= new EventHandler(s_OnFocus);
                             item.Dispose();
                             ReLayout();
                             return;
@@ -223,13 +223,13 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         {
             int count = this.panel1.Controls.Count;
             int i = 0;
-            SingleSelect ss;
+            SingleSelect selector;
             foreach (Control item in panel1.Controls)
             {
                 if (item.GetType() == typeof(SingleSelect))
                 {
-                    ss = item as SingleSelect;
-                    if (!check(ss, i, count))
+                    selector = item as SingleSelect;
+                    if (!check(selector, i, count))
                     {
                         return;
                     }
@@ -242,23 +242,23 @@ namespace Cyroto.Client.BizUI.TreeListEdit
         {
             int count = this.panel1.Controls.Count;
             int i = 0;
-            SingleSelect ss;
+            SingleSelect selector;
             _where = "";
             foreach (Control item in panel1.Controls)
             {
                 if (item.GetType() == typeof(SingleSelect))
                 {
-                    ss = item as SingleSelect;
-                    if (!check(ss, i, count))
+                    selector = item as SingleSelect;
+                    if (!check(selector, i, count))
                     {
                         return;
                     }
-                    f(ss);
+                    f(selector);
                     i++;
                 }
             }
-            string ss1 = "select * from " + _tableName + " where " + _where;
-            object o = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", ss1);
+            string query = "select * from " + _tableName + " where " + _where;
+            object o = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", query);
             if (o != null)
             {
                 DialogResult = DialogResult.OK;
