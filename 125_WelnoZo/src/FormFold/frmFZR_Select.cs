@@ -68,8 +68,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmFZR_Manage ff = new frmFZR_Manage())
-                    ff.ShowDialog();
+                using (frmFZR_Manage manageForm = new frmFZR_Manage())
+                    manageForm.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)

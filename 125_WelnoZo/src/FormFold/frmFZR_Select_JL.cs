@@ -50,8 +50,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmFZR_Manage_JL ff = new frmFZR_Manage_JL())
-                    ff.ShowDialog();
+                using (frmFZR_Manage_JL manageForm = new frmFZR_Manage_JL())
+                    manageForm.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)

@@ -55,8 +55,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmFZR_Manage_KC ff = new frmFZR_Manage_KC())
-                    ff.ShowDialog();
+                using (frmFZR_Manage_KC manageForm = new frmFZR_Manage_KC())
+                    manageForm.ShowDialog();
                 // Rebuilding both views shows edits made in the maintenance form and clears the
                 // earlier selection.
                 this.LoadTree();

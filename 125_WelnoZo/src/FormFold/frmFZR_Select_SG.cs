@@ -57,9 +57,9 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmFZR_Manage_SG ff = new frmFZR_Manage_SG())
+                using (frmFZR_Manage_SG manageForm = new frmFZR_Manage_SG())
                 {
-                    ff.ShowDialog();
+                    manageForm.ShowDialog();
                 }
                 // The reload clears both views, so the earlier selection is lost.
                 this.LoadTree();

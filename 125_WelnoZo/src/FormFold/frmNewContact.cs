@@ -467,8 +467,8 @@ namespace WelnoZo.FormFold
                 // Every node returned from ListNode is passed to the recursive Save. That Save
                 // skips unchecked nodes itself, and the new section's guid and tree node become
                 // the root of the copy.
-                List<TreeNode> ss = ListNode.FindAll(NodeTagCodeLength);
-                foreach (TreeNode node in ss)
+                List<TreeNode> smallestDivisionNodes = ListNode.FindAll(NodeTagCodeLength);
+                foreach (TreeNode node in smallestDivisionNodes)
                 {
                     if (!Save(node, guid, changeNode))
                         return false;

@@ -56,8 +56,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmUnit_Manage_JL ff = new frmUnit_Manage_JL())
-                    ff.ShowDialog();
+                using (frmUnit_Manage_JL manageForm = new frmUnit_Manage_JL())
+                    manageForm.ShowDialog();
                 this.LoadTree();
             }
             catch (Exception ex)

@@ -106,8 +106,8 @@ namespace WelnoZo.FormFold
         {
             try
             {
-                using (frmUnit_Manage_SG ff = new frmUnit_Manage_SG())
-                    ff.ShowDialog();
+                using (frmUnit_Manage_SG manageForm = new frmUnit_Manage_SG())
+                    manageForm.ShowDialog();
                 // The reload clears both views, so the earlier selection is lost.
                 this.LoadTree();
             }
