@@ -1,7 +1,8 @@
 /*
  * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 计量清单 and 清单计量
  * nodes through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list
- * rows, each with its code and once; 变更计量 enters measurements against a list item, each with its own code;
+ * rows, each with its code and once, and asks for a contract section when none is chosen; 变更计量 enters
+ * measurements against a list item, each with its own code;
  * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
  * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
  * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
@@ -54,6 +55,22 @@ namespace Cyroto.Tests
             Assert.Equal(2, rows.Rows.Count);
             Assert.Equal(new object[] { "01", "201", "201", "200", "m3" }, new[] { rows.Rows[0][0], rows.Rows[0][1], rows.Rows[0][2], rows.Rows[0][3], rows.Rows[0][4] });
             Assert.NotEqual(rows.Rows[0]["CODE"], rows.Rows[1]["CODE"]);
+            screen.Close();
+        }
+
+        [Fact]
+        public void ChangeListAsksForASectionBeforeFiling()
+        {
+            UseLocalServer();
+            CALVOZA.FormChangeListing screen = null;
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                screen = Screen<CALVOZA.FormChangeListing>("c1a10000-0000-4000-8000-000000000006");
+                Assert.Null(screen.TopTree.SelectedNode);
+                Assert.Null(screen.New());
+            });
+
+            Assert.Equal(new[] { "请选中特定的合同标段节点" }, messages);
             screen.Close();
         }
 
