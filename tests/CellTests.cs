@@ -108,6 +108,20 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SavingASheetKeepsItsCrossSheetFormulaOnTheOpenSheet()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_CDR_PRJSHEET (ID, CODE, MODE) values ('s1', 'S1', '压实度记录')");
+            LayoutBase designer = new LayoutBase();
+            designer.Cell = new CellControl();
+            designer.Cell.Cell.Sheets.Add(new SheetView("Sheet2"));
+            SheetView sheet = designer.Cell.CellActiveSheet;
+            sheet.Cells[0, 1].Formula = "Sheet2!A1";
+            Assert.Equal(1, designer.SaveSheet("s1"));
+            Assert.Equal("Sheet2!A1", sheet.Cells[0, 1].Formula);
+        }
+
+        [Fact]
         public void CrossFormulasAreKeptPerSheetAndCell()
         {
             XmlDocument doc = new XmlDocument();

@@ -1605,10 +1605,10 @@ namespace SheetDesign {
                     return 0;
                 }
 
-                // A temporary control takes the active sheet as its only sheet, so only that
-                // sheet's content goes into EXPRESSION.
+                // A temporary control takes a copy of the active sheet as its only sheet, so only
+                // that sheet's content goes into EXPRESSION and the open sheet is left as it is.
                 CellControl cl = new CellControl();
-                cl.Cell.Sheets[0] = this.Cell.CellActiveSheet;
+                cl.Cell.Sheets[0] = (SheetView)FarPoint.Win.Serializer.LoadObjectXml(typeof(SheetView), FarPoint.Win.Serializer.GetObjectXml(this.Cell.CellActiveSheet, "CopySheet"), "CopySheet");
                 try {
                     // Scans every row and column of the sheet; each cell's exception is swallowed,
                     // so one failing cell does not stop the scan.
