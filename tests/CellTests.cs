@@ -122,6 +122,17 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void TemplateDialogsCancelButtonReturnsCancel()
+        {
+            UseLocalServer();
+            MultiTempletBasicForm designer = new MultiTempletBasicForm();
+            designer.Cell = new CellControl();
+            designer.SetDialogToolBar();
+            designer.MyToolStrip.Items[1].PerformClick();
+            Assert.Equal(DialogResult.Cancel, designer.DialogResult);
+        }
+
+        [Fact]
         public void CrossFormulasAreKeptPerSheetAndCell()
         {
             XmlDocument doc = new XmlDocument();

@@ -635,13 +635,13 @@ namespace SheetDesign
         /// </summary>
         void Cancel_Click(object sender, EventArgs e)
         {
-            this.DialogResult = DialogResult.OK;
+            this.DialogResult = DialogResult.Cancel;
             Close();
         }
 
         void OK_Click(object sender, EventArgs e)
         {
-            this.DialogResult = DialogResult.Cancel;
+            this.DialogResult = DialogResult.OK;
             Close();
         }
  
