@@ -48,6 +48,20 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SheetControlKeepsTheTextADataBindingHandlerSets()
+        {
+            DataTable t = new DataTable();
+            t.Columns.Add("ISCORRECT");
+            t.Rows.Add("否");
+            using (SheetControl ctl = new SheetControl())
+            {
+                ctl.DataBinding += delegate (object sender, BindArgs e) { e.Sheet.Cells[e.RowIndex, 0].Text = "不合格"; };
+                ctl.BindData(t);
+                Assert.Equal("不合格", ctl.Cell.CellActiveSheet.Cells[1, 0].Text);
+            }
+        }
+
+        [Fact]
         public void StatisticsQueryReturnsOnlyTheDateRange()
         {
             using (FormSelect fom = new FormSelect())

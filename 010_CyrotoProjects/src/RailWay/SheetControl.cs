@@ -191,10 +191,6 @@ namespace Cyroto.Projects.RailWay
                 arg.RowIndex = i+1;
                 arg.ColumnIndex = -1;
                 arg.r = t.Rows[i];
-                // The event fires once per row with ColumnIndex -1, before that row's cells are
-                // written. Any cell type or text a handler sets in that row is therefore
-                // overwritten by the loop below, and Value is left unset.
-                OnDataBinding(this, arg);
                 for (int j = 0; j < t.Columns.Count; j++)
                 {
                     this.Cell.CellActiveSheet.Cells[i+1, j].CellType = new FarPoint.Win.Spread.CellType.TextCellType();
@@ -202,6 +198,10 @@ namespace Cyroto.Projects.RailWay
                     this.Cell.CellActiveSheet.Cells[i+1, j].Text = t.Rows[i][j].ToString();
                     
                 }
+                // The event fires once per row with ColumnIndex -1, after that row's cells are
+                // written, so any cell type or text a handler sets in that row stays. Value is
+                // left unset.
+                OnDataBinding(this, arg);
             }
             for (int j = 0; j < this.Cell.CellActiveSheet.ColumnCount; j++)
             {
