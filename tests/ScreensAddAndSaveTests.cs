@@ -3,7 +3,8 @@
  * 表单编辑 (054 on 079's single-sheet designer) saves a new sheet with no tree node chosen; 公式字典 (047)
  * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
  * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 工资报表 (061)
- * saves an amount typed into its bound sheet; 单位部门信息 (031) and 工程项目 (018) add with every field empty
+ * saves an amount typed into its bound sheet, keeps save hidden from the lead role in another open month, and
+ * initialising a month takes out only that month's row of someone off the wage list; 单位部门信息 (031) and 工程项目 (018) add with every field empty
  * and with fields filled under a node; 报表列设计器 (061) saves names ended with Enter and refuses an empty name
  * changing nothing.
  */
@@ -212,6 +213,58 @@ namespace Cyroto.Tests
                 sheet.Cells[0, report.dt.Columns.IndexOf("基本工资")].Text = "5000";
                 Assert.Equal(new[] { "报表保存成功！" }, ReportTests.ClosingMessages(delegate { Call(report, "toolStripButton1_Click", null, EventArgs.Empty); }));
                 Assert.Equal(5000.0, Convert.ToDouble(Rows("select 基本工资 from BIZ_GZ").Rows[0][0]));
+            }
+            finally
+            {
+                report.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayReportKeepsTheLeadsSaveHiddenInAnotherOpenMonth()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 姓名, 序号) VALUES ('G1', 2026, 11, '张三', 1)");
+            Cyroto.Common.ContextCache.AppContext login = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo;
+            string user = login.UserName, role = login.UserRoleCode;
+            login.UserName = "lead";
+            login.UserRoleCode = "002";
+            ERPBOMS.FrmReport report = new ERPBOMS.FrmReport();
+            try
+            {
+                Call(report, "SetView");
+                Assert.Empty(ReportTests.ClosingMessages(delegate { Call(report, "OthMonthToolStripButton_Click", null, EventArgs.Empty); }, delegate (Form f)
+                {
+                    ERPBOMS.FrmReportCond period = f as ERPBOMS.FrmReportCond;
+                    if (period == null) return;
+                    period.dud_Year.Value = 2026;
+                    period.cmb_Month.Text = "11";
+                    period.DialogResult = DialogResult.OK;
+                }));
+                Assert.False(((ToolStripButton)Field(report, "tb_Save")).Available);
+            }
+            finally
+            {
+                login.UserName = user;
+                login.UserRoleCode = role;
+                report.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayReportsInitialisingKeepsTheEarlierMonthsOfALeaver()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 人员编码, 姓名, 序号) VALUES ('G1', 2026, 11, '0102', '李四', 1)");
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 人员编码, 姓名, 序号) VALUES ('G2', 2026, 12, '0102', '李四', 1)");
+            ERPBOMS.FrmReport report = new ERPBOMS.FrmReport();
+            try
+            {
+                Call(report, "SetView");
+                typeof(ERPBOMS.FrmReport).GetField("iYear", Members).SetValue(report, 2026);
+                typeof(ERPBOMS.FrmReport).GetField("iMonth", Members).SetValue(report, 12);
+                Call(report, "toolStripButton2_Click", null, EventArgs.Empty);
+                Assert.Equal("G1", ((DataRow)Assert.Single(Rows("select ID from BIZ_GZ").Rows))["ID"]);
             }
             finally
             {

@@ -600,7 +600,7 @@ namespace ERPBOMS
 
 
                 //在工资表中删除已经不存在的人员数据。
-                sql = "delete from biz_gz where 人员编码 in (select 人员编码 from biz_gz where 人员编码 not in (select code from biz_psn_baseinfo where iswage = 1)  and 年 = " + iYear.ToString() + " and 月 = " + iMonth.ToString() + ")";
+                sql = "delete from biz_gz where 年 = " + iYear.ToString() + " and 月 = " + iMonth.ToString() + " and 人员编码 in (select 人员编码 from biz_gz where 人员编码 not in (select code from biz_psn_baseinfo where iswage = 1)  and 年 = " + iYear.ToString() + " and 月 = " + iMonth.ToString() + ")";
                 obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { sql });
 
 
@@ -1006,10 +1006,12 @@ namespace ERPBOMS
                     }
                     else
                     {
-                        this.tb_Save.Visible = true;
-                        this.toolStripButton1.Visible = true;
-                        this.tb_Calu.Visible = true;
-                        this.toolStripButton2.Visible = true;
+                        // 领导角色（lead/002）如载入时一样看不到保存、计算和初始化
+                        bool lead = Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserName == "lead" && Cyroto.Common.ContextCache.ClientLoginInfos.ClientLoginInfo.UserRoleCode == "002";
+                        this.tb_Save.Visible = !lead;
+                        this.toolStripButton1.Visible = !lead;
+                        this.tb_Calu.Visible = !lead;
+                        this.toolStripButton2.Visible = !lead;
                         this.tb_import.Visible = true;
                         this.lockToolStripButton.Visible = true;
                         this.orderToolStripButton.Visible = true;
