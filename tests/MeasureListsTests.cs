@@ -9,6 +9,7 @@
  * typed in the second box taken out of that box; a space typed in a one-box code is taken out where it was typed.
  * 025's 进度管理 loads 计划明细 over an item whose progress is not yet sanctioned.
  * 025's 进度管理 checks a plan typed in 计划明细 against the total with what was done before its period only.
+ * 025's chart dialog shows the start date at once when the first chart type listed is the one that takes it.
  */
 using System;
 using System.Collections.Generic;
@@ -199,6 +200,19 @@ namespace Cyroto.Tests
             C1.Win.C1FlexGrid.C1FlexGrid plan = (C1.Win.C1FlexGrid.C1FlexGrid)Field(screen, "Grid_SubPlan");
             screen.FindForm().Close();
             Assert.Equal("Bridge1", plan.Rows[1][2]);
+        }
+
+        [Fact]
+        public void ChartDialogShowsTheStartDateForAFirstChartThatTakesIt()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_CDR_PRJSHEET (ID, MODE, DISPORDER) values ('48eefdcd-196a-481e-a6c2-0bc27a3830f9', 'Chart1', '1')");
+            Cyroto.Projects.Clients.ChartAsk ask = new Cyroto.Projects.Clients.ChartAsk();
+            ask.Show();
+            Application.DoEvents();
+            bool shown = ((DateTimePicker)Field(ask, "dateTimePicker_StartTime")).Visible;
+            ask.Close();
+            Assert.True(shown);
         }
 
         // 进度管理 → 计划明细 of structure Bridge1 (total 100) under a plan of this week, with the progress rows given

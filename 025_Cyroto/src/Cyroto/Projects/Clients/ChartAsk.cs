@@ -41,9 +41,11 @@ namespace Cyroto.Projects.Clients
 
             DataTable dt = DACClient.GetDataTable(sql);
 
-            this.comboBox_ChartType.DataSource = dt;
+            // The members are set before the source, so the selection change that binding raises
+            // already sees the ID as the selected value.
             this.comboBox_ChartType.ValueMember = "ID";
             this.comboBox_ChartType.DisplayMember = "MODE";
+            this.comboBox_ChartType.DataSource = dt;
         }
 
         private void button_OK_Click(object sender, EventArgs e)
