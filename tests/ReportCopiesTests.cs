@@ -1,12 +1,13 @@
 /*
  * Copies of a stored report (027): the editor's 另存为 and the report library's 复制/粘贴 of a report and of
  * a folder file the copy's SYS_RPT row, and its workbook, which lies in longdata/ in local mode, goes with it,
- * so the copy opens with the layout of the seeded report 部门人数 (A1 部门). The tests run in the Server
- * collection, on a copy of the template database in local-service mode.
+ * so the copy opens with the layout of the seeded report 部门人数 (A1 部门). A cut folder stays where it was
+ * when its copy fails or when it is pasted into itself. The tests run in the Server collection, on a copy of the template database in local-service mode.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Reflection;
 using System.Windows.Forms;
 using Cyroto.Client;
 using Cyroto.Client.Report;
@@ -74,7 +75,7 @@ namespace Cyroto.Tests
             Assert.Equal("部门", FirstCell(copy.Rows[0]["ID"].ToString()));
         }
 
-        private static List<string> Paste(Selection From, Selection To)
+        private static List<string> Paste(Selection From, Selection To, bool Cut = false)
         {
             using (frmReportBase library = new frmReportBase())
             {
@@ -84,6 +85,7 @@ namespace Cyroto.Tests
                 tree.Nodes.Add(node);
                 tree.SelectedNode = node;
                 ((List<Selection>)LocalServer.Field(library, "CopySelList")).Add(From);
+                typeof(frmReportBase).GetField("IsCut", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(library, Cut);
                 return ReportTests.ClosingMessages(delegate { LocalServer.Call(library, "mnuItemPaste_Click", null, EventArgs.Empty); });
             }
         }
@@ -124,6 +126,29 @@ namespace Cyroto.Tests
             Assert.Equal(2, folders.Rows.Count);
             Assert.Equal(folders.Rows[1]["CODE"], copy.Rows[0]["TYPECODE"]);
             Assert.Equal("部门", FirstCell(copy.Rows[0]["ID"].ToString()));
+        }
+
+        [Fact]
+        public void CutFolderWhoseCopyFailsStays()
+        {
+            UseLocalServer();
+
+            List<string> messages = Paste(Select("@TYPENODE", "5e1f0a00-0000-4000-8000-000000000010", "01", "报表", ""), Select("@TYPENODE", "T3", "020101", "三级", ""), true);
+
+            Assert.Equal(new[] { "取编码错误" }, messages);
+            Assert.Equal(1, LocalServer.Rows("select ID from SYS_DOCTYPE where CODE = '01'").Rows.Count);
+        }
+
+        [Fact]
+        public void CutFolderPastedIntoItselfStays()
+        {
+            UseLocalServer();
+
+            Selection folder = Select("@TYPENODE", "5e1f0a00-0000-4000-8000-000000000010", "01", "报表", "");
+            List<string> messages = Paste(folder, folder, true);
+
+            Assert.Single(messages);
+            Assert.Equal(1, LocalServer.Rows("select ID from SYS_RPT where ID = '" + DepCount + "'").Rows.Count);
         }
     }
 }

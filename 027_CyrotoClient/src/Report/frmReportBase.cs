@@ -57,6 +57,11 @@ namespace Cyroto.Client.Report
         /// copy.
         /// </summary>
         private bool IsCut = false;
+        /// <summary>
+        /// Set by CopyDoc and CopyRpt from their start until the copy is fully written, so a cut
+        /// paste keeps the source of a copy that failed.
+        /// </summary>
+        protected bool CopyFailed = false;
         protected const int CatImageIndex = 0;
         protected const int rptImageIndex = 1;
         /// <summary>
@@ -418,6 +423,7 @@ namespace Cyroto.Client.Report
         /// <param name="in_ToSel"></param>
         protected virtual void CopyDoc(Selection in_FromSel, Selection in_ToSel)
         {
+            CopyFailed = true;
             try
             {
                 // Reads the source folder and all its descendants, which are the rows whose Code
@@ -517,6 +523,7 @@ namespace Cyroto.Client.Report
                         Cyroto.Client.BizUIS.Classes.DataUtility.CopyFile(@"\longdata\" + rptTable + "_EXPRESSION_" + myRptTable.Rows[j]["ID"] + ".dat", @"\longdata\" + rptTable + "_EXPRESSION_" + rptID + ".dat");
                     }
                 }
+                CopyFailed = false;
             }
             catch (Exception ex)
             {
@@ -531,6 +538,7 @@ namespace Cyroto.Client.Report
         /// <param name="in_ToSel"></param>
         protected virtual void CopyRpt(Selection in_FromSel, Selection in_ToSel)
         {
+            CopyFailed = true;
             try
             {
                 // The copy is written in two steps. First comes a row with a fresh ID and Code,
@@ -584,6 +592,7 @@ namespace Cyroto.Client.Report
                 }
                 // 本地模式下表样在 longdata 中，随新记录复制一份
                 Cyroto.Client.BizUIS.Classes.DataUtility.CopyFile(@"\longdata\" + rptTable + "_EXPRESSION_" + in_FromSel.ID + ".dat", @"\longdata\" + rptTable + "_EXPRESSION_" + newID + ".dat");
+                CopyFailed = false;
             }
             catch (Exception ex)
             {
@@ -1290,6 +1299,13 @@ namespace Cyroto.Client.Report
                     // A null entry or an unknown TypeFlag ends the whole paste, leaving later
                     // entries unpasted and skipping the reload below.
                     if (selFrom == null) return;
+                    // A folder cut into itself or one of its subfolders would be deleted together
+                    // with its copy, so that entry is not pasted.
+                    if (IsCut && selFrom.TypeFlag == "@TYPENODE" && sel.Code != null && sel.Code.StartsWith(selFrom.Code))
+                    {
+                        MessageBox.Show("不能粘贴到剪切的目录或其下级目录中", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        continue;
+                    }
                     switch (selFrom.TypeFlag)
                     {
                         case "@TYPENODE": CopyDoc(selFrom, sel); break;
@@ -1297,10 +1313,11 @@ namespace Cyroto.Client.Report
                         default: return;
                     }
                     //如果是剪切，删除源
-                    if (IsCut)
+                    if (IsCut && !CopyFailed)
                     {
-                        // With IsCut set, the source is deleted right after its copy, including
-                        // its tree node if it has one; the clipboard keeps its entries afterwards.
+                        // With IsCut set, the source is deleted right after a copy that was fully
+                        // written, including its tree node if it has one; a failed copy keeps its
+                        // source. The clipboard keeps its entries afterwards.
                         int ForCyc = -1;
                         DeleteBySelection(selFrom, ref ForCyc);
                     }
