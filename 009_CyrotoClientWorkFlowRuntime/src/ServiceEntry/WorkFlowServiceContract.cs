@@ -333,7 +333,7 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
         {
             try
             {
-                using (XmlReader xomlreader = XmlReader.Create(xomlfile))
+                using (XmlReader xomlreader = XmlReader.Create(PathInServiceFolder(xomlfile)))
                 {
                     WorkflowInstance instance = WFEngine.CreateWorkflow(xomlreader);
                 }
@@ -346,8 +346,8 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
 
         public void CreateWorkflowFromClassFile(string WorkflowClassFile)
         {
-            // 加载workflow类
-            Assembly assembly = Assembly.LoadFrom(WorkflowClassFile);
+            // 加载workflow类（只取服务程序目录内的文件）
+            Assembly assembly = Assembly.LoadFrom(PathInServiceFolder(WorkflowClassFile));
             // 寻找其中继承自Activity的类
             Type[] allTypes = assembly.GetTypes();
             foreach (Type t in allTypes)
@@ -365,5 +365,17 @@ namespace Cyroto.Client.WorkFlowRuntime.ServiceEntry
 
 
         #endregion
+
+        /// <summary>
+        /// 调用方给的文件按服务程序所在目录取，超出该目录时拒绝
+        /// </summary>
+        private static string PathInServiceFolder(string file)
+        {
+            string folder = Path.GetDirectoryName(typeof(WorkFlowServiceContract).Assembly.Location).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(Path.Combine(folder, file.Replace('\\', Path.DirectorySeparatorChar)));
+            if (!full.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+                throw new ArgumentException("文件不在服务程序目录内：" + file);
+            return full;
+        }
     }
 }
