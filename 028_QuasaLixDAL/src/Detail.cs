@@ -29,7 +29,7 @@ namespace QuasaLix.DAL
                 while (ReadNextRow(reader))
                 {
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
-                        string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
+                        string.Format("<img src='{0}'>", System.Net.WebUtility.HtmlEncode(reader.GetValue(4).ToString())) : "";
                     string detailContent = reader.GetValue(3) != System.DBNull.Value ?
                         reader.GetString(3).Length > 225 ? reader.GetString(3).Substring(0, 225) + "......" :
                         reader.GetString(3) : "";
@@ -70,7 +70,7 @@ namespace QuasaLix.DAL
                 while (ReadNextRow(reader))
                 {
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
-                        string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
+                        string.Format("<img src='{0}'>", System.Net.WebUtility.HtmlEncode(reader.GetValue(4).ToString())) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
                         reader.GetString(3).Length > 225 ? reader.GetString(3).Substring(0, 225) + "......" :
                         reader.GetString(3) : "";
@@ -104,7 +104,7 @@ namespace QuasaLix.DAL
                 while (ReadNextRow(reader))
                 {
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
-                        string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
+                        string.Format("<img src='{0}'>", System.Net.WebUtility.HtmlEncode(reader.GetValue(4).ToString())) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
                         reader.GetString(3).Length > 225 ? reader.GetString(3).Substring(0, 225) + "......" :
                         reader.GetString(3) : "";
@@ -195,7 +195,7 @@ namespace QuasaLix.DAL
                 if (ReadNextRow(reader))
                 {
                     string pictureUrl = reader.GetValue(4).ToString().Length > 3 ?
-                        string.Format("<img src='{0}'>", reader.GetValue(4).ToString()) : "";
+                        string.Format("<img src='{0}'>", System.Net.WebUtility.HtmlEncode(reader.GetValue(4).ToString())) : "";
                     string content = reader.GetValue(3) != System.DBNull.Value ?
                         reader.GetString(3) : "";
                     string customUrl = GetCustomURL(reader);
@@ -235,7 +235,7 @@ namespace QuasaLix.DAL
         private string GetCustomURL(SqlDataReader reader)
         {
             string customUrl = reader.GetValue(5) != System.DBNull.Value ?
-                "<a href='" + System.Security.SecurityElement.Escape(reader.GetString(5))+"' Target = '"+ DEFAULTTARGET +"' >" :
+                "<a href='" + System.Net.WebUtility.HtmlEncode(reader.GetString(5))+"' Target = '"+ DEFAULTTARGET +"' >" :
                 string.Format("<a href='Detail.aspx?id={0}' Target='" + DEFAULTTARGET + "'>", reader.GetString(0));
             return customUrl;
         }
