@@ -304,7 +304,7 @@ namespace Cyroto.Tests
         /// <summary>
         /// 升级窗口从给定的文件服务器下载升级信息里的文件 f1：比较后列出的下载项（VesionControl 所建），再下载
         /// </summary>
-        private static void DownLoad(string servers, DataSet info)
+        private static string DownLoad(string servers, DataSet info)
         {
             using (ApplicationUpdate.frmMain update = new ApplicationUpdate.frmMain(true, "", servers))
             {
@@ -314,6 +314,7 @@ namespace Cyroto.Tests
                 item.Name = "f1";
                 files.Controls.Add(item);
                 typeof(ApplicationUpdate.frmMain).GetMethod("DownLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(update, null);
+                return update.Controls["StatusLabel"].Text;
             }
         }
 
@@ -391,6 +392,25 @@ namespace Cyroto.Tests
                 // 没有服务在听的端口：每一块都取不到
                 DownLoad("http://localhost:1/\r\n", info);
                 Assert.Equal("old", File.ReadAllText(installed));
+            }
+            finally
+            {
+                Directory.Delete(app, true);
+            }
+        }
+
+        /// <summary>
+        /// 文件服务器不应答时，升级窗口不说下载完成
+        /// </summary>
+        [Fact]
+        public void UpdaterSaysSoWhenAFileCannotBeDownloaded()
+        {
+            string app = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(app);
+            try
+            {
+                ClientLoginInfos.ClientLoginInfo.LocalStartPath = app;
+                Assert.Equal("部分文件更新失败", DownLoad("http://localhost:1/\r\n", UpdateInfo(app, 100)));
             }
             finally
             {

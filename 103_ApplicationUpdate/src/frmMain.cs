@@ -468,7 +468,11 @@ namespace ApplicationUpdate
                                         relatepath,//相对路径
                                         1024 * 5,//每次传输数据量
                                         item.progressBar_progress);//进度条
-                            if (dlldata == null) continue;//没有数据
+                            if (dlldata == null)//没有数据：长度不为0时是没取到
+                            {
+                                if (length != 0) hasError = true;
+                                continue;
+                            }
                             string temp_path = DownLoadPath + "\\" + name;
                             string down_path = updatePath + "\\" + name;
                             if (!IsPathInsideFolder(DownLoadPath, temp_path) || !IsPathInsideFolder(updatePath, down_path))
