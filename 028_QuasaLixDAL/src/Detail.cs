@@ -235,7 +235,7 @@ namespace QuasaLix.DAL
         private string GetCustomURL(SqlDataReader reader)
         {
             string customUrl = reader.GetValue(5) != System.DBNull.Value ?
-                "<a href='" + System.Net.WebUtility.HtmlEncode(reader.GetString(5))+"' Target = '"+ DEFAULTTARGET +"' >" :
+                "<a href='" + System.Security.SecurityElement.Escape(reader.GetString(5))+"' Target = '"+ DEFAULTTARGET +"' >" :
                 string.Format("<a href='Detail.aspx?id={0}' Target='" + DEFAULTTARGET + "'>", reader.GetString(0));
             return customUrl;
         }
