@@ -2,7 +2,8 @@
  * The client's main menu (042 AutoItems): the main window starts the IAutoRun plug-ins that
  * cfg\Autos\Auto.ini lists; AutoItems fills the menu strip with the solution folders and their
  * contents, and a content item opens its screen through Agent.OpenRuntime and docks it in the main
- * window. Runs in the Server collection, on a copy of the template database in local-service mode.
+ * window; its 上传 item starts the upload. Runs in the Server collection, on a copy of the template
+ * database in local-service mode.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -89,6 +90,24 @@ namespace Cyroto.Tests
                 Cache.CustomCache.Remove("文件菜单_00000001");
                 Cache.CustomCache.Remove("63B5B22C-2063-4079-A238-913B5AA35BF1");
             }
+        }
+
+        [Fact]
+        public void UploadOfTheSystemMenuStartsTheUpload()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            CyrotoMessage up = new CyrotoMessage();
+            up.TypeFlag = "@UP";
+            string shown = null;
+            ReportTests.ClosingMessages(delegate { new Cyroto.Norm.UniversalNorm.AutoItems().InvokeMessage(up); }, delegate (Form f)
+            {
+                if (f is Cyroto.Projects.RailWay.Dialog.FunctionDialog.FormDown) f.DialogResult = DialogResult.OK;
+                if (!(f is Cyroto.Service.UpDownLoaderUI)) return;
+                shown = f.Text;
+                f.Close();
+            });
+            Assert.Equal("上传", shown);
         }
     }
 }

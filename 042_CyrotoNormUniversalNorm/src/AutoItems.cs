@@ -971,8 +971,8 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 catch { }
             }
-            // Upload and download both open FormDown and differ only in the mode string passed to
-            // it.
+            // Upload and download both open FormDown, in its UpLoad or DownLoad mode, and start the
+            // loader's upload or download.
             if (typeflag == "@UP")
             {
                 UploadData();
@@ -1062,13 +1062,13 @@ namespace Cyroto.Norm.UniversalNorm
         }
         private void UploadData()
         {
-            // Opens the same form in its UpLoad mode and, on OK, passes the loader a flag chosen
-            // by the same rule as in DownloadData.
+            // Opens the same form in its UpLoad mode and, on OK, starts the loader's upload with a
+            // flag chosen by the same rule as in DownloadData.
             FormDown downform = new FormDown("UpLoad");
             if (DialogResult.OK == downform.ShowDialog())
             {
                 UpDownLoaderClass upDownLoader = new UpDownLoaderClass();
-                upDownLoader.DownLoadData(downform.radioButton_Zengliang.Checked ? false : true);
+                upDownLoader.UpLoadData(downform.radioButton_Zengliang.Checked ? false : true);
             }
         }
         /// <summary>
