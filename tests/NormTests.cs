@@ -2,7 +2,7 @@
  * 133 Cyroto.Norm.ExcuteDataBase: the SQL Server connection strings its unpack step builds (catalog
  * or attached file, login or integrated security) and the null returns that end a detach quietly.
  * 042 Cyroto.Norm.UniversalNorm: the table list of the automatic backup, the context-variable links of the
- * data-entry designer and the actions its command wizard writes back.
+ * data-entry designer, the actions its command wizard writes back and the table names its Excel import takes.
  */
 using System.Data;
 using Cyroto.Norm.ExcuteDataBase;
@@ -127,6 +127,23 @@ namespace Cyroto.Tests
                 form.SetLinksByMark(Links("@DATE", "V1"));
                 Assert.False(form.Check(out message));
                 Assert.Contains("多个菜单", message);
+            }
+        }
+
+        [Fact]
+        public void ImportDialog_TakesItsDefaultTableNamesAndRefusesOtherCharactersAfterTheFirst()
+        {
+            using (ImportExcelDialog dialog = new ImportExcelDialog())
+            {
+                FarPoint.Win.Spread.FpSpread spread = new FarPoint.Win.Spread.FpSpread();
+                spread.Sheets.Add(new FarPoint.Win.Spread.SheetView());
+                spread.Sheets[0].SheetName = "工资";
+                dialog.BindSheets(spread.Sheets);
+                dialog.Show();
+                object[] message = { null };
+                Assert.True((bool)Call(dialog, "Check", message));
+                dialog.Sheets.Rows[0]["TABLENAME"] = "BIZ_NRM_WAGE-2";
+                Assert.False((bool)Call(dialog, "Check", message));
             }
         }
 

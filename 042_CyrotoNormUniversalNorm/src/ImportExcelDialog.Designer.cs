@@ -334,7 +334,7 @@ namespace Cyroto.Norm.UniversalNorm
 						mcount.ToString(),
 						".",
 						beforeMess,
-						" 指标集名称必须只能由英文字母和下划线“_”组成；\r\n"
+						" 指标集名称必须只能由英文字母、数字和下划线“_”组成；\r\n"
 					});
 					ret = false;
 				}
@@ -475,11 +475,11 @@ namespace Cyroto.Norm.UniversalNorm
 			int i = 0;
 			while (i < str.Length)
 			{
-				string CharStr = str.Substring(0, 1);
+				string CharStr = str.Substring(i, 1);
 				if (!(CharStr == "_"))
 				{
 					char c = CharStr.ToCharArray()[0];
-					if (c < 'A' || c > 'Z')
+					if ((c < 'A' || c > 'Z') && (c < '0' || c > '9'))
 					{
 						return false;
 					}
@@ -542,7 +542,8 @@ namespace Cyroto.Norm.UniversalNorm
 			this.ButtonEdit_OfForlder.Anchor = ((AnchorStyles.Left | AnchorStyles.Right) | AnchorStyles.Top);
 			this.ButtonEdit_OfForlder.DisplayText = "";
 			valueObject2.DisplayText = "";
-			valueObject2.EditValue = resources.GetObject("valueObject2.EditValue");
+			// The dialog has no resources of its own: the folder starts empty until one is chosen.
+			valueObject2.EditValue = null;
 			this.ButtonEdit_OfForlder.EditValue = valueObject2;
 			this.ButtonEdit_OfForlder.Location = new System.Drawing.Point(14, 28);
 			this.ButtonEdit_OfForlder.Name = "ButtonEdit_OfForlder";
@@ -550,7 +551,7 @@ namespace Cyroto.Norm.UniversalNorm
 			this.ButtonEdit_OfForlder.Properties.ReadOnly = true;
 			this.ButtonEdit_OfForlder.Size = new System.Drawing.Size(742, 21);
 			this.ButtonEdit_OfForlder.TabIndex = 0;
-			this.ButtonEdit_OfForlder.Value = resources.GetObject("ButtonEdit_OfForlder.Value");
+			this.ButtonEdit_OfForlder.Value = null;
 			this.ButtonEdit_OfForlder.ButtonClick += new IS.VELVETO.WinUI.DataExpress.Editors.Controls.ButtonPressedEventHandler(ButtonEdit_OfForlder_ButtonClick);
 			this.label1.AutoSize = true;
 			this.label1.Location = new System.Drawing.Point(12, 9);
