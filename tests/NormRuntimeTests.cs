@@ -10,7 +10,8 @@
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
  * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
  * its line and its 增加单据记录 files a new order; 主从报表运行, its navigation tree chosen in 主从报表设计, fills the report
- * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template. A command's add action
+ * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template; a 列表's header field of
+ * its band table leaves the band its own field. A command's add action
  * and the auto number of the row it adds are filed; a condition row of the filter goes by its own delete button.
  * A bill that 主从录入表设计 or 主从报表设计 refuses to open keeps its stored layout when 保存 follows.
  * Runs in the Server collection, on a copy of the template database in local-service mode.
@@ -651,6 +652,24 @@ namespace Cyroto.Tests
                 form.Close();
                 Assert.Equal(layout, DataUtility.GetBinaryData("SYS_NORM_INPUTRUN", "ID", bill, "FILECONTENT", 10240));
             }
+        }
+
+        [Fact]
+        public void AListReportsHeaderFieldOfItsBandTableLeavesTheBandItsOwnField()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            SheetView sheet = new CellControl().Cell.ActiveSheet;
+            sheet.RowCount = 4;
+            sheet.Rows[1].Tag = "CONTENT";
+            sheet.Rows[3].Tag = "PAGEEND";
+            cellUtility.AddSheetTagItem(sheet, 0, 0, "@NORMCOLUMN", ReportField(Lines, "COL_NRM_QTY", 0, 0).Serialize());
+            cellUtility.AddSheetTagItem(sheet, 2, 0, "@NORMCOLUMN", ReportField(Lines, "COL_NRM_ITEM", 2, 0).Serialize());
+            NewDataRptRuntime runtime = new NewDataRptRuntime();
+            Call(runtime, "RefreshListRelationDic", sheet);
+            var band = (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<IRPTTager>>)Field(runtime, "_TableColumns");
+            Assert.Contains(band[Lines], t => t.Content == Lines + ".COL_NRM_ITEM");
+            Assert.DoesNotContain(band[Lines], t => t.Content == Lines + ".COL_NRM_QTY");
         }
 
         [Fact]

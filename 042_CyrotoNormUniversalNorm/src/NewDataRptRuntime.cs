@@ -2306,14 +2306,14 @@ namespace Cyroto.Norm.UniversalNorm
                         tags.Remove(t);
                     }
                 }
-                _TableColumns[tbl] = tags;
-                if (_TableConditonColumns.ContainsKey(tbl))
+                _TitleTableColumns[tbl] = tags;
+                if (_TitleConditonTableColumns.ContainsKey(tbl))
                 {
-                    _TableConditonColumns[tbl] = tags1;
+                    _TitleConditonTableColumns[tbl] = tags1;
                 }
                 else
                 {
-                    _TableConditonColumns.Add(tbl, tags1);
+                    _TitleConditonTableColumns.Add(tbl, tags1);
                 }
 
                 //添加固定字段
