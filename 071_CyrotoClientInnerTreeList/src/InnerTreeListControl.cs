@@ -83,9 +83,9 @@ namespace Cyroto.Client.InnerTreeList
             // upper-cases the shown columns.
             sql += " ORDER BY " + CodeColumn.ToUpper();
             DataSet DS = null;
-            // The service is named by assembly and method. The "as" cast leaves DS null when the
-            // result is not a DataSet.
-            object dsObject = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet");
+            // The service is named by assembly and method and given the query. The "as" cast
+            // leaves DS null when the result is not a DataSet.
+            object dsObject = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { sql });
             DS = dsObject as DataSet;
         }
 
