@@ -1,9 +1,11 @@
 /*
  * The cell card (350, used by 073's frmTreeCell) loads its
- * view's designed sheet, places the columns on the cells the sheet tags and reads the values back as one row.
+ * view's designed sheet, places the columns on the cells the sheet tags and reads the values back as one row;
+ * 053's program shows its cell designer and ends when it is closed.
  */
 using System.ComponentModel;
 using System.Data;
+using System.Windows.Forms;
 using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUIS.Controls;
 using Xunit;
@@ -35,6 +37,27 @@ namespace Cyroto.Tests
             Assert.Equal("n", c.GetItemValue("NAME", out text));
             DataRow row = c.GetInputValues().Tables[0].Rows[0];
             Assert.Equal("01", row["CODE"]);
+        }
+
+        [Fact]
+        public void CellInputProgramShowsTheDesignerAndEndsWhenItIsClosed()
+        {
+            string bin = System.AppDomain.CurrentDomain.BaseDirectory;
+            System.Reflection.MethodInfo main = System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(bin, "CellInput.exe")).EntryPoint;
+            string shown = null;
+            // a program that shows nothing would run on: its loop is ended after a while
+            Timer stop = new Timer();
+            stop.Interval = 20000;
+            stop.Tick += delegate { stop.Stop(); Application.ExitThread(); };
+            stop.Start();
+            ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
+            {
+                if (f.GetType().FullName != "CellInput.CellDesigner") return;
+                shown = f.Name;
+                f.Close();
+            });
+            stop.Stop();
+            Assert.Equal("CellDesigner", shown);
         }
     }
 }

@@ -13,9 +13,8 @@ namespace CellInput
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // Run starts the message loop with no main form, so closing a window does not end the
-            // process.
-            Application.Run();
+            // The cell input designer is the main form; closing it ends the process.
+            Application.Run(new CellDesigner());
         }
     }
 }
