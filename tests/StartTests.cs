@@ -6,10 +6,14 @@
  * The login dialog works in Application.StartupPath (under the test runner, the runner's folder):
  * what it creates there (its folders, cfg\auth\auth.cfg) is removed after each licence test. The next
  * start after an update moves the downloaded files of DllCache, those in its subfolders too, into place.
+ * The older start shell (082) opens its login with no password filled in, and asks again when a login
+ * whose password is right cannot finish.
  */
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Cyroto.Client.StartAgent;
 using Cyroto.Common.ContextCache;
@@ -81,6 +85,60 @@ namespace Cyroto.Tests
             Assert.False(Cyroto.Services.Agent.LoginProcess("GCZL", "nobody", "", false, url));
             Assert.True(Cyroto.Services.Agent.LoginProcess("GCZL", "admin", "", false, url));
             Assert.Equal("admin", ClientLoginInfos.ClientLoginInfo.UserName);
+        }
+
+        [Fact]
+        public void OlderStartShellsLoginOpensWithNoPasswordFilledIn()
+        {
+            using (IS.VELVETO.StartApplication.LoginDialog dialog = new IS.VELVETO.StartApplication.LoginDialog())
+            {
+                Assert.Equal("", dialog.text_Pass.Text);
+            }
+        }
+
+        /// <summary>
+        /// 082 的登录：用户名密码正确但登录过程失败（用户没有角色）时提示并重新登录，而不显示空的主窗口
+        /// </summary>
+        [Fact]
+        public void OlderStartShellAsksAgainWhenTheLoginCannotFinish()
+        {
+            ClientLoginInfos.ClientLoginInfo.LocalStartPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
+            Assert.True(Cyroto.Services.Agent.LoginProcess("GCZL", "admin", "", false, Cyroto.ClientConfig.SetHttpUrl("GCZL")));
+            Cyroto.Client.DACClient.ExcuteCommand("insert into SYS_USERS (ID, USERNAME, TRUENAME, PASSWORD, CANDELETE, CANMODIFY, INVALIDDATE) values ('st-norole', 'norole', '无角色', '2jmj7l5rSw0yVb/vlWAYkK/YBwk=', 1, 1, '2099-12-31 00:00:00')");
+            List<string> users = new List<string> { "norole", "admin" };
+            try
+            {
+                using (IS.VELVETO.StartApplication.Start start = new IS.VELVETO.StartApplication.Start())
+                {
+                    bool result = false;
+                    List<string> shown = ReportTests.ClosingMessages(delegate
+                    {
+                        result = (bool)typeof(IS.VELVETO.StartApplication.Start).GetMethod("Login", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(start, null);
+                    }, delegate (Form form)
+                    {
+                        IS.VELVETO.StartApplication.LoginDialog dialog = form as IS.VELVETO.StartApplication.LoginDialog;
+                        if (dialog == null || dialog.Tag != null) return;
+                        dialog.Tag = "seen";
+                        if (users.Count == 0)
+                        {
+                            dialog.DialogResult = DialogResult.Cancel;
+                            return;
+                        }
+                        dialog.com_User.Text = users[0];
+                        dialog.text_Pass.Text = "";
+                        users.RemoveAt(0);
+                        dialog.DialogResult = DialogResult.OK;
+                    });
+                    Assert.True(result);
+                    Assert.Empty(users);
+                    Assert.Equal(new[] { "登录失败，请重新登录！" }, shown);
+                    Assert.Equal("admin", ClientLoginInfos.ClientLoginInfo.UserName);
+                }
+            }
+            finally
+            {
+                Cyroto.Client.DACClient.ExcuteCommand("delete from SYS_USERS where ID = 'st-norole'");
+            }
         }
 
         [Fact]

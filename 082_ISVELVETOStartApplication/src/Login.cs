@@ -196,7 +196,7 @@ namespace IS.VELVETO.StartApplication
             this.text_Pass.PasswordChar = '●';
             this.text_Pass.Size = new System.Drawing.Size(160, 21);
             this.text_Pass.TabIndex = 1;
-            this.text_Pass.Text = "developer";
+            this.text_Pass.Text = "";
             // 
             // com_User
             // 
@@ -205,7 +205,7 @@ namespace IS.VELVETO.StartApplication
             this.com_User.Name = "com_User";
             this.com_User.Size = new System.Drawing.Size(160, 21);
             this.com_User.TabIndex = 0;
-            this.com_User.Text = "developer";
+            this.com_User.Text = "";
             // 
             // button1
             // 
@@ -621,8 +621,11 @@ namespace IS.VELVETO.StartApplication
                     bool UserInfo = Cyroto.Services.Agent.CheckUser( AppKey, UserName, Password,false,Url);
                     if (UserInfo)
                     {
-                        this.Login(AppKey, UserName, Password,false, Url, new string[0]);
-                        break;
+                        if (this.Login(AppKey, UserName, Password,false, Url, new string[0]))
+                        {
+                            break;
+                        }
+                        Cyroto.Client.BizUI.FrameManager.ShowWarning("登录失败，请重新登录！");
                     }
                     else
                     {
