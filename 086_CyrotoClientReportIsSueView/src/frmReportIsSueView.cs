@@ -626,6 +626,7 @@ namespace Cyroto.Client.ReportIsSueView
         /// </sumPermary> 
         protected override void CopyDoc(Selection in_FromSel, Selection in_ToSel)
         {
+            CopyFailed = true;
             try
             {
                 // Reads the source category and all its descendants through the code prefix.
@@ -735,6 +736,7 @@ namespace Cyroto.Client.ReportIsSueView
                         }
                     }
                 }
+                CopyFailed = false;
             }
             catch (Exception ex)
             {
@@ -745,6 +747,7 @@ namespace Cyroto.Client.ReportIsSueView
         //'复制单据
         protected override void CopyRpt(Selection in_FromSel, Selection in_ToSel)
         {
+            CopyFailed = true;
             try
             {
                 string strID = Guid.NewGuid().ToString();
@@ -791,6 +794,7 @@ namespace Cyroto.Client.ReportIsSueView
                     MessageBox.Show("写数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
+                CopyFailed = false;
             }
             catch (Exception ex)
             {
