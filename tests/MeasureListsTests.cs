@@ -1,12 +1,12 @@
 /*
- * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 计量清单 and 清单计量
- * nodes through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list
- * rows, each with its code and once, and asks for a contract section when none is chosen; 变更计量 enters
- * measurements against a list item, each with its own code;
- * 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and 清单管理 files a bill on a contract
- * section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the contract tree no longer shows
- * as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes together, a space
- * typed in the second box taken out of that box; a space typed in a one-box code is taken out where it was typed.
+ * The lists and measurements of the metering module (051 CALVOZA) opened from the start page's 计量清单 and 清单计量 nodes
+ * through the module's launcher: 变更清单 files the ticked items of its dictionary as a contract section's list rows,
+ * each with its code and once, and asks for a contract section when none is chosen; 变更计量 enters measurements against
+ * a list item, each with its own code; 增补清单设置 files a cut typed into a bill and ended with Enter for that bill; and
+ * 清单管理 files a bill on a contract section under which 025's 添加构造物 has put structures (BIZ_PRG_PARTLIST), which the
+ * contract tree no longer shows as its children. 025's 添加指标类别 under a category with a 类型编号 files the code's two boxes
+ * together, a space typed in the second box taken out of that box; a space typed in a one-box code is taken out where
+ * it was typed.
  * 025's 进度管理 loads 计划明细 over an item whose progress is not yet sanctioned.
  * 025's 进度管理 checks a plan typed in 计划明细 against the total with what was done before its period only.
  * 025's chart dialog shows the start date at once when the first chart type listed is the one that takes it.

@@ -2,7 +2,8 @@
  * Copies of a stored report (027): the editor's 另存为 and the report library's 复制/粘贴 of a report and of
  * a folder file the copy's SYS_RPT row, and its workbook, which lies in longdata/ in local mode, goes with it,
  * so the copy opens with the layout of the seeded report 部门人数 (A1 部门). A cut folder stays where it was
- * when its copy fails or when it is pasted into itself. The tests run in the Server collection, on a copy of the template database in local-service mode.
+ * when its copy fails or when it is pasted into itself. The tests run in the Server collection, on a copy of
+ * the template database in local-service mode.
  */
 using System;
 using System.Collections.Generic;

@@ -4,9 +4,9 @@
  * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
  * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 工资报表 (061)
  * saves an amount typed into its bound sheet, keeps save hidden from the lead role in another open month, and
- * initialising a month takes out only that month's row of someone off the wage list; 单位部门信息 (031) and 工程项目 (018) add with every field empty
- * and with fields filled under a node; 报表列设计器 (061) saves names ended with Enter and refuses an empty name
- * changing nothing.
+ * initialising a month takes out only that month's row of someone off the wage list; 单位部门信息 (031) and
+ * 工程项目 (018) add with every field empty and with fields filled under a node; 报表列设计器 (061) saves names
+ * ended with Enter and refuses an empty name changing nothing.
  */
 using System;
 using System.Collections.Generic;
