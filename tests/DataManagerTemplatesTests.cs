@@ -2,7 +2,8 @@
  * 097's 资料管理 (opened from the 工程项目 menu) on a copy of the template database in local-service
  * mode: a template dropped on a division that is not the one chosen shows under the division it was
  * dropped on; 粘贴实例 copies an instance with its data and leaves the one copied; 模板上传 sends the
- * template with its sheet to the application server (the host of MessageServerTests).
+ * template with its sheet to the application server (the host of MessageServerTests); 更改试验类别
+ * gives an instance's records the trial types 01, 02 and 03 in turn.
  */
 using System;
 using System.Data;
@@ -109,6 +110,22 @@ namespace Cyroto.Tests
             Assert.Equal("01,02", string.Join(",", Rows("select PRJSORT from BIZ_CDR_PRJMODEUSE order by PRJSORT").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
             Assert.Equal("01,02", string.Join(",", Rows("select PRJSORT from BIZ_CDR_PRJDATA order by PRJSORT").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
             Assert.Equal("mu1", Rows("select SCPT from BIZ_CDR_PRJDATA where ID = 'd1'").Rows[0][0]);
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void TrialTypesOfAnInstancesRecordsTakeTurnsOneTwoThree()
+        {
+            UseLocalServer();
+            Project();
+            foreach (string id in new[] { "d2", "d3", "d4", "d5" })
+                Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, SCPT) VALUES ('" + id + "', '第一组', 'mu1')");
+            ControlBase screen = OpenDataManager();
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            tree.SelectedNode = Division(tree, "路基");
+            tree.SelectedNode = Child(Division(tree, "路基"), "压实度检验");
+            ReportTests.ClosingMessages(delegate { Call(screen, "Trytypes"); }, delegate(Form f) { if (f.Modal) f.Close(); });
+            Assert.Equal("01,02,03,01,02", string.Join(",", Rows("select TRYTYPE from BIZ_CDR_PRJDATA where SCPT = 'mu1' order by ID").Rows.Cast<DataRow>().Select(r => r[0].ToString())));
             screen.FindForm().Close();
         }
 

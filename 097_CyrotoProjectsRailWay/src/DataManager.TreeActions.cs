@@ -35,9 +35,8 @@ namespace Cyroto.Projects.RailWay
     {
         /// <summary>
         /// Sets the TRYTYPE of every data row under the selected template in a fixed rotation by
-        /// row index, then saves them all in one update. Index 0 gets "01" (0 % 3 == 0), 1 gets
-        /// "02" (1 % 5 == 1), 2 gets "03", 3 and 6 get "01", and 11 gets "02" (11 % 3 == 2, 11 % 5
-        /// == 1). The % 3 test is checked first, so it wins whenever both tests match.
+        /// row index, then saves them all in one update. Index 0 gets "01", 1 gets "02", 2 gets
+        /// "03", and the rotation starts again at 3.
         /// </summary>
         private void Trytypes()
         {
@@ -55,7 +54,7 @@ namespace Cyroto.Projects.RailWay
                 {
                     ds.Tables[0].Rows[i]["TRYTYPE"] = "01";
                 }
-                else if (i % 5 == 1)
+                else if (i % 3 == 1)
                 {
                     ds.Tables[0].Rows[i]["TRYTYPE"] = "02";
                 }
