@@ -1,13 +1,15 @@
 /*
  * The railway data manager (097) headless: the conversion of mined grid-column data from the
  * BIZ_CDR_OUTVIEWDATA table into each record's OUTVIEWDATA text, and the query dialog's
- * conditions for the data query and the statistics reports (on the local service over a copy of
- * the template database).
+ * conditions for the data query and the statistics reports, and the dialogs that file a new project,
+ * contract section or subordinate unit, which say so and stay open when the database rejects the
+ * row (on the local service over a copy of the template database).
  */
 using System;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
 using Cyroto.Projects.RailWay;
 using Cyroto.Projects.RailWay.Dialog;
@@ -45,6 +47,75 @@ namespace Cyroto.Tests
             Assert.True(have);
             Assert.Equal("K1+200", ds.Tables[0].Select("COLNAME = '桩号'")[0]["COLVALUE"]);
             Assert.Equal(2, ds.Tables[0].Rows.Count);
+        }
+
+        /// <summary>
+        /// The database rejects every new row of the table, as a failed insert does.
+        /// </summary>
+        private static void Reject(string table)
+        {
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new string[] {
+                "CREATE TRIGGER REJECT_" + table + " BEFORE INSERT ON " + table + " BEGIN SELECT RAISE(ABORT, 'rejected'); END" } });
+        }
+
+        [Fact]
+        public void NewProjectTheDatabaseRejectsSaysSoAndStaysOpen()
+        {
+            UseLocalServer();
+            Exec("insert into SYS_DICTIONARY (ID, CANANYLEVEL, CODE, CODECLASS, DESCRIPTION, LENGTH, QUICKINPUT) values ('g1', 0, '01', '00000095', '高速公路', '2', '01')");
+            Reject("BIZ_CDR_PRJITEM");
+            Agent.LoadCache();
+            using (FormCreatProJect create = new FormCreatProJect())
+            {
+                create.Show();
+                Application.DoEvents();
+                ((Control)Field(create, "txtPRJNAME")).Text = "京沪线";
+                ((Control)Field(create, "txtZhuangHao")).Text = "K0+000 ~ K6+999";
+                ((ComboBox)Field(create, "txtROADRANK")).SelectedIndex = 1;
+                ((Control)Field(create, "txtMILEAGE")).Text = "6";
+                ((Control)Field(create, "txtPLANINVEST")).Text = "100";
+                Assert.Equal(new[] { "新建工程失败!" }, ReportTests.ClosingMessages(delegate { Call(create, "btnSubmit_Click", null, EventArgs.Empty); }));
+                Assert.NotEqual(DialogResult.OK, create.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void NewContractSectionTheDatabaseRejectsSaysSoAndStaysOpen()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
+            Reject("BIZ_MSP_SUBSCT");
+            using (FormCompact compact = new FormCompact())
+            {
+                compact.ProCode = "0001";
+                compact.UnitCode = "01";
+                compact.Show();
+                Application.DoEvents();
+                ((Button)Field(compact, "btnNew")).PerformClick();
+                ((Control)Field(compact, "txtCTCTENGN")).Text = "二标";
+                Assert.Equal(new[] { "新建合同段失败" }, ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); }));
+                Assert.True(compact.Visible);
+                Assert.NotEqual(DialogResult.OK, compact.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void SubordinateUnitTheDatabaseRejectsSaysSoAndStaysOpen()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
+            Reject("BIZ_CDR_ORGINFO");
+            using (FormSubUnit unit = new FormSubUnit("1"))
+            {
+                unit.SubProCode = "0001";
+                unit.Show();
+                Application.DoEvents();
+                ((ComboBox)Field(unit, "cbUnit")).SelectedIndex = 1;
+                ((Control)Field(unit, "txtDEPNAME")).Text = "一分部";
+                Assert.Equal(new[] { "单位添加失败" }, ReportTests.ClosingMessages(delegate { Call(unit, "btnSubmit_Click", null, EventArgs.Empty); }));
+                Assert.True(unit.Visible);
+                Assert.NotEqual(DialogResult.OK, unit.DialogResult);
+            }
         }
 
         [Fact]

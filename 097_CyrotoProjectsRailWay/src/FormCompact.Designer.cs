@@ -156,8 +156,12 @@ namespace Cyroto.Projects.RailWay
                         }
                         finally
                         {
-                            this.DialogResult = DialogResult.OK;
-                            this.Close();
+                            // 新建失败时留在窗口中
+                            if (returnflag == 1)
+                            {
+                                this.DialogResult = DialogResult.OK;
+                                this.Close();
+                            }
                         }
 
                     }

@@ -193,12 +193,20 @@ namespace Cyroto.Projects.RailWay
                         MessageBox.Show("新建工程成功", "提示");
                     }
                 }
+                else
+                {
+                    Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("新建工程失败!");
+                }
             }
             catch { }
             finally 
             { 
-                // DialogResult ends as OK once the save has been attempted, whatever the count.
-                this.DialogResult = DialogResult.OK; 
+                // DialogResult ends as OK only when the one row was saved; otherwise the dialog
+                // stays open.
+                if (i == 1)
+                {
+                    this.DialogResult = DialogResult.OK;
+                }
             }
             #endregion
         }

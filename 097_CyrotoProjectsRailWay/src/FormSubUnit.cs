@@ -164,11 +164,13 @@ namespace Cyroto.Projects.RailWay
             string DEPZIZHI = txtDEPZIZHI.Text.Trim();
             string EXPLAIN = this.txtEXPLAIN.Text.Trim();
             // The reply is parsed as an integer and only 1 counts as success; any other integer
-            // leaves the fields as they are, and a null or non-numeric reply lands in the catch.
+            // shows the failure and leaves the fields as they are, and a null or non-numeric
+            // reply lands in the catch.
             Object o = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", SubProCode, DEPNEW, TYPE, DEPNAME, DEPCODE, DEPZIZHI, EXPLAIN);
+            int i = 0;
             try
             {
-                int i = Int32.Parse(o.ToString());
+                i = Int32.Parse(o.ToString());
                 if (i == 1)
                 {
                     DataBind();
@@ -177,6 +179,10 @@ namespace Cyroto.Projects.RailWay
                     this.txtDEPZIZHI.Text = "";
                     this.txtEXPLAIN.Text = "";
                     this.cbUnit.SelectedIndex = 0;
+                }
+                else
+                {
+                    Cyroto.Bases.ClassBases.MessageBoxs.ShowWarningMessage("单位添加失败");
                 }
             }
             catch
@@ -192,11 +198,13 @@ namespace Cyroto.Projects.RailWay
             }
             finally
             {
-                // The finally block runs on every path after the service call, so the dialog
-                // always closes with OK whatever the insert did; a caller cannot tell the outcome
-                // from DialogResult.
-                DialogResult = DialogResult.OK;
-                this.Close();
+                // Only a unit that was added closes the dialog with OK; after a failure it stays
+                // open.
+                if (i == 1)
+                {
+                    DialogResult = DialogResult.OK;
+                    this.Close();
+                }
             }
         }
 
