@@ -155,6 +155,18 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void MinByFieldMutFillsTheLowestRecordsDownTheColumn()
+        {
+            UseLocalServer();
+            SheetView sheet = SheetWith(new GetMinByFieldMut());
+            sheet.Cells[0, 0].Value = "01";
+            // 角色 01 的两个用户按用户名升序，首个进公式格，其余依次填到下面的格
+            sheet.Cells[0, 1].Formula = "GetMinByFieldMut(A1,\"SYS_USERS.USERROLE\",\"SYS_USERS.TRUENAME\",\"SYS_USERS\",\"SYS_USERS.USERNAME\",\"B1\",2)";
+            Assert.Equal("系统管理员", sheet.Cells[0, 1].Value);
+            Assert.Equal("DownLoader", sheet.Cells[1, 1].Value);
+        }
+
+        [Fact]
         public void GetSQLRunsWithAQueryAndOneReference()
         {
             UseLocalServer();

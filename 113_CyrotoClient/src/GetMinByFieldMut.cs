@@ -35,7 +35,7 @@ namespace Cyroto.Client
         {
             object obj = null;
             string parentTable = FindField.Substring(FindField.IndexOf(".") + 1);
-            string QueryString = sTableName.Trim() + ',' + parentTable.Trim();
+            string QueryString = sTableName.Trim() + "." + parentTable.Trim();
             try
             {
                 string sSQL = QueryString;
@@ -50,6 +50,7 @@ namespace Cyroto.Client
                 {
                     sSQL = sSQL + " Limit " + iRecordNum.ToString() + " ";
                 }
+                obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sSQL);
             }
             catch
             {
