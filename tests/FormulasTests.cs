@@ -368,6 +368,16 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void XDMSAverageOfAReadingThatIsNotANumberIsBlank()
+        {
+            SheetView sheet = SheetWith(new XDMSAverage());
+            sheet.Cells[0, 0].Value = "abc";
+            sheet.Cells[0, 1].Value = 0.1;
+            sheet.Cells[1, 0].Formula = "XDMSAverage(A1,B1,-2,1)";
+            Assert.Equal(DBNull.Value, sheet.Cells[1, 0].Value);
+        }
+
+        [Fact]
         public void SteelBarSizesOfADiameterThatIsNotANumberAreBlank()
         {
             SheetView sheet = SheetWith(new TensileNominalArea(), new TensileDistance());

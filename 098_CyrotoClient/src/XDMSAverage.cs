@@ -64,7 +64,7 @@ namespace Cyroto.Client
 				{
 					// This runs when the direct conversion throws: the argument is cast to
 					// CalcReference and the cell it points to is read. If the cast or the final
-					// conversion fails too, the empty catch leaves a at 0 and evaluation goes on.
+					// conversion fails too, the formula returns DBNull.
 					try
 					{
 						CalcReference cellA = (CalcReference)args[0];
@@ -78,7 +78,10 @@ namespace Cyroto.Client
 							return System.DBNull.Value;
 						a = Convert.ToDouble(cellA.GetValue(cellA.Row , cellA.Column).ToString().Trim());
 					}
-					catch{}
+					catch
+					{
+						return System.DBNull.Value;
+					}
 				}
 				
 				double b = 0;
@@ -104,7 +107,10 @@ namespace Cyroto.Client
 
 						b = Convert.ToDouble(cellB.GetValue(cellB.Row , cellB.Column).ToString().Trim());
 					}
-					catch{}
+					catch
+					{
+						return System.DBNull.Value;
+					}
 				}
 				
 				int intDecimalLength = 0;
