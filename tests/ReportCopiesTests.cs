@@ -1,9 +1,9 @@
 /*
  * Copies of a stored report (027): the editor's 另存为 and the report library's 复制/粘贴 of a report and of
  * a folder file the copy's SYS_RPT row, and its workbook, which lies in longdata/ in local mode, goes with it,
- * so the copy opens with the layout of the seeded report 部门人数 (A1 部门). A cut folder stays where it was
- * when its copy fails or when it is pasted into itself. The tests run in the Server collection, on a copy of
- * the template database in local-service mode.
+ * so the copy opens with the layout of the seeded report 部门人数 (A1 部门); an editor opened by its message files
+ * one copy for one 另存为. A cut folder stays where it was when its copy fails or when it is pasted into itself.
+ * The tests run in the Server collection, on a copy of the template database in local-service mode.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using Cyroto.Client;
 using Cyroto.Client.Report;
 using Cyroto.Common.ContextCache;
+using Cyroto.Interfaces;
 using Cyroto.Services;
 using Xunit;
 
@@ -39,6 +40,11 @@ namespace Cyroto.Tests
         {
             public Designer(string ID) : base(ID, 0) { }
             public void SaveAs() { ItemSaveAs_Click(mnuSaveAs, EventArgs.Empty); }
+        }
+
+        private class OpenedDesigner : frmReportEdit
+        {
+            public void SaveAs() { mnuSaveAs.PerformClick(); }
         }
 
         private static string FirstCell(string ID)
@@ -74,6 +80,35 @@ namespace Cyroto.Tests
             Assert.Empty(messages);
             DataTable copy = LocalServer.Rows("select ID from SYS_RPT where RPTCODE = 'R21'");
             Assert.Equal("部门", FirstCell(copy.Rows[0]["ID"].ToString()));
+        }
+
+        [Fact]
+        public void DesignerOpenedByItsMessageSavesOneCopy()
+        {
+            UseLocalServer();
+            OpenedDesigner design = new OpenedDesigner();
+            CyrotoMessage open = new CyrotoMessage();
+            open.TypeFlag = "@OPEN";
+            open.ID = DepCount;
+
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                design.InvokeMessage(open);
+                design.Show();
+                design.SaveAs();
+            }, delegate (Form dialog)
+            {
+                frmSaveAs saveAs = dialog as frmSaveAs;
+                if (saveAs == null) return;
+                saveAs.Code = "R22";
+                saveAs.Result = "部门人数副本";
+                saveAs.TypeCode = "01";
+                saveAs.DialogResult = DialogResult.OK;
+            });
+            design.FindForm().Close();
+
+            Assert.Empty(messages);
+            Assert.Equal(1, LocalServer.Rows("select ID from SYS_RPT where RPTCODE = 'R22'").Rows.Count);
         }
 
         private static List<string> Paste(Selection From, Selection To, bool Cut = false)

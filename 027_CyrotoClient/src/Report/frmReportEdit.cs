@@ -1767,31 +1767,43 @@ namespace Cyroto.Client.Report
 
         /// <summary>
         /// Wires menu handlers and builds the drop-down structure, then hides items by OpenType. It
-        /// runs from both constructors, and the paired remove-and-add for save and super action
-        /// keeps those two from firing twice.
+        /// runs from the parameterless constructor and again from Create when the open message
+        /// comes, so each handler is removed before it is added and fires once.
         /// </summary>
         protected virtual void InitMenu()
         {
+            mnuAction.Click -= ItemAction_Click;
             mnuAction.Click += ItemAction_Click;
+            mnuFormula.Click -= ItemFormula_Click;
             mnuFormula.Click += ItemFormula_Click;
+            mnuClearCellDefine.Click -= ItemClearCell_Click;
             mnuClearCellDefine.Click += ItemClearCell_Click;
+            mnuClearSheetDefine.Click -= ItemClearAll_Click;
             mnuClearSheetDefine.Click += ItemClearAll_Click;
+            mnuSetGlobCondition.Click -= ItemCondition_Click;
             mnuSetGlobCondition.Click += ItemCondition_Click;
+            mnuDelGlobCondition.Click -= ItemDelCondition_Click;
             mnuDelGlobCondition.Click += ItemDelCondition_Click;
 
             // Clicking the sort item itself opens the ORDER BY dialog only when OpenType is 0 at
             // the time this runs.
+            mnuSort.Click -= ItemSort_Click;
             if (OpenType == iEidt) mnuSort.Click += ItemSort_Click;
             mnuSort.DropDownItems.Add(mnuSortAsc);
             mnuSort.DropDownItems.Add(mnuSortDesc);
             mnuSort.DropDownItems.Add(mnuSortNormal);
 
 
+            mnuSortAsc.Click -= ItemAsc_Click_1;
             mnuSortAsc.Click += ItemAsc_Click_1;
+            mnuSortDesc.Click -= ItemDesc_Click_1;
             mnuSortDesc.Click += ItemDesc_Click_1;
+            mnuSortNormal.Click -= ItemNormal_Click;
             mnuSortNormal.Click += ItemNormal_Click;
 
+            mnuSetCondition.Click -= ItemACondition_Click;
             mnuSetCondition.Click += ItemACondition_Click;
+            mnuDelCondition.Click -= ItemDelACondition_Click;
             mnuDelCondition.Click += ItemDelACondition_Click;
 
             // Removing the handler before adding it guards against a double subscription if
@@ -1803,7 +1815,9 @@ namespace Cyroto.Client.Report
             mnuSuperAction.Click += tSuperAction_Click;
 
 
+            mnuSaveAs.Click -= ItemSaveAs_Click;
             mnuSaveAs.Click += ItemSaveAs_Click;
+            mnuClose.Click -= mnuClose_Click;
             mnuClose.Click += mnuClose_Click;
 
             mnuEdit.DropDownItems.Add(mnuAction);
@@ -1875,20 +1889,31 @@ namespace Cyroto.Client.Report
         {
             try
             {
+                tAction.Click -= ItemAction_Click;
                 tAction.Click += ItemAction_Click;
+                tFormula.Click -= ItemFormula_Click;
                 tFormula.Click += ItemFormula_Click;
+                tClearCellDefine.Click -= ItemClearCell_Click;
                 tClearCellDefine.Click += ItemClearCell_Click;
+                tClearSheetDefine.Click -= ItemClearAll_Click;
                 tClearSheetDefine.Click += ItemClearAll_Click;
+                tSetGlobCondition.Click -= ItemCondition_Click;
                 tSetGlobCondition.Click += ItemCondition_Click;
+                tDelGlobCondition.Click -= ItemDelCondition_Click;
                 tDelGlobCondition.Click += ItemDelCondition_Click;
 
                 // As in the menu, the sort dropdown's own click opens the ORDER BY dialog only
                 // when OpenType is 0.
+                tSort.Click -= ItemSort_Click;
                 if (OpenType == iEidt) tSort.Click += ItemSort_Click;
+                tSuperAction.Click -= tSuperAction_Click;
                 tSuperAction.Click += tSuperAction_Click;
 
+                tSortAsc.Click -= ItemAsc_Click_1;
                 tSortAsc.Click += ItemAsc_Click_1;
+                tSortDesc.Click -= ItemDesc_Click_1;
                 tSortDesc.Click += ItemDesc_Click_1;
+                tSortNormal.Click -= ItemNormal_Click;
                 tSortNormal.Click += ItemNormal_Click;
                 tSort.DropDownItems.Add(tSortAsc);
                 tSort.DropDownItems.Add(tSortDesc);
@@ -1902,14 +1927,18 @@ namespace Cyroto.Client.Report
                     tsi.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                     tsi.ToolTipText = tsi.Text;
                 }
+                tIsSue.Click -= tIsSue_Click;
                 tIsSue.Click += tIsSue_Click;
 
+                tSetCondition.Click -= ItemACondition_Click;
                 tSetCondition.Click += ItemACondition_Click;
+                tDelCondition.Click -= ItemDelACondition_Click;
                 tDelCondition.Click += ItemDelACondition_Click;
 
                 tSave.Click -= ItemSave_Click;
                 tSave.Click += ItemSave_Click;
 
+                tSaveAs.Click -= ItemSaveAs_Click;
                 tSaveAs.Click += ItemSaveAs_Click;
 
                 // Images are taken by position in imageList1, so reordering that list changes the
