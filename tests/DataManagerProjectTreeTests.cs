@@ -5,7 +5,8 @@
  * on a division is its template instance, whose data list opens (paged by SQLite's count); a division
  * dragged onto its sibling takes its place, in the tree and in the stored order, and dropped on itself
  * stays; renamed, it keeps its name when the name is cleared and stores an order changed alone; 017's 资源管理
- * (its start-page node) shows the same tree once and opens a template instance in TemplateHeiway.
+ * (its start-page node) shows the same tree once and opens a template instance in TemplateHeiway; a view
+ * column keeps its cell when 017's template editor is cancelled.
  */
 using System;
 using System.Collections.Generic;
@@ -231,6 +232,26 @@ namespace Cyroto.Tests
             Assert.IsType<Cyroto.Client.Doc.DataManage.TemplateHeiway>(view);
             view.Close();
             manager.Close();
+        }
+
+        [Fact]
+        public void ViewColumnKeepsItsCellWhenTheTemplateEditorIsCancelled()
+        {
+            UseLocalServer();
+            Project();
+            Cyroto.Client.Doc.DataManage.ViewDesignItemNew item = new Cyroto.Client.Doc.DataManage.ViewDesignItemNew();
+            item.ModeID = "m1";
+            item.SheetID = "h1";
+            item.CellXY.Text = "2,3,h1";
+
+            ReportTests.ClosingMessages(delegate { item.CellXY_ButtonClick(item.CellXY, null); }, delegate (Form f)
+            {
+                if (f is Cyroto.Client.Doc.DataManage.TemplateEditor)
+                    ((Cyroto.Client.Doc.DataManage.TemplateEditor)f).MyToolStrip.Items[1].PerformClick();
+            });
+
+            Assert.Equal("h1", item.SheetID);
+            Assert.Equal("2,3,h1", item.CellXY.Text);
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 /*
  * Lets a view column pick its template cell: the template editor opens modally for the item's
- * mode, and its active position becomes the column's cell reference.
+ * mode, and on OK its active position becomes the column's cell reference.
  */
 using IS.VELVETO.WinUI.DataExpress.Editors.Controls;
 using DataManager;
@@ -16,7 +16,12 @@ namespace Cyroto.Client.Doc.DataManage
             TemplateEditor editor = new TemplateEditor();
             editor.OpenTemplate(this.ModeID);
             editor.SetDialogToolBar();
-            editor.ShowDialog();
+            // Cancelling or closing the editor keeps the column's sheet and cell.
+            if (editor.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            {
+                editor.Dispose();
+                return;
+            }
 
             this.SheetID = editor.CurrentSheetID;
             // Stored as row,column,sheet, the same form the designer rebuilds when it loads saved
