@@ -10,6 +10,7 @@
  * 025's 进度管理 loads 计划明细 over an item whose progress is not yet sanctioned.
  * 025's 进度管理 checks a plan typed in 计划明细 against the total with what was done before its period only.
  * 025's chart dialog shows the start date at once when the first chart type listed is the one that takes it.
+ * 025's 进度管理 charts the quantities of the item chosen, not an item of the same code in another project.
  */
 using System;
 using System.Collections.Generic;
@@ -213,6 +214,47 @@ namespace Cyroto.Tests
             bool shown = ((DateTimePicker)Field(ask, "dateTimePicker_StartTime")).Visible;
             ask.Close();
             Assert.True(shown);
+        }
+
+        private class ChartedProgress : Cyroto.Projects.Clients.PRGManage
+        {
+            public string Charted;
+            protected override void LoadListSumChart(DateTime ExportDate, string NoCode, string Description) { Charted = NoCode + " " + Description; }
+        }
+
+        [Fact]
+        public void QuantityChartOfAnItemChartsTheItemOfItsOwnProject()
+        {
+            UseLocalServer();
+            Cyroto.Common.ContextCache.Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuteCommands", new object[] { new string[] {
+                "insert into BIZ_CDR_PRJSHEET (ID, MODE, DISPORDER) values ('34a977a0-ab3e-4c26-8ed4-8a9c3c51ef84', 'Chart1', '1')",
+                "insert into BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCAP) values ('p2', '0002', 'Road2', 1)",
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ, SCAP) values ('c2', '0002', 'Sect2', '0002', 1)",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, NOCODE, UNITNAME, OFPRJ, OFCONT, SCAP) values ('t2', '01', 'Tunnel2', 'N2', 'm', '0002', '0002', 1)",
+                "insert into BIZ_CDR_PRJITEM (ID, CODE, PRJNAME, SCAP) values ('p1', '0001', 'Road1', 1)",
+                "insert into BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ, SCAP) values ('c1', '0001', 'Sect1', '0001', 1)",
+                "insert into BIZ_PRG_PARTLIST (ID, CODE, DESCRIPTION, NOCODE, UNITNAME, OFPRJ, OFCONT, SCAP) values ('b1', '01', 'Bridge1', 'N1', 'm', '0001', '0001', 1)" } });
+            ChartedProgress screen = new ChartedProgress();
+            Form host = new Form();
+            host.Controls.Add(screen);
+            List<string> messages = ReportTests.ClosingMessages(delegate
+            {
+                host.Show();
+                Application.DoEvents();
+                TreeView tree = (TreeView)Field(screen, "TreeView_List");
+                tree.SelectedNode = Find(tree.Nodes, "Sect1");
+                tree.SelectedNode = Find(tree.Nodes, "Bridge1");
+                Call(screen, "ExportChart");
+            }, delegate (Form f)
+            {
+                if (!(f is Cyroto.Projects.Clients.ChartAsk)) return;
+                ((ComboBox)Field(f, "comboBox_ChartType")).SelectedValue = "34a977a0-ab3e-4c26-8ed4-8a9c3c51ef84";
+                f.DialogResult = DialogResult.OK;
+            });
+            host.Close();
+            Assert.Empty(messages);
+            Assert.Equal("N1 Bridge1", screen.Charted);
         }
 
         // 进度管理 → 计划明细 of structure Bridge1 (total 100) under a plan of this week, with the progress rows given

@@ -478,9 +478,10 @@ namespace Cyroto.Projects.Clients
 					return ;
 				}
 				
-				// Reads the selected item by code. Column 0 of the result is UNITNAME.
-				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "'";
-				DataTable ptblTemp = Cyroto.Client.DACClient.GetDataTable(tempSql);
+				// Reads the selected item by code within the selected project and contract, where
+				// codes repeat across them. Column 0 of the result is UNITNAME.
+				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "' AND OFPRJ = @p0 AND OFCONT = @p1";
+				DataTable ptblTemp = ((DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{tempSql,new object[]{prj,pct}})).Tables[0];
 				// When no row has this code, the method returns without any message.
 				if(ptblTemp.Rows.Count == 0)
 				{
@@ -512,8 +513,8 @@ namespace Cyroto.Projects.Clients
 				}
 				
 				// Same lookup and checks as the previous branch.
-				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "'";
-				DataTable ptblTemp = Cyroto.Client.DACClient.GetDataTable(tempSql);
+				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "' AND OFPRJ = @p0 AND OFCONT = @p1";
+				DataTable ptblTemp = ((DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{tempSql,new object[]{prj,pct}})).Tables[0];
 				if(ptblTemp.Rows.Count == 0)
 				{
 					return ;
@@ -540,8 +541,8 @@ namespace Cyroto.Projects.Clients
 				}				
 				// Same lookup and checks again; NOCODE is read here, but the loader call below
 				// does not use it.
-				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "'";
-				DataTable ptblTemp = Cyroto.Client.DACClient.GetDataTable(tempSql);
+				string tempSql = "select UNITNAME,NOCODE,DESCRIPTION from BIZ_PRG_PARTLIST where CODE = '" + EscapeSql(EndPlst) + "' AND OFPRJ = @p0 AND OFCONT = @p1";
+				DataTable ptblTemp = ((DataSet)Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll","GetDataSet",new object[]{tempSql,new object[]{prj,pct}})).Tables[0];
 				if(ptblTemp.Rows.Count == 0)
 				{
 					return ;
