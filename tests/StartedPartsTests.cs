@@ -7,6 +7,7 @@
  * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
  * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
  * narrows the list (an empty one lists all), and a template double-clicked in its tree lists its records;
+ * 116's program shows 试验数据's screen and ends when it is closed;
  * and a pay base filed in 061's 薪资基础数据 is the row 067's 薪资管理 lists under the person.
  */
 using System;
@@ -455,6 +456,27 @@ namespace Cyroto.Tests
             {
                 screen.Dispose();
             }
+        }
+
+        [Fact]
+        public void TestDataProgramShowsItsScreenAndEndsWhenItIsClosed()
+        {
+            UseLocalServer();
+            MethodInfo main = typeof(DataManager.DataManageBasic).Assembly.EntryPoint;
+            string shown = null;
+            // a program that shows nothing would run on: its loop is ended after a while
+            Timer stop = new Timer();
+            stop.Interval = 20000;
+            stop.Tick += delegate { stop.Stop(); Application.ExitThread(); };
+            stop.Start();
+            ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
+            {
+                if (!(f is DataManager.DataManageBasic)) return;
+                shown = f.Text;
+                f.Close();
+            });
+            stop.Stop();
+            Assert.Equal("新建试验", shown);
         }
 
         [Fact]

@@ -4,8 +4,7 @@ using System.Windows.Forms;
 namespace DataManager
 {
     /// <summary>
-    /// Starts a message loop with no main form, so nothing shows and the loop runs until
-    /// Application.Exit is called.
+    /// Runs the test-data manager (试验数据) as the main form; closing it ends the process.
     /// </summary>
     static class Program
     {
@@ -17,7 +16,7 @@ namespace DataManager
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run();
+            Application.Run(new DataManageBasic());
         }
     }
 }
