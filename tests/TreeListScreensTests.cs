@@ -2,10 +2,11 @@
  * The list screens that derive from the tree list window (119) on the local service over a copy of
  * the template database: the table relation (121) and staff (129) screens add their own toolbar
  * buttons, and the formula (047) and default value (122) dictionaries are built on their tables, with
- * the cached dictionary tables empty; the lists' cell editor (119's GridEditor) checks a cell when it
- * is left.
+ * the cached dictionary tables empty; a row deleted from the menu of a right click on the list is
+ * gone from its table; the lists' cell editor (119's GridEditor) checks a cell when it is left.
  */
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
@@ -79,6 +80,34 @@ namespace Cyroto.Tests
             Assert.Equal("SYS_COLDFT", form.TableName);
             Assert.Equal("默认值字典", form.Text);
             form.Dispose();
+        }
+
+        /// <summary>
+        /// 合同签订's list (037 on the tree list window): 删除员工基本信息 of the menu a row's right click opens,
+        /// answered 是
+        /// </summary>
+        [Fact]
+        public void RowDeletedFromTheGridMenuIsGoneFromTheTable()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE, CONTNUM) VALUES ('b7c70000-0000-4000-8000-000000000031', '0101', 'HT01', 'N1')");
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz("8e726bfb-07f1-44b2-b768-ce1e93976bf7"); screen.Show(); });
+            try
+            {
+                screen.LoadAll();
+                Application.DoEvents();
+                screen.ClickRowIndex = 0;
+                screen.ClickedGuid = Convert.ToString(screen.GetListData().Rows[0]["ID"]);
+                List<string> messages = ReportTests.ClosingMessages(delegate { screen.Item3ToolStripMenuItem.PerformClick(); }, null, delegate { return DialogResult.Yes; });
+
+                Assert.Equal(new[] { "确定要删除该行数据么", "删除成功!" }, messages.ToArray());
+                Assert.Equal(0, Rows("select ID from BIZ_PSN_CONTSIGN where ID = 'b7c70000-0000-4000-8000-000000000031'").Rows.Count);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
         }
 
         /// <summary>

@@ -369,6 +369,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             this.Item3ToolStripMenuItem.Name = "Item3ToolStripMenuItem";
             this.Item3ToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
             this.Item3ToolStripMenuItem.Text = "删除员工基本信息";
+            this.Item3ToolStripMenuItem.Click += new System.EventHandler(this.Item3ToolStripMenuItem_Click);
             // 
             // contextMenuStrip1
             // 
