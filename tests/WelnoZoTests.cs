@@ -1,8 +1,9 @@
 /*
  * The railway project manager (125, WelnoZo): the property panels of the project tree show the
  * record of the node they are given (the project panel writes the chainage as K…+… with the range
- * and the length), a unit picker finds a combo item by code, and a person dialog files the new
- * person under the nearest unit above the selected node; the unit maintenance screen deletes a listed unit
+ * and the length, and keeps the stored chainage when one is typed without its K), a unit picker finds
+ * a combo item by code, and a person dialog files the new person under the nearest unit above the
+ * selected node; the unit maintenance screen deletes a listed unit
  * without an error while no tree node is selected. Run on a copy of the template database,
  * with the columns the panels read added to the railway tables.
  */
@@ -73,6 +74,19 @@ namespace Cyroto.Tests
             Assert.Equal("K7+000", panel.Controls["txtBegin_Show"].Text);
             Assert.Equal("K9+050", panel.Controls["txtEnd_Show"].Text);
             Assert.Equal("2.05", panel.Controls["txtTotalWay"].Text);
+        }
+
+        [Fact]
+        public void ProjectPanelKeepsTheStoredChainageWhenItIsTypedWithoutItsK()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_RWY_PROJECT (ID, CODE, GCMC, KSZH, JSZH) VALUES ('P3', '03', '三标', '12.5', '15.2')");
+
+            ctlProperty_JSXM panel = new ctlProperty_JSXM();
+            panel.RelationNode = Node("P3", "@PRJ", "三标");
+            panel.Controls["txtBegin_Show"].Text = "12+800";
+
+            Assert.Equal("12.5", Convert.ToString(Rows("select KSZH from BIZ_RWY_PROJECT where ID = 'P3'").Rows[0][0]));
         }
 
         [Fact]

@@ -2,9 +2,9 @@
  * Edits one BIZ_RWY_PROJECT record. The constructor fills the railway grade list from
  * BIZ_RWY_PROJECTTYPE. Chainage is stored as decimal kilometres in the hidden boxes txtBegin and
  * txtEnd. It is edited in the visible K…+… boxes txtBegin_Show and txtEnd_Show. ShowValue formats
- * the stored values into the visible boxes. Each change to a visible box parses both boxes with
- * GetCode, writes the edited value back to its hidden box, saves it through UpdateValue, and
- * refreshes the range text and the total length.
+ * the stored values into the visible boxes. Each change to a visible box that leaves it empty or
+ * in the K…+… form parses both boxes with GetCode, writes the edited value back to its hidden box,
+ * saves it through UpdateValue, and refreshes the range text and the total length.
  */
 using System;
 using System.ComponentModel;
@@ -224,6 +224,9 @@ namespace WelnoZo.Controls
             try
             {
                 TextBoxEx tbe = ((TextBoxEx)sender);
+                // Text that is neither empty nor K…+… is still being typed or mistyped: it is
+                // not written back, so the stored chainage is kept.
+                if (tbe.Text.Length > 0 && (tbe.Text.IndexOf("K") != 0 || tbe.Text.IndexOf("+") < 0)) return;
 
                 double CodePre1 = 0;
                 double CodeExt1 = 0;
