@@ -171,19 +171,23 @@ namespace Cyroto.Client.ItemManager.Gather
 		{
 			try
 			{
-				// The delete is a separate call from the later insert batch, so if reading the
-				// source fails or throws, the summary table is left empty.
-				Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "PayOutStruct", "delete from BIZ_PRJ_ALLWORKLIST ");
+				// The delete goes first in the insert batch, which runs in one transaction, so if
+				// reading the source fails or throws, the summary table keeps its rows.
 				DataTable dt_Original = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", "select * from BIZ_PRJ_ALLWORK") as DataTable;
-				// With no source rows the method returns after the delete, leaving the summary
-				// table empty.
+				// With no source rows the summary table is emptied and the method returns; a
+				// failed read (null) leaves it as it was.
 				if ( dt_Original == null || dt_Original.Rows.Count == 0 )
 				{
+					if ( dt_Original != null )
+					{
+						Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "PayOutStruct", "delete from BIZ_PRJ_ALLWORKLIST ");
+					}
 					MessageBox.Show("无原始数据！","提示",MessageBoxButtons.OK,MessageBoxIcon.Stop);
 					return;
 				}
-				// Holds one insert statement per source row, at the same index as that row.
-				string[] strArr=new string[dt_Original.Rows.Count];
+				// Holds the delete, then one insert statement per source row, at the index after that row.
+				string[] strArr=new string[dt_Original.Rows.Count+1];
+				strArr[0]="delete from BIZ_PRJ_ALLWORKLIST ";
 				for ( int i =0 ; i < dt_Original.Rows.Count ; i++ )
 				{
 					string GUID="";
@@ -218,8 +222,8 @@ namespace Cyroto.Client.ItemManager.Gather
 					WORKTYPE=dt_Original.Rows[i]["WORKTYPE"].ToString();
 					LISTDEP=dt_Original.Rows[i]["LISTDEP"].ToString();
 					// Convert.ToInt32 on the string form throws for an empty (DBNull) or
-					// non-integer value; the catch below then ends the whole rebuild with no
-					// inserts sent.
+					// non-integer value; the catch below then ends the whole rebuild with nothing
+					// sent, so the summary table keeps its rows.
 					LISTAMOUNT=Convert.ToInt32(dt_Original.Rows[i]["LISTAMOUNT"].ToString());
 					CONTROLAMOUNT=Convert.ToInt32(dt_Original.Rows[i]["CONTROLAMOUNT"].ToString());
 					MONTHFINISH=Convert.ToInt32(dt_Original.Rows[i]["MONTHFINISH"].ToString());
@@ -249,7 +253,7 @@ namespace Cyroto.Client.ItemManager.Gather
 					string sql="insert into BIZ_PRJ_ALLWORKLIST(ID,OFDEP,LISTCODE,LISTNAME,WORKTYPE,LISTDEP,LISTAMOUNT,CONTROLAMOUNT,MONTHFINISH,ALLFINISH,FILENUM,FILENAME,DATAFORMAT,CONTENT,ORGANIZEDEP,ORGANIZER,ASSESSORDEP,ASSESSOR,APPROVEDEP,APPROVED,DEPOSITDEP,DEPOSIT,OTHER) values ( '"+
 						GUID+"','"+SqlText(OFDEP)+"','"+SqlText(LISTCODE)+"','"+SqlText(LISTNAME)+"','"+SqlText(WORKTYPE)+"','"+SqlText(LISTDEP)+"',"+LISTAMOUNT+","+CONTROLAMOUNT+","+MONTHFINISH+","+ALLFINISH+",'"+SqlText(FILENUM)+"','"+SqlText(FILENAME)+"','"+SqlText(DATAFORMAT)+"','"+
 						SqlText(CONTENT)+"','"+SqlText(ORGANIZEDEP)+"','"+SqlText(ORGANIZER)+"','"+SqlText(ASSESSORDEP)+"','"+SqlText(ASSESSOR)+"','"+SqlText(APPROVEDEP)+"','"+SqlText(APPROVED)+"','"+SqlText(DEPOSITDEP)+"','"+SqlText(DEPOSIT)+"','"+SqlText(OTHER)+"')";
-						strArr[i]=sql;
+						strArr[i+1]=sql;
 				}
 				//这种方式在oracle也可以
 				object o = Cyroto.Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "ExcuSqlStruct", (object)strArr);
