@@ -4,7 +4,7 @@
  * UnitNum must be set before InitializeComponent, which reads it to size the form and to create
  * group boxes 2 to N whose controls have names ending in that index. The submit and
  * new-organisation handlers find those controls by name through Controls.Find, so the names must
- * stay in step. Submitting always ends by raising Closeing and closing with OK.
+ * stay in step. A submit that runs through ends by raising Closeing and closing with OK.
  */
 using Cyroto.Client.BizUI;
 using System;
@@ -296,8 +296,9 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
         #region 基于焦点的确定
         private void btnSubmit_Click(object sender, EventArgs e)
         {
-            // The empty catch swallows any error, such as a null SelectedValue on an unbound combo
-            // box, and the finally still raises Closeing, sets OK and closes.
+            // Any error, such as a null SelectedValue on an unbound combo box, shows its message and
+            // leaves the dialog open; only a submit that runs through raises Closeing, sets OK and closes.
+            bool saved = false;
             try
             {
                 ComboBox[] cbJianLiUnit = new ComboBox[UnitNum];
@@ -308,8 +309,7 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                     try
                     {
                         // Find searches inside the group boxes; when a name is missing, indexing
-                        // [0] throws, the warning shows, and the return still runs the outer
-                        // finally.
+                        // [0] throws, the warning shows, and the return leaves the dialog open.
                         cbJianLiUnit[i - 1] = (ComboBox)this.Controls.Find("cbJianLiUnit" + i, true)[0];
                         cbListShiGongUnit[i - 1] = (CheckedListBox)this.Controls.Find("cbListShiGongUnit" + i, true)[0];
                     }
@@ -351,14 +351,19 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                
                     try
                     {
-                        // A reply of 1 resets this group, and any other number leaves it as it is;
-                        // a null or non-numeric reply shows the warning, resets the group and goes
-                        // on to the next one.
+                        // A reply of 1 resets this group, and any other number shows the warning and
+                        // leaves it as it is; a null or non-numeric reply shows the warning, resets
+                        // the group and goes on to the next one.
                         int temp = int.Parse(obj.ToString());
                         if (temp == 1)
                         {
                             cbJianLiUnit[i].SelectedIndex = 0;
                             cbListShiGongUnit[i].ClearSelected();
+                        }
+                        else
+                        {
+                            FrameManager.ShowWarning("单位关系添加添加失败");
+                            allSaved = false;
                         }
                     }
                     catch
@@ -375,16 +380,21 @@ namespace Cyroto.Client.DOC.DanJaltaNiaHu
                 {
                     FrameManager.ShowInformation("单位关系添加成功");
                 }
+                saved = true;
             }
 
-            catch
+            catch (Exception ex)
             {
+                FrameManager.ShowWarning(ex.Message);
             }
             finally
             {
-                this.OnCloseinging();
-                this.DialogResult = DialogResult.OK;
-                this.Close();
+                if (saved)
+                {
+                    this.OnCloseinging();
+                    this.DialogResult = DialogResult.OK;
+                    this.Close();
+                }
             }
 
         }
