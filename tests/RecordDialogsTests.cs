@@ -4,8 +4,9 @@
  * in; 人员信息 (115) adds through FrmInsertOrUpdate with fields left blank and edits; 列表录入设计器 (096)
  * saves every column double-clicked into a new list; 列表数据 (060) adds rows after a query that
  * failed; 表关系 (121) takes Tab out of an edited cell; 默认值字典 (122) adds rows with the grid's +
- * before any tree node is chosen; 全局变量 (042) saves each row typed once. The dictionary rows a
- * dialog reads (a picture column, a GUID column) and the tree rows are added in each test.
+ * before any tree node is chosen; 全局变量 (042) saves each row typed once; a sheet renamed to its own
+ * name saves with no duplicate warning. The dictionary rows a dialog reads (a picture column, a GUID
+ * column) and the tree rows are added in each test.
  */
 using System;
 using System.Collections.Generic;
@@ -389,6 +390,36 @@ namespace Cyroto.Tests
             finally
             {
                 dialog.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SheetRenameKeepingItsOwnNameSavesWithoutTheDuplicateWarning()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE) VALUES ('S1', '01', '甲')");
+            using (DlgSaveBasic dialog = new DlgSaveBasic())
+            {
+                dialog.IsRunDialog = true;
+                dialog.TableName = "BIZ_CDR_PRJSHEET";
+                dialog.DisplayColumns = new System.Collections.Specialized.StringCollection();
+                dialog.DisplayColumns.Add("Mode");
+                dialog.NotCopyColumns.Add("Mode", "表单名称");
+                dialog.SaveOrderByID = "S1";
+                DataTable values = new DataTable();
+                values.Columns.Add("ColName");
+                values.Columns.Add("DislayText");
+                values.Columns.Add("Value");
+                values.Rows.Add("Mode", "甲", "甲");
+                DialogResult result = DialogResult.None;
+                List<string> shown = ReportTests.ClosingMessages(delegate { result = dialog.ShowDialogEx(values); }, delegate (Form f)
+                {
+                    if (f != dialog || MessageShown()) return;
+                    Press(dialog, dialog.Tag == null ? "确定" : "取消");
+                    dialog.Tag = 1;
+                });
+                Assert.Empty(shown);
+                Assert.Equal(DialogResult.OK, result);
             }
         }
     }

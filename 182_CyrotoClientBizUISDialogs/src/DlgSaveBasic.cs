@@ -1134,11 +1134,11 @@ namespace Cyroto.Client.BizUIS.Dialogs
                         {
                             //去数据库查找id
                             string sql = "select id from " + this.TableName + " where " + colName + " = '" + val.ToString().Replace("'", "''") + "'";
-                            // Any non-null scalar means a row with the same value already exists
-                            // in TableName. The value's quotes were doubled first, so a'b is
-                            // searched as a''b.
+                            // Any non-null scalar other than the record being updated means a row
+                            // with the same value already exists in TableName. The value's quotes
+                            // were doubled first, so a'b is searched as a''b.
                             object objResult = DACClient.ExcuteScalar(sql);
-                            if (objResult != null)
+                            if (objResult != null && objResult.ToString() != this._saveOrderByID)
                             {
                                 MessageBox.Show("请重新填写\"" + colDesc + "\"的值，该值已经存在！", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return false;
