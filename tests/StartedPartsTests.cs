@@ -7,7 +7,7 @@
  * template whose class is 052's Templet signs its data and takes the signature off again, and one whose
  * class is 116's TempletSuperAction fills its sheet from its super action (输出); 试验数据's query dialog
  * narrows the list (an empty one lists all), and a template double-clicked in its tree lists its records;
- * 116's program shows 试验数据's screen and ends when it is closed;
+ * 116's program logs in, shows 试验数据's screen and ends when it is closed;
  * and a pay base filed in 061's 薪资基础数据 is the row 067's 薪资管理 lists under the person.
  */
 using System;
@@ -471,6 +471,13 @@ namespace Cyroto.Tests
             stop.Start();
             ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
             {
+                Cyroto.Client.StartAgent.LoginDialog login = f as Cyroto.Client.StartAgent.LoginDialog;
+                if (login != null && login.Tag == null)
+                {
+                    login.Tag = 1;
+                    login.com_User.Text = "admin";
+                    login.BeginInvoke((MethodInvoker)delegate { Call(login, "button_OK_Click", null, EventArgs.Empty); });
+                }
                 if (!(f is DataManager.DataManageBasic)) return;
                 shown = f.Text;
                 f.Close();

@@ -4,7 +4,8 @@ using System.Windows.Forms;
 namespace DataManager
 {
     /// <summary>
-    /// Runs the test-data manager (试验数据) as the main form; closing it ends the process.
+    /// After the start program's licence check and login, runs the test-data manager (试验数据) as the main
+    /// form; closing it ends the process.
     /// </summary>
     static class Program
     {
@@ -16,6 +17,11 @@ namespace DataManager
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            //先经启动程序的授权检查和登录
+            if (!Cyroto.Client.StartAgent.LoginDialog.LoginAlone())
+            {
+                return;
+            }
             Application.Run(new DataManageBasic());
         }
     }
