@@ -156,7 +156,7 @@ namespace Cyroto.Projects.RailWay
                         }
                         finally
                         {
-                            // 新建失败时留在窗口中
+                            //新建失败时留在窗口中
                             if (returnflag == 1)
                             {
                                 this.DialogResult = DialogResult.OK;
