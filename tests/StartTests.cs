@@ -7,7 +7,7 @@
  * what it creates there (its folders, cfg\auth\auth.cfg) is removed after each licence test. The next
  * start after an update moves the downloaded files of DllCache, those in its subfolders too, into place.
  * The older start shell (082) opens its login with no password filled in, and asks again when a login
- * whose password is right cannot finish.
+ * whose password is right cannot finish. Backup settings with no file count keep the backups already made.
  */
 using System;
 using System.Collections.Generic;
@@ -215,6 +215,35 @@ namespace Cyroto.Tests
                 }
                 File.Delete(Path.Combine(Application.StartupPath, "update_finished.txt"));
                 Assert.Equal("new", File.ReadAllText(Path.Combine(Path.Combine(Application.StartupPath, "upddocs"), "note.txt")));
+            });
+        }
+
+        /// <summary>
+        /// 备份设置中没有保留份数（FileDeal）时按默认的 12 份保留，已有的备份文件不被删除
+        /// </summary>
+        [Fact]
+        public void BackupSettingWithoutFileCountKeepsOlderBackups()
+        {
+            WithAuthFile(delegate
+            {
+                using (LoginDialog dialog = new LoginDialog())
+                {
+                    string dir = Path.Combine(Application.StartupPath, "backtest");
+                    string old = Path.Combine(dir, "20000101.YBK");
+                    string setting = Path.Combine(Application.StartupPath, "BackSettingInfo.xml");
+                    Directory.CreateDirectory(dir);
+                    File.WriteAllText(old, "");
+                    File.WriteAllText(setting, "<SysBackUpSet><AutoBackup IsAuto=\"False\"><BackUpStyle BackHourTime=\"1\" IsDay=\"True\" FilePath=\"" + dir + "\" /></AutoBackup></SysBackUpSet>");
+                    try
+                    {
+                        typeof(LoginDialog).GetMethod("LoadBackSetting", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null);
+                    }
+                    finally
+                    {
+                        File.Delete(setting);
+                    }
+                    Assert.True(File.Exists(old));
+                }
             });
         }
     }

@@ -726,13 +726,17 @@ namespace Cyroto.Client.StartAgent
                     throw new ArgumentException("LoadFromXml.InvalidXmlFormat");
 
                 BackHourTime = 1;//默认备份时间
-                int.TryParse(xmlIn.GetAttribute("BackHourTime"), out BackHourTime);
+                int hour;
+                if (int.TryParse(xmlIn.GetAttribute("BackHourTime"), out hour))
+                    BackHourTime = hour;
 
 
                 bool IsDay = Convert.ToBoolean(xmlIn.GetAttribute("IsDay"));
 
                 FileDeal = 12;
-                int.TryParse(xmlIn.GetAttribute("FileDeal"), out FileDeal);
+                int deal;
+                if (int.TryParse(xmlIn.GetAttribute("FileDeal"), out deal))
+                    FileDeal = deal;
                 BackFilePath = xmlIn.GetAttribute("FilePath");
             }
             xmlIn.Close();
