@@ -133,6 +133,25 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void TemplatesPlaceholderTabIsFilledWhenItBecomesActive()
+        {
+            UseLocalServer();
+            foreach (string id in new[] { "s1", "s2" })
+            {
+                CellControl form = new CellControl();
+                form.CellActiveSheet.Cells[0, 1].Value = id;
+                cellUtility.AddSheetTagItem(form.CellActiveSheet, 1, 1, "@DataZone", "1");
+                Sql("insert into BIZ_CDR_PRJSHEET (ID, CODE, MODE) values ('" + id + "', '" + id + "', '" + id + "')");
+                Agent.CallService("Cyroto.BO.BOBase.dll", "SaveDataToBlobColumn", "BIZ_CDR_PRJSHEET", "ID", id, "EXPRESSION", 0, form.CellData);
+            }
+            Sql("insert into BIZ_CDR_PRJMODE (ID, CODE, MODE, SHEETID) values ('m1', 'M1', '压实度模板', 's1|s2')");
+            MultiTempletBasicForm designer = new MultiTempletBasicForm();
+            designer.OpenTemplate("m1");
+            designer.Cell.Cell.ActiveSheetIndex = 1;
+            Assert.Equal("s2", designer.Cell.Cell.Sheets[1].Cells[0, 1].Value);
+        }
+
+        [Fact]
         public void CrossFormulasAreKeptPerSheetAndCell()
         {
             XmlDocument doc = new XmlDocument();

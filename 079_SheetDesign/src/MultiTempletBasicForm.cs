@@ -1621,13 +1621,18 @@ namespace SheetDesign
         protected virtual void Cell_ActiveSheetChanged(object sender, EventArgs e)
         {
             
-            if (cellUtility.GetSheeTagItems(Cell.Cell.ActiveSheet).Length > 0) return;
+            // Like OpenSheet, only a placeholder (its @SheetID alone) is loaded.
+            if (cellUtility.GetSheeTagItems(Cell.Cell.ActiveSheet).Length > 1) return;
             int i = Cell.Cell.ActiveSheetIndex;
-            if (i == -1) return;
+            if (i == -1 || dtSheetNames == null) return;
             // The Select finds the positional row again by its own ID, so the first row with that
             // ID is used.
             DataRow[] drs = dtSheetNames.Select("ID ='" + dtSheetNames.Rows[Cell.Cell.ActiveSheetIndex]["ID"].ToString() + "'");
+            // Detached while the active tab is replaced, so that a form without a data area is
+            // not loaded over and over.
+            Cell.Cell.ActiveSheetChanged -= new EventHandler(Cell_ActiveSheetChanged);
             addSheetToTemplet(Cell, i, drs[0]["ID"].ToString(), drs[0]["MODE"].ToString());
+            Cell.Cell.ActiveSheetChanged += new EventHandler(Cell_ActiveSheetChanged);
             SetFormula(Cell.Cell.ActiveSheet, cureentID, ref xmlDoc);
         }
 
