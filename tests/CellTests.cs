@@ -152,6 +152,19 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void BindingAColumnKeepsTheSheetsOwnBindings()
+        {
+            SingleSheetBasicForm editor = new SingleSheetBasicForm();
+            editor.Cell = new CellControl();
+            SheetView sheet = editor.Cell.CellActiveSheet;
+            cellUtility.AddSheetTagItem(sheet, 0, 0, "@TBLCOL", "T.A");
+            sheet.SetActiveCell(1, 1);
+            editor.BindCell(new Selection { Value3 = "T", Value = "B", Value4 = "表", Description = "乙" });
+            Assert.Equal("T.A", cellUtility.GetSheetTagItemContent(sheet, 0, 0, "@TBLCOL"));
+            Assert.Equal("T.B", cellUtility.GetSheetTagItemContent(sheet, 1, 1, "@TBLCOL"));
+        }
+
+        [Fact]
         public void CrossFormulasAreKeptPerSheetAndCell()
         {
             XmlDocument doc = new XmlDocument();

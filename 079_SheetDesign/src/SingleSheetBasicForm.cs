@@ -421,10 +421,11 @@ namespace SheetDesign
 			int col = Cell.CellActiveSheet.ActiveColumnIndex;
 			TagerStruct tageStruct = new TagerStruct(row,col,"@TBLCOL",selection.Value3+"."+selection.Value);
 			TagerStruct tageStruct1 = new TagerStruct(row,col,"@TBLCOLDESC",selection.Value4+"."+selection.Description);
+			this.sheetTages = Cyroto.Client.BizUIS.cellUtility.GetSheetTag(this.Cell.CellActiveSheet);
 			this.sheetTages.SetTager( tageStruct );
 			this.sheetTages.SetTager( tageStruct1 );
-			// Serialize writes every tag held so far, so after this call the sheet Tag carries all
-			// bindings made on this form, not just the newest one.
+			// The tags start from those the active sheet already carries, so after this call the
+			// sheet Tag keeps its stored bindings and adds the newest one.
 			string tagerStr = this.sheetTages.Serialize();
 			this.Cell.CellActiveSheet.Tag = tagerStr;
 			
