@@ -10,8 +10,8 @@
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
  * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
  * its line and its 增加单据记录 files a new order; 主从报表运行, its navigation tree chosen in 主从报表设计, fills the report
- * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template; a 列表's header field of
- * its band table leaves the band its own field. A command's add action
+ * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template, the order's customer
+ * below them; a 列表's header field of its band table leaves the band its own field. A command's add action
  * and the auto number of the row it adds are filed; a condition row of the filter goes by its own delete button.
  * A bill that 主从录入表设计 or 主从报表设计 refuses to open keeps its stored layout when 保存 follows.
  * Runs in the Server collection, on a copy of the template database in local-service mode.
@@ -683,7 +683,7 @@ namespace Cyroto.Tests
             Sql("insert into SYS_TREEITEMS (ID, TREENAME, ODER, CODECOL, DESCCOL, ORDERCOL, SIGN) values ('" + Guid.NewGuid() + "', 'NRORDERTREE', '0', '" + Orders + ".SYSTEM_DEFAULT_NORM_CODE', '" + Orders + ".COL_NRM_CUSTOMER', '" + Orders + ".SYSTEM_DEFAULT_NORM_CODE', '@" + Orders + "')");
             Agent.LoadCache();
             string order = StoreSheet("SYS_NORM_RPT", Orders, "CELL", ReportField(Orders, "COL_NRM_CUSTOMER", 1, 1), ReportField(Orders, "COL_NRM_AMOUNT", 2, 1));
-            string lines = StoreSheet("SYS_NORM_RPT", Lines, "LIST", ReportField(Lines, "COL_NRM_ITEM", 1, 0), ReportField(Lines, "COL_NRM_QTY", 1, 1));
+            string lines = StoreSheet("SYS_NORM_RPT", Lines, "LIST", ReportField(Lines, "COL_NRM_ITEM", 1, 0), ReportField(Lines, "COL_NRM_QTY", 1, 1), ReportField(Orders, "COL_NRM_CUSTOMER", 3, 0));
             NewDataRptDesigner designer = new NewDataRptDesigner();
             // 主从报表设计's 导航树: the tree chosen in 选择关联树.
             string report = StoreDesign(designer, "MAINSUBRPTFM", order, lines, delegate
@@ -710,6 +710,8 @@ namespace Cyroto.Tests
             SheetView sub = SubSheet(runtime);
             Assert.Equal(new string[] { "Bolt", "Nut" }, new string[] { sub.Cells[1, 0].Text, sub.Cells[2, 0].Text });
             Assert.Equal("3", sub.Cells[2, 1].Text);
+            // The 列表's field of the order below its band shows the order's customer.
+            Assert.Equal("Acme", sub.Cells[4, 0].Text);
             runtime.FindForm().Close();
         }
     }

@@ -436,7 +436,7 @@ namespace Cyroto.Norm.UniversalNorm
             this.NavigateTree.AfterSelect += new TreeViewEventHandler(Tree_AfterSelect);
             this.DynamicTree.AfterSelect += new TreeViewEventHandler(Tree_AfterSelect);
             // Double-clicking a navigation node is the path that loads data, through
-            // GetCellNodeCondition.
+            // OpenRelationData.
             this.NavigateTree.NodeMouseDoubleClick -= new TreeNodeMouseClickEventHandler(this.NavigateTree_NodeMouseDoubleClick);
             this.DynamicTree.NodeMouseDoubleClick -= new TreeNodeMouseClickEventHandler(this.DynamicTree_NodeMouseDoubleClick);
             this.NavigateTree.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(this.NavigateTree_NodeMouseDoubleClick);
@@ -2492,8 +2492,8 @@ namespace Cyroto.Norm.UniversalNorm
 
         private void NavigateTree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            // Goes straight to GetCellNodeCondition, the CELL loading path.
-            this.GetCellNodeCondition(e);
+            // OpenRelationData chooses the CELL or LIST loading path by the sheet's template.
+            this.OpenRelationData(e);
         }
         private void CommandItem_Click(object sender, EventArgs e)
         {
@@ -2549,10 +2549,10 @@ namespace Cyroto.Norm.UniversalNorm
 
         private void OpenRelationData(TreeNodeMouseClickEventArgs e)
         {
-            // Chooses the loading path by template type. For LIST, a sheet that already holds
-            // bound data has its markers reset, so RefreshListRelationDic finds them again before
-            // GetListNodeCondition runs.
-            FarPoint.Win.Spread.SheetView sheet = this.ActiveSheet;
+            // Chooses the loading path by the template type of the sheet in focus. For LIST, the
+            // blank template is reloaded first, as the CELL path does, so HaveOutData is false and
+            // RefreshListRelationDic finds the markers again before GetListNodeCondition runs.
+            FarPoint.Win.Spread.SheetView sheet = this.ActiveCell.ActiveSheet;
             RPTTYPE ViewType = NormUtility.GetRPTViewType(sheet);
             if (ViewType == RPTTYPE.CELL)
             {
@@ -2560,6 +2560,10 @@ namespace Cyroto.Norm.UniversalNorm
             }
             if (ViewType == RPTTYPE.LIST)
             {
+                if (!this.ReLoadSheet(sheet))
+                {
+                    return;
+                }
                 if (this.HaveOutData)
                 {
                     byte[] Contents = Cyroto.Client.BizUIS.Classes.DataUtility.GetBinaryData("SYS_NORM_RPT", "ID", ViewID, "FILECONTENT", 10240);
