@@ -8,7 +8,8 @@
  * 指标设计 files a field type dropped on an indicator set as a column under it; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
- * (orders and their lines): 主从录入 files an order and its line that come back on reopening; 单据运行 shows an order and
+ * (orders and their lines): 主从录入 files an order and its line that come back on reopening, and on a form without a
+ * sub sheet counts the order it loads by ID; 单据运行 shows an order and
  * its line and its 增加单据记录 files a new order; 主从报表运行, its navigation tree chosen in 主从报表设计, fills the report
  * sheet that has the focus, a 列表 of the order's lines begun from the shipped 列表 template, the order's customer
  * below them; a 列表's header field of its band table leaves the band its own field. A command's add action
@@ -529,6 +530,23 @@ namespace Cyroto.Tests
             ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@REFRESH"); });
             Assert.Equal("Acme", MainSheet(runtime).Cells[1, 1].Text);
             Assert.Equal("Bolt", SubSheet(runtime).Cells[0, 0].Text);
+            runtime.FindForm().Close();
+        }
+
+        [Fact]
+        public void ARecordChosenByIDOnAFormWithoutASubSheetShowsItsPlaceInTheCounter()
+        {
+            UseLocalServer();
+            OrdersAndLines();
+            AcmeOrder();
+            Sql("insert into " + Orders + " (ID, SYSTEM_DEFAULT_NORM_CODE, SCPT, COL_NRM_CUSTOMER) values ('o2', '0002', '', 'Bolts Ltd')");
+            string order = StoreSheet("SYS_NORM_INPUT", Orders, "CELL", InputField(Orders, "COL_NRM_CUSTOMER", "STRING", 1, 1));
+            NewDataInputRuntime runtime = OpenRuntime<NewDataInputRuntime>("d3a30000-0000-4000-8000-000000000022", StoreDesign(new NewDataInputDesigner(), "MAINSUBFM", order, null));
+            ReportTests.ClosingMessages(delegate { Click(runtime, runtime.MainSheetToolBar, "@REFRESH"); });
+            // The detail list's second row loads that order by its ID, as the second of two.
+            runtime.BindData(MainSheet(runtime), runtime.MainSheetToolBar.IDData, "o2", 1);
+            Assert.Equal("Bolts Ltd", MainSheet(runtime).Cells[1, 1].Text);
+            Assert.Equal("2/2", runtime.MainSheetToolBar.CurrentPage);
             runtime.FindForm().Close();
         }
 

@@ -611,6 +611,8 @@ namespace Cyroto.Norm.UniversalNorm
                         }
                         else
                         {
+                            flag.Tool.CurrentPage = (PageIndex + 1) + "/" + flag.Tool.PageCount;
+                            SheetInputFlag[sheet] = flag;
                             NormUtility.ReDrawChart(sheet);
                             return;
                         }
@@ -679,13 +681,15 @@ namespace Cyroto.Norm.UniversalNorm
                 }
                 else
                 {
+                    flag.Tool.CurrentPage = (PageIndex + 1) + "/" + flag.Tool.PageCount;
+                    SheetInputFlag[sheet] = flag;
                     NormUtility.ReDrawChart(sheet);
                     return;
                 }
             }
 
-            // Only paths that did not return earlier update the counter; in both modes, a sheet
-            // with no child sheet returns before reaching this point.
+            // Only paths that did not return earlier update the counter here; in both modes, a
+            // sheet with no child sheet sets the same counter before it returns.
             int index = PageIndex + 1;
             flag.Tool.CurrentPage = index + "/" + flag.Tool.PageCount;
             SheetInputFlag[sheet] = flag;
