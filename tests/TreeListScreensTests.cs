@@ -3,7 +3,8 @@
  * the template database: the table relation (121) and staff (129) screens add their own toolbar
  * buttons, and the formula (047) and default value (122) dictionaries are built on their tables, with
  * the cached dictionary tables empty; a row deleted from the menu of a right click on the list is
- * gone from its table; the lists' cell editor (119's GridEditor) checks a cell when it is left.
+ * gone from its table, and 修改 after that menu's edits the row chosen next; the lists' cell editor
+ * (119's GridEditor) checks a cell when it is left.
  */
 using System;
 using System.Collections.Generic;
@@ -103,6 +104,44 @@ namespace Cyroto.Tests
 
                 Assert.Equal(new[] { "确定要删除该行数据么", "删除成功!" }, messages.ToArray());
                 Assert.Equal(0, Rows("select ID from BIZ_PSN_CONTSIGN where ID = 'b7c70000-0000-4000-8000-000000000031'").Rows.Count);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 合同签订's list: 修改员工基本信息 of the menu the first row's right click opens, then the second
+        /// row chosen and 修改 pressed (each edit form closed unsaved)
+        /// </summary>
+        [Fact]
+        public void UpdateAfterTheGridMenuEditsTheRowChosenNext()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE, CONTNUM) VALUES ('b7c70000-0000-4000-8000-000000000032', '0101', 'HT01', 'N1')");
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE, CONTNUM) VALUES ('b7c70000-0000-4000-8000-000000000033', '0101', 'HT02', 'N2')");
+            ListMainForm screen = null;
+            ReportTests.ClosingMessages(delegate { screen = (ListMainForm)CallBiz("8e726bfb-07f1-44b2-b768-ce1e93976bf7"); screen.Show(); });
+            try
+            {
+                screen.LoadAll();
+                Application.DoEvents();
+                IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1");
+                List<string> edited = new List<string>();
+                Action<Form> close = delegate (Form f)
+                {
+                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
+                    if (dialog == null) return;
+                    edited.Add(dialog.UpdateBy);
+                    dialog.Close();
+                };
+                screen.ClickedGuid = Convert.ToString(view.GetDataRow(0)["ID"]);
+                ReportTests.ClosingMessages(delegate { screen.Item2ToolStripMenuItem.PerformClick(); }, close);
+                view.FocusedRowHandle = 1;
+                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+
+                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited.ToArray());
             }
             finally
             {

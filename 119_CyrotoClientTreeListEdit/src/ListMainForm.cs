@@ -1319,6 +1319,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 
         private void gridControl1_MouseClick(object sender, MouseEventArgs e)
         {
+            _clickGuid = null;
             if (e.Button == MouseButtons.Right)
             {
                 //获得点击的单元格信息
@@ -1497,6 +1498,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                             _clickGuid = guid;
                         }
                         frm.UpdateBy = _clickGuid;
+                        _clickGuid = null;
                         frm.DisplayColumns = DisplayColumns;
                         _updateForm = frm;
                         AddOrUpdateEventArgs a = new AddOrUpdateEventArgs();
