@@ -1,7 +1,8 @@
 /*
  * 资源管理's 系统 menu (017), on a copy of the template database in local-service mode: 功能授权's
- * 保存 right for a user lets the design sheet (102) save for that user; 树功能授权 saved with nothing
- * ticked takes the role's rights away and says so, and its 反选 reverses the ticks at every level.
+ * 保存 right for a user lets the design sheet (102) save for that user, also when ticked in a sorted
+ * list; 树功能授权 saved with nothing ticked takes the role's rights away and says so, and its 反选
+ * reverses the ticks at every level.
  */
 using System;
 using System.Data;
@@ -60,6 +61,29 @@ namespace Cyroto.Tests
             // 设计表单的保存按钮所查的权限
             FormDesignSheet sheet = (FormDesignSheet)FormatterServices.GetUninitializedObject(typeof(FormDesignSheet));
             Assert.True(sheet.HaveActionAuth("@SaveSM"));
+        }
+
+        /// <summary>
+        /// 功能授权 for admin: the form/template list sorted by its name column's header, then 保存 ticked
+        /// </summary>
+        [Fact]
+        public void RightTickedInASortedListIsTheOneSaved()
+        {
+            Start();
+            ClientLoginInfos.ClientLoginInfo.UserName = "admin";
+            using (FormFunctionAccredit form = new FormFunctionAccredit())
+            {
+                form.Show();
+                TreeView users = (TreeView)Field(form, "tvUser");
+                users.SelectedNode = Node(users.Nodes, "@USER", "admin");
+                DataGridView grid = (DataGridView)Field(form, "dg_GridSm");
+                grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
+                foreach (DataGridViewRow row in grid.Rows)
+                    if ("保存".Equals(row.Cells[0].Value))
+                        row.Cells[2].Value = true;
+                Assert.Equal(new[] { "数据保存成功！" }, ReportTests.ClosingMessages(delegate { Call(form, "btn_Save_Click", null, EventArgs.Empty); }).ToArray());
+            }
+            Assert.Equal("@SaveSM", Rows("select ACTIONTYPEFLAG from SYS_ACTIONAUTH where AUTHTYPEFLAG = '@USER' and AUTHOR = 'admin'").Rows[0][0]);
         }
 
         [Fact]

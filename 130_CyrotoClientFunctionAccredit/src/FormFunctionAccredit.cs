@@ -208,8 +208,8 @@ namespace Cyroto.Client.FunctionAccredit
         {
             // Walks the common, project and form/template grids in that order and joins the flag
             // of each ticked row with '|'. For example, ticks on @New, @Query and @InsPrj give
-            // "@New|@Query|@InsPrj", and no ticks give an empty string. Grid row i is read
-            // together with table row i, so each grid must keep its table's row order.
+            // "@New|@Query|@InsPrj", and no ticks give an empty string. The flag is read from the
+            // grid row's own hidden column, so a grid sorted by a header gives the same flags.
             int n = NodeCount;
             string str = "";
             for (int i = 0; i < dt_Ctf.Rows.Count; i++)
@@ -223,11 +223,11 @@ namespace Cyroto.Client.FunctionAccredit
                     // result never starts or ends with '|'.
                     if (str == "")
                     {
-                        str = str + dt_Ctf.Rows[i][1].ToString();
+                        str = str + dg_GridC.Rows[i].Cells[1].Value.ToString();
                     }
                     else
                     {
-                        str = str + "|" + dt_Ctf.Rows[i][1].ToString();
+                        str = str + "|" + dg_GridC.Rows[i].Cells[1].Value.ToString();
                     }
                 }
             }
@@ -238,11 +238,11 @@ namespace Cyroto.Client.FunctionAccredit
                 {
                     if (str == "")
                     {
-                        str = str + dt_Prj.Rows[i][1].ToString();
+                        str = str + dg_Grid.Rows[i].Cells[1].Value.ToString();
                     }
                     else
                     {
-                        str = str + "|" + dt_Prj.Rows[i][1].ToString();
+                        str = str + "|" + dg_Grid.Rows[i].Cells[1].Value.ToString();
                     }
                 }
             }
@@ -253,11 +253,11 @@ namespace Cyroto.Client.FunctionAccredit
                 {
                     if (str == "")
                     {
-                        str = str + dt_Sm.Rows[i][1].ToString();
+                        str = str + dg_GridSm.Rows[i].Cells[1].Value.ToString();
                     }
                     else
                     {
-                        str = str + "|" + dt_Sm.Rows[i][1].ToString();
+                        str = str + "|" + dg_GridSm.Rows[i].Cells[1].Value.ToString();
                     }
                 }
             }
