@@ -514,6 +514,7 @@ namespace CardDesign
                     // the editors from the stored card.
                     form.Controls.Clear();
                     LoadView(Selection1.ID);
+                    bln_New = false;
 
                 }
             }
@@ -816,8 +817,8 @@ namespace CardDesign
 
         private void btn_New_Click(object sender, EventArgs e)
         {
-            // New clears the canvas and sets bln_New. Nothing in the code shown sets it back to
-            // false, so later saves keep taking the insert path.
+            // New clears the canvas and sets bln_New. Saves keep taking the insert path until a
+            // stored card is opened from the card tree, which sets it back to false.
             form.Controls.Clear();            
             bln_New = true;
         }
