@@ -366,6 +366,20 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void ListSettingsSwitchedToAnotherListCloseTheFormerList()
+        {
+            UseLocalServer();
+            CALVOZA.frmListDic settings = Screen<CALVOZA.frmListDic>("c2a20000-0000-4000-8000-000000000010");
+            settings.cbbox.SelectedIndex = 1;
+            List<Form> open = new List<Form>();
+            foreach (Form form in Application.OpenForms)
+                if (form is CALVOZA.frmListDic) open.Add(form);
+            open.ForEach(f => f.Close());
+            Assert.Equal(new[] { "增补清单设置" }, open.ConvertAll(f => f.Text));
+            Assert.False(settings.Visible);
+        }
+
+        [Fact]
         public void ListPickerListsTheItemsOfEachListType()
         {
             UseLocalServer();

@@ -121,7 +121,7 @@ namespace CALVOZA
                     this.cbboxIndex = cbbox.SelectedIndex;
                     frmListDic frm = new frmListDic(this.ListGuid(cbbox.SelectedIndex), this.cbboxIndex);
                     frm.Show();
-                    this.Dispose(false);
+                    this.Dispose();
                 }
                 Initfrm = true;
             }
