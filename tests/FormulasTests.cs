@@ -345,6 +345,15 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void CompressiveStrengthOfA200CubeDividesByItsArea()
+        {
+            SheetView sheet = SheetWith(new CompressiveStrengthMonolithicValue());
+            sheet.Cells[0, 0].Value = "200×200×200";
+            sheet.Cells[1, 0].Formula = "CompressiveStrengthMonolithicValue(A1,800,0,1)";
+            Assert.Equal("20", sheet.Cells[1, 0].Value);   // 800 kN on 40000 mm²
+        }
+
+        [Fact]
         public void SJSixAvergeDropsTheOneReadingOutsideTheLimit()
         {
             SheetView sheet = SheetWith(new SJSixAverge());

@@ -141,12 +141,16 @@ namespace Cyroto.Client
                 if (Type == 1)
                 {
                     // An exact match on the 100×100×100 text, with the multiplication sign,
-                    // divides by 10: 350 becomes 35 before ModifyNum. Any other size divides by
-                    // 22.5: 450 becomes 20.
+                    // divides by 10: 350 becomes 35 before ModifyNum. 200×200×200 divides by 40,
+                    // and any other size by 22.5: 450 becomes 20.
                     if (xIndex == "100×100×100")
                     {
                         returnResult = Modifysor.ModifyNum(numberi / 10, index, Modifysor.PrecisionMultiple.MultipleOfOne);
                         
+                    }
+                    else if (xIndex == "200×200×200")
+                    {
+                        returnResult = Modifysor.ModifyNum(numberi / 40, index, Modifysor.PrecisionMultiple.MultipleOfOne);
                     }
                     else
                     {
@@ -161,6 +165,10 @@ namespace Cyroto.Client
                     {
                         returnResult = Modifysor.ModifyNum(numberi / 10, index, Modifysor.PrecisionMultiple.MultipleTenth);
                     }
+                    else if (xIndex == "200×200×200")
+                    {
+                        returnResult = Modifysor.ModifyNum(numberi / 40, index, Modifysor.PrecisionMultiple.MultipleTenth);
+                    }
                     else
                     {
                         returnResult = Modifysor.ModifyNum(numberi / 22.5, index, Modifysor.PrecisionMultiple.MultipleTenth);
@@ -173,6 +181,10 @@ namespace Cyroto.Client
                     if (xIndex == "100×100×100")
                     {
                         returnResult = Modifysor.ModifyNum(numberi / 10, index, Modifysor.PrecisionMultiple.MultipleTen);
+                    }
+                    else if (xIndex == "200×200×200")
+                    {
+                        returnResult = Modifysor.ModifyNum(numberi / 40, index, Modifysor.PrecisionMultiple.MultipleTen);
                     }
                     else
                     {
