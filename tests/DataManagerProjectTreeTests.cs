@@ -2,11 +2,12 @@
  * The ZLGL tree (资源列表) and the screens on it, on a copy of the template database in local-service mode:
  * 097's 资料管理 (opened from the 工程项目 menu) files a new project under the next code, adds a unit, a contract
  * section and a project division under the node chosen, each showing under it at once; a template dropped
- * on a division is its template instance, whose data list opens (paged by SQLite's count); a division
- * dragged onto its sibling takes its place, in the tree and in the stored order, and dropped on itself
- * stays; renamed, it keeps its name when the name is cleared and stores an order changed alone; 017's 资源管理
- * (its start-page node) shows the same tree once and opens a template instance in TemplateHeiway; a view
- * column keeps its cell when 017's template editor is cancelled.
+ * on a division is its template instance, whose data list opens (paged by SQLite's count); a laboratory
+ * query's next page keeps to the laboratory; a division dragged onto its sibling takes its place, in the
+ * tree and in the stored order, and dropped on itself stays; renamed, it keeps its name when the name is
+ * cleared and stores an order changed alone; 017's 资源管理 (its start-page node) shows the same tree once
+ * and opens a template instance in TemplateHeiway; a view column keeps its cell when 017's template editor
+ * is cancelled.
  */
 using System;
 using System.Collections.Generic;
@@ -125,6 +126,36 @@ namespace Cyroto.Tests
             tree.SelectedNode = bridge;
             Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.ExcuteInvoke)Field(screen, "inv")).SaveTemlateBySheet(bridge, template); }, Answer));
             Assert.Equal("压实度模板", Only(find(new[] { "京沪线", "一公司", "一标", "桥涵" }), "@TEMPLET").Text);
+            screen.FindForm().Close();
+        }
+
+        /// <summary>
+        /// 查询时资料管理先立起该查询的标志（如试验室综合查询的 blnLaboratory），再列出第一页
+        /// </summary>
+        private static void Query(ControlBase screen, string flag, string where)
+        {
+            typeof(Cyroto.Projects.RailWay.DataManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(screen, true);
+            ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.DataManager)screen).FirstPage("", where); });
+        }
+
+        private static string[] Listed(ControlBase screen)
+        {
+            DataTable page = (DataTable)((IS.VELVETO.WinUI.DataExpress.Grid.GridControl)Field(screen, "gridControl1")).DataSource;
+            return page.Rows.Cast<DataRow>().Select(r => r["ID"].ToString()).ToArray();
+        }
+
+        [Fact]
+        public void LaboratoryQueryKeepsToTheLaboratoryOnItsNextPage()
+        {
+            UseLocalServer();
+            Project();
+            for (int i = 0; i < 21; i++)
+                Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, OFPRJITEM) VALUES ('l" + i + "', '试验室', '28e7f274-0d3d-439c-ba8a-4d33bbc46486', '0001')");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, OFPRJITEM) VALUES ('d1', '压实度', 'm1', '0001')");
+            ControlBase screen = OpenFromMenu("资料管理");
+            Query(screen, "blnLaboratory", " OFPRJITEM =  '0001' ");
+            Call(screen, "NextPage");
+            Assert.Equal(new[] { "l" }, Listed(screen).Select(id => id.Substring(0, 1)).ToArray());
             screen.FindForm().Close();
         }
 

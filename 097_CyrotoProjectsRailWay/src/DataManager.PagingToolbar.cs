@@ -152,7 +152,7 @@ namespace Cyroto.Projects.RailWay
             this.CurrentPageIndex = 1;//转到第一页
             string filterWhere = "";
             string strsql = GetDataSelectSQL(UseModeID, NumPertime, CurrentPageIndex, @where, out filterWhere);
-            this.allWhere = filterWhere;
+            this.allWhere = filterWhere; //翻页沿用此条件，下面清除的查询标志已含在其中
             this.OpenAllData(strsql);
 
             string strall = "select count(id) from biz_cdr_prjdata where " + filterWhere;
@@ -277,7 +277,7 @@ namespace Cyroto.Projects.RailWay
                 }
             }
             string filterWhere = "";
-            string strsql = GetDataSelectSQL(this.UseModeID, this.NumPertime, this.CurrentPageIndex, @where, out filterWhere);
+            string strsql = GetDataSelectSQL("", this.NumPertime, this.CurrentPageIndex, this.allWhere, out filterWhere);
             this.OpenAllData(strsql);
             this.SetPageNum(this.AllPageCount, this.CurrentPageIndex);
             this.SetGotopageItem();
@@ -297,7 +297,7 @@ namespace Cyroto.Projects.RailWay
                 }
             }
             string filterWhere = "";
-            string strsql = GetDataSelectSQL(this.UseModeID, this.NumPertime, this.CurrentPageIndex, @where, out filterWhere);
+            string strsql = GetDataSelectSQL("", this.NumPertime, this.CurrentPageIndex, this.allWhere, out filterWhere);
             this.OpenAllData(strsql);
             this.SetPageNum(this.AllPageCount, this.CurrentPageIndex);
             this.SetGotopageItem();
@@ -310,7 +310,7 @@ namespace Cyroto.Projects.RailWay
         {
             this.CurrentPageIndex = 1;
             string filterWhere = "";
-            string strsql = GetDataSelectSQL(this.UseModeID, this.NumPertime, this.CurrentPageIndex, @where, out filterWhere);
+            string strsql = GetDataSelectSQL("", this.NumPertime, this.CurrentPageIndex, this.allWhere, out filterWhere);
             this.OpenAllData(strsql);
             this.SetPageNum(this.AllPageCount, this.CurrentPageIndex);
 
@@ -345,7 +345,7 @@ namespace Cyroto.Projects.RailWay
             }
             this.CurrentPageIndex = NP;
             string filterWhere = "";
-            string strsql = GetDataSelectSQL(this.UseModeID, this.NumPertime, this.CurrentPageIndex, @where, out filterWhere);
+            string strsql = GetDataSelectSQL("", this.NumPertime, this.CurrentPageIndex, this.allWhere, out filterWhere);
             this.OpenAllData(strsql);
             this.SetPageNum(this.AllPageCount, this.CurrentPageIndex);
 
@@ -362,7 +362,7 @@ namespace Cyroto.Projects.RailWay
         {
             this.CurrentPageIndex = this.AllPageCount;
             string filterWhere = "";
-            string strsql = GetDataSelectSQL(this.UseModeID, this.NumPertime, this.CurrentPageIndex, @where, out filterWhere);
+            string strsql = GetDataSelectSQL("", this.NumPertime, this.CurrentPageIndex, this.allWhere, out filterWhere);
             this.OpenAllData(strsql);
             this.SetPageNum(this.AllPageCount, this.CurrentPageIndex);
             this.SetGotopageItem();
