@@ -181,6 +181,7 @@ namespace Cyroto.Projects.RailWay
             blnMixingStation = false; //是否为拌合站查询
             blnSelectWeekReport = false; //是否为周报查询
             blnSelectMonthReport = false; //是否为月报查询
+            bln_SelectPersonnel = false; //是否为工地试验室人员查询
         }
 
         /// <summary>
