@@ -3,11 +3,11 @@
  * 097's 资料管理 (opened from the 工程项目 menu) files a new project under the next code, adds a unit, a contract
  * section and a project division under the node chosen, each showing under it at once; a template dropped
  * on a division is its template instance, whose data list opens (paged by SQLite's count); a laboratory
- * query's next page keeps to the laboratory, and a list after a personnel query is not narrowed by it; a
- * division dragged onto its sibling takes its place, in the tree and in the stored order, and dropped on
- * itself stays; renamed, it keeps its name when the name is cleared and stores an order changed alone;
- * 017's 资源管理 (its start-page node) shows the same tree once and opens a template instance in
- * TemplateHeiway; a view column keeps its cell when 017's template editor is cancelled.
+ * query's next page keeps to the laboratory, and a list after a personnel query or a cancelled mix query is
+ * not narrowed by it; a division dragged onto its sibling takes its place, in the tree and in the stored
+ * order, and dropped on itself stays; renamed, it keeps its name when the name is cleared and stores an
+ * order changed alone; 017's 资源管理 (its start-page node) shows the same tree once and opens a template
+ * instance in TemplateHeiway; a view column keeps its cell when 017's template editor is cancelled.
  */
 using System;
 using System.Collections.Generic;
@@ -167,6 +167,19 @@ namespace Cyroto.Tests
             Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, SCPT) VALUES ('d1', '压实度', 'm1', 'mu1')");
             ControlBase screen = OpenFromMenu("资料管理");
             Query(screen, "bln_SelectPersonnel", "1 = 1");
+            Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.DataManager)screen).FirstPage("mu1", ""); }));
+            Assert.Equal(new[] { "d1" }, Listed(screen));
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void TemplateInstanceListedAfterACancelledMixQueryShowsItsRecords()
+        {
+            UseLocalServer();
+            Project();
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, SCPT) VALUES ('d1', '压实度', 'm1', 'mu1')");
+            ControlBase screen = OpenFromMenu("资料管理");
+            ReportTests.ClosingMessages(delegate { Call(screen, "ExcuteToolsTree", "@SelectMix"); }, f => { if (f is Cyroto.Projects.RailWay.FormLaboratoryInstrument) f.DialogResult = DialogResult.Cancel; });
             Assert.Empty(ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.DataManager)screen).FirstPage("mu1", ""); }));
             Assert.Equal(new[] { "d1" }, Listed(screen));
             screen.FindForm().Close();

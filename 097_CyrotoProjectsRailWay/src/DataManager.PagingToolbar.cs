@@ -443,6 +443,11 @@ namespace Cyroto.Projects.RailWay
                 }
                 this.FirstPage("", where);
             }
+            else
+            {
+                //取消查询时清除调用前立起的查询标志，否则其后的列表仍按它筛选
+                blnLaboratory = blnInstrument = blnMix = blnMixingStation = blnSelectWeekReport = blnSelectMonthReport = false;
+            }
         }
 
         public void gridView1_CustomDrawCell(object sender, RowCellCustomDrawEventArgs e)
