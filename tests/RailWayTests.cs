@@ -3,7 +3,7 @@
  * BIZ_CDR_OUTVIEWDATA table into each record's OUTVIEWDATA text, and the query dialog's
  * conditions for the data query and the statistics reports, and the dialogs that file a new project,
  * contract section or subordinate unit, which say so and stay open when the database rejects the
- * row (on the local service over a copy of the template database).
+ * row or the service cannot be reached (on the local service over a copy of the template database).
  */
 using System;
 using System.Data;
@@ -96,6 +96,28 @@ namespace Cyroto.Tests
                 Assert.Equal(new[] { "新建合同段失败" }, ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); }));
                 Assert.True(compact.Visible);
                 Assert.NotEqual(DialogResult.OK, compact.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void NewContractSectionTheServiceCannotBeReachedSaysSoAndStaysOpen()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
+            using (FormCompact compact = new FormCompact())
+            {
+                compact.ProCode = "0001";
+                compact.UnitCode = "01";
+                compact.Show();
+                Application.DoEvents();
+                ((Button)Field(compact, "btnNew")).PerformClick();
+                ((Control)Field(compact, "txtCTCTENGN")).Text = "二标";
+                string dir = ClientLoginInfos.ClientLoginInfo.LocalStartPath;
+                ClientLoginInfos.ClientLoginInfo.LocalStartPath = Path.Combine(dir, "none");
+                var shown = ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); });
+                ClientLoginInfos.ClientLoginInfo.LocalStartPath = dir;
+                Assert.Equal(new[] { "新建合同段失败" }, shown);
+                Assert.True(compact.Visible);
             }
         }
 

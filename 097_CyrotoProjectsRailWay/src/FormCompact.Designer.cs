@@ -165,7 +165,10 @@ namespace Cyroto.Projects.RailWay
                         }
 
                     }
-                    catch { }
+                    catch
+                    {
+                        ClassBases.MessageBoxs.ShowWarningMessage("新建合同段失败");
+                    }
                 }
             }
         }
