@@ -814,6 +814,7 @@ namespace FileManage
                     this.ClickedGuid = ID;
                 }
                 frm.UpdateBy = this.ClickedGuid;
+                this.ClickedGuid = null;
 
                 StringCollection cols = new StringCollection();
 
