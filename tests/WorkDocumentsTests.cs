@@ -1,8 +1,8 @@
 /*
  * 工作管理 (104) as a user works it: 文件编制 files a document of the user's own in RELATEFILE through the
  * record dialog's file editor, and 文件审核's 打开文件 opens it in 290's WordBaseForm; on a row with no
- * file, 打开文件 says so. 034's 逾期未报文件 opens from its item in the 工程项目 menu, and lists a work list
- * whose project is not registered.
+ * file, 打开文件 says so; 维护 edits the row chosen after an earlier 维护. 034's 逾期未报文件 opens from its
+ * item in the 工程项目 menu, and lists a work list whose project is not registered.
  */
 using System;
 using System.Collections.Generic;
@@ -130,6 +130,40 @@ namespace Cyroto.Tests
             {
                 List<string> shown = ReportTests.ClosingMessages(delegate { Call(screen, "auditClick"); }, OpenTheFile);
                 Assert.Equal(new[] { "  当前记录并没有添加“文件”！" }, shown.ToArray());
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 维护 on the first document, then the second chosen by keyboard and 维护 again (each edit form closed unsaved)
+        /// </summary>
+        [Fact]
+        public void UpdateEditsTheDocumentChosenNext()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PRJ_FILES (ID, WORKLIST, FILECODE, FILENAME) VALUES ('f1', '0101', '0001', 'Gamma')");
+            Sql("INSERT INTO BIZ_PRJ_FILES (ID, WORKLIST, FILECODE, FILENAME) VALUES ('f2', '0101', '0002', 'Delta')");
+            ListMainForm screen = OpenOnWorkList();
+            try
+            {
+                IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1");
+                List<string> edited = new List<string>();
+                Action<Form> close = delegate (Form f)
+                {
+                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
+                    if (dialog == null) return;
+                    edited.Add(dialog.UpdateBy);
+                    dialog.Close();
+                };
+                view.FocusedRowHandle = 0;
+                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+                view.FocusedRowHandle = 1;
+                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+
+                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited.ToArray());
             }
             finally
             {

@@ -799,6 +799,7 @@ namespace FileManage
                 if (ClickedGuid == null)
                     this.ClickedGuid = AssortGuid;
                 frm.UpdateBy = ClickedGuid;
+                this.ClickedGuid = null;
 
                 //设置控件类型
                 StringCollection dstCloums = new StringCollection();
