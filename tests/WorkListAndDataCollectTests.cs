@@ -1,8 +1,9 @@
 /*
- * The work-list picker of 清单管理 (120) and the data collect screen (135): each test runs a job
+ * The work-list picker and 修改 of 清单管理 (120) and the data collect screen (135): each test runs a job
  * through the screen the start page opens, on a copy of the template database in local-service mode.
  */
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -52,6 +53,43 @@ namespace Cyroto.Tests
             finally
             {
                 screen.Close();
+            }
+        }
+
+        /// <summary>
+        /// 清单管理: 修改 on the first row, then the second row chosen by keyboard and 修改 again (each edit form closed unsaved)
+        /// </summary>
+        [Fact]
+        public void WorkListUpdateEditsTheRowChosenNext()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_PRJ_WORKMANAG (ID, MNGCODE, LISTCODE, LISTNAME, OFPROJECT) VALUES ('w1', '0101', '01', '监理规划', '01')");
+            Sql("INSERT INTO BIZ_PRJ_WORKMANAG (ID, MNGCODE, LISTCODE, LISTNAME, OFPROJECT) VALUES ('w2', '0102', '02', '监理细则', '01')");
+            ListMainForm screen = (ListMainForm)CallBiz("9C3C607D-5764-4419-85F6-AC9B4D31B51B");
+            try
+            {
+                screen.Show();
+                screen.LoadAll();
+                Application.DoEvents();
+                IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1");
+                List<string> edited = new List<string>();
+                Action<Form> close = delegate (Form f)
+                {
+                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
+                    if (dialog == null) return;
+                    edited.Add(dialog.UpdateBy);
+                    dialog.Close();
+                };
+                view.FocusedRowHandle = 0;
+                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+                view.FocusedRowHandle = 1;
+                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+
+                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited.ToArray());
+            }
+            finally
+            {
+                screen.Dispose();
             }
         }
 

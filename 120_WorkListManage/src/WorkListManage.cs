@@ -351,6 +351,7 @@ namespace WorkListManage
                     }
                     
                     form.UpdateBy = ClickedGuid;
+                    ClickedGuid = null;
                     StringCollection c = new StringCollection();
                     // DisplayColumns lists the fields the edit form works with, in this order.
                     c.AddRange(new string[] { "LISTCODE", 
