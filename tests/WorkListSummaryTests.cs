@@ -5,6 +5,7 @@
  */
 using System.Data;
 using System.Windows.Forms;
+using Cyroto.Client;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
 
@@ -40,6 +41,21 @@ namespace Cyroto.Tests
             DataTable t = Rows("select ID from BIZ_PRJ_ALLWORKLIST");
             Assert.Equal(1, t.Rows.Count);
             Assert.Equal("S1", t.Rows[0]["ID"].ToString());
+            form.Dispose();
+        }
+
+        [Fact]
+        public void AddUnderANestedWorkListTakesTheDepartmentName()
+        {
+            UseLocalServer();
+            Sql("insert into BIZ_PRJ_WORKMANAG (ID, MNGCODE, OFPROJECT, LISTCODE, LISTNAME) values ('W1', '0101', '01', '01', '监理规划')");
+            Form form = CallBiz("eeb84828-ac28-4828-ab04-e4ba526d995a");
+            TreeNode dep = new TreeNode("办公室") { Tag = new Selection { TypeFlag = "@TREENODE" } };
+            TreeNode list = dep.Nodes.Add("监理规划");
+            list.Tag = new Selection { TypeFlag = "@LISTCODE" };
+            TreeNode item = list.Nodes.Add("监理细则");
+            item.Tag = new Selection { TypeFlag = "@LISTCODE" };
+            Assert.Equal("办公室", Call(form, "GetDepName", item));
             form.Dispose();
         }
     }

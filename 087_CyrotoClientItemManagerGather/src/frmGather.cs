@@ -301,10 +301,9 @@ namespace Cyroto.Client.ItemManager.Gather
 			Selection sel=pararNode.Tag as Selection;
 			if ( sel.TypeFlag != "@TREENODE")
 			{
-				GetDepName(pararNode);
+				return GetDepName(pararNode);
 			}
-			// The result is always the Text of the node's direct parent, whatever the recursive
-			// call finds.
+			// The direct parent is the department-level node, so its Text is the department name.
 			return pararNode.Text;
 		}
 
