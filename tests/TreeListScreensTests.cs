@@ -40,6 +40,23 @@ namespace Cyroto.Tests
             return false;
         }
 
+        /// <summary>
+        /// 依次执行各步，关闭每步打开的修改窗体（不保存），返回各窗体要修改的记录
+        /// </summary>
+        internal static string[] EditedRows(params MethodInvoker[] steps)
+        {
+            List<string> edited = new List<string>();
+            foreach (MethodInvoker step in steps)
+                ReportTests.ClosingMessages(step, delegate (Form f)
+                {
+                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
+                    if (dialog == null) return;
+                    edited.Add(dialog.UpdateBy);
+                    dialog.Close();
+                });
+            return edited.ToArray();
+        }
+
         [Fact]
         public void RelaionFormAddsItsQueryButton()
         {
@@ -128,20 +145,12 @@ namespace Cyroto.Tests
                 screen.LoadAll();
                 Application.DoEvents();
                 IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1");
-                List<string> edited = new List<string>();
-                Action<Form> close = delegate (Form f)
-                {
-                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
-                    if (dialog == null) return;
-                    edited.Add(dialog.UpdateBy);
-                    dialog.Close();
-                };
                 screen.ClickedGuid = Convert.ToString(view.GetDataRow(0)["ID"]);
-                ReportTests.ClosingMessages(delegate { screen.Item2ToolStripMenuItem.PerformClick(); }, close);
-                view.FocusedRowHandle = 1;
-                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+                string[] edited = EditedRows(
+                    delegate { screen.Item2ToolStripMenuItem.PerformClick(); },
+                    delegate { view.FocusedRowHandle = 1; screen.UpdateData(); });
 
-                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited.ToArray());
+                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited);
             }
             finally
             {

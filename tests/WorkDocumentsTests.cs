@@ -150,20 +150,11 @@ namespace Cyroto.Tests
             try
             {
                 IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView view = (IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid.GridView)Field(screen, "gridView1");
-                List<string> edited = new List<string>();
-                Action<Form> close = delegate (Form f)
-                {
-                    FrmInsertOrUpdate dialog = f as FrmInsertOrUpdate;
-                    if (dialog == null) return;
-                    edited.Add(dialog.UpdateBy);
-                    dialog.Close();
-                };
-                view.FocusedRowHandle = 0;
-                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
-                view.FocusedRowHandle = 1;
-                ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, close);
+                string[] edited = TreeListScreensTests.EditedRows(
+                    delegate { view.FocusedRowHandle = 0; screen.UpdateData(); },
+                    delegate { view.FocusedRowHandle = 1; screen.UpdateData(); });
 
-                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited.ToArray());
+                Assert.Equal(new[] { Convert.ToString(view.GetDataRow(0)["ID"]), Convert.ToString(view.GetDataRow(1)["ID"]) }, edited);
             }
             finally
             {
