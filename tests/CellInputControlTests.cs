@@ -45,18 +45,12 @@ namespace Cyroto.Tests
             string bin = System.AppDomain.CurrentDomain.BaseDirectory;
             System.Reflection.MethodInfo main = System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(bin, "CellInput.exe")).EntryPoint;
             string shown = null;
-            // a program that shows nothing would run on: its loop is ended after a while
-            Timer stop = new Timer();
-            stop.Interval = 20000;
-            stop.Tick += delegate { stop.Stop(); Application.ExitThread(); };
-            stop.Start();
-            ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
+            StartedPartsTests.RunProgram(main, delegate (Form f)
             {
                 if (f.GetType().FullName != "CellInput.CellDesigner") return;
                 shown = f.Name;
                 f.Close();
             });
-            stop.Stop();
             Assert.Equal("CellDesigner", shown);
         }
     }

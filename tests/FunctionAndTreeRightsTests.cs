@@ -42,16 +42,25 @@ namespace Cyroto.Tests
             Cache.TableDictionary = (DataSet)Agent.CallService("Cyroto.BO.LoginBO.dll", "GetClientCacheData");
         }
 
-        [Fact]
-        public void SaveRightOfFunctionAccreditLetsTheDesignSheetSave()
+        /// <summary>
+        /// 功能授权 shown for admin, chosen in its user tree.
+        /// </summary>
+        private static FormFunctionAccredit AdminAccredit()
         {
             Start();
             ClientLoginInfos.ClientLoginInfo.UserName = "admin";
-            using (FormFunctionAccredit form = new FormFunctionAccredit())
+            FormFunctionAccredit form = new FormFunctionAccredit();
+            form.Show();
+            TreeView users = (TreeView)Field(form, "tvUser");
+            users.SelectedNode = Node(users.Nodes, "@USER", "admin");
+            return form;
+        }
+
+        [Fact]
+        public void SaveRightOfFunctionAccreditLetsTheDesignSheetSave()
+        {
+            using (FormFunctionAccredit form = AdminAccredit())
             {
-                form.Show();
-                TreeView users = (TreeView)Field(form, "tvUser");
-                users.SelectedNode = Node(users.Nodes, "@USER", "admin");
                 DataGridView grid = (DataGridView)Field(form, "dg_GridSm");
                 foreach (DataGridViewRow row in grid.Rows)
                     if ("保存".Equals(row.Cells[0].Value))
@@ -69,13 +78,8 @@ namespace Cyroto.Tests
         [Fact]
         public void RightTickedInASortedListIsTheOneSaved()
         {
-            Start();
-            ClientLoginInfos.ClientLoginInfo.UserName = "admin";
-            using (FormFunctionAccredit form = new FormFunctionAccredit())
+            using (FormFunctionAccredit form = AdminAccredit())
             {
-                form.Show();
-                TreeView users = (TreeView)Field(form, "tvUser");
-                users.SelectedNode = Node(users.Nodes, "@USER", "admin");
                 DataGridView grid = (DataGridView)Field(form, "dg_GridSm");
                 grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
                 foreach (DataGridViewRow row in grid.Rows)

@@ -50,6 +50,21 @@ namespace Cyroto.Tests
         }
 
         /// <summary>
+        /// The new-section dialog of unit 01 of project 0001, 新建 pressed and the section named 二标.
+        /// </summary>
+        private static FormCompact NewSection()
+        {
+            FormCompact compact = new FormCompact();
+            compact.ProCode = "0001";
+            compact.UnitCode = "01";
+            compact.Show();
+            Application.DoEvents();
+            ((Button)Field(compact, "btnNew")).PerformClick();
+            ((Control)Field(compact, "txtCTCTENGN")).Text = "二标";
+            return compact;
+        }
+
+        /// <summary>
         /// The database rejects every new row of the table, as a failed insert does.
         /// </summary>
         private static void Reject(string table)
@@ -85,14 +100,8 @@ namespace Cyroto.Tests
             UseLocalServer();
             Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
             Reject("BIZ_MSP_SUBSCT");
-            using (FormCompact compact = new FormCompact())
+            using (FormCompact compact = NewSection())
             {
-                compact.ProCode = "0001";
-                compact.UnitCode = "01";
-                compact.Show();
-                Application.DoEvents();
-                ((Button)Field(compact, "btnNew")).PerformClick();
-                ((Control)Field(compact, "txtCTCTENGN")).Text = "二标";
                 Assert.Equal(new[] { "新建合同段失败" }, ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); }));
                 Assert.True(compact.Visible);
                 Assert.NotEqual(DialogResult.OK, compact.DialogResult);
@@ -104,14 +113,8 @@ namespace Cyroto.Tests
         {
             UseLocalServer();
             Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
-            using (FormCompact compact = new FormCompact())
+            using (FormCompact compact = NewSection())
             {
-                compact.ProCode = "0001";
-                compact.UnitCode = "01";
-                compact.Show();
-                Application.DoEvents();
-                ((Button)Field(compact, "btnNew")).PerformClick();
-                ((Control)Field(compact, "txtCTCTENGN")).Text = "二标";
                 string dir = ClientLoginInfos.ClientLoginInfo.LocalStartPath;
                 ClientLoginInfos.ClientLoginInfo.LocalStartPath = Path.Combine(dir, "none");
                 var shown = ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); });

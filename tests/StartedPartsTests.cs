@@ -458,18 +458,27 @@ namespace Cyroto.Tests
             }
         }
 
+        /// <summary>
+        /// Runs a program's Main, each form it shows passed to answer; a program that shows nothing would run on, so
+        /// its loop is ended after a while.
+        /// </summary>
+        internal static void RunProgram(MethodInfo main, Action<Form> answer)
+        {
+            Timer stop = new Timer();
+            stop.Interval = 20000;
+            stop.Tick += delegate { stop.Stop(); Application.ExitThread(); };
+            stop.Start();
+            ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, answer);
+            stop.Stop();
+        }
+
         [Fact]
         public void TestDataProgramShowsItsScreenAndEndsWhenItIsClosed()
         {
             UseLocalServer();
             MethodInfo main = typeof(DataManager.DataManageBasic).Assembly.EntryPoint;
             string shown = null;
-            // a program that shows nothing would run on: its loop is ended after a while
-            Timer stop = new Timer();
-            stop.Interval = 20000;
-            stop.Tick += delegate { stop.Stop(); Application.ExitThread(); };
-            stop.Start();
-            ReportTests.ClosingMessages(delegate { Application.DoEvents(); main.Invoke(null, null); }, delegate (Form f)
+            RunProgram(main, delegate (Form f)
             {
                 Cyroto.Client.StartAgent.LoginDialog login = f as Cyroto.Client.StartAgent.LoginDialog;
                 if (login != null && login.Tag == null)
@@ -482,7 +491,6 @@ namespace Cyroto.Tests
                 shown = f.Text;
                 f.Close();
             });
-            stop.Stop();
             Assert.Equal("新建试验", shown);
         }
 
