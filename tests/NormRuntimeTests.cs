@@ -5,7 +5,8 @@
  * type, writes the .yso and packs Setup\ (with the tables of SYS_NORM_SETUPTBLS) into a .bak, on its default database
  * type (SQL2005) too, moves a folder with its design keeping the design's ID and the folder's order, and reads
  * back the icon its settings hold;
- * 指标设计 files a field type dropped on an indicator set as a column under it; 149's
+ * 指标设计 files a field type dropped on an indicator set as a column under it and keeps a type's name when a rename is
+ * left unchanged; 149's
  * SaveTableStruct gives an indicator table the system columns and code scheme the runtimes number new rows by.
  * The main/sub runtimes opened from their menu items on designs their designers saved over two related tables
  * (orders and their lines): 主从录入 files an order and its line that come back on reopening, and on a form without a
@@ -307,6 +308,24 @@ namespace Cyroto.Tests
             Assert.Equal("0001", row["CODE"]);
             Assert.Equal(new object[] { 1, 0, "1" }, new object[] { row["CANBIZSEE"], row["CANBIZEDIT"], row["NULLABLE"] });
             Assert.Equal("@NORMCOLUMN", ((Selection)set.Nodes[(string)row["ID"]].Tag).TypeFlag);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void ATypeNodeRenameLeftUnchangedKeepsItsName()
+        {
+            UseLocalServer();
+            Agent.LoadCache();
+            Sql("insert into SYS_NORM_TYPE (ID, CODE, DESCRIPTION) values ('NrType', '01', 'NrType')");
+            NormDesigner screen = new NormDesigner();
+            Call(screen, "EnsureLoaded");
+            TreeView tree = (TreeView)Field(screen, "TreeView_Norm");
+            tree.ExpandAll();
+
+            // Escape, or Enter on the unchanged text, ends the edit with a null label.
+            Call(screen, "TreeView_Norm_AfterLabelEdit", tree, new NodeLabelEditEventArgs(FindNode(tree.Nodes, sel => sel.ID == "NrType")));
+
+            Assert.Equal("NrType", Rows("select DESCRIPTION from SYS_NORM_TYPE where ID = 'NrType'").Rows[0][0]);
             screen.Dispose();
         }
 
