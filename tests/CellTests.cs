@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Cyroto.Client;
@@ -132,6 +133,35 @@ namespace Cyroto.Tests
             Assert.Equal(DialogResult.Cancel, designer.DialogResult);
         }
 
+        /// <summary>
+        /// Runs Act while the OK of each message box it shows is pressed.
+        /// </summary>
+        private static void AnsweringOK(Action Act)
+        {
+            Timer ok = new Timer();
+            ok.Interval = 200;
+            ok.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "OK").ToList()) b.PerformClick();
+            };
+            ok.Start();
+            try { Act(); }
+            finally { ok.Stop(); }
+        }
+
+        [Fact]
+        public void DoubleClickingASheetDeletedElsewhereAddsNoTab()
+        {
+            UseLocalServer();
+            MultiTempletBasicForm designer = new MultiTempletBasicForm();
+            designer.Cell = new CellControl();
+            TreeNode node = new TreeNode("压实度记录") { Tag = new Selection { TypeFlag = "@SHEET", ID = "s1" } };
+            AnsweringOK(() => typeof(MultiTempletBasicForm).GetMethod("TreeViewRight_NodeMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(designer, new object[] { null, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0) }));
+            Assert.Equal(1, designer.Cell.Cell.Sheets.Count);
+        }
+
         [Fact]
         public void TemplatesPlaceholderTabIsFilledWhenItBecomesActive()
         {
@@ -162,6 +192,17 @@ namespace Cyroto.Tests
             editor.BindCell(new Selection { Value3 = "T", Value = "B", Value4 = "表", Description = "乙" });
             Assert.Equal("T.A", cellUtility.GetSheetTagItemContent(sheet, 0, 0, "@TBLCOL"));
             Assert.Equal("T.B", cellUtility.GetSheetTagItemContent(sheet, 1, 1, "@TBLCOL"));
+        }
+
+        [Fact]
+        public void OpeningASheetDeletedElsewhereKeepsTheOpenOne()
+        {
+            UseLocalServer();
+            SingleSheetBasicForm editor = new SingleSheetBasicForm();
+            editor.Cell = new CellControl();
+            editor.Cell.CellActiveSheet.Cells[0, 0].Value = "上";
+            editor.OpenSheet("s1");
+            Assert.Equal("上", editor.Cell.CellActiveSheet.Cells[0, 0].Value);
         }
 
         [Fact]

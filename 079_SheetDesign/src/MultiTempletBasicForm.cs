@@ -350,9 +350,9 @@ namespace SheetDesign
             {
                 dt = (DataTable)Cyroto.Services.Agent.CallService( "Cyroto.BO.LoginBO.dll", "GetDataTable", new object[] { strSql });
             }
-            // A null table means the service call failed, so a connection warning is shown and no
-            // tab is added.
-            if (dt == null)
+            // A null or empty table means the form cannot be read, so a connection warning is
+            // shown and no tab is added.
+            if (dt == null || dt.Rows.Count == 0)
             {
                 MessageBox.Show("请确定数据库连接正常！", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

@@ -398,7 +398,7 @@ namespace SheetDesign
             object[] parms = new object[]{sql};
             DataTable dt = (DataTable)Agent.CallService(service,method,parms);
 
-			if(dt==null) return;
+			if(dt==null || dt.Rows.Count==0) return;
 
 			Cell.CellData = dt.Rows[0][0] as byte[];
 
