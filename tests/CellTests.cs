@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Cyroto.Client;
@@ -131,23 +130,6 @@ namespace Cyroto.Tests
             designer.SetDialogToolBar();
             designer.MyToolStrip.Items[1].PerformClick();
             Assert.Equal(DialogResult.Cancel, designer.DialogResult);
-        }
-
-        /// <summary>
-        /// Runs Act while the OK of each message box it shows is pressed.
-        /// </summary>
-        private static void AnsweringOK(Action Act)
-        {
-            Timer ok = new Timer();
-            ok.Interval = 200;
-            ok.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "OK").ToList()) b.PerformClick();
-            };
-            ok.Start();
-            try { Act(); }
-            finally { ok.Stop(); }
         }
 
         [Fact]

@@ -8,6 +8,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Cyroto.Common.ContextCache;
@@ -109,6 +110,23 @@ namespace Cyroto.Tests
                 if (m != null) return m.Invoke(o, args);
             }
             throw new MissingMethodException(name);
+        }
+
+        /// <summary>
+        /// Runs Act while the OK of each message box it shows is pressed.
+        /// </summary>
+        internal static void AnsweringOK(Action Act)
+        {
+            Timer ok = new Timer();
+            ok.Interval = 200;
+            ok.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "OK").ToList()) b.PerformClick();
+            };
+            ok.Start();
+            try { Act(); }
+            finally { ok.Stop(); }
         }
     }
 }

@@ -114,23 +114,6 @@ namespace Cyroto.Tests
             Assert.Equal(1, Count("select count(*) from BIZ_DEP_POSITION"));
         }
 
-        /// <summary>
-        /// Runs Act while the OK of each message box it shows is pressed.
-        /// </summary>
-        private static void AnsweringOK(Action Act)
-        {
-            Timer ok = new Timer();
-            ok.Interval = 200;
-            ok.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    foreach (Button b in f.Controls.OfType<Button>().Where(b => b.Text == "OK").ToList()) b.PerformClick();
-            };
-            ok.Start();
-            try { Act(); }
-            finally { ok.Stop(); }
-        }
-
         [Fact]
         public void DeletedPositionTakesTheRolesAndUsersOfItsSubPositions()
         {
