@@ -5,7 +5,7 @@
  * node's Selection.TypeFlag matches its level: it queries a table through Agent.CallService, adds
  * nodes keyed by row ID, raises TreeNodesAddedRemoved with the new nodes and prunes stale children
  * of its own type. Template nodes can be dragged within the tree; a drop re-inserts a clone and
- * writes DISPORDER and PRJSORT back through Update.
+ * writes DISPORDER, PRJSORT and the group columns back through Update.
  */
 using System;
 using System.Collections.Generic;
@@ -872,11 +872,15 @@ namespace Cyroto.Projects.RailWay
             Selection tagParent = (Selection)DestinationNode.Parent.Tag;
             // The PRJSORT written to every row is the parent's Selection.Code, taken from the
             // sub-project. The public form group has no Code: its rows are the public ones
-            // (SCDF = 1, as SheetTreeAddMode reads them) and keep their own PRJSORT.
+            // (SCDF = 1, as SheetTreeAddMode reads them) and keep their own PRJSORT. A
+            // sub-project's rows are the ones SheetTreeAddPctMode reads: OFPRJ the project's Code,
+            // OFCTNUM the sub-project's and SCDF = 2. The dragged row is read by ID as well, since
+            // it may come from another group.
             string PrjSortCode = tagParent.Code;
+            string PrjCode = string.IsNullOrEmpty(PrjSortCode) ? null : ((Selection)DestinationNode.Parent.Parent.Tag).Code;
             DataSet ds = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet",
-                   "SELECT ID ,DISPORDER ,PRJSORT FROM  BIZ_CDR_PRJSHEET WHERE " + (string.IsNullOrEmpty(PrjSortCode) ? "SCDF = 1" : "PRJSORT = '" +
-                   EscapeSqlValue(PrjSortCode) + "' OR ID = '" + EscapeSqlValue(SortID) + "'")) as DataSet;
+                   "SELECT ID ,DISPORDER ,PRJSORT ,SCDF ,OFPRJ ,OFCTNUM FROM  BIZ_CDR_PRJSHEET WHERE " + (string.IsNullOrEmpty(PrjSortCode) ? "SCDF = 1" : "OFPRJ = '" +
+                   EscapeSqlValue(PrjCode) + "' AND OFCTNUM = '" + EscapeSqlValue(PrjSortCode) + "' AND SCDF = 2") + " OR ID = '" + EscapeSqlValue(SortID) + "'") as DataSet;
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
             {
                 TreeNode Node = DestinationNode.Parent.Nodes[i];
@@ -889,9 +893,11 @@ namespace Cyroto.Projects.RailWay
                 if (Rows.Length > 0)
                 {
                     // Every sibling with a matching row gets its position as DISPORDER, so the
-                    // whole group is renumbered without gaps.
+                    // whole group is renumbered without gaps, and the group columns the loaders
+                    // read, so a template dropped from another group stays in this one.
                     Rows[0]["DISPORDER"] = i;
-                    if (!string.IsNullOrEmpty(PrjSortCode)) Rows[0]["PRJSORT"] = PrjSortCode;
+                    Rows[0]["SCDF"] = string.IsNullOrEmpty(PrjSortCode) ? "1" : "2";
+                    if (!string.IsNullOrEmpty(PrjSortCode)) { Rows[0]["PRJSORT"] = PrjSortCode; Rows[0]["OFPRJ"] = PrjCode; Rows[0]["OFCTNUM"] = PrjSortCode; }
                 }
             }
             object updateResult = Cyroto.Services.Agent.CallService("Cyroto.BO.BOBase.dll", "Update", ds);

@@ -919,11 +919,15 @@ namespace Cyroto.Projects.RailWay
             // PRJSORT is taken from the parent of the target template, which is the contract node
             // that holds the reordered siblings. The public template folder has no Code: its rows
             // are the public ones (SCDF = 1, as RightTreeAddMode reads them) and keep their PRJSORT.
+            // A contract's rows are the ones RightTreeAddPctMode reads (SCDF = 2 and CTNUM the
+            // contract's Code); the dragged row is read by ID as well, since it may come from
+            // another folder.
             Selection DestinationSel = (Selection)DestinationNode.Parent.Tag;
             string PRJSORT = DestinationSel.Code;
-            DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "SELECT ID ,DISPORDER ,PRJSORT FROM BIZ_CDR_PRJMODE WHERE " + (string.IsNullOrEmpty(PRJSORT) ? "SCDF = 1" : "PRJSORT = '" + PRJSORT.Replace("'", "''") + "' OR ID = '" + (ID ?? "").Replace("'", "''") + "'") }) as DataSet;
+            DataSet ds = Agent.CallService("Cyroto.BO.BOBase.dll", "GetDataSet", new object[] { "SELECT ID ,DISPORDER ,PRJSORT ,SCDF ,CTNUM FROM BIZ_CDR_PRJMODE WHERE " + (string.IsNullOrEmpty(PRJSORT) ? "SCDF = 1" : "SCDF = 2 AND CTNUM = '" + PRJSORT.Replace("'", "''") + "'") + " OR ID = '" + (ID ?? "").Replace("'", "''") + "'" }) as DataSet;
             // Numbers the siblings by their new positions; for A, D, B, C the rows get DISPORDER
-            // 0, 1, 2 and 3 and, under a contract, all get the parent's Code as PRJSORT.
+            // 0, 1, 2 and 3 and, under a contract, all get the parent's Code as PRJSORT and CTNUM.
+            // SCDF is set too, so a template dropped from another folder stays in this one.
             for (int i = 0; i < DestinationNode.Parent.Nodes.Count; i++)
             {
                 TreeNode tmpNode = DestinationNode.Parent.Nodes[i];
@@ -933,7 +937,8 @@ namespace Cyroto.Projects.RailWay
                 if (drs.Length > 0)
                 {
                     drs[0]["DISPORDER"] = i;
-                    if (!string.IsNullOrEmpty(PRJSORT)) drs[0]["PRJSORT"] = PRJSORT;
+                    drs[0]["SCDF"] = string.IsNullOrEmpty(PRJSORT) ? "1" : "2";
+                    if (!string.IsNullOrEmpty(PRJSORT)) { drs[0]["PRJSORT"] = PRJSORT; drs[0]["CTNUM"] = PRJSORT; }
                 }
             }
             // As in the sort-node move, a result other than 1 only shows the warning, and the
