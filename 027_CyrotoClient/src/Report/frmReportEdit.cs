@@ -318,10 +318,10 @@ namespace Cyroto.Client.Report
             // that is currently open.
             if (Message.TypeFlag == "@SAVE")
             {
+                List<SheetTag> Tags = new List<SheetTag>();
                 try
                 {
                     s_ID = OpenID;
-                    List<SheetTag> Tags = new List<SheetTag>();
 
                     SheetTag st = null;
 
@@ -357,7 +357,7 @@ namespace Cyroto.Client.Report
 
                     // Only when the binary save reports 1 does the code look up the row. If no row
                     // has this ID, it inserts one that contains just the ID, and a failed insert
-                    // stops the method before the completion message.
+                    // stops the method before the completion message, as a failed binary save does.
                     if (i_Result == 1)
                     {
                         string sql = "Select * from "+ rptTable+ " where ID='" + SqlText(s_ID) + "'";
@@ -376,12 +376,18 @@ namespace Cyroto.Client.Report
                             }
                         }
                     }
+                    else
+                    {
+                        MessageBox.Show("写数据错误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        return null;
+                    }
 
                     MessageBox.Show("保存完毕", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    SetSheetTag(Tags);
                 }
             }
 
