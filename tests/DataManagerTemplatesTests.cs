@@ -3,7 +3,9 @@
  * mode: a template dropped on a division that is not the one chosen shows under the division it was
  * dropped on; 粘贴实例 copies an instance with its data and leaves the one copied; 模板上传 sends the
  * template with its sheet to the application server (the host of MessageServerTests); 更改试验类别
- * gives an instance's records the trial types 01, 02 and 03 in turn.
+ * gives an instance's records the trial types 01, 02 and 03 in turn. In its sheet tree and its
+ * template tree (010's SheetTreeClass and TemplateTreeClass) a sheet or template dropped on one of
+ * another sub-project or contract stays there when the tree is read again.
  */
 using System;
 using System.Data;
@@ -78,6 +80,52 @@ namespace Cyroto.Tests
                 f.BeginInvoke((MethodInvoker)delegate { ((Cyroto.Client.BizUIS.Dialogs.DlgSaveBasic)f).btnOk_Click(null, EventArgs.Empty); });
             else if (f is Cyroto.Projects.RailWay.Dialog.FunctionDialog.FormDown)
                 f.BeginInvoke((MethodInvoker)delegate { ((Button)Field(f, "btn_Ok")).PerformClick(); });
+        }
+
+        /// <summary>
+        /// A project with the sub-projects (contracts) 一标 and 二标
+        /// </summary>
+        private static void SubProjects()
+        {
+            Sql("INSERT INTO BIZ_CDR_PRJITEM (ID, CODE, PRJNAME) VALUES ('p1', '0001', '京沪线')");
+            Sql("INSERT INTO BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ) VALUES ('c1', 'C1', '一标', '0001')");
+            Sql("INSERT INTO BIZ_MSP_SUBSCT (ID, CODE, CTCTENGN, OFPRJ) VALUES ('c2', 'C2', '二标', '0001')");
+        }
+
+        [Fact]
+        public void SheetDroppedOnASheetOfAnotherSubProjectStaysThere()
+        {
+            UseLocalServer();
+            SubProjects();
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, OFPRJ, OFCTNUM, SCDF) VALUES ('h1', '0001', '压实度', '0001', 'C1', '2')");
+            Sql("INSERT INTO BIZ_CDR_PRJSHEET (ID, CODE, MODE, OFPRJ, OFCTNUM, SCDF) VALUES ('h2', '0002', '弯沉', '0001', 'C2', '2')");
+            TreeView tree = new TreeView();
+            Cyroto.Projects.RailWay.SheetTreeClass sheets = new Cyroto.Projects.RailWay.SheetTreeClass();
+            Func<TreeNode, string, TreeNode> open = (node, text) => { sheets.SheetTree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0)); return text == null ? node : Child(node, text); };
+            sheets.GetSheetTree(tree);
+            TreeNode project = open(open(open(open(tree.Nodes[0], "私有资源"), "表单"), "京沪线"), null);
+            TreeNode first = Child(project, "一标"), second = Child(project, "二标");
+            Assert.Empty(ReportTests.ClosingMessages(delegate { sheets.SetNewNodeIndexInModeNode(open(second, "弯沉"), open(first, "压实度")); }));
+            Assert.Empty(open(first, null).Nodes);
+            Assert.Equal(new[] { "压实度", "弯沉" }, open(second, null).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+        }
+
+        [Fact]
+        public void TemplateDroppedOnATemplateOfAnotherContractStaysThere()
+        {
+            UseLocalServer();
+            SubProjects();
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, CTNUM, SCDF) VALUES ('m1', '0001', '压实度模板', 'C1', '2')");
+            Sql("INSERT INTO BIZ_CDR_PRJMODE (ID, CODE, MODE, CTNUM, SCDF) VALUES ('m2', '0002', '弯沉模板', 'C2', '2')");
+            TreeView tree = new TreeView();
+            Cyroto.Projects.RailWay.TemplateTreeClass templates = new Cyroto.Projects.RailWay.TemplateTreeClass();
+            Func<TreeNode, string, TreeNode> open = (node, text) => { templates.RightTree_NodeMouseClick(tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0)); return text == null ? node : Child(node, text); };
+            templates.GetRightTree(tree);
+            TreeNode project = open(open(open(open(tree.Nodes[0], "私有资源"), "模板"), "京沪线"), null);
+            TreeNode first = Child(project, "一标"), second = Child(project, "二标");
+            Assert.Empty(ReportTests.ClosingMessages(delegate { templates.SetNewNodeIndexInModeNode(open(second, "弯沉模板"), open(first, "压实度模板")); }));
+            Assert.Empty(open(first, null).Nodes);
+            Assert.Equal(new[] { "压实度模板", "弯沉模板" }, open(second, null).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
         }
 
         [Fact]
