@@ -3,8 +3,9 @@
  * 表单编辑 (054 on 079's single-sheet designer) saves a new sheet with no tree node chosen; 公式字典 (047)
  * keeps the + row whose table and column are picked in its tree; 安全会议 (013) lists the meeting just
  * added under its category; 薪资基础数据 (061) shows its cell view and saves a person's row; 工资报表 (061)
- * saves an amount typed into its bound sheet, keeps save hidden from the lead role in another open month, and
- * initialising a month takes out only that month's row of someone off the wage list; 单位部门信息 (031) and
+ * saves an amount typed into its bound sheet, keeps save hidden from the lead role in another open month,
+ * initialising a month takes out only that month's row of someone off the wage list, 重算 takes a blank amount as 0
+ * and a cancelled 其它月份 keeps the month shown; 单位部门信息 (031) and
  * 工程项目 (018) add with every field empty and with fields filled under a node; 报表列设计器 (061) saves names
  * ended with Enter and refuses an empty name changing nothing.
  */
@@ -265,6 +266,52 @@ namespace Cyroto.Tests
                 typeof(ERPBOMS.FrmReport).GetField("iMonth", Members).SetValue(report, 12);
                 Call(report, "toolStripButton2_Click", null, EventArgs.Empty);
                 Assert.Equal("G1", ((DataRow)Assert.Single(Rows("select ID from BIZ_GZ").Rows))["ID"]);
+            }
+            finally
+            {
+                report.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayReportCalculatesWithBlankAmountsAsNought()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, PAYTYPE, 姓名, 序号, 应发工资, 各项扣款) VALUES ('G1', 2026, 12, '9cc25437-6fc6-4391-a07a-9321f3142f4f', '张三', 1, 5000, NULL)");
+            ERPBOMS.FrmReport report = new ERPBOMS.FrmReport();
+            try
+            {
+                Call(report, "SetView");
+                typeof(ERPBOMS.FrmReport).GetField("iYear", Members).SetValue(report, 2026);
+                typeof(ERPBOMS.FrmReport).GetField("iMonth", Members).SetValue(report, 12);
+                Call(report, "InitData", 2026, 12);
+                Assert.Equal(new[] { "计算完毕！" }, ReportTests.ClosingMessages(delegate { Call(report, "tb_Calu_Click", null, EventArgs.Empty); }));
+                Assert.Equal(5000.0, Convert.ToDouble(Rows("select 实发金额 from BIZ_GZ").Rows[0][0]));
+            }
+            finally
+            {
+                report.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PayReportKeepsItsMonthWhenAnotherMonthIsCancelled()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_GZ (ID, 年, 月, 姓名, 序号) VALUES ('G1', 2026, 12, '张三', 1)");
+            ERPBOMS.FrmReport report = new ERPBOMS.FrmReport();
+            try
+            {
+                Call(report, "SetView");
+                typeof(ERPBOMS.FrmReport).GetField("iYear", Members).SetValue(report, 2026);
+                typeof(ERPBOMS.FrmReport).GetField("iMonth", Members).SetValue(report, 12);
+                Call(report, "InitData", 2026, 12);
+                Assert.Empty(ReportTests.ClosingMessages(delegate { Call(report, "OthMonthToolStripButton_Click", null, EventArgs.Empty); }, delegate (Form f)
+                {
+                    if (f is ERPBOMS.FrmReportCond) f.DialogResult = DialogResult.Cancel;
+                }));
+                Assert.False(report.IsDisposed);
+                Assert.Equal("2026年12月", ((Label)Field(report, "lbl_Date")).Text);
             }
             finally
             {

@@ -421,15 +421,6 @@ namespace ERPBOMS
             try
             {
                 object obj;
-        //保存工资表
-
-                obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { dt });
-                if (obj.ToString() == "1")
-                {
-
-                    this.dt.AcceptChanges();
-                }
-
                 //数值列中的空值置为0
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
@@ -445,6 +436,14 @@ namespace ERPBOMS
                             }
                         }
                     }
+                }
+        //保存工资表
+
+                obj = Agent.CallService("Cyroto.BO.LoginBO.dll", "Update", new object[] { dt });
+                if (obj.ToString() == "1")
+                {
+
+                    this.dt.AcceptChanges();
                 }
 
                 Expression.Expression eParser = new Expression.Expression();
@@ -947,7 +946,6 @@ namespace ERPBOMS
                 }
                 else
                 {
-                    Close();
                     this.Cursor = Cursors.Default;
                 }
                 this.Cursor = Cursors.WaitCursor;
