@@ -4,7 +4,8 @@
  * with the employee chosen in the tree; 监理资格信息表 (021) lists its columns; 薪资发放记录 (043) and 薪资调整变动表
  * (022) copy the pay rows into their tables (043 also those 067 filed without IFRECORD), list the person double-clicked
  * and file one row a double-click; 单位员工注册 (040) lists a
- * department's staff and files a new one under it, seen by the screens that read OFDEP; 薪资管理 (067)
+ * department's staff and files a new one under it, seen by the screens that read OFDEP, and repaints a photo
+ * without keeping each copy; 薪资管理 (067)
  * saves an edit typed into its grid and shows all its columns with the grid scrolled to the right; 单位培训计划 (008) lists and files a department's plans.
  */
 using System;
@@ -261,6 +262,38 @@ namespace Cyroto.Tests
                 }).ToArray();
                 Assert.Equal(new[] { "添加成功!" }, messages);
                 Assert.Equal("01", Rows("SELECT OFDEP FROM BIZ_PSN_BASEINFO WHERE NAME = '李四'").Rows[0][0]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// 单位员工注册 (040): a 2000×2000 photo in a picture column (MEMO shown as PICTURE) painted ten times
+        /// </summary>
+        [Fact]
+        public void StaffRegisterRepaintsAPhotoWithoutKeepingACopyEachTime()
+        {
+            OneEmployee();
+            Sql("UPDATE SYS_COLUMNS SET DISPTYPE = 'PICTURE' WHERE TABLENAME = 'BIZ_PSN_BASEINFO' AND COLNAME = 'MEMO'");
+            Form screen = CallBiz("26c08f08-0e8b-4a33-b808-d40e8a791510");
+            try
+            {
+                byte[] photo;
+                using (System.Drawing.Bitmap picture = new System.Drawing.Bitmap(2000, 2000))
+                    photo = Cyroto.Common.Encoder.Images.SaveImage(picture, System.Drawing.Imaging.ImageFormat.Png);
+                using (System.Drawing.Bitmap cell = new System.Drawing.Bitmap(100, 100))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(cell))
+                {
+                    System.Diagnostics.Process self = System.Diagnostics.Process.GetCurrentProcess();
+                    long before = self.WorkingSet64;
+                    for (int i = 0; i < 10; i++)
+                        screen.GetType().GetMethod("gridView1_CustomDrawCell").Invoke(screen, new object[] { null, new IS.VELVETO.WinUI.DataExpress.Grid.Views.Base.RowCellCustomDrawEventArgs(g,
+                            new System.Drawing.Rectangle(0, 0, 100, 100), 0, new IS.VELVETO.WinUI.DataExpress.Grid.Columns.GridColumn() { FieldName = "MEMO" }, photo, "", new IS.VELVETO.WinUI.DataExpress.Common.ViewStyle()) });
+                    self.Refresh();
+                    Assert.True(self.WorkingSet64 - before < 100L * 1024 * 1024, (self.WorkingSet64 - before).ToString());
+                }
             }
             finally
             {

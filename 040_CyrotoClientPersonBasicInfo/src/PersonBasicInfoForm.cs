@@ -405,6 +405,7 @@ namespace Cyroto.Client.PersonBasicInfo
                                #endregion
 
                                e.Graphics.DrawImage(img, destRect);
+                               img.Dispose();
                            }
                        }
                    }
