@@ -2,7 +2,7 @@
  * Sheets and rights as a user reaches them: the cell formulas of SYS_CELLMETHOD on a sheet that 表单编辑's
  * 新建 makes and on one it reopens; 表格运行 on its cell view and tree, listing a person under the department he was
  * added to; 指令授权 filing a ticked screen for a role whose user then holds it and may open it, and showing a plain
- * form as its screen node alone; 权限包上传 putting a role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传
+ * form as its screen node alone, and saying a save with no role chosen failed; 权限包上传 putting a role made as 权限结构设计 makes it, and 分部分项上传/表单模板上传
  * new categories and sheets, on the application server
  * (its own host on a free port); 功能授权 saving a role's functions beside its 指令授权 grant; 分部分项下载 after an
  * upload; 资源管理's 新建表单 opening a designer page of its own each time beside 表单编辑's. Run on a copy of
@@ -306,6 +306,29 @@ namespace Cyroto.Tests
                 screens.Nodes[0].Checked = false;
                 Call(auth, "AUTHOBJ_NodeMouseClick", roles, new TreeNodeMouseClickEventArgs(role, MouseButtons.Left, 1, 0, 0));
                 Assert.True(screens.Nodes[0].Checked);
+            }
+        }
+
+        /// <summary>
+        /// 指令授权：保存权限 with 组织结构图 ticked and no 权限对象 chosen says the save failed
+        /// </summary>
+        [Fact]
+        public void CommandsAuthSaveWithNoPrincipalChosenSaysItFailed()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.ISLocalDll = true;
+            RoleR1WithUserU1();
+            using (Form f = new Form())
+            {
+                CommandsAuth auth = new CommandsAuth();
+                f.Controls.Add(auth);
+                f.Show();
+                auth.BizID = OrgChart;
+                auth.LoadTree();
+                TreeView screens = (TreeView)Field(auth, "BizTree");
+                screens.Nodes[0].Checked = true;
+                Call(auth, "BizTree_NodeMouseClick", screens, new TreeNodeMouseClickEventArgs(screens.Nodes[0], MouseButtons.Left, 1, 0, 0));
+                Assert.StartsWith("保存失败！", Assert.Single(ReportTests.ClosingMessages(delegate { auth.InvokeMessage(new CyrotoMessage() { TypeFlag = "@SAVE" }); })));
             }
         }
 

@@ -300,8 +300,10 @@ namespace Cyroto.Auths.AuthDesigner
             }
             catch (System.Exception ex)
             {
-                // Any exception, including one thrown by SaveAuth or ModeFlag, is only logged
-                // here. The method still returns null and the flag maps may be left half rebuilt.
+                // Any exception, including one thrown by SaveAuth or ModeFlag, is shown and logged
+                // here. The method still returns null; the flag maps are rebuilt only after SaveAuth
+                // returns, so a save that throws leaves them as they were.
+                MessageBox.Show("保存失败！\r\n\r\n失败原因:" + ex.Message);
                 Cyroto.Exceptions.BizException.LogBizException("0001", ex.Message);
             }
             return returnValue;
