@@ -120,6 +120,23 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void TemplateDownloadOfANodeBringsTheServersNewTemplate()
+        {
+            UseLocalServer();
+            ClientLoginInfos.ClientLoginInfo.NetworkStartPath = Host.Address;
+            Assert.True(Agent.LoginRemoteServer("admin", ""));
+            DACClient.ExcuteCommand("insert into BIZ_CDR_PRJMODE (ID, CODE, SCDF, SCAP) values ('m2', '专用', '2', 1)");
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_CDR_PRJMODE (ID, CODE, SCDF, SCAP) values ('m2', '专用', '2', 1)" });
+            Agent.CallRemoteService("Cyroto.BO.LoginBO.dll", "ExcuteCommand", new object[] { "insert into BIZ_CDR_PRJMODE (ID, CODE, SCDF, SCAP) values ('m9', '服务器', '1', 1)" });
+
+            using (FormUpdateDownloadData form = new FormUpdateDownloadData())
+            {
+                Assert.Empty(ReportTests.ClosingMessages(delegate { form.DownloadModes(new System.Windows.Forms.TreeNode() { Tag = new Selection() { TypeFlag = "@PUBLICMODE" } }); }));
+            }
+            Assert.Equal("服务器", Rows("select CODE from BIZ_CDR_PRJMODE where ID = 'm9'").Rows[0][0]);
+        }
+
+        [Fact]
         public void ServerThatDoesNotAnswerGivesFalseAndNull()
         {
             ClientLoginInfos.ClientLoginInfo.NetworkStartPath = "net.tcp://localhost:1";

@@ -360,6 +360,17 @@ namespace Cyroto.Tests
         }
 
         [Fact]
+        public void SheetUploadAnsweredYesOverAnUnreadableLocalTableEndsQuietly()
+        {
+            UseLocalServer();
+            Cyroto.Client.DACClient.ExcuteCommand("drop table BIZ_CDR_PRJMODE");
+            using (FormUpdateDownloadData form = new FormUpdateDownloadData())
+            {
+                Assert.Equal(new[] { "表单、模板上传相关表为空，是否继续？" }, ReportTests.ClosingMessages(form.GetModeUpdate, null, delegate { return DialogResult.Yes; }).ToArray());
+            }
+        }
+
+        [Fact]
         public void FunctionAccreditLeavesTheRolesCommandsAuthGrant()
         {
             UseLocalServer();

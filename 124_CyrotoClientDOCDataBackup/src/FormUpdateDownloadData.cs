@@ -159,9 +159,10 @@ namespace Cyroto.Client.DOC.DataBackup
                 if (result == DialogResult.No)
                     return;
             }
-            // Handles every returned table in query order. Each table's TableName is reused to
-            // build the server lookup, so it has to name a table that exists on the server.
-            for (int u = 0; u < dst.Tables.Count; u++)
+            // Handles every returned table in query order; with no DataSet (answered Yes) there is
+            // none. Each table's TableName is reused to build the server lookup, so it has to name
+            // a table that exists on the server.
+            for (int u = 0; dst != null && u < dst.Tables.Count; u++)
             {
                 DataTable dt = dst.Tables[u];
                 if (dt == null)
@@ -1268,9 +1269,9 @@ namespace Cyroto.Client.DOC.DataBackup
                 }
                 else//如果不想等，有可能是增加的数据。这个时候我们需要判断是否已经下载过来，所以要加一个判断是否下载
                 {
-                    // A row the local table lacks is inserted only if DownJudgeMethod allows its
-                    // id. A rejected row is skipped and not listed.
-                    if (!DownJudgeMethod(dt_R.Rows[s]["id"].ToString().Trim()))
+                    // A row the local table lacks is skipped, and not listed, when DownJudgeMethod
+                    // finds its id among the rows already held outside the scope.
+                    if (DownJudgeMethod(dt_R.Rows[s]["id"].ToString().Trim()))
                         continue;
                     DataRow dtRw = dt.NewRow();
                     for (int j = 0; j < dt.Columns.Count; j++)
@@ -1375,11 +1376,10 @@ namespace Cyroto.Client.DOC.DataBackup
         /// <returns></returns>
         public bool DownJudgeMethod(string str_Id)
         {
-            // No stored table allows every new id. An empty stored table allows none. Otherwise,
-            // an id is allowed only when it appears in the stored rows; for example, with stored
-            // ids A and B, a new row C is rejected.
+            // True only when the id appears in the stored rows; for example, with stored ids A and
+            // B, a new row C gives false. No stored table, or an empty one, gives false.
             if (dt_DownTable == null)
-                return true;
+                return false;
             if (dt_DownTable.Rows.Count == 0)
                 return false;
             for (int i = 0; i < dt_DownTable.Rows.Count; i++)
@@ -1510,17 +1510,17 @@ namespace Cyroto.Client.DOC.DataBackup
                 if (dt.Rows.Count == 0)
                     continue;
                 string str_TableName = dt.TableName;
-                // Both local queries run in one call. Only Tables[0] is used below.
+                // Both local queries run in one call.
                 DataSet dst = Services.Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataSet", new object[] { strs_1 }) as DataSet;
                 if (dst == null)
                     return;
                 DataTable dtLoca = dst.Tables[0];
                 if (dtLoca == null)
                     return;
-                // Tables[0] is stored in the dt_DownTable field as well as in dtLoca.
+                // Tables[1], the ids outside the scope, is stored in the dt_DownTable field.
                 // DownJudgeMethod consults this field for every server row that UpdateLoca does
-                // not find locally.
-                dt_DownTable = dst.Tables[0];
+                // not find in dtLoca.
+                dt_DownTable = dst.Tables[1];
                 if (dt_DownTable == null)
                     return;
                 //获取行数
@@ -1640,7 +1640,7 @@ namespace Cyroto.Client.DOC.DataBackup
                 if (dtLoca.Rows.Count == 0)
                     continue;
                 // Here the field gets Tables[1], the local rows from the second query.
-                // DownJudgeMethod then allows a new server row only if its id appears there.
+                // DownJudgeMethod then skips a new server row whose id appears there.
                 dt_DownTable = dst.Tables[1];
  
                 //获取行数
