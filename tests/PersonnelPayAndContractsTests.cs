@@ -84,6 +84,27 @@ namespace Cyroto.Tests
             }
         }
 
+        [Fact]
+        public void ContractRenewalListsTheStaffOfADepartmentAtTheLastCodeLevel()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D0101', '0101', '一队')");
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D010101', '010101', '一班')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P2', '0102', '李四', '010101')");
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE) VALUES ('C1', '0101', 'HT01')");
+            Sql("INSERT INTO BIZ_PSN_CONTSIGN (ID, NAME, CONTCODE) VALUES ('C2', '0102', 'HT02')");
+            ListMainForm screen = Open("a456549c-494e-4d2e-aec2-0feddc8a504e");
+            try
+            {
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "一班", 2));
+                Assert.Equal("HT02", ((DataRow)Assert.Single(screen.GetListData().Rows))["CONTNUM"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
         /// <summary>
         /// 按表格的 + 加一行，在该行的合同编号格里输入并离开，返回提示
         /// </summary>

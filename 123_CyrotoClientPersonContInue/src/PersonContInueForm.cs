@@ -203,8 +203,8 @@ namespace Cyroto.Client.PersonContInue
                         int oldCodeLength = BizCommon.GetCodeLength(tableName, colName, oldLevel);
                         int newCodeLenth;
                         // A positive level that has a deeper level continues. A negative level
-                        // restarts from level 1. A last level or level zero returns at once, which
-                        // also skips the hit test below.
+                        // restarts from level 1. A last level keeps its own length and is filtered
+                        // like any other department.
                         if (oldLevel > 0 && !lastLeval)
                         {
                             newCodeLenth = BizCommon.GetCodeLength(tableName, colName, oldLevel + 1);
@@ -215,7 +215,7 @@ namespace Cyroto.Client.PersonContInue
                         }
                         else
                         {
-                            return;
+                            newCodeLenth = oldCodeLength; //末级没有下一级
                         }
                         colName = "NAME";
                         //建立WHERE语句
@@ -231,7 +231,6 @@ namespace Cyroto.Client.PersonContInue
                     }
                 }
 
-                // Reached only when the click did not return early above.
                 TreeViewHitTestInfo info = this.treeView1.HitTest(e.X, e.Y);
 
                 if (info != null && info.Node != null)
