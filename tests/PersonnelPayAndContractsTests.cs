@@ -1,6 +1,7 @@
 /*
  * The 人事管理 screens as the start page opens them (Agent.CallBiz with the node's business ID): 续签合同提醒
- * (123) rebuilds its list over a contract whose employee is not filed; 合同签订 (037) saves a grid row only
+ * (123) rebuilds its list over a contract whose employee is not filed and, as 待签合同提醒 (059) does, lists the staff of
+ * a department at the last code level; 合同签订 (037) saves a grid row only
  * with the employee chosen in the tree; 监理资格信息表 (021) lists its columns; 薪资发放记录 (043) and 薪资调整变动表
  * (022) copy the pay rows into their tables (043 also those 067 filed without IFRECORD), list the person double-clicked
  * and file one row a double-click; 单位员工注册 (040) lists a
@@ -98,6 +99,25 @@ namespace Cyroto.Tests
             {
                 screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "一班", 2));
                 Assert.Equal("HT02", ((DataRow)Assert.Single(screen.GetListData().Rows))["CONTNUM"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ContractReminderListsTheStaffOfADepartmentAtTheLastCodeLevel()
+        {
+            OneEmployee();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D0101', '0101', '一队')");
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('D010101', '010101', '一班')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('P2', '0102', '李四', '010101')");
+            ListMainForm screen = Open("78b52bf0-fbdf-4651-bb3f-b83975676fef");
+            try
+            {
+                screen.treeView1_NodeMouseDoubleClick(screen.treeView1, Click(screen.treeView1, "一班", 2));
+                Assert.Equal("0102", ((DataRow)Assert.Single(screen.GetListData().Rows))["NAME"]);
             }
             finally
             {

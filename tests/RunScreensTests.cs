@@ -1,7 +1,7 @@
 /*
  * Single screens run as the start page and the main menu open them, on a copy of the template
  * database in local-service mode: 066 filters on its own table; 129's department tree gives the
- * table and code column and lists a department's people, and its delete of linked people deletes each one chosen; 025's buttons follow the node that Mono
+ * table and code column and lists a department's people, at the last code level too, and its delete of linked people deletes each one chosen; 025's buttons follow the node that Mono
  * selects before MouseDown; the card and flow designers close and open again with a design
  * surface (the flow designer with its toolbox, function tree, right-click menu and a saved flow
  * the start page reads, and a node whose title holds & read back from its XML); 116 opens, counts
@@ -127,6 +127,24 @@ namespace Cyroto.Tests
             Assert.Equal(1, Grid(screen).Rows.Count);
             DoubleClick(screen, dep.Nodes[1]);
             Assert.Equal("张三", Grid(screen).Rows[0]["NAME"]);
+            screen.Close();
+        }
+
+        [Fact]
+        public void PersonnelTreeListsTheStaffOfADepartmentAtTheLastCodeLevel()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('d1', '01', '工程部')");
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('d2', '0101', '一队')");
+            Sql("INSERT INTO BIZ_DEP_BASEINFO (ID, CODE, NAME) VALUES ('d3', '010101', '一班')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('p1', 'P001', '张三', '01')");
+            Sql("INSERT INTO BIZ_PSN_BASEINFO (ID, CODE, NAME, OFDEP) VALUES ('p2', 'P002', '李四', '010101')");
+            ListMainForm screen = (ListMainForm)CallBiz("84f3ca4f-146a-493d-83d6-8297e0333b52");
+            screen.Show();
+            TreeNode team = screen.treeView1.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
+            Assert.Equal("一班", team.Text);
+            DoubleClick(screen, team);
+            Assert.Equal("李四", ((DataRow)Assert.Single(Grid(screen).Rows))["NAME"]);
             screen.Close();
         }
 

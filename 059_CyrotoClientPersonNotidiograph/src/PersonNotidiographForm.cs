@@ -97,15 +97,14 @@ namespace Cyroto.Client.PersonNotidiograph
 						int curLevel = BizCommon.GetCodeLevel(tableName, colName, depCode, ref isDep);
 						int codeLen = BizCommon.GetCodeLength(tableName, colName, curLevel);
 						int codeLen1;
-						// Only non-department codes with a nonzero level continue. Otherwise the
-						// method returns early, skipping both the grid refresh and the hit-test
-						// bookkeeping below.
+						// A code with a nonzero level takes the next level's length; a last-level
+						// code keeps its own and is filtered like any other.
 						if(curLevel > 0 && !isDep)
 							codeLen1 = BizCommon.GetCodeLength(tableName, colName, curLevel + 1);
 						else if(curLevel < 0 && !isDep)
 							codeLen1 = BizCommon.GetCodeLength(tableName, colName, 1);
 						else
-							return;
+							codeLen1 = codeLen;
 
 						colName = "NAME";
 						// Person nodes keep the previous filter; other nodes list employees whose

@@ -90,8 +90,8 @@ namespace Cyroto.Client.PsnBaseinfo
 						int selNodeLevel, selCodeLength, dbCodeLength;
 						// bThisTreeFlag is filled by reference and tells whether the code is at the
 						// last level of the table's code structure (as in the sibling person
-						// screens). If it is, the method returns before filtering and before the
-						// hit test.
+						// screens). A last-level node keeps its own code length and is filtered
+						// like any other.
 						selNodeLevel = BizCommon.GetCodeLevel(this.tableName,this.colName,depCode, ref bThisTreeFlag);
 						selCodeLength = BizCommon.GetCodeLength(this.tableName, this.colName,selNodeLevel);
 						// A node below level 0 takes the code length of the next level, and a
@@ -106,7 +106,7 @@ namespace Cyroto.Client.PsnBaseinfo
 						}
 						else
 						{
-							return ;
+							dbCodeLength = selCodeLength;
 						}
 						this.colName = "NAME";
 						// Single quotes are doubled because the code is placed inside a SQL string
