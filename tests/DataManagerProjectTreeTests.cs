@@ -3,7 +3,8 @@
  * 097's 资料管理 (opened from the 工程项目 menu) files a new project under the next code, adds a unit, a contract
  * section and a project division under the node chosen, each showing under it at once; a template dropped
  * on a division is its template instance, whose data list opens (paged by SQLite's count); a laboratory
- * query's next page keeps to the laboratory, and a list after a personnel query or a cancelled mix query is
+ * query's next page keeps to the laboratory, a query with no records after the first of two pages offers
+ * no next or last page, and a list after a personnel query or a cancelled mix query is
  * not narrowed by it; a division dragged onto its sibling takes its place, in the tree and in the stored
  * order, and dropped on itself stays; renamed, it keeps its name when the name is cleared and stores an
  * order changed alone; 017's 资源管理 (its start-page node) shows the same tree once and opens a template
@@ -156,6 +157,21 @@ namespace Cyroto.Tests
             Query(screen, "blnLaboratory", " OFPRJITEM =  '0001' ");
             Call(screen, "NextPage");
             Assert.Equal(new[] { "l" }, Listed(screen).Select(id => id.Substring(0, 1)).ToArray());
+            screen.FindForm().Close();
+        }
+
+        [Fact]
+        public void QueryWithNoRecordsAfterOneOfManyPagesOffersNoNextOrLastPage()
+        {
+            UseLocalServer();
+            Project();
+            for (int i = 0; i < 21; i++)
+                Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, PRJMODE, SCPT) VALUES ('d" + i + "', '压实度', 'm1', 'mu1')");
+            ControlBase screen = OpenFromMenu("资料管理");
+            ReportTests.ClosingMessages(delegate { ((Cyroto.Projects.RailWay.DataManager)screen).FirstPage("mu1", ""); });
+            Query(screen, "bln_SelectData", "1 <>1");
+            Assert.False(((ToolStripItem)Field(screen, "Tool_Next")).Enabled);
+            Assert.False(((ToolStripItem)Field(screen, "Tool_Last")).Enabled);
             screen.FindForm().Close();
         }
 

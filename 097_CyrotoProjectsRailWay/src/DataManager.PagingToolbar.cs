@@ -240,11 +240,8 @@ namespace Cyroto.Projects.RailWay
             {
                 this.Tool_First.Enabled = false;
                 this.Tool_Preview.Enabled = false;
-                if (num1 > 1)
-                {
-                    this.Tool_Last.Enabled = true;
-                    this.Tool_Next.Enabled = true;
-                }
+                this.Tool_Last.Enabled = num1 > 1;
+                this.Tool_Next.Enabled = num1 > 1;
             }
             else if (currentNum >= num1)
             {
