@@ -3,7 +3,8 @@
  * BIZ_CDR_OUTVIEWDATA table into each record's OUTVIEWDATA text, and the query dialog's
  * conditions for the data query and the statistics reports, and the dialogs that file a new project,
  * contract section or subordinate unit, which say so and stay open when the database rejects the
- * row or the service cannot be reached (on the local service over a copy of the template database).
+ * row or the service cannot be reached, and file no section under the placeholder's code when a section
+ * is chosen and then unchosen (on the local service over a copy of the template database).
  */
 using System;
 using System.Data;
@@ -121,6 +122,26 @@ namespace Cyroto.Tests
                 ClientLoginInfos.ClientLoginInfo.LocalStartPath = dir;
                 Assert.Equal(new[] { "新建合同段失败" }, shown);
                 Assert.True(compact.Visible);
+            }
+        }
+
+        [Fact]
+        public void ContractSectionChosenThenUnchosenIsNotFiledUnderThePlaceholderCode()
+        {
+            UseLocalServer();
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertUnit", "0001", "u1", "施工单位", "一公司", "01", "", "");
+            Agent.CallService("Cyroto.BO.LoginBO.dll", "InsertComPact", new string[0], "0001", "01", false, "c1", "一标", "9999", "0001", "K0+000", "K6+999");
+            using (FormCompact compact = new FormCompact())
+            {
+                compact.ProCode = "0001";
+                compact.UnitCode = "02";
+                compact.Show();
+                Application.DoEvents();
+                ComboBox sections = (ComboBox)Field(compact, "cbCOMPACT");
+                sections.SelectedIndex = 1;
+                sections.SelectedIndex = 0;
+                ReportTests.ClosingMessages(delegate { Call(compact, "btnSubmit_Click", null, EventArgs.Empty); });
+                Assert.Equal(0, Convert.ToInt32(Cyroto.Client.DACClient.ExcuteScalar("select count(*) from BIZ_CDR_CTDEP where CTNUM = '0'")));
             }
         }
 

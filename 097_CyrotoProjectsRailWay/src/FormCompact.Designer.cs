@@ -276,6 +276,11 @@ namespace Cyroto.Projects.RailWay
                     }
                 }
             }
+            else
+            {
+                JudgeCon = false;
+                this.txtCTCTENGN.Text = "";
+            }
         }
 
         private void btnHuaFen_Click(object sender, EventArgs e)
