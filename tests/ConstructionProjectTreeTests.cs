@@ -3,7 +3,8 @@
  * on the node (ExcuteInvokeEx's drop), and a section dropped on its sibling takes its place in the stored
  * order; 017's 资源管理 opens no menu on the top node of its template tree. A template whose deletion is
  * declined keeps its node; a K value typed with no metres is not filed; 结构上传 of a unit sends the
- * templates filed under it, and of a listed template that template; a delete is reported done.
+ * templates filed under it, and of a listed template that template; a unit deleted takes the templates
+ * filed on it and their data; a delete is reported done.
  * On a copy of the template database in local-service mode.
  */
 using System;
@@ -178,6 +179,26 @@ namespace Cyroto.Tests
             ListViewItem item = new ListViewItem("SheetTwo") { Tag = Rows("select * from BIZ_RWY_PROJECT_USEDREPORT where ID = 'R2'").Rows[0] };
             Assert.Empty(ReportTests.ClosingMessages(delegate { new UpDownLoaderClassEx().LiftStructUpTable(unit, item); }));
             Assert.Equal(new[] { "R2" }, Sent("select ID from BIZ_RWY_PROJECT_USEDREPORT where ID = 'R2'"));
+        }
+
+        [Fact]
+        public void UnitDeletedTakesTheTemplatesFiledOnItAndTheirData()
+        {
+            UseLocalServer();
+            Sql("INSERT INTO BIZ_RWY_PROJECT (ID, CODE, GCMC) VALUES ('P1', '01', 'PrjOne')");
+            Sql("INSERT INTO BIZ_RWY_CONTANCT (ID, CODE, DESCRIPTION, JSXMID) VALUES ('C1', '01', 'Sec1', 'P1')");
+            Sql("INSERT INTO BIZ_RWY_SPECIAL (ID, CODE, DESCRIPTION, HTID) VALUES ('S1', '0101', 'SpecA', 'C1')");
+            Sql("INSERT INTO BIZ_RWY_UNITPRJ (ID, CODE, DESCRIPTION, ZYGCID) VALUES ('U1', '010101', 'UnitA', 'S1')");
+            Sql("INSERT INTO BIZ_RWY_PROJECT_USEDREPORT (ID, CODE, MODE, PRJMODE, PRJSORT, TYPEFLAG) VALUES ('R2', '0002', 'SheetTwo', 'M2', 'U1', '@UNIT')");
+            Sql("INSERT INTO BIZ_CDR_PRJDATA (ID, DATANAME, SCPT) VALUES ('A1', 'SheetTwo', 'R2')");
+            ControlBase screen = OpenFromMenu("建设项目管理");
+            TreeView tree = (TreeView)Field(screen, "MainListTree");
+            tree.SelectedNode = Find(tree.Nodes, "UnitA");
+            ReportTests.ClosingMessages(delegate { Call(screen, "DeleteProject"); }, null, delegate { return DialogResult.OK; });
+            Assert.Equal(0, Rows("select ID from BIZ_RWY_UNITPRJ where ID = 'U1'").Rows.Count);
+            Assert.Equal(0, Rows("select ID from BIZ_RWY_PROJECT_USEDREPORT where ID = 'R2'").Rows.Count);
+            Assert.Equal(0, Rows("select ID from BIZ_CDR_PRJDATA where ID = 'A1'").Rows.Count);
+            screen.FindForm().Close();
         }
 
         [Fact]

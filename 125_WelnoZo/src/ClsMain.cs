@@ -1009,7 +1009,7 @@ namespace WelnoZo
                         strSql = "(Select ID from BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where ZYGCID in (Select ID from BIZ_RWY_SPECIAL where ID='" + selet.ID + "' )))) or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where ZYGCID in (Select ID from BIZ_RWY_SPECIAL where ID='" + selet.ID + "' ))) or PrjSort in (Select ID from BIZ_RWY_UNITPRJ where ZYGCID in (Select ID from BIZ_RWY_SPECIAL where ID='" + selet.ID + "' )) or PrjSort ='" + selet.ID + "' )";
                         break;
                     case "@UNIT":
-                        strSql = "(Select ID from BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ))) or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' )) or PrjSort like '" + selet.Code + "%' )";
+                        strSql = "(Select ID from BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ))) or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' )) or PrjSort ='" + selet.ID + "' )";
                         break;
                     case "@DEPT":
                         strSql = "(Select ID from BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where ID='"+selet.ID+"' )) or PrjSort ='" + selet.ID + "' )";
@@ -1488,7 +1488,7 @@ namespace WelnoZo
                         strsql = strsql + "Delete BIZ_CDR_DATASIGN where OFDATA in (" + dataSql + ") \r\n";
                         strsql = strsql + "Delete BIZ_CDR_OUTVIEWDATA where DATAID in (" + dataSql + ") \r\n";
                         strsql = strsql + "Delete BIZ_CDR_PRJDATA where ID in (" + dataSql + ") \r\n";
-                        strsql = strsql + "Delete BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ))) or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' )) or PrjSort like '" + selet.Code + "%' \r\n";
+                        strsql = strsql + "Delete BIZ_RWY_PROJECT_USEDREPORT where PrjSort in (Select ID from BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ))) or PrjSort in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' )) or PrjSort ='" + selet.ID + "' \r\n";
                         strsql += "Delete BIZ_RWY_ITEM where FBGCID in (Select ID from BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' )) \r\n ";
                         strsql += "Delete BIZ_RWY_DEPT where DWGCID in (Select ID from BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ) \r\n ";
                         strsql += "Delete BIZ_RWY_UNITPRJ where Code like '" + selet.Code + "%' ";
