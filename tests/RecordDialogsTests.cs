@@ -1,12 +1,13 @@
 /*
  * The record dialogs and grids of the list screens, run as the start page opens them: 安全会议 (013)
  * adds through DlgSaveBasic and edits a row, keeping its file and the columns the edit does not bring
- * in; 人员信息 (115) adds through FrmInsertOrUpdate with fields left blank and edits; 列表录入设计器 (096)
- * saves every column double-clicked into a new list; 列表数据 (060) adds rows after a query that
- * failed; 表关系 (121) takes Tab out of an edited cell; 默认值字典 (122) adds rows with the grid's +
- * before any tree node is chosen; 全局变量 (042) saves each row typed once; a sheet renamed to its own
- * name saves with no duplicate warning. The dictionary rows a dialog reads (a picture column, a GUID
- * column) and the tree rows are added in each test.
+ * in; 人员信息 (115) adds through FrmInsertOrUpdate with fields left blank and a picture cleared, and
+ * edits with fields cleared, its list drawn by one handler however often a node is chosen; 列表录入设计器
+ * (096) saves every column double-clicked into a new list; 列表数据 (060) adds rows after a query that
+ * failed; 表关系 (121) takes Tab out of an edited cell and sends an edit that was not saved with the
+ * next; 默认值字典 (122) adds rows with the grid's + before any tree node is chosen; 全局变量 (042) saves
+ * each row typed once; a sheet renamed to its own name saves with no duplicate warning. The dictionary
+ * rows a dialog reads (a picture column, a GUID column) and the tree rows are added in each test.
  */
 using System;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ using Cyroto.Client.BizUI;
 using Cyroto.Client.BizUI.TreeListEdit;
 using Cyroto.Client.BizUIS.Dialogs;
 using Cyroto.Services;
+using IS.VELVETO.WinUI.DataExpress.Editors.Drawing;
 using IS.VELVETO.WinUI.DataExpress.Grid.Views.Grid;
 using Xunit;
 using static Cyroto.Tests.LocalServer;
@@ -115,6 +117,16 @@ namespace Cyroto.Tests
                     Dialog.BeginInvoke(new MethodInvoker(((Button)c).PerformClick));
         }
 
+        /// <summary>
+        /// 选过图片后按图片编辑框的清空按钮
+        /// </summary>
+        private static void ClearPicture(Form Dialog, string Column)
+        {
+            BizCommonButtonEditor picture = (BizCommonButtonEditor)Dialog.Controls.Find("ed_" + Column, true)[0];
+            picture.SetValue("图片", new byte[] { 1 });
+            Call(picture, "OnClickButton", new EditorButtonObjectInfoArgs(picture.Properties.Buttons[2]));
+        }
+
         private static bool MessageShown()
         {
             foreach (Form f in Application.OpenForms)
@@ -191,12 +203,15 @@ namespace Cyroto.Tests
                         return;
                     }
                     f.Controls.Find("ed_NAME", true)[0].Text = names.Dequeue();
+                    ClearPicture(f, "PHOTO");
                     Press(f, names.Count == 1 ? "添加" : "继续添加");
                 });
                 Assert.Equal(new[] { "添加成功!", "添加成功!" }, messages.ToArray());
 
                 screen.treeView1_NodeMouseDoubleClick(screen.treeView1, new TreeNodeMouseClickEventArgs(Find(screen.treeView1.Nodes, "工程部"), MouseButtons.Left, 2, 0, 0));
+                Assert.Single(((Delegate)Field(Field(screen, "gridView1"), "CustomDrawCell")).GetInvocationList());
                 Focus(screen, "NAME", "张三");
+                Sql("UPDATE BIZ_CDR_STAFFER SET EMAIL = 'zhang@site', PHOTO = X'010203' WHERE NAME = '张三'");
                 bool typed = false;
                 messages = ReportTests.ClosingMessages(delegate { screen.UpdateData(); }, delegate (Form f)
                 {
@@ -208,14 +223,17 @@ namespace Cyroto.Tests
                     }
                     typed = true;
                     f.Controls.Find("ed_PHONE", true)[0].Text = "66668888";
+                    f.Controls.Find("ed_EMAIL", true)[0].Text = "";
+                    ClearPicture(f, "PHOTO");
                     Press(f, "更新");
                 });
                 Assert.Equal(new[] { "更新成功!" }, messages.ToArray());
 
-                DataTable rows = Rows("select ID, NAME, OFDEP, PHONE, PHOTO from BIZ_CDR_STAFFER order by PHONE desc");
+                DataTable rows = Rows("select ID, NAME, OFDEP, PHONE, PHOTO, EMAIL from BIZ_CDR_STAFFER order by PHONE desc");
                 Assert.Equal(2, rows.Rows.Count);
                 Assert.Equal("张三", rows.Rows[0]["NAME"]);
                 Assert.Equal("66668888", rows.Rows[0]["PHONE"]);
+                Assert.Equal(DBNull.Value, rows.Rows[0]["EMAIL"]);
                 Assert.Equal("李四", rows.Rows[1]["NAME"]);
                 foreach (DataRow row in rows.Rows)
                 {
@@ -320,6 +338,37 @@ namespace Cyroto.Tests
                 DataTable rows = Rows("select FIRSTTBLCOL, SECONDTBLCOL from SYS_TBLRELAION");
                 Assert.Equal("CODE", rows.Rows[0]["FIRSTTBLCOL"]);
                 Assert.Equal("OFTYPE", rows.Rows[0]["SECONDTBLCOL"]);
+            }
+            finally
+            {
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
+        public void RelationGridSendsAnEditThatWasNotSavedWithTheNext()
+        {
+            UseLocalServer();
+            ListMainForm screen = (ListMainForm)CallBiz("ecc04158-dae5-479d-b297-b3c5c4123c4f");
+            try
+            {
+                screen.Show();
+                DataGridView cells = Cells((GridControl)Field(screen, "gridControl1"));
+                cells.Focus();
+                screen.ShowAdd();
+                TypeInto(cells, 0, "FIRSTTBLCOL", "CODE");
+                screen.ShowAdd();
+                TypeInto(cells, 1, "FIRSTTBLCOL", "NAME");
+                // the table is out of reach while the first row's edit is saved
+                Sql("ALTER TABLE SYS_TBLRELAION RENAME TO SYS_TBLRELAION_AWAY");
+                TypeInto(cells, 0, "SECONDTBLCOL", "OFTYPE");
+                Sql("ALTER TABLE SYS_TBLRELAION_AWAY RENAME TO SYS_TBLRELAION");
+                TypeInto(cells, 1, "SECONDTBLCOL", "DESCRIPTION");
+
+                DataTable rows = Rows("select FIRSTTBLCOL, SECONDTBLCOL from SYS_TBLRELAION order by FIRSTTBLCOL");
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.Equal("OFTYPE", rows.Rows[0]["SECONDTBLCOL"]);
+                Assert.Equal("DESCRIPTION", rows.Rows[1]["SECONDTBLCOL"]);
             }
             finally
             {

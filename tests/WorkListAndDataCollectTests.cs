@@ -30,6 +30,7 @@ namespace Cyroto.Tests
         public void WorkListPickerFilesATickedItemOnceAndTicksItOnReopening()
         {
             UseLocalServer();
+            Sql("INSERT INTO BIZ_PRJ_WORKSTRUST (ID, LISTCODE, LISTNAME) VALUES ('s2', '0101', '监理细则')");
             ListMainForm screen = (ListMainForm)CallBiz("9C3C607D-5764-4419-85F6-AC9B4D31B51B");
             try
             {
@@ -40,6 +41,7 @@ namespace Cyroto.Tests
                 screen.ShowAdd();
                 Form picker = Picker();
                 Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理规划").Checked = true;
+                Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理细则").Checked = false;
                 // 完成 twice: the second finds the row filed by the first
                 for (int i = 0; i < 2; i++)
                     Assert.Equal(new[] { "保存成功!" }, ReportTests.ClosingMessages(delegate { Call(picker, "toolStripOk_Click", null, EventArgs.Empty); }));
@@ -48,6 +50,7 @@ namespace Cyroto.Tests
                 screen.ShowAdd();
                 picker = Picker();
                 Assert.True(Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理规划").Checked);
+                Assert.False(Find(((TreeView)Field(picker, "TreeView")).Nodes, "监理细则").Checked);
                 picker.Close();
             }
             finally

@@ -753,7 +753,7 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 							{
 								Type type=BizCommon.GetSysteType(this._tableName,column.ColumnName);
 								
-								if(ed.Text!=null&&ed.Getvalue().ToString().Trim().Length>0)
+								if(ed.Text!=null&&ed.Getvalue()!=null&&ed.Getvalue().ToString().Trim().Length>0)
 								{
 									object val=ed.Getvalue();
 									row[column.ColumnName]=Convert.ChangeType(val,type);
@@ -875,6 +875,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 									object val=ed.Getvalue();
 									row[column.ColumnName]=Convert.ChangeType(val,type);
 								}
+								else
+								{
+									//清空的编辑框把该列置空
+									row[column.ColumnName]=DBNull.Value;
+								}
 							}
 						}
 						else
@@ -884,10 +889,15 @@ namespace Cyroto.Client.BizUI.TreeListEdit
 							{
 								Type type=BizCommon.GetSysteType(this._tableName,column.ColumnName);
 								
-								if(ed.Text!=null&&ed.Getvalue().ToString().Trim().Length>0)
+								if(ed.Text!=null&&ed.Getvalue()!=null&&ed.Getvalue().ToString().Trim().Length>0)
 								{
 									object val=ed.Getvalue();
 									row[column.ColumnName]=Convert.ChangeType(val,type);
+								}
+								else
+								{
+									//清空的编辑框把该列置空
+									row[column.ColumnName]=DBNull.Value;
 								}
 							}
 						}

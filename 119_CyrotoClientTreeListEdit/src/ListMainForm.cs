@@ -1005,8 +1005,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
                 string dllname = "Cyroto.BO.SystemToolsBO.dll";
                 string methodname = "UpdateData";
                 int i = Convert.ToInt32(Cyroto.Services.Agent.CallService(dllname, methodname, new object[] { dataChanged, des }));
-
-                table.AcceptChanges();
+                //未保存成功的改动留在表中，下次保存时再提交
+                if (i > 0)
+                {
+                    table.AcceptChanges();
+                }
                 return i;
             }
             catch (Exception ex)
@@ -1024,9 +1027,11 @@ namespace Cyroto.Client.BizUI.TreeListEdit
             //do bind
             DataTable table = GetListData();
 
-            //图片文本显示方式
+            //图片文本显示方式（先移去，重新绑定时不重复挂接）
+            gridView1.CustomDrawCell -= new RowCellCustomDrawEventHandler(gridView1_CustomDrawCell);
             gridView1.CustomDrawCell += new RowCellCustomDrawEventHandler(gridView1_CustomDrawCell);
             //为表格设置右键菜单
+            gridView1.ShowGridMenu -= new GridMenuEventHandler(Grid_View_ShowGridMenu);
             gridView1.ShowGridMenu += new GridMenuEventHandler(Grid_View_ShowGridMenu);
             //设置列的自动宽度不起作用
             gridView1.OptionsView.ColumnAutoWidth = false;

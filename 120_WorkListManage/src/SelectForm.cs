@@ -56,8 +56,10 @@ namespace WorkListManage
             string sql = @"select *  from BIZ_PRJ_WORKMANAG where OFPROJECT ='" + (this.prjCode ?? "").Replace("'", "''") + "' order by LISTCODE";
             //调用服务来查询数据库
             this.dt = Agent.CallService("Cyroto.BO.LoginBO.dll", "GetDataTable", sql) as DataTable;
-            //递归方法调用，判断节点是否在数据表中存在．
+            //递归方法调用，判断节点是否在数据表中存在．（初始勾选不带动子节点，先移去联动事件）
+            TreeView.AfterCheck -= new TreeViewEventHandler(TreeView_AfterCheck);
             SetNodeCheckState(TreeView.Nodes[0]);
+            TreeView.AfterCheck += new TreeViewEventHandler(TreeView_AfterCheck);
         }
 
         /// <summary>
